@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class ChangeBiaoPian : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	void OnChangeBiaoPian ()
+	{
+		// Accessing material gives this renderer its own instance, so other objects keep their
+		// texture.
+		Material material = transform.GetComponent<MeshRenderer>().material;
+        string str;
+		if(material.name.IndexOf("_") != -1)
+		{
+			str = "LabMaterials/" + material.name.Substring(0, material.name.IndexOf("_") - 1);
+		}
+		else
+		{
+			str = "LabMaterials/" + material.name;
+		}
+		// Loads from a Resources folder. A missing asset yields null.
+		material.mainTexture = Resources.Load(str) as Texture;
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public partial class KeepPosToMainCam : MonoBehaviour {
+
+	private void LateUpdate () {
+		var mainCamTransform = Camera.main.transform;
+		if (mainCamTransform != null) {
+			// Position is an offset in camera space, so the object follows the camera's movement
+			// and turns.
+			transform.position = mainCamTransform.TransformPoint(Position);
+			transform.rotation = mainCamTransform.rotation * Quaternion.Euler(Rotation);
+		}
+	}
+}

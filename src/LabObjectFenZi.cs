@@ -1,0 +1,67 @@
+using System.Collections.Generic;
+using UnityEngine;
+using VRTK;
+using System.Runtime.CompilerServices;
+
+using RC_GeneralSDK.Util;
+using RC_GeneralSDK.KX_Runtime;
+using RC_GeneralSDK.KX_SDKProfab;
+using RC_UnityShell.KX_UnityPlatformAPI;
+
+/// <summary>
+/// Display fields are kept as strings and shown as they are, with no units or parsing.
+/// </summary>
+public class LabObjectFenZi : LabObject
+{
+    public string sName;
+    public string sFenZiShi;
+    public string sType;
+    public string sNote;
+    public string sRongJie;
+    public string sFenZiLiang;
+    public string sRongDian;
+    public string sFeiDian;
+    public string sMiDu;
+
+    //子物体原子
+    public class Atom
+    {
+        /// <summary>
+        /// One atom of the molecule, placed relative to the molecule object.
+        /// </summary>
+        public string sName;
+        public int atomIndex;
+        public Vector3 localPosition;
+    }
+    public class Bond
+    {
+        /// <summary>
+        /// Bond ends refer to atoms by atomIndex, not by list position.
+        /// </summary>
+        public int atomIndex1;
+        public int atomIndex2;
+        public string sType;
+        public float length;
+    }
+    public List<Atom> atomes;
+    public List<Bond> bonds;
+
+    public string sModelType;
+    /// <summary>
+    /// Static, so one value is shared by all molecules, unlike sModelType.
+    /// </summary>
+    public static string ModelType_;
+    public string sResourceName;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}

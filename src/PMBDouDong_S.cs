@@ -1,0 +1,58 @@
+using QUAVOVO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using NewTouch3D;
+using UnityEngine.UI;
+
+// pop menu button douDong
+public class PMBDouDong_S : MonoBehaviour
+{
+    GameObject gmePanelPopMenu;
+    public Sprite douDongEng;
+    Image image;
+
+    // Use this for initialization
+    void Start()
+    {
+        gmePanelPopMenu = GameObject.Find("PanelPopMenu");
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    public void OnPointDown()
+    {
+        if (Lab3D.isShowingDialog)
+        {
+            return;
+        }
+
+        LabObjectChem labObj = (Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName)) as LabObjectChem;
+        // The null check guards only the shake flag; labObj is used again below without one.
+        if (labObj != null)
+        {
+            labObj.labRongQi.isZhenDang = true;
+        }
+
+        // Hides only the panel that is this button's parent, so the same script serves both the
+        // main menu and the submenu.
+        if (transform.parent.name == "PanelPopMenu")
+        {
+            GameObject.Find("PanelPopMenu").SetActive(false);
+        }
+        else
+        {
+            GameObject.Find("PanelPopMenuSub").SetActive(false);
+            GameObject.Find("PanelPopMenuSub").SetActive(false);
+        }
+
+        // Reset the menu and selection state so the next mouse click picks again.
+        labObj.labMenu.isShowing = false;
+        Lab3D.isMouseSelected = false;
+        CameraMain_S.hitObjByMouse = null;
+        Lab3D.isMouseCtrlButton = true;
+    }
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PMBZhenDang_S : MonoBehaviour
+{
+    GameObject gmePanelPopMenu;
+    public Sprite zhenDangEng;
+
+    private Image image;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        gmePanelPopMenu = GameObject.Find("GmePanelPopMenuLeft");
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    public void OnPointDown()
+    {
+        if (Lab3D.isShowingDialog) return;
+        // Shakes the selected vessel if it is a LabObjectChem.
+        LabObjectChem labObj1 = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem;
+        if (labObj1 != null)
+        {
+            labObj1.labRongQi.isZhenDang = true;
+        }
+
+        if (base.gameObject.transform.parent.name == "GmePanelPopMenuLeft")
+        {
+            GameObject.Find("GmePanelPopMenuLeft").SetActive(false);
+        }
+        else
+        {
+            GameObject.Find("GmePanelPopMenuRight").SetActive(false);
+            GameObject.Find("GmePanelPopMenuRight").SetActive(false);
+        }
+        // labObj1 is dereferenced here without the null check above, so the selection must not be
+        // null.
+        labObj1.labMenu.isShowing = false;
+        Lab3D.isMouseSelected = false;
+        CameraMain_S.hitObjByMouse = null;
+        Lab3D.isMouseCtrlButton = true;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Pairs a time value with the callback to run for it.
+/// </summary>
+public class TimeAction
+{
+	public float Time;
+	public Action Call;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using DALMEVIA.Files;
+using DALMEVIA.BelnelioTool;
+using DALMEVIA.UI;
+
+/// <summary>
+/// Empty component; it adds nothing beyond MonoBehaviour.
+/// </summary>
+public class UISpriteInit : MonoBehaviour
+{
+
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+
+
+public class UI_Scroll : VRPointer.IWatcher
+{
+    public void Process(PointerEventData pointerData, List<RaycastResult> raycastResults)
+    {
+        // A nonzero scroll goes to every hit, not just the front one.
+        foreach (var current in raycastResults)
+        {
+            if (pointerData.scrollDelta != Vector2.zero)
+            {
+                //实现onScroll接口
+                var scrollHandler = ExecuteEvents.ExecuteHierarchy(current.gameObject, pointerData, ExecuteEvents.scrollHandler);
+            }
+        }
+    }
+}

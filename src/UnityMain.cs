@@ -1,0 +1,35 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+using DALMEVIA.Files;
+using DALMEVIA.BelnelioTool;
+using DALMEVIA.Main;
+using DALMEVIA.SceneManager;
+using DALMEVIA.SceneObject;
+using DALMEVIA.Shape;
+using DALMEVIA.Shape.Public;
+using DALMEVIA.UI;
+
+public class UnityMain : MonoBehaviour
+{
+    public string projectName;
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void Start()
+    {
+        // Passes the Chinese language name as a string, plus the project name set in the
+        // Inspector.
+        WDMain.Ins.Init(LanguageState.Chinese.ToString(),projectName);
+    }
+    /// <summary>
+    /// Has no body; only Save does any work.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void Load()
+    {
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void Save()
+    {
+        UIMain.Ins.Save();
+    }
+}

@@ -1,0 +1,22 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class _FileDialog_S : MonoBehaviour
+{
+    /// <summary>
+    /// Always returns an empty string; the arguments are ignored.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public string OpenFileDialog(string str1, string str2, string str3)
+    {
+        return "";
+    }
+    /// <summary>
+    /// Always returns an empty string; the arguments are ignored.
+    /// </summary>
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public string SaveFileDialog(string str1, string str2, string str3, string str4)
+    {
+        return "";
+    }
+}

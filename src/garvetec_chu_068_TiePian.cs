@@ -1,0 +1,20 @@
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// Empty component: Start and Update do nothing yet.
+/// </summary>
+public class garvetec_chu_068_TiePian : MonoBehaviour
+{
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
