@@ -1,13 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using DarkTonic.MasterAudio;
-using DevionGames;
-using DevionGames.UIWidgets;
-using HighlightPlus;
-using IEM;
-using Leap.Unity;
-using RootMotion.FinalIK;
-using RootMotion.Tests;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
-using Valve.VR;
 /// <summary>
 /// Menu button for one experiment; its GameObject name must be an integer, used as the experiment
 /// number.

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Valve.VR;
 using System.Net.Sockets;
 
 

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
-using IEM;
 using System.IO;
 
 public partial class CameraMain_S : MonoBehaviour

@@ -1,5 +1,5 @@
 using HighlightingSystem;
-using LabQJX;
+using static LabQJX;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

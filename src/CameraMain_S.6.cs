@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
 using UnityEngine.UI;
 using UnityEngine.Networking;
-using Valve.VR;
 using UI = UnityEngine.UI;
 
 public partial class CameraMain_S : MonoBehaviour

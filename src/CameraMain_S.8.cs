@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Valve.VR;
 using Object = UnityEngine.Object;
 
 public partial class CameraMain_S : MonoBehaviour

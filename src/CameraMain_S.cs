@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
-using Valve.VR;
-using Valve.VR.InteractionSystem;
 
 public partial class CameraMain_S : MonoBehaviour
 {

@@ -3,10 +3,6 @@ using System.IO;
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using Valve.VR;
-using Valve.VR.InteractionSystem;
-using DG.Tweening;
-using Valve.VR.Extras;
 
 public static class ChemCommon
 
@@ -28,6 +24,23 @@ public static class ChemCommon
 	public static List<ChemYP> all_yp = new List<ChemYP>();
     public static ChemYP yp_shui = new ChemYP();                        //水
     public static float water_color_r = 0, water_color_g = 0, water_color_b = 0;//水颜色
+
+    // 气体交换所用的药品：空气、氮气、氧气、二氧化碳、氩气、水（在药品表中按符号查找）
+    public static ChemYP yp_kong { get { return all_yp[allyp_symbol_to_index("Air")]; } }
+    public static ChemYP yp_k { get { return all_yp[allyp_symbol_to_index("Air")]; } }
+    public static ChemYP yp_n { get { return all_yp[allyp_symbol_to_index("N2")]; } }
+    public static ChemYP yp_o { get { return all_yp[allyp_symbol_to_index("O2")]; } }
+    public static ChemYP yp_co2 { get { return all_yp[allyp_symbol_to_index("CO2")]; } }
+    public static ChemYP yp_ar { get { return all_yp[allyp_symbol_to_index("Ar")]; } }
+    public static ChemYP yp_h2o { get { return all_yp[allyp_symbol_to_index("H2O")]; } }
+
+    // 方程式表中的标记：可逆反应(strBalanceType)、氢离子体系反应与沉淀转化反应(strReactionType)
+    public static string ke_ni_sign_str = "可逆";
+    public static string ht_wenti_sign_str = "氢离子";
+    public static string ch_zhi_sign_str = "沉淀转化";
+    // 生成物、反应物标记字符
+    public static string charSCW = "生";
+    public static string charFYW = "反";
 
 
     public static List<ChemFCS> all_fcs = new List<ChemFCS>();

@@ -60,6 +60,45 @@ public class ChemContainer
     public bool isShowWDAndQY;
     public bool isCanBeSendYaoPin;
 
+    /// <summary>
+    /// 每个容器最多 300 种药品，各数组按药品下标一一对应；新容器为室温 20 度、一个大气压，自动反应。
+    /// </summary>
+    public ChemContainer()
+    {
+        name = string.Empty;
+        yp = new List<ChemYP>();
+        yp_zhiliang = new float[300];
+        yp_tiji = new float[300];
+        yp_mol = new float[300];
+        yp_zhiliang_bl = new string[300];
+        yp_mol_bl = new string[300];
+        iType = new int[300];
+        bUpdated = new bool[300];
+        chendian_mol = new float[300];
+        chendian_mol_add = new float[300];
+        chendian_mol_reduce = new float[300];
+        smoke_mol = new float[300];
+        smoke_mol_add = new float[300];
+        smoke_mol_reduce = new float[300];
+        strBL = new string[300];
+        for (int i = 0; i < 300; i++)
+        {
+            yp_zhiliang_bl[i] = string.Empty;
+            yp_mol_bl[i] = string.Empty;
+            strBL[i] = string.Empty;
+        }
+        fcs = new List<ChemFCS>();
+        wendu = 20f;
+        wendu_old = 20f;
+        wenduK = 293.15f;
+        fPa = 101325f;
+        isAutoFanYing = true;
+        fanYingSpeed = 1f;
+        rongJieSpeed = 0.001f;
+        isShowWDAndQY = true;
+        isCanBeSendYaoPin = true;
+    }
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     public float GetPH()
     {

@@ -55,6 +55,26 @@ public class ChemFCS {
 	public bool canBeShow;
 
 	/// <summary>
+	/// 每个方程式最多 10 种反应物和 10 种生成物；新方程式默认参与反应。
+	/// </summary>
+	public ChemFCS() {
+		strReactant = new string[10];
+		strProduct = new string[10];
+		iReactant = new int[10];
+		iProduct = new int[10];
+		fReactantSpeed_ND_A = new float[10];
+		fReactantSpeed_ND_B = new float[10];
+		fReactantSpeed_ND_Min = new float[10];
+		fReactantSpeed_ND_Max = new float[10];
+		fProductSpeed_ND_A = new float[10];
+		fProductSpeed_ND_B = new float[10];
+		fProductSpeed_ND_Min = new float[10];
+		fProductSpeed_ND_Max = new float[10];
+		isEnabled = true;
+		canBeShow = true;
+	}
+
+	/// <summary>
 	/// The layout is five header fields, then the reactants interleaved six values each, then the
 	/// products the same way, then the scalar tail.
 	/// </summary>

@@ -1,7 +1,7 @@
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
-public static class ChemKernel
+public static partial class ChemKernel
 {
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void SendQTBetween2RongQi(LabObjectChem labObj1, LabObjectChem labObj2)

@@ -25,7 +25,7 @@ public static partial class ChemKernel
         //已溶解的药品重量
         float yirongjieYaoliang;
         //药品的分子量
-        int fenziliang;
+        float fenziliang;
         int yaopinIndex;
         int new_yaopin_index;
         int shuiIndex;

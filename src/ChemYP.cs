@@ -21,7 +21,7 @@ public class ChemYP
     public float UVSize;//UV硬度
     public int i_wutai;//0固，1液，2气
 
-    public string yangshi;
+    public string yangshi = "";
 
     public float color_R;
     public float color_G;

@@ -1,5 +1,4 @@
 using OBRORIO;
-using OBRORIO.Resource;
 using UnityEngine;
 using UnityEngine.UI;
 

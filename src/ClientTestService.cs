@@ -1,6 +1,5 @@
 using OBRORIO;
 using OBRORIO.NetWork;
-using OBRORIO.NetWork.Dicide;
 using UnityEngine;
 
 /// <summary>

@@ -1,7 +1,5 @@
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using VRTK;
 
 /// <summary>
 /// Grabbing-tongs lab object: registers itself with Lab3D, stays inside the desktop limits, and

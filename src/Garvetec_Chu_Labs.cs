@@ -1,5 +1,4 @@
 using UnityEngine;
-using oPvOGTLlufNAF6UsZ1N.C3KQwdYWklr7PtbMacx;
 
 
 /// <summary>

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Valve.VR;
-using Valve.VR.InteractionSystem;
 public class garvetec_chu_003_S : MonoBehaviour
 {
     //创建对象

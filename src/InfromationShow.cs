@@ -1,12 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using VRTK;
 using System.Runtime.CompilerServices;
 
-using RC_GeneralSDK.Util;
-using RC_GeneralSDK.KX_Runtime;
-using RC_GeneralSDK.KX_SDKProfab;
-using RC_UnityShell.KX_UnityPlatformAPI;
 
 /// <summary>
 /// Mirrors the current selection into a text panel, rebuilding it only when the selected name

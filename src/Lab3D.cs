@@ -3,12 +3,10 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine.UI;
-using TALDATO.XRGears.DigitTwinSimulation.GUI;
 using System.Net.NetworkInformation;
 using System;
 using System.Text;
 using System.Security.Cryptography;
-using app;
 
 public static partial class Lab3D
 {
@@ -49,6 +47,14 @@ public static partial class Lab3D
         public bool isLocal;
 
         public bool isCheckMinMax;
+
+        // 拖动时的位置、角度偏移与范围，沿直线拖动时的起点和终点
+        public Vector3 position;
+        public Vector3 rotate;
+        public Vector3 min;
+        public Vector3 max;
+        public Vector3 lineBegin;
+        public Vector3 lineEnd;
 
         /// <summary>
         /// Copies every setting except gameObject, so the copy stays attached to its own object.
@@ -180,6 +186,13 @@ public static partial class Lab3D
         public string linkNameSW;
         public int maxLinkCount;
 
+        // 被连接点的世界坐标、角度、缩放，与可被连接的范围（相对 position）
+        public Vector3 position;
+        public Vector3 eulerAngles;
+        public Vector3 scale;
+        public Vector3 rangeMin;
+        public Vector3 rangeMax;
+
         public bool isEnable;
         /// <summary>
         /// The layout is two strings, an int, five Vector3 values, then isEnable. It must stay in
@@ -254,6 +267,20 @@ public static partial class Lab3D
         public float rx;
         public float ry;
         public float rz;
+
+        // 在 x/z 平面内移动的连接类型
+        public const string MOVE_X_Z = "MOVE_X_Z";
+
+        // 连接点的世界坐标；rangeMin/rangeMax 为连接后的位置限制，_rangeMin/_rangeMax 为捕获范围的扩展
+        public Vector3 position;
+        public Vector3 rangeMin;
+        public Vector3 rangeMax;
+        public Vector3 _rangeMin;
+        public Vector3 _rangeMax;
+        public int xzRevType;
+        public int roRevType;
+        public float roa;
+        public float ryb;
 
         public bool isFixedWithRoot;
 
@@ -384,6 +411,11 @@ public static partial class Lab3D
         public LinkByProperty linkByProperty;
         public LinkToProperty linkToProperty;
         public bool isNew;
+
+        // 相对被连接点的位置、角度、缩放
+        public Vector3 relativePosition;
+        public Vector3 relativeRotation;
+        public Vector3 relativeScale;
 
         /// <summary>
         /// Only identity and relative transform are saved. linkByProperty and linkToProperty have
@@ -660,7 +692,7 @@ public static partial class Lab3D
     /// so the Find right after it only works if the prefab root is already named
     /// "PanelMessageBox_T".
     /// </summary>
-    public static int ShowMessageBox(string strTitle, string strMessage, int type, InputField inputFiled)
+    public static int ShowMessageBox(string strTitle, string strMessage, int type = 0, InputField inputFiled = null)
     {
         if (isShowingDialog) return 0;
         if (!GameObject.Find("PanelMessageBox_T"))
@@ -683,7 +715,7 @@ public static partial class Lab3D
         return 0;
     }
 
-    public static int ShowMessageBoxForClose(string strTitle, string strMessage, int type, InputField inputFiled)
+    public static int ShowMessageBoxForClose(string strTitle, string strMessage, int type = 0, InputField inputFiled = null)
     {
         GameObject systemInput, gmeCanvas;
 
@@ -1786,4 +1818,279 @@ public static partial class Lab3D
         }
         return null;
     }
+
+    #region 常量：对象名、层名、连接类型、菜单文字
+
+    /// <summary>
+    /// 鼠标状态（mouseState 的取值）：1 为左键按下拖动物体
+    /// </summary>
+    public static class MouseState
+    {
+        public const int Down = 1;
+        public const int Drag = 1;
+        public const int DRAG = 1;
+        public const int MouseDrag = 1;
+        public const int Move = 1;
+    }
+
+    public enum MOUSE_STATE
+    {
+        NO = 1
+    }
+
+    // 操作状态：抓取物体（左键按下）
+    public static class csM
+    {
+        public const int mu操作抓取 = 1;
+    }
+
+    /// <summary>
+    /// 限制类型（LabObject 的 limit*Type）：不限制，或固定为最小值
+    /// </summary>
+    public static class EConstraint
+    {
+        public const int none = 0;
+        public const int notConstraint = 0;
+        public const int forceMin = 1;
+    }
+
+    public static class LinkType
+    {
+        public const string isOneStop = "(Strong3)";
+    }
+
+    public static class Type
+    {
+        public const string hardObject = "hardObject";
+    }
+
+    public static class ObjName
+    {
+        public const string yaoshao = "YaoShao_";
+    }
+
+    public static class CStr
+    {
+        public const string lnkSwidx支水夹底部 = "支水夹底部";
+        public const string lnkTyp滑动间接 = "滑动间接";
+        public const string lnkTyp实现物理碰撞 = "(Strong3)";
+        public const string csLnk支水夹中心 = "支水夹中心";
+        public const string csLnkGeDu = "GeDu";
+        public const string lyerNm色杯与东西 = "色杯与东西";
+    }
+
+    /// <summary>
+    /// 试剂瓶滴管（_ShiJiPingDiGuan_S）用到的名称
+    /// </summary>
+    public static class Names
+    {
+        public const string CanvasName = "CanvasMain";
+        public const string TishiName = "Tishi";
+        public const string TishiPrefab = "garvetec_chu/Prefabs/Tishi";
+        public const string TipYQ = "yuquan0";
+        public const string TipZXP = "zhiyouping0";
+        public const string TipLT = "laotou0";
+        public const string TipSB = "shuibeng0";
+        public const string TipSG = "shuiguan0";
+
+        public const string LinkCenter = "LinkToCenter";
+        public const string JiaoTou = "jiaoTou";
+        public const string JiaoTouSkin = "jiaoTouSkin";
+        public const string JiaoTouAnimation = "Base Layer.JiaoTouDiGuanShaoShaoShiQu";
+        public const string JiaoTouSpeed = "Speed";
+
+        public const string DiGuanNameA = "ShiJiPingDiGuanA";
+        public const string DiGuanNameB = "ShiJiPingDiGuanB";
+        public const string DiGuanNameC = "ShiJiPingDiGuanC";
+        public const string DiGuanNameD = "ShiJiPingDiGuanD";
+        public const string DiGuanTypeA = "A";
+        public const string DiGuanTypeB = "B";
+        public const string DiGuanTypeC = "C";
+        public const string DiGuanTypeD = "D";
+        public const string DiGuanObjName = "ShiJiPingDiGuan_";
+        public const string DiGuanObjNameD = "ShiJiPingDiGuanD_";
+        public const string DiGuanPrefabA = "Chem/ShiJiPingDiGuan/ShiJiPingDiGuanA";
+        public const string DiGuanPrefabB = "Chem/ShiJiPingDiGuan/ShiJiPingDiGuanB";
+        public const string DiGuanPrefabC = "Chem/ShiJiPingDiGuan/ShiJiPingDiGuanC";
+        public const string DiGuanPrefabD = "Chem/ShiJiPingDiGuan/ShiJiPingDiGuanD";
+        public const string DiGuanTypeError = "ShiJiPingDiGuan: unknown dropper type";
+        public const string DiGuanLabType = "ShiJiPingDiGuan";
+        public const string DiGuanLinkType = "ShiJiPingKou";
+        public const string DiGuanSettingDialog = "ShiJiPingDiGuanSettingDialog";
+        public const string LinkTypeFixed = "(Strong3)";
+
+        public const string MenuItem0 = "吸取液体";
+        public const string MenuItem1 = "滴加液体";
+        public const string MenuItem2 = "设置";
+
+        public const string LiquidMesh = "_LiquidMesh";
+        public const string GasMesh = "_GasMesh";
+        public const string SolidMesh = "_SolidMesh";
+        public const string SolidMeshFenMo = "_SolidMeshFenMo";
+        public const string SolidMeshKeLi = "_SolidMeshKeLi";
+
+        public const string LayerSelected = "JiaoTou_Tui";
+        public const string LayerJiaoTouFree = "JiaoTou";
+        public const string LayerJiaoTouUsed = "JiaoTou_Used";
+        public const string LiquidName = "Liquid";
+        public const string ContainerLayer = "RongQi";
+        public const string ShiJiScene = "ShiJiPing";
+        public const string ShuiDiPrefab = "_ShuiDi";
+
+        // 容器名称前缀：试管（7 个字符）、试管架、长颈漏斗（9 个字符）、水槽、锥形瓶
+        public const string NamePrefixA = "ShiGuan";
+        public const string NamePrefixB = "ShiGuanJia";
+        public const string NamePrefixC = "ChangJing";
+        public const string NamePrefixD = "ShuiCao";
+        public const string NamePrefixE = "ZhuiXingPing";
+        // 射线命中的对象名：锥形瓶（12 个字符）、烧杯（7 个字符）、液面（14 个字符）
+        public const string HitName12 = "ZhuiXingPing";
+        public const string HitName7 = "ShaoBei";
+        public const string HitNameA = "LiquidSurface0";
+        public const string HitNameB = "LiquidSurface1";
+        public const string HitNameC = "LiquidSurface2";
+        public const string HitNameD = "LiquidSurface3";
+        public const string HitNameE = "LiquidSurface4";
+        public const string HitNameF = "LiquidSurface5";
+
+        public static string XiQuSendType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32346);
+    }
+
+    // 拖动中的物体所在的层
+    public const string DEFAULT = "Default";
+    public const string layerState1 = "Selected";
+    public const string LayerDaoJu = "DaoJu";
+    public const string LAB_LAYER_NAME = "Selected";
+    public const string EnLayerMaskNameSelect = "Selected";
+    public const string ARMolecule = "ARMolecule";
+    public const string NAME_LAYER_ZHENDANGIGNORCOLLIDER = "ZhenDangIgnoreCollider";
+    public const string NAME_LAYER_TANZHENQI = "TanZhenQi";
+
+    // 试管的子对象名与连接
+    public const string BODYNAME = "Body";
+    public const string PSQIPAOTYPEANAME = "QiPaoTypeA";
+    public const string PSQIPAOTYPEBNAME = "QiPaoTypeB";
+    public const string PSCHENDIANTYPEANAME = "ChenDianTypeA";
+    public const string PSCHENDIANTYPEBNAME = "ChenDianTypeB";
+    public const string LIQUIDMESHNAME = "Liquid";
+    public const string GASMESHNAME = "WaterGasMesh";
+    public const string SOLIDMESHNAME = "SolidMesh";
+    public const string SOLIDMESHFENMONAME = "SolidMeshFenMo";
+    public const string LINKTOCENTERNAME = "LinkToCenter";
+    public const string LINKBYCENTERSHIGUANKOUNAME = "LinkByCenterShiGuanKou";
+    public const string LINKTYPECENTER = "ShiGuanJiaCenter";
+    public const string LINKTYPELIANTONGZUBIE = "LianTongZuBie";
+    public const string LINKTYPECENTERTOCENTER = "(Strong3)";
+
+    // 连接类型；"(Strong3)" 为 AddTCBoxA 加在桌面上的连接（只对齐 z）
+    public const string LINKBY_MIDD = "LinkBy_Midd";
+    public const string LINKBY_U = "(Strong3)";
+    public const string LINKBY_O = "LinkBy_O";
+    public const string NEAR_TO_LINK = "(Strong3)";
+    public const string LINKED_TYPE_TRANSFORM = "(Strong3)";
+    public const string LinkType_TranForm = "(Strong3)";
+    public const string c_LinkTypeGan = "(Strong3)";
+    public const string qiMengWu = "(Strong3)";
+
+    // 广口瓶
+    public const string LABLINK_TYPE_0 = "GuangKouPing0";
+    public const string LABLINK_TYPE_1 = "GuangKouPing1";
+    public const string LABLINK_TYPE_2 = "(Strong3)";
+    public const string LABLINK_TYPE_3 = "GuangKouPing3";
+    public const string LABLINK_TYPE_4 = "GuangKouPing4";
+    public const string LABLINK_SW_BROKEN = "GuangKouPing";
+    public const string LABMENU_ADD_WENDU = "设置温度";
+    public const string LABMENU_ADD_YAN = "加入烟";
+    public const string LABMENU_ADD_GAS = "加入气体";
+
+    // 集气瓶
+    public const string ML_JiQiPing1 = "1";
+    public const string ML_JiQiPing2 = "2";
+    public const string ML_JiQiPing1_Small = "1_Small";
+    public const string ML_JiQiPing2_Big = "2_Big";
+    public const string OBJNAME_JiQiPing1 = "JiQiPing1_";
+    public const string OBJNAME_JiQiPing2 = "JiQiPing2_";
+    public const string OBJNAME_JiQiPing1_Small = "JiQiPing1Small_";
+    public const string OBJNAME_JiQiPing2_Big = "JiQiPing2Big_";
+    public const string strGarvetecQiuJiQiPingSmall = "qiu_jiqiping_small";
+    public const string strGarvetecQiuJiQiPingBig = "qiu_jiqiping_big";
+    public const string PATH_P_Garvetec_014_JiQiPing_1 = "Garvetec/Prefabs/Garvetec_014_JiQiPing_1";
+    public const string PATH_P_Garvetec_014_JiQiPing_1_Small = "Garvetec/Prefabs/Garvetec_014_JiQiPing_1_Small";
+    public const string PATH_P_Garvetec_015_JiQiPing_2 = "Garvetec/Prefabs/Garvetec_015_JiQiPing_2";
+    public const string PATH_P_Garvetec_015_JiQiPing_2_Big = "Garvetec/Prefabs/Garvetec_015_JiQiPing_2_Big";
+    public const string PATH_P_Garvetec_2_2b_2_Feu_Fe3O4 = "Garvetec/Prefabs/Fe3O4";
+    public const string strGarvetec_2_2b_2_FeuFe3O4 = "Fe3O4";
+    public const string TYPE_CHEM_JiQiPing1 = "JiQiPing1";
+    public const string TYPE_CHEM_JiQiPing2 = "JiQiPing2";
+    public const string TYPE_CHEM_JiQiPing1_Small = "JiQiPing1_Small";
+    public const string TYPE_CHEM_JiQiPing2_Big = "JiQiPing2_Big";
+    public const string strGarvetecMiFeng1 = "BoLiPian";
+    public const string strGarvetecMiFeng2 = "XiangPiSai_Mini_";
+    public const string strGarvetecMiFeng3 = "XiangPiSai_011_";
+    public const string strGarvetecMiFeng4 = "XiangPiSai_022_";
+    public const string strSu = "Fe3O4";
+    public const string guiMingMing = "JiQiPing";
+    public const string guiQiuJiQiPing = "QiuJiQiPing";
+    public const string linkNameJiQiPing = "JiQiPingKou";
+    public const string guiJiQiPingLinkA = "JiQiPingLinkA";
+    public const string guiJiQiPingLinkB = "JiQiPingLinkB";
+    public const string guiJiQiPingLinkC = "JiQiPingLinkC";
+    public const string guiJiQiPingLinkD = "JiQiPingLinkD";
+    public const string guiJiQiPing = "集气瓶设置对话框";
+    public const string mingPingGuiLuShuiJiQiPing = "集气瓶";
+    public const string guiXuanFuYiDong = "悬浮移动";
+    public const string guiXiangZuoXuanZhuan = "向左旋转";
+    public const string guiXiangYouXuanZhuan = "向右旋转";
+    public const string guiXiangShangQianJin = "向上前进";
+    public const string guiXiangXiaHouTui = "向下后退";
+    public const string guiXiangZuoZuoYi = "向左左移";
+    public const string guiXiangYouYouYi = "向右右移";
+    public const string guiDaoZhiDingXiang = "倒置定向";
+    public const string guiQuXiaoDaoZhi = "取消倒置";
+    // 集气瓶倒置时会倒出的物态：液体；以及未密封时的溶液、离子、固体、气体
+    public static string strWuTai1 = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(27030);
+    public static string strWuTai2 = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(27038);
+    public static string strWuTai3 = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(27046);
+    public static string strWuTai4 = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(27268);
+    public static string strWuTai5 = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(27022);
+
+    // 容器之间传送药品：倒液体、倒固体（LabRongQi.SendYaoPin 的 sendType）
+    public static string LAB_MSG_DecLiquitds = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32346);
+    public static string LAB_MSG_KeepTheTryngWater = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(58508);
+    // 玻璃棒名称前缀（引流用）
+    public const string LAB_ID_101_JIU_JING = "Ch10_S";
+    public const string LAB_ID_XINGOU_GUAN = "BoLiBangC";
+
+    // 其他对象类型与名称
+    public const string Chem_YboBangz = "YanBoBang";
+    public const string guideBookChem = "GuideBook";
+    public const string strMenuSou = "收起";
+    public const string namePd = "garvetec_chu_062";
+    public const string cameraPath = "Main Camera";
+    public const string MODE_AR = "showModel_AR";
+    public const string MODE_RTSAR = "showModel_RTSAR";
+
+    // 分子对象的名称前缀（按分子类型）
+    public static Dictionary<string, string> ShiJianWuTiPiXingZhuCe = new Dictionary<string, string>
+    {
+        { "DAN_TI", "FenZi_" }
+    };
+
+    // 纸花实验用到的药品
+    public static string[] CMYMNameList = { "H2O", "CaCO3[s]" };
+
+    /// <summary>
+    /// 返回登记在 labObjs 中的对象本身，未登记时返回 null。
+    /// </summary>
+    public static GameObject FindLabObject(GameObject gme)
+    {
+        LabObject labObj = FindLabObjectByGameObject(gme);
+        return labObj == null ? null : labObj.gmeObj;
+    }
+
+    public static string GetTagNameByEnum(LabObjTag tag)
+    {
+        return tag.ToString();
+    }
+    #endregion
 }

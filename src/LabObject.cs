@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
-using Lab3D;
+using static Lab3D;
 
 public partial class LabObject
 {
@@ -68,6 +68,54 @@ public partial class LabObject
     public bool isSongKaiIng;
     public bool isChanged;
     public bool isMouseOperateEnable;
+
+    // 初始位置、角度、缩放
+    public Vector3 position0;
+    public Vector3 eulerAngles0;
+    public Vector3 scale0;
+    // 位置、角度、速度、角速度的限制范围
+    public Vector3 limitMinPosition, limitMaxPosition;
+    public Vector3 limitMinEulerAngles, limitMaxEulerAngles;
+    public Vector3 limitMinVelocity, limitMaxVelocity;
+    public Vector3 limitMinAngleVelocity, limitMaxAngleVelocity;
+    public Vector3 centerOfMass;
+    public Vector3 textPosition;        // 三维文本位置
+    public List<Vector3> vector3Dates;
+
+    /// <summary>
+    /// 限制类型：0 不限制，1 固定为最小值，2 限制在最小值与最大值之间（见 Lab3D.FixPosition）
+    /// </summary>
+    public static class lmType
+    {
+        public const int Free = 0;
+        public const int Fixed = 1;
+        public const int Adjust = 2;
+    }
+
+    /// <summary>
+    /// 新对象带一个唯一的 guid（链接按 guid 找对象）与空的链接表、数据表。
+    /// </summary>
+    public LabObject()
+    {
+        name = "";
+        showName = "";
+        parentName = "";
+        prefabName = "";
+        settingDialogName = "";
+        type = "";
+        guid = System.Guid.NewGuid().ToString();
+        textString = "";
+        translateControls = new List<TranslateControl>();
+        linkByPropertys = new List<LinkByProperty>();
+        linkToPropertys = new List<LinkToProperty>();
+        linkedTos = new List<LinkedTo>();
+        linkedBys = new List<LinkedBy>();
+        gmeLinkByColliders = new List<GameObject>();
+        intDates = new List<int>();
+        floatDates = new List<float>();
+        strDates = new List<string>();
+        vector3Dates = new List<Vector3>();
+    }
     #region copy save load
     /// <summary>
     /// Hook that runs last in Copy, after every base field and list has been taken over, so an

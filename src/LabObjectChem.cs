@@ -9,6 +9,22 @@ public class LabObjectChem : LabObject
 
 	public ChemContainer chemContainer;
 
+	// 上一帧的位置与角度（用于判断容器是否被移动）
+	public Vector3 oldPosition;
+
+	public Vector3 oldEulerAngles;
+
+	/// <summary>
+	/// 每个化学对象带自己的容器数据与容器绘制对象，两者都指回本对象。
+	/// </summary>
+	public LabObjectChem()
+	{
+		chemContainer = new ChemContainer();
+		chemContainer.labObj = this;
+		labRongQi = new LabRongQi();
+		labRongQi.labObj = this;
+	}
+
 	/// <summary>
 	/// Save order is the file layout; SubLoad reads in this same sequence.
 	/// </summary>

@@ -1,12 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using VRTK;
 using System.Runtime.CompilerServices;
 
-using RC_GeneralSDK.Util;
-using RC_GeneralSDK.KX_Runtime;
-using RC_GeneralSDK.KX_SDKProfab;
-using RC_UnityShell.KX_UnityPlatformAPI;
 
 /// <summary>
 /// Display fields are kept as strings and shown as they are, with no units or parsing.

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
-using Lab3D;
+using static Lab3D;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,4 +1,3 @@
-using IEM;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 

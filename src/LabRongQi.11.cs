@@ -60,7 +60,7 @@ public partial class LabRongQi : MonoBehaviour
         container.labObj.labRongQi.liquidV = container.all_yeti_tiji + container.all_guti_tiji * (container.all_yeti_tiji / container.fMaxV * 1000000);
         container.liquidV = container.labObj.labRongQi.liquidV;
     }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public static void UpdateChemContainer(ChemContainer chemContainer, float fStepTime)
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public static void UpdateChemContainer(ChemContainer chemContainer, float fStepTime = 0f)
     {
         float all_zhiliang;
         float e_zhiliang;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
-using Valve.VR;
 using UnityEngine.UI;
 using System.Runtime.CompilerServices;
 

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
-using IEM;
 using System.Runtime.CompilerServices;
 
 //容器内物体的信息或属性

@@ -1,8 +1,6 @@
 using System.Runtime.CompilerServices;
-using ChemDataBase;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 public partial class LabRongQi : MonoBehaviour
 {

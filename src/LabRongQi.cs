@@ -1,4 +1,3 @@
-using DG.Tweening;
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
@@ -186,6 +185,55 @@ public partial class LabRongQi : MonoBehaviour
     public float yBottomQD;
     public float maxHeightQD;
     public float speedXiShuQD;
+
+    /// <summary>
+    /// 液面（切割平面）位置，容器局部坐标
+    /// </summary>
+    public Vector3 cutPlanePosition;
+    public Vector3 initCutPlanePosition;
+    /// <summary>
+    /// 倾倒点（瓶口），容器局部坐标
+    /// </summary>
+    public Vector2 qingDaoPoint;
+    /// <summary>
+    /// 导管可插入的轴向范围与半径
+    /// </summary>
+    public Vector3 daoGuanAxisMin;
+    public Vector3 daoGuanAxisMax;
+    public Vector3 psSolidQiPaoPosition;
+    public Vector3 psLiquidQiPaoPosition;
+    public Vector3 psChenDianTypeAPosition;
+    public Vector3 psChenDianTypeBPosition;
+    public GameObject chemScene;
+
+    /// <summary>
+    /// 药品传送类型：液体、固体、气体（SendYaoPin 的 sendType）
+    /// </summary>
+    public static string[] strDrugPositionCards =
+    {
+        vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32346),
+        vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(58508),
+        vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(66790)
+    };
+
+    /// <summary>
+    /// 按药品下标（最多 300 种）记录的颗粒固体与沉淀粒子数据
+    /// </summary>
+    public LabRongQi()
+    {
+        initSolidMeshKL = new Mesh[300];
+        randomIndexKL = new int[300];
+        solidKLIndex = new int[300];
+        oldSolidKLIndex = new int[300];
+        solidKLSymbol = new string[300];
+        oldSolidKLSymbol = new string[300];
+        solidKLTiJi = new float[300];
+        oldSolidKLTiJi = new float[300];
+        psReducePSCountA = new int[300];
+        psReducePSColorA = new Color[300];
+        psReducePSCountB = new int[300];
+        psReducePSColorB = new Color[300];
+    }
 
     #region InitMesh
 

@@ -83,11 +83,41 @@ public partial class LabScene
 
 	public Vector2 blackPosition;
 
+	// 相机 1、2 的初始位置与注视点，相机 1 当前注视点、聚焦位置与移动范围
+	public Vector3 initCameraPosition1;
+
+	public Vector3 initCameraPosition2;
+
+	public Vector3 initLookAtPosition1;
+
+	public Vector3 initLookAtPosition2;
+
+	public Vector3 initLookAtPosition1Value;
+
+	public Vector3 lookAtPositionNow1;
+
+	public Vector3 focusCameraPosition1;
+
+	public Vector3 focusLookAtPosition1;
+
+	public Vector3 minCameraPosition1;
+
+	public Vector3 maxCameraPosition1;
+
+	// 桌面位置、缩放与桌面范围（实验器材的摆放范围）
+	public Vector3 desktopPosition;
+
+	public Vector3 desktopScale;
+
+	public Vector3 desktopMin;
+
+	public Vector3 desktopMax;
+
 	/// <summary>
 	/// Places the camera at the scene's starting view; only camera 1 is handled, any other n leaves
 	/// the camera unchanged.
 	/// </summary>
-	public void initCamrea(Camera camera, int n)
+	public void initCamrea(Camera camera, int n = 1)
 	{
 		if (n != 1)
 		{
@@ -105,6 +135,11 @@ public partial class LabScene
 		// Keeps the stored orbit distance equal to the real gap, e.g. camera at (0,0,10) looking
 		// at (0,0,0) gives 10.
 		cameraDistance31 = Vector3.Distance(initCameraPosition1, initLookAtPosition1);
+	}
+
+	public void iniTCamrea(Camera camera, int n)
+	{
+		initCamrea(camera, n);
 	}
 
 	/// <summary>

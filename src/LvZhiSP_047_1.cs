@@ -3,8 +3,6 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using UnityEngine.Networking;
-using DG.Tweening;
-using Valve.VR;
 
 using UnityEngine.UI;
 //No namespace

@@ -4,6 +4,9 @@ public static class Math3D
 {
 	public static int intValue;
 
+	// 累计数（如发出的气泡数）
+	public static int intVar1;
+
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public static Vector3 GetFootOfPlane3D(Vector3 point, Vector3 vp, Vector3 pp)
 	{

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Networking;
 using System.Runtime.CompilerServices;
-using SimpleFramework.Manager;
 using Assets.Scripts;
 using UnityEngine.SceneManagement;
 

@@ -1,9 +1,4 @@
 using UnityEngine;
-using Valve.VR;
-using FastJSON;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
-using libx;
 
 /// <summary>
 /// Attached to a NaCl molecule object; describes it as a LabObjectFenZi and registers it with Lab3D

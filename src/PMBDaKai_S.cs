@@ -1,5 +1,3 @@
-using DG.Tweening;
-using SimpleJSON;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,3 @@
-using DG.Tweening;
-using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

@@ -1,4 +1,3 @@
-using QUAVOVO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

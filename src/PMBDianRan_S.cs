@@ -1,5 +1,3 @@
-using DG.Tweening;
-using QUAVOVO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

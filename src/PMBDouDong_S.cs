@@ -1,7 +1,5 @@
-using QUAVOVO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using NewTouch3D;
 using UnityEngine.UI;
 
 // pop menu button douDong

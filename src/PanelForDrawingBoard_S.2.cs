@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.AI;
-using DG.Tweening;
 using System.Runtime.CompilerServices;
 
 public partial class PanelForDrawingBoard_S : MonoBehaviour

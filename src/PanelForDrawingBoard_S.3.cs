@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Lean.Touch;
-using DG.Tweening;
-using Valve.VR.InteractionSystem;
 
 /// <summary>
 /// “PanelForDrawingBoard”对象上用的脚本，控制此页面的显示与关闭

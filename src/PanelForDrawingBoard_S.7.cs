@@ -1,6 +1,3 @@
-using DG.Tweening;
-using DigitalRuby.ThunderAndLightning;
-using IEM.QuickOutline.Scripts;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,10 +1,8 @@
-using DG.Tweening;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using ZenFulcrum.EmbeddedBrowser;
 public partial class PanelForDrawingBoard_S : MonoBehaviour
 {
     /// <summary>

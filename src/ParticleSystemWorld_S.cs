@@ -1,5 +1,4 @@
 using UnityEngine;
-using IEM;
 
 public class ParticleSystemWorld_S : MonoBehaviour
 {

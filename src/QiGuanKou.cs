@@ -1,5 +1,3 @@
-using Valve.VR;
-using Valve.VR.InteractionSystem;
 using UnityEngine;
 
 public partial class QiGuanKou : MonoBehaviour

@@ -1,6 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
-using IEM; //需要包含这个头文件
 
 /// <summary>
 /// Pump animation: once the run script sets isChongQi, the pump body shrinks vertically.

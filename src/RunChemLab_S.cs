@@ -3,10 +3,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 
-using IEM;
 using System.Net.Sockets;
-using Valve.VR;
-using DG.Tweening;
 using UnityEngine.SceneManagement;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
@@ -502,6 +499,25 @@ public class RunChemLab_S : MonoBehaviour
     public void SaveToFile()
     {
         Lab3D.ShowMessageBox("提示", "请注意，你保存某个名称的新文件后，当前场景文件将会被更改为这个新文件。", 0, null);
+
+        // The save dialog is set up like the open dialog in LoadFromFile. The chosen file is
+        // written by SaveToFileKernel and becomes the current scene file.
+        OpenFileName saveFileName = new OpenFileName();
+        saveFileName.structSize = Marshal.SizeOf(saveFileName);
+        saveFileName.filter = "All Files\0*.*\0\0";
+        saveFileName.file = new string(new char[1024]);
+        saveFileName.maxFile = saveFileName.file.Length;
+        saveFileName.fileTitle = new string(new char[256]);
+        saveFileName.maxFileTitle = saveFileName.fileTitle.Length;
+        saveFileName.initialDir = Application.dataPath;
+        saveFileName.title = "Save";
+        saveFileName.defExt = "";
+        saveFileName.flags = 0x00080000 | 0x00001000 | 0x00000800 | 0x00000200 | 0x00000008;
+        if (WinDll.GetSaveFileName(saveFileName))
+        {
+            SaveToFileKernel(saveFileName.file);
+            strCurrentFileName = saveFileName.file;
+        }
     }
 
     /// <summary>

@@ -1,5 +1,3 @@
-using Leap;
-using Leap.Unity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;

@@ -3,7 +3,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
 using System.Runtime.CompilerServices;
-using vJiGl01UUJfXfNWas3;
 using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 /// <summary>

@@ -4,8 +4,6 @@ using UnityEngine.UI;
 using UnityEngine.Rendering;
 using System;
 using System.Runtime.CompilerServices;
-using Valve.VR.InteractionSystem;
-using Valve.VR;
 
 public partial class ShiGuang_Link : MonoBehaviour
 {

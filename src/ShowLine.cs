@@ -1,11 +1,6 @@
 using UnityEngine;
-using Valve.VR;
-using VRTK;
 using UnityEngine.UI;
 using System;
-using DG.Tweening;
-using ns_sawSystem;
-using Valve.VR.InteractionSystem;
 
 public partial class ShowLine : MonoBehaviour
 {

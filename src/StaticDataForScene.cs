@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using static ES3Internal.ES3Reflection;
 
 public class StaticDataForScene : MonoBehaviour
 {

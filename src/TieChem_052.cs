@@ -1,7 +1,5 @@
-using Lab3Dobj;
 using System;
 using UnityEngine;
-using Valve.VR;
 
 public class TieChem_052 : MonoBehaviour
 {

@@ -3,9 +3,7 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
 using DALMEVIA.Files;
-using DALMEVIA.BelnelioTool;
 using DALMEVIA.UI;
-using static DALMEVIA.Main.Check;
 /// <summary>
 /// 于UIImage功能相同，仅命名方式不同
 /// </summary>

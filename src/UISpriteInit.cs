@@ -1,6 +1,5 @@
 using UnityEngine;
 using DALMEVIA.Files;
-using DALMEVIA.BelnelioTool;
 using DALMEVIA.UI;
 
 /// <summary>

@@ -1,12 +1,7 @@
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using DALMEVIA.Files;
-using DALMEVIA.BelnelioTool;
 using DALMEVIA.Main;
-using DALMEVIA.SceneManager;
-using DALMEVIA.SceneObject;
-using DALMEVIA.Shape;
-using DALMEVIA.Shape.Public;
 using DALMEVIA.UI;
 
 public class UnityMain : MonoBehaviour

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Baidu.VR;
-using Baidu.VR.LitJson;
+using LitJson;
 
 public class VRXPauseBase : IVRXPause {
 	public float Brightness;

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using DALMEVIA.BelnelioTool;
 
 public class WDTools
 {

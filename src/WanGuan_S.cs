@@ -1,6 +1,5 @@
 using UnityEngine;
 using static Lab3D;
-using DG.Tweening;
 
 /// <summary>
 /// 脚本 - 碗罐_S - 卡扣

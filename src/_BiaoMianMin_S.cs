@@ -1,5 +1,3 @@
-using DG.Tweening;
-using DG.Tweening.Plugins.Core.PathCore;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

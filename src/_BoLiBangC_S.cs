@@ -1,9 +1,6 @@
-using LitJson;
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Valve.VR;
-using Valve.VR.InteractionSystem;
 using System.Runtime.CompilerServices;
 
 public partial class _BoLiBangC_S : MonoBehaviour

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Runtime.CompilerServices;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
-using StringProtection;
 
 //---------TongBu First
 

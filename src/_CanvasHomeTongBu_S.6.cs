@@ -1,4 +1,3 @@
-using DG.Tweening;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,8 +1,5 @@
 using UnityEngine;
-using HTC.UnityPlugin.Vive;
-using Valve.VR.InteractionSystem;
 using UnityEngine.UI;
-using IEM;
 
 public class _DiDingGuanZhiJia_S : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using System.Runtime.CompilerServices;
 using UnityEngine;
-using lER2zyilJ1eVVW30Hhp;
 
 public partial class _DianDiBan : MonoBehaviour
 {

@@ -1,9 +1,6 @@
 using UnityEngine;
-using Valve.VR.InteractionSystem;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Valve.VR;
-using IEM;
 
 public class _FaMaXiang_S : MonoBehaviour
 {

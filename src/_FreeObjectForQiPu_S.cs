@@ -1,10 +1,5 @@
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.UI;
-using IEM;
-using vJiGl01UUJfXfNWas3;
-using Nut;
-using MaterialUI;
 using System.Runtime.CompilerServices;
 
 public class _FreeObjectForQiPu_S : MonoBehaviour

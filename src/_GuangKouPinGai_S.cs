@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
-using Valve.VR.InteractionSystem;
 
 /// <summary>
 /// Lid script for the YQ005_01 to YQ005_06 prefabs. It registers a LabObject once in Awake and then

@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Valve.VR;
-using Valve.VR.InteractionSystem;
-using DG.Tweening;
 
 public class _HuoChaiHe_S : MonoBehaviour
 {

@@ -1,4 +1,3 @@
-using RalreLin2020;
 using UnityEngine;
 
 public class _JiuJingDengGai_S : MonoBehaviour

@@ -9,10 +9,6 @@ using static UnityEngine.ParticleSystem;
 using static Lab3D;
 using Vector3 = UnityEngine.Vector3;
 using Vector2 = UnityEngine.Vector2;
-using JetBrains.Annotations;
-using LitJson;
-using UI_Dialog;
-using Valve.VR;
 
 public class _LouDou_S : MonoBehaviour
 {

@@ -1,6 +1,5 @@
 using System.Runtime; 
 using System.Runtime.CompilerServices;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.Rendering;
 using UnityEngine.UI;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
-using Valve.VR;
 
 public class _MessageBox_S : MonoBehaviour
 {

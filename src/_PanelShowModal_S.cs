@@ -1,6 +1,5 @@
 // 库：系统
 using UnityEngine;
-using VRKeyboard.Utils;
 
 // 类
 public class _PanelShowModal_S : MonoBehaviour

@@ -1,5 +1,4 @@
 using System;
-using DG.Tweening;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Valve.VR;
-using Valve.VR.InteractionSystem;
 using UnityEngine.UI;
 
 public partial class _RS_MuTan_S : MonoBehaviour

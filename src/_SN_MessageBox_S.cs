@@ -2,7 +2,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.IO.Compression;
-using SmartTable;
 
 // 类
 public class _SN_MessageBox_S : MonoBehaviour

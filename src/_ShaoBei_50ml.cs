@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 
-using DG.Tweening;
 
 /// <summary>
 /// Component for one beaker prefab. The capacity comes from the object's name prefix in Awake, and

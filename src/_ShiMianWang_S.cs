@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Rendering;
-using Valve.VR;
 
 public class _ShiMianWang_S : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using IEM;
 public class _ShiRuiBlueTestPaper_S : MonoBehaviour {
     LabObjectChem labObj;
     public GameObject gmeSurfaceTop, gmeSurfaceBottom,gmeTestPaper;

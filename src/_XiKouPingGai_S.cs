@@ -1,4 +1,3 @@
-using vJiGl01UUJfXfNWas3;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

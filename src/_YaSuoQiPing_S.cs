@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Valve.VR;
 
 /// <summary>
 /// Unity behaviour for a lab part: registers a LabObjectChem in Lab3D.labObjs, keeps its link

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.Rendering;
 using System;
 using UnityEngine.UI;

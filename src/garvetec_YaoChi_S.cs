@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using IEM;
-using DG.Tweening;
 using UnityEngine.SceneManagement;
 using System;
 

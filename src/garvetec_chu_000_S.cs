@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using com.ootii.Actors.AnimationControllers;
 using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

@@ -1,12 +1,9 @@
-using LitJson;
-using SimpleJSON;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityEngine.XR;
-using Wenzil.Console;
 
 public class garvetec_chu_004_S : MonoBehaviour {
 

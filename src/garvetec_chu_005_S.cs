@@ -1,11 +1,8 @@
-using LitJson;
-using SimpleJSON;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Wenzil.Console;
 
 public class garvetec_chu_005_S : MonoBehaviour {
 

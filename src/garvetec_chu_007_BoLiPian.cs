@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Rendering;
-using DG.Tweening;
 
 /// <summary>
 /// Registers this slide as a LabObject in Lab3D and, every frame, recomputes its carried mass,

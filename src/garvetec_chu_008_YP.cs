@@ -1,5 +1,4 @@
 using UnityEngine;
-using IEM;
 using UnityEngine.UI;
 using DG.Tweening;
 using vJiGl01UUJfXfNWas3;

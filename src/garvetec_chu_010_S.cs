@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
-using static DG.Tweening.DOTweenModuleUI;
 
 /// <summary>
 /// Sets up one chemistry scene: fills the containers listed in Lab3D.labObjs and locks their menus.

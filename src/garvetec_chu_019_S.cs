@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using SimpleJSON;
 
 public class garvetec_chu_019_S : MonoBehaviour {
     public GameObject gmeShiGuan;

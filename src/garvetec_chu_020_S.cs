@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using static Lab3D;
 using UnityEngine.UI;
-using DG.Tweening;
 
 //主场景控制脚本
 public class garvetec_chu_020_S : MonoBehaviour

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using System.Collections;
 using UnityEngine.UI;
-using DG.Tweening;
 
 public partial class garvetec_chu_031_S : MonoBehaviour
 {

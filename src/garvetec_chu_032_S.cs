@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Random = UnityEngine.Random;
-using DG.Tweening;
 using UnityEngine.UI;
 using IEM;
 using UnityEngine.SceneManagement;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using IEM;
 
 public partial class garvetec_chu_039_LaZhu_S : MonoBehaviour {
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using IEM;
 
 public class garvetec_chu_039_S : MonoBehaviour
 {

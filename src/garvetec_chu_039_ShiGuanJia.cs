@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using DG.Tweening;
 using System.Runtime.CompilerServices;
 
 public class garvetec_chu_039_ShiGuanJia : MonoBehaviour

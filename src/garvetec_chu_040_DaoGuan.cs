@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 using System;
 
 public class garvetec_chu_040_DaoGuan : MonoBehaviour

@@ -3,10 +3,6 @@ using UnityEngine;
 using UnityEngine.Networking;
 using Object = UnityEngine.Object;
 using UnityEngine.UI;
-using Valve.VR.InteractionSystem;
-using Valve.VR;
-using IEM;
-using DG.Tweening;
 using Random = UnityEngine.Random;
 
 /// <summary>

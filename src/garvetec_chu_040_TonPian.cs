@@ -1,11 +1,7 @@
-using BasKet;
 using System.Collections;
-using cn.bmob.json;
 using UnityEngine;
 using System.Collections.Generic;
 using IEM;
-using IEM.AvatarHelp;
-using Valve.VR.InteractionSystem;
 
 public partial class garvetec_chu_040_TonPian : MonoBehaviour
 {

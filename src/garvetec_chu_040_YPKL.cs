@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using HTC.UnityPlugin.Vive;
 using UnityEngine;
 using UnityEngine.UI;
 public class garvetec_chu_040_YPKL : MonoBehaviour

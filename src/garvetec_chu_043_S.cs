@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
-using IEM; //需要包含这个头文件
 using UnityEngine.SceneManagement;
 
 /// <summary>

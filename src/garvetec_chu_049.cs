@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
-using DG;
 
 public class garvetec_chu_049 : MonoBehaviour
 {

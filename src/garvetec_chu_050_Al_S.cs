@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Valve.VR;
 
 public partial class garvetec_chu_050_Al_S : MonoBehaviour
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Valve.VR;
-using DG.Tweening;
 
 public class garvetec_chu_051_ShaoBei : MonoBehaviour
 {

@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Valve.VR.InteractionSystem;
-using TouchScript.Gestures;
-using DG.Tweening;
 public class garvetec_chu_057_S : MonoBehaviour
 {
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using DG.Tweening;
 using System.Collections.Generic;
-using Valve.VR;
 using System;
 
 public class garvetec_chu_059_YaoShao : MonoBehaviour {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using IEM;
 
 /// <summary>
 /// Sets up three dissolving beakers and runs a per-beaker stirring timer that ends once the

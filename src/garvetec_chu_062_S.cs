@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using DG.Tweening;
 public class garvetec_chu_062_S : MonoBehaviour
 {
     public GameObject gmeShaoBeiA;

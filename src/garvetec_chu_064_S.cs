@@ -1,8 +1,6 @@
-using IEM;
 using UnityEngine;
 using UnityEngine.UI;
 using HighlightingSystem;
-using DG.Tweening;
 using UnityEngine.SceneManagement;
 
 /// <summary>

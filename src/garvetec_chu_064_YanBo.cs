@@ -1,4 +1,3 @@
-using IEM;
 using UnityEngine;
 
 public class garvetec_chu_064_YanBo : MonoBehaviour

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 
 /// <summary>
 /// Pestle in a virtual lab; grinding happens only while it is dragged inside mortar 1 or 2, and

@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using IEM;
 
 /**
 * 实验对象上挂这个脚本，可以让实验对象具有物理属性，根据设定还可以设置坐标范围

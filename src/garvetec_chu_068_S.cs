@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using DG.Tweening;
 
 /// <summary>
 /// Scene controller for garvetec_chu_068: sets the Lab3D scene names and camera, gives each bottle, tube

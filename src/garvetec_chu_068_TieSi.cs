@@ -1,5 +1,4 @@
 using UnityEngine;
-using DG.Tweening;
 /// <summary>
 ///  铁丝 脚本【被绑定的铁丝对象的初始值配置脚本】
 ///  FileName:"garvetec_chu_068_TieSi.cs"

@@ -1,8 +1,6 @@
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Valve.VR;
 using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 public class garvetec_chu_069_S : MonoBehaviour

@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Runtime.CompilerServices;
-using Valve.VR.InteractionSystem;
 using UnityEngine.UI;
-using DG.Tweening;
 using UnityEngine.SceneManagement;
 
 public class garvetec_chu_070_S : MonoBehaviour

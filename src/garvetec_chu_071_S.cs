@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Lib.Core;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.UI;

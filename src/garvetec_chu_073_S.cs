@@ -1,10 +1,7 @@
-using IEM;
 using IEM.Util;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using SimpleFileBrowser;
-using UWindow;
 
 /// <summary>
 /// Binds the four bottles and four pH vessels of this scene to their lab objects, fills each bottle

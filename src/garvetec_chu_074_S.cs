@@ -1,10 +1,7 @@
-using IEM;
 using IEM.Util;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using SimpleFileBrowser;
-using UWindow;
 
 /// <summary>
 /// Binds six vessels, fills each with fixed amounts, locks their menus, and tints one liquid in

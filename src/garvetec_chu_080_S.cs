@@ -4,12 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Runtime.CompilerServices;
 using UnityEngine.SceneManagement;
-using Valve.VR;
 using System.Collections;
-using DG.Tweening;
-using IEM;
-using ThreeEyedGames;
-using LibFr;
 
 /// <summary>
 /// Sets up the bicarbonate and hydrochloric acid scene: fills three vessels on start and turns

@@ -2,11 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Runtime.CompilerServices;
 using UnityEngine.SceneManagement;
-using Valve.VR;
-using DG.Tweening;
-using IEM;
-using ThreeEyedGames;
-using LibFr;
 
 /// <summary>
 /// Only sets camera, background and title keys; this scene reuses the title key of garvetec_chu_080.

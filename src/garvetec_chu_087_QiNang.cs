@@ -1,9 +1,8 @@
-using Lab3D;
+using static Lab3D;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
-using DG.Tweening;
 public class garvetec_chu_087_QiNang : MonoBehaviour
 {
 		private LabObjectChem labObj;

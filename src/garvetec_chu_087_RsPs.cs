@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using Lab3D;
+using static Lab3D;
 using Random = UnityEngine.Random;
 using UnityEngine.Rendering;
 public class garvetec_chu_087_RsPs : MonoBehaviour

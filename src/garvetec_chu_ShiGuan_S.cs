@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 
 public partial class garvetec_chu_ShiGuan_S : MonoBehaviour
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using IEMIOT.Lesson;
 using System.Runtime.CompilerServices;
 public partial class garvetec_chu_ShiLa : MonoBehaviour
 {

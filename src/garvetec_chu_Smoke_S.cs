@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using IEMIOT.Lesson;
 using System.Runtime.CompilerServices;
 public class garvetec_chu_Smoke_S : MonoBehaviour
 {

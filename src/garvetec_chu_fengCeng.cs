@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using DG.Tweening;
 using System;
 
 public partial class garvetec_chu_fengCeng : MonoBehaviour {

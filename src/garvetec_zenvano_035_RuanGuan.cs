@@ -1,12 +1,8 @@
-using DG.Tweening;
-using DynamicMeshCutter;
-using IEM.Binding;
 using System;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityStandardAssets.ImageEffects;
 using Debug = UnityEngine.Debug;
 
 

@@ -1,5 +1,4 @@
-using DG.Tweening;
-using Lab3D;
+using static Lab3D;
 using UnityEngine;
 
 public class garvetec_zenvano_035_ShaoPing : MonoBehaviour

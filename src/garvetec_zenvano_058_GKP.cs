@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 
 public class garvetec_zenvano_058_GKP : MonoBehaviour  
 {

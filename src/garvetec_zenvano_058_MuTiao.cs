@@ -1,8 +1,6 @@
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using IEM;
  
 public partial class garvetec_zenvano_058_MuTiao : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.Runtime.CompilerServices;
-using vJiGl01UUJfXfNWas3;
 using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 public class lordetia_FenMoQY : MonoBehaviour

@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using BNG;
 using UnityEngine;
 using UnityEngine.UI;
 

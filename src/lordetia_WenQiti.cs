@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using BNG;
 using System.Runtime.CompilerServices;
 
 public class lordetia_WenQiti : MonoBehaviour

@@ -1,13 +1,6 @@
-using DG.Tweening;
-using IEM.Extension;
-using IEM.UI;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using Lab3DTools;
-using Valve.VR;
-using IEM;
-using Mx.System.Linq;
 using System.Runtime.CompilerServices;
 using UnityEngine.Networking;
 using Color = UnityEngine.Color;

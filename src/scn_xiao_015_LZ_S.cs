@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Valve.VR;
 
 public class scn_xiao_015_LZ_S : MonoBehaviour {
     private GameObject Cylinder005;

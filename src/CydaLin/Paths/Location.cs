@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using DG.Tweening;
 using UnityEngine;
 
 namespace CydaLin.Paths

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DG.Tweening;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 using UnityEngine.Events;

@@ -17,11 +17,9 @@ namespace DALMEVIA.Files
     {
         /// <summary>
         /// Bias is placed between a folder and a file name in every two-argument path, so it must
-        /// hold the separator the callers expect. Only sNull is initialised here; Bias is left null
-        /// until assigned, and a null in string concatenation adds nothing, so the folder and name
-        /// would run together.
+        /// hold the separator the callers expect: the one PathData joins its paths with.
         /// </summary>
-        public static string Bias, sNull = "";
+        public static string Bias = PathData.Bias, sNull = "";
         public static Text text;
         /// <summary>
         /// Splitting on the dot as well as the slashes lets GetFileAllName take the part before the

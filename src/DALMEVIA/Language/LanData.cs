@@ -6,7 +6,7 @@ using DALMEVIA.Main;
 namespace DALMEVIA.Language {
     [Serializable]
     public class LanData {
-        private Dictionary<string, string> list;
+        private Dictionary<string, string> list = new Dictionary<string, string>();
         public string name;
 
         private bool isInit;

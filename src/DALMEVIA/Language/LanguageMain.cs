@@ -9,7 +9,7 @@ using DALMEVIA.Main;
 namespace DALMEVIA.Language {
     public class LanguageMain {
         private static LanguageMain ins;
-        Dictionary<string, LanData> ld;
+        Dictionary<string, LanData> ld = new Dictionary<string, LanData>();
         string useLdName;
 
         private event InitLanguage event_Init;

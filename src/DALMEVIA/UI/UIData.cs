@@ -1,11 +1,8 @@
-using DG.Tweening.Plugins;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using DG.Tweening;
-using DarkTonic.MasterAudio;
 
 /** ----------------------------------------
  * ToolScripts / UIData
@@ -13,7 +10,6 @@ using DarkTonic.MasterAudio;
  * + UIプレハブのデータ
  * ------------------------------------------ */
 namespace DALMEVIA.UI {
-    using QR;
     public partial class UIData {
         public string name = "";
         public string spriteName = "";
@@ -22,6 +18,9 @@ namespace DALMEVIA.UI {
         public Vector2 anchorMin = new Vector2(0.5f, 0.5f);
         public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
         public Vector2 pivot = new Vector2(0.5f, 0.5f);
+        public Vector3 pos = new Vector3();
+        public Vector3 rota = new Vector3();
+        public Vector3 scale = Vector3.one;
         public Sprite sprite = null;
         public bool imageLoad = false;
 

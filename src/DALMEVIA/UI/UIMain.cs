@@ -40,8 +40,8 @@ namespace DALMEVIA.UI
 
         private JSONObject json;
         
-        private Dictionary<string, UIData> images;
-        private Dictionary<string, Sprite> imageList;
+        private Dictionary<string, UIData> images = new Dictionary<string, UIData>();
+        private Dictionary<string, Sprite> imageList = new Dictionary<string, Sprite>();
         /// <summary>
         /// 获取图片
         /// </summary>

@@ -2,7 +2,6 @@ namespace OBRORIO.NetWork
 {
     using Assets.MessageLib;
 
-    using Assets.NetService.NetObject;
 
     using OBRORIO.NetWork;
 

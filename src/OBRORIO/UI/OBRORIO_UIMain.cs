@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using OBRORIO.Kit;
 using static OBRORIO.OBRORIO_Kit;
 using DALMEVIA.Jurisdiction;
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Valve.VR.InteractionSystem;
-using IELEX;
 using OBRORIO.Effect;
 using UnityEngine.SceneManagement;
 
