@@ -14,7 +14,7 @@ public class BaiDu_JuDaoListener : MonoBehaviour {
 	}
 	
 	private void Update () {
-		if (CameraMain_S.IsVr) {
+		if (CameraMain_S.IsVR) {
 			vrxPause.Text = "轻触左键返回";
 			return;
 		}

@@ -194,4 +194,86 @@ public static partial class ChemKernel
 			}
 		}
 	}
+	/// <summary>
+	/// 逻辑导管：一根导管（名称以导管前缀开头）的两端是 linkByPropertys[0] 与 [1]（LinkNO 1、2）。
+	/// 从还未用过的导管出发（logicDaoGuan 为 null）新建一条逻辑导管，两端先是这根导管的两端，
+	/// 再分别沿导管之间的连接向外延伸（linkNO 为要延伸的那一端）：某端接着另一根导管时，
+	/// 逻辑导管的这一端换成那根导管的另一端。用过的导管 intDates[0] 记为 1。
+	/// </summary>
+	[MethodImpl(MethodImplOptions.NoInlining)]
+	static void CreatLogicDaoGuan(LabObject daoGuan, ChemCommon.LogicDaoGuan logicDaoGuan, int linkNO)
+	{
+		daoGuan.intDates[0] = 1;
+		if (logicDaoGuan == null)
+		{
+			logicDaoGuan = new ChemCommon.LogicDaoGuan();
+			logicDaoGuan.daoGuan1 = daoGuan;
+			logicDaoGuan.daoGuan1LinkNO = 1;
+			logicDaoGuan.daoGuan2 = daoGuan;
+			logicDaoGuan.daoGuan2LinkNO = 2;
+			ChemCommon.logicDaoGuans.Add(logicDaoGuan);
+			CreatLogicDaoGuan(daoGuan, logicDaoGuan, 1);
+			CreatLogicDaoGuan(daoGuan, logicDaoGuan, 2);
+			return;
+		}
+
+		int endLinkNO = linkNO == 1 ? logicDaoGuan.daoGuan1LinkNO : logicDaoGuan.daoGuan2LinkNO;
+		string endName = daoGuan.linkByPropertys[endLinkNO - 1].linkNameSW;
+		LabObject next = null;
+		string nextName = null;
+		// 这一端连着的导管：本导管连向对方（LinkedTo），或对方连向本导管（LinkedBy）
+		foreach (Lab3D.LinkedTo linkedTo in daoGuan.linkedTos)
+		{
+			if (linkedTo.linkToProperty != null && linkedTo.linkToProperty.linkNameSW == endName)
+			{
+				next = Lab3D.FindLabObjectByGuid(linkedTo.guid);
+				nextName = linkedTo.linkNameSW;
+				if (next != null
+					&& next.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(35292))
+					&& next.intDates[0] != 1
+					&& next.linkByPropertys.Count > 1)
+				{
+					break;
+				}
+				next = null;
+			}
+		}
+		if (next == null)
+		{
+			foreach (Lab3D.LinkedBy linkedBy in daoGuan.linkedBys)
+			{
+				if (linkedBy.linkNameSW == endName)
+				{
+					next = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
+					nextName = linkedBy.linkByNameSW;
+					if (next != null
+						&& next.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(35292))
+						&& next.intDates[0] != 1
+						&& next.linkByPropertys.Count > 1)
+					{
+						break;
+					}
+					next = null;
+				}
+			}
+		}
+		if (next == null)
+		{
+			return;
+		}
+
+		// 进入对方导管的那一端，逻辑导管的这一端是对方的另一端
+		int nextLinkNO = next.linkByPropertys.Count > 1 && next.linkByPropertys[1].linkNameSW == nextName ? 2 : 1;
+		if (linkNO == 1)
+		{
+			logicDaoGuan.daoGuan1 = next;
+			logicDaoGuan.daoGuan1LinkNO = 3 - nextLinkNO;
+		}
+		else
+		{
+			logicDaoGuan.daoGuan2 = next;
+			logicDaoGuan.daoGuan2LinkNO = 3 - nextLinkNO;
+		}
+		CreatLogicDaoGuan(next, logicDaoGuan, linkNO);
+	}
 }

@@ -34,6 +34,21 @@ public class ChemYP
 
     public string a_rongjiedu;//水
     public float d_rongjiedu;
+
+    // 颗粒状固体的物态
+    public static string XIAN_KE_LI = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(27268);
+
+    // 按符号加入容器时用的名称
+    public string fenzi1name
+    {
+        get { return symbol; }
+    }
+
+    // 吸取液体（LabRongQi.SendYaoPin 的液体传送类型）
+    public static class HUECUI
+    {
+        public static string fenzi2name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32346);
+    }
     /// <summary>
     /// Writes every field in one fixed order: int and float as 4 bytes each, strings with a length
     /// prefix. Load must read back in exactly this order and with the same types. Any new field has

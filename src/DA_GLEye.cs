@@ -9,8 +9,8 @@ using System;
 public class DA_GLEye : MonoBehaviour
 {
     public static DA_GLEye ins;
-    readonly float closeColorA;
-    readonly List<System.Action> eye;
+    readonly float closeColorA = 0.9f;
+    readonly List<System.Action> eye = new List<System.Action>();
     readonly float openColorA;
     bool blackUpdate;
     float colorA;

@@ -2,6 +2,8 @@ using UnityEngine;
 
 internal partial class FCSYPPanelMove : MonoBehaviour 
 {
+	Vector3 relativePos;
+
 	#region [LateUpdate 每一帧之后更新控制面板]
 	void LateUpdate()
 	{

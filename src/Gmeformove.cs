@@ -24,6 +24,13 @@ public partial class Gmeformove : MonoBehaviour
 
     private static int BeiShu = 4;
 
+    private static List<Vector3> bujianpos;
+
+    private static Vector3 jjgai, jjxin, jjdt;
+
+    private static Vector3 youmapos, biaochipos, panleftpos, panrightpos, panjialeftpos, panjiarightpos,
+        hengliangpos, fendupanpos, zhizhenpos, dizuopos, luomuleftpos, luomurightpos;
+
     static Gmeformove()
     {
         bujianpos = new List<Vector3>();

@@ -35,6 +35,10 @@ public partial class JD_VR_Ctr : MonoBehaviour
   
     //控制移动
     private float fTranslateSpeed, fTranslateSpeedOld;
+    //抓取时物体在手柄下的局部位置
+    private Vector3 localPosition;
+    //初始位置
+    private Vector3 pos0;
     private int iTouChIntOld;
    
 
@@ -51,6 +55,8 @@ public partial class JD_VR_Ctr : MonoBehaviour
     private float hitTime = 0;
     //总时间
     private float arcDuration = 0;
+    //初始速度向量
+    private Vector3 arcSpeed;
 
     //时间偏移
     private float arcTimeOffset = 0f;

@@ -4,6 +4,7 @@ public partial class JiQiPingPos : MonoBehaviour
 {
 	public GameObject JiQiPing;
 	private LabObjectChem Labobj;
+	private Vector3 _my;
 	// Use this for initialization
 	void Start ()
 	{

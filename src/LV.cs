@@ -14,6 +14,8 @@ public partial class LV : MonoBehaviour
     float _hieght;
     Mesh mesh;
     Mesh meshStart;
+    Vector3[] vertices;
+    Vector3[] VerticesStart;
     int startNum;
 
 

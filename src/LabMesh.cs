@@ -73,7 +73,7 @@ public static class LabMesh
 
     /// <summary>
     /// 粉末状固体：从容器底部（轮廓第一行）堆到 fInitHeight 高，侧面贴着容器内壁，顶面是中间略高的堆，
-    /// 高出量为 gutiNaiReRongjieXiShu * SQXb2，表面起伏取自 Lab3D.randomValue（从 randomIndex 起）。
+    /// 高出量为 gutiNaiReRongjieXiShu * SQXb2，表面起伏（幅度 gutiNaiReRongjieXiShu）由 randomIndex 决定。
     /// </summary>
     public static void CreatSolidMesh(ref Mesh mesh, int HRCount, float[,] HRStep, float fInitHeight, float degStep, float gutiNaiReRongjieXiShu, int randomIndex, bool isAroud, bool isTop, bool isBottom, float SQXb2)
     {
@@ -181,7 +181,7 @@ public static class LabMesh
     static void BuildPile(List<Vector3> verts, int HRCount, float[,] HRStep, float height, float degStep, float xiShu, int randomIndex, bool isAroud, bool isTop, bool isBottom, float SQXb2, float fromDeg, float toDeg, float xOffset)
     {
         float baseY = HRStep[0, 0];
-        int seg = Mathf.Max(1, Mathf.CeilToInt((toDeg - fromDeg) / Mathf.Max(degStep, 0.5f)));
+        int seg = Mathf.Max(1, (int)System.Math.Ceiling((toDeg - fromDeg) / Mathf.Max(degStep, 0.5f)));
         bool full = toDeg - fromDeg >= 359.999f;
         // 侧面用到的高度：底部、轮廓中低于 height 的各行、height
         List<float> hs = new List<float>();
@@ -273,8 +273,9 @@ public static class LabMesh
         float bump = 0f;
         if (k > 0)
         {
-            int idx = Mathf.Abs(randomIndex + k * seg + j) % Lab3D.randomValue.Length;
-            bump = (Lab3D.randomValue[idx] - 0.5f) * xiShu * t;
+            // 起伏按 randomIndex 与顶点序号取一个 0..1 的伪随机数，同一个 randomIndex 得到同样的表面
+            float h = Mathf.Sin((randomIndex + k * seg + j) * 12.9898f) * 43758.547f;
+            bump = (h - Mathf.Floor(h) - 0.5f) * xiShu * t;
         }
         return Polar(r, height + rise + bump, angle);
     }

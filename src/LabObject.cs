@@ -81,6 +81,27 @@ public partial class LabObject
     public Vector3 centerOfMass;
     public Vector3 textPosition;        // 三维文本位置
     public List<Vector3> vector3Dates;
+    public Vector3 limitMinScale;
+
+    // 连接类型；"(Strong3)" 为 Lab3D.AddTCBoxA 加在桌面上的连接（只对齐 z）
+    public const string strNone = "(Strong3)";
+    public const string LINKTYPE_WS = "(Strong3)";
+    public const string LINKTYPE_RIGID1 = "(Strong3)";
+    public const string LINKTYPE_RIGID2 = "Rigid2";
+    public const string LINKTYPE_SC = "SC";
+    // 连接点名称：任意
+    public const string LINKNAMESW_ALL = "ALL";
+    // 对象类型
+    public const string TYPE_ZQ = "ZQ";
+    public const string NAME_TYPE_TCBoxA = "_TCBoxA";
+    // 三维文本的父对象名
+    public const string Texts = "Texts";
+
+    // 鼠标操作状态（Lab3D.mouseState 的取值）
+    public enum CtrlState
+    {
+        mouseDown = 1
+    }
 
     /// <summary>
     /// 限制类型：0 不限制，1 固定为最小值，2 限制在最小值与最大值之间（见 Lab3D.FixPosition）

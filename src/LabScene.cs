@@ -83,6 +83,18 @@ public partial class LabScene
 
 	public Vector2 blackPosition;
 
+	/// <summary>
+	/// The names are written by Save, which cannot write a null string, so a new scene starts with
+	/// empty ones.
+	/// </summary>
+	public LabScene()
+	{
+		name = "";
+		instruction = "";
+		sType = "";
+		desktopName = "";
+	}
+
 	// 相机 1、2 的初始位置与注视点，相机 1 当前注视点、聚焦位置与移动范围
 	public Vector3 initCameraPosition1;
 

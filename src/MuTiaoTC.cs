@@ -40,6 +40,8 @@ public partial class MuTiaoTC : MonoBehaviour {
 
     private RaycastHit hit;
 
+    private Vector3 _offset;//木条根部相对火星的偏移
+
     // Use this for initialization
     [MethodImpl(MethodImplOptions.NoInlining)]
 	void Start () {

@@ -13,6 +13,8 @@ public partial class MuTiaoTCControl : MonoBehaviour
 
     bool _TcControler = false;
 
+    Vector3 _offset;
+
     // Start is called before the first frame update
 
     void Start()

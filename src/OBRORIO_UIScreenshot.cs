@@ -71,7 +71,7 @@ public class OBRORIO_UIScreenshot : MonoBehaviour
             {
                 gameObject.SetActive(false);
                 IsRun = false;
-            }, OBRORIO.TimeType.Normal);
+            }, OBRORIO.Effect.OBRORIO_Typewriter.TimeModeType.Normal);
     }
 
     public void OnDestroy()

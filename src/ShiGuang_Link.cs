@@ -39,6 +39,9 @@ public partial class ShiGuang_Link : MonoBehaviour
 
     float halfR;
 
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
+
     float startTimeZD;
 
     #region 单个持续振动相关

@@ -48,6 +48,9 @@ public partial class ShowLine : MonoBehaviour
     public static GameObject VRKeyBoard;
     public static Transform KeyBoardTra;
 
+    public static Vector3 VRcontroller_pos;
+    public static Vector3 VRcontroller_Lastpos;
+    public static Vector3 VRcontroller_dir;
     public static Quaternion VRcontroller_rot;
     public static GameObject RayOrigin;
     public static GameObject VRcontroller_obj;
@@ -65,6 +68,7 @@ public partial class ShowLine : MonoBehaviour
     public static int Sliding_Dir;
     public static int Move_State;
     public static float Move_Angle;
+    public static Vector3 Move_Dir;
     /* Action Setting End */
 
     /* hit or using obj setting Start */
@@ -76,6 +80,9 @@ public partial class ShowLine : MonoBehaviour
     public static bool IsTriggerStay;
     public static bool IsTriggerEnter;
     public static bool IsTriggerExit;
+    public static Vector3 relativeVector3;
+    public static Vector3 RayCastPoint;
+    public static Vector3 oldPositionUsedByMove;
     /* hit or using obj setting End */
 
     public static int CtrModel;
@@ -91,8 +98,10 @@ public partial class ShowLine : MonoBehaviour
 
     public static GameObject UIHit_Sign;
     public static GameObject UIHitObj;
+    public static Vector3 UIPoint;
 
     public static bool Droping;
+    public static Vector3 Drop_point;
 
     public static bool DeBugging;
     public static GameObject JL;

@@ -26,6 +26,10 @@ public partial class WorldCanvasRaycast : BaseRaycaster
 
     Vector2 m_lastPosition;
 
+    private List<TGraphicRaycastResult> m_RaycastResults = new List<TGraphicRaycastResult>();
+
+    private static List<TGraphicRaycastResult> s_SortedGraphices;
+
     [SerializeField]
     protected LayerMask m_BlockingMask;
 

@@ -10,6 +10,7 @@ public partial class XiKouPingPos : MonoBehaviour
     // ==============   按照 组件 声明好组件（变量）下同
     public GameObject       JiQiPing1;
     public GameObject       JiQiPing2;
+    private Vector3         _my;
     //==============
     
     /// <summary>

@@ -5,6 +5,8 @@ using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 public partial class _RS_TieSi_HC_S : MonoBehaviour
 {
 	private Mesh mesh;
+	private Vector3[] vertices;
+	private Vector3[] verticesReset;
 
 	public GameObject gmeIn;
 

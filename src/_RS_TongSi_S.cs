@@ -4,6 +4,7 @@ using UnityEngine;
 public partial class _RS_TongSi_S : MonoBehaviour
 {
     private Mesh mesh;//网孔器
+    private Vector3[] vertices;
     public GameObject gmeShapeTongsi;//将延生出来的形状附载到此对象上
     public GameObject gmePS;
     public GameObject gmeFlare;

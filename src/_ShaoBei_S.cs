@@ -33,6 +33,8 @@ public partial class _ShaoBei_S : MonoBehaviour
     private GameObject gmeShake;
     private float startTimeZD;
     private bool isShaking;
+    private Vector3 backupPosition;
+    private Vector3 backupeulerAngles;
 
 
     void Awake()

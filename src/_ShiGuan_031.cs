@@ -18,6 +18,8 @@ public partial class _ShiGuan_031 : MonoBehaviour
     private float fml, halfR;
     private float startTimeZD;
     private bool isShaking;
+    private Vector3 backupPosition;
+    private Vector3 backupeulerAngles;
 
     void Awake()
     {

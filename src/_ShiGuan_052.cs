@@ -28,6 +28,8 @@ public partial class _ShiGuan_052 : MonoBehaviour
     private float halfR;
     private float startTimeZD;
     private bool isShaking;
+    private Vector3 backupPosition;
+    private Vector3 backupeulerAngles;
     private int intNum = 0;
 
 	// Awake is called when the script instance is being loaded.

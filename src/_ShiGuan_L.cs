@@ -46,6 +46,8 @@ public partial class _ShiGuan_L : MonoBehaviour
 	private float startTimeZD;
 
 	private bool isShaking;
+	private Vector3 backupPosition;
+	private Vector3 backupeulerAngles;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()

@@ -42,6 +42,8 @@ public partial class _ShiGuan_S : MonoBehaviour {
     private float halfR;
     private float startTimeZD;
     private bool isShaking=false;
+    private Vector3 backupPosition;
+    private Vector3 backupeulerAngles;
 
     private Rigidbody tmpRigidbody;
 

@@ -37,6 +37,8 @@ public partial class _ShiGuan_S057 : MonoBehaviour {
     float startTimeZD = 0;
 
     bool isShaking = false;
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
     public bool isNeedLayer = false;
     public bool isRuHua = false;
 

@@ -30,6 +30,8 @@ public partial class _ShiGuan_T : MonoBehaviour           //集气管T型
 	float halfR; //罩体的半径
 	float startTimeZD;
 	bool isShaking = false;
+	Vector3 backupPosition;
+	Vector3 backupeulerAngles;
 
 	//
 	//初始设置，在场景脚本中也需调用Awake()进行初始化

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Runtime.CompilerServices;
+using System.Collections.Generic;
 public partial class _ShiGuan_TC : MonoBehaviour
 {
     Camera _camera;
@@ -20,6 +21,13 @@ public partial class _ShiGuan_TC : MonoBehaviour
     bool _tc = false;//玻璃管是否已脱离支架
     public bool _InZhiJia;
     RaycastHit hit;
+    Vector3 _hit;
+    Vector3 _my;//玻璃管所在连接点
+    Vector3 _oldMousePosition;
+    Vector3 _chaMousePosition;
+    Vector3 _old;
+    Vector3 _cha;
+    List<Vector3> LinkByCenter = new List<Vector3>();//支架上各连接点坐标
     // Use this for initialization
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Start()

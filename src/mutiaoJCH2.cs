@@ -30,6 +30,10 @@ public partial class mutiaoJCH2 : MonoBehaviour
     float startTimeZD;
     bool isShaking;
 
+    Vector3 OldPos;
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
+
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake()
     {

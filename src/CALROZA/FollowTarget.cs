@@ -9,6 +9,7 @@ namespace CALROZA {
         public float speed;
         /// <summary>対象からの距離</summary>
         public float distance;
+        Vector3 velocity;
 
         /// <summary>
         /// When no target is set, OBRORIO.OBRORIO_OBRORIO.L_MainCamera's transform is used and stays assigned

@@ -11,6 +11,29 @@ namespace OBRORIO
     public class OBRORIO_Data
     {
         private JSONObject Data;
+
+        /// <summary>
+        /// Starts with an empty tree, so the setters have something to write into.
+        /// </summary>
+        public OBRORIO_Data()
+        {
+            Data = new JSONObject();
+        }
+        /// <summary>
+        /// Wraps the given tree as it is (a received message's parameter); null gives a wrapper
+        /// with no tree.
+        /// </summary>
+        public OBRORIO_Data(JSONObject _data)
+        {
+            Data = _data;
+        }
+        /// <summary>
+        /// An empty tree holding _data under _name.
+        /// </summary>
+        public OBRORIO_Data(string _name, OBRORIO_Data _data) : this()
+        {
+            SetData(_name, _data);
+        }
         /// <summary>
         /// Returns -1 when no tree is attached, so a caller can tell "no tree" apart from an empty
         /// tree, which gives 0.

@@ -12,6 +12,8 @@ namespace OBRORIO
     /// </summary>
     public class OBRORIO_Path
     {
+        //脚本信息: its Namespace prefixes the names of the scene menu objects
+        public static System.Type CSharp_Info = typeof(OBRORIO_Path);
         //总路径
         public static string OBRORIO_Resources = "Assets/OBRORIO_Resources/";
         //--------------------------------------------------------
@@ -37,6 +39,9 @@ namespace OBRORIO
         public static string UI_Base = R_Prefabs + "BaseCanvas/BaseCanvas";
         //监控开关
         public static string UI_MonitorToggle = UI_Base + "/UI_MonitorToggle";
+        //语音标题文本与遮罩
+        public static string UI_UserVoice_TitleTextT = UI_Base + "/UI_UserVoice/TitleTextT";
+        public static string UI_UserVoice_TitleTextM = UI_Base + "/UI_UserVoice/TitleTextM";
         //客户端设备
         public static string UI_Clients = UI_Base + "/UI_Clients";
         //用于底部项目投影

@@ -13,7 +13,7 @@ namespace OBRORIO
     [AddComponentMenu("OBRORIO/Tools/OBRORIO_TimerEvent")]
     public class OBRORIO_TimerEvent : MonoBehaviour
     {
-        public TimeType TimeMode;
+        public OBRORIO.Effect.OBRORIO_Typewriter.TimeModeType TimeMode;
         public bool AutoReStart;
         public bool IsRun;
         [Tooltip("等待指定时间后触发事件(单位:秒)")]

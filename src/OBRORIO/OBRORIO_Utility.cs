@@ -561,6 +561,20 @@ namespace OBRORIO
             Server,
             Client,
             PlayerMode,
+            /// <summary>
+            /// Older name of the teacher's role (the PC that uses the ordinary UI); the same value
+            /// as Server.
+            /// </summary>
+            General = Server,
+        }
+
+        /// <summary>
+        /// Older names of roles for the item events: OnCanvasClick is the teacher's role, where
+        /// the gaze ray raises item events while a student is monitored.
+        /// </summary>
+        public static class LiberyUseType
+        {
+            public const UserType OnCanvasClick = UserType.Server;
         }
 
         /// <summary>

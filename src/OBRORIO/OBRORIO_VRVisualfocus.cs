@@ -85,6 +85,7 @@ namespace OBRORIO
         }
 
         private Quaternion originalRotation;
+        private Vector3 originalScale;
 
         public GameObject VRVisualfocus
         {
@@ -204,7 +205,7 @@ namespace OBRORIO
         {
             // Initialization waits until the manager reports it has finished, polled on unscaled
             // time so it still runs while the time scale is zero.
-            OBRORIO_Kit.DelayedInvoke(this, () => OBRORIO_Manager.IsInitFinish, OnInit,TimeType.Unscaled);
+            OBRORIO_Kit.DelayedInvoke(this, () => OBRORIO_Manager.IsInitFinish, OnInit,OBRORIO.Effect.OBRORIO_Typewriter.TimeModeType.Unscaled);
         }
 
         private void RayEnter()

@@ -69,11 +69,11 @@ namespace Baidu.VR
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void Report(int status)
 		{
-			Baidu.VR.LitJson.JsonData jsonData = new Baidu.VR.LitJson.JsonData();
-			jsonData["status"] = (Baidu.VR.LitJson.JsonData)"report";
-			jsonData["lessonName"] = (Baidu.VR.LitJson.JsonData)Singleton2<SocketClient>.Instance.lessonName;
-			jsonData["sceneName"] = (Baidu.VR.LitJson.JsonData)Singleton2<SceneSwitch>.Instance.GetCurSceneName();
-			jsonData["params"] = (Baidu.VR.LitJson.JsonData)status;
+			LitJson.JsonData jsonData = new LitJson.JsonData();
+			jsonData["status"] = (LitJson.JsonData)"report";
+			jsonData["lessonName"] = (LitJson.JsonData)Singleton2<SocketClient>.Instance.lessonName;
+			jsonData["sceneName"] = (LitJson.JsonData)Singleton2<SceneSwitch>.Instance.GetCurSceneName();
+			jsonData["params"] = (LitJson.JsonData)status;
 			string deviceDataType = jsonData.ToJson();
 			Singleton<SocketClientSingleton>.Instance.reportStatus(deviceDataType);
 		}

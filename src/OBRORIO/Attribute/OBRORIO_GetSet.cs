@@ -5,9 +5,10 @@ using UnityEngine;
 namespace OBRORIO.Attribute
 {
     /// <summary>
-    /// Marks a property for inspector get and set access; several may be stacked.
+    /// Marks a serialized field whose inspector edits go through the named property; several may
+    /// be stacked.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Property, Inherited = true, AllowMultiple = true)]
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = true)]
     public class OBRORIO_GetSet : OBRORIO_Attribute
     {
         public OBRORIO_GetSet(string propertyName)

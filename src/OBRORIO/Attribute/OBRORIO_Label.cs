@@ -3,9 +3,14 @@ using OBRORIO.EditorSpace;
 
 namespace OBRORIO.Attribute
 {
-    [AttributeUsage(AttributeTargets.Property, Inherited = true, AllowMultiple = false)]
+    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public class OBRORIO_Label : OBRORIO_Attribute
     {
+        /// <summary>
+        /// Hides the field in the inspector.
+        /// </summary>
+        public bool IsHide { get; set; }
+
         /// <summary>
         /// Optional label text, shown in edit mode, play mode, or both.
         /// </summary>

@@ -58,6 +58,9 @@ namespace OBRORIO.NetWork
         private float Timer = 0f;
         /// <summary> 是否远离传感器设备了 </summary>
         private bool IsSensorFar = false;
+        /// <summary> 远离传感器时保存的相机位置与角度 </summary>
+        private Vector3 SavePos;
+        private Vector3 SaveEule;
 
         /// <summary> 输入数据 </summary>
         private InputEventType CurrentInputData;

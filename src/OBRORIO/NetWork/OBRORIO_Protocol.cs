@@ -38,6 +38,10 @@ namespace OBRORIO.NetWork
 
         public const string STC_Call_LoadScene = "STC_Call_LoadScene"; //服务端调用加载场景
 
+        public const string Sync = "Sync"; //同步
+        public const string Photo = "Photo"; //截图
+        public const string P_设备登陆_ = "P_设备登陆_"; //旧版设备登陆
+
 
         /// <summary>
         /// Field keys for login and client identity, matched by value on both ends.

@@ -133,6 +133,18 @@ namespace OBRORIO.NetWork
         }
 
         /// <summary>
+        /// A copy of a server state received by a client; null leaves every field at its default.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public OBRORIO_ServerInfo(OBRORIO_Data _data)
+        {
+            if (_data != null)
+            {
+                Data = _data;
+            }
+        }
+
+        /// <summary>
         /// Each read builds a new snapshot; the monitored MAC is written only while monitoring is
         /// on, so a receiver sees no Sync_CurMMac key once monitoring stops.
         /// </summary>

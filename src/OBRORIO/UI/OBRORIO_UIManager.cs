@@ -358,8 +358,8 @@ namespace OBRORIO.UI
         /// 设置标题提示面板
         /// </summary>
         /// <param name="_active">是否启用</param>
-        /// <param name="_info">提示信息</param>
-        public void SetTitle_Prompt(bool _active, string _info)
+        /// <param name="_info">提示信息; none gives an empty prompt</param>
+        public void SetTitle_Prompt(bool _active, string _info = "")
         {
             // The direct cast throws if a panel with this name is not a OBRORIO_UIMain; a missing
             // panel gives null and the call is skipped.

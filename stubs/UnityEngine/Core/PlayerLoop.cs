@@ -51,6 +51,7 @@ namespace UnityEngine.StandIn
                 World.Broadcast(m => m.LateUpdate);
                 Scheduler.Resume(Scheduler.Phase.EndOfFrame);
                 World.ProcessPendingDestroy();
+                InputState.EndFrame();
 
                 if (s_QuitRequested && !s_QuitSent)
                 {
@@ -78,6 +79,7 @@ namespace UnityEngine.StandIn
             PlayerPrefs.DeleteAll();
             Resources.Reset();
             SceneManager.Reset();
+            InputState.Reset();
             s_QuitRequested = s_QuitSent = false;
         }
 

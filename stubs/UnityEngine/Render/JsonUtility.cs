@@ -25,7 +25,7 @@ namespace UnityEngine
         }
 
         public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
-        public static object FromJson(string json, Type type)
+        static object FromJson(string json, Type type)
         {
             if (string.IsNullOrWhiteSpace(json)) return null;
             if (type == null) throw new ArgumentNullException(nameof(type));
@@ -148,7 +148,7 @@ namespace UnityEngine
             if (double.IsNaN(d)) return "NaN";
             if (double.IsPositiveInfinity(d)) return "Infinity";
             if (double.IsNegativeInfinity(d)) return "-Infinity";
-            return s;
+            return s.IndexOfAny(new[] { '.', 'E', 'e' }) < 0 ? s + ".0" : s;   // Unity writes 2.0, not 2
         }
 
         static void WriteString(StringBuilder sb, string s)

@@ -1,6 +1,5 @@
 // Stands in for the Unity engine: Material and Shader; a material keeps its property values in dictionaries and draws nothing.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -43,14 +42,12 @@ namespace UnityEngine
         public Color GetColor(string name) { Color c; return m_Colors.TryGetValue(name, out c) ? c : (name == "_Color" ? Color.white : new Color(0f, 0f, 0f, 0f)); }
         public void SetFloat(string name, float value) { m_Floats[name] = value; }
         public float GetFloat(string name) { float f; return m_Floats.TryGetValue(name, out f) ? f : 0f; }
-        public void SetInt(string name, int value) { m_Floats[name] = value; }
-        public int GetInt(string name) { return (int)GetFloat(name); }
         public void SetTexture(string name, Texture value) { m_Textures[name] = value; }
         public Texture GetTexture(string name) { Texture t; return m_Textures.TryGetValue(name, out t) ? t : null; }
         public void SetTextureOffset(string name, Vector2 value) { m_Offsets[name] = value; }
-        public Vector2 GetTextureOffset(string name) { Vector2 v; return m_Offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
+        Vector2 GetTextureOffset(string name) { Vector2 v; return m_Offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
         public void SetTextureScale(string name, Vector2 value) { m_Scales[name] = value; }
-        public Vector2 GetTextureScale(string name) { Vector2 v; return m_Scales.TryGetValue(name, out v) ? v : Vector2.one; }
+        Vector2 GetTextureScale(string name) { Vector2 v; return m_Scales.TryGetValue(name, out v) ? v : Vector2.one; }
 
         public void CopyPropertiesFromMaterial(Material mat)
         {
@@ -60,13 +57,6 @@ namespace UnityEngine
             foreach (var kv in mat.m_Textures) m_Textures[kv.Key] = kv.Value;
             foreach (var kv in mat.m_Offsets) m_Offsets[kv.Key] = kv.Value;
             foreach (var kv in mat.m_Scales) m_Scales[kv.Key] = kv.Value;
-        }
-
-        // colours and floats interpolated between start and end, as Unity does
-        public void Lerp(Material start, Material end, float t)
-        {
-            foreach (var k in start.m_Colors.Keys.Union(end.m_Colors.Keys).ToList()) m_Colors[k] = Color.Lerp(start.GetColor(k), end.GetColor(k), t);
-            foreach (var k in start.m_Floats.Keys.Union(end.m_Floats.Keys).ToList()) m_Floats[k] = Mathf.Lerp(start.GetFloat(k), end.GetFloat(k), t);
         }
     }
 }

@@ -12,14 +12,6 @@ namespace UnityEngine
 
         public Mesh() { name = ""; }
 
-        internal Mesh Copy(string newName)
-        {
-            var m = new Mesh { name = newName };
-            m.m_Vertices = (Vector3[])m_Vertices.Clone(); m.m_Normals = (Vector3[])m_Normals.Clone(); m.m_Uv = (Vector2[])m_Uv.Clone();
-            m.m_Colors = (Color[])m_Colors.Clone(); m.m_Triangles = (int[])m_Triangles.Clone(); m.bounds = bounds;
-            return m;
-        }
-
         static T[] Copy<T>(T[] a) { return a == null ? new T[0] : (T[])a.Clone(); }
 
         public Vector3[] vertices { get { return Copy(m_Vertices); } set { m_Vertices = Copy(value); } }
@@ -53,7 +45,7 @@ namespace UnityEngine
             bounds = BoundsOf(m_Vertices);
         }
 
-        internal static Bounds BoundsOf(Vector3[] points)
+        static Bounds BoundsOf(Vector3[] points)
         {
             Vector3 min = points[0], max = points[0];
             foreach (Vector3 v in points)

@@ -5,19 +5,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ParticleSystemCurveMode { Constant = 0, Curve = 1, TwoCurves = 2, TwoConstants = 3 }
     public enum ParticleSystemEmissionType { Time = 0, Distance = 1 }
-    public enum ParticleSystemRenderMode { Billboard = 0, Stretch = 1, HorizontalBillboard = 2, VerticalBillboard = 3, Mesh = 4, None = 5 }
 
     public sealed class ParticleSystem : Component
     {
         public struct MinMaxCurve
         {
-            public ParticleSystemCurveMode mode;
-            public float constantMin, constantMax;
-            public MinMaxCurve(float constant) { mode = ParticleSystemCurveMode.Constant; constantMin = constantMax = constant; }
-            public MinMaxCurve(float min, float max) { mode = ParticleSystemCurveMode.TwoConstants; constantMin = min; constantMax = max; }
-            public float constant { get { return constantMax; } set { constantMax = value; } }
+            internal float m_Min, m_Max;
+            public MinMaxCurve(float constant) { m_Min = m_Max = constant; }
+            public MinMaxCurve(float min, float max) { m_Min = min; m_Max = max; }
             public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
         }
 
@@ -26,7 +22,6 @@ namespace UnityEngine
             public Vector3 position { get; set; }
             public Vector3 velocity { get; set; }
             public float remainingLifetime { get; set; }
-            public float startLifetime { get; set; }
             public float startSize { get; set; }
             public Color32 startColor { get; set; }
             // nothing changes a particle over its life, so its current size is its start size
@@ -40,6 +35,7 @@ namespace UnityEngine
             public Color32 startColor { get { return m_Color; } set { m_Color = value; m_ColorSet = true; } }
         }
 
+        // modules are views of their system, as in Unity: setting a property on a copy changes the system
         public struct MainModule
         {
             readonly ParticleSystem m_PS;
@@ -55,8 +51,8 @@ namespace UnityEngine
             public bool enabled { get { return m_PS.m_EmissionEnabled; } set { m_PS.m_EmissionEnabled = value; } }
             public MinMaxCurve rateOverTime { get { return m_PS.m_RateOverTime; } set { m_PS.m_RateOverTime = value; } }
             public MinMaxCurve rateOverDistance { get { return m_PS.m_RateOverDistance; } set { m_PS.m_RateOverDistance = value; } }
-            // the old single rate is the rate of the chosen emission type
             public ParticleSystemEmissionType type { get { return m_PS.m_EmissionType; } set { m_PS.m_EmissionType = value; } }
+            // the old single rate is the rate of the chosen emission type
             public MinMaxCurve rate
             {
                 get { return type == ParticleSystemEmissionType.Time ? rateOverTime : rateOverDistance; }
@@ -70,6 +66,7 @@ namespace UnityEngine
             internal ShapeModule(ParticleSystem ps) { m_PS = ps; }
             public float radius { get { return m_PS.m_ShapeRadius; } set { m_PS.m_ShapeRadius = value; } }
             public float angle { get { return m_PS.m_ShapeAngle; } set { m_PS.m_ShapeAngle = value; } }
+            public float length { get { return m_PS.m_ShapeLength; } set { m_PS.m_ShapeLength = value; } }
             public Mesh mesh { get { return m_PS.m_ShapeMesh; } set { m_PS.m_ShapeMesh = value; } }
         }
 
@@ -77,67 +74,54 @@ namespace UnityEngine
         {
             readonly ParticleSystem m_PS;
             internal VelocityOverLifetimeModule(ParticleSystem ps) { m_PS = ps; }
-            public MinMaxCurve x { get { return m_PS.m_VelX; } set { m_PS.m_VelX = value; } }
-            public MinMaxCurve y { get { return m_PS.m_VelY; } set { m_PS.m_VelY = value; } }
-            public MinMaxCurve z { get { return m_PS.m_VelZ; } set { m_PS.m_VelZ = value; } }
+            public MinMaxCurve z { get { return m_PS.m_VelocityZ; } set { m_PS.m_VelocityZ = value; } }
         }
 
-        MinMaxCurve m_StartSize = 1f, m_StartSpeed = 5f, m_RateOverTime = 10f, m_RateOverDistance = 0f, m_VelX, m_VelY, m_VelZ;
+        MinMaxCurve m_StartSize = 1f, m_StartSpeed = 5f, m_RateOverTime = 10f, m_RateOverDistance = 0f, m_VelocityZ;
         ParticleSystemEmissionType m_EmissionType;
         bool m_EmissionEnabled = true;
-        float m_ShapeRadius = 1f, m_ShapeAngle = 25f;
+        float m_ShapeRadius = 1f, m_ShapeAngle = 25f, m_ShapeLength = 5f;
         Mesh m_ShapeMesh;
         bool m_Playing, m_Paused;
-        readonly List<Particle> m_Particles = new List<Particle>();
+        List<Particle> m_Particles = new List<Particle>();
 
         public MainModule main { get { return new MainModule(this); } }
         public EmissionModule emission { get { return new EmissionModule(this); } }
         public ShapeModule shape { get { return new ShapeModule(this); } }
         public VelocityOverLifetimeModule velocityOverLifetime { get { return new VelocityOverLifetimeModule(this); } }
 
-        // the old per-system settings, kept alongside the modules
-        public float startSize { get { return m_StartSize.constant; } set { m_StartSize = value; } }
-        public float startSpeed { get { return m_StartSpeed.constant; } set { m_StartSpeed = value; } }
+        // the old per-system settings, shared with the modules
+        public float startSize { get { return m_StartSize.m_Max; } set { m_StartSize = value; } }
+        public float startSpeed { get { return m_StartSpeed.m_Max; } set { m_StartSpeed = value; } }
         public float startLifetime { get; set; } = 5f;
         public Color startColor { get; set; } = Color.white;
         public float gravityModifier { get; set; }
         public bool loop { get; set; } = true;
         public int maxParticles { get; set; } = 1000;
         public float playbackSpeed { get; set; } = 1f;
-        public float time { get; set; }
 
         public bool isPlaying { get { return m_Playing; } }
-        public bool isPaused { get { return m_Paused; } }
         public bool isStopped { get { return !m_Playing && !m_Paused; } }
         public int particleCount { get { return m_Particles.Count; } }
 
-        List<ParticleSystem> Systems(bool withChildren)
+        // Play, Stop, Pause and Clear act on the child systems too, as Unity's default withChildren = true does
+        List<ParticleSystem> WithChildren()
         {
-            var l = new List<ParticleSystem>();
-            if (withChildren) l.AddRange(GetComponentsInChildren<ParticleSystem>(true));
+            var l = new List<ParticleSystem>(GetComponentsInChildren<ParticleSystem>(true));
             if (!l.Contains(this)) l.Insert(0, this);
             return l;
         }
-
-        public void Play() { Play(true); }
-        public void Play(bool withChildren) { foreach (var ps in Systems(withChildren)) { ps.m_Playing = true; ps.m_Paused = false; } }
-        public void Stop() { Stop(true); }
-        public void Stop(bool withChildren) { foreach (var ps in Systems(withChildren)) { ps.m_Playing = false; ps.m_Paused = false; ps.time = 0f; } }
-        public void Pause() { Pause(true); }
-        public void Pause(bool withChildren) { foreach (var ps in Systems(withChildren)) if (ps.m_Playing) { ps.m_Playing = false; ps.m_Paused = true; } }
-        public void Clear() { Clear(true); }
-        public void Clear(bool withChildren) { foreach (var ps in Systems(withChildren)) ps.m_Particles.Clear(); }
+        public void Play() { foreach (var ps in WithChildren()) { ps.m_Playing = true; ps.m_Paused = false; } }
+        public void Stop() { foreach (var ps in WithChildren()) { ps.m_Playing = false; ps.m_Paused = false; } }
+        public void Pause() { foreach (var ps in WithChildren()) if (ps.m_Playing) { ps.m_Playing = false; ps.m_Paused = true; } }
+        public void Clear() { foreach (var ps in WithChildren()) ps.m_Particles.Clear(); }
 
         // emitted particles take the system's start values and sit at its origin
         public void Emit(int count) { Emit(new EmitParams(), count); }
         public void Emit(EmitParams emitParams, int count)
         {
             for (int i = 0; i < count && m_Particles.Count < maxParticles; i++)
-                m_Particles.Add(new Particle
-                {
-                    startSize = startSize, startLifetime = startLifetime, remainingLifetime = startLifetime,
-                    startColor = emitParams.m_ColorSet ? emitParams.startColor : (Color32)startColor
-                });
+                m_Particles.Add(new Particle { startSize = startSize, remainingLifetime = startLifetime, startColor = emitParams.m_ColorSet ? emitParams.startColor : (Color32)startColor });
         }
 
         public int GetParticles(Particle[] particles)
@@ -158,7 +142,6 @@ namespace UnityEngine
 
     public sealed class ParticleSystemRenderer : Renderer
     {
-        public ParticleSystemRenderMode renderMode { get; set; }
         public float lengthScale { get; set; } = 2f;
     }
 }

@@ -11,11 +11,10 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        static int s_Level = 5;
         public static int antiAliasing { get; set; }
         public static bool realtimeReflectionProbes { get; set; } = true;
-        public static int GetQualityLevel() { return s_Level; }
-        public static void SetQualityLevel(int index) { s_Level = index; }
+        // nothing is rendered, so no level changes anything
+        public static void SetQualityLevel(int index) { }
     }
 
     // no bundles exist
@@ -27,7 +26,7 @@ namespace UnityEngine
     // there is no Android: calls do nothing and give the default value
     public class AndroidJavaObject : IDisposable
     {
-        public AndroidJavaObject(string className, params object[] args) { }
+        internal AndroidJavaObject() { }
         public void Call(string methodName, params object[] args) { }
         public T Call<T>(string methodName, params object[] args) { return default(T); }
         public T GetStatic<T>(string fieldName) { return default(T); }
@@ -36,7 +35,7 @@ namespace UnityEngine
 
     public class AndroidJavaClass : AndroidJavaObject
     {
-        public AndroidJavaClass(string className) : base(className) { }
+        public AndroidJavaClass(string className) { }
     }
 }
 
@@ -58,14 +57,14 @@ namespace UnityEngine.XR
     public static class XRSettings
     {
         public static bool enabled { get; set; }
-        public static string loadedDeviceName { get; private set; } = "";
-        // no devices exist: the name is recorded as loaded
-        public static void LoadDeviceByName(string deviceName) { loadedDeviceName = deviceName ?? ""; }
+        // no devices exist to load
+        public static void LoadDeviceByName(string deviceName) { }
     }
 }
 
 namespace UnityEngine.Profiling
 {
+    // src only imports the namespace
     public static class Profiler
     {
         public static void BeginSample(string name) { }
@@ -75,11 +74,8 @@ namespace UnityEngine.Profiling
 
 namespace UnityEngine.AI
 {
-    // no navigation mesh exists; the agent only keeps where it is sent
-    public sealed class NavMeshAgent : Behaviour
-    {
-        public Vector3 destination { get; set; }
-    }
+    // src only imports the namespace; no navigation exists
+    public sealed class NavMeshAgent : Behaviour { }
 }
 
 namespace UnityEngine.Assertions
@@ -89,9 +85,9 @@ namespace UnityEngine.Assertions
         public AssertionException(string message, string userMessage) : base(userMessage == null ? message : message + "\n" + userMessage) { }
     }
 
+    // src only imports the namespace
     public static class Assert
     {
-        public static void IsTrue(bool condition) { IsTrue(condition, null); }
         public static void IsTrue(bool condition, string message) { if (!condition) throw new AssertionException("Value was False", message); }
     }
 }

@@ -1,7 +1,5 @@
 // Stands in for the Unity engine: cameras, the screen and displays. Nothing renders; the conversions between world,
 // screen and rays use a plain perspective (or orthographic) projection from the camera's transform and the screen size.
-using System;
-using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine

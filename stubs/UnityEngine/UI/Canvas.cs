@@ -1,5 +1,4 @@
 // Stands in for the Unity engine: Canvas, RenderMode and RectTransformUtility (namespace UnityEngine); nothing is drawn.
-using System;
 
 namespace UnityEngine
 {
@@ -11,25 +10,7 @@ namespace UnityEngine
         public Camera worldCamera { get; set; }
         public int sortingOrder { get; set; }
         public int sortingLayerID { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
-        public bool overrideSorting { get; set; }
         public float scaleFactor { get; set; } = 1f;
-        public float referencePixelsPerUnit { get; set; } = 100f;
-        public float planeDistance { get; set; } = 100f;
-        public int targetDisplay { get; set; }
-        public bool pixelPerfect { get; set; }
-        public bool isRootCanvas => transform.parent == null || transform.parent.GetComponentInParent<Canvas>() == null;
-        public Canvas rootCanvas
-        {
-            get
-            {
-                Canvas root = this;
-                for (var t = transform.parent; t != null; t = t.parent) { var c = t.GetComponent<Canvas>(); if (c != null) root = c; }
-                return root;
-            }
-        }
-        // Nothing is laid out or drawn, so there is nothing to bring up to date.
-        public static void ForceUpdateCanvases() { }
     }
 
     public sealed class RectTransformUtility
@@ -37,7 +18,7 @@ namespace UnityEngine
         RectTransformUtility() { }
 
         // With no camera (overlay canvas) the ray runs straight into the screen from 100 units in front.
-        public static Ray ScreenPointToRay(Camera cam, Vector2 screenPos)
+        static Ray ScreenPointToRay(Camera cam, Vector2 screenPos)
         {
             if (cam != null) return cam.ScreenPointToRay(screenPos);
             Vector3 pos = screenPos; pos.z -= 100f;
@@ -45,7 +26,7 @@ namespace UnityEngine
         }
 
         // Where the screen point's ray meets the rect's plane.
-        public static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
+        static bool ScreenPointToWorldPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector3 worldPoint)
         {
             worldPoint = Vector2.zero;
             var ray = ScreenPointToRay(cam, screenPoint);

@@ -21,65 +21,36 @@ namespace UnityEngine.EventSystems
     public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
     public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
 
-    public abstract class AbstractEventData
+    public class BaseEventData
     {
-        protected bool m_Used;
-        public virtual void Reset() { m_Used = false; }
-        public virtual void Use() { m_Used = true; }
-        public virtual bool used => m_Used;
-    }
-
-    public class BaseEventData : AbstractEventData
-    {
-        readonly EventSystem m_EventSystem;
-        public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-        public BaseInputModule currentInputModule => m_EventSystem != null ? m_EventSystem.currentInputModule : null;
-        public GameObject selectedObject
-        {
-            get => m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null;
-            set => m_EventSystem?.SetSelectedGameObject(value, this);
-        }
+        public BaseEventData(EventSystem eventSystem) { }
+        public virtual void Reset() { }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { eligibleForClick = false; pointerId = -1; clickCount = 0; useDragThreshold = true; }
-
-        GameObject m_PointerPress;
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public GameObject pointerEnter { get; set; }
-        public GameObject lastPress { get; private set; }
+        public GameObject pointerPress { get; set; }
         public GameObject rawPointerPress { get; set; }
         public GameObject pointerDrag { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
         public List<GameObject> hovered = new List<GameObject>();
         public bool eligibleForClick { get; set; }
-        public int pointerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
         public float clickTime { get; set; }
         public int clickCount { get; set; }
         public Vector2 scrollDelta { get; set; }
-        public bool useDragThreshold { get; set; }
         public bool dragging { get; set; }
-        public InputButton button { get; set; }
-        public GameObject pointerPress
-        {
-            get => m_PointerPress;
-            set { if (m_PointerPress == value) return; lastPress = m_PointerPress; m_PointerPress = value; }
-        }
-        public Camera enterEventCamera => pointerCurrentRaycast.module == null ? null : pointerCurrentRaycast.module.eventCamera;
         public Camera pressEventCamera => pointerPressRaycast.module == null ? null : pointerPressRaycast.module.eventCamera;
-        public bool IsPointerMoving() => delta.sqrMagnitude > 0f;
-        public bool IsScrolling() => scrollDelta.sqrMagnitude > 0f;
     }
 
     public struct RaycastResult
     {
-        GameObject m_GameObject;
-        public GameObject gameObject { get => m_GameObject; set => m_GameObject = value; }
+        public GameObject gameObject { get; set; }
         public BaseRaycaster module;
         public float distance;
         public float index;
@@ -89,39 +60,34 @@ namespace UnityEngine.EventSystems
         public Vector3 worldPosition;
         public Vector3 worldNormal;
         public Vector2 screenPosition;
-        public bool isValid => module != null && gameObject != null;
-        public void Clear() { this = default; }
-        public override string ToString() => "Name: " + (gameObject ? gameObject.name : "") + "\nmodule: " + module + "\ndistance: " + distance + "\ndepth: " + depth + "\nworldPosition: " + worldPosition + "\nworldNormal: " + worldNormal + "\nscreenPosition: " + screenPosition;
     }
-
-    public enum MoveDirection { Left, Up, Right, Down, None }
 
     public static class ExecuteEvents
     {
         public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
 
-        public static T ValidateEventData<T>(BaseEventData data) where T : class
+        static T Validate<T>(BaseEventData data) where T : class
         {
             if (!(data is T t)) throw new ArgumentException(string.Format("Invalid type: {0} passed to event expecting {1}", data?.GetType(), typeof(T)));
             return t;
         }
 
-        public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, d) => h.OnPointerEnter(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, d) => h.OnPointerExit(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, d) => h.OnPointerDown(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, d) => h.OnPointerClick(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag { get; } = (h, d) => h.OnInitializePotentialDrag(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IBeginDragHandler> beginDragHandler { get; } = (h, d) => h.OnBeginDrag(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IDragHandler> dragHandler { get; } = (h, d) => h.OnDrag(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IEndDragHandler> endDragHandler { get; } = (h, d) => h.OnEndDrag(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IDropHandler> dropHandler { get; } = (h, d) => h.OnDrop(ValidateEventData<PointerEventData>(d));
-        public static EventFunction<IScrollHandler> scrollHandler { get; } = (h, d) => h.OnScroll(ValidateEventData<PointerEventData>(d));
+        public static EventFunction<IPointerEnterHandler> pointerEnterHandler { get; } = (h, d) => h.OnPointerEnter(Validate<PointerEventData>(d));
+        public static EventFunction<IPointerExitHandler> pointerExitHandler { get; } = (h, d) => h.OnPointerExit(Validate<PointerEventData>(d));
+        public static EventFunction<IPointerDownHandler> pointerDownHandler { get; } = (h, d) => h.OnPointerDown(Validate<PointerEventData>(d));
+        public static EventFunction<IPointerUpHandler> pointerUpHandler { get; } = (h, d) => h.OnPointerUp(Validate<PointerEventData>(d));
+        public static EventFunction<IPointerClickHandler> pointerClickHandler { get; } = (h, d) => h.OnPointerClick(Validate<PointerEventData>(d));
+        public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag { get; } = (h, d) => h.OnInitializePotentialDrag(Validate<PointerEventData>(d));
+        public static EventFunction<IBeginDragHandler> beginDragHandler { get; } = (h, d) => h.OnBeginDrag(Validate<PointerEventData>(d));
+        public static EventFunction<IDragHandler> dragHandler { get; } = (h, d) => h.OnDrag(Validate<PointerEventData>(d));
+        public static EventFunction<IEndDragHandler> endDragHandler { get; } = (h, d) => h.OnEndDrag(Validate<PointerEventData>(d));
+        public static EventFunction<IDropHandler> dropHandler { get; } = (h, d) => h.OnDrop(Validate<PointerEventData>(d));
+        public static EventFunction<IScrollHandler> scrollHandler { get; } = (h, d) => h.OnScroll(Validate<PointerEventData>(d));
         public static EventFunction<IUpdateSelectedHandler> updateSelectedHandler { get; } = (h, d) => h.OnUpdateSelected(d);
         public static EventFunction<ISelectHandler> selectHandler { get; } = (h, d) => h.OnSelect(d);
         public static EventFunction<IDeselectHandler> deselectHandler { get; } = (h, d) => h.OnDeselect(d);
 
-        // The components of go implementing T, skipping disabled Behaviours (as Unity does).
+        // The components of an active go implementing T, skipping disabled Behaviours (as Unity does).
         static List<T> GetEventList<T>(GameObject go) where T : IEventSystemHandler
         {
             var list = new List<T>();
@@ -135,7 +101,7 @@ namespace UnityEngine.EventSystems
             return list;
         }
 
-        // Calls functor on every enabled handler T on target; true when there was at least one. A handler's exception is logged, as in Unity.
+        // Calls functor on every enabled handler T on target; true when there was one. A handler's exception is logged, as in Unity.
         public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
         {
             var handlers = GetEventList<T>(target);
@@ -156,67 +122,45 @@ namespace UnityEngine.EventSystems
             return null;
         }
 
-        public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler => GetEventList<T>(go).Count > 0;
-
+        // The first of root and its parents that would handle T.
         public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
         {
             if (root == null) return null;
             for (var t = root.transform; t != null; t = t.parent)
-                if (CanHandleEvent<T>(t.gameObject)) return t.gameObject;
+                if (GetEventList<T>(t.gameObject).Count > 0) return t.gameObject;
             return null;
         }
     }
 
     public abstract class UIBehaviour : MonoBehaviour
     {
-        protected virtual void Awake() { }
         protected virtual void OnEnable() { }
         protected virtual void Start() { }
         protected virtual void OnDisable() { }
-        protected virtual void OnDestroy() { }
         public virtual bool IsActive() => isActiveAndEnabled;
-        public bool IsDestroyed() => this == null;
     }
 
     public class EventSystem : UIBehaviour
     {
         static readonly List<EventSystem> s_EventSystems = new List<EventSystem>();
-        // Stand-in only: what IsPointerOverGameObject reports (no pointer is simulated). Tests may set it.
+        // Stand-in only: what IsPointerOverGameObject reports, as no pointer is simulated. Tests may set it.
         public static bool pointerOverGameObject;
 
         // The most recently enabled EventSystem that is still enabled.
-        public static EventSystem current
-        {
-            get => s_EventSystems.Count > 0 ? s_EventSystems[s_EventSystems.Count - 1] : null;
-            set { if (s_EventSystems.Remove(value)) s_EventSystems.Add(value); }
-        }
+        public static EventSystem current => s_EventSystems.Count > 0 ? s_EventSystems[s_EventSystems.Count - 1] : null;
 
-        readonly List<BaseInputModule> m_SystemInputModules = new List<BaseInputModule>();
-        BaseInputModule m_CurrentInputModule;
         GameObject m_CurrentSelected;
         bool m_SelectionGuard;
         BaseEventData m_DummyData;
 
-        public bool sendNavigationEvents = true;
-        public int pixelDragThreshold = 10;
-        public GameObject firstSelectedGameObject;
-        public BaseInputModule currentInputModule => m_CurrentInputModule;
         public GameObject currentSelectedGameObject => m_CurrentSelected;
-        public bool alreadySelecting => m_SelectionGuard;
-        public bool isFocused => true;
 
-        public void UpdateModules()
-        {
-            m_SystemInputModules.Clear();
-            foreach (var m in GetComponents<BaseInputModule>())
-                if (m.IsActive()) m_SystemInputModules.Add(m);
-        }
-
+        // The old selection gets OnDeselect and the new one OnSelect; reselecting the same object does nothing.
         public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
         {
             if (m_SelectionGuard) { Debug.LogError("Attempting to select " + selected + "while already selecting an object."); return; }
+            if (selected == m_CurrentSelected) return;
             m_SelectionGuard = true;
-            if (selected == m_CurrentSelected) { m_SelectionGuard = false; return; }
             ExecuteEvents.Execute(m_CurrentSelected, pointer, ExecuteEvents.deselectHandler);
             m_CurrentSelected = selected;
             ExecuteEvents.Execute(m_CurrentSelected, pointer, ExecuteEvents.selectHandler);
@@ -225,79 +169,44 @@ namespace UnityEngine.EventSystems
 
         public void SetSelectedGameObject(GameObject selected) => SetSelectedGameObject(selected, m_DummyData ??= new BaseEventData(this));
 
-        // Asks every enabled raycaster (GraphicRaycaster and PhysicsRaycaster add nothing), then sorts nearest/topmost first.
+        // Asks every enabled raycaster (GraphicRaycaster and PhysicsRaycaster add nothing), then sorts topmost and nearest first.
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
             foreach (var module in BaseRaycaster.s_Raycasters.ToArray())
                 if (module != null && module.IsActive()) module.Raycast(eventData, raycastResults);
             var sorted = new List<RaycastResult>(raycastResults);
-            sorted.Sort(RaycastComparer);
+            sorted.Sort((l, r) =>
+                l.sortingLayer != r.sortingLayer ? r.sortingLayer.CompareTo(l.sortingLayer) :
+                l.sortingOrder != r.sortingOrder ? r.sortingOrder.CompareTo(l.sortingOrder) :
+                l.depth != r.depth && l.module == r.module ? r.depth.CompareTo(l.depth) :
+                l.distance != r.distance ? l.distance.CompareTo(r.distance) : l.index.CompareTo(r.index));
             raycastResults.Clear();
             raycastResults.AddRange(sorted);
-        }
-
-        static int RaycastComparer(RaycastResult lhs, RaycastResult rhs)
-        {
-            if (lhs.module != rhs.module)
-            {
-                if (lhs.module.sortOrderPriority != rhs.module.sortOrderPriority) return rhs.module.sortOrderPriority.CompareTo(lhs.module.sortOrderPriority);
-                if (lhs.module.renderOrderPriority != rhs.module.renderOrderPriority) return rhs.module.renderOrderPriority.CompareTo(lhs.module.renderOrderPriority);
-            }
-            if (lhs.sortingLayer != rhs.sortingLayer) return rhs.sortingLayer.CompareTo(lhs.sortingLayer);
-            if (lhs.sortingOrder != rhs.sortingOrder) return rhs.sortingOrder.CompareTo(lhs.sortingOrder);
-            if (lhs.depth != rhs.depth && lhs.module == rhs.module) return rhs.depth.CompareTo(lhs.depth);
-            if (lhs.distance != rhs.distance) return lhs.distance.CompareTo(rhs.distance);
-            return lhs.index.CompareTo(rhs.index);
         }
 
         public bool IsPointerOverGameObject() => pointerOverGameObject;
         public bool IsPointerOverGameObject(int pointerId) => pointerOverGameObject;
 
         protected override void OnEnable() { base.OnEnable(); s_EventSystems.Remove(this); s_EventSystems.Add(this); }
-        protected override void OnDisable()
-        {
-            if (m_CurrentInputModule != null) { m_CurrentInputModule.DeactivateModule(); m_CurrentInputModule = null; }
-            s_EventSystems.Remove(this);
-            base.OnDisable();
-        }
+        protected override void OnDisable() { s_EventSystems.Remove(this); base.OnDisable(); }
 
-        // Each frame the current EventSystem picks its first input module that wants to run and lets it Process.
+        // Each frame the current EventSystem lets the first enabled input module on its GameObject Process.
         protected virtual void Update()
         {
             if (current != this) return;
-            UpdateModules();
-            foreach (var m in m_SystemInputModules) m.UpdateModule();
-            BaseInputModule next = null;
-            foreach (var m in m_SystemInputModules)
-                if (m.IsModuleSupported() && m.ShouldActivateModule()) { next = m; break; }
-            if (next != m_CurrentInputModule)
-            {
-                m_CurrentInputModule?.DeactivateModule();
-                m_CurrentInputModule = next;
-                next?.ActivateModule();
-                if (next == null) return;
-            }
-            m_CurrentInputModule?.Process();
+            foreach (var m in GetComponents<BaseInputModule>())
+                if (m.IsActive()) { m.Process(); break; }
         }
     }
 
     public abstract class BaseInputModule : UIBehaviour
     {
         protected List<RaycastResult> m_RaycastResultCache = new List<RaycastResult>();
-        EventSystem m_EventSystem;
         BaseEventData m_BaseEventData;
-        protected EventSystem eventSystem => m_EventSystem;
-
-        protected override void OnEnable() { base.OnEnable(); m_EventSystem = GetComponent<EventSystem>(); m_EventSystem?.UpdateModules(); }
-        protected override void OnDisable() { m_EventSystem?.UpdateModules(); base.OnDisable(); }
+        protected EventSystem eventSystem => GetComponent<EventSystem>();
 
         public abstract void Process();
-        public virtual bool IsModuleSupported() => true;
-        public virtual bool ShouldActivateModule() => enabled && gameObject.activeInHierarchy;
-        public virtual void DeactivateModule() { }
-        public virtual void ActivateModule() { }
-        public virtual void UpdateModule() { }
 
         protected static RaycastResult FindFirstRaycast(List<RaycastResult> candidates)
         {
@@ -312,7 +221,7 @@ namespace UnityEngine.EventSystems
             return m_BaseEventData;
         }
 
-        protected static GameObject FindCommonRoot(GameObject g1, GameObject g2)
+        static GameObject FindCommonRoot(GameObject g1, GameObject g2)
         {
             if (g1 == null || g2 == null) return null;
             for (var t1 = g1.transform; t1 != null; t1 = t1.parent)
@@ -342,13 +251,10 @@ namespace UnityEngine.EventSystems
                 }
             }
             currentPointerData.pointerEnter = newEnterTarget;
-            if (newEnterTarget != null)
+            for (var t = newEnterTarget.transform; t != null && t.gameObject != commonRoot; t = t.parent)
             {
-                for (var t = newEnterTarget.transform; t != null && t.gameObject != commonRoot; t = t.parent)
-                {
-                    ExecuteEvents.Execute(t.gameObject, currentPointerData, ExecuteEvents.pointerEnterHandler);
-                    currentPointerData.hovered.Add(t.gameObject);
-                }
+                ExecuteEvents.Execute(t.gameObject, currentPointerData, ExecuteEvents.pointerEnterHandler);
+                currentPointerData.hovered.Add(t.gameObject);
             }
         }
     }
@@ -359,7 +265,7 @@ namespace UnityEngine.EventSystems
         protected virtual void ProcessMove(PointerEventData pointerEvent) => HandlePointerExitAndEnter(pointerEvent, pointerEvent.pointerCurrentRaycast.gameObject);
     }
 
-    // No mouse, touch or key input is simulated, so processing only refreshes the selected object.
+    // No mouse, touch or key input is simulated, so processing only sends the selected object its update.
     public class StandaloneInputModule : PointerInputModule
     {
         public override void Process()
@@ -369,22 +275,19 @@ namespace UnityEngine.EventSystems
         }
     }
 
+    // Enabled raycasters register themselves for EventSystem.RaycastAll.
     public abstract class BaseRaycaster : UIBehaviour
     {
         internal static readonly List<BaseRaycaster> s_Raycasters = new List<BaseRaycaster>();
         public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
         public abstract Camera eventCamera { get; }
-        public virtual int sortOrderPriority => int.MinValue;
-        public virtual int renderOrderPriority => int.MinValue;
         protected override void OnEnable() { base.OnEnable(); if (!s_Raycasters.Contains(this)) s_Raycasters.Add(this); }
         protected override void OnDisable() { s_Raycasters.Remove(this); base.OnDisable(); }
-        public override string ToString() => "Name: " + gameObject + "\neventCamera: " + eventCamera + "\nsortOrderPriority: " + sortOrderPriority + "\nrenderOrderPriority: " + renderOrderPriority;
     }
 
     // Physics hits nothing in the stand-in, so this raycaster adds no results.
     public class PhysicsRaycaster : BaseRaycaster
     {
-        public LayerMask eventMask = -1;
         public override Camera eventCamera => GetComponent<Camera>();
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
     }

@@ -14,8 +14,6 @@ namespace UnityEngine.Events
         protected void AddCall(Delegate d) { if (d != null) m_Calls.Add(d); }
         // Every registration of the same target and method goes, as in Unity.
         protected void RemoveCall(Delegate d) => m_Calls.RemoveAll(c => c.Equals(d));
-        // No scene assets exist, so every listener is a runtime one and all of them go.
-        public void RemoveAllListeners() => m_Calls.Clear();
         // A copy is walked, so listeners added or removed during Invoke take effect next time.
         protected Delegate[] Calls() => m_Calls.ToArray();
     }
@@ -32,7 +30,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => AddCall(call);
-        public void RemoveListener(UnityAction<T0> call) => RemoveCall(call);
         public void Invoke(T0 arg0) { foreach (var d in Calls()) ((UnityAction<T0>)d)(arg0); }
     }
 }

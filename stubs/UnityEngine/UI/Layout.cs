@@ -6,44 +6,43 @@ namespace UnityEngine.UI
 {
     public abstract class LayoutGroup : UIBehaviour
     {
-        public TextAnchor childAlignment { get; set; }
+        // Estimated as the active children stacked vertically: a child's own LayoutGroup or Text gives its preferred height, otherwise its rect height.
+        public virtual float preferredHeight
+        {
+            get
+            {
+                float h = 0f;
+                foreach (Transform child in transform)
+                {
+                    if (!child.gameObject.activeSelf) continue;
+                    var group = child.GetComponent<LayoutGroup>();
+                    var text = child.GetComponent<Text>();
+                    h += group != null ? group.preferredHeight : text != null ? text.preferredHeight : child is RectTransform rt ? rt.rect.height : 0f;
+                }
+                return h;
+            }
+        }
     }
 
     public class GridLayoutGroup : LayoutGroup
     {
-        public enum Corner { UpperLeft, UpperRight, LowerLeft, LowerRight }
-        public enum Axis { Horizontal, Vertical }
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
-        public Corner startCorner { get; set; }
-        public Axis startAxis { get; set; }
         public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
-        public Vector2 spacing { get; set; }
-        public Constraint constraint { get; set; }
-        public int constraintCount { get; set; } = 2;
     }
 
-    public class CanvasScaler : UIBehaviour
-    {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
-        public ScaleMode uiScaleMode { get; set; }
-        public float scaleFactor { get; set; } = 1f;
-        public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
-        public ScreenMatchMode screenMatchMode { get; set; }
-        public float matchWidthOrHeight { get; set; }
-        public float referencePixelsPerUnit { get; set; } = 100f;
-    }
+    public class CanvasScaler : UIBehaviour { }
 
     // Nothing is drawn, so no graphic is hit and this raycaster adds no results.
     public class GraphicRaycaster : BaseRaycaster
     {
-        public enum BlockingObjects { None, TwoD, ThreeD, All }
-        public bool ignoreReversedGraphics { get; set; } = true;
-        public BlockingObjects blockingObjects { get; set; }
-        Canvas canvas => GetComponent<Canvas>();
-        public override int sortOrderPriority => canvas != null && canvas.renderMode == RenderMode.ScreenSpaceOverlay ? canvas.sortingOrder : base.sortOrderPriority;
-        public override int renderOrderPriority => base.renderOrderPriority;
-        public override Camera eventCamera => canvas == null || canvas.renderMode == RenderMode.ScreenSpaceOverlay || (canvas.renderMode == RenderMode.ScreenSpaceCamera && canvas.worldCamera == null) ? null : canvas.worldCamera != null ? canvas.worldCamera : Camera.main;
+        public override Camera eventCamera
+        {
+            get
+            {
+                var canvas = GetComponent<Canvas>();
+                if (canvas == null || canvas.renderMode == RenderMode.ScreenSpaceOverlay || (canvas.renderMode == RenderMode.ScreenSpaceCamera && canvas.worldCamera == null)) return null;
+                return canvas.worldCamera != null ? canvas.worldCamera : Camera.main;
+            }
+        }
         public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList) { }
     }
 }

@@ -24,9 +24,9 @@ namespace OBRORIO.OX.NetWork
         }
 
         /// <summary>
-        /// Never assigned here, so Register, GetData and SetData all need it set before use.
+        /// The registered instances, in registration order.
         /// </summary>
-        private List<OBRORIO_OX> AllOX;
+        private List<OBRORIO_OX> AllOX = new List<OBRORIO_OX>();
 
         //注册交互实例
         public static void Register(OBRORIO_OX _instance)
