@@ -33,10 +33,10 @@ public class BeforeStart : MonoBehaviour
     /// this component is recreated.
     /// </summary>
     static string scene_Load = string.Empty;
-    List<string> yanShiName;
+    List<string> yanShiName = new List<string>();
     static bool isFirstLoad = true;
     Coroutine ct_LoadScene;
-    bool isFirstEncryptionUpdate;
+    bool isFirstEncryptionUpdate = true;
     int i;
     float time;
 

@@ -254,5 +254,13 @@ public partial class CameraMain_S : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// 演示视频按类型区别显示模式。原实现不在源码中，调用方（ButtonMovies）传入的类型也无法对应到
+    /// 任何显示模式，因此这里不做改变。
+    /// </summary>
+    public void JudgeShowModel(string model, int index)
+    {
+    }
+
     #endregion
 }

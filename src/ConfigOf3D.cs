@@ -18,7 +18,7 @@ public class ConfigOf3D : MonoBehaviour {
         if (!File.Exists(url.Substring(0, End) + "XXXXL/YYYYLL/LAB_3D")) {
             StreamWriter sw = new FileInfo(url.Substring(0, End) + "XXXXL/YYYYLL/LAB_3D").CreateText();
             sw.WriteLine("yuka6-typeOf3D-null");
-            sw.WriteLine("100-EyeDis-100");
+            sw.WriteLine(Lab3D.EyeDis);
             sw.WriteLine("person");
             sw.Close();
             sw.Dispose();

@@ -30,6 +30,9 @@ public partial class FeiZhi_S : MonoBehaviour
 	private bool _zhenDang;
 
 	private float startTimeZD;
+	private Vector3 OldPos;
+	private Vector3 backupPosition;
+	private Vector3 backupeulerAngles;
 
 	private bool isShaking;
 

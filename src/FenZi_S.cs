@@ -122,7 +122,7 @@ public static class FenZi_S
         i = sDanzhushiLine.IndexOf("\",");
         // A key that is absent leaves the field as an empty string instead of throwing.
         if (id != -1)
-            lsTextTemp = sDanzhushiLine.Substring(id + 11, i - id - 11);
+            lsTextTemp = sDanzhushiLine.Substring(id + 8, i - id - 8);
         else
             lsTextTemp = "";
         if (lsTextTemp != "" && lsTextTemp.LastIndexOf("},{") == lsTextTemp.Length - 1)
@@ -134,9 +134,9 @@ public static class FenZi_S
 
         //"Type"
         id = sDanzhushiLine.IndexOf("\"Type\":\"");
-        i = sDanzhushiLine.IndexOf("\"");
+        i = sDanzhushiLine.IndexOf("\"", id + 8);
         if (id != -1)
-            lsTextTemp = sDanzhushiLine.Substring(id + 11, i - id - 11);
+            lsTextTemp = sDanzhushiLine.Substring(id + 8, i - id - 8);
         else
             lsTextTemp = "";
         if (lsTextTemp != "" && lsTextTemp.LastIndexOf("},{") == lsTextTemp.Length - 1)
@@ -145,9 +145,9 @@ public static class FenZi_S
 
         //"Quality"
         id = sDanzhushiLine.IndexOf("\"FenZiLiang\":\"");
-        i = sDanzhushiLine.IndexOf("\"");
+        i = sDanzhushiLine.IndexOf("\"", id + 14);
         if (id != -1)
-            lsTextTemp = sDanzhushiLine.Substring(id + 12, i - id - 12);
+            lsTextTemp = sDanzhushiLine.Substring(id + 14, i - id - 14);
         else
             lsTextTemp = "";
         if (lsTextTemp != "" && lsTextTemp.LastIndexOf("},{") == lsTextTemp.Length - 1)
@@ -156,9 +156,9 @@ public static class FenZi_S
 
         //"MeltingPoint"
         id = sDanzhushiLine.IndexOf("\"RongDian\":\"");
-        i = sDanzhushiLine.IndexOf("\"");
+        i = sDanzhushiLine.IndexOf("\"", id + 12);
         if (id != -1)
-            lsTextTemp = sDanzhushiLine.Substring(id + 11, i - id - 11);
+            lsTextTemp = sDanzhushiLine.Substring(id + 12, i - id - 12);
         else
             lsTextTemp = "";
         if (lsTextTemp != "" && lsTextTemp.LastIndexOf("},{") == lsTextTemp.Length - 1)
@@ -167,7 +167,7 @@ public static class FenZi_S
 
         //"BoilingPoint"
         id = sDanzhushiLine.IndexOf("\"FeiDian\":\"");
-        i = sDanzhushiLine.IndexOf("\"");
+        i = sDanzhushiLine.IndexOf("\"", id + 11);
         if (id != -1)
             lsTextTemp = sDanzhushiLine.Substring(id + 11, i - id - 11);
         else
@@ -178,7 +178,7 @@ public static class FenZi_S
 
         //"Formula"
         id = sDanzhushiLine.IndexOf("\"FenZiShi\":\"");
-        i = sDanzhushiLine.IndexOf("\"");
+        i = sDanzhushiLine.IndexOf("\"", id + 12);
         if (id != -1)
             lsTextTemp = sDanzhushiLine.Substring(id + 12, i - id - 12);
         else
@@ -189,9 +189,9 @@ public static class FenZi_S
 
         //"Density"
         id = sDanzhushiLine.IndexOf("\"MiDu\":\"");
-        i = sDanzhushiLine.IndexOf("\"");
+        i = sDanzhushiLine.IndexOf("\"", id + 8);
         if (id != -1)
-            lsTextTemp = sDanzhushiLine.Substring(id + 11, i - id - 11);
+            lsTextTemp = sDanzhushiLine.Substring(id + 8, i - id - 8);
         else
             lsTextTemp = "";
         if (lsTextTemp != "" && lsTextTemp.LastIndexOf("},{") == lsTextTemp.Length - 1)
@@ -200,9 +200,9 @@ public static class FenZi_S
 
         //"Solubility"
         id = sDanzhushiLine.IndexOf("\"RongJie\":\"");
-        i = sDanzhushiLine.IndexOf("\"");
+        i = sDanzhushiLine.IndexOf("\"", id + 11);
         if (id != -1)
-            lsTextTemp = sDanzhushiLine.Substring(id + 12, i - id - 12);
+            lsTextTemp = sDanzhushiLine.Substring(id + 11, i - id - 11);
         else
             lsTextTemp = "";
         if (lsTextTemp != "" && lsTextTemp.LastIndexOf("},{") == lsTextTemp.Length - 1)
@@ -211,9 +211,9 @@ public static class FenZi_S
 
         //"Note"
         id = sDanzhushiLine.IndexOf("\"Note\":\"");
-        i = sDanzhushiLine.IndexOf("\"");
+        i = sDanzhushiLine.IndexOf("\"", id + 8);
         if (id != -1)
-            lsTextTemp = sDanzhushiLine.Substring(id + 11, i - id - 11);
+            lsTextTemp = sDanzhushiLine.Substring(id + 8, i - id - 8);
         else
             lsTextTemp = "";
         if (lsTextTemp != "" && lsTextTemp.LastIndexOf("},{") == lsTextTemp.Length - 1)
@@ -227,10 +227,10 @@ public static class FenZi_S
         id = sDanzhushiLine.IndexOf("\"atoms\":[");
         i = sDanzhushiLine.IndexOf("],");
         if (id != -1)
-            lsTextTemp = sDanzhushiLine.Substring(id + 14, i - id - 14);
+            lsTextTemp = sDanzhushiLine.Substring(id + 10, i - id - 10);
         else
             lsTextTemp = "";
-        if (lsTextTemp != "" && lsTextTemp.LastIndexOf("},{") == lsTextTemp.Length - 1)
+        if (lsTextTemp != "" && lsTextTemp.LastIndexOf("}") == lsTextTemp.Length - 1)
             lsTextTemp = lsTextTemp.Substring(0, lsTextTemp.Length - 1);
         // Records are separated by "},{"; an empty section still splits into one empty record.
         sTempPath = lsTextTemp.Split(new string[] { "},{" }, System.StringSplitOptions.None);
@@ -259,14 +259,14 @@ public static class FenZi_S
 
         #region Bonds
         id = sDanzhushiLine.IndexOf("\"bonds\":[");
-        // The bond section ends at a "]" marker, so the atoms section must already have been read
-        // past its own closing marker.
-        i = sDanzhushiLine.IndexOf("]");
+        // The bond section ends at the first "]" after its key, past the atoms section's own
+        // closing marker.
+        i = sDanzhushiLine.IndexOf("]", id + 10);
         if (id != -1)
-            lsTextTemp = sDanzhushiLine.Substring(id + 14, i - id - 14);
+            lsTextTemp = sDanzhushiLine.Substring(id + 10, i - id - 10);
         else
             lsTextTemp = "";
-        if (lsTextTemp != "" && lsTextTemp.LastIndexOf("},{") == lsTextTemp.Length - 1)
+        if (lsTextTemp != "" && lsTextTemp.LastIndexOf("}") == lsTextTemp.Length - 1)
             lsTextTemp = lsTextTemp.Substring(0, lsTextTemp.Length - 1);
         sTempPath = lsTextTemp.Split(new string[] { "},{" }, System.StringSplitOptions.None);
         // Cleared before filling so reloading replaces the bonds.

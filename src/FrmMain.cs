@@ -1,8 +1,8 @@
 /// <summary>
-/// Resource folder of the tool-box sub panels (LabQJX.QJXButton.subPanelQJX is this path plus the
-/// panel's name).
+/// 主窗体的资源路径
 /// </summary>
 public static class FrmMain
 {
-    public const string strQJXResDKQH_ResPath = "QJX/";
+    // 器材箱切换面板的资源路径前缀
+    public const string strQJXResDKQH_ResPath = "";
 }

@@ -13,6 +13,9 @@ public partial class HuangTong_052 : MonoBehaviour
 	private GameObject gmeCarvePoint;
 
 	private GameObject tmpScratch;
+	private Vector3 oldPos;
+	private Vector3 newPos;
+	private Vector3 lastNewPos;
 
 	private void Awake()
 	{

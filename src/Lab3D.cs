@@ -1556,7 +1556,7 @@ public static partial class Lab3D
     /// Adds a "(Strong3)" link property that pins local z to the target's anchor z. x and y stay
     /// free.
     /// </summary>
-    public static void AddTCBoxA(LabObject labObj, string name)
+    public static void AddTCBoxA(LabObject labObj, string name = "")
     {
         LinkToProperty linkToProperty;
         linkToProperty = new LinkToProperty();

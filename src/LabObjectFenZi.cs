@@ -41,6 +41,15 @@ public class LabObjectFenZi : LabObject
     public List<Atom> atomes;
     public List<Bond> bonds;
 
+    /// <summary>
+    /// 原子表与化学键表开始为空，由分子模型填入。
+    /// </summary>
+    public LabObjectFenZi()
+    {
+        atomes = new List<Atom>();
+        bonds = new List<Bond>();
+    }
+
     public string sModelType;
     /// <summary>
     /// Static, so one value is shared by all molecules, unlike sModelType.

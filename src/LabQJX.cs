@@ -44,6 +44,14 @@ public class LabQJX
     public List<QJXButton> buttons;
 
     public string currentSubPanelQJX;
+
+    /// <summary>
+    /// 器件箱从空的按钮表开始（按钮在打开器件箱时加入，Load 向表中追加）。
+    /// </summary>
+    public LabQJX()
+    {
+        buttons = new List<QJXButton>();
+    }
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Save(BinaryWriter bw)
     {

@@ -25,6 +25,9 @@ public partial class MuTiao029_S : MonoBehaviour
 	private float _addiTween;
 
 	private float _KongQiStartSize;
+	private Vector3 OldPos;
+	private Vector3 backupPosition;
+	private Vector3 backupeulerAngles;
 
 	private GameObject parentObj;
 

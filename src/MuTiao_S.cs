@@ -27,6 +27,9 @@ public partial class MuTiao_S : MonoBehaviour
 	private float _addiTween;
 
 	public float _KongQiStartSize;
+	private Vector3 OldPos;
+	private Vector3 backupPosition;
+	private Vector3 backupeulerAngles;
 
 	private float fKongQiConstant;
 

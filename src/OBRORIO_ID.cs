@@ -46,9 +46,10 @@ public class OBRORIO_ID
     public static readonly string _Type                        = "_Type";
 
     /// <summary>
-    /// Folder of this device's screenshots (PNG), offered to the teacher's photo viewer.
+    /// Folder of this device's screenshot thumbnails (PNG; Screenshot writes them there), offered
+    /// to the teacher's photo viewer.
     /// </summary>
-    public static readonly string _CapturePath = Application.dataPath + "/Screenshot/";
+    public static readonly string _CapturePath = Application.dataPath + "/Screenshot/Thumbnail/";
 
     /// <summary>
     /// Configuration store (OBRORIO_Config): the Resources text it is read from, the file it is

@@ -67,7 +67,7 @@ public class OBRORIO_UIScreenshot : MonoBehaviour
         gameObject.SetActive(true);
         IsRun = true;
         // Hides the flash and allows a new screenshot again after a 1-unit delay.
-        OBRORIO_Kit.DelayedInvoke(this, 1,()=>
+        OBRORIO.OBRORIO_Kit.DelayedInvoke(this, 1,()=>
             {
                 gameObject.SetActive(false);
                 IsRun = false;

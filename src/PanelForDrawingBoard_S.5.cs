@@ -88,6 +88,18 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
         gmeImageArrow.SetActive(false);
     }
     
+    // 新建文字输入框的闭包：延时后让该输入框获得输入焦点
+    class bi
+    {
+        public GameObject tmpInputField;
+        public System.Action pc;
+
+        public bi()
+        {
+            pc = () => tmpInputField.GetComponent<InputField>().ActivateInputField();
+        }
+    }
+
     IEnumerator TestInputField(System.Action action)
     {
         // The wait is fixed at 0.1 seconds of scaled game time.

@@ -9,6 +9,7 @@ public partial class QiGuanKou : MonoBehaviour
     GameObject gmeQiGuanDuanBefore;//气罐口之前的位置
     GameObject gmeGuanZui;//罐嘴
     GameObject gmeFireCH4;
+    Vector3 fireDirection;
     /// <summary>
     /// 初始化
     /// </summary>

@@ -28,6 +28,8 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 
 	private string type;
 
+	private Vector3 Yp_rotate;
+
 	private GameObject
 		P1,
 		P2,

@@ -88,6 +88,14 @@ public partial class ShowLine : MonoBehaviour
     public static int CtrModel;
     public static Quaternion viewRot;
     public static int ViewScale = 1;
+    public static Vector3 viewpos;
+    public static Vector3 viewrot;
+    public static Vector3 initCameraPos_Space;
+
+    //分子模型样式
+    public const string QIU = "QIU";
+    public const string BILI = "BILI";
+    public const string BANGZHUANG = "BANGZHUANG";
 
     public static bool IsVRUI;
     public static bool IsShowUIPoint;

@@ -197,6 +197,10 @@ public partial class ShuiCao : MonoBehaviour
 
 	public bool _InShuiCao;
 
+	private Vector3 _ShaoBeiA;
+
+	private Vector3 _ShaoBeiB;
+
 	private GameObject gmeObjMain;
 
 	private LabObjectChem labObj;

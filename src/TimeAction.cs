@@ -8,4 +8,10 @@ public class TimeAction
 {
 	public float Time;
 	public Action Call;
+
+	public TimeAction(float _time, Action _call)
+	{
+		Time = _time;
+		Call = _call;
+	}
 }

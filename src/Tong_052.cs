@@ -15,6 +15,9 @@ public partial class Tong_052 : MonoBehaviour {
     private GameObject gmeCarvePoint;
     private GameObject tmpScratch;
     private GameObject gmeBody;
+    private Vector3 oldPos;
+    private Vector3 newPos;
+    private Vector3 lastNewPos;
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake() {

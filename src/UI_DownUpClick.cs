@@ -46,6 +46,7 @@ public class UI_DownUpClick : VRPointer.IWatcher
             {
                 // Still holding but the pointer has left the pressed object: eligibleForClick
                 // stays false, so the press is released with pointer-up and no click.
+                pointerData.eligibleForClick = false;
                 foreach (var hovered in pointerData.hovered)
                 {
                     if (hovered.transform.BeToHi(pointerData.pointerPress.transform))

@@ -25,7 +25,7 @@ public class VRXPauseBase : IVRXPause {
 		}
 	}
 
-	protected List<AudioSource> playingList;
+	protected List<AudioSource> playingList = new List<AudioSource>();
 	protected AudioSource[] currAudios;
 
 	protected Baidu.VR.Brightness.Controller brightnessCtrl;

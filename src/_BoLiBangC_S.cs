@@ -14,6 +14,7 @@ public partial class _BoLiBangC_S : MonoBehaviour
 
     float oldMouseX;
     float oldMouseY;
+    Vector3 yinLiuPos;
     bool isYinLiu = false;
     bool isZhengFa = false;
     //进出口变量

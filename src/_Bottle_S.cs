@@ -8,6 +8,8 @@ public partial class _Bottle_S : MonoBehaviour
     GameObject gmeTextNoraml;
     GameObject gmePointText;
     GameObject gmeShake;
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
     GameObject gmeLiquidMesh;
     float initMeshScale;
     GameObject gmeGasMesh;

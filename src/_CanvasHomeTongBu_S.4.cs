@@ -120,6 +120,12 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
             gmeSearchInputField.text = seachInput_Pic.text;
         }
     }
+    // 列表重建后等一帧，把滚动条移回顶端
+    IEnumerator ChangeVal(GameObject gmeScrollbar)
+    {
+        yield return null;
+        gmeScrollbar.GetComponent<Scrollbar>().value = 1f;
+    }
     IEnumerator ChangeValue()
     {
         // Waits one frame and sets the value again, since the first assignment can be overridden

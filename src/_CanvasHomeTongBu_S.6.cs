@@ -4,6 +4,11 @@ using UnityEngine.UI;
 
 public partial class _CanvasHomeTongBu_S : MonoBehaviour
 {
+    // 当前工作方式：首页的显示风格（0 图标，1 列表）
+    int WorkTyep()
+    {
+        return _style;
+    }
 
     /// <summary>
     /// Swaps one marker phrase in the note for a symbol overlay, checking in a fixed order; only

@@ -1,4 +1,6 @@
+using System.Collections;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public partial class _CanvasHomeTongBu_S : MonoBehaviour
@@ -194,6 +196,34 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
         slidrValue.gameObject.SetActive(true);
         StartCoroutine(this.StartLoading());
         Lab3D.isLoading = false;
+    }
+
+    //异步加载所选实验场景并显示进度
+    private IEnumerator StartLoading()
+    {
+        displayProgress = 0;
+        toProgress = 0;
+        AsyncOperation op = SceneManager.LoadSceneAsync(Garvetec_Chu_Labs.currentScene);
+        op.allowSceneActivation = false;
+        while (op.progress < 0.9f)
+        {
+            toProgress = op.progress * 100;
+            while (displayProgress < toProgress)
+            {
+                ++displayProgress;
+                showPercent(displayProgress);
+                yield return new WaitForEndOfFrame();
+            }
+            yield return null;
+        }
+        toProgress = 100;
+        while (displayProgress < toProgress)
+        {
+            ++displayProgress;
+            showPercent(displayProgress);
+            yield return new WaitForEndOfFrame();
+        }
+        op.allowSceneActivation = true;
     }
 
     //显示进度

@@ -105,6 +105,17 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
     float toProgress;
     float displayProgress;
 
+    // 同步主界面画布（演示按钮生成后记录在此）
+    public GameObject gme_CanvasMain;
+
+    // 器材列表内容与视口（器材拖动时使用）
+    public GameObject qiCaiContent;
+    public GameObject qiCaiViewPort;
+
+    // 当前选中的实验物品名与说明（说明框显示）
+    public static string prefabname;
+    public static string notes;
+
     void Awake()
     {
         gmePanelItems.SetActive(false);

@@ -39,6 +39,21 @@ public class _CanvasMain_S : MonoBehaviour {
 
     public bool isModuleOpened = false;
 
+    // 演示动画的播放状态与播放/暂停按钮
+    public bool isMove = false;
+    public bool isFinsh = false;
+    public Image playAndPauseImage = null;
+    public Sprite play = null;
+    public GameObject ButtonsMenu = null;
+    public GameObject gmeNotesBox = null;
+
+    // 从器材库跳转来的演示编号
+    public static bool islinkedfromqck = false;
+    public static int qcknum = 0;
+
+    // 是否显示原子信息标签
+    public static bool XinXiBol = false;
+
     private float fAddedFrameConut = 0;
     private int iAddedCount = 0;
 

@@ -34,6 +34,11 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 	private GameObject gmePanelSYQC;
 	private GameObject gmePanelSYQCMask;
 	private float speed;
+
+	// 说明面板打开前的位置与缩放
+	private Vector3 initPosition0;
+	private Vector3 initPositionTop;
+	private Vector3 scale0;
 	
 	public bool isClosing;
 	public bool isShowing;

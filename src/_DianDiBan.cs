@@ -15,6 +15,7 @@ public partial class _DianDiBan : MonoBehaviour
 	private GameObject[] gmeSolidMeshKeLi;
 	private LabObjectChem labObj;
 	private GameObject gmeParent;
+	private Vector3 distance;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()

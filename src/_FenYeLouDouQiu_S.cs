@@ -5,6 +5,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
     private GameObject gmeObjMain;
     private GameObject gmeBody;
     private GameObject gmeGaiZi;
+    private Vector3 v3GaiZiInitLocalPosition;
     private GameObject linkToCenter;
     public GameObject gmeInnerMeshGuan;
     //塞子
@@ -36,6 +37,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
         gmeObjMain = GameObject.Find(name);
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "body");
         gmeGaiZi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "gaiZi");
+        v3GaiZiInitLocalPosition = gmeGaiZi.transform.localPosition;
 
         linkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "linkToCenter");
         // The scene object is renamed with a counter that is shared across all apparatus, so names

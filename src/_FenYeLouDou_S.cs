@@ -6,6 +6,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
 
     GameObject gmeBody;
     GameObject gmeGaiZi;
+    Vector3 v3GaiZiInitLocalPosition;
     GameObject gmeInnerMeshGuan;
 
     [Tooltip("连接的中心位置")]
@@ -47,6 +48,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
 
             gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "_Body");
             gmeGaiZi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "_GaiZi");
+            v3GaiZiInitLocalPosition = gmeGaiZi.transform.localPosition;
             gmeInnerMeshGuan = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "_InnerMeshGuan");
             linkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "_Center");
 

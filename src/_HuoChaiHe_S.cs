@@ -37,8 +37,8 @@ public class _HuoChaiHe_S : MonoBehaviour
         labObj.mass = 0;
         labObj.isCastShadows = true;
 
-        labObj.type = (int)UniversalObjectAux.universalObjectType.HuoChainHe; //火柴盒
-        Lab3D.AddTCBoxA(labObj, (int)UniversalObjectAux.universalObjectType.HuoChainHe);
+        labObj.type = ((int)UniversalObjectAux.universalObjectType.HuoChainHe).ToString(); //火柴盒
+        Lab3D.AddTCBoxA(labObj, ((int)UniversalObjectAux.universalObjectType.HuoChainHe).ToString());
 
         labObj.limitPXType = 2;  //位置限制类型
         labObj.limitPYType = 2;

@@ -39,6 +39,13 @@ public partial class _JDUIWorldCanvas : MonoBehaviour
     private float lerpSpeed = 0.3f;
     private float offsetScale;
 
+    /// <summary>
+    /// 画布原始缩放、相对父物体的偏移、上次点击时父物体的位置
+    /// </summary>
+    private Vector3 localScale;
+    private Vector3 offsetWorld;
+    private Vector3 beforeClickPos;
+
     void Start()
     {     
         if (!GetComponent<GraphicRaycaster>())

@@ -8,6 +8,8 @@ public partial class _JiQiPing_S : MonoBehaviour {
 	GameObject linkByCenter; 
  	BoLiPianInJiQiPing_S script_BoLiPianInJiQiPing_S;
 	GameObject gmeShake;
+	Vector3 backupPosition;
+	Vector3 backupeulerAngles;
 	List<GameObject> gmeFe3O4s=new List<GameObject>();
 	float fFe3O4;
 	GameObject gmeBody;

@@ -20,7 +20,7 @@ MonoBehaviour {
 		labObj = new LabObjectChem();
 		{
 			labObj.gmeObj = gameObject;
-			gameObject.name = this + Lab3D.ObjNameNO++;
+			gameObject.name = this.name + Lab3D.ObjNameNO++;
 			labObj.name = gameObject.name;
 			labObj.showName = "LabObject_" + (Lab3D.ObjNameNO - 1);
 

@@ -3,6 +3,7 @@ using System; using System.Collections.Generic; using System.Linq; using System.
 public partial class _LaZhu_S : MonoBehaviour
 {
 	public GameObject gmeHuoChai, gmeFire, gmeSmoke;
+	Vector3 oldHuoChai;
 	public int iDianRanState = 0;
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	void Awake()

@@ -37,7 +37,7 @@ public class _LabSettingDialog_S : MonoBehaviour
     /// <summary>
     /// Snapshot of Lab3D.labSetting taken in Start, put back by OnCancel.
     /// </summary>
-    LabSetting oldLabSetting;
+    LabSetting oldLabSetting = new LabSetting();
 
     public Slider sliderRunSpeed;
     public Slider sliderRongJieSpeed;
@@ -68,7 +68,7 @@ public class _LabSettingDialog_S : MonoBehaviour
     /// Working copy of the blackboard notes, so edits stay local until OnOK copies them back into
     /// ChemCommon.
     /// </summary>
-    ChemDiscoveryNotes chemDiscoveryNotes;
+    ChemDiscoveryNotes chemDiscoveryNotes = new ChemDiscoveryNotes();
     // Use this for initialization
     void Start()
     {

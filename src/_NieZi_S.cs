@@ -10,6 +10,7 @@ public partial class _NieZi_S : MonoBehaviour
     string[] CanAddYPByNZ;
 
     GameObject gmeYP;
+    Vector3 gmeYP_Pos;
 
     bool isAddYP;
 

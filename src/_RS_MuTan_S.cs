@@ -11,6 +11,7 @@ public partial class _RS_MuTan_S : MonoBehaviour
 	public GameObject gmeQianBi2;
 	Quaternion qQianBi1;
 	Quaternion qQianBi2;
+	Vector3 initGmeFlareLocalPosition;
 	_MuTiaoDuan_S scriptMuTiaoDuan;
 	ParticleSystem psFlare;
 	ParticleSystem psSparks;

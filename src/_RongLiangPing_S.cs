@@ -19,6 +19,7 @@ public partial class _RongLiangPing_S : MonoBehaviour
     private LabObjectChem labObj;
     private string mlType;
     private float halfR;
+    private Vector3 v3GaiZiInitLocalPosition;
 
     void Awake()
     {

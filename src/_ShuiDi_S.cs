@@ -7,6 +7,10 @@ public partial class _ShuiDi_S : MonoBehaviour
 
 	public LabObjectChem to;
 
+	public Vector3 startPosition;
+
+	public Vector3 endPosition;
+
 	private void Start()
 	{
 	}

@@ -181,7 +181,7 @@ public class _WenDuJi_S : MonoBehaviour {
 
         gmeShow.transform.position = new Vector3(gmeShow.transform.position.x, gmeCamera.transform.position.y, 0);
 
-        if (gmeKeDu.transform.localScale.y < 10.2028F)
+        if (4.25F + fWenDu * 5.958F / 100 < 10.2028F)
         {
             gmeKeDu.transform.localScale = new Vector3(1F, 4.25F + fWenDu * 5.958F / 100, 1F);
         }

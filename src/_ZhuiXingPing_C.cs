@@ -374,7 +374,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
 		num++;
 
 		// The mesh is built from HRStep, so HRCount and HRStep must be filled before this call.
-		labObj.labRongQi.CreatInitMesh(isSolid: true, isLiquid: true, isGas: true);
+		labObj.labRongQi.CreatInitMesh(true, true, true);
 
 		labObj.labRongQi.HVCount = 10;
 

@@ -15,6 +15,9 @@ public partial class _mutiao_019_S : MonoBehaviour
 	float _addiTween = 0;
 	float _KongQiStartSize = 0.03f;
 	float fpersent;
+	Vector3 OldPos;
+	Vector3 backupPosition;
+	Vector3 backupeulerAngles;
 	float fO2mol;
 	bool _zhenDang;
 	float startTimeZD;

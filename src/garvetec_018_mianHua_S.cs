@@ -4,6 +4,7 @@ public partial class garvetec_018_mianHua_S : MonoBehaviour
 {
 	public GameObject ShiGuan;
 	private GameObject _mianhua;
+	private Vector3 startPosition;
 	private LabObjectChem labObjShiGuan;
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Start()

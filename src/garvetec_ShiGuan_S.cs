@@ -12,6 +12,8 @@ public partial class garvetec_ShiGuan_S : MonoBehaviour
     //液气体
     //液体
     GameObject gmeShake;
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
     GameObject gmeLiquidMesh;
     float initMeshScaleX;
     float initMeshScaleY;

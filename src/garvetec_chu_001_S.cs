@@ -46,8 +46,10 @@ public partial class garvetec_chu_001_S : MonoBehaviour
 
     [Header("记录信息")]
     //常用
-    private List<GameObject> allgameobject;
-    private List<Quaternion> _Quaternion;
+    private List<GameObject> allgameobject = new List<GameObject>();
+    private List<Quaternion> _Quaternion = new List<Quaternion>();
+    private List<Vector3> _V3 = new List<Vector3>();
+    private Vector3 gmePosition;
 
     private int i;
     private bool isFirstFire;//判断酒精首次点燃

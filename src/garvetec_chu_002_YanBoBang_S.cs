@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using UnityEngine;
+using Random = UnityEngine.Random;
 
 public class garvetec_chu_002_YanBoBang_S : MonoBehaviour
 {

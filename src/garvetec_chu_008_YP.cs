@@ -28,6 +28,7 @@ public partial class garvetec_chu_008_YP : MonoBehaviour
     GameObject gmeObjMain;
     LabObjectChem labObj;
     bool _NZCanBeRotate;
+    Vector3 Yp_rotate;
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void Awake()

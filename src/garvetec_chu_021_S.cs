@@ -58,6 +58,7 @@ public partial class garvetec_chu_021_S : MonoBehaviour
     public ParticleSystem P31;
     private int State;
     private List<float> _time;
+    private Dictionary<LabObject, Vector3> allLabObjPos = new Dictionary<LabObject, Vector3>();
     private GameObject _Shou;
     public GameObject _MessageBox;
     private _MessageBuZhou_S buZhou;

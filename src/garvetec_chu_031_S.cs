@@ -20,6 +20,7 @@ public partial class garvetec_chu_031_S : MonoBehaviour
 
 	private float waterDis;
 	public bool isStartSend;
+	public Vector3 overPos;
 	private GameObject gmeLiuShui;
 	private bool isFirstUpdate;
 	private bool isPingHeng;

@@ -163,6 +163,8 @@ public partial class garvetec_chu_033_S : MonoBehaviour
     float startTimeZD;
     GameObject gmeShake;
     bool isShaking;
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void ZhengDang(LabObjectChem labObj, GameObject gameObject)
     {

@@ -13,6 +13,7 @@ public partial class garvetec_chu_038_NieZi : MonoBehaviour {
     private bool NieZiHaveSolid;
     private bool isJiaQu;
     private bool isDirection;
+    private Vector3 lastObjPos;
     public GameObject gmeCFJ;
 
     // Use this for initialization

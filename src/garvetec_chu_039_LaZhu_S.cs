@@ -12,6 +12,7 @@ public partial class garvetec_chu_039_LaZhu_S : MonoBehaviour {
     float fpersent;
     float fO2mol;
     int state;
+    Vector3 oldHuoChai;
 
     void Awake()
     {

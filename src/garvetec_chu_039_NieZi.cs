@@ -17,6 +17,7 @@ public partial class garvetec_chu_039_NieZi : MonoBehaviour
     GameObject yp_Prefab;
     bool isMove;
     bool isNextMove;
+    Vector3 vec;
     public garvetec_chu_039_S garvetec_chu;
     void Start()
     {

@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using static Lab3D;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -214,7 +215,7 @@ public class garvetec_chu_039_S : MonoBehaviour
             // Only the first tube linked to the holder is tilted.
             if (labShiGuanJia.linkedBys.Count > 0)
             {
-                uint temp_id = labShiGuanJia.linkedBys[0].linkByGuid;
+                string temp_id = labShiGuanJia.linkedBys[0].linkByGuid;
                 LabObject tempShiGuan = Lab3D.FindLabObjectByGuid(temp_id);
                 // The tube holder counts as over the lit burner when it is within 0.05 of the
                 // burner's x plus 0.027, and its height above the burner falls between the two

@@ -43,6 +43,8 @@ public partial class garvetec_chu_039_ShiGuan : MonoBehaviour
 
 	//震荡
 	private bool isShaking;
+	private Vector3 backupPosition;
+	private Vector3 backupeulerAngles;
 
 	//实管夹第一帧
 	private bool isFirstShiGuanJia;

@@ -17,6 +17,9 @@ public partial class garvetec_chu_MuTiao : MonoBehaviour {
     float _KongQiStartSize = 0;
     float _addiTween = 0;
     float fpersent;
+    Vector3 OldPos;
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
     float fO2mol;
 
     bool _zhenDang = false;

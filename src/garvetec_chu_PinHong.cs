@@ -79,7 +79,7 @@ public class garvetec_chu_PinHong : MonoBehaviour
 				this.transform.localScale = new Vector3(0.00001f, 0.00001f, 0.00001f);
 			}
 		}
-		LabRongQi.PSXiuZheng(PinHon, labShaoBei, this.transform.localPosition);
+		LabRongQi.PSXiuZheng(PinHon, labShaoBei, this.transform.localPosition, 0);
 	}
 	void OnTriggerEnter(Collider other)
 	{

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -29,6 +30,14 @@ public partial class garvetec_chu_SGTC : MonoBehaviour
     public int minRotation;
     public int maxRotation;
     public int IsLianXu;
+    private Vector3 _hit;
+    private Vector3 _my;
+    private Vector3 _oldMousePosition;
+    private Vector3 _chaMousePosition;
+    private Vector3 _old;
+    private Vector3 _cha;
+    private List<Vector3> LinkByCenter = new List<Vector3>();
+    private Vector3[] _LinkByCenter = new Vector3[6];
     void Start()
     {
         ShapeShiGuan = Lab3D.GetChildGameObjectStartsWith(gameObject, "Shape");

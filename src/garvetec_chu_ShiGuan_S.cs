@@ -9,6 +9,8 @@ public partial class garvetec_chu_ShiGuan_S : MonoBehaviour
     private GameObject linkToCenter;
     private GameObject linkByCenterShiGuanKou;
     private GameObject gmeShake;
+    private Vector3 backupPosition;
+    private Vector3 backupeulerAngles;
 
     private GameObject gmeLiquidMesh;
     private float initMeshScaleX;

@@ -8,6 +8,8 @@ public partial class garvetec_chu_ShiLa : MonoBehaviour
 	private GameObject gmedot;
 	private LabObjectChem labObj;
 	private bool _inShuiCao;
+	private Vector3 Offset;
+	private Vector3 originPos;
 	private int state=0;
 	private bool _add;
 	private float _xiShu=10;

@@ -9,6 +9,8 @@ public partial class garvetec_chu_fengCeng : MonoBehaviour {
 	GameObject linkToCenter;
 	GameObject linkByCenterShiGuanKou;
 	GameObject gmeShake;
+	Vector3 backupPosition;
+	Vector3 backupeulerAngles;
 	
 	public GameObject gmeshiguan;
 	LabObjectChem labotherShiGuan;

@@ -14,6 +14,7 @@ public partial class testimag : MonoBehaviour
     private float _3DCanvasX;
     private float _3DCanvasY;
     private GameObject Camera2;
+    private Vector3 oldCanvas;
     // Start is called before the first frame update
     void Start()
     {

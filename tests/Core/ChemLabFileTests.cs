@@ -49,7 +49,7 @@ public class CoreTestBeaker : MonoBehaviour
 }
 
 [Collection("Core")]
-public class ChemLabFileTests
+public class CoreChemLabFileTests
 {
     [Fact]
     public void ALabSavedToAChemLabFileComesBackWithItsObjectsLinksAndContents()

@@ -3,7 +3,7 @@ using Xunit;
 using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 [Collection("Core")]
-public class ChemistryJobTests
+public class CoreChemistryJobTests
 {
     [Fact]
     public void RunChemLabAwakeLoadsTheChemicalAndReactionCatalogues()

@@ -2,7 +2,7 @@ using Xunit;
 using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 [Collection("Core")]
-public class LabCatalogueTests
+public class CoreLabCatalogueTests
 {
     [Fact]
     public void TheExperimentCatalogueFindsScenesByNameAndKeepsItsDemoFlags()

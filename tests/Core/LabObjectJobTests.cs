@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 [Collection("Core")]
-public class LabObjectJobTests
+public class CoreLabObjectJobTests
 {
     // An iron stand with one ring that takes one vessel, and a beaker whose bottom links to a ring.
     static LabObject Stand()

@@ -33,8 +33,8 @@ namespace UnityEngine.UI
             get => m_Material != null ? m_Material : s_DefaultUI ??= new Material(Shader.Find("UI/Default")) { name = "Default UI Material" };
             set => m_Material = value;
         }
-        // Nothing is drawn by a canvas here, so every graphic reports the "not drawn" depth.
-        public int depth => -1;
+        // The canvas's draw order of this graphic, -1 when not drawn (see Extra/Platform.cs).
+        public int depth => GraphicDepth.Of(this);
         public RectTransform rectTransform => m_RectTransform != null ? m_RectTransform : (m_RectTransform = GetComponent<RectTransform>());
 
         public virtual bool Raycast(Vector2 sp, Camera eventCamera) => isActiveAndEnabled;

@@ -1,0 +1,51 @@
+using System.IO;
+using System.Xml;
+using UnityEngine;
+
+namespace Classroom
+{
+    /// <summary>
+    /// Runs inside a Side: the device's folder, its settings file and its player loop.
+    /// </summary>
+    public static class Device
+    {
+        /// <summary>
+        /// Seconds of game time per frame.
+        /// </summary>
+        public const float Frame = 0.05f;
+
+        public static void Open(string _dataPath)
+        {
+            Application.dataPath = _dataPath;
+        }
+
+        public static void Tick()
+        {
+            UnityEngine.StandIn.PlayerLoop.Tick(Frame);
+        }
+
+        public static void Close()
+        {
+            UnityEngine.StandIn.PlayerLoop.Reset();
+            Assets.NetService.NetSDKManager.destroyNetworkThread();
+        }
+
+        /// <summary>
+        /// This device's classroom settings: the shipped IEMConfig.xml with the given port and MAC,
+        /// in the device's own Resources folder.
+        /// </summary>
+        public static void Settings(int _port, string _mac)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load(Path.Combine(System.AppContext.BaseDirectory, "Resources", XMLInterface.FileName));
+            doc.DocumentElement.SelectSingleNode("Port").InnerText = _port.ToString();
+            doc.DocumentElement.SelectSingleNode("MacAddress").InnerText = _mac;
+            doc.Save(Path.Combine(Application.dataPath, "Resources", XMLInterface.FileName));
+        }
+
+        public static string SettingsText()
+        {
+            return File.ReadAllText(Path.Combine(Application.dataPath, "Resources", XMLInterface.FileName));
+        }
+    }
+}

@@ -1,0 +1,141 @@
+using System;
+using System.Reflection;
+using OBRORIO;
+using OBRORIO.NetWork;
+using OBRORIO.UI;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+namespace Classroom
+{
+    /// <summary>
+    /// Runs inside a Side: builds what the classroom scene would hold (no scene assets ship): the
+    /// object tagged OBRORIO_Monitor with OBRORIO_StartIEM and its three role children (named as
+    /// OBRORIO_Utility.SetUserMode looks them up), the role's services, and on the teacher the UI
+    /// panels. Scene-serialized values (the start events, IsLoadScene) are set before the object
+    /// wakes, as a scene would have them.
+    /// </summary>
+    public static class Room
+    {
+        public const string ServerChild = "cTw24mc0jZac5z0pD$bnOSpfwb";
+        public const string ClientChild = "cJl3DtdQbVLGi0yhCmxfVeFye";
+        public const string PlayerChild = "iGd8nYTwGVI9ECvePLmRem";
+
+        public static GameObject Root;
+        public static GameObject Server;
+        public static GameObject Client;
+        public static GameObject Player;
+        public static OBRORIO_UIManager UI;
+
+        /// <summary>
+        /// Builds the room, inactive, for the given role and wakes it. Client and PlayerMode
+        /// devices set their role through OBRORIO_Utility.L_UseType after the configuration is
+        /// read (the shipped configuration is the teacher's).
+        /// </summary>
+        public static void Start(string _role)
+        {
+            Build();
+            OBRORIO_Utility.UserType role = (OBRORIO_Utility.UserType)Enum.Parse(typeof(OBRORIO_Utility.UserType), _role);
+            if (role != OBRORIO_Utility.UserType.Server)
+            {
+                OBRORIO_Utility.Ins.OnInit();
+                OBRORIO_Utility.L_UseType = role;
+            }
+            Root.SetActive(true);
+        }
+
+        private static void Build()
+        {
+            Root = new GameObject("OBRORIO_IEM");
+            Root.SetActive(false);
+            Root.tag = OBRORIO_ID.Tag_IEM;
+
+            Server = Child(Root, ServerChild);
+            Server.SetActive(false);
+            Server.AddComponent<OBRORIO_Server>();
+            Server.AddComponent<OBRORIO_SceneManager>();
+            Server.AddComponent<OBRORIO_S_Sync>();
+            Server.AddComponent<OBRORIO_S_Monitor>();
+            Server.AddComponent<OBRORIO_S_Input>();
+            Server.AddComponent<OBRORIO.OX.NetWork.OBRORIO_OServer>();
+            Child(Server, OBRORIO_Path.Server_LoginCS).AddComponent<OBRORIO_S_Login>();
+            TeacherUI(Child(Server, "UI"));
+
+            Client = Child(Root, ClientChild);
+            Client.SetActive(false);
+            Client.AddComponent<OBRORIO_Client>();
+            Client.AddComponent<OBRORIO_SceneManager>();
+            Client.AddComponent<OBRORIO_C_Sync>();
+            Client.AddComponent<OBRORIO_C_LoginSync>();
+            Client.AddComponent<OBRORIO_C_Monitor>();
+            Client.AddComponent<OBRORIO.OX.NetWork.OBRORIO_OClient>();
+            Child(Client, OBRORIO_Path.Client_LoginCS).AddComponent<OBRORIO_C_Login>();
+
+            Player = Child(Root, PlayerChild);
+            Player.SetActive(false);
+            Player.AddComponent<OBRORIO_SceneManager>();
+
+            OBRORIO_StartIEM start = Root.AddComponent<OBRORIO_StartIEM>();
+            start.IsLoadScene = true;
+            start.OnAwake_ServerScene = new UnityEvent();
+            start.OnAwake_ClientScene = new UnityEvent();
+            start.OnAwake_PlayerScene = new UnityEvent();
+        }
+
+        /// <summary>
+        /// The teacher's UI: the manager, the base canvas, the client state panel (class line and
+        /// counts, the client list, the monitor switch, the screenshot strip) and the photo panel.
+        /// </summary>
+        private static void TeacherUI(GameObject _ui)
+        {
+            Child(_ui, "BaseCanvas");
+
+            GameObject state = Child(_ui, OBRORIO_UIScript.UI_State);
+            OBRORIO_UIState uiState = state.AddComponent<OBRORIO_UIState>();
+            GameObject info = Child(state, OBRORIO_Path.UI_StateInfo);
+            info.AddComponent<OBRORIO_UIStateText>();
+            foreach (string label in new[] { "ClassName", "OnlineCount", "OfflineCount", "Name", "StudentNo", "MachineState" })
+            {
+                Child(info, label).AddComponent<Text>();
+            }
+            Child(state, "UI_MonitorToggle").AddComponent<OBRORIO_MonitorToggle>();
+            Child(state, "MachineThumbRoot").AddComponent<OBRORIO_UIThumb>();
+            Child(state, "UI_Clients");
+
+            GameObject clientPrefab = new GameObject("ClientPrefab", typeof(RectTransform));
+            clientPrefab.SetActive(false);
+            clientPrefab.AddComponent<OBRORIO_ClientData>();
+            Child(clientPrefab, "Label").AddComponent<Text>();
+            uiState.ClientPrefab = clientPrefab;
+
+            Child(_ui, OBRORIO_UIScript.UI_Photo).AddComponent<OBRORIO_UIPhoto>();
+
+            UI = _ui.AddComponent<OBRORIO_UIManager>();
+        }
+
+        public static GameObject Child(GameObject _parent, string _name)
+        {
+            GameObject child = new GameObject(_name, typeof(RectTransform));
+            child.transform.SetParent(_parent.transform, false);
+            return child;
+        }
+
+        /// <summary>
+        /// Sets a serialized (non-public) field, as the scene would.
+        /// </summary>
+        public static void Serialized(object _target, string _field, object _value)
+        {
+            for (Type t = _target.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(_field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f != null)
+                {
+                    f.SetValue(_target, _value);
+                    return;
+                }
+            }
+            throw new MissingFieldException(_target.GetType().Name, _field);
+        }
+    }
+}

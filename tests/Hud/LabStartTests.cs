@@ -1,0 +1,58 @@
+#if HUD_IN_BUILD
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+public class HudLabStartTests
+{
+    static BeforeStart Launcher()
+    {
+        HudScene.Reset();
+        HudScene.MessageBoxPrefab();
+        new GameObject("作用于开头VR平台");
+        var canvas = HudScene.UI("Canvas");
+        canvas.AddComponent<Canvas>();
+        var start = new GameObject("BeforeStart").AddComponent<BeforeStart>();
+        start.canvasMain = canvas;
+        start.text_StrDebug = HudScene.Text("TextDebug", canvas.transform);
+        start.panel_Background = HudScene.UI("PanelBackground", canvas.transform);
+        start.panel_Background.AddComponent<Image>();
+        return start;
+    }
+
+    [Fact]
+    public void TheStartReachesTheLicenceDateCheckShowsTheExpiryNoticeAndLoadsNoScene()
+    {
+        Launcher();
+        var notice = new GameObject("A是描实验室_加密界面");
+        var close = HudScene.UI("关闭_Button", notice.transform).AddComponent<Button>();
+
+        HudScene.Run(1f);
+
+        Assert.StartsWith("软件授权到期", HudScene.MessageBoxTitle());
+        HudScene.Run(1f);
+        Assert.Equal("", SceneManager.GetActiveScene().name);
+        Assert.False(PlayerLoop.QuitRequested);
+
+        close.onClick.Invoke();
+        Assert.True(PlayerLoop.QuitRequested);
+    }
+
+    [Fact]
+    public void TheLicenceCheckWaitsHalfASecondAfterStartAndRunsOnce()
+    {
+        Launcher();
+        PlayerLoop.Tick(0.2f);
+        PlayerLoop.Tick(0.2f);
+        Assert.Null(GameObject.Find("PanelMessageBox_T"));
+
+        HudScene.Run(0.4f);
+        Assert.NotNull(GameObject.Find("PanelMessageBox_T"));
+        Object.Destroy(GameObject.Find("PanelMessageBox_T"));
+        HudScene.Run(1f);
+        Assert.Null(GameObject.Find("PanelMessageBox_T"));
+    }
+}
+#endif // HUD_IN_BUILD

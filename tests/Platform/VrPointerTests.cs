@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Platform
+{
+    /// <summary>Records the pointer events a UI element receives.</summary>
+    public class PointerProbe : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler, IPointerDownHandler,
+        IPointerUpHandler, IPointerClickHandler, IBeginDragHandler, IDragHandler, IEndDragHandler
+    {
+        public readonly List<string> Events = new List<string>();
+        public void OnPointerEnter(PointerEventData e) { Events.Add("enter"); }
+        public void OnPointerExit(PointerEventData e) { Events.Add("exit"); }
+        public void OnPointerDown(PointerEventData e) { Events.Add("down"); }
+        public void OnPointerUp(PointerEventData e) { Events.Add("up"); }
+        public void OnPointerClick(PointerEventData e) { Events.Add("click"); }
+        public void OnBeginDrag(PointerEventData e) { Events.Add("begin-drag"); }
+        public void OnDrag(PointerEventData e) { Events.Add("drag"); }
+        public void OnEndDrag(PointerEventData e) { Events.Add("end-drag"); }
+    }
+
+    public class VrPointerTests
+    {
+        GameObject hand;
+
+        /// <summary>
+        /// A hand at the origin pointing along +z (its pose fed to ShowLine by Pico), a head camera, an
+        /// EventSystem driven by VRInputModule/VRPointer, and a world-space canvas 2 units ahead with one
+        /// 1x1 key on it.
+        /// </summary>
+        PointerProbe BuildScene()
+        {
+            PlayerLoop.Reset();
+            ShowLine.UseObj = null;
+            ShowLine.Droping = false;
+            ShowLine.isTriggerPressed = false;
+            ShowLine.isAxisPressed = false;
+            ShowLine.IsShowUIPoint = false;
+            ShowLine.UIHit_Sign = null;
+
+            var head = new GameObject("Head");
+            head.AddComponent<Camera>();
+            ShowLine.VR_Head = head;
+
+            hand = new GameObject("Hand");
+            ShowLine.RayOrigin = hand;
+            new GameObject("Pico").AddComponent<Pico>().HandModel = hand;
+
+            var es = new GameObject("EventSystem");
+            es.AddComponent<EventSystem>();
+            es.AddComponent<VRInputModule>();
+            es.AddComponent<VRPointer>();
+
+            var canvasGo = new GameObject("Canvas", typeof(RectTransform));
+            canvasGo.transform.position = new Vector3(0, 0, 2);
+            canvasGo.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+            canvasGo.AddComponent<WorldCanvasRaycast>();
+
+            var key = new GameObject("Key", typeof(RectTransform));
+            key.transform.SetParent(canvasGo.transform, false);
+            key.GetComponent<RectTransform>().sizeDelta = new Vector2(1, 1);
+            key.AddComponent<Image>();
+            return key.AddComponent<PointerProbe>();
+        }
+
+        void Aim(float yawDegrees)
+        {
+            hand.transform.rotation = Quaternion.Euler(0, yawDegrees, 0);
+            PlayerLoop.Tick(0.02f);
+        }
+
+        [Fact]
+        public void ControllerRayOnAWorldCanvasKeyGivesEnterDownDragUpClickAndExit()
+        {
+            PointerProbe key = BuildScene();
+
+            Aim(0);
+            Assert.Equal(new[] { "enter" }, key.Events);
+            Assert.True(ShowLine.IsVRUI);
+            Assert.Same(key.gameObject, ShowLine.UIHitObj);
+            Assert.True(Vector3.Distance(new Vector3(0, 0, 2), ShowLine.UIPoint) < 1e-3f);
+
+            ShowLine.isTriggerPressed = true;
+            Aim(0);
+            Aim(5);
+            Aim(10);
+            ShowLine.isTriggerPressed = false;
+            Aim(10);
+            Assert.Equal(new[] { "enter", "down", "begin-drag", "drag", "drag", "click", "up", "end-drag" }, key.Events);
+
+            Aim(40);
+            Assert.Equal("exit", key.Events[key.Events.Count - 1]);
+            Assert.False(ShowLine.IsVRUI);
+        }
+
+        [Fact]
+        public void LeavingThePressedKeyWhileHoldingReleasesItWithoutAClick()
+        {
+            PointerProbe key = BuildScene();
+
+            Aim(0);
+            ShowLine.isTriggerPressed = true;
+            Aim(0);
+            Aim(40);
+            Assert.Equal(new[] { "enter", "down", "exit", "up" }, key.Events);
+
+            ShowLine.isTriggerPressed = false;
+            Aim(40);
+            Assert.DoesNotContain("click", key.Events);
+        }
+    }
+}
