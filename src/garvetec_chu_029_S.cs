@@ -199,8 +199,8 @@ public class garvetec_chu_029_S : MonoBehaviour
                     }
                 }
                 // KSTD toggles, so this only turns power off because isTongDian is true inside
-                // this branch. If both tubes are below 7.5 in the same frame, the second KSTD call
-                // turns the power back on.
+                // this branch. If both tubes are below 7.5 in the same frame, the power is already
+                // off at the second check, which then leaves it off.
                 KSTD();
                 tiShi.text = Lab3D.languagesDic["液面下气泡上升，先出现湿润的KI淀粉试纸变蓝，再出现肥皂液冒出大量气泡，将带火星的木条置于液面上，火焰燃烧"];
                 tiShi.transform.parent.gameObject.SetActive(true);
@@ -215,7 +215,7 @@ public class garvetec_chu_029_S : MonoBehaviour
                         labShuiDianJieFanYingGuan1.chemContainer.yp_mol[i] = 0;
                     }
                 }
-                KSTD();
+                if (isTongDian) KSTD();
                 tiShi.text = Lab3D.languagesDic["液面下气泡上升，先出现湿润的KI淀粉试纸变蓝，再出现肥皂液冒出大量气泡，将带火星的木条置于液面上，火焰燃烧"];
                 tiShi.transform.parent.gameObject.SetActive(true);
                 isStartCount = true;

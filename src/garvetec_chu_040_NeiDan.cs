@@ -5,6 +5,8 @@ using UnityEngine;
 /// </summary>
 public partial class garvetec_chu_040_NeiDan : MonoBehaviour
 {
+    private Vector3 backupPosition;
+    private Vector3 backupeulerAngles;
     private GameObject gmeBody;
     private GameObject linkToCenter;
     private GameObject linkByCenterShiGuanKou;

@@ -4,6 +4,7 @@ public partial class garvetec_chu_040_QiNang : MonoBehaviour
 {
 	public GameObject gmeNeiDan;
 	private GameObject GmeSwitch;
+	private Vector3 SwitchPos;
 	private LabObjectChem LabNeiDan;
 	private LabObjectChem labObj;
 	private float halfR;

@@ -20,6 +20,7 @@ public partial class garvetec_chu_040_TonPian : MonoBehaviour
     GameObject gmePointLight;
     GameObject gmeIn;
     ParticleSystem psSmoke_P2O5;
+    Vector3 eularAngle;
 
     void Awake()
     {

@@ -3,6 +3,9 @@ using UnityEngine;
 
 public partial class garvetec_chu_045_ShaoBei : MonoBehaviour {
 
+    private Vector3 backupPosition;
+    private Vector3 backupeulerAngles;
+
     private GameObject gmeObjMain, gmeBody, gmeScreen2DCenter;
 
     private GameObject gmeTextNoraml;

@@ -2,6 +2,8 @@ using UnityEngine;
 
 public partial class garvetec_chu_046_ShiGuan : MonoBehaviour
 {
+    private Vector3 backupPosition;
+    private Vector3 backupeulerAngles;
     private GameObject gmeBody, linkToCenter, linkByCenterShiGuanKou, hitPoint, gmeShake;
     private GameObject gmeLiquidMesh;
     private float initMeshScaleX, initMeshScaleY;

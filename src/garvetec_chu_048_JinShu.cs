@@ -18,6 +18,12 @@ public partial class garvetec_chu_048_JinShu : MonoBehaviour
 
     private float _Offset;
 
+    private Vector3 StartDot;
+
+    private Vector3 EndDot1;
+
+    private Vector3 EndDot2;
+
     private bool _CanBeHuaheng;
 
     private int state = 0;

@@ -21,6 +21,10 @@ public partial class garvetec_chu_050_Al_S : MonoBehaviour
 
     private Mesh meshStart;
 
+    private Vector3[] vertices;
+
+    private Vector3[] VerticesStart;
+
     /// <summary>
     /// 0 means not started, 1 means reacting while submerged, and 2 means it left the liquid with
     /// the effect paused. Re-entering liquid resets 2 to 0 so the reaction can start again.

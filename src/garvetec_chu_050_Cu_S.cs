@@ -16,6 +16,8 @@ public partial class garvetec_chu_050_Cu_S : MonoBehaviour
     private float _hieght;
     private Mesh mesh;
     private Mesh meshStart;
+    private Vector3[] vertices;
+    private Vector3[] VerticesStart;
     private int startNum;
     private float oldLiuideH;
     public float _CanShu;

@@ -4,6 +4,10 @@ using vJiGl01UUJfXfNWas3;
 
 public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 {
+	private Vector3 backupPosition;
+
+	private Vector3 backupeulerAngles;
+
 	private GameObject gmeBody;
 
 	private GameObject linkToCenter;

@@ -5,6 +5,9 @@ using Random = System.Random;
 
 public partial class garvetec_chu_051_ShiGuan : MonoBehaviour
 {
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
+
     GameObject gmeBody;
 
     GameObject linkToCenter;

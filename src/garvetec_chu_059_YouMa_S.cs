@@ -7,6 +7,7 @@ public partial class garvetec_chu_059_YouMa_S : MonoBehaviour
     /// </summary>
     public GameObject imag;                //图像
     private Vector2 _gobjys = new Vector2();
+    private Vector3 ys;
     private bool _m;
     private float _OffsetY;
     private float offest;

@@ -21,7 +21,7 @@ public class garvetec_chu_062_S : MonoBehaviour
     LabObjectChem LabXiKouPingA;
     LabObjectChem LabXiKouPingB;
     LabObjectChem LabXiKouPing;
-    GameObject[] _gmeShaoBei;//添加药品的烧杯
+    GameObject[] _gmeShaoBei = new GameObject[2];//添加药品的烧杯
     int _ShaoBeii;
     public GameObject[] gmeBoLiBangs;
     bool _CanBeQinDao;

@@ -17,6 +17,7 @@ public partial class garvetec_chu_065_S : MonoBehaviour
     public   Text         buttonText;
     private  bool         isFirst;
     private  int          icount;
+    private  Vector3      distance;
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void Start()
     {

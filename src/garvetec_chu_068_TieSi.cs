@@ -7,6 +7,7 @@ public partial class garvetec_chu_068_TieSi : MonoBehaviour
 {
     #region 参数设置
     private Mesh mesh;
+    private Vector3[] vertices;
     public GameObject gmeIn; // 指示对象
 
     public GameObject gmeShapeTieSi;

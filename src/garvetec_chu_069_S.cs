@@ -98,7 +98,7 @@ public class garvetec_chu_069_S : MonoBehaviour
     bool isCanShow = false;
     private float addYp_time;
     private float tiji_BMM;
-    int index_NaOH;
+    int index_NaOH = -1;
     int index_H2O;
     // Update is called once per frame
     void Update()

@@ -26,7 +26,7 @@ public partial class garvetec_chu_SGTC : MonoBehaviour
     private RaycastHit hit;
     private int _CanRotation;
     private int _Xstate;
-    private float[] _Distance;
+    private float[] _Distance = new float[6];
     public int minRotation;
     public int maxRotation;
     public int IsLianXu;

@@ -17,6 +17,16 @@ namespace Classroom
         public static void Open(string _dataPath)
         {
             Application.dataPath = _dataPath;
+            if (System.Environment.GetEnvironmentVariable("CLASSROOM_TRACE") != null)
+            {
+                Application.logMessageReceived += (condition, stackTrace, type) =>
+                {
+                    if (type == LogType.Exception)
+                    {
+                        System.Console.WriteLine(stackTrace);
+                    }
+                };
+            }
         }
 
         public static void Tick()

@@ -20,6 +20,7 @@ namespace Classroom
             known.Call("Device.Settings", port, "00-00-00-00-00-01");
             unknown.Call("Device.Settings", port, "AA-BB-CC-DD-EE-FF");
             teacher.Call("Room.Start", "Server");
+            Side.For(300, teacher);
             known.Call("Room.Start", "Client");
             unknown.Call("Room.Start", "Client");
 

@@ -72,3 +72,28 @@ namespace Classroom
         }
     }
 }
+namespace Classroom
+{
+    public static class Watch
+    {
+        public static bool ClientMonitor()
+        {
+            return OBRORIO.OBRORIO_Client.ClientInfo.IsMonitor;
+        }
+
+        public static bool ClientScreenshot()
+        {
+            return OBRORIO.OBRORIO_Client.ClientInfo.IsScreenshot;
+        }
+
+        public static bool ServerMonitor()
+        {
+            return OBRORIO.OBRORIO_Server.ServerInfo.IsMonitor;
+        }
+
+        public static byte[] File(string _path)
+        {
+            return System.IO.File.ReadAllBytes(_path);
+        }
+    }
+}

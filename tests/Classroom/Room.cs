@@ -45,8 +45,67 @@ namespace Classroom
             Root.SetActive(true);
         }
 
+        /// <summary>
+        /// The headset rig: the object tagged VelveTor with DA_CameraManager, its rig child
+        /// (_GearVRMain) holding the two eye cameras, and OBRORIO_Manager, whose Awake brings the VR
+        /// layer up through OBRORIO_Init.
+        /// </summary>
+        private static void Rig()
+        {
+            GameObject rig = new GameObject(OBRORIO_ID._OBRORIO);
+            rig.SetActive(false);
+            rig.tag = OBRORIO_ID.Tag_OBRORIO;
+            GameObject vrMain = new GameObject(OBRORIO_ID._GearVRMain);
+            vrMain.transform.SetParent(rig.transform, false);
+            GameObject left = new GameObject(OBRORIO_ID._Camera);
+            left.transform.SetParent(vrMain.transform, false);
+            GameObject right = new GameObject("_CameraRight");
+            right.transform.SetParent(vrMain.transform, false);
+            DA_CameraManager cameras = rig.AddComponent<DA_CameraManager>();
+            cameras.vrmain = vrMain;
+            cameras.leftCamera = left.AddComponent<Camera>();
+            cameras.rightCamera = right.AddComponent<Camera>();
+
+            // The fade the scene loads go through (OBRORIO_Effect_Eye finds it under the main
+            // camera).
+            GameObject effectEye = new GameObject("EffectEye", typeof(RectTransform));
+            effectEye.transform.SetParent(left.transform, false);
+            OBRORIO.Effect.Eye.OBRORIO_Eye eye = effectEye.AddComponent<OBRORIO.Effect.Eye.OBRORIO_Eye>();
+            Serialized(eye, "m_FadeImage", Child(effectEye, "FadeImage").AddComponent<Image>());
+            Serialized(eye, "m_FadeColor", Color.black);
+            Serialized(eye, "m_FadeDuration", 0.2f);
+
+            // Kept across scene loads, as the headset rig is.
+            UnityEngine.Object.DontDestroyOnLoad(rig);
+            rig.SetActive(true);
+            GameObject manager = new GameObject("OBRORIO_Manager");
+            UnityEngine.Object.DontDestroyOnLoad(manager);
+            manager.AddComponent<OBRORIO_Manager>();
+
+            // What the "_Loading" scene holds: the loader of the scene asked for.
+            UnityEngine.SceneManagement.SceneManager.sceneLoaded += (scene, mode) =>
+            {
+                if (scene.name == OBRORIO_ID._Loading)
+                {
+                    new GameObject("Loading").AddComponent<OBRORIO_Loading>();
+                }
+            };
+        }
+
+        /// <summary>
+        /// A role's scene manager loads through the eye fade and the loading scene.
+        /// </summary>
+        private static void Loader(GameObject _role)
+        {
+            OBRORIO_SceneManager manager = _role.AddComponent<OBRORIO_SceneManager>();
+            manager.IsEffect = true;
+            manager.EffectType = OBRORIO_SceneManager.OBRORIO_LoadEffectType.Eye;
+            _role.AddComponent<OBRORIO_Effect_Eye>();
+        }
+
         private static void Build()
         {
+            Rig();
             Root = new GameObject("OBRORIO_IEM");
             Root.SetActive(false);
             Root.tag = OBRORIO_ID.Tag_IEM;
@@ -54,7 +113,7 @@ namespace Classroom
             Server = Child(Root, ServerChild);
             Server.SetActive(false);
             Server.AddComponent<OBRORIO_Server>();
-            Server.AddComponent<OBRORIO_SceneManager>();
+            Loader(Server);
             Server.AddComponent<OBRORIO_S_Sync>();
             Server.AddComponent<OBRORIO_S_Monitor>();
             Server.AddComponent<OBRORIO_S_Input>();
@@ -65,7 +124,9 @@ namespace Classroom
             Client = Child(Root, ClientChild);
             Client.SetActive(false);
             Client.AddComponent<OBRORIO_Client>();
-            Client.AddComponent<OBRORIO_SceneManager>();
+            Loader(Client);
+            Client.AddComponent<OBRORIO_C_BlankScreen>();
+            Client.AddComponent<Recorder>();
             Client.AddComponent<OBRORIO_C_Sync>();
             Client.AddComponent<OBRORIO_C_LoginSync>();
             Client.AddComponent<OBRORIO_C_Monitor>();
@@ -74,7 +135,7 @@ namespace Classroom
 
             Player = Child(Root, PlayerChild);
             Player.SetActive(false);
-            Player.AddComponent<OBRORIO_SceneManager>();
+            Loader(Player);
 
             OBRORIO_StartIEM start = Root.AddComponent<OBRORIO_StartIEM>();
             start.IsLoadScene = true;

@@ -1,4 +1,4 @@
-#if HUD_IN_BUILD
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
@@ -43,6 +43,31 @@ static class HudScene
         return UI(name, parent).AddComponent<Text>();
     }
 
+    /// <summary>
+    /// Gives each unset public GameObject or UI-component field of a script its own object under the
+    /// script's object, as the prefab's inspector references do: a GameObject gets an Image (and a Button
+    /// when it is one; it is named after the field), a component field gets that component.
+    /// </summary>
+    public static T Wire<T>(T script) where T : MonoBehaviour
+    {
+        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (f.GetValue(script) is Object o && o != null) continue;
+            if (f.FieldType == typeof(GameObject))
+            {
+                GameObject go = UI(f.Name, script.transform);
+                go.AddComponent<Image>();
+                if (f.Name.Contains("Button")) go.AddComponent<Button>();
+                f.SetValue(script, go);
+            }
+            else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.FieldType != typeof(Transform))
+            {
+                f.SetValue(script, UI(f.Name, script.transform).AddComponent(f.FieldType));
+            }
+        }
+        return script;
+    }
+
     /// <summary>The prefab behind Resources.Load(path): its placeholder, given the parts the real prefab has.</summary>
     public static GameObject Prefab(string path)
     {
@@ -68,9 +93,48 @@ static class HudScene
         return box == null ? null : box.GetComponent<_MessageBox_S>().gmeTitle.GetComponent<Text>().text;
     }
 
+    /// <summary>
+    /// The lab camera as a lab scene holds it: CameraMain_S on the main camera, wired to the scene's
+    /// canvas, pop-up menu panel and stereo overlay text; the scene's camera set-up in Lab3D.labScene.
+    /// </summary>
+    public static CameraMain_S CameraRig(string name = "_CameraMain")
+    {
+        LabScene scene = Lab3D.labScene;
+        scene.initCameraPosition1 = new Vector3(0f, 1f, -2f);
+        scene.initLookAtPosition1 = new Vector3(0f, 0.5f, 0f);
+        scene.lookAtPositionNow1 = scene.initLookAtPosition1;
+        scene.initfieldOfView1 = 60f;
+        scene.minCameraPosition1 = new Vector3(-10f, -10f, -10f);
+        scene.maxCameraPosition1 = new Vector3(10f, 10f, 10f);
+        scene.isCanRound1 = true;
+        scene.isCanFY1 = true;
+        scene.isCanFocus1 = true;
+        scene.isCanTranslate1 = true;
+        scene.fMinFY1 = -30f;
+        scene.fMaxFY1 = 85f;
+        Lab3D.cameraZ = 0.2f;
+
+        var go = new GameObject(name);
+        go.tag = "MainCamera";
+        var camera = go.AddComponent<Camera>();
+        camera.fieldOfView = 60f;
+        var canvas = UI("Canvas");
+        canvas.AddComponent<Canvas>();
+        var popMenu = UI("PanelPopMenu", canvas.transform);
+        popMenu.AddComponent<_PanelPopMenu_S>();
+        popMenu.SetActive(false);
+
+        var rig = go.AddComponent<CameraMain_S>();
+        rig.cameraMain = camera;
+        rig.gmeCameraMain = go;
+        rig.gmeCanvas = canvas;
+        rig.gmePanelPopMenu = popMenu;
+        rig.ShowText = UI("ShowText", canvas.transform);
+        return rig;
+    }
+
     public static void Run(float seconds, float step = 0.1f)
     {
         for (float t = 0f; t < seconds - 1e-4f; t += step) PlayerLoop.Tick(step);
     }
 }
-#endif // HUD_IN_BUILD

@@ -1,4 +1,3 @@
-#if HUD_IN_BUILD
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
@@ -55,4 +54,3 @@ public class HudLabStartTests
         Assert.Null(GameObject.Find("PanelMessageBox_T"));
     }
 }
-#endif // HUD_IN_BUILD

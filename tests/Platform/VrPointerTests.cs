@@ -24,53 +24,17 @@ namespace Platform
 
     public class VrPointerTests
     {
-        GameObject hand;
+        VrRig rig;
 
-        /// <summary>
-        /// A hand at the origin pointing along +z (its pose fed to ShowLine by Pico), a head camera, an
-        /// EventSystem driven by VRInputModule/VRPointer, and a world-space canvas 2 units ahead with one
-        /// 1x1 key on it.
-        /// </summary>
+        /// <summary>A world-space canvas 2 units ahead of the hand with one 1x1 key on it.</summary>
         PointerProbe BuildScene()
         {
-            PlayerLoop.Reset();
-            ShowLine.UseObj = null;
-            ShowLine.Droping = false;
-            ShowLine.isTriggerPressed = false;
-            ShowLine.isAxisPressed = false;
-            ShowLine.IsShowUIPoint = false;
-            ShowLine.UIHit_Sign = null;
-
-            var head = new GameObject("Head");
-            head.AddComponent<Camera>();
-            ShowLine.VR_Head = head;
-
-            hand = new GameObject("Hand");
-            ShowLine.RayOrigin = hand;
-            new GameObject("Pico").AddComponent<Pico>().HandModel = hand;
-
-            var es = new GameObject("EventSystem");
-            es.AddComponent<EventSystem>();
-            es.AddComponent<VRInputModule>();
-            es.AddComponent<VRPointer>();
-
-            var canvasGo = new GameObject("Canvas", typeof(RectTransform));
-            canvasGo.transform.position = new Vector3(0, 0, 2);
-            canvasGo.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
-            canvasGo.AddComponent<WorldCanvasRaycast>();
-
-            var key = new GameObject("Key", typeof(RectTransform));
-            key.transform.SetParent(canvasGo.transform, false);
-            key.GetComponent<RectTransform>().sizeDelta = new Vector2(1, 1);
-            key.AddComponent<Image>();
-            return key.AddComponent<PointerProbe>();
+            rig = new VrRig();
+            GameObject canvas = VrRig.WorldCanvas("Canvas", new Vector3(0, 0, 2));
+            return VrRig.Element(canvas.transform, "Key", new Vector2(1, 1), Vector3.zero).AddComponent<PointerProbe>();
         }
 
-        void Aim(float yawDegrees)
-        {
-            hand.transform.rotation = Quaternion.Euler(0, yawDegrees, 0);
-            PlayerLoop.Tick(0.02f);
-        }
+        void Aim(float yawDegrees) { rig.Aim(yawDegrees); }
 
         [Fact]
         public void ControllerRayOnAWorldCanvasKeyGivesEnterDownDragUpClickAndExit()

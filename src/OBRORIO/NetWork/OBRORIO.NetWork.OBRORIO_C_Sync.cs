@@ -135,6 +135,11 @@ namespace OBRORIO.NetWork
                 // The int is cast to SceneMode with no range check.
                 OBRORIO_Client.ClientInfo.CurrentSceneMode = (SceneMode)serverInfo.GetInt(OBRORIO_Protocol.Sync_SceneMode);
             }
+            // The teacher's scene and its reload count are followed last, after the flags above.
+            if (serverInfo.CheckData(OBRORIO_Protocol.Sync_Scene) == true)
+            {
+                ClientLoadScene(serverInfo.GetString(OBRORIO_Protocol.Sync_Scene, false), serverInfo.GetInt(OBRORIO_Protocol.Sync_SameSceneLoadCount));
+            }
         }
 
         //客户端加载场景

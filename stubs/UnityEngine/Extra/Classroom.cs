@@ -2,7 +2,8 @@
 // - Animator.CrossFade by state hash (layer and time offset), called by OBRORIO_AnimatonEvent. No controller exists,
 //   so there is no state to blend to; the call changes nothing.
 // - The OnLevelWasLoaded(int level) message: after each scene load (once sceneLoaded has been raised) every live,
-//   enabled MonoBehaviour that has the method gets it with the scene's build index, as Unity sends it.
+//   enabled MonoBehaviour that has the method gets it with the scene's build index (or without, when the method
+//   takes none), as Unity sends it.
 using System.Runtime.CompilerServices;
 using UnityEngine.SceneManagement;
 
@@ -29,7 +30,8 @@ namespace UnityEngine
             foreach (MonoBehaviour b in World.behaviours.ToArray())
             {
                 if (b.m_Destroyed || !b.m_EnableCalled) continue;
-                Messages.Call(b, Messages.FindByName(b.GetType(), "OnLevelWasLoaded", true, level), args);
+                System.Reflection.MethodInfo m = Messages.FindByName(b.GetType(), "OnLevelWasLoaded", true, level);
+                if (m != null) Messages.Call(b, m, m.GetParameters().Length == 0 ? null : args);
             }
         }
     }

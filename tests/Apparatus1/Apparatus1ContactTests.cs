@@ -1,0 +1,145 @@
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
+
+public class Apparatus1ContactTests
+{
+    [Fact]
+    public void TheIgniteButtonCarriesTheMatchToTheWickTheLampBurnsItsFuelAndACoverPutsItOut()
+    {
+        Apparatus1Lab.Start();
+        _JiuJingDeng_S lamp = Apparatus1Lamp.Build(new Vector3(0.1f, 0.2f, 0f), 0.13f);
+        LabObject labObj = Lab3D.FindLabObjectByGameObject(lamp.gameObject);
+        ParticleSystem flame = lamp.gmeFlare_JJD.GetComponent<ParticleSystem>();
+        PlayerLoop.Tick(0.02f);
+        Assert.StartsWith(KX0HrYNeb(20630), labObj.name);
+        Assert.Equal(1, labObj.labMenu.iMenuState[0]);
+        Assert.False(lamp.gmeHuoChai.activeSelf);
+
+        Apparatus1Lamp.Ignite(labObj.name);
+        PlayerLoop.Tick(0.02f);
+        // the match comes in and is on its way to the wick
+        Assert.True(lamp.gmeHuoChai.activeSelf);
+        Assert.Equal(1, lamp.iDianRanState);
+        Assert.False(flame.isPlaying);
+
+        Apparatus1Lab.Run(1.2f);
+        // it reached the wick: the flame burns, the match is put away, the state is saved
+        Assert.Equal(2, lamp.iDianRanState);
+        Assert.Equal(2, labObj.intDates[0]);
+        Assert.False(labObj.isDianRaning);
+        Assert.True(lamp.gmeFlare_JJD.activeSelf);
+        Assert.True(flame.isPlaying);
+        Assert.False(lamp.gmeHuoChai.activeSelf);
+        Assert.Equal(0, labObj.labMenu.iMenuState[0]);
+
+        // the alcohol burns at 0.00003 a second
+        float before = labObj.mass;
+        Apparatus1Lab.Run(10f, 0.1f);
+        Assert.Equal(before - 0.0003f, labObj.mass, 5);
+
+        // a cover set on the lamp's centre point puts the flame out
+        var cover = new LabObject();
+        cover.gmeObj = new GameObject("Cover_1");
+        cover.name = "Cover_1";
+        var onTop = new Lab3D.LinkToProperty();
+        onTop.linkType = KX0HrYNeb(20724);
+        onTop.linkNameSW = "Cover";
+        onTop.isEnable = true;
+        onTop.position = lamp.transform.position + new Vector3(0.01f, 0.1f, 0f);
+        onTop._rangeMin = new Vector3(0f, -0.01f, 0f);
+        onTop._rangeMax = new Vector3(0f, 0.01f, 0f);
+        cover.linkToPropertys.Add(onTop);
+        Lab3D.labObjs.Add(cover);
+        Lab3D.UpdateLinkTos(cover);
+        PlayerLoop.Tick(0.02f);
+        Assert.Single(labObj.linkedBys);
+        Assert.Equal(0, lamp.iDianRanState);
+        Assert.False(flame.isPlaying);
+        Assert.False(lamp.gmeFlare_JJD.activeSelf);
+        Assert.Equal(0, labObj.intDates[0]);
+    }
+
+    [Fact]
+    public void AGlassRodDippedInLyeCarriesADropThatTurnsAPhenolphthaleinPaperPink()
+    {
+        Apparatus1Lab.Start();
+        garvetec_chu_ShaoBei_S beaker = Apparatus1Lab.Beaker(new Vector3(0.3f, 0f, 0f));
+        LabObjectChem lye = Apparatus1Lab.LabObj(beaker);
+        _FenTaiTestPaper_S paper = Apparatus1Paper.Build(new Vector3(-0.3f, 0f, 0f));
+        LabObjectChem paperObj = Apparatus1Lab.LabObj(paper);
+        PlayerLoop.Tick(0.02f);
+        // 0.005 mol of hydroxide in 50 mL: pH 13
+        lye.chemContainer.AddYP_By_ml("H2O", 50f);
+        lye.chemContainer.AddYP(KX0HrYNeb(66566), 0.005f);
+        LabRongQi.UpdateChemContainer(lye.chemContainer, 0f);
+        Assert.Equal(13f, lye.chemContainer.GetPH(), 3);
+        // a fresh paper reads neutral: its spot is the paper's own off-white (227) at 90 %
+        Assert.Equal(0.9f * 227f / 255f, Apparatus1Paper.Top(paper).g, 3);
+
+        // the rod stands in the lye and takes up its 0.05 mL
+        GameObject rodGo = Apparatus1Lab.Root("BoLiBangYL(Clone)", new Vector3(0.3f, 0.01f, 0f));
+        Apparatus1Lab.Child(rodGo, "DongHuaBoLi");
+        var rod = rodGo.AddComponent<_BoLiBangYL_S>();
+        rod.gmeLiuShui = Apparatus1Lab.Child(rodGo, "LiuShui");
+        rodGo.SetActive(true);
+        LabObjectChem rodObj = Apparatus1Lab.LabObj(rod);
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(0.05f, rodObj.chemContainer.all_yeti_tiji, 4);
+        Assert.Equal(13f, rodObj.chemContainer.GetPH(), 3);
+
+        // lifted out and touched to the paper: the drop goes onto it
+        rod.transform.position = new Vector3(-0.3f, 0.05f, 0f);
+        PlayerLoop.Tick(0.02f);
+        rod.SendMessage("OnTriggerEnter", paper.transform.Find(FloatLayout.C_JiaoBanZuo).GetComponent<Collider>());
+        Assert.Equal(13f, paperObj.chemContainer.GetPH(), 3);
+        Apparatus1Lab.Run(1.2f);
+
+        // pink (230, 100, 129) at 90 %, faded in over a second
+        Color top = Apparatus1Paper.Top(paper);
+        Assert.Equal(0.9f * 230f / 255f, top.r, 3);
+        Assert.Equal(0.9f * 100f / 255f, top.g, 3);
+        Assert.Equal(0.9f * 129f / 255f, top.b, 3);
+        Assert.Equal(1f, top.a);
+        Assert.Equal(0, paperObj.intDates[0]);
+        Assert.True(Apparatus1Paper.Bottom(paper).a > 0f);
+    }
+
+    [Fact]
+    public void AFlameUnderAVesselHeatsItsContentsAndTheyCoolBackToTheRoomOnceItIsTakenAway()
+    {
+        Apparatus1Lab.Start();
+        garvetec_chu_ShaoBei_S beaker = Apparatus1Lab.Beaker(new Vector3(0.3f, 0f, 0f));
+        LabObjectChem water = Apparatus1Lab.LabObj(beaker);
+        // the scene's language file holds the warnings CanBeFired_S shows
+        foreach (string key in new[] { "emFpUL5X", "Ud68nRe3", "QH1540AF", "28a4IG7r", "xqoYtCU5", "TS3K8eRA", "r7RjhZh3", "BCcnpMZH", "09buHmRs", "WSZ6pzLt", "EymCmSM4", "4kFwP54o", "jKhQhlte" })
+            Lab3D.languagesDic[key] = key;
+        var heated = Apparatus1Lab.Child(beaker.gameObject, "Bottom", typeof(BoxCollider)).AddComponent<CanBeFired_S>();
+        heated.HeatSpeed = 1f;
+        var flame = new GameObject("FlameObj_1", typeof(BoxCollider)).GetComponent<Collider>();
+        PlayerLoop.Tick(0.02f);
+        water.chemContainer.AddYP_By_ml("H2O", 50f);
+        LabRongQi.UpdateChemContainer(water.chemContainer, 0f);
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(20f, water.chemContainer.wendu, 3);
+
+        // a flame of 1000 held under it for 2 s: 1000 / (contents' grams + glass mass / 4 * 1000)
+        // degrees a second
+        float perSecond = 1000f / (water.chemContainer.all_zhi_liang + water.mass / 4f * 1000f);
+        for (int i = 0; i < 100; i++)
+        {
+            heated.SendMessage("OnTriggerStay", flame);
+            PlayerLoop.Tick(0.02f);
+        }
+        Assert.Equal(20f + 2f * perSecond, water.chemContainer.wendu, 1);
+        Assert.Equal(water.chemContainer.wendu + 273.15f, water.chemContainer.wenduK, 3);
+
+        // taken away, it cools toward the room's 20 degrees and stops there
+        float hot = water.chemContainer.wendu;
+        PlayerLoop.Tick(0.02f);
+        Assert.True(water.chemContainer.wendu < hot);
+        Apparatus1Lab.Run(600f, 0.5f);
+        Assert.Equal(20f, water.chemContainer.wendu, 3);
+    }
+}

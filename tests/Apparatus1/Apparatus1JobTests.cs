@@ -1,0 +1,107 @@
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
+
+public class Apparatus1JobTests
+{
+    [Fact]
+    public void ABeakerRegistersItsLabObjectOnAwakeAndFillsItsGeometryTablesOnStart()
+    {
+        Apparatus1Lab.Start();
+        int no = Lab3D.ObjNameNO;
+        garvetec_chu_ShaoBei_S beaker = Apparatus1Lab.Beaker(new Vector3(0.2f, 0.5f, 0f));
+
+        LabObjectChem labObj = Apparatus1Lab.LabObj(beaker);
+        Assert.Equal("烧杯100mL_" + no, labObj.name);
+        Assert.Same(labObj, Lab3D.FindLabObjectByName(labObj.name));
+        Assert.Equal("烧杯100", labObj.type);
+        Assert.Equal("chu/烧杯/烧杯100mL_化学容器", labObj.prefabName);
+        Assert.Equal(new[] { "下一属性", "相邻切换" }, new[] { labObj.labMenu.strMenu[0], labObj.labMenu.strMenu[1] });
+        // the desk inset by the beaker's half width, 0.035
+        Assert.Equal(-0.965f, labObj.limitMinPosition.x, 5);
+        Assert.Equal(0.465f, labObj.limitMaxPosition.z, 5);
+        Assert.Equal("/QingDaoPointZhanKai3D", Assert.Single(labObj.linkByPropertys).linkType);
+        Assert.Equal(7, labObj.linkToPropertys.Count);
+        Assert.Equal(0, labObj.labRongQi.HRCount);
+
+        PlayerLoop.Tick(0.02f);
+
+        Assert.Equal(9, labObj.labRongQi.HRCount);
+        Assert.Equal(0.0267f, labObj.labRongQi.HRStep[8, 1], 5);
+        Assert.Equal(4, labObj.labRongQi.HVCount);
+        Assert.Equal(310e-6f, labObj.chemContainer.fMaxV, 9);
+        // the pouring table scales the 500 mL profile to 100 mL
+        Assert.Equal(4f, labObj.labRongQi.QDStep[1, 1], 4);
+        Assert.Equal(130f, labObj.labRongQi.QDStep[7, 1], 4);
+    }
+
+    [Fact]
+    public void EachFrameABeakerShowsItsContentsWeighsThemKeepsToTheDeskAndFollowsItsLink()
+    {
+        Apparatus1Lab.Start();
+        garvetec_chu_ShaoBei_S beaker = Apparatus1Lab.Beaker(new Vector3(0.2f, 0.5f, 0f));
+        LabObjectChem labObj = Apparatus1Lab.LabObj(beaker);
+        PlayerLoop.Tick(0.02f);
+
+        labObj.chemContainer.AddYP_By_ml("H2O", 50f);
+        LabRongQi.UpdateChemContainer(labObj.chemContainer, 0f);
+        PlayerLoop.Tick(0.02f);
+
+        // 50 mL is the table's second row: the liquid stands 0.0216 high, in the colour mixed
+        // from the contents
+        Assert.Equal(0.0216f, labObj.labRongQi.liquidHeight, 4);
+        Assert.Equal(0.0216f, labObj.labRongQi.cutPlanePosition.y, 4);
+        Color shown = beaker.transform.Find("YeTi").GetComponent<MeshRenderer>().material.color;
+        Assert.Equal(labObj.labRongQi.liquidColor, shown);
+        Assert.True(shown.a > 0f);
+        // glass 0.1, plus the contents' grams / 1000, less the lift of the air in the rest of the
+        // 310 mL: 260e-6 m3 of air at 1.293 kg/m3
+        Assert.Equal(0.1f + labObj.chemContainer.all_zhi_liang * 0.001f - 260e-6f * 1.293f, labObj.mass, 5);
+        Assert.Equal(0.1496f, labObj.mass, 4);
+
+        // pushed past the desk's edge it is put back inside the inset
+        beaker.transform.position = new Vector3(1.5f, 0.5f, -0.9f);
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(0.965f, beaker.transform.position.x, 4);
+        Assert.Equal(-0.465f, beaker.transform.position.z, 4);
+
+        // a hot plate whose point takes the beaker's bottom: the beaker snaps to it and moves with it
+        var plate = new LabObject();
+        plate.gmeObj = new GameObject("HotPlate_1");
+        plate.name = "HotPlate_1";
+        var point = new Lab3D.LinkByProperty();
+        point.linkType = "/HotPointZhanKai3D";
+        point.linkNameSW = "HotPoint";
+        point.maxLinkCount = 1;
+        point.isEnable = true;
+        point.position = new Vector3(0.9f, 0.5f, -0.45f);
+        point.rangeMin = new Vector3(-0.1f, -0.1f, -0.1f);
+        point.rangeMax = new Vector3(0.1f, 0.1f, 0.1f);
+        plate.linkByPropertys.Add(point);
+        Lab3D.labObjs.Add(plate);
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(plate.guid, Assert.Single(labObj.linkedTos).guid);
+        Assert.Equal(new Vector3(0.9f, 0.5f, -0.45f), beaker.transform.position);
+
+        point.position = new Vector3(0.5f, 0.6f, 0f);
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(new Vector3(0.5f, 0.6f, 0f), beaker.transform.position);
+        // a glass rod resting on its pour point weighs on it
+        var rod = new LabObject();
+        rod.gmeObj = new GameObject("BoLiBang_1");
+        rod.name = "BoLiBang_1";
+        rod.mass = 0.02f;
+        var tip = new Lab3D.LinkToProperty();
+        tip.linkType = "/QingDaoPointZhanKai3D";
+        tip.linkNameSW = "BoLiBangTip";
+        tip.isEnable = true;
+        tip.position = new Vector3(0.5f, 0.62f, 0f);
+        rod.linkToPropertys.Add(tip);
+        Lab3D.labObjs.Add(rod);
+        Lab3D.UpdateLinkTos(rod);
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(rod.guid, Assert.Single(labObj.linkedBys).linkByGuid);
+        Assert.Equal(0.1496f + 0.02f, labObj.mass, 4);
+    }
+}

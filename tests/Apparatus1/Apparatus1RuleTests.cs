@@ -1,0 +1,126 @@
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+public class Apparatus1RuleTests
+{
+    static _MuTan_S Charcoal(Vector3 position)
+    {
+        GameObject go = Apparatus1Lab.Root("MuTan(Clone)", position);
+        var charcoal = go.AddComponent<_MuTan_S>();
+        charcoal.gmeFlare = Apparatus1Lab.Child(go, "Flare", typeof(ParticleSystem));
+        charcoal.gmeSparks = Apparatus1Lab.Child(go, "Sparks", typeof(ParticleSystem));
+        charcoal.gmeCubeMuTan1 = Apparatus1Lab.Child(go, "Cube1", typeof(MeshRenderer));
+        charcoal.gmeCubeMuTan2 = Apparatus1Lab.Child(go, "Cube2", typeof(MeshRenderer));
+        go.SetActive(true);
+        return charcoal;
+    }
+
+    [Fact]
+    public void CharcoalCatchesOnlyAbove400DegreesFlaresOnlyInOxygenRichAirAndGoesOutWithoutOxygen()
+    {
+        Apparatus1Lab.Start();
+        // a beaker of the room's air, and the charcoal held inside it
+        garvetec_chu_ShaoBei_S beaker = Apparatus1Lab.Beaker(new Vector3(0.3f, 0f, 0f));
+        LabObjectChem jar = Apparatus1Lab.LabObj(beaker);
+        _MuTan_S charcoal = Charcoal(new Vector3(0.3f, 0.03f, 0f));
+        LabObjectChem c = Apparatus1Lab.LabObj(charcoal);
+        ParticleSystem flare = charcoal.gmeFlare.GetComponent<ParticleSystem>();
+        Color glow = charcoal.gmeCubeMuTan1.GetComponent<MeshRenderer>().material.color;
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(jar.name, c.parentName);
+        Assert.Equal(0.2f, c.chemContainer.yp_mol[c.chemContainer.GetYPIndex("C")], 5);
+
+        // warm but below 400: it glows red-brown and does not burn
+        c.chemContainer.wendu = 350f;
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(0, c.chemContainer.iHeatingType);
+        Color warm = charcoal.gmeCubeMuTan1.GetComponent<MeshRenderer>().material.color;
+        Assert.Equal((117f * 0.25f + 18f) / 255f, warm.r, 4);
+        Assert.Equal((29f * 0.25f + 18f) / 255f, warm.g, 4);
+
+        // above 400 it catches; in air (21 % oxygen) it burns without flaring
+        c.chemContainer.wendu = 450f;
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(3, c.chemContainer.iHeatingType);
+        Assert.False(flare.isPlaying);
+
+        // it keeps burning as it cools, held at 400
+        c.chemContainer.wendu = 320f;
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(3, c.chemContainer.iHeatingType);
+        Assert.Equal(400f, c.chemContainer.wendu);
+
+        // oxygen poured in past a third of the gas: it flares
+        jar.chemContainer.AddYP("O2", jar.chemContainer.all_qiti_mol);
+        LabRongQi.UpdateChemContainer(jar.chemContainer, 0f);
+        PlayerLoop.Tick(0.02f);
+        Assert.True(flare.isPlaying);
+        Assert.True(charcoal.gmeSparks.GetComponent<ParticleSystem>().isPlaying);
+
+        // the oxygen taken away: it goes out and cools to black
+        jar.chemContainer.yp_mol[jar.chemContainer.GetYPIndex("O2")] = 0f;
+        LabRongQi.UpdateChemContainer(jar.chemContainer, 0f);
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(0, c.chemContainer.iHeatingType);
+        Assert.False(flare.isPlaying);
+        c.chemContainer.wendu = 20f;
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(0.0706f, charcoal.gmeCubeMuTan1.GetComponent<MeshRenderer>().material.color.r, 4);
+    }
+
+    [Fact]
+    public void ATestTubeLeftBetweenTheRacksSlotsMovesToTheNearestSlot()
+    {
+        Apparatus1Lab.Start();
+        // a rack of seven holes 0.05 apart, named as the rack prefab names them
+        var rack = new GameObject("ShiGuanJia_1");
+        for (int i = 0; i < 7; i++)
+            Apparatus1Lab.Child(rack, "ShiGuanJian" + i).transform.position = new Vector3(0.05f * i, 0.1f, 0f);
+        GameObject tubeGo = Apparatus1Lab.Root("ShiGuan_1", new Vector3(0.138f, 0.15f, 0f));
+        Apparatus1Lab.Child(tubeGo, "Shape");
+        var tube = tubeGo.AddComponent<garvetec_chu_SGTC>();
+        tube.ShiGuanZhiJia = rack;
+        tubeGo.SetActive(true);
+
+        PlayerLoop.Tick(0.02f);
+        // slot 3 (x 0.15) is the nearest of holes 1..6: x snaps to it, height and depth stay
+        Assert.Equal(new Vector3(0.15f, 0.15f, 0f), tubeGo.transform.position);
+
+        // the rack shifted by 0.03: the tube drops into the hole now nearest, x 0.13
+        rack.transform.position = new Vector3(0.03f, 0f, 0f);
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(0.13f, tubeGo.transform.position.x, 5);
+    }
+
+    [Fact]
+    public void CharcoalHeldInAJarTakesTheJarsPressureAtEachChemistryStep()
+    {
+        Apparatus1Lab.Start();
+        garvetec_chu_ShaoBei_S beaker = Apparatus1Lab.Beaker(new Vector3(0.3f, 0f, 0f));
+        LabObjectChem jar = Apparatus1Lab.LabObj(beaker);
+        _MuTan_S charcoal = Charcoal(new Vector3(0.3f, 0.03f, 0f));
+        LabObjectChem c = Apparatus1Lab.LabObj(charcoal);
+        PlayerLoop.Tick(0.02f);
+        jar.chemContainer.isMiFeng = true;
+        jar.chemContainer.AddYP("O2", jar.chemContainer.all_qiti_mol);
+        LabRongQi.UpdateChemContainer(jar.chemContainer, 0f);
+        Assert.Equal(2f * 101325f, jar.chemContainer.fPa, 300f);
+
+        // RunChemLab_S steps every vessel; the charcoal, a free object inside the jar, shares its
+        // pressure rather than computing its own
+        PlayerLoop.Tick(0.02f);
+        System.Console.WriteLine("DBG " + c.parentName + " " + (c.chemContainer.parentLabObj == null) + " " + Time.time);
+        Apparatus1Lab.Run(0.2f);
+        System.Console.WriteLine("DBG2 " + c.parentName + " " + (c.chemContainer.parentLabObj == null) + " " + Time.time);
+        Assert.Equal(jar.name, c.parentName);
+        Assert.Same(jar, c.chemContainer.parentLabObj);
+        Assert.Equal(jar.chemContainer.fPa, c.chemContainer.fPa);
+
+        // taken out, it is on its own again
+        charcoal.transform.position = new Vector3(-0.3f, 0.03f, 0f);
+        Apparatus1Lab.Run(0.2f);
+        Assert.Equal("", c.parentName);
+        Assert.Null(c.chemContainer.parentLabObj);
+    }
+}

@@ -1,0 +1,89 @@
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+public class Apparatus2JobTests
+{
+    [Fact]
+    public void ABeakerRegistersItsLabObjectOnAwakeAndFillsItsVesselTablesOnStart()
+    {
+        Apparatus2Lab.Start();
+        int number = Lab3D.ObjNameNO;
+        _ShaoBei_S beaker = Apparatus2Lab.Beaker("HongLin200mLTall", new Vector3(0.2f, 0f, 0.1f));
+        LabObjectChem labObj = Apparatus2Lab.LabObj(beaker);
+
+        // Awake: the numbered name, the prefab of its size, six links of its own and the desk box's
+        Assert.Equal("HongLin200mLTall_" + number, labObj.name);
+        Assert.Equal("烧杯" + number, labObj.showName);
+        Assert.Equal("LabV/prefabAssist/ShaoBei200", labObj.prefabName);
+        Assert.Contains(labObj, Lab3D.labObjs);
+        Assert.Equal(7, labObj.linkToPropertys.Count);
+        Assert.Equal(Lab3D.LABLINK_TYPE_2, labObj.linkToPropertys[6].linkType);
+        Assert.Equal(8, labObj.labMenu.iCount);
+        Assert.Equal("加热", labObj.labMenu.strMenu[2]);
+        Assert.Equal(0.1f, labObj.mass);
+        // kept 0.0325 (its radius) inside the desk in x and z
+        Assert.Equal(new Vector3(-0.9675f, 0f, -0.4675f), labObj.limitMinPosition);
+        Assert.Equal(new Vector3(0.9675f, 2f, 0.4675f), labObj.limitMaxPosition);
+        Assert.Null(labObj.labRongQi.HVStep);
+
+        PlayerLoop.Tick(0.02f);
+
+        // Start: the profile and the height-to-volume table; the brim holds 250 mL
+        Assert.Equal(9, labObj.labRongQi.HRCount);
+        Assert.Equal(0.0267f, labObj.labRongQi.HRStep[8, 1], 5);
+        Assert.Equal(4, labObj.labRongQi.HVCount);
+        Assert.Equal(200f, labObj.labRongQi.HVStep[2, 1]);
+        Assert.Equal(0.1172f * 0.3f / 0.513f, labObj.labRongQi.HVStep[3, 0], 5);
+        Assert.Equal(250e-6f, labObj.chemContainer.fMaxV, 9);
+        // tilting to 60° keeps 100 × 200 / 500 = 40 mL
+        Assert.Equal(40f, labObj.labRongQi.QDStep[2, 1], 3);
+        Assert.False(beaker.psParticleSteam.isPlaying);
+    }
+
+    [Fact]
+    public void TheBalanceWeighsABottleWithItsContentsAndTheRiderBringsTheBeamLevel()
+    {
+        Apparatus2Lab.Start();
+        _TuoPanTianPing_S balance = Apparatus2Balance.Build(Vector3.zero);
+        PlayerLoop.Tick(0.02f);
+        Vector3 leftPan = Apparatus2Balance.Part(balance, "vFqPA3hj").transform.position;
+
+        // a 2 g spray bottle set down on the left pan links to it and rides on it
+        _XiaoPenPing_S bottle = Apparatus2SprayBottle.Build("XiaoPenPing", leftPan + new Vector3(0.01f, 0.01f, 0f), 0.002f);
+        LabObjectChem labBottle = Apparatus2Lab.LabObj(bottle);
+        // nothing in the program sets these link points' isEnable (it defaults to false): enabled here
+        foreach (Lab3D.LinkByProperty pan in Lab3D.FindLabObjectByGameObject(balance.gameObject).linkByPropertys)
+            pan.isEnable = true;
+        foreach (Lab3D.LinkToProperty point in labBottle.linkToPropertys)
+            point.isEnable = true;
+        Apparatus2Lab.Run(0.1f);
+        Lab3D.LinkedTo onPan = Assert.Single(labBottle.linkedTos);
+        Assert.Equal("vFqPA3hj", onPan.linkNameSW);
+        Assert.Equal(0.002f, balance.massLeft, 6);
+        Assert.Equal(0f, balance.massRight, 6);
+
+        // 2 mL of water: the bottle weighs itself, its contents less the air's buoyancy, and the
+        // beam settles down on the left where the imbalance (1 degree a gram) and its pull balance
+        labBottle.chemContainer.AddYP_By_ml("H2O", 2f);
+        Apparatus2Lab.Run(6f);
+        float grams = 2f + labBottle.chemContainer.all_zhi_liang - labBottle.chemContainer.all_fuli * 1000f;
+        Assert.Equal(1.9964f, labBottle.chemContainer.all_zhi_liang, 3);
+        Assert.Equal(grams, labBottle.mass * 1000f, 3);
+        Assert.Equal(labBottle.mass, balance.massLeft, 6);
+        Assert.Equal(grams * 1.2f, balance.angleS, 1);
+        Transform leftTray = Apparatus2Balance.Part(balance, "2SKlc07Z").transform;
+        Assert.True(leftTray.localPosition.y < 0.1035f - 0.005f);
+        // the bottle stands on the pan's centre and went down with it
+        Assert.Equal(Apparatus2Balance.Part(balance, "vFqPA3hj").transform.position.y, bottle.transform.position.y, 4);
+
+        // the rider slid to where it weighs the same brings the beam back level and the pointer red
+        GameObject rider = Apparatus2Balance.Part(balance, "uqq1UBKv");
+        rider.transform.localPosition = new Vector3(grams * 0.1f * 0.1493f - 0.0645f, -0.0021f, -0.0288f);
+        Apparatus2Lab.Run(10f);
+        Assert.Equal(balance.massLeft, balance.massRight, 5);
+        Assert.Equal(0f, balance.angleS, 1);
+        Assert.Equal(0.1035f, leftTray.localPosition.y, 4);
+        Assert.Equal(Color.red, Apparatus2Balance.Part(balance, "eP4RrmDI").GetComponent<MeshRenderer>().material.color);
+    }
+}

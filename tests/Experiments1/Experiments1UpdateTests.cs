@@ -1,0 +1,64 @@
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
+
+public class Experiments1UpdateTests
+{
+    static void Pour(LabObjectChem from, LabObjectChem to, float ml)
+    {
+        // what a tilted vessel does each step: liquid moves by volume (the liquid send type)
+        LabRongQi.SendYaoPin(KX0HrYNeb(32346), from.chemContainer, to.chemContainer, ml);
+    }
+
+    [Fact]
+    public void PotassiumPermanganateBottleHintsFollowThePouringAndTheCap()
+    {
+        RunChemLab_S lab = Experiments1Lab.Start();
+        var player = new GameObject("Player");
+        Experiments1Lab.Child(player, "Main Camera").AddComponent<Camera>();
+        LabObjectChem beaker = Experiments1Lab.Vessel("ShaoBei_250", 250f);
+        LabObjectChem bottle = Experiments1Lab.Vessel("Bottle", 100f);
+        var cap = new LabObject { name = "BottleGai", gmeObj = new GameObject("BottleGai") };
+        Lab3D.labObjs.Add(cap);
+        var canvas = new GameObject("Canvas", typeof(RectTransform));
+        GameObject tishi = Experiments1Lab.Child(canvas, "Tishi");
+        Text message = Experiments1Lab.Child(tishi, "MessageTiShi").AddComponent<Text>();
+
+        var scene = new GameObject("Bg_chu_01").AddComponent<garvetec_chu_037_S>();
+        scene.gmeShaoBei = beaker.gmeObj;
+        scene.gmeBottle = bottle.gmeObj;
+        scene.gmeBottleGai = cap.gmeObj;
+        scene.gmeBottleWithAnimation = new GameObject("BottleWithAnimation");
+        scene.Canvas = canvas;
+        scene.buttonText = Experiments1Lab.Text("ButtonText");
+        Experiments1Lab.Language("button_Text_CH", "messageTiShi2", "messageTiShi3");
+        lab.Play();
+        Experiments1Lab.Run(0.2f);
+
+        Assert.Equal("Bg_chu_01", Lab3D.currentSceneName);
+        Assert.Equal(150f, beaker.chemContainer.all_yeti_tiji, 1);
+        Assert.False(tishi.activeSelf);
+
+        // the first water in the bottle: while the beaker's volume changes the hint stays hidden
+        Pour(beaker, bottle, 20f);
+        PlayerLoop.Tick(0.1f);
+        Assert.False(tishi.activeSelf);
+        // pouring stops with water left in the beaker: "keep pouring"
+        Experiments1Lab.Run(0.2f);
+        Assert.True(tishi.activeSelf);
+        Assert.Equal("[messageTiShi3]", message.text);
+
+        // the beaker is emptied to under 5 ml: the cap is not screwed on yet
+        Pour(beaker, bottle, 127f);
+        Experiments1Lab.Run(0.2f);
+        Assert.True(tishi.activeSelf);
+        Assert.Equal("[messageTiShi2]", message.text);
+
+        cap.linkedTos.Add(new Lab3D.LinkedTo { linkType = "threaded", guid = bottle.guid });
+        PlayerLoop.Tick(0.1f);
+        Assert.False(tishi.activeSelf);
+        Experiments1Lab.NoErrors();
+    }
+}

@@ -1,0 +1,254 @@
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+public class Experiments2RuleTests
+{
+    [Fact]
+    public void Experiment069DrySodiumHydroxideInTheTubeDoesNotWarmIt()
+    {
+        var scene = new Experiments2Scene069();
+        scene.IntoTube("NaOH", 2f);
+
+        Experiments2Lab.Run(1f);
+
+        // no water, nothing dissolves: the tube stays at room temperature
+        Assert.Equal(20f, scene.ShiGuan.chemContainer.wendu);
+    }
+
+    /// <summary>
+    /// Experiment 041 (carbon dioxide and candles): three jars, the reagent bottle, three candles
+    /// with their flames, the controller wired and started.
+    /// </summary>
+    sealed class Scene041
+    {
+        public garvetec_chu_041_S Controller;
+        public LabObjectChem JarA, JarB, JarC, Bottle;
+        public GameObject[] Candles = new GameObject[3];
+        public ParticleSystem[] Flames = new ParticleSystem[3];
+
+        public Scene041()
+        {
+            Experiments2Lab.Start();
+            Experiments2Lab.Reagent("ZB02001", 84f, ChemCommon.WUTAI_GUTI, 2.2f);
+            Experiments2Lab.Reagent("ZB26030", 60f, ChemCommon.WUTAI_YETI, 1.05f);
+            Experiments2Lab.Reagent("YC01020", 18f, ChemCommon.WUTAI_YETI, 1f);
+            Experiments2Lab.Reagent("YC01001", 32f, ChemCommon.WUTAI_QITI, 0.00143f);
+            JarA = Experiments2Lab.Vessel("ShaoBeiA", 250f, new Vector3(0f, 0.2f, 0f));
+            JarB = Experiments2Lab.Vessel("ShaoBeiB", 250f, new Vector3(0.3f, 0.05f, 0f));
+            JarC = Experiments2Lab.Vessel("ShaoBeiC", 250f, new Vector3(0.4f, 0.05f, 0f));
+            Bottle = Experiments2Lab.Vessel("ShiJiPing", 250f, new Vector3(-0.3f, 0.05f, 0f));
+            Experiments2Lab.Child(Bottle.gmeObj, "BiaoQian");
+            for (int i = 0; i < 3; i++)
+            {
+                Candles[i] = new GameObject("LaZhu" + i, typeof(Rigidbody));
+                Candles[i].GetComponent<Rigidbody>().isKinematic = true;
+                Candles[i].transform.position = new Vector3(-0.1f + 0.1f * i, 0.05f, 0f);
+                Flames[i] = Experiments2Lab.Child(Candles[i], "FX_Hand_Fire_1", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+                Flames[i].Play();
+            }
+            Experiments2Lab.Camera("SceneCamera");
+
+            Controller = Experiments2Lab.Controller<garvetec_chu_041_S>("garvetec_chu_041_S");
+            Controller.gmeShaoBeiA = JarA.gmeObj;
+            Controller.gmeShaoBeiB = JarB.gmeObj;
+            Controller.gmeShaoBeiC = JarC.gmeObj;
+            Controller.gmeShiJiPing = Bottle.gmeObj;
+            Controller.gmeLaZhuA = Candles[0];
+            Controller.gmeLaZhuB = Candles[1];
+            Controller.gmeLaZhuC = Candles[2];
+            Controller.restartText = Experiments2Lab.Text("RestartText");
+            Controller.gameObject.SetActive(true);
+            Lab3D.languagesDic["Restart"] = "R";
+            PlayerLoop.Tick(0.02f);
+        }
+
+        /// <summary>Oxygen in jar A, its totals brought up to date.</summary>
+        public void OxygenInJarA(float mol)
+        {
+            JarA.chemContainer.AddYP("YC01001", mol);
+            LabRongQi.UpdateChemContainer(JarA.chemContainer, 0f);
+        }
+
+        public void Frames(int n)
+        {
+            for (int i = 0; i < n; i++)
+                PlayerLoop.Tick(0.02f);
+        }
+    }
+
+    [Fact]
+    public void Experiment041OnlyTheLoweredJarOverABurningCandleLosesOxygen()
+    {
+        var scene = new Scene041();
+        Assert.Equal(0.1f, Experiments2Lab.Mol(scene.JarC, "ZB02001"));
+        Assert.Equal(72.08f / 60f, Experiments2Lab.Mol(scene.Bottle, "ZB26030"), 4);
+
+        // lowered (at or below 0.1021) over the first candle: the jar is turned over and sealed,
+        // and the flame inside takes 0.000005 mol of oxygen a frame
+        scene.JarA.gmeObj.transform.position = new Vector3(-0.1f - 0.00705f, 0.1f, 0f);
+        scene.OxygenInJarA(0.001f);
+        scene.Frames(10);
+        Assert.Equal(180f, scene.JarA.gmeObj.transform.localEulerAngles.z, 3);
+        Assert.True(scene.JarA.chemContainer.isMiFeng);
+        Assert.Equal(0.00095f, Experiments2Lab.Mol(scene.JarA, "YC01001"), 7);
+
+        // over a candle that is out, nothing burns
+        scene.Flames[0].Stop();
+        scene.Frames(10);
+        Assert.Equal(0.00095f, Experiments2Lab.Mol(scene.JarA, "YC01001"), 7);
+
+        // over a burning candle but lifted past the seal height: the jar is open and loses its gas
+        scene.Flames[0].Play();
+        scene.JarA.gmeObj.transform.position = new Vector3(-0.1f - 0.00705f, 0.11f, 0f);
+        scene.Frames(1);
+        Assert.False(scene.JarA.chemContainer.isMiFeng);
+        Assert.Equal(-1, scene.JarA.chemContainer.GetYPIndex("YC01001"));
+
+        // pushed below the stop height it is put back at 0.0971
+        scene.JarA.gmeObj.transform.position = new Vector3(-0.1f, 0.05f, 0f);
+        scene.Frames(1);
+        Assert.Equal(0.09710053f, scene.JarA.gmeObj.transform.position.y, 6);
+    }
+
+    [Fact]
+    public void Experiment041PouringFromTheBottlePutsOutOnlyTheCandleUnderItsSpout()
+    {
+        var scene = new Scene041();
+        scene.Bottle.labRongQi.qingDaoPoint = new Vector3(0.3f, 0.1f, 0f);   // spout over the middle candle
+        scene.Bottle.labRongQi.isQingDao = true;
+
+        // tipped but nothing flows out: every candle burns on
+        scene.Bottle.chemContainer.all_yeti_tiji = 50f;
+        scene.Frames(2);
+        Assert.All(scene.Flames, f => Assert.True(f.isPlaying));
+
+        // the bottle's liquid falls from one frame to the next: the candle under the spout goes out
+        scene.Bottle.chemContainer.all_yeti_tiji = 49f;
+        scene.Frames(1);
+        Assert.True(scene.Flames[0].isPlaying);
+        Assert.False(scene.Flames[1].isPlaying);
+        Assert.True(scene.Flames[2].isPlaying);
+    }
+
+    /// <summary>
+    /// Experiment 046 (collecting gas over water): iron stand, three test tubes, the water trough and
+    /// the reagent bottle, the hint panel, the controller wired and started.
+    /// </summary>
+    sealed class Scene046
+    {
+        public garvetec_chu_046 Controller;
+        public LabObjectChem TubeA, TubeB, TubeC, Bottle;
+        public GameObject Trough;
+
+        public Scene046()
+        {
+            Experiments2Lab.Start();
+            Experiments2Lab.Reagent("Q5041", 158f, ChemCommon.WUTAI_GUTI, 2.7f);
+            var stand = new LabObject();
+            stand.gmeObj = new GameObject("TieJiaTai");
+            stand.intDates.AddRange(new[] { 0, 0, 0 });
+            stand.labMenu = new LabMenu();
+            stand.labMenu.iMenuState = new int[] { 1, 1, 1 };
+            Lab3D.labObjs.Add(stand);
+            TubeA = Experiments2Lab.Vessel("ShiGuanA", 20f, new Vector3(-0.2f, 0.1f, 0f));
+            Experiments2Lab.Child(TubeA.gmeObj, "H2-Q1026-input");
+            TubeB = Experiments2Lab.Vessel("ShiGuanB", 20f, new Vector3(0.3f, 0.1f, 0f));
+            TubeC = Experiments2Lab.Vessel("ShiGuanC", 20f, new Vector3(0.4f, 0.1f, 0f));
+            Bottle = Experiments2Lab.Vessel("ShiJiPing", 125f, new Vector3(-0.4f, 0f, 0f));
+            Experiments2Lab.Child(Bottle.gmeObj, "BiaoQian");
+            Trough = new GameObject("ShuiCao");
+            var canvas = new GameObject("Canvas", typeof(RectTransform));
+            Experiments2Lab.Text("Text", Experiments2Lab.Child(canvas, "TiShi", typeof(RectTransform)));
+            Experiments2Lab.Camera("MainCamera");
+
+            Controller = Experiments2Lab.Controller<garvetec_chu_046>("garvetec_chu_046");
+            Controller.gameTieJiaTai = stand.gmeObj;
+            Controller.gameShiGuanA = TubeA.gmeObj;
+            Controller.gameShiGuanB = TubeB.gmeObj;
+            Controller.gameShiGuanC = TubeC.gmeObj;
+            Controller.gameShuiCao = Trough;
+            Controller.gameShiJiPing = Bottle.gmeObj;
+            Controller.buttonText = Experiments2Lab.Text("ButtonText");
+            Controller.gameObject.SetActive(true);
+            Lab3D.languagesDic["2E94"] = "H";
+            Lab3D.languagesDic["1536"] = "R";
+            PlayerLoop.Tick(0.02f);
+        }
+    }
+
+    [Fact]
+    public void Experiment046AnInvertedTubeIsInTheWaterOnlyInsideTheTroughsBandWhileItIsMoved()
+    {
+        var scene = new Scene046();
+        Assert.Equal(0.25f, Experiments2Lab.Mol(scene.TubeA, "Q5041"));
+        Assert.Equal(56f / 65.38f, Experiments2Lab.Mol(scene.Bottle, "Zn"), 2);
+
+        LabObjectChem tube = scene.TubeB;
+        tube.gmeObj.transform.localEulerAngles = new Vector3(0f, 0f, 180f);
+        tube.labRongQi.isDaoZhi = true;
+        tube.gmeObj.layer = 8;
+        Lab3D.mouseState = 1;
+
+        void At(float x, float y) { tube.gmeObj.transform.position = new Vector3(x, y, 0f); PlayerLoop.Tick(0.02f); }
+
+        At(0.05f, 0.2f);
+        Assert.True(tube.labRongQi.isDaoZhiAndInWater);
+        At(0.05f, 0.218f);
+        Assert.False(tube.labRongQi.isDaoZhiAndInWater);
+        At(0.05f, 0.155f);
+        Assert.False(tube.labRongQi.isDaoZhiAndInWater);
+        At(0.08f, 0.2f);
+        Assert.False(tube.labRongQi.isDaoZhiAndInWater);
+        At(-0.07f, 0.16f);
+        Assert.True(tube.labRongQi.isDaoZhiAndInWater);
+
+        // let go of, it keeps the last answer wherever it is put
+        Lab3D.mouseState = 0;
+        At(0.5f, 0.5f);
+        Assert.True(tube.labRongQi.isDaoZhiAndInWater);
+    }
+
+    [Fact]
+    public void Experiment062StartFillsTheBottlesAndLabelsItsButton()
+    {
+        Experiments2Lab.Start();
+        LabObjectChem[] beakers =
+        {
+            Experiments2Lab.Vessel("ShaoBeiA", 100f, new Vector3(-0.3f, 0f, 0f)),
+            Experiments2Lab.Vessel("ShaoBeiB", 100f, new Vector3(-0.2f, 0f, 0f)),
+            Experiments2Lab.Vessel("ShaoBeiC", 100f, new Vector3(-0.1f, 0f, 0f)),
+        };
+        LabObjectChem cylinder = Experiments2Lab.Vessel("LiangTong", 50f, new Vector3(0f, 0f, 0f));
+        LabObjectChem jar = Experiments2Lab.Vessel("GuangKouPing", 125f, new Vector3(0.1f, 0f, 0f));
+        LabObjectChem bottleA = Experiments2Lab.Vessel("XiKouPingA", 125f, new Vector3(0.2f, 0f, 0f));
+        LabObjectChem bottleB = Experiments2Lab.Vessel("XiKouPingB", 125f, new Vector3(0.3f, 0f, 0f));
+        LabObjectChem water = Experiments2Lab.Vessel("XiKouPing", 125f, new Vector3(0.4f, 0f, 0f));
+        Experiments2Lab.Camera("MainCamera");
+
+        var controller = Experiments2Lab.Controller<garvetec_chu_062_S>("garvetec_chu_062_S");
+        controller.gmeShaoBeiA = beakers[0].gmeObj;
+        controller.gmeShaoBeiB = beakers[1].gmeObj;
+        controller.gmeShaoBeiC = beakers[2].gmeObj;
+        controller.gmeLiangTong = cylinder.gmeObj;
+        controller.gmeGuangKouPing = jar.gmeObj;
+        controller.gmeXiKouPingA = bottleA.gmeObj;
+        controller.gmeXiKouPingB = bottleB.gmeObj;
+        controller.gmeXiKouPing = water.gmeObj;
+        controller.gmeBoLiBangs = new[] { new GameObject("JBBoLiBang1"), new GameObject("JBBoLiBang2") };
+        controller.buttonText = Experiments2Lab.Text("ButtonText");
+        controller.gameObject.SetActive(true);
+        Lab3D.languagesDic["Growth"] = "G";
+        PlayerLoop.Tick(0.02f);
+
+        Assert.Equal("garvetec_chu_062", Lab3D.titleNamePY);
+        Assert.Equal(100f / 55.845f, Experiments2Lab.Mol(jar, "Fe"), 3);
+        Assert.Equal(90f / ChemCommon.yp_shui.fenziliang, Experiments2Lab.Mol(water, "H2O"), 3);
+        Assert.Equal(0.005f, beakers[1].chemContainer.rongJieSpeed);
+        // the cylinder keeps three menu entries, the other enabled vessels two
+        Assert.Equal(new[] { 1, 1, 1, 0 }, cylinder.labMenu.iMenuState[0..4]);
+        Assert.Equal(new[] { 1, 1, 0 }, jar.labMenu.iMenuState[0..3]);
+        Assert.Equal("G", controller.buttonText.text);
+    }
+}

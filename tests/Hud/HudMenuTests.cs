@@ -1,0 +1,192 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>A beaker prefab for the HUD tests: registers a 100 ml LabObjectChem in Awake, as the apparatus do.</summary>
+public class HudTestBeaker : MonoBehaviour
+{
+    void Awake()
+    {
+        var beaker = new LabObjectChem();
+        beaker.gmeObj = gameObject;
+        gameObject.name = "ShaoBei_" + Lab3D.ObjNameNO++;
+        beaker.name = gameObject.name;
+        beaker.prefabName = "HudTest/ShaoBei";
+        beaker.mass = 0.1f;
+        beaker.chemContainer.fMaxV = 100e-6f;
+        Lab3D.labObjs.Add(beaker);
+    }
+}
+
+public class HudMenuTests
+{
+    /// <summary>The lab HUD "_CanvasMain" with its panels, the lab camera and the chemistry lab "_ChemLab".</summary>
+    static _CanvasMain_S LabHud(out RunChemLab_S lab)
+    {
+        HudScene.Reset();
+        Lab3D.iPlayStation = 0;
+        HudScene.MessageBoxPrefab();
+        new GameObject("_GMESystemFrame");
+        lab = new GameObject("_ChemLab").AddComponent<RunChemLab_S>();
+        HudScene.CameraRig("_CameraMain");
+        var hud = HudScene.UI("CanvasMainHud").AddComponent<_CanvasMain_S>();
+        hud.gmeTextS = HudScene.Text("TextS", hud.transform).gameObject;
+        hud.gmeTextS.GetComponent<Text>().text = "0";
+        hud.gmeTextFN = HudScene.Text("TextFN", hud.transform).gameObject;
+        HudScene.Wire(hud);
+        PlayerLoop.Tick(0.02f);
+        return hud;
+    }
+
+    [Fact]
+    public void TheFileMenuSavesTheLabThroughTheSaveDialogClearsItAndOpensItAgain()
+    {
+        _CanvasMain_S hud = LabHud(out RunChemLab_S lab);
+        Assert.Equal("_CanvasMain", hud.name);
+        HudScene.Prefab("HudTest/ShaoBei").AddComponent<HudTestBeaker>();
+        Object.Instantiate(Resources.Load("HudTest/ShaoBei"), new Vector3(0.1f, 0f, 0f), Quaternion.identity);
+        var beaker = (LabObjectChem)Lab3D.labObjs[0];
+        beaker.chemContainer.AddYP_By_ml("H2O", 40f);
+        string file = Path.Combine(Path.GetTempPath(), "hud_" + System.Guid.NewGuid().ToString("N") + ".chemlab");
+
+        hud.OnFileClick();
+        Assert.True(hud.gmePanelFilesOperate.activeSelf);
+        WinDll.NextPath = file;
+        hud.OnFileSaveClick();
+        Assert.False(hud.gmePanelFilesOperate.activeSelf);
+        Assert.True(File.Exists(file));
+
+        hud.OnFileNewClick();
+        PlayerLoop.Tick(0.02f);
+        Assert.Empty(Lab3D.labObjs);
+
+        WinDll.NextPath = file;
+        hud.OnFileOpenClick();
+        PlayerLoop.Tick(0.02f);
+        var back = Assert.IsType<LabObjectChem>(Assert.Single(Lab3D.labObjs));
+        Assert.Equal(40f, back.chemContainer.yp_mol[back.chemContainer.GetYPIndex("H2O")] * 18.015f, 0);
+        File.Delete(file);
+    }
+
+    [Fact]
+    public void ACancelledOpenDialogLeavesTheLabAsItIs()
+    {
+        _CanvasMain_S hud = LabHud(out RunChemLab_S lab);
+        HudScene.Prefab("HudTest/ShaoBei").AddComponent<HudTestBeaker>();
+        Object.Instantiate(Resources.Load("HudTest/ShaoBei"));
+        WinDll.NextPath = null;
+        hud.OnFileOpenClick();
+        PlayerLoop.Tick(0.02f);
+        Assert.Single(Lab3D.labObjs);
+    }
+
+    [Fact]
+    public void PlayPauseAndStopSetThePlayStateThatTheCameraAndTheChemistryFollow()
+    {
+        _CanvasMain_S hud = LabHud(out RunChemLab_S lab);
+        lab.Play();
+        Assert.Equal(1, Lab3D.iPlayStation);
+        lab.Pause();
+        Assert.Equal(2, Lab3D.iPlayStation);
+        lab.Pause();
+        Assert.Equal(1, Lab3D.iPlayStation);
+        lab.Stop();
+        Assert.Equal(0, Lab3D.iPlayStation);
+    }
+
+    [Fact]
+    public void TheShowModeMenuSwitchesTheCameraTo3DAndAPressElsewhereClosesTheOpenMenus()
+    {
+        _CanvasMain_S hud = LabHud(out RunChemLab_S lab);
+        hud.OnShowModelSettingClick();
+        Assert.True(hud.gmePanelShowModels.activeSelf);
+        hud.SetShowModel_3D();
+        Assert.False(hud.gmePanelShowModels.activeSelf);
+        Assert.Equal("3D", Lab3D.showModel);
+        Assert.True(CameraMain_S.Is3D);
+
+        hud.OnShowSettingClick();
+        hud.OnFileClick();
+        Assert.True(hud.gmePanelSetting.activeSelf);
+        InputState.MousePosition = new Vector3(300f, 300f, 0f);
+        InputState.PressMouse(0);
+        PlayerLoop.Tick(0.02f);
+        InputState.ReleaseMouse(0);
+        PlayerLoop.Tick(0.02f);
+        Assert.False(hud.gmePanelSetting.activeSelf);
+        Assert.False(hud.gmePanelFilesOperate.activeSelf);
+    }
+
+    [Fact]
+    public void InitCameraGlidesBackAndTheNotesViewFacesTheBlackboard()
+    {
+        _CanvasMain_S hud = LabHud(out RunChemLab_S lab);
+        var camera = GameObject.Find("_CameraMain");
+        hud.ShowNotes();
+        Assert.Equal(new Vector3(0f, 0.8f, 1.26f), camera.transform.position);
+        Assert.Equal(78.54f, camera.GetComponent<Camera>().fieldOfView);
+
+        hud.InitCamera();
+        HudScene.Run(3f, 0.02f);
+        Assert.Equal(Lab3D.labScene.initCameraPosition1, camera.transform.position);
+    }
+
+    /// <summary>The synchronised-class HUD "Canvas_Main" with its hint bubbles, and the lab camera "Camera".</summary>
+    static _CanvasMain_TongBu_S ClassHud()
+    {
+        HudScene.Reset();
+        HudScene.CameraRig("Camera");
+        var hud = HudScene.UI("CanvasMainTongBu").AddComponent<_CanvasMain_TongBu_S>();
+        HudScene.UI("Pause", hud.transform);
+        HudScene.UI("Panel_ShowModels", hud.transform);
+        hud.ShowPos = HudScene.Text("ShowPos", hud.transform);
+        HudScene.Wire(hud);
+        hud.gmeTextS = null;
+        hud.gmeImageLogoDemo.GetComponent<Image>().sprite = Sprite.Create(new Texture2D(64, 32), new Rect(0, 0, 64, 32), Vector2.zero);
+        foreach (GameObject hint in new[] { hud.gmeHintHome, hud.gmeHintInitCamera, hud.gmeHintInitBlackboard, hud.gmeHintLockCamera,
+            hud.gmeHint3D_VR, hud.gmeHint3D, hud.gmeHintVR, hud.gmeHintMain, hud.gmeHintDrawingBoard, hud.gmeHintScreenCapture,
+            hud.gmeHintScreenRecord, hud.gmeHintAbout, hud.gmeHintQuit })
+        {
+            HudScene.Text("Text", hint.transform);
+        }
+        PlayerLoop.Tick(0.02f);
+        return hud;
+    }
+
+    [Fact]
+    public void AScreenCaptureIsWrittenAsAnImageToTheFileChosenInTheSaveDialog()
+    {
+        _CanvasMain_TongBu_S hud = ClassHud();
+        string file = Path.Combine(Path.GetTempPath(), "hud_" + System.Guid.NewGuid().ToString("N") + ".jpg");
+
+        WinDll.NextPath = file;
+        hud.OnScreenCaptureClick();
+        Assert.False(File.Exists(file));
+        PlayerLoop.Tick(0.02f);
+
+        byte[] bytes = File.ReadAllBytes(file);
+        Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, new[] { bytes[0], bytes[1], bytes[2], bytes[3] });
+        File.Delete(file);
+
+        CameraMain_S.IsVR = true;
+        WinDll.NextPath = file;
+        hud.OnScreenCaptureClick();
+        PlayerLoop.Tick(0.02f);
+        Assert.False(File.Exists(file));
+    }
+
+    [Fact]
+    public void AHintAppearsAfterTheMouseRestsHalfASecondOnAHudButton()
+    {
+        _CanvasMain_TongBu_S hud = ClassHud();
+        hud.OnScreenCaptureEnter();
+        HudScene.Run(0.3f);
+        Assert.False(hud.gmeHintScreenCapture.activeSelf);
+        HudScene.Run(0.4f);
+        Assert.True(hud.gmeHintScreenCapture.activeSelf);
+        hud.OnScreenCaptureExit();
+        Assert.False(hud.gmeHintScreenCapture.activeSelf);
+    }
+}

@@ -1,0 +1,140 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Xunit;
+
+public class HudSettingsTests
+{
+    static string ProjectFolder()
+    {
+        string root = Path.Combine(Path.GetTempPath(), "hud3d_" + System.Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(root, "XXXXL", "YYYYLL"));
+        Directory.CreateDirectory(Path.Combine(root, "Assets", "XXXXL", "YYYYLL"));
+        Application.dataPath = Path.Combine(root, "Assets");
+        return root;
+    }
+
+    [Fact]
+    public void OnAFirstRunConfigOf3DWritesItsDefaultsReadsThemBackAndListsTheDemoLabs()
+    {
+        HudScene.Reset();
+        string root = ProjectFolder();
+        Garvetec_Chu_Labs.init();
+        Lab3D.EyeDis = 0.024f;
+        Lab3D.ChangeLR = -1;
+        new GameObject("ConfigOf3D").AddComponent<ConfigOf3D>();
+
+        HudScene.Run(0.3f);
+        Assert.False(File.Exists(Path.Combine(root, "XXXXL", "YYYYLL", "LAB_3D")));
+        HudScene.Run(0.3f);
+
+        string[] lines = File.ReadAllLines(Path.Combine(root, "XXXXL", "YYYYLL", "LAB_3D"));
+        Assert.Equal(3, lines.Length);
+        Assert.Equal(0.024f, Lab3D.EyeDis);
+        Assert.Equal(1, Lab3D.ChangeLR);
+        Assert.Equal(lines[0], Lab3D.typeOf3D);
+        string[] demos = File.ReadAllLines(Path.Combine(root, "Assets", "XXXXL", "YYYYLL", "LAB_LIST"));
+        int demoCount = 0;
+        for (int i = 0; i < Garvetec_Chu_Labs.isDemo.Length; i++) if (Garvetec_Chu_Labs.isDemo[i]) demoCount++;
+        Assert.Equal(demoCount, demos.Length);
+        Assert.Contains(Garvetec_Chu_Labs.strLabName[System.Array.IndexOf(Garvetec_Chu_Labs.isDemo, true)], demos);
+        Directory.Delete(root, true);
+    }
+
+    [Fact]
+    public void ConfigOf3DAppliesAnExistingFile()
+    {
+        HudScene.Reset();
+        string root = ProjectFolder();
+        File.WriteAllLines(Path.Combine(root, "XXXXL", "YYYYLL", "LAB_3D"), new[] { "N3D", (0.03f).ToString(), "yuka6" });
+        new GameObject("ConfigOf3D").AddComponent<ConfigOf3D>();
+        HudScene.Run(0.6f);
+
+        Assert.Equal("N3D", Lab3D.typeOf3D);
+        Assert.Equal(0.03f, Lab3D.EyeDis);
+        Assert.Equal(-1, Lab3D.ChangeLR);
+        Assert.False(File.Exists(Path.Combine(root, "Assets", "XXXXL", "YYYYLL", "LAB_LIST")));
+        Directory.Delete(root, true);
+    }
+
+    static _LabSettingDialog_S SettingsDialog()
+    {
+        var dialog = HudScene.Wire(HudScene.UI("DialogSetting").AddComponent<_LabSettingDialog_S>());
+        for (int i = 0; i < 4; i++) dialog.antiAliasing.options.Add(new Dropdown.OptionData(new[] { "Off", "2x", "4x", "8x" }[i]));
+        return dialog;
+    }
+
+    static void LabSettings()
+    {
+        Lab3D.labSetting = new LabSetting
+        {
+            strSurrounding = _Setting_PlaneBlackboard_Discovery_S.strLab,
+            fHJLight = 0.7f,
+            fSYLight = 1f,
+            isShadow = true,
+            iAntiAliasing = 4,
+            colGlass = Color.white,
+            colGB = Color.black,
+        };
+    }
+
+    [Fact]
+    public void TheLabSettingsDialogShowsTheSettingsAppliesEditsAtOnceAndCancelPutsThemBack()
+    {
+        HudScene.Reset();
+        LabSettings();
+        var dialog = SettingsDialog();
+        PlayerLoop.Tick(0.02f);
+
+        Assert.True(dialog.isLabRoom.isOn);
+        Assert.False(dialog.isHalfSphere.isOn);
+        Assert.Equal(2, dialog.antiAliasing.value);
+        Assert.True(dialog.isShadow.isOn);
+
+        // the controls' events, as the prefab wires them
+        dialog.OnHalfSphereClick();
+        dialog.HJLight.value = 0.4f;
+        dialog.OnHJLightValueChanged();
+        dialog.isShadow.isOn = false;
+        dialog.OnIsShadowChanged();
+        dialog.antiAliasing.value = 3;
+        dialog.OnDropdownAntiAliasingChanged();
+        Assert.Equal("HalfSphere", Lab3D.labSetting.strSurrounding);
+        Assert.Equal(0.4f, Lab3D.labSetting.fHJLight);
+        Assert.False(Lab3D.labSetting.isShadow);
+        Assert.Equal(8, QualitySettings.antiAliasing);
+
+        dialog.OnCancel();
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal("LabRoom", Lab3D.labSetting.strSurrounding);
+        Assert.Equal(0.7f, Lab3D.labSetting.fHJLight);
+        Assert.True(Lab3D.labSetting.isShadow);
+        Assert.Equal(4, QualitySettings.antiAliasing);
+        Assert.True(dialog == null);
+    }
+
+    [Fact]
+    public void OkStoresTheSpeedsAndTheBlackboardNotes()
+    {
+        HudScene.Reset();
+        LabSettings();
+        ChemCommon.fRunSpeed = 0.05f;
+        ChemCommon.chemDiscoveryNotes.strTitle = "old";
+        var dialog = SettingsDialog();
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(0.5f, dialog.sliderRunSpeed.value, 4);
+        Assert.Equal("old", dialog.inputFieldText.text);
+
+        dialog.sliderRunSpeed.value = 0.8f;
+        dialog.sliderQingDaoSpeed.value = 0.5f;
+        dialog.inputFieldText.text = "Flame colours";
+        dialog.inputFieldText1.text = "Na: yellow";
+        dialog.OnOK();
+
+        Assert.Equal(0.08f, ChemCommon.fRunSpeed, 4);
+        Assert.Equal(0.05f, ChemCommon.fQingDaoSpeed, 4);
+        Assert.Equal("Flame colours", ChemCommon.chemDiscoveryNotes.strTitle);
+        Assert.Equal("Na: yellow", ChemCommon.chemDiscoveryNotes.strText1);
+    }
+}

@@ -1,0 +1,54 @@
+using System.IO;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+/// <summary>
+/// A fresh molecule viewer for the molecule tests: the stand-in world and the lab list are reset, the
+/// atom and stick prefabs get what the viewer reaches in them, and a "RunModelShow" object runs
+/// RunModelShow_S (its Awake fills the atom table).
+/// </summary>
+static class MoleculeLab
+{
+    public static RunModelShow_S Start()
+    {
+        PlayerLoop.Reset();
+        Lab3D.labObjs.Clear();
+        Lab3D.labQJX.buttons.Clear();
+        Lab3D.ObjNameNO = 0;
+        Lab3D.lastSelectedGmeObjName = "";
+
+        // "101white": a sphere with its renderer and the inner "029white_01" part.
+        var atom = (GameObject)Resources.Load("101white");
+        atom.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Standard"));
+        new GameObject("029white_01").transform.SetParent(atom.transform);
+        // "cylinder_ChangeColor": a half bond whose BondType1_S points at its coloured body.
+        var stick = (GameObject)Resources.Load("cylinder_ChangeColor");
+        var body = new GameObject("Body");
+        body.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Standard"));
+        body.transform.SetParent(stick.transform);
+        stick.AddComponent<BondType1_S>().gmeBody = body;
+
+        return new GameObject("RunModelShow").AddComponent<RunModelShow_S>();
+    }
+
+    /// <summary>The molecule component T on a new GameObject at position, after its Awake.</summary>
+    public static LabObjectFenZi Add<T>(Vector3 position) where T : Component
+    {
+        var go = new GameObject("Molecule");
+        go.transform.position = position;
+        go.AddComponent<T>();
+        return Assert.IsType<LabObjectFenZi>(Lab3D.FindLabObjectByName(go.name));
+    }
+
+    /// <summary>A description file written under the program's Resources folder for the test.</summary>
+    public static string WriteDescription(string name, string text)
+    {
+        string file = Path.Combine(System.AppContext.BaseDirectory, "Resources", "MoleculeTests", name + ".txt");
+        Directory.CreateDirectory(Path.GetDirectoryName(file));
+        File.WriteAllText(file, text);
+        return "MoleculeTests/" + name;
+    }
+
+    public static int Row(string sName) { return System.Array.IndexOf(FenZi_S.sName, sName); }
+}

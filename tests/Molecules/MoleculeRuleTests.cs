@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+public class MoleculeRuleTests
+{
+    public static IEnumerable<object[]> Components()
+    {
+        foreach (Type t in new[]
+        {
+            typeof(C10H16_S), typeof(C3H7NO2_S), typeof(C5H9NO4_S), typeof(C60_S), typeof(C6H5OH_S), typeof(C6H6_S),
+            typeof(CH2O_S), typeof(CH3CH2CH2CH3_S), typeof(CH3CH2CH3_S), typeof(CH3CH3_S), typeof(CH3CHO_S),
+            typeof(CH3COOC2H5_S), typeof(CH4_S), typeof(D_C3H6O3_S), typeof(H2O_S), typeof(L_C3H6O3_S), typeof(NH3_S),
+            typeof(NaCl_S), typeof(SF6_S), typeof(异_C5H12_S), typeof(新_C5H12_S), typeof(正_C5H12_S),
+            typeof(异_CH3CH2CH2CH3_S), typeof(椅式_C6H12_S), typeof(船式_C6H12_S),
+            typeof(C2H2_S), typeof(C2H4_S), typeof(C2H4O2_S), typeof(C2H5NO2_S), typeof(C2H6O_S)
+        })
+            yield return new object[] { t };
+    }
+
+    [Theory]
+    [MemberData(nameof(Components))]
+    public void EveryMoleculeFindsItsShippedDescriptionWithEveryAtomInTheTableAndRealBondLengths(Type component)
+    {
+        MoleculeLab.Start();
+        var errors = new List<string>();
+        LogCallback log = (message, trace, type) => { if (type != LogType.Log) errors.Add(message); };
+        Application.logMessageReceived += log;
+        try
+        {
+            var go = new GameObject("Molecule");
+            go.AddComponent(component);
+            var fenZi = (LabObjectFenZi)Lab3D.FindLabObjectByName(go.name);
+            fenZi.sModelType = ShowLine.QIU;
+            PlayerLoop.Tick(0.02f);
+
+            Assert.Empty(errors);
+            Assert.NotEqual("", fenZi.sName);
+            Assert.Equal(fenZi.atomes.Count + fenZi.bonds.Count, go.transform.childCount);
+            foreach (LabObjectFenZi.Bond bond in fenZi.bonds)
+            {
+                float d = Vector3.Distance(fenZi.atomes[bond.atomIndex1 - 1].localPosition, fenZi.atomes[bond.atomIndex2 - 1].localPosition);
+                Assert.InRange(d, 0.95f, 2.4f);
+                Assert.InRange(bond.length - d, -1e-3f, 1e-3f);
+            }
+        }
+        finally
+        {
+            Application.logMessageReceived -= log;
+        }
+    }
+
+    [Fact]
+    public void EachPropertyIsCutFromJustAfterItsOwnKeyToItsOwnClosingQuote()
+    {
+        MoleculeLab.Start();
+        var fenZi = new LabObjectFenZi();
+        fenZi.sResourceName = MoleculeLab.WriteDescription("Properties",
+            "{\"Name\":\"甲醛\",\"Type\":\"有机物\",\"FenZiLiang\":\"30.03\",\"RongDian\":\"-92\",\"FeiDian\":\"-19\"," +
+            "\"FenZiShi\":\"CH2O\",\"MiDu\":\"0.815\",\"RongJie\":\"易溶于水\",\"Note\":\"\",\n" +
+            "\"atoms\":[{CeO2,1,0,0,0},{HF,2,0,0,1.21}],\n\"bonds\":[{1,2,0000292,1.21}]}");
+
+        FenZi_S.LoadFenZiFromFile(fenZi);
+
+        Assert.Equal(new[] { "甲醛", "有机物", "30.03", "-92", "-19", "CH2O", "0.815", "易溶于水", "" },
+            new[] { fenZi.sName, fenZi.sType, fenZi.sFenZiLiang, fenZi.sRongDian, fenZi.sFeiDian, fenZi.sFenZiShi, fenZi.sMiDu, fenZi.sRongJie, fenZi.sNote });
+    }
+
+    [Fact]
+    public void AtomsAndBondsAreReadFromTheirOwnSectionsDownToTheLastRecordsLastNumber()
+    {
+        MoleculeLab.Start();
+        var fenZi = new LabObjectFenZi();
+        fenZi.sResourceName = MoleculeLab.WriteDescription("Sections",
+            "{\"Name\":\"水\",\n\"atoms\":[{HF,1,0,0,0},{ZnO,2,0.757,0.586,0},{ZnO,3,-0.757,0.586,0.25}],\n" +
+            "\"bonds\":[{1,2,0000291,0.957},{1,3,0000291,0.958}]}");
+
+        FenZi_S.LoadFenZiFromFile(fenZi);
+
+        Assert.Equal(new[] { "HF", "ZnO", "ZnO" }, fenZi.atomes.ConvertAll(a => a.sName));
+        Assert.Equal(new Vector3(-0.757f, 0.586f, 0.25f), fenZi.atomes[2].localPosition);
+        Assert.Equal(3, fenZi.atomes[2].atomIndex);
+        Assert.Equal(2, fenZi.bonds.Count);
+        Assert.Equal(3, fenZi.bonds[1].atomIndex2);
+        Assert.Equal("0000291", fenZi.bonds[1].sType);
+        Assert.Equal(0.958f, fenZi.bonds[1].length);
+    }
+
+    [Fact]
+    public void StickHalvesSplitTheBondByTheirAtomsSizesAndMeet()
+    {
+        MoleculeLab.Start();
+        LabObjectFenZi fenZi = MoleculeLab.Add<NaCl_S>(Vector3.zero);
+        fenZi.sModelType = ShowLine.BANGZHUANG;
+        PlayerLoop.Tick(0.02f);
+
+        Transform root = fenZi.gmeObj.transform;
+        Transform na = root.GetChild(0), cl = root.GetChild(2);
+        Vector3 pNa = fenZi.atomes[0].localPosition, pCl = fenZi.atomes[1].localPosition;
+        float sNa = FenZi_S.fSize[MoleculeLab.Row("CsF")], sCl = FenZi_S.fSize[MoleculeLab.Row("AgCl")];
+        // A unit of z scale is two units of length: each half is its share of the distance.
+        Assert.Equal(Vector3.Distance(pNa, pCl) * sNa / (sNa + sCl), 2f * na.localScale.z, 4);
+        Assert.True(Vector3.Distance(na.localPosition + na.localRotation * Vector3.forward * 2f * na.localScale.z,
+            cl.localPosition + cl.localRotation * Vector3.forward * 2f * cl.localScale.z) < 1e-4f);
+    }
+}
