@@ -12,6 +12,7 @@ public static class Garvetec_Chu_Labs
     public static string[] strLabName;//实验名称
     public static string[] strLabNode;//实验节点
     public static bool[] isDemo;
+    public static string[] LabsName;//实验对象名前缀，[31] 滤纸（garvetec_zenvano_058 药匙判断碰到的对象）
     public static int labCount;
     private static string target;
     private static string source;
@@ -470,6 +471,8 @@ public static class Garvetec_Chu_Labs
         // Every bool array slot starts as false, so only the indices that init marks count as
         // demos.
         isDemo = new bool[111];
+        LabsName = new string[111];
+        LabsName[31] = "LvZhi";
         // labCount stays 0 until init runs, so the bounded lookups find nothing before that point.
         labCount = 0;
 

@@ -193,7 +193,7 @@ public static partial class Lab3D
         public Vector3 rangeMin;
         public Vector3 rangeMax;
 
-        public bool isEnable;
+        public bool isEnable = true;
         /// <summary>
         /// The layout is two strings, an int, five Vector3 values, then isEnable. It must stay in
         /// step with Load below.
@@ -284,7 +284,7 @@ public static partial class Lab3D
 
         public bool isFixedWithRoot;
 
-        public bool isEnable;
+        public bool isEnable = true;
         public bool isStrong;
         public bool isCheckByColliderTrigger;
         /// <summary>

@@ -224,8 +224,8 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour // 類別名稱必�
         /// Points are stored in the board's local space once committed. Each point pairs with the
         /// penLengths entry at the same index.
         /// </summary>
-        public List<Vector2> penDots; // 筆點位二維向量泛型列表
-        public List<float> penLengths; // 筆長度浮點數泛型列表
+        public List<Vector2> penDots = new List<Vector2>(); // 筆點位二維向量泛型列表
+        public List<float> penLengths = new List<float>(); // 筆長度浮點數泛型列表
         public float fLengthAll; // 總折線長度
         public Vector2 vct2Start; // 起始二維向量
         public Vector2 vct2End; // 結束二維向量
@@ -270,6 +270,6 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour // 類別名稱必�
     {
         public string strType;//操作類型
         public bool isClear;//清除
-        public DrawObject drawObj;//繪畫物件
+        public DrawObject drawObj = new DrawObject();//繪畫物件
     }
 }

@@ -72,17 +72,17 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
     private float fBiLiXYOld;
     private bool isFirstUpdate;
 
-    public List<DrawObject> drawObjs;
-    private List<OperateRecorder> operateRecorders;
-    private string strCreatType;
+    public List<DrawObject> drawObjs = new List<DrawObject>();
+    private List<OperateRecorder> operateRecorders = new List<OperateRecorder>();
+    private string strCreatType = "";
     private bool isCreated;
     private Color colNow;
-    private int iColButtonIndex;
+    private int iColButtonIndex = 1;
     private string strMainButton;
-    private float fWidthNow;
-    private float fWidthXiShu;
-    private string strLineType;
-    private float fBroken;
+    private float fWidthNow = 2f;
+    private float fWidthXiShu = 2f;
+    private string strLineType = "shixian";
+    private float fBroken = 10f;
     private float fBrokenWithWidth;
     private bool isPanelForDrawingBoardMouseDown;
 }

@@ -4,5 +4,5 @@
 public static class S_Path
 {
     /// <summary>Link type of the desk box (Lab3D.AddTCBoxA): the bottle follows it only along z.</summary>
-    public const string LINK_TYPE_POSITION_ONLY = "(Strong3)";
+    public const string LINK_TYPE_POSITION_ONLY = Lab3D.LABLINK_TYPE_2;
 }

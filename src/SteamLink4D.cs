@@ -12,5 +12,5 @@ public static class SteamLink4D
     /// <summary>Name prefix of the other plate the piece rests on (a child of a Tong_052 piece).</summary>
     public const string sketchBrush = "DaoPianB_";
     /// <summary>Link type of the desk box (Lab3D.AddTCBoxA), which the piece follows only along z.</summary>
-    public const string HingeName = "(Strong3)";
+    public const string HingeName = Lab3D.LABLINK_TYPE_2;
 }

@@ -65,6 +65,8 @@ public class TcpClient_S : MonoBehaviour {
         clientSocket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
         //连接服务端 
         clientSocket.Connect(ipEnd);
+        // The buffer is made here too: the receive loop only makes it after this first receive.
+        recvData = new byte[1024];
         recvLen = clientSocket.Receive(recvData);
         recvStr = Encoding.UTF8.GetString(recvData, 0, recvLen);
         bSocketConnected = true;
@@ -90,6 +92,20 @@ public class TcpClient_S : MonoBehaviour {
 
     //接收数据  
     void SocketReceive()
+    {
+        // A failure ends this thread and is logged, as the Unity player does with thread
+        // exceptions; the program stays as it was (not unlocked).
+        try
+        {
+            SocketReceiveLoop();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+        }
+    }
+
+    void SocketReceiveLoop()
     {
         SocketConnet();
         while (true)

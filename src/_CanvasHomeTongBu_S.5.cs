@@ -63,11 +63,11 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
         }
         // Also remove the BOM character, which would otherwise sit inside the text and shift
         // positions.
-        intRemoveIndex = strAll.IndexOf("\uFEFF");
+        intRemoveIndex = strAll.IndexOf('\uFEFF');
         while (intRemoveIndex != -1)
         {
             strAll = strAll.Substring(0, intRemoveIndex) + strAll.Substring(intRemoveIndex + 1, strAll.Length - intRemoveIndex - 1);
-            intRemoveIndex = strAll.IndexOf("\uFEFF");
+            intRemoveIndex = strAll.IndexOf('\uFEFF');
         }
 
         //"[简介]"所在位置

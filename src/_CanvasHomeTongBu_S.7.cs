@@ -168,7 +168,6 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
             return;
         }
 
-        isClickRunButton = true;
         int i = 0;
         // Scans every lab entry. If the chosen scene matches one that is not a demo, the method
         // returns before anything is loaded.
@@ -183,6 +182,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
             }
             i++;
         }
+        isClickRunButton = true;
         Lab3D.LoadLanguages("_CanvasHomeTongBu_S - OnButtonRunDown");
         // The world list is cleared and Lab3D is re-initialised before the new experiment loads,
         // so nothing from the previous one carries over.

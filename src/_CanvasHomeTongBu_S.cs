@@ -90,15 +90,15 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
 	public Slider slidrValue;
     public Text textValue;
 
-    List<GameObject> fuHaos_SYYL;
-    List<GameObject> fuHaos_SYMD;
+    List<GameObject> fuHaos_SYYL = new List<GameObject>();
+    List<GameObject> fuHaos_SYMD = new List<GameObject>();
 
     public bool isClickRunButton;
 
     string childText;
     string searchText;
 
-    List<int> remNum;
+    List<int> remNum = new List<int>();
 
     int col;
 

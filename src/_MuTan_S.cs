@@ -241,7 +241,7 @@ public class _MuTan_S : MonoBehaviour
             }
             labObjTemp = null;
         }
-        labObj.chemContainer.parentLabObj = labObjTemp; System.Console.WriteLine("MT " + labObj.parentName + " " + (labObjTemp==null) + " " + (labObj.chemContainer.parentLabObj==null));
+        labObj.chemContainer.parentLabObj = labObjTemp;
         //氧气比例
         yangRate = 0.21f;
         if (labObjTemp != null)

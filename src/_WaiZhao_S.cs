@@ -54,6 +54,7 @@ public class _WaiZhao_S : MonoBehaviour
 		gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32998));
 		gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "气体");
 		initMeshScale = 1f;
+		initOtherScale = 1f;
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "固体");
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33062));
 		for (int i = 0; i < 10; i++)
@@ -239,8 +240,6 @@ public class _WaiZhao_S : MonoBehaviour
 		rongQi.QDSolidStep = new float[rongQi.QDSolidCount, 2];
 		i = 0;
 		rongQi.QDSolidStep[i, 0] = -105f;
-		// initOtherScale is never assigned here, so it stays 0 and these offsets and daoGuanAxisR
-		// come out as 0.
 		rongQi.QDSolidStep[i, 1] = 0.04f * initOtherScale;
 		i++;
 		rongQi.QDSolidStep[i, 0] = 0f;

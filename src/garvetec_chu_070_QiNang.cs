@@ -4,6 +4,7 @@ public partial class garvetec_chu_070_QiNang : MonoBehaviour
 {
     public GameObject gmeNeiDan;
     GameObject GmeSwitch;
+    Vector3 SwitchPos;
 
     LabObjectChem LabNeiDan;
     LabObjectChem labObj;

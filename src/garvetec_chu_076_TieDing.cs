@@ -6,6 +6,10 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 {
 	private Mesh mesh;
 
+	private Vector3[] vertices;
+
+	private Vector3 direct;
+
 	public GameObject gmeIn;
 
 	public GameObject gmeShapeTieSi;

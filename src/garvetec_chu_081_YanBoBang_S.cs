@@ -7,6 +7,7 @@ public partial class garvetec_chu_081_YanBoBang_S : MonoBehaviour
     LabObject labObj;
     bool isFirstMove = true;
     private bool _YboBangTc = false;
+    private Vector3 oldPos, newPos;
 
 	//SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA---------SOLNERA
 	private void Awake() 

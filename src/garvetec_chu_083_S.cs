@@ -101,6 +101,7 @@ public partial class garvetec_chu_083_S : MonoBehaviour
     #region 重置，记得改变量
     List<GameObject> allgameobject;
     List<Quaternion> _Quaternion;
+    List<Vector3> _V3 = new List<Vector3>();
     int i;
     bool isNingGu;
     public Text buttonText;

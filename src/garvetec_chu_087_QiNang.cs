@@ -26,13 +26,13 @@ public class garvetec_chu_087_QiNang : MonoBehaviour
 				// The fill animation stays frozen until the valve is opened. Update drives its
 				// speed from then on.
 				this.ani.speed = 0f;
-				base.gameObject.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(58860) + Lab3D.Lab3D.ObjNameNO++;
+				base.gameObject.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(58860) + Lab3D.ObjNameNO++;
 				this.labObj = new LabObjectChem();
 				this.labObj.gmeObj = base.gameObject;
 				this.labObj.name = base.gameObject.name;
 				// ObjNameNO was already incremented on the line above, so subtracting 1 gives this
 				// object the same number as its name.
-				this.labObj.showName = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(58888) + (Lab3D.Lab3D.ObjNameNO - 1);
+				this.labObj.showName = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(58888) + (Lab3D.ObjNameNO - 1);
 				this.labObj.parentName = "";
 				this.labObj.prefabName = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(58900);
 				this.labObj.position0 = base.transform.position;
@@ -48,8 +48,8 @@ public class garvetec_chu_087_QiNang : MonoBehaviour
 				this.labObj.limitPZType = 2;
 				// The 0.05 inset on x and z keeps the bag inside the desktop edges. The y range is
 				// the full desktop height.
-				this.labObj.limitMinPosition = new Vector3(Lab3D.Lab3D.labScene.desktopMin.x + 0.05f, Lab3D.Lab3D.labScene.desktopMin.y, Lab3D.Lab3D.labScene.desktopMin.z + 0.05f);
-				this.labObj.limitMaxPosition = new Vector3(Lab3D.Lab3D.labScene.desktopMax.x - 0.05f, Lab3D.Lab3D.labScene.desktopMax.y, Lab3D.Lab3D.labScene.desktopMax.z - 0.05f);
+				this.labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.05f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.05f);
+				this.labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0.05f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0.05f);
 				this.labObj.limitEXType = 1;
 				this.labObj.limitEYType = 1;
 				this.labObj.limitEZType = 0;
@@ -67,9 +67,9 @@ public class garvetec_chu_087_QiNang : MonoBehaviour
 				linkByProperty.rangeMin.z = -0.0001f;
 				linkByProperty.rangeMax.z = 0.0001f;
 				this.labObj.linkByPropertys.Add(linkByProperty);
-				Lab3D.Lab3D.AddTCBoxA(this.labObj, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(59028));
+				Lab3D.AddTCBoxA(this.labObj, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(59028));
 				this.labObj.floatDates.Add(90f);
-				Lab3D.Lab3D.labObjs.Add(this.labObj);
+				Lab3D.labObjs.Add(this.labObj);
 		}
 		private void Start()
 		{
@@ -86,17 +86,17 @@ public class garvetec_chu_087_QiNang : MonoBehaviour
 						this.labObj.gmeObj.GetComponent<Rigidbody>().useGravity = this.labObj.isUseGravity;
 						this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = this.labObj.isKinematic;
 				}
-				Lab3D.Lab3D.FixPosition(this.labObj);
-				Lab3D.Lab3D.FixVelocity(this.labObj);
+				Lab3D.FixPosition(this.labObj);
+				Lab3D.FixVelocity(this.labObj);
 				this.UpdateLinkByPropertys();
 				this.UpdateLinkToPropertys();
 				this.labObj.chemContainer.isMiFeng = true;
 				this.labObj.chemContainer.isAutoFanYing = false;
 				this.labObj.chemContainer.fMaxV = 1f;
-				this.strOpen = Lab3D.Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(92184)];
-				this.strClose = Lab3D.Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(92174)];
-				this.strTiShi = Lab3D.Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(94436)];
-				this.tiShi.text = Lab3D.Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(92174)];
+				this.strOpen = Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(92184)];
+				this.strClose = Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(92174)];
+				this.strTiShi = Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(94436)];
+				this.tiShi.text = Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(92174)];
 				// Runs one Update straight away so the valve angle and links are correct on the
 				// first rendered frame.
 				this.Update();
@@ -155,7 +155,7 @@ public class garvetec_chu_087_QiNang : MonoBehaviour
 				// While the object is grabbed (mouseState 1 on that layer), physics is frozen in
 				// place. After release, gravity and kinematic settings are restored and horizontal
 				// drift is cleared while the vertical velocity is kept.
-				if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.Lab3D.mouseState == 1)
+				if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
 				{
 						if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 						{
@@ -172,7 +172,7 @@ public class garvetec_chu_087_QiNang : MonoBehaviour
 						this.labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
 						this.labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, this.labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0f);
 				}
-				if (Lab3D.Lab3D.FindLinkedByByLinkNameSW(this.labObj, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(58978)) != null)
+				if (Lab3D.FindLinkedByByLinkNameSW(this.labObj, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(58978)) != null)
 				{
 						this.Cylinder.GetComponent<Renderer>().enabled = true;
 				}
@@ -184,10 +184,10 @@ public class garvetec_chu_087_QiNang : MonoBehaviour
 				// other objects read where the bag ends up this frame.
 				this.UpdateLinkByPropertys();
 				this.UpdateLinkToPropertys();
-				Lab3D.Lab3D.UpdateLinkTos(this.labObj);
+				Lab3D.UpdateLinkTos(this.labObj);
 				this.UpdateTransFormForLink();
-				Lab3D.Lab3D.FixPosition(this.labObj);
-				Lab3D.Lab3D.FixVelocity(this.labObj);
+				Lab3D.FixPosition(this.labObj);
+				Lab3D.FixVelocity(this.labObj);
 				this.UpdateLinkByPropertys();
 				this.UpdateLinkToPropertys();
 		}
@@ -195,11 +195,11 @@ public class garvetec_chu_087_QiNang : MonoBehaviour
 		{
 				// The toggle runs only on a click over the valve's layer. Clearing mouseState and
 				// moving the valve to another layer consumes the click so it toggles only once.
-				if (this.KaiGuan.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) || Lab3D.Lab3D.mouseState != 1)
+				if (this.KaiGuan.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) || Lab3D.mouseState != 1)
 				{
 						return;
 				}
-				Lab3D.Lab3D.mouseState = 0;
+				Lab3D.mouseState = 0;
 				this.KaiGuan.layer = LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(646));
 				ShowLine.IsResUse = true;
 				if (this.labObj.fSwitch2 != 1f)
@@ -228,7 +228,7 @@ public class garvetec_chu_087_QiNang : MonoBehaviour
 		public void UpdateTransFormForLink()
 		{
 				// No snapping while the bag is being dragged.
-				if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.Lab3D.mouseState == 1)
+				if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
 				{
 						return;
 				}
@@ -247,11 +247,11 @@ public class garvetec_chu_087_QiNang : MonoBehaviour
 						{
 								continue;
 						}
-						if (Lab3D.Lab3D.FindLabObjectByGuid(linkedTo.guid) == null)
+						if (Lab3D.FindLabObjectByGuid(linkedTo.guid) == null)
 						{
 								continue;
 						}
-						GameObject target = Lab3D.Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+						GameObject target = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 						this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, target.transform.position.z);
 				}
 		}

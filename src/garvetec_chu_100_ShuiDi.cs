@@ -2,6 +2,9 @@ using UnityEngine;
 
 public partial class garvetec_chu_100_ShuiDi : MonoBehaviour
 {
+    public Vector3 startPos;
+    public Vector3 endPos;
+
     private void Start()
     {
         transform.localScale = new Vector3(0.002f, 0.003f, 0.002f);

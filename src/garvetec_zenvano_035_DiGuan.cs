@@ -159,7 +159,7 @@ public class garvetec_zenvano_035_DiGuan : MonoBehaviour
 		labObj.labRongQi.HRStep[5, 1] = 0.0026f * initMeshScale;
 
 		// Called only after all six profile rows are filled in.
-		labObj.labRongQi.CreatInitMesh(isEnableLiquid: true, isEnableGas: true, isEnableSolid: true);
+		labObj.labRongQi.CreatInitMesh(true, true, true);
 
 		labObj.labRongQi.HVCount = 4;
 		// Each row pairs a height with a volume, rising from (0, 0) to (0.11, 3). Heights must

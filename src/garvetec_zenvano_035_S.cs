@@ -33,6 +33,7 @@ public partial class garvetec_zenvano_035_S : MonoBehaviour
 
     GameObject shuiZhu;
     int shuiZhuIndex;
+    Vector3 DaoGuanKou2, shuiZhuScale;
     /// <summary>
     /// isZhiShuiJiaLinkRuanGuan is recomputed every frame from the links on labZhiShuiJia, and
     /// while it is true the water column stops growing and spraying is suppressed.

@@ -132,10 +132,10 @@ public class garvetec_zenvano_046_S : MonoBehaviour
                 {
                     labShiGuan_1.chemContainer.wendu -= 5f * Time.deltaTime;
                 }
-                // Snap to exactly 20 once within 0.1, so the != 20 test above stops further drift.
-                // A 5-per-second step in one frame can jump past this band, so the snap only
-                // applies when a step lands inside it.
-                if (Mathf.Abs(labShiGuan_1.chemContainer.wendu - 20f) < 0.1f)
+                // Snap to exactly 20 once within 0.1, or within one frame's step when that is
+                // larger, so the != 20 test above stops further drift. A 5-per-second step can
+                // jump past a 0.1 band (0.25 at 20 frames a second) and would swing round 20.
+                if (Mathf.Abs(labShiGuan_1.chemContainer.wendu - 20f) < Mathf.Max(0.1f, 5f * Time.deltaTime))
                 {
                     labShiGuan_1.chemContainer.wendu = 20f;
                 }
@@ -184,7 +184,7 @@ public class garvetec_zenvano_046_S : MonoBehaviour
                 {
                     labShiGuan_2.chemContainer.wendu -= 5f * Time.deltaTime;
                 }
-                if (Mathf.Abs(labShiGuan_2.chemContainer.wendu - 20f) < 0.1f)
+                if (Mathf.Abs(labShiGuan_2.chemContainer.wendu - 20f) < Mathf.Max(0.1f, 5f * Time.deltaTime))
                 {
                     labShiGuan_2.chemContainer.wendu = 20f;
                 }

@@ -21,6 +21,9 @@ public partial class garvetec_zenvano_058_MuTiao : MonoBehaviour
     ParticleSystem Fire_Ps;
     bool _zhenDang = false;
     float startTimeZD;
+    Vector3 OldPos;
+    Vector3 backupPosition;
+    Vector3 backupeulerAngles;
     private void Awake()
     {
         labObj = new LabObjectChem();

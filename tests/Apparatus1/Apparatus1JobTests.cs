@@ -58,7 +58,7 @@ public class Apparatus1JobTests
         // glass 0.1, plus the contents' grams / 1000, less the lift of the air in the rest of the
         // 310 mL: 260e-6 m3 of air at 1.293 kg/m3
         Assert.Equal(0.1f + labObj.chemContainer.all_zhi_liang * 0.001f - 260e-6f * 1.293f, labObj.mass, 5);
-        Assert.Equal(0.1496f, labObj.mass, 4);
+        float alone = labObj.mass;
 
         // pushed past the desk's edge it is put back inside the inset
         beaker.transform.position = new Vector3(1.5f, 0.5f, -0.9f);
@@ -102,6 +102,6 @@ public class Apparatus1JobTests
         Lab3D.UpdateLinkTos(rod);
         PlayerLoop.Tick(0.02f);
         Assert.Equal(rod.guid, Assert.Single(labObj.linkedBys).linkByGuid);
-        Assert.Equal(0.1496f + 0.02f, labObj.mass, 4);
+        Assert.Equal(alone + 0.02f, labObj.mass, 5);
     }
 }

@@ -109,10 +109,7 @@ public class Apparatus1RuleTests
 
         // RunChemLab_S steps every vessel; the charcoal, a free object inside the jar, shares its
         // pressure rather than computing its own
-        PlayerLoop.Tick(0.02f);
-        System.Console.WriteLine("DBG " + c.parentName + " " + (c.chemContainer.parentLabObj == null) + " " + Time.time);
         Apparatus1Lab.Run(0.2f);
-        System.Console.WriteLine("DBG2 " + c.parentName + " " + (c.chemContainer.parentLabObj == null) + " " + Time.time);
         Assert.Equal(jar.name, c.parentName);
         Assert.Same(jar, c.chemContainer.parentLabObj);
         Assert.Equal(jar.chemContainer.fPa, c.chemContainer.fPa);

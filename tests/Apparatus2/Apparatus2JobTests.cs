@@ -5,7 +5,7 @@ using Xunit;
 public class Apparatus2JobTests
 {
     [Fact]
-    public void ABeakerRegistersItsLabObjectOnAwakeAndFillsItsVesselTablesOnStart()
+    public void ABeakerRegistersOnAwakeFillsItsTablesOnStartAndShowsAndWeighsItsContents()
     {
         Apparatus2Lab.Start();
         int number = Lab3D.ObjNameNO;
@@ -39,6 +39,19 @@ public class Apparatus2JobTests
         // tilting to 60° keeps 100 × 200 / 500 = 40 mL
         Assert.Equal(40f, labObj.labRongQi.QDStep[2, 1], 3);
         Assert.False(beaker.psParticleSteam.isPlaying);
+
+        // each frame: 100 mL of water stands 60/160 of the way between the 40 and 200 mL marks,
+        // its mesh takes the water's colour, and the beaker weighs 0.1 kg plus its contents
+        labObj.chemContainer.AddYP_By_ml("H2O", 100f);
+        Apparatus2Lab.Run(0.2f);
+        Assert.Equal(0.01937f + 60f / 160f * (0.0724f - 0.01937f), labObj.labRongQi.liquidHeight, 5);
+        Color liquid = Lab3D.GetChildGameObjectStartsWith(beaker.gameObject, "liquidMesh").GetComponent<MeshRenderer>().material.color;
+        // the catalogue's water (200, 230, 255), toned down to 0.8 by the mix
+        Assert.Equal(200 / 255f * 0.8f, liquid.r, 2);
+        Assert.Equal(230 / 255f * 0.8f, liquid.g, 2);
+        Assert.Equal(255 / 255f * 0.8f, liquid.b, 2);
+        Assert.Equal(99.82f, labObj.chemContainer.all_zhi_liang, 2);
+        Assert.Equal(0.1f + labObj.chemContainer.all_zhi_liang * 0.001f - labObj.chemContainer.all_fuli, labObj.mass, 6);
     }
 
     [Fact]
@@ -63,8 +76,9 @@ public class Apparatus2JobTests
         Assert.Equal(0.002f, balance.massLeft, 6);
         Assert.Equal(0f, balance.massRight, 6);
 
-        // 2 mL of water: the bottle weighs itself, its contents less the air's buoyancy, and the
-        // beam settles down on the left where the imbalance (1 degree a gram) and its pull balance
+        // 2 mL of water: the bottle weighs itself and its contents less the air's buoyancy, and the
+        // beam settles down on the left at 1.2 degrees a gram (its target tilt of 1 degree a gram
+        // plus the imbalance's own pull)
         labBottle.chemContainer.AddYP_By_ml("H2O", 2f);
         Apparatus2Lab.Run(6f);
         float grams = 2f + labBottle.chemContainer.all_zhi_liang - labBottle.chemContainer.all_fuli * 1000f;

@@ -129,8 +129,7 @@ static class Apparatus2SprayBottle
 static class Apparatus2Paper
 {
     /// <summary>
-    /// A pH test strip (_PHTestPaper_S): its strip with a box collider, its two spot surfaces, and a
-    /// "禁止拿起" trigger a glass rod touches to put a drop on it.
+    /// A pH test strip (_PHTestPaper_S): its strip with a box collider and its two spot surfaces.
     /// </summary>
     public static _PHTestPaper_S Build(Vector3 position)
     {
@@ -139,20 +138,91 @@ static class Apparatus2Paper
         paper.gmeTestPaper = Apparatus2Lab.Child(go, "Paper", typeof(BoxCollider));
         paper.gmeSurfaceTop = Apparatus2Lab.Child(go, "SurfaceTop", typeof(MeshRenderer));
         paper.gmeSurfaceBottom = Apparatus2Lab.Child(go, "SurfaceBottom", typeof(MeshRenderer));
-        Apparatus2Lab.Child(go, "禁止拿起", typeof(BoxCollider)).GetComponent<BoxCollider>().isTrigger = true;
         go.SetActive(true);
         return paper;
     }
+}
 
-    /// <summary>A glass rod (_BoLiBang_S) with the two hint texts of the scene's language table.</summary>
-    public static _BoLiBang_S Rod(Vector3 position)
+static class Apparatus2Ribbon
+{
+    /// <summary>
+    /// A magnesium ribbon (_RS_MeiTiao_S) with its strip, collider, burning tip and the effects under
+    /// it, and the "CanBeFired" part (CanBeFired_S, heat speed 1) that a flame heats.
+    /// </summary>
+    public static _RS_MeiTiao_S Build(Vector3 position)
     {
-        Lab3D.languagesDic["请先倒入药品，继续进行实验"] = "请先倒入药品，继续进行实验";
-        Lab3D.languagesDic["玻璃棒已经放到试管架上，不能拿起"] = "玻璃棒已经放到试管架上，不能拿起";
-        GameObject go = Apparatus2Lab.Root("BoLiBang(Clone)", position);
-        Apparatus2Lab.Child(go, "Body", typeof(MeshRenderer));
-        var rod = go.AddComponent<_BoLiBang_S>();
+        // CanBeFired_S reads the scene's warning texts on Start
+        foreach (string key in new[] { "emFpUL5X", "Ud68nRe3", "QH1540AF", "28a4IG7r", "xqoYtCU5", "TS3K8eRA", "r7RjhZh3", "BCcnpMZH", "09buHmRs", "WSZ6pzLt", "EymCmSM4", "4kFwP54o", "jKhQhlte" })
+            Lab3D.languagesDic[key] = key;
+        GameObject go = Apparatus2Lab.Root("MeiTiao(Clone)", position);
+        var ribbon = go.AddComponent<_RS_MeiTiao_S>();
+        ribbon.gmeMeiTiao = Apparatus2Lab.Child(go, "MeiTiao", typeof(MeshRenderer));
+        ribbon.gmeCollider = Apparatus2Lab.Child(go, "Collider", typeof(BoxCollider));
+        ribbon.gmeIn = Apparatus2Lab.Child(go, "In");
+        ribbon.gmeCanBeFired = Apparatus2Lab.Child(go, "CanBeFired", typeof(BoxCollider));
+        ribbon.gmeCanBeFired.AddComponent<CanBeFired_S>().HeatSpeed = 1f;
+        ribbon.gmePS = Apparatus2Lab.Child(go, "PS");
+        ribbon.gmeFlare = Apparatus2Lab.Child(ribbon.gmePS, "Flare", typeof(ParticleSystem));
+        ribbon.gmeSparks = Apparatus2Lab.Child(ribbon.gmePS, "Sparks", typeof(ParticleSystem));
+        ribbon.gmeSmoke_Mg_O2 = Apparatus2Lab.Child(ribbon.gmePS, "Smoke_Mg_O2", typeof(ParticleSystem));
+        ribbon.gmeSmoke_Mg_Cl2 = Apparatus2Lab.Child(ribbon.gmePS, "Smoke_Mg_Cl2", typeof(ParticleSystem));
+        ribbon.psSmoke_Smoke = Apparatus2Lab.Child(ribbon.gmePS, "Smoke", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        ribbon.gmePointLight = Apparatus2Lab.Child(ribbon.gmePS, "PointLight", typeof(Light));
         go.SetActive(true);
-        return rod;
+        return ribbon;
+    }
+}
+
+static class Apparatus2Thermometer
+{
+    /// <summary>
+    /// A thermometer (_WenDuJi_S): its link point, its column (scale 1 … 10.2028 for 0 … 100
+    /// degrees), and the close-up camera that renders into the readout's raw image.
+    /// </summary>
+    public static _WenDuJi_S Build(Vector3 position)
+    {
+        GameObject go = Apparatus2Lab.Root("WenDuJi(Clone)", position);
+        var thermometer = go.AddComponent<_WenDuJi_S>();
+        Apparatus2Lab.Child(go, "LinkToCenter");
+        thermometer.gmeKeDu = Apparatus2Lab.Child(go, "KeDu", typeof(MeshRenderer));
+        thermometer.gmeCamera = Apparatus2Lab.Child(go, "Camera", typeof(Camera));
+        thermometer.gmeCamera.GetComponent<Camera>().targetTexture = new RenderTexture(64, 64, 0);
+        thermometer.gmeShow = Apparatus2Lab.Child(go, "Show");
+        Apparatus2Lab.Child(thermometer.gmeShow, "Canvas", typeof(RectTransform), typeof(UnityEngine.UI.RawImage));
+        go.SetActive(true);
+        return thermometer;
+    }
+
+    /// <summary>The temperature the column shows.</summary>
+    public static float Reading(_WenDuJi_S thermometer)
+    {
+        return (thermometer.gmeKeDu.transform.localScale.y - 4.25f) / 5.958f * 100f;
+    }
+}
+
+static class Apparatus2BellJar
+{
+    /// <summary>A bell jar (_WaiZhao_S) with the parts its Awake looks up by name.</summary>
+    public static _WaiZhao_S Build(Vector3 position)
+    {
+        GameObject go = Apparatus2Lab.Root("WaiZhao(Clone)", position);
+        Apparatus2Lab.Child(go, "定点标记", typeof(MeshRenderer));
+        Apparatus2Lab.Child(go, KX0HrYNeb(89632));
+        Apparatus2Lab.Child(go, KX0HrYNeb(89648));
+        Apparatus2Lab.Child(go, "点文");
+        foreach (string mesh in new[] { KX0HrYNeb(32998), "气体", "固体", KX0HrYNeb(33062) })
+            Apparatus2Lab.Child(go, mesh, typeof(MeshFilter), typeof(MeshRenderer));
+        for (int i = 0; i < 10; i++)
+            Apparatus2Lab.Child(go, KX0HrYNeb(33094) + i, typeof(MeshFilter), typeof(MeshRenderer));
+        foreach (string ps in new[] { "气泡A", "气泡B", KX0HrYNeb(32878), KX0HrYNeb(32924) })
+            Apparatus2Lab.Child(go, ps, typeof(ParticleSystem));
+        var jar = go.AddComponent<_WaiZhao_S>();
+        go.SetActive(true);
+        return jar;
+    }
+
+    static string KX0HrYNeb(int id)
+    {
+        return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id);
     }
 }

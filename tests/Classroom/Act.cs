@@ -14,6 +14,12 @@ namespace Classroom
             Room.Server.GetComponent<OBRORIO_SceneManager>().OBRORIO_Load_Scene(_scene);
         }
 
+        /// <summary>The player's "next lesson".</summary>
+        public static void NextScene()
+        {
+            Room.Player.GetComponent<OBRORIO_SceneManager>().OBRORIO_LoadScenes();
+        }
+
         public static void SceneMode(string _mode)
         {
             OBRORIO_Utility.L_SceneMode = (SceneMode)Enum.Parse(typeof(SceneMode), _mode);
@@ -54,10 +60,16 @@ namespace Classroom
             State.CurSelectClient = OBRORIO_Server.ServerInfo.Cliens[_key];
         }
 
-        /// <summary>The teacher switches monitoring of the selected student on or off.</summary>
-        public static void Monitor(bool _on)
+        /// <summary>The teacher monitors the selected student (the state panel's monitor switch).</summary>
+        public static void Monitor()
         {
-            State.IsUI_Monitor = _on;
+            State.IsUI_Monitor = true;
+        }
+
+        /// <summary>The teacher stops monitoring (the title prompt's button, UIMenu_Scene.Close_Monitor).</summary>
+        public static void StopMonitor()
+        {
+            OBRORIO_Server.ServerInfo.IsMonitor = false;
         }
 
         public static void Screenshot(bool _on)
@@ -109,7 +121,7 @@ namespace Classroom
             go.SetActive(true);
         }
 
-        /// <summary>The student moves the object through its OBRORIO_OX.</summary>
+        /// <summary>The device moves the object through its OBRORIO_OX.</summary>
         public static void Move(string _name, float _x, float _y, float _z)
         {
             GameObject.Find(_name).GetComponent<OBRORIO_OX>().position = new Vector3(_x, _y, _z);
@@ -127,6 +139,65 @@ namespace Classroom
             DA_CameraManager.Inl.ScreenShot();
             string[] files = Directory.GetFiles(OBRORIO_ID._CapturePath, "*.png");
             return files.Length == 1 ? files[0] : null;
+        }
+    }
+}
+namespace Classroom
+{
+    using System.IO;
+    using OBRORIO.UI;
+    using UnityEngine.UI;
+
+    /// <summary>
+    /// Runs inside a Side: the teacher's state panel texts and the class record panel.
+    /// </summary>
+    public static class Record
+    {
+        public static string StateText(string _label)
+        {
+            return Room.UI.FindScript(OBRORIO_UIScript.UI_State).transform.Find("Info/" + _label).GetComponent<Text>().text;
+        }
+
+        public static void Open()
+        {
+            Room.UI.SetActiveUI(true, OBRORIO_UIScript.UI_Record);
+        }
+
+        public static OBRORIO_UIRecord Panel
+        {
+            get { return (OBRORIO_UIRecord)Room.UI.FindScript(OBRORIO_UIScript.UI_Record); }
+        }
+
+        public static string RegisterText(string _label)
+        {
+            return Panel.transform.Find("PhotoPanel/" + _label).GetComponent<Text>().text;
+        }
+
+        public static bool RegisterShown()
+        {
+            return Panel.transform.Find("PhotoPanel").gameObject.activeSelf;
+        }
+
+        public static bool QuitOnlyShown()
+        {
+            return Panel.transform.Find("MBSQuitPanel").gameObject.activeSelf;
+        }
+
+        /// <summary>The teacher leaves the lesson for the list.</summary>
+        public static void QuitList()
+        {
+            Panel.QuitList();
+        }
+
+        /// <summary>The saved records: every file of the record folder, name and text.</summary>
+        public static string Saved(string _dir)
+        {
+            System.Text.StringBuilder s = new System.Text.StringBuilder();
+            foreach (string file in Directory.GetFiles(_dir, "*", SearchOption.AllDirectories))
+            {
+                s.Append(file.Substring(_dir.Length)).Append('=').Append(File.ReadAllText(file).Trim()).Append('\n');
+            }
+            return s.ToString();
         }
     }
 }

@@ -53,6 +53,32 @@ namespace Classroom
             doc.Save(Path.Combine(Application.dataPath, "Resources", XMLInterface.FileName));
         }
 
+        /// <summary>
+        /// The permission words this device's school set up (stored in its settings through
+        /// JurisdictionOBRORIOTxT).
+        /// </summary>
+        public static void Permissions(long _word)
+        {
+            JurisdictionOBRORIOTxT.SaveJurisdiction(new long[] { _word });
+        }
+
+        /// <summary>
+        /// The record folder (OBRORIO_Path.Save_*, a fixed folder of the tablet) in this device's
+        /// folder.
+        /// </summary>
+        public static string RecordFolder()
+        {
+            string dir = Application.dataPath + "/Save/";
+            OBRORIO.OBRORIO_Path.Save_EstimatePath = dir + "Estimate.txt";
+            OBRORIO.OBRORIO_Path.Save_QuitInfoPath = dir + "QuitInfo.txt";
+            return dir;
+        }
+
+        public static bool QuitRequested()
+        {
+            return UnityEngine.StandIn.PlayerLoop.QuitRequested;
+        }
+
         public static string SettingsText()
         {
             return File.ReadAllText(Path.Combine(Application.dataPath, "Resources", XMLInterface.FileName));

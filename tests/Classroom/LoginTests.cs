@@ -6,33 +6,39 @@ namespace Classroom
     {
         /// <summary>
         /// Job 1: the teacher starts from OBRORIO_StartIEM and listens on the settings' address; a
-        /// student whose MAC is in the roster logs in and both sides show it; a student with an
-        /// unknown MAC gets no login.
+        /// student whose MAC is in the roster logs in and both sides show it; when it leaves the
+        /// teacher shows it offline; a student with an unknown MAC then gets no login.
+        /// (The teacher answers a student by IP, and on one machine every student has 127.0.0.1,
+        /// so the two students are not connected at the same time.)
         /// </summary>
         [Fact]
         public void KnownStudentLogsIn_UnknownStudentIsRefused()
         {
             int port = Side.FreePort();
             using Side teacher = new Side("teacher");
-            using Side known = new Side("known");
-            using Side unknown = new Side("unknown");
             teacher.Call("Device.Settings", port, "00-00-00-00-00-09");
-            known.Call("Device.Settings", port, "00-00-00-00-00-01");
-            unknown.Call("Device.Settings", port, "AA-BB-CC-DD-EE-FF");
             teacher.Call("Room.Start", "Server");
             Side.For(300, teacher);
-            known.Call("Room.Start", "Client");
+
+            using (Side known = new Side("known"))
+            {
+                known.Call("Device.Settings", port, "00-00-00-00-00-01");
+                known.Call("Room.Start", "Client");
+                Assert.True(Side.Until(() => known.Get<string>("Look.ClientName") == "student1"
+                    && teacher.Get<bool>("Look.StudentOnline", 1), 10000, teacher, known));
+                Assert.Equal(1, known.Get<int>("Look.ClientId"));
+                Assert.Equal(1, teacher.Get<int>("Look.OnLineCount"));
+                Assert.Equal("student1", teacher.Get<string>("Look.StudentLabel", 1));
+                Assert.False(teacher.Get<bool>("Look.StudentOnline", 2));
+            }
+            Assert.True(Side.Until(() => teacher.Get<int>("Look.OnLineCount") == 0, 10000, teacher));
+
+            using Side unknown = new Side("unknown");
+            unknown.Call("Device.Settings", port, "AA-BB-CC-DD-EE-FF");
             unknown.Call("Room.Start", "Client");
-
-            Assert.True(Side.Until(() => known.Get<string>("Look.ClientName") == "student1"
-                && teacher.Get<bool>("Look.StudentOnline", 1), 10000, teacher, known, unknown));
-            Side.For(500, teacher, known, unknown);
-
-            Assert.Equal(1, known.Get<int>("Look.ClientId"));
-            Assert.Equal(1, teacher.Get<int>("Look.OnLineCount"));
-            Assert.Equal("student1", teacher.Get<string>("Look.StudentLabel", 1));
-            Assert.False(teacher.Get<bool>("Look.StudentOnline", 2));
+            Side.For(1000, teacher, unknown);
             Assert.Null(unknown.Get<string>("Look.ClientName"));
+            Assert.Equal(0, teacher.Get<int>("Look.OnLineCount"));
         }
     }
 }

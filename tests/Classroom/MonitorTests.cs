@@ -17,15 +17,13 @@ namespace Classroom
             room.Student.Call("Lesson.Tracked", "Beaker");
 
             room.Teacher.Call("Panel.Select", 1);
-            room.Teacher.Call("Panel.Monitor", true);
+            room.Teacher.Call("Panel.Monitor");
             Assert.True(room.Until(() => room.Student.Get<bool>("Watch.ClientMonitor")));
 
-            room.Teacher.Call("Dbg.On"); room.Student.Call("Dbg.On");
             room.Student.Call("Lesson.Move", "Beaker", 1f, 2f, 3f);
-            for (int i = 0; i < 3; i++) { Side.For(300, room.Teacher, room.Student); System.Console.WriteLine("T " + room.Teacher.Get<string>("Dbg.OX") + "\nS " + room.Student.Get<string>("Dbg.OX")); }
             Assert.True(room.Until(() => room.Teacher.Get<string>("Lesson.Position", "Beaker") == "1,2,3"));
 
-            room.Teacher.Call("Panel.Monitor", false);
+            room.Teacher.Call("Panel.StopMonitor");
             Assert.True(room.Until(() => !room.Student.Get<bool>("Watch.ClientMonitor")));
         }
     }

@@ -112,12 +112,13 @@ namespace Classroom
 
             Server = Child(Root, ServerChild);
             Server.SetActive(false);
-            Server.AddComponent<OBRORIO_Server>();
+            // Scene values: the sync and mirror rates (10 per second).
+            Serialized(Server.AddComponent<OBRORIO_Server>(), "sendRate", 0.1f);
             Loader(Server);
             Server.AddComponent<OBRORIO_S_Sync>();
             Server.AddComponent<OBRORIO_S_Monitor>();
             Server.AddComponent<OBRORIO_S_Input>();
-            Server.AddComponent<OBRORIO.OX.NetWork.OBRORIO_OServer>();
+            Server.AddComponent<OBRORIO.OX.NetWork.OBRORIO_OServer>().SendRate = 0.1f;
             Child(Server, OBRORIO_Path.Server_LoginCS).AddComponent<OBRORIO_S_Login>();
             TeacherUI(Child(Server, "UI"));
 
@@ -130,12 +131,18 @@ namespace Classroom
             Client.AddComponent<OBRORIO_C_Sync>();
             Client.AddComponent<OBRORIO_C_LoginSync>();
             Client.AddComponent<OBRORIO_C_Monitor>();
-            Client.AddComponent<OBRORIO.OX.NetWork.OBRORIO_OClient>();
+            Client.AddComponent<OBRORIO.OX.NetWork.OBRORIO_OClient>().SendRate = 0.1f;
             Child(Client, OBRORIO_Path.Client_LoginCS).AddComponent<OBRORIO_C_Login>();
 
             Player = Child(Root, PlayerChild);
             Player.SetActive(false);
             Loader(Player);
+            // The standalone player's lesson list, stepped from the first scene after start.
+            OBRORIO.DalsaLia list = Player.AddComponent<OBRORIO.DalsaLia>();
+            list.Scenes = new[] { "Lesson1", "Lesson2" };
+            list.OnStart = true;
+            list.StartEvent = new UnityEvent();
+            list.StartEvent.AddListener(Player.GetComponent<OBRORIO_SceneManager>().OBRORIO_LoadScenes);
 
             OBRORIO_StartIEM start = Root.AddComponent<OBRORIO_StartIEM>();
             start.IsLoadScene = true;
@@ -171,6 +178,19 @@ namespace Classroom
             uiState.ClientPrefab = clientPrefab;
 
             Child(_ui, OBRORIO_UIScript.UI_Photo).AddComponent<OBRORIO_UIPhoto>();
+
+            GameObject record = Child(_ui, OBRORIO_UIScript.UI_Record);
+            record.AddComponent<OBRORIO_UIRecord>();
+            GameObject register = Child(record, "PhotoPanel");
+            register.AddComponent<OBRORIO_UIClassRegister>();
+            foreach (string label in new[] { "TeacherText", "ClassNameText", "LessonNameText" })
+            {
+                Child(register, label).AddComponent<Text>();
+            }
+            Child(register, "CustomAppraiseText").AddComponent<InputField>();
+            Child(register, "AppraiseButton").AddComponent<OBRORIO_UIAppraise>();
+            Child(record, "QuitPanel");
+            Child(record, "MBSQuitPanel");
 
             UI = _ui.AddComponent<OBRORIO_UIManager>();
         }

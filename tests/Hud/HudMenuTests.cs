@@ -27,7 +27,7 @@ public class HudMenuTests
     {
         HudScene.Reset();
         Lab3D.iPlayStation = 0;
-        HudScene.MessageBoxPrefab();
+        HudScene.MessageBoxInScene();
         new GameObject("_GMESystemFrame");
         lab = new GameObject("_ChemLab").AddComponent<RunChemLab_S>();
         HudScene.CameraRig("_CameraMain");
@@ -45,6 +45,7 @@ public class HudMenuTests
     {
         _CanvasMain_S hud = LabHud(out RunChemLab_S lab);
         Assert.Equal("_CanvasMain", hud.name);
+        hud.OnFileNewClick();
         HudScene.Prefab("HudTest/ShaoBei").AddComponent<HudTestBeaker>();
         Object.Instantiate(Resources.Load("HudTest/ShaoBei"), new Vector3(0.1f, 0f, 0f), Quaternion.identity);
         var beaker = (LabObjectChem)Lab3D.labObjs[0];

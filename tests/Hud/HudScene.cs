@@ -87,6 +87,17 @@ static class HudScene
         box.gmeMessage.AddComponent<Text>();
     }
 
+    /// <summary>The lab scene's message box "PanelMessageBox_T" that Lab3D.ShowMessageBox fills in.</summary>
+    public static void MessageBoxInScene()
+    {
+        var canvas = GameObject.Find("CanvasMain") ?? UI("CanvasMain");
+        var box = UI("PanelMessageBox_T", canvas.transform).AddComponent<_MessageBox_S>();
+        box.gmeTitle = UI("Title", box.transform);
+        box.gmeTitle.AddComponent<Text>();
+        box.gmeMessage = UI("Message", box.transform);
+        box.gmeMessage.AddComponent<Text>();
+    }
+
     public static string MessageBoxTitle()
     {
         GameObject box = GameObject.Find("PanelMessageBox_T");

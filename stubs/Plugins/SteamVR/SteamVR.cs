@@ -1,6 +1,7 @@
 // Stands in for the SteamVR Unity plug-in and the OpenVR API (Valve, namespace Valve.VR): written from
-// the callers in src/. No device and no input: actions never fire, axes read zero, and the system
-// answers every device property with an invalid-device error.
+// the callers in src/. No device and no input: actions fire only when a test sets them with the
+// stand-in-only SetStandInState, axes read zero, and the system answers every device property with an
+// invalid-device error.
 using System.Text;
 using UnityEngine;
 
@@ -10,9 +11,23 @@ namespace Valve.VR
 
     public class SteamVR_Action_Boolean
     {
-        public bool GetStateDown(SteamVR_Input_Sources inputSource) { return false; }
-        public bool GetStateUp(SteamVR_Input_Sources inputSource) { return false; }
-        public bool GetState(SteamVR_Input_Sources inputSource) { return false; }
+        bool m_Pressed;
+        int m_ChangeFrame = -1;
+
+        /// <summary>
+        /// Stand-in only: presses or releases the button as a controller would; the next frame sees
+        /// the change as a down or up edge, and the state holds until changed again.
+        /// </summary>
+        public void SetStandInState(bool pressed)
+        {
+            if (pressed == m_Pressed) return;
+            m_Pressed = pressed;
+            m_ChangeFrame = Time.frameCount + 1;
+        }
+
+        public bool GetStateDown(SteamVR_Input_Sources inputSource) { return m_Pressed && Time.frameCount == m_ChangeFrame; }
+        public bool GetStateUp(SteamVR_Input_Sources inputSource) { return !m_Pressed && Time.frameCount == m_ChangeFrame; }
+        public bool GetState(SteamVR_Input_Sources inputSource) { return m_Pressed; }
     }
 
     public class SteamVR_Action_Vector2

@@ -39,7 +39,8 @@ namespace UnityEngine
 
         static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
-        // Without a type: the text file when there is one, else a prefab placeholder (a GameObject).
+        // Without a type: the asset already loaded at the path, else the text file when there is one, else a prefab
+        // placeholder (a GameObject).
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
@@ -51,6 +52,10 @@ namespace UnityEngine
             string key = systemTypeInstance.FullName + "|" + path;
             Object found;
             if (s_Loaded.TryGetValue(key, out found) && found) return found;
+            // A path names one asset: untyped, the one already loaded there under its own type.
+            if (systemTypeInstance == typeof(Object))
+                foreach (var kv in s_Loaded)
+                    if (kv.Key.EndsWith("|" + path) && kv.Value) return kv.Value;
             Object asset = null;
             if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) asset = LoadText(path);
             if (asset == null && systemTypeInstance != typeof(TextAsset))

@@ -1,0 +1,119 @@
+using UnityEngine;
+using UnityEngine.StandIn;
+using Xunit;
+
+/// <summary>An apparatus that answers the reset entry's message, as a vessel with a standard solution does.</summary>
+public class HudTestStandardSolution : MonoBehaviour
+{
+    public int cleared;
+    void ClearDhChemStandardSolution() { cleared++; }
+}
+
+public class HudPopMenuActionTests
+{
+    static LabObjectChem Vessel(string name)
+    {
+        var vessel = new LabObjectChem { name = name, gmeObj = new GameObject(name) };
+        vessel.chemContainer.fMaxV = 100e-6f;
+        vessel.isMenuEnable = true;
+        vessel.labMenu = new LabMenu { iCount = 0, strMenu = new string[0], iMenuState = new int[0] };
+        Lab3D.labObjs.Add(vessel);
+        return vessel;
+    }
+
+    /// <summary>The chosen object with its menu showing and one entry under a panel of the given name.</summary>
+    static T Entry<T>(LabObject chosen, string panel) where T : MonoBehaviour
+    {
+        Lab3D.lastSelectedGmeObjName = chosen.name;
+        Lab3D.isMouseSelected = true;
+        chosen.labMenu.isShowing = true;
+        var menu = HudScene.UI(panel);
+        return HudScene.UI(typeof(T).Name, menu.transform).AddComponent<T>();
+    }
+
+    [Fact]
+    public void TheIgniteEntryOfTheOpenPopUpMenuLightsTheChosenLampAndClosesTheMenu()
+    {
+        HudScene.Reset();
+        CameraMain_S rig = HudScene.CameraRig();
+        HudScene.Prefab("Menu/PMBDianRan").AddComponent<PMBDianRan_S>();
+        HudScene.Prefab("Menu/PMBFaMenDaKai").AddComponent<PMBFaMenDaKai_S>();
+        LabObjectChem lamp = Vessel("_JiuJingDeng_1");
+        lamp.labMenu = new LabMenu { iCount = 2, strMenu = new[] { "Menu/PMBDianRan", "Menu/PMBFaMenDaKai" }, iMenuState = new[] { 1, 1 } };
+        PlayerLoop.Tick(0.02f);
+        lamp.gmeObj.layer = LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588));
+        Lab3D.isMouseSelected = true;
+        Lab3D.lastSelectedGmeObjName = lamp.name;
+        Lab3D.mouseState = 3;
+        PlayerLoop.Tick(0.02f);
+        Assert.True(rig.gmePanelPopMenu.activeSelf);
+
+        rig.gmePanelPopMenu.GetComponentInChildren<PMBDianRan_S>().OnPointDown();
+
+        Assert.True(lamp.isDianRaning);
+        Assert.False(rig.gmePanelPopMenu.activeSelf);
+        Assert.False(lamp.labMenu.isShowing);
+        Assert.False(Lab3D.isMouseSelected);
+        Assert.True(Lab3D.isMouseCtrlButton);
+    }
+
+    [Fact]
+    public void TheEntriesSetTheChosenObjectsStateAndEachClosesItsOwnPanel()
+    {
+        HudScene.Reset();
+        LabObjectChem lamp = Vessel("_JiuJingDeng_1");
+        Entry<PMBXiMie_S>(lamp, "GmePanelPopMenuLeft").OnPointDown();
+        Assert.True(lamp.isXiMieing);
+        Assert.Null(GameObject.Find("GmePanelPopMenuLeft"));
+
+        LabObjectChem flask = Vessel("_ShaoPing_1");
+        Entry<PMBZhenDang_S>(flask, "GmePanelPopMenuLeft").OnPointDown();
+        Assert.True(flask.labRongQi.isZhenDang);
+
+        Entry<PMBFaMenDaKai_S>(flask, "PanelPopMenu").OnPointDown();
+        Assert.True(flask.labRongQi.isFaMenOpen);
+
+        flask.gmeObj.transform.rotation = Quaternion.Euler(0f, 0f, 40f);
+        Entry<PMBQingDao_S>(flask, "PanelPopMenu").OnPointDown();
+        Assert.True(flask.labRongQi.isQingDao);
+        Assert.False(flask.labRongQi.isDaoZhi);
+        Assert.Equal(Quaternion.identity, flask.gmeObj.transform.rotation);
+
+        Entry<PMBDaoZhi_S>(flask, "PMenu").OnPointDown();
+        Assert.False(flask.labRongQi.isQingDao);
+        Assert.True(flask.labRongQi.isDaoZhi);
+        Assert.Equal("", Lab3D.lastSelectedGmeObjName);
+        Assert.False(flask.labMenu.isShowing);
+    }
+
+    [Fact]
+    public void TheClearEntryEmptiesTheVesselAndTheResetEntryAsksTheApparatusToClearItsSolution()
+    {
+        HudScene.Reset();
+        ChemCommon.Init();
+        LabObjectChem beaker = Vessel("ShaoBei_1");
+        beaker.chemContainer.AddYP_By_ml("H2O", 30f);
+        Assert.True(beaker.chemContainer.GetYPIndex("H2O") >= 0);
+
+        Entry<PMBQingLi_S>(beaker, "PMBContainer").OnPointDown();
+        Assert.True(beaker.chemContainer.GetYPIndex("H2O") < 0 || beaker.chemContainer.yp_mol[beaker.chemContainer.GetYPIndex("H2O")] == 0f);
+        Assert.Null(GameObject.Find("PMBContainer"));
+
+        var solution = beaker.gmeObj.AddComponent<HudTestStandardSolution>();
+        Entry<PMBReset_S>(beaker, "PMBContainer").OnPointDown();
+        Assert.Equal(1, solution.cleared);
+        Assert.Equal("", Lab3D.lastSelectedGmeObjName);
+    }
+
+    [Fact]
+    public void NoEntryActsWhileADialogIsShowing()
+    {
+        HudScene.Reset();
+        LabObjectChem lamp = Vessel("_JiuJingDeng_1");
+        Lab3D.isShowingDialog = true;
+        Entry<PMBDianRan_S>(lamp, "PanelPopMenu").OnPointDown();
+        Assert.False(lamp.isDianRaning);
+        Assert.NotNull(GameObject.Find("PanelPopMenu"));
+        Assert.True(lamp.labMenu.isShowing);
+    }
+}
