@@ -16,6 +16,8 @@ static class HudScene
         Lab3D.Init();
         Lab3D.mouseState = 0;
         Lab3D.isShowingDialog = false;
+        Lab3D.isMenuEnable = true;
+        Lab3D.iPlayStation = 0;
         Lab3D.isMouseCtrlButton = false;
         Lab3D.isMouseSelected = false;
         Lab3D.isFreeze = false;

@@ -6,8 +6,9 @@ using Xunit;
 
 public class HudSettingsTests
 {
-    static string ProjectFolder()
+    static string ProjectFolder(out string dataPath)
     {
+        dataPath = Application.dataPath;
         string root = Path.Combine(Path.GetTempPath(), "hud3d_" + System.Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Path.Combine(root, "XXXXL", "YYYYLL"));
         Directory.CreateDirectory(Path.Combine(root, "Assets", "XXXXL", "YYYYLL"));
@@ -19,7 +20,7 @@ public class HudSettingsTests
     public void OnAFirstRunConfigOf3DWritesItsDefaultsReadsThemBackAndListsTheDemoLabs()
     {
         HudScene.Reset();
-        string root = ProjectFolder();
+        string root = ProjectFolder(out string dataPath);
         Garvetec_Chu_Labs.init();
         Lab3D.EyeDis = 0.024f;
         Lab3D.ChangeLR = -1;
@@ -40,13 +41,14 @@ public class HudSettingsTests
         Assert.Equal(demoCount, demos.Length);
         Assert.Contains(Garvetec_Chu_Labs.strLabName[System.Array.IndexOf(Garvetec_Chu_Labs.isDemo, true)], demos);
         Directory.Delete(root, true);
+        Application.dataPath = dataPath;
     }
 
     [Fact]
     public void ConfigOf3DAppliesAnExistingFile()
     {
         HudScene.Reset();
-        string root = ProjectFolder();
+        string root = ProjectFolder(out string dataPath);
         File.WriteAllLines(Path.Combine(root, "XXXXL", "YYYYLL", "LAB_3D"), new[] { "N3D", (0.03f).ToString(), "yuka6" });
         new GameObject("ConfigOf3D").AddComponent<ConfigOf3D>();
         HudScene.Run(0.6f);
@@ -56,6 +58,7 @@ public class HudSettingsTests
         Assert.Equal(-1, Lab3D.ChangeLR);
         Assert.False(File.Exists(Path.Combine(root, "Assets", "XXXXL", "YYYYLL", "LAB_LIST")));
         Directory.Delete(root, true);
+        Application.dataPath = dataPath;
     }
 
     static _LabSettingDialog_S SettingsDialog()
@@ -119,22 +122,34 @@ public class HudSettingsTests
     {
         HudScene.Reset();
         LabSettings();
-        ChemCommon.fRunSpeed = 0.05f;
-        ChemCommon.chemDiscoveryNotes.strTitle = "old";
-        var dialog = SettingsDialog();
-        PlayerLoop.Tick(0.02f);
-        Assert.Equal(0.5f, dialog.sliderRunSpeed.value, 4);
-        Assert.Equal("old", dialog.inputFieldText.text);
+        float[] speeds = { ChemCommon.fRunSpeed, ChemCommon.fRongJieSpeed, ChemCommon.fQingDaoSpeed, ChemCommon.fQiPaoRate, ChemCommon.fChenDianRate };
+        try
+        {
+            ChemCommon.fRunSpeed = 0.05f;
+            ChemCommon.chemDiscoveryNotes.strTitle = "old";
+            var dialog = SettingsDialog();
+            PlayerLoop.Tick(0.02f);
+            Assert.Equal(0.5f, dialog.sliderRunSpeed.value, 4);
+            Assert.Equal("old", dialog.inputFieldText.text);
 
-        dialog.sliderRunSpeed.value = 0.8f;
-        dialog.sliderQingDaoSpeed.value = 0.5f;
-        dialog.inputFieldText.text = "Flame colours";
-        dialog.inputFieldText1.text = "Na: yellow";
-        dialog.OnOK();
+            dialog.sliderRunSpeed.value = 0.8f;
+            dialog.sliderQingDaoSpeed.value = 0.5f;
+            dialog.inputFieldText.text = "Flame colours";
+            dialog.inputFieldText1.text = "Na: yellow";
+            dialog.OnOK();
 
-        Assert.Equal(0.08f, ChemCommon.fRunSpeed, 4);
-        Assert.Equal(0.05f, ChemCommon.fQingDaoSpeed, 4);
-        Assert.Equal("Flame colours", ChemCommon.chemDiscoveryNotes.strTitle);
-        Assert.Equal("Na: yellow", ChemCommon.chemDiscoveryNotes.strText1);
+            Assert.Equal(0.08f, ChemCommon.fRunSpeed, 4);
+            Assert.Equal(0.05f, ChemCommon.fQingDaoSpeed, 4);
+            Assert.Equal("Flame colours", ChemCommon.chemDiscoveryNotes.strTitle);
+            Assert.Equal("Na: yellow", ChemCommon.chemDiscoveryNotes.strText1);
+        }
+        finally
+        {
+            ChemCommon.fRunSpeed = speeds[0];
+            ChemCommon.fRongJieSpeed = speeds[1];
+            ChemCommon.fQingDaoSpeed = speeds[2];
+            ChemCommon.fQiPaoRate = speeds[3];
+            ChemCommon.fChenDianRate = speeds[4];
+        }
     }
 }

@@ -83,11 +83,12 @@ namespace UnityEngine.StandIn
             s_QuitRequested = s_QuitSent = false;
         }
 
-        // Every static method marked [RuntimeInitializeOnLoadMethod] in the loaded assemblies, once.
+        // Every static method marked [RuntimeInitializeOnLoadMethod] in the assemblies of this engine's load context, once.
         static void RunInitializeMethods()
         {
-            try { Assembly.Load("Assembly-CSharp"); } catch (Exception) { }
-            foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+            System.Runtime.Loader.AssemblyLoadContext own = System.Runtime.Loader.AssemblyLoadContext.GetLoadContext(typeof(PlayerLoop).Assembly);
+            try { own.LoadFromAssemblyName(new AssemblyName("Assembly-CSharp")); } catch (Exception) { }
+            foreach (Assembly a in own.Assemblies)
             {
                 string n = a.GetName().Name;
                 if (a.IsDynamic || n.StartsWith("System") || n.StartsWith("Microsoft") || n == "mscorlib" || n == "netstandard" || n.StartsWith("xunit")) continue;
