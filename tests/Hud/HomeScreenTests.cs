@@ -20,8 +20,8 @@ public class HudHomeScreenTests
     static string LabName(int index) { return Garvetec_Chu_Labs.strLabName[index]; }
 
     /// <summary>
-    /// The lab texts the home screen reads: the language entries (Lab3D.LoadLanguages cannot load a
-    /// table, see the report) and a notes file for each of the two labs.
+    /// The lab texts the home screen reads: the language entries (Lab3D.LoadLanguages as written loads
+    /// no table: its resource names and line separator are blanked) and a notes file for each of the two labs.
     /// </summary>
     static string[] LabTexts()
     {

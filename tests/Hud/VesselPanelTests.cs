@@ -5,7 +5,7 @@ using Xunit;
 
 public class HudVesselPanelTests
 {
-    /// <summary>The language entries the vessel panels read (Lab3D.LoadLanguages cannot load a table: see the report).</summary>
+    /// <summary>The language entries the vessel panels read (Lab3D.LoadLanguages as written loads no table: its resource names and line separator are blanked).</summary>
     static void Languages()
     {
         Lab3D.languagesDic.Clear();

@@ -50,19 +50,14 @@ namespace UnityEngine
         public byte[] EncodeToJPG() { return EncodeToJPG(75); }
         public byte[] EncodeToJPG(int quality) { return ImageCodec.EncodeJpeg(m_Width, m_Height, m_Pixels, quality); }
 
-        // PNG is decoded; for JPEG only the size is read (pixels left clear); anything else leaves the texture as it was
+        // PNG and JPEG are decoded; anything else leaves the texture as it was
         public bool LoadImage(byte[] data)
         {
-            int w, h; Color[] px;
-            if (ImageCodec.TryDecodePng(data, out w, out h, out px) || ImageCodec.TryReadJpegSize(data, out w, out h))
-            {
-                bool alpha = data[0] == 0x89 && px != null && ImageCodec.PngHasAlpha(data);
-                format = alpha ? TextureFormat.ARGB32 : TextureFormat.RGB24;
-                m_Width = w; m_Height = h;
-                m_Pixels = px ?? new Color[w * h];
-                return true;
-            }
-            return false;
+            int w, h; Color[] px; bool alpha;
+            if (!ImageCodec.TryDecode(data, out w, out h, out px, out alpha)) return false;
+            format = alpha ? TextureFormat.ARGB32 : TextureFormat.RGB24;
+            m_Width = w; m_Height = h; m_Pixels = px;
+            return true;
         }
     }
 
