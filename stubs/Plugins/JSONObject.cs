@@ -1,12 +1,16 @@
 // Stands in for the JSONObject Unity asset (global namespace), which is not part of the source and
-// which no registry serves. Own code written from the callers in src/: a JSON value tree with a real
-// parser (new JSONObject(text)) and printer (ToString()), and the members the code uses:
+// which no registry serves. Own code written from the callers in src/: a JSON value tree read
+// (new JSONObject(text)) and printed (ToString()) with System.Text.Json, and the members the code uses:
 // GetField/SetField/AddField/HasField, Add, Count, the int and string indexers, keys/list,
 // str/n/f/i/b, type and the bool conversion (a reference tests true when it is not null).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+using System.Text.RegularExpressions;
 
 public class JSONObject
 {
@@ -42,18 +46,16 @@ public class JSONObject
     public JSONObject(string json)
     {
         if (json == null) return;
-        JSONObject parsed;
+        if (json.Length > 0 && json[0] == '\uFEFF') json = json.Substring(1); // a byte-order mark may lead a text read from a file
         try
         {
-            var p = new Parser(json);
-            parsed = p.ParseDocument();
+            using (var doc = JsonDocument.Parse(WithoutNamedNumbers(json)))
+                CopyFrom(From(doc.RootElement));
         }
-        catch (FormatException e)
+        catch (Exception e) when (e is JsonException || e is InvalidOperationException) // the latter: a lone surrogate
         {
             Console.Error.WriteLine("JSONObject: improper JSON formatting: " + e.Message);
-            return;
         }
-        CopyFrom(parsed);
     }
 
     public JSONObject(bool value) { type = Type.BOOL; b = value; }
@@ -215,229 +217,68 @@ public class JSONObject
     /// <summary>JSON text; pretty puts one item per line, indented by tabs.</summary>
     public string Print(bool pretty = false)
     {
-        var sb = new StringBuilder();
-        Write(sb, pretty, 0);
-        return sb.ToString();
+        var stream = new MemoryStream();
+        using (var w = new Utf8JsonWriter(stream, new JsonWriterOptions
+            { Indented = pretty, IndentCharacter = '\t', IndentSize = 1, NewLine = "\n", Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
+            Write(w);
+        return Encoding.UTF8.GetString(stream.ToArray());
     }
 
-    private void Write(StringBuilder sb, bool pretty, int depth)
+    private void Write(Utf8JsonWriter w, bool inArray = false)
     {
         switch (type)
         {
-            case Type.NULL:
-                sb.Append("null");
-                break;
-            case Type.BOOL:
-                sb.Append(b ? "true" : "false");
-                break;
-            case Type.STRING:
-                WriteString(sb, str ?? "");
-                break;
-            case Type.NUMBER:
-                if (useInt) sb.Append(i.ToString(CultureInfo.InvariantCulture));
-                else if (double.IsNaN(n)) sb.Append("NaN");
-                else if (double.IsPositiveInfinity(n)) sb.Append("Infinity");
-                else if (double.IsNegativeInfinity(n)) sb.Append("-Infinity");
-                else sb.Append(n.ToString("R", CultureInfo.InvariantCulture));
+            case Type.BOOL: w.WriteBooleanValue(b); break;
+            case Type.STRING: w.WriteStringValue(str ?? ""); break;
+            case Type.NUMBER: // raw, to print NaN and ±Infinity; in a pretty array the writer gives a raw value no line of its own
+                string text = useInt ? i.ToString(CultureInfo.InvariantCulture) : n.ToString("R", CultureInfo.InvariantCulture);
+                w.WriteRawValue(w.Options.Indented && inArray ? "\n" + new string('\t', w.CurrentDepth) + text : text, true);
                 break;
             case Type.ARRAY:
             case Type.OBJECT:
-                bool obj = type == Type.OBJECT;
-                sb.Append(obj ? '{' : '[');
-                int count = list == null ? 0 : list.Count;
-                for (int k = 0; k < count; k++)
+                if (type == Type.OBJECT) w.WriteStartObject(); else w.WriteStartArray();
+                for (int k = 0; list != null && k < list.Count; k++)
                 {
-                    if (k > 0) sb.Append(',');
-                    if (pretty) { sb.Append('\n'); sb.Append('\t', depth + 1); }
-                    if (obj)
-                    {
-                        WriteString(sb, keys[k] ?? "");
-                        sb.Append(pretty ? ": " : ":");
-                    }
-                    (list[k] ?? new JSONObject()).Write(sb, pretty, depth + 1);
+                    if (type == Type.OBJECT) w.WritePropertyName(keys[k] ?? "");
+                    (list[k] ?? new JSONObject()).Write(w, type == Type.ARRAY);
                 }
-                if (pretty && count > 0) { sb.Append('\n'); sb.Append('\t', depth); }
-                sb.Append(obj ? '}' : ']');
+                if (type == Type.OBJECT) w.WriteEndObject(); else w.WriteEndArray();
                 break;
+            default: w.WriteNullValue(); break;
         }
-    }
-
-    private static void WriteString(StringBuilder sb, string s)
-    {
-        sb.Append('"');
-        foreach (char c in s)
-        {
-            switch (c)
-            {
-                case '"': sb.Append("\\\""); break;
-                case '\\': sb.Append("\\\\"); break;
-                case '\b': sb.Append("\\b"); break;
-                case '\f': sb.Append("\\f"); break;
-                case '\n': sb.Append("\\n"); break;
-                case '\r': sb.Append("\\r"); break;
-                case '\t': sb.Append("\\t"); break;
-                default:
-                    if (c < 0x20) sb.Append("\\u").Append(((int)c).ToString("x4", CultureInfo.InvariantCulture));
-                    else sb.Append(c);
-                    break;
-            }
-        }
-        sb.Append('"');
     }
 
     // ---- parsing ----
 
-    private sealed class Parser
+    // System.Text.Json reads no NaN/Infinity, which the asset takes: outside strings, Infinity becomes 1e999
+    // (read as Infinity) and NaN a number text no one writes, read back as NaN.
+    private const string NaNText = "-0E-00000";
+    private static readonly Regex NamedNumbers = new Regex(@"""(?:[^""\\]|\\.)*""|-?Infinity|NaN");
+    private static string WithoutNamedNumbers(string json) => NamedNumbers.Replace(json, m =>
+        m.Value[0] == '"' ? m.Value : " " + (m.Value == "NaN" ? NaNText : m.Value.Replace("Infinity", "1e999")) + " ");
+
+    private static JSONObject From(JsonElement e)
     {
-        private readonly string s;
-        private int pos;
-
-        public Parser(string text) { s = text; }
-
-        public JSONObject ParseDocument()
+        switch (e.ValueKind)
         {
-            // A byte-order mark may lead a text read from a file.
-            if (pos < s.Length && s[pos] == '\uFEFF') pos++;
-            SkipWhite();
-            JSONObject v = ParseValue();
-            SkipWhite();
-            if (pos != s.Length) throw Error("unexpected text after the value");
-            return v;
-        }
-
-        private FormatException Error(string what) => new FormatException(what + " at " + pos);
-
-        private void SkipWhite()
-        {
-            while (pos < s.Length && (s[pos] == ' ' || s[pos] == '\t' || s[pos] == '\n' || s[pos] == '\r')) pos++;
-        }
-
-        private JSONObject ParseValue()
-        {
-            if (pos >= s.Length) throw Error("unexpected end");
-            char c = s[pos];
-            switch (c)
-            {
-                case '{': return ParseObject();
-                case '[': return ParseArray();
-                case '"': return StringValue(ParseString());
-                case 't': Expect("true"); return new JSONObject(true);
-                case 'f': Expect("false"); return new JSONObject(false);
-                case 'n': Expect("null"); return new JSONObject();
-                case 'N': Expect("NaN"); return new JSONObject(double.NaN);
-                case 'I': Expect("Infinity"); return new JSONObject(double.PositiveInfinity);
-                default:
-                    if (c == '-' || (c >= '0' && c <= '9')) return ParseNumber();
-                    throw Error("unexpected character '" + c + "'");
-            }
-        }
-
-        private void Expect(string word)
-        {
-            if (string.CompareOrdinal(s, pos, word, 0, word.Length) != 0) throw Error("expected " + word);
-            pos += word.Length;
-        }
-
-        private JSONObject ParseObject()
-        {
-            var o = new JSONObject { type = Type.OBJECT, keys = new List<string>(), list = new List<JSONObject>() };
-            pos++; // {
-            SkipWhite();
-            if (pos < s.Length && s[pos] == '}') { pos++; return o; }
-            while (true)
-            {
-                SkipWhite();
-                if (pos >= s.Length || s[pos] != '"') throw Error("expected a field name");
-                string name = ParseString();
-                SkipWhite();
-                if (pos >= s.Length || s[pos] != ':') throw Error("expected ':'");
-                pos++;
-                SkipWhite();
-                JSONObject v = ParseValue();
-                o.keys.Add(name);
-                o.list.Add(v);
-                SkipWhite();
-                if (pos >= s.Length) throw Error("unexpected end in an object");
-                if (s[pos] == ',') { pos++; continue; }
-                if (s[pos] == '}') { pos++; return o; }
-                throw Error("expected ',' or '}'");
-            }
-        }
-
-        private JSONObject ParseArray()
-        {
-            var a = new JSONObject { type = Type.ARRAY, list = new List<JSONObject>() };
-            pos++; // [
-            SkipWhite();
-            if (pos < s.Length && s[pos] == ']') { pos++; return a; }
-            while (true)
-            {
-                SkipWhite();
-                a.list.Add(ParseValue());
-                SkipWhite();
-                if (pos >= s.Length) throw Error("unexpected end in an array");
-                if (s[pos] == ',') { pos++; continue; }
-                if (s[pos] == ']') { pos++; return a; }
-                throw Error("expected ',' or ']'");
-            }
-        }
-
-        private string ParseString()
-        {
-            pos++; // opening quote
-            var sb = new StringBuilder();
-            while (true)
-            {
-                if (pos >= s.Length) throw Error("unterminated string");
-                char c = s[pos++];
-                if (c == '"') return sb.ToString();
-                if (c != '\\') { sb.Append(c); continue; }
-                if (pos >= s.Length) throw Error("unterminated escape");
-                char e = s[pos++];
-                switch (e)
-                {
-                    case '"': sb.Append('"'); break;
-                    case '\\': sb.Append('\\'); break;
-                    case '/': sb.Append('/'); break;
-                    case 'b': sb.Append('\b'); break;
-                    case 'f': sb.Append('\f'); break;
-                    case 'n': sb.Append('\n'); break;
-                    case 'r': sb.Append('\r'); break;
-                    case 't': sb.Append('\t'); break;
-                    case 'u':
-                        if (pos + 4 > s.Length ||
-                            !int.TryParse(s.Substring(pos, 4), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out int code))
-                            throw Error("bad \\u escape");
-                        sb.Append((char)code);
-                        pos += 4;
-                        break;
-                    default: throw Error("bad escape '\\" + e + "'");
-                }
-            }
-        }
-
-        private JSONObject ParseNumber()
-        {
-            int start = pos;
-            if (s[pos] == '-')
-            {
-                pos++;
-                if (pos < s.Length && s[pos] == 'I') { Expect("Infinity"); return new JSONObject(double.NegativeInfinity); }
-            }
-            bool integral = true;
-            while (pos < s.Length)
-            {
-                char c = s[pos];
-                if (c >= '0' && c <= '9') { pos++; continue; }
-                if (c == '.' || c == 'e' || c == 'E' || c == '+' || c == '-') { integral = false; pos++; continue; }
-                break;
-            }
-            string text = s.Substring(start, pos - start);
-            if (integral && long.TryParse(text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out long l))
-                return new JSONObject(l);
-            if (!double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out double d))
-                throw Error("bad number '" + text + "'");
-            return new JSONObject(d);
+            case JsonValueKind.Object:
+                var o = new JSONObject { type = Type.OBJECT, keys = new List<string>(), list = new List<JSONObject>() };
+                foreach (JsonProperty p in e.EnumerateObject()) { o.keys.Add(p.Name); o.list.Add(From(p.Value)); }
+                return o;
+            case JsonValueKind.Array:
+                var a = new JSONObject { type = Type.ARRAY, list = new List<JSONObject>() };
+                foreach (JsonElement v in e.EnumerateArray()) a.list.Add(From(v));
+                return a;
+            case JsonValueKind.String: return StringValue(e.GetString());
+            case JsonValueKind.True: return new JSONObject(true);
+            case JsonValueKind.False: return new JSONObject(false);
+            case JsonValueKind.Number:
+                string text = e.GetRawText();
+                if (text == NaNText) return new JSONObject(double.NaN);
+                if (text.IndexOfAny(new[] { '.', 'e', 'E' }) < 0 && long.TryParse(text, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out long l))
+                    return new JSONObject(l);
+                return new JSONObject(double.Parse(text, NumberStyles.Float, CultureInfo.InvariantCulture));
+            default: return new JSONObject();
         }
     }
 }

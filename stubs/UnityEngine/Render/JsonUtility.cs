@@ -1,11 +1,16 @@
 // Stands in for the Unity engine: JsonUtility, real, over the fields Unity would serialize (public or [SerializeField], not static,
 // const, readonly or [NonSerialized]; primitives, strings, enums, [Serializable] classes and structs, engine structs, arrays and List<T>).
+// The JSON text is read and written by System.Text.Json.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Reflection;
 using System.Text;
+using System.Text.Encodings.Web;
+using System.Text.Json;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -17,11 +22,13 @@ namespace UnityEngine
         public static string ToJson(object obj, bool prettyPrint)
         {
             if (obj == null) return "";
-            var sb = new StringBuilder();
             Type t = obj.GetType();
             if (IsLeaf(t) || t.IsArray || IsList(t)) return "{}";
-            WriteObject(sb, obj, t, prettyPrint, 0);
-            return sb.ToString();
+            var stream = new MemoryStream();
+            using (var w = new Utf8JsonWriter(stream, new JsonWriterOptions
+                { Indented = prettyPrint, IndentSize = 4, NewLine = "\n", Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
+                WriteObject(w, obj, t, 0);
+            return Encoding.UTF8.GetString(stream.ToArray());
         }
 
         public static T FromJson<T>(string json) { return (T)FromJson(json, typeof(T)); }
@@ -30,11 +37,14 @@ namespace UnityEngine
             if (string.IsNullOrWhiteSpace(json)) return null;
             if (type == null) throw new ArgumentNullException(nameof(type));
             if (typeof(Object).IsAssignableFrom(type)) throw new ArgumentException("Cannot deserialize JSON to new instances of type '" + type.Name + ".'");
-            object parsed = new Parser(json).ParseDocument();
-            var dict = parsed as Dictionary<string, object>;
-            if (dict == null) throw new ArgumentException("JSON must represent an object type.");
-            object target = New(type);
-            return ReadObject(dict, target, type, 0);
+            JsonDocument doc;
+            try { doc = JsonDocument.Parse(WithoutNamedNumbers(json)); }
+            catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message); }
+            using (doc)
+            {
+                if (doc.RootElement.ValueKind != JsonValueKind.Object) throw new ArgumentException("JSON must represent an object type.");
+                return ReadObject(doc.RootElement, New(type), type, 0);
+            }
         }
 
         // ---- which fields ----
@@ -86,132 +96,105 @@ namespace UnityEngine
         }
 
         // ---- writing ----
-        static void Indent(StringBuilder sb, bool pretty, int level) { if (pretty) { sb.Append('\n'); sb.Append(' ', level * 4); } }
-
-        static void WriteObject(StringBuilder sb, object obj, Type t, bool pretty, int level)
+        static void WriteObject(Utf8JsonWriter w, object obj, Type t, int level)
         {
-            sb.Append('{');
-            bool first = true;
+            w.WriteStartObject();
             if (level < MaxDepth)
                 foreach (FieldInfo f in Fields(t))
                 {
-                    if (!first) sb.Append(',');
-                    first = false;
-                    Indent(sb, pretty, level + 1);
-                    WriteString(sb, f.Name);
-                    sb.Append(pretty ? ": " : ":");
-                    WriteValue(sb, obj == null ? null : f.GetValue(obj), f.FieldType, pretty, level + 1);
+                    w.WritePropertyName(f.Name);
+                    WriteValue(w, obj == null ? null : f.GetValue(obj), f.FieldType, level + 1, false);
                 }
-            if (!first) Indent(sb, pretty, level);
-            sb.Append('}');
+            w.WriteEndObject();
         }
 
-        static void WriteValue(StringBuilder sb, object v, Type t, bool pretty, int level)
+        static void WriteValue(Utf8JsonWriter w, object v, Type t, int level, bool inArray)
         {
-            if (t == typeof(string)) { WriteString(sb, (string)v ?? ""); return; }
-            if (t == typeof(bool)) { sb.Append((bool)v ? "true" : "false"); return; }
-            if (t == typeof(char)) { sb.Append((int)(char)v); return; }
-            if (t.IsEnum) { sb.Append(System.Convert.ToInt64(v, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture)); return; }
-            if (t == typeof(float)) { sb.Append(Number((float)v, ((float)v).ToString("R", CultureInfo.InvariantCulture))); return; }
-            if (t == typeof(double)) { sb.Append(Number((double)v, ((double)v).ToString("R", CultureInfo.InvariantCulture))); return; }
-            if (t.IsPrimitive || t == typeof(decimal)) { sb.Append(System.Convert.ToString(v, CultureInfo.InvariantCulture)); return; }
+            if (t == typeof(string)) { w.WriteStringValue((string)v ?? ""); return; }
+            if (t == typeof(bool)) { w.WriteBooleanValue((bool)v); return; }
+            string number = t == typeof(char) ? ((int)(char)v).ToString(CultureInfo.InvariantCulture)
+                : t.IsEnum ? System.Convert.ToInt64(v, CultureInfo.InvariantCulture).ToString(CultureInfo.InvariantCulture)
+                : t == typeof(float) || t == typeof(double) ? Number(((IFormattable)v).ToString("R", CultureInfo.InvariantCulture))
+                : t.IsPrimitive || t == typeof(decimal) ? System.Convert.ToString(v, CultureInfo.InvariantCulture) : null;
+            if (number != null)
+            {   // a raw value gets no line of its own from the writer: give it one in a pretty array
+                w.WriteRawValue(inArray && w.Options.Indented ? "\n" + new string(' ', w.CurrentDepth * 4) + number : number, true);
+                return;
+            }
             if (typeof(Object).IsAssignableFrom(t))
             {
                 var o = v as Object;
-                sb.Append('{'); Indent(sb, pretty, level + 1); WriteString(sb, "instanceID"); sb.Append(pretty ? ": " : ":");
-                sb.Append(o == null ? 0 : o.GetInstanceID()); Indent(sb, pretty, level); sb.Append('}');
+                w.WriteStartObject(); w.WriteNumber("instanceID", o == null ? 0 : o.GetInstanceID()); w.WriteEndObject();
                 return;
             }
             Type e = ElementType(t);
             if (e != null)
             {
-                sb.Append('[');
-                var items = v as IList;
-                int n = items == null ? 0 : items.Count;
-                for (int i = 0; i < n; i++)
-                {
-                    if (i > 0) sb.Append(',');
-                    Indent(sb, pretty, level + 1);
-                    WriteValue(sb, items[i], e, pretty, level + 1);
-                }
-                if (n > 0) Indent(sb, pretty, level);
-                sb.Append(']');
+                w.WriteStartArray();
+                if (v is IList items) foreach (object item in items) WriteValue(w, item, e, level + 1, true);
+                w.WriteEndArray();
                 return;
             }
             // a null nested object is written as a fresh one, as Unity does
             if (v == null && level < MaxDepth) v = New(t);
-            WriteObject(sb, v, t, pretty, level);
+            WriteObject(w, v, t, level);
         }
 
-        static string Number(double d, string s)
-        {
-            if (double.IsNaN(d)) return "NaN";
-            if (double.IsPositiveInfinity(d)) return "Infinity";
-            if (double.IsNegativeInfinity(d)) return "-Infinity";
-            return s.IndexOfAny(new[] { '.', 'E', 'e' }) < 0 ? s + ".0" : s;   // Unity writes 2.0, not 2
-        }
-
-        static void WriteString(StringBuilder sb, string s)
-        {
-            sb.Append('"');
-            foreach (char c in s)
-                switch (c)
-                {
-                    case '"': sb.Append("\\\""); break;
-                    case '\\': sb.Append("\\\\"); break;
-                    case '\n': sb.Append("\\n"); break;
-                    case '\r': sb.Append("\\r"); break;
-                    case '\t': sb.Append("\\t"); break;
-                    case '\b': sb.Append("\\b"); break;
-                    case '\f': sb.Append("\\f"); break;
-                    default: if (c < 0x20) sb.Append("\\u").Append(((int)c).ToString("X4")); else sb.Append(c); break;
-                }
-            sb.Append('"');
-        }
+        // Unity writes 2.0, not 2; NaN, Infinity and -Infinity as such
+        static string Number(string s) { return char.IsDigit(s[s.Length - 1]) && s.IndexOfAny(new[] { '.', 'E' }) < 0 ? s + ".0" : s; }
 
         // ---- reading ----
-        static object ReadObject(Dictionary<string, object> d, object target, Type t, int level)
+        // System.Text.Json reads no NaN/Infinity, which Unity takes: outside strings, Infinity becomes 1e999
+        // (read as Infinity) and NaN a number text no one writes, read back as NaN.
+        const string NaNText = "-0E-00000";
+        static readonly Regex NamedNumbers = new Regex(@"""(?:[^""\\]|\\.)*""|-?Infinity|NaN");
+        static string WithoutNamedNumbers(string json) => NamedNumbers.Replace(json, m =>
+            m.Value[0] == '"' ? m.Value : " " + (m.Value == "NaN" ? NaNText : m.Value.Replace("Infinity", "1e999")) + " ");
+        static double ReadNumber(JsonElement n) { string s = n.GetRawText(); return s == NaNText ? double.NaN : double.Parse(s, NumberStyles.Float, CultureInfo.InvariantCulture); }
+
+        static object ReadObject(JsonElement d, object target, Type t, int level)
         {
             if (level >= MaxDepth) return target;
             foreach (FieldInfo f in Fields(t))
             {
-                object jv;
-                if (!d.TryGetValue(f.Name, out jv)) continue;
-                object cur = f.GetValue(target);
-                bool ok;
-                object val = ConvertValue(jv, f.FieldType, cur, level + 1, out ok);
+                if (!d.TryGetProperty(f.Name, out JsonElement jv)) continue; // the last of repeated names
+                object val = ConvertValue(jv, f.FieldType, f.GetValue(target), level + 1, out bool ok);
                 if (ok) f.SetValue(target, val);
             }
             return target;
         }
 
-        static object ConvertValue(object jv, Type t, object current, int level, out bool ok)
+        static object ConvertValue(JsonElement jv, Type t, object current, int level, out bool ok)
         {
             ok = true;
+            JsonValueKind kind = jv.ValueKind;
+            bool isNumber = kind == JsonValueKind.Number, isBool = kind == JsonValueKind.True || kind == JsonValueKind.False;
             try
             {
-                if (t == typeof(string)) { if (jv is string s) return s; if (jv == null) return ""; ok = false; return null; }
-                if (t == typeof(bool)) { if (jv is bool b) return b; if (jv is JNumber bn) return bn.Value != 0; ok = false; return null; }
+                if (t == typeof(string)) { if (kind == JsonValueKind.String) return jv.GetString(); if (kind == JsonValueKind.Null) return ""; ok = false; return null; }
+                if (t == typeof(bool)) { if (isBool) return kind == JsonValueKind.True; if (isNumber) return ReadNumber(jv) != 0; ok = false; return null; }
                 if (t.IsEnum)
                 {
-                    if (jv is JNumber en) return Enum.ToObject(t, (long)en.Value);
-                    if (jv is string es) return Enum.Parse(t, es, true);
+                    if (isNumber) return Enum.ToObject(t, (long)ReadNumber(jv));
+                    if (kind == JsonValueKind.String) return Enum.Parse(t, jv.GetString(), true);
                     ok = false; return null;
                 }
                 if (t.IsPrimitive || t == typeof(decimal))
                 {
-                    if (jv is JNumber n)
+                    if (isNumber)
                     {
-                        if (t == typeof(float)) return (float)n.Value;
-                        if (t == typeof(double)) return n.Value;
-                        if (t == typeof(long)) return long.TryParse(n.Text, NumberStyles.Integer, CultureInfo.InvariantCulture, out long l) ? l : (long)n.Value;
-                        if (t == typeof(ulong)) return ulong.TryParse(n.Text, NumberStyles.Integer, CultureInfo.InvariantCulture, out ulong ul) ? ul : (ulong)n.Value;
-                        if (t == typeof(char)) return (char)(int)n.Value;
-                        return System.Convert.ChangeType(Math.Truncate(n.Value), t, CultureInfo.InvariantCulture);
+                        double n = ReadNumber(jv);
+                        if (t == typeof(float)) return (float)n;
+                        if (t == typeof(double)) return n;
+                        if (t == typeof(long)) return long.TryParse(jv.GetRawText(), NumberStyles.Integer, CultureInfo.InvariantCulture, out long l) ? l : (long)n;
+                        if (t == typeof(ulong)) return ulong.TryParse(jv.GetRawText(), NumberStyles.Integer, CultureInfo.InvariantCulture, out ulong ul) ? ul : (ulong)n;
+                        if (t == typeof(char)) return (char)(int)n;
+                        return System.Convert.ChangeType(Math.Truncate(n), t, CultureInfo.InvariantCulture);
                     }
-                    if (jv is bool bb) return System.Convert.ChangeType(bb ? 1 : 0, t, CultureInfo.InvariantCulture);
-                    if (jv is string ns && (t == typeof(float) || t == typeof(double)))
+                    if (isBool) return System.Convert.ChangeType(kind == JsonValueKind.True ? 1 : 0, t, CultureInfo.InvariantCulture);
+                    if (kind == JsonValueKind.String && (t == typeof(float) || t == typeof(double)))
                     {
+                        string ns = jv.GetString();
                         double dv = ns == "NaN" ? double.NaN : ns == "Infinity" ? double.PositiveInfinity : ns == "-Infinity" ? double.NegativeInfinity : double.Parse(ns, CultureInfo.InvariantCulture);
                         return t == typeof(float) ? (object)(float)dv : dv;
                     }
@@ -221,134 +204,21 @@ namespace UnityEngine
                 Type e = ElementType(t);
                 if (e != null)
                 {
-                    var arr = jv as List<object>;
-                    if (arr == null) { ok = false; return null; }
+                    if (kind != JsonValueKind.Array) { ok = false; return null; }
                     var items = new List<object>();
-                    foreach (object item in arr) { bool iok; object iv = ConvertValue(item, e, null, level, out iok); items.Add(iok ? iv : (e.IsValueType ? Activator.CreateInstance(e) : e == typeof(string) ? "" : null)); }
+                    foreach (JsonElement item in jv.EnumerateArray()) { bool iok; object iv = ConvertValue(item, e, null, level, out iok); items.Add(iok ? iv : (e.IsValueType ? Activator.CreateInstance(e) : e == typeof(string) ? "" : null)); }
                     if (t.IsArray) { Array a = Array.CreateInstance(e, items.Count); for (int i = 0; i < items.Count; i++) a.SetValue(items[i], i); return a; }
                     var list = (IList)Activator.CreateInstance(t);
                     foreach (object iv in items) list.Add(iv);
                     return list;
                 }
-                var d = jv as Dictionary<string, object>;
-                if (d == null) { ok = false; return null; }
-                object target = current ?? New(t);
-                return ReadObject(d, target, t, level);
+                if (kind != JsonValueKind.Object) { ok = false; return null; }
+                return ReadObject(jv, current ?? New(t), t, level);
             }
-            catch (Exception ex) when (ex is FormatException || ex is OverflowException || ex is InvalidCastException || ex is ArgumentException)
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException || ex is InvalidCastException || ex is ArgumentException
+                || ex is InvalidOperationException) // a string with a lone surrogate
             {
                 ok = false; return null;
-            }
-        }
-
-        sealed class JNumber { public double Value; public string Text; }
-
-        sealed class Parser
-        {
-            readonly string m_S; int m_P;
-            public Parser(string s) { m_S = s; }
-            Exception Error(string what) { return new ArgumentException("JSON parse error: " + what + " (at " + m_P + ")"); }
-            void Ws() { while (m_P < m_S.Length && char.IsWhiteSpace(m_S[m_P])) m_P++; }
-
-            public object ParseDocument()
-            {
-                Ws();
-                if (m_P >= m_S.Length) throw Error("The document is empty.");
-                object v = Value();
-                Ws();
-                if (m_P < m_S.Length) throw Error("The document root must not follow by other values.");
-                return v;
-            }
-
-            object Value()
-            {
-                Ws();
-                if (m_P >= m_S.Length) throw Error("Invalid value.");
-                char c = m_S[m_P];
-                if (c == '{')
-                {
-                    m_P++; var d = new Dictionary<string, object>();
-                    Ws();
-                    if (m_P < m_S.Length && m_S[m_P] == '}') { m_P++; return d; }
-                    while (true)
-                    {
-                        Ws();
-                        if (m_P >= m_S.Length || m_S[m_P] != '"') throw Error("Missing a name for object member.");
-                        string k = Str();
-                        Ws();
-                        if (m_P >= m_S.Length || m_S[m_P] != ':') throw Error("Missing a colon after a name of object member.");
-                        m_P++;
-                        d[k] = Value();
-                        Ws();
-                        if (m_P < m_S.Length && m_S[m_P] == ',') { m_P++; continue; }
-                        if (m_P < m_S.Length && m_S[m_P] == '}') { m_P++; return d; }
-                        throw Error("Missing a comma or '}' after an object member.");
-                    }
-                }
-                if (c == '[')
-                {
-                    m_P++; var l = new List<object>();
-                    Ws();
-                    if (m_P < m_S.Length && m_S[m_P] == ']') { m_P++; return l; }
-                    while (true)
-                    {
-                        l.Add(Value());
-                        Ws();
-                        if (m_P < m_S.Length && m_S[m_P] == ',') { m_P++; continue; }
-                        if (m_P < m_S.Length && m_S[m_P] == ']') { m_P++; return l; }
-                        throw Error("Missing a comma or ']' after an array element.");
-                    }
-                }
-                if (c == '"') return Str();
-                if (Word("true")) return true;
-                if (Word("false")) return false;
-                if (Word("null")) return null;
-                if (Word("NaN")) return new JNumber { Value = double.NaN, Text = "NaN" };
-                if (Word("Infinity")) return new JNumber { Value = double.PositiveInfinity, Text = "Infinity" };
-                if (Word("-Infinity")) return new JNumber { Value = double.NegativeInfinity, Text = "-Infinity" };
-                int start = m_P;
-                if (m_S[m_P] == '-') m_P++;
-                while (m_P < m_S.Length && (char.IsDigit(m_S[m_P]) || m_S[m_P] == '.' || m_S[m_P] == 'e' || m_S[m_P] == 'E' || m_S[m_P] == '+' || m_S[m_P] == '-')) m_P++;
-                string text = m_S.Substring(start, m_P - start);
-                double dv;
-                if (text.Length == 0 || !double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out dv)) { m_P = start; throw Error("Invalid value."); }
-                return new JNumber { Value = dv, Text = text };
-            }
-
-            bool Word(string w)
-            {
-                if (string.CompareOrdinal(m_S, m_P, w, 0, w.Length) != 0) return false;
-                m_P += w.Length; return true;
-            }
-
-            string Str()
-            {
-                m_P++;
-                var sb = new StringBuilder();
-                while (true)
-                {
-                    if (m_P >= m_S.Length) throw Error("Missing a closing quotation mark in string.");
-                    char c = m_S[m_P++];
-                    if (c == '"') return sb.ToString();
-                    if (c != '\\') { sb.Append(c); continue; }
-                    if (m_P >= m_S.Length) throw Error("Invalid escape character in string.");
-                    char e = m_S[m_P++];
-                    switch (e)
-                    {
-                        case '"': sb.Append('"'); break;
-                        case '\\': sb.Append('\\'); break;
-                        case '/': sb.Append('/'); break;
-                        case 'b': sb.Append('\b'); break;
-                        case 'f': sb.Append('\f'); break;
-                        case 'n': sb.Append('\n'); break;
-                        case 'r': sb.Append('\r'); break;
-                        case 't': sb.Append('\t'); break;
-                        case 'u':
-                            if (m_P + 4 > m_S.Length) throw Error("Incorrect hex digit after \\u escape in string.");
-                            sb.Append((char)int.Parse(m_S.Substring(m_P, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture)); m_P += 4; break;
-                        default: throw Error("Invalid escape character in string.");
-                    }
-                }
             }
         }
     }
