@@ -29,7 +29,7 @@ public partial class garvetec_zenvano_035_S : MonoBehaviour
     GameObject gmeDaoGuanRuan;
 
     float timer, shuiZhuTimer;
-    bool isContainFenTai, canCreatWater;
+    bool isContainFenTai, canCreatWater = true;
 
     GameObject shuiZhu;
     int shuiZhuIndex;
@@ -442,7 +442,7 @@ public partial class garvetec_zenvano_035_S : MonoBehaviour
     private void PenShui()
     {
         // Spraying stops once the flask holds 150 ml of liquid. Below that, about 8.2 ml/s of air
-        // is replaced by 8 units/s of "Cutter" from the beaker.
+        // is replaced by 8 ml/s of the beaker's liquid.
         if (labRLP.chemContainer.all_yeti_tiji >= 150)
         {
             StopPenShui(0.1f);
@@ -451,7 +451,7 @@ public partial class garvetec_zenvano_035_S : MonoBehaviour
         {
             labShaoBei.chemContainer.isCanBeSendYaoPin = false;
             labRLP.chemContainer.AddYP_By_ml("Air", -8.2f * Time.deltaTime);
-            LabRongQi.SendYaoPin("Cutter", labShaoBei.chemContainer, labRLP.chemContainer, 8 * Time.deltaTime);
+            LabRongQi.SendYaoPin(ChemDataConst.PROPERTY_ID_LIQUID_LIULIANG, labShaoBei.chemContainer, labRLP.chemContainer, 8 * Time.deltaTime);
             if (isContainFenTai)
             {
                 labRLP.chemContainer.AddYP("Cutter", 0.01f * Time.deltaTime);
@@ -505,7 +505,7 @@ public partial class garvetec_zenvano_035_S : MonoBehaviour
         }
         else
         {
-            LabRongQi.SendYaoPin("Cutter", labShaoBei.chemContainer, labRLP.chemContainer, 4 * Time.deltaTime);
+            LabRongQi.SendYaoPin(ChemDataConst.PROPERTY_ID_LIQUID_LIULIANG, labShaoBei.chemContainer, labRLP.chemContainer, 4 * Time.deltaTime);
             penShuiPS.startSpeed -= Time.deltaTime * speed;
             if (liuShuiPS.startSpeed > 0)
             {
