@@ -8,7 +8,7 @@ public class Apparatus1ContactTests
     [Fact]
     public void TheIgniteButtonCarriesTheMatchToTheWickTheLampBurnsItsFuelAndACoverPutsItOut()
     {
-        Apparatus1Lab.Start();
+        TestLab.StartChemLabOnTheDesk();
         _JiuJingDeng_S lamp = Apparatus1Lamp.Build(new Vector3(0.1f, 0.2f, 0f), 0.13f);
         LabObject labObj = Lab3D.FindLabObjectByGameObject(lamp.gameObject);
         ParticleSystem flame = lamp.gmeFlare_JJD.GetComponent<ParticleSystem>();
@@ -24,7 +24,7 @@ public class Apparatus1ContactTests
         Assert.Equal(1, lamp.iDianRanState);
         Assert.False(flame.isPlaying);
 
-        Apparatus1Lab.Run(1.2f);
+        TestLab.Run(1.2f, 0.02f);
         // it reached the wick: the flame burns, the match is put away, the state is saved
         Assert.Equal(2, lamp.iDianRanState);
         Assert.Equal(2, labObj.intDates[0]);
@@ -36,22 +36,15 @@ public class Apparatus1ContactTests
 
         // the alcohol burns at 0.00003 a second
         float before = labObj.mass;
-        Apparatus1Lab.Run(10f, 0.1f);
+        TestLab.Run(10f, 0.1f);
         Assert.Equal(before - 0.0003f, labObj.mass, 5);
 
         // a cover set on the lamp's centre point puts the flame out
-        var cover = new LabObject();
-        cover.gmeObj = new GameObject("Cover_1");
-        cover.name = "Cover_1";
-        var onTop = new Lab3D.LinkToProperty();
-        onTop.linkType = KX0HrYNeb(20724);
-        onTop.linkNameSW = "Cover";
-        onTop.isEnable = true;
-        onTop.position = lamp.transform.position + new Vector3(0.01f, 0.1f, 0f);
+        LabObject cover = TestLab.Part("Cover_1");
+        Lab3D.LinkToProperty onTop = TestLab.LinkTo(KX0HrYNeb(20724), "Cover", lamp.transform.position + new Vector3(0.01f, 0.1f, 0f));
         onTop._rangeMin = new Vector3(0f, -0.01f, 0f);
         onTop._rangeMax = new Vector3(0f, 0.01f, 0f);
         cover.linkToPropertys.Add(onTop);
-        Lab3D.labObjs.Add(cover);
         Lab3D.UpdateLinkTos(cover);
         PlayerLoop.Tick(0.02f);
         Assert.Single(labObj.linkedBys);
@@ -64,11 +57,11 @@ public class Apparatus1ContactTests
     [Fact]
     public void AGlassRodDippedInLyeCarriesADropThatTurnsAPhenolphthaleinPaperPink()
     {
-        Apparatus1Lab.Start();
+        TestLab.StartChemLabOnTheDesk();
         garvetec_chu_ShaoBei_S beaker = Apparatus1Lab.Beaker(new Vector3(0.3f, 0f, 0f));
-        LabObjectChem lye = Apparatus1Lab.LabObj(beaker);
+        LabObjectChem lye = TestLab.LabObj(beaker);
         _FenTaiTestPaper_S paper = Apparatus1Paper.Build(new Vector3(-0.3f, 0f, 0f));
-        LabObjectChem paperObj = Apparatus1Lab.LabObj(paper);
+        LabObjectChem paperObj = TestLab.LabObj(paper);
         PlayerLoop.Tick(0.02f);
         // 0.005 mol of hydroxide in 50 mL: pH 13
         lye.chemContainer.AddYP_By_ml("H2O", 50f);
@@ -79,12 +72,12 @@ public class Apparatus1ContactTests
         Assert.Equal(0.9f * 227f / 255f, Apparatus1Paper.Top(paper).g, 3);
 
         // the rod stands in the lye and takes up its 0.05 mL
-        GameObject rodGo = Apparatus1Lab.Root("BoLiBangYL(Clone)", new Vector3(0.3f, 0.01f, 0f));
-        Apparatus1Lab.Child(rodGo, "DongHuaBoLi");
+        GameObject rodGo = TestLab.Root("BoLiBangYL(Clone)", new Vector3(0.3f, 0.01f, 0f));
+        TestLab.Child(rodGo, "DongHuaBoLi");
         var rod = rodGo.AddComponent<_BoLiBangYL_S>();
-        rod.gmeLiuShui = Apparatus1Lab.Child(rodGo, "LiuShui");
+        rod.gmeLiuShui = TestLab.Child(rodGo, "LiuShui");
         rodGo.SetActive(true);
-        LabObjectChem rodObj = Apparatus1Lab.LabObj(rod);
+        LabObjectChem rodObj = TestLab.LabObj(rod);
         PlayerLoop.Tick(0.02f);
         Assert.Equal(0.05f, rodObj.chemContainer.all_yeti_tiji, 4);
         Assert.Equal(13f, rodObj.chemContainer.GetPH(), 3);
@@ -94,7 +87,7 @@ public class Apparatus1ContactTests
         PlayerLoop.Tick(0.02f);
         rod.SendMessage("OnTriggerEnter", paper.transform.Find(FloatLayout.C_JiaoBanZuo).GetComponent<Collider>());
         Assert.Equal(13f, paperObj.chemContainer.GetPH(), 3);
-        Apparatus1Lab.Run(1.2f);
+        TestLab.Run(1.2f, 0.02f);
 
         // pink (230, 100, 129) at 90 %, faded in over a second
         Color top = Apparatus1Paper.Top(paper);
@@ -109,13 +102,12 @@ public class Apparatus1ContactTests
     [Fact]
     public void AFlameUnderAVesselHeatsItsContentsAndTheyCoolBackToTheRoomOnceItIsTakenAway()
     {
-        Apparatus1Lab.Start();
+        TestLab.StartChemLabOnTheDesk();
         garvetec_chu_ShaoBei_S beaker = Apparatus1Lab.Beaker(new Vector3(0.3f, 0f, 0f));
-        LabObjectChem water = Apparatus1Lab.LabObj(beaker);
+        LabObjectChem water = TestLab.LabObj(beaker);
         // the scene's language file holds the warnings CanBeFired_S shows
-        foreach (string key in new[] { "emFpUL5X", "Ud68nRe3", "QH1540AF", "28a4IG7r", "xqoYtCU5", "TS3K8eRA", "r7RjhZh3", "BCcnpMZH", "09buHmRs", "WSZ6pzLt", "EymCmSM4", "4kFwP54o", "jKhQhlte" })
-            Lab3D.languagesDic[key] = key;
-        var heated = Apparatus1Lab.Child(beaker.gameObject, "Bottom", typeof(BoxCollider)).AddComponent<CanBeFired_S>();
+        TestLab.Language(TestLab.CanBeFiredWarnings);
+        var heated = TestLab.Child(beaker.gameObject, "Bottom", typeof(BoxCollider)).AddComponent<CanBeFired_S>();
         heated.HeatSpeed = 1f;
         var flame = new GameObject("FlameObj_1", typeof(BoxCollider)).GetComponent<Collider>();
         PlayerLoop.Tick(0.02f);
@@ -139,7 +131,7 @@ public class Apparatus1ContactTests
         float hot = water.chemContainer.wendu;
         PlayerLoop.Tick(0.02f);
         Assert.True(water.chemContainer.wendu < hot);
-        Apparatus1Lab.Run(600f, 0.5f);
+        TestLab.Run(600f, 0.5f);
         Assert.Equal(20f, water.chemContainer.wendu, 3);
     }
 }

@@ -1,18 +1,17 @@
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
-using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 public class Apparatus1JobTests
 {
     [Fact]
     public void ABeakerRegistersItsLabObjectOnAwakeAndFillsItsGeometryTablesOnStart()
     {
-        Apparatus1Lab.Start();
+        TestLab.StartChemLabOnTheDesk();
         int no = Lab3D.ObjNameNO;
         garvetec_chu_ShaoBei_S beaker = Apparatus1Lab.Beaker(new Vector3(0.2f, 0.5f, 0f));
 
-        LabObjectChem labObj = Apparatus1Lab.LabObj(beaker);
+        LabObjectChem labObj = TestLab.LabObj(beaker);
         Assert.Equal("烧杯100mL_" + no, labObj.name);
         Assert.Same(labObj, Lab3D.FindLabObjectByName(labObj.name));
         Assert.Equal("烧杯100", labObj.type);
@@ -39,9 +38,9 @@ public class Apparatus1JobTests
     [Fact]
     public void EachFrameABeakerShowsItsContentsWeighsThemKeepsToTheDeskAndFollowsItsLink()
     {
-        Apparatus1Lab.Start();
+        TestLab.StartChemLabOnTheDesk();
         garvetec_chu_ShaoBei_S beaker = Apparatus1Lab.Beaker(new Vector3(0.2f, 0.5f, 0f));
-        LabObjectChem labObj = Apparatus1Lab.LabObj(beaker);
+        LabObjectChem labObj = TestLab.LabObj(beaker);
         PlayerLoop.Tick(0.02f);
 
         labObj.chemContainer.AddYP_By_ml("H2O", 50f);
@@ -67,19 +66,9 @@ public class Apparatus1JobTests
         Assert.Equal(-0.465f, beaker.transform.position.z, 4);
 
         // a hot plate whose point takes the beaker's bottom: the beaker snaps to it and moves with it
-        var plate = new LabObject();
-        plate.gmeObj = new GameObject("HotPlate_1");
-        plate.name = "HotPlate_1";
-        var point = new Lab3D.LinkByProperty();
-        point.linkType = "/HotPointZhanKai3D";
-        point.linkNameSW = "HotPoint";
-        point.maxLinkCount = 1;
-        point.isEnable = true;
-        point.position = new Vector3(0.9f, 0.5f, -0.45f);
-        point.rangeMin = new Vector3(-0.1f, -0.1f, -0.1f);
-        point.rangeMax = new Vector3(0.1f, 0.1f, 0.1f);
+        LabObject plate = TestLab.Part("HotPlate_1");
+        Lab3D.LinkByProperty point = TestLab.LinkBy("/HotPointZhanKai3D", "HotPoint", new Vector3(0.9f, 0.5f, -0.45f), 0.1f);
         plate.linkByPropertys.Add(point);
-        Lab3D.labObjs.Add(plate);
         PlayerLoop.Tick(0.02f);
         Assert.Equal(plate.guid, Assert.Single(labObj.linkedTos).guid);
         Assert.Equal(new Vector3(0.9f, 0.5f, -0.45f), beaker.transform.position);
@@ -88,17 +77,9 @@ public class Apparatus1JobTests
         PlayerLoop.Tick(0.02f);
         Assert.Equal(new Vector3(0.5f, 0.6f, 0f), beaker.transform.position);
         // a glass rod resting on its pour point weighs on it
-        var rod = new LabObject();
-        rod.gmeObj = new GameObject("BoLiBang_1");
-        rod.name = "BoLiBang_1";
+        LabObject rod = TestLab.Part("BoLiBang_1");
         rod.mass = 0.02f;
-        var tip = new Lab3D.LinkToProperty();
-        tip.linkType = "/QingDaoPointZhanKai3D";
-        tip.linkNameSW = "BoLiBangTip";
-        tip.isEnable = true;
-        tip.position = new Vector3(0.5f, 0.62f, 0f);
-        rod.linkToPropertys.Add(tip);
-        Lab3D.labObjs.Add(rod);
+        rod.linkToPropertys.Add(TestLab.LinkTo("/QingDaoPointZhanKai3D", "BoLiBangTip", new Vector3(0.5f, 0.62f, 0f)));
         Lab3D.UpdateLinkTos(rod);
         PlayerLoop.Tick(0.02f);
         Assert.Equal(rod.guid, Assert.Single(labObj.linkedBys).linkByGuid);

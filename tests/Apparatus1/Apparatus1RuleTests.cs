@@ -4,14 +4,21 @@ using Xunit;
 
 public class Apparatus1RuleTests
 {
-    static _MuTan_S Charcoal(Vector3 position)
+    /// <summary>
+    /// The lab with the room's air as its ambient gas, a beaker of that air (the jar) and a piece of
+    /// charcoal (_MuTan_S) held inside it.
+    /// </summary>
+    static _MuTan_S CharcoalInABeakerOfAir(out LabObjectChem jar)
     {
-        GameObject go = Apparatus1Lab.Root("MuTan(Clone)", position);
+        TestLab.StartChemLabOnTheDesk();
+        Lab3D.environmentQiTi = "空气";
+        jar = TestLab.LabObj(Apparatus1Lab.Beaker(new Vector3(0.3f, 0f, 0f)));
+        GameObject go = TestLab.Root("MuTan(Clone)", new Vector3(0.3f, 0.03f, 0f));
         var charcoal = go.AddComponent<_MuTan_S>();
-        charcoal.gmeFlare = Apparatus1Lab.Child(go, "Flare", typeof(ParticleSystem));
-        charcoal.gmeSparks = Apparatus1Lab.Child(go, "Sparks", typeof(ParticleSystem));
-        charcoal.gmeCubeMuTan1 = Apparatus1Lab.Child(go, "Cube1", typeof(MeshRenderer));
-        charcoal.gmeCubeMuTan2 = Apparatus1Lab.Child(go, "Cube2", typeof(MeshRenderer));
+        charcoal.gmeFlare = TestLab.Child(go, "Flare", typeof(ParticleSystem));
+        charcoal.gmeSparks = TestLab.Child(go, "Sparks", typeof(ParticleSystem));
+        charcoal.gmeCubeMuTan1 = TestLab.Child(go, "Cube1", typeof(MeshRenderer));
+        charcoal.gmeCubeMuTan2 = TestLab.Child(go, "Cube2", typeof(MeshRenderer));
         go.SetActive(true);
         return charcoal;
     }
@@ -19,14 +26,9 @@ public class Apparatus1RuleTests
     [Fact]
     public void CharcoalCatchesOnlyAbove400DegreesFlaresOnlyInOxygenRichAirAndGoesOutWithoutOxygen()
     {
-        Apparatus1Lab.Start();
-        // a beaker of the room's air, and the charcoal held inside it
-        garvetec_chu_ShaoBei_S beaker = Apparatus1Lab.Beaker(new Vector3(0.3f, 0f, 0f));
-        LabObjectChem jar = Apparatus1Lab.LabObj(beaker);
-        _MuTan_S charcoal = Charcoal(new Vector3(0.3f, 0.03f, 0f));
-        LabObjectChem c = Apparatus1Lab.LabObj(charcoal);
+        _MuTan_S charcoal = CharcoalInABeakerOfAir(out LabObjectChem jar);
+        LabObjectChem c = TestLab.LabObj(charcoal);
         ParticleSystem flare = charcoal.gmeFlare.GetComponent<ParticleSystem>();
-        Color glow = charcoal.gmeCubeMuTan1.GetComponent<MeshRenderer>().material.color;
         PlayerLoop.Tick(0.02f);
         Assert.Equal(jar.name, c.parentName);
         Assert.Equal(0.2f, c.chemContainer.yp_mol[c.chemContainer.GetYPIndex("C")], 5);
@@ -72,13 +74,13 @@ public class Apparatus1RuleTests
     [Fact]
     public void ATestTubeLeftBetweenTheRacksSlotsMovesToTheNearestSlot()
     {
-        Apparatus1Lab.Start();
+        TestLab.StartChemLabOnTheDesk();
         // a rack of seven holes 0.05 apart, named as the rack prefab names them
         var rack = new GameObject("ShiGuanJia_1");
         for (int i = 0; i < 7; i++)
-            Apparatus1Lab.Child(rack, "ShiGuanJian" + i).transform.position = new Vector3(0.05f * i, 0.1f, 0f);
-        GameObject tubeGo = Apparatus1Lab.Root("ShiGuan_1", new Vector3(0.138f, 0.15f, 0f));
-        Apparatus1Lab.Child(tubeGo, "Shape");
+            TestLab.Child(rack, "ShiGuanJian" + i).transform.position = new Vector3(0.05f * i, 0.1f, 0f);
+        GameObject tubeGo = TestLab.Root("ShiGuan_1", new Vector3(0.138f, 0.15f, 0f));
+        TestLab.Child(tubeGo, "Shape");
         var tube = tubeGo.AddComponent<garvetec_chu_SGTC>();
         tube.ShiGuanZhiJia = rack;
         tubeGo.SetActive(true);
@@ -96,11 +98,8 @@ public class Apparatus1RuleTests
     [Fact]
     public void CharcoalHeldInAJarTakesTheJarsPressureAtEachChemistryStep()
     {
-        Apparatus1Lab.Start();
-        garvetec_chu_ShaoBei_S beaker = Apparatus1Lab.Beaker(new Vector3(0.3f, 0f, 0f));
-        LabObjectChem jar = Apparatus1Lab.LabObj(beaker);
-        _MuTan_S charcoal = Charcoal(new Vector3(0.3f, 0.03f, 0f));
-        LabObjectChem c = Apparatus1Lab.LabObj(charcoal);
+        _MuTan_S charcoal = CharcoalInABeakerOfAir(out LabObjectChem jar);
+        LabObjectChem c = TestLab.LabObj(charcoal);
         PlayerLoop.Tick(0.02f);
         jar.chemContainer.isMiFeng = true;
         jar.chemContainer.AddYP("O2", jar.chemContainer.all_qiti_mol);
@@ -109,14 +108,14 @@ public class Apparatus1RuleTests
 
         // RunChemLab_S steps every vessel; the charcoal, a free object inside the jar, shares its
         // pressure rather than computing its own
-        Apparatus1Lab.Run(0.2f);
+        TestLab.Run(0.2f, 0.02f);
         Assert.Equal(jar.name, c.parentName);
         Assert.Same(jar, c.chemContainer.parentLabObj);
         Assert.Equal(jar.chemContainer.fPa, c.chemContainer.fPa);
 
         // taken out, it is on its own again
         charcoal.transform.position = new Vector3(-0.3f, 0.03f, 0f);
-        Apparatus1Lab.Run(0.2f);
+        TestLab.Run(0.2f, 0.02f);
         Assert.Equal("", c.parentName);
         Assert.Null(c.chemContainer.parentLabObj);
     }

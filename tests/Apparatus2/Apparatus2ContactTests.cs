@@ -8,10 +8,10 @@ public class Apparatus2ContactTests
     [Fact]
     public void ADropOnThePhPaperLeavesASpotOfThePhsColour()
     {
-        Apparatus2Lab.Start();
+        TestLab.StartChemLabOnTheDesk();
         _PHTestPaper_S paper = Apparatus2Paper.Build(new Vector3(0.3f, 0f, 0f));
         PlayerLoop.Tick(0.02f);
-        LabObjectChem labPaper = Apparatus2Lab.LabObj(paper);
+        LabObjectChem labPaper = TestLab.LabObj(paper);
         Assert.StartsWith("PHTestPaper", labPaper.name);
         Assert.Equal(1e-6f, labPaper.chemContainer.fMaxV);
         Material top = paper.gmeSurfaceTop.GetComponent<MeshRenderer>().material;
@@ -39,7 +39,7 @@ public class Apparatus2ContactTests
         Assert.Equal(pH2.b, top.color.b, 3);
         Assert.Equal(0.5f, top.color.a, 2);
         Assert.Equal(0, labPaper.intDates[0]);
-        Apparatus2Lab.Run(1f);
+        TestLab.Run(1f, 0.02f);
         Assert.Equal(1f, top.color.a, 3);
         Assert.Equal(pH2.r, paper.gmeSurfaceBottom.GetComponent<MeshRenderer>().material.color.r, 2);
     }
@@ -47,13 +47,13 @@ public class Apparatus2ContactTests
     [Fact]
     public void AMagnesiumRibbonBurnsOnlyOnceAFlameHasHeatedItAndThenKeepsBurning()
     {
-        Apparatus2Lab.Start();
+        TestLab.StartChemLabOnTheDesk();
         _RS_MeiTiao_S ribbon = Apparatus2Ribbon.Build(new Vector3(0.2f, 0.1f, 0f));
-        LabObjectChem labObj = Apparatus2Lab.LabObj(ribbon);
+        LabObjectChem labObj = TestLab.LabObj(ribbon);
         ParticleSystem flare = ribbon.gmeFlare.GetComponent<ParticleSystem>();
         Light light = ribbon.gmePointLight.GetComponent<Light>();
         Collider flame = new GameObject("FlameObj_1", typeof(BoxCollider)).GetComponent<Collider>();
-        Apparatus2Lab.Run(1f);
+        TestLab.Run(1f, 0.02f);
 
         // in the open air but cold: 0.05 mol of Mg, no flame
         Assert.Equal(0.05f, labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Mg")]);
@@ -80,7 +80,7 @@ public class Apparatus2ContactTests
         Assert.Equal(3, labObj.chemContainer.iHeatingType);
 
         // taken out of the flame it goes on burning at 310 degrees
-        Apparatus2Lab.Run(2f);
+        TestLab.Run(2f, 0.02f);
         Assert.True(flare.isPlaying);
         Assert.Equal(310f, labObj.chemContainer.wendu);
         Assert.Equal(0.1f, flare.startSize, 4);

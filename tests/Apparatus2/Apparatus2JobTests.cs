@@ -7,10 +7,10 @@ public class Apparatus2JobTests
     [Fact]
     public void ABeakerRegistersOnAwakeFillsItsTablesOnStartAndShowsAndWeighsItsContents()
     {
-        Apparatus2Lab.Start();
+        TestLab.StartChemLabOnTheDesk();
         int number = Lab3D.ObjNameNO;
         _ShaoBei_S beaker = Apparatus2Lab.Beaker("HongLin200mLTall", new Vector3(0.2f, 0f, 0.1f));
-        LabObjectChem labObj = Apparatus2Lab.LabObj(beaker);
+        LabObjectChem labObj = TestLab.LabObj(beaker);
 
         // Awake: the numbered name, the prefab of its size, six links of its own and the desk box's
         Assert.Equal("HongLin200mLTall_" + number, labObj.name);
@@ -43,7 +43,7 @@ public class Apparatus2JobTests
         // each frame: 100 mL of water stands 60/160 of the way between the 40 and 200 mL marks,
         // its mesh takes the water's colour, and the beaker weighs 0.1 kg plus its contents
         labObj.chemContainer.AddYP_By_ml("H2O", 100f);
-        Apparatus2Lab.Run(0.2f);
+        TestLab.Run(0.2f, 0.02f);
         Assert.Equal(0.01937f + 60f / 160f * (0.0724f - 0.01937f), labObj.labRongQi.liquidHeight, 5);
         Color liquid = Lab3D.GetChildGameObjectStartsWith(beaker.gameObject, "liquidMesh").GetComponent<MeshRenderer>().material.color;
         // the catalogue's water (200, 230, 255), toned down to 0.8 by the mix
@@ -57,20 +57,20 @@ public class Apparatus2JobTests
     [Fact]
     public void TheBalanceWeighsABottleWithItsContentsAndTheRiderBringsTheBeamLevel()
     {
-        Apparatus2Lab.Start();
+        TestLab.StartChemLabOnTheDesk();
         _TuoPanTianPing_S balance = Apparatus2Balance.Build(Vector3.zero);
         PlayerLoop.Tick(0.02f);
         Vector3 leftPan = Apparatus2Balance.Part(balance, "vFqPA3hj").transform.position;
 
         // a 2 g spray bottle set down on the left pan links to it and rides on it
         _XiaoPenPing_S bottle = Apparatus2SprayBottle.Build("XiaoPenPing", leftPan + new Vector3(0.01f, 0.01f, 0f), 0.002f);
-        LabObjectChem labBottle = Apparatus2Lab.LabObj(bottle);
+        LabObjectChem labBottle = TestLab.LabObj(bottle);
         // nothing in the program sets these link points' isEnable (it defaults to false): enabled here
         foreach (Lab3D.LinkByProperty pan in Lab3D.FindLabObjectByGameObject(balance.gameObject).linkByPropertys)
             pan.isEnable = true;
         foreach (Lab3D.LinkToProperty point in labBottle.linkToPropertys)
             point.isEnable = true;
-        Apparatus2Lab.Run(0.1f);
+        TestLab.Run(0.1f, 0.02f);
         Lab3D.LinkedTo onPan = Assert.Single(labBottle.linkedTos);
         Assert.Equal("vFqPA3hj", onPan.linkNameSW);
         Assert.Equal(0.002f, balance.massLeft, 6);
@@ -80,7 +80,7 @@ public class Apparatus2JobTests
         // beam settles down on the left at 1.2 degrees a gram (its target tilt of 1 degree a gram
         // plus the imbalance's own pull)
         labBottle.chemContainer.AddYP_By_ml("H2O", 2f);
-        Apparatus2Lab.Run(6f);
+        TestLab.Run(6f, 0.02f);
         float grams = 2f + labBottle.chemContainer.all_zhi_liang - labBottle.chemContainer.all_fuli * 1000f;
         Assert.Equal(1.9964f, labBottle.chemContainer.all_zhi_liang, 3);
         Assert.Equal(grams, labBottle.mass * 1000f, 3);
@@ -94,7 +94,7 @@ public class Apparatus2JobTests
         // the rider slid to where it weighs the same brings the beam back level and the pointer red
         GameObject rider = Apparatus2Balance.Part(balance, "uqq1UBKv");
         rider.transform.localPosition = new Vector3(grams * 0.1f * 0.1493f - 0.0645f, -0.0021f, -0.0288f);
-        Apparatus2Lab.Run(10f);
+        TestLab.Run(10f, 0.02f);
         Assert.Equal(balance.massLeft, balance.massRight, 5);
         Assert.Equal(0f, balance.angleS, 1);
         Assert.Equal(0.1035f, leftTray.localPosition.y, 4);

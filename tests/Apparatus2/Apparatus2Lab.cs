@@ -1,81 +1,29 @@
 using UnityEngine;
-using UnityEngine.StandIn;
+
+using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 /// <summary>
-/// A lab scene for the apparatus-2 tests: the stand-in world and the program's static lab state
-/// are reset, the desk spans x -1..1, y 0..2, z -0.5..0.5, and a "_ChemLab" object runs
-/// RunChemLab_S (its Awake loads the chemical catalogues). Apparatus are built as their prefabs
-/// are: an inactive root with the named children the component looks up and its inspector fields
-/// set, then activated, which sends Awake.
+/// The apparatus of the apparatus-2 tests, built as their prefabs are (TestLab.Root, TestLab.Child):
+/// an inactive root with the named children the component looks up and its inspector fields set,
+/// then activated, which sends Awake.
 /// </summary>
 static class Apparatus2Lab
 {
-    public static RunChemLab_S Start()
-    {
-        PlayerLoop.Reset();
-        Lab3D.Init();
-        Lab3D.Init1();
-        Lab3D.iPlayStation = 0;
-        Lab3D.iEditStation = 1;
-        Lab3D.mouseState = 0;
-        Lab3D.currentSceneName = "";
-        Lab3D.LabModel = "";
-        Lab3D.isLoading = false;
-        Lab3D.languagesDic.Clear();
-        Lab3D.labScene.desktopMin = new Vector3(-1f, 0f, -0.5f);
-        Lab3D.labScene.desktopMax = new Vector3(1f, 2f, 0.5f);
-        ChemCommon.logicDaoGuans.Clear();
-        return new GameObject("_ChemLab").AddComponent<RunChemLab_S>();
-    }
-
-    public static GameObject Root(string name, Vector3 position, params System.Type[] components)
-    {
-        var go = new GameObject(name, components);
-        go.SetActive(false);
-        go.transform.position = position;
-        return go;
-    }
-
-    public static GameObject Child(GameObject parent, string name, params System.Type[] components)
-    {
-        var go = new GameObject(name, components);
-        go.transform.SetParent(parent.transform, false);
-        MeshRenderer renderer = go.GetComponent<MeshRenderer>();
-        if (renderer != null)
-            renderer.material = new Material((Shader)null);
-        return go;
-    }
-
-    public static LabObjectChem LabObj(Component c)
-    {
-        return (LabObjectChem)Lab3D.FindLabObjectByGameObject(c.gameObject);
-    }
-
-    public static void Run(float seconds, float step = 0.02f)
-    {
-        for (float t = 0f; t < seconds - 1e-4f; t += step)
-            PlayerLoop.Tick(step);
-    }
-
     /// <summary>
     /// A beaker (_ShaoBei_S) of the named size ("HongLin200mLTall", …), body scale 0.3 (the scale
     /// its tables are authored for) and rigidbody mass 0.1.
     /// </summary>
     public static _ShaoBei_S Beaker(string size, Vector3 position)
     {
-        GameObject go = Root(size, position, typeof(Rigidbody));
+        GameObject go = TestLab.Root(size, position, typeof(Rigidbody));
         go.GetComponent<Rigidbody>().mass = 0.1f;
-        Child(go, "body", typeof(MeshRenderer)).transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
-        Child(go, "screen2DCenter");
-        Child(go, "pointText");
-        foreach (string mesh in new[] { "liquidMesh", "gasMesh", "solidMesh", "solidMeshFenMo" })
-            Child(go, mesh, typeof(MeshFilter), typeof(MeshRenderer));
-        for (int i = 0; i < 10; i++)
-            Child(go, "solidMeshKeLi" + i, typeof(MeshFilter), typeof(MeshRenderer));
-        foreach (string ps in new[] { "psQiPaoTypeA", "psQiPaoTypeB", "psChenDianTypeA", "psChenDianTypeB" })
-            Child(go, ps, typeof(ParticleSystem));
+        TestLab.Child(go, "body", typeof(MeshRenderer)).transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
+        TestLab.Child(go, "screen2DCenter");
+        TestLab.Child(go, "pointText");
+        TestLab.VesselParts(go, "liquidMesh", "gasMesh", "solidMesh", "solidMeshFenMo", "solidMeshKeLi",
+            new[] { "psQiPaoTypeA", "psQiPaoTypeB", "psChenDianTypeA", "psChenDianTypeB" });
         var beaker = go.AddComponent<_ShaoBei_S>();
-        beaker.psParticleSteam = Child(go, "Steam", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        beaker.psParticleSteam = TestLab.Child(go, "Steam", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
         go.SetActive(true);
         return beaker;
     }
@@ -90,10 +38,10 @@ static class Apparatus2Balance
     /// </summary>
     public static _TuoPanTianPing_S Build(Vector3 position)
     {
-        GameObject go = Apparatus2Lab.Root("TuoPanTianPing(Clone)", position);
+        GameObject go = TestLab.Root("TuoPanTianPing(Clone)", position);
         foreach (string part in new[] { "h4JgvIdh", "GtpOMapY", "6IEEV0lZ", "IEmsJ2OW", "uqq1UBKv", "pHQlyCrC", "2SKlc07Z", "vFqPA3hj", "keOUPucq" })
-            Apparatus2Lab.Child(go, part);
-        Apparatus2Lab.Child(go, "eP4RrmDI", typeof(MeshRenderer));
+            TestLab.Child(go, part);
+        TestLab.Child(go, "eP4RrmDI", typeof(MeshRenderer));
         var balance = go.AddComponent<_TuoPanTianPing_S>();
         go.SetActive(true);
         return balance;
@@ -110,16 +58,12 @@ static class Apparatus2SprayBottle
     /// <summary>A spray bottle (_XiaoPenPing_S) with the given rigidbody mass.</summary>
     public static _XiaoPenPing_S Build(string name, Vector3 position, float mass)
     {
-        GameObject go = Apparatus2Lab.Root(name, position, typeof(Rigidbody));
+        GameObject go = TestLab.Root(name, position, typeof(Rigidbody));
         go.GetComponent<Rigidbody>().mass = mass;
-        Apparatus2Lab.Child(go, "XiaoPenPingBody", typeof(MeshRenderer));
-        foreach (string mesh in new[] { "LiquidQD", "GasQD", "solidQD_kuai", "solidQD_fenmo" })
-            Apparatus2Lab.Child(go, mesh, typeof(MeshFilter), typeof(MeshRenderer));
-        for (int i = 0; i < 10; i++)
-            Apparatus2Lab.Child(go, "solidQD_keli" + i, typeof(MeshFilter), typeof(MeshRenderer));
-        Apparatus2Lab.Child(go, "pointQD");
-        foreach (string ps in new[] { "Ps_SolidQiPao", "Ps_LiquidQiPao", "Ps_ChengDianTypeA", "Ps_ChenDianTypeB", "ps_PenShuiKou" })
-            Apparatus2Lab.Child(go, ps, typeof(ParticleSystem));
+        TestLab.Child(go, "XiaoPenPingBody", typeof(MeshRenderer));
+        TestLab.Child(go, "pointQD");
+        TestLab.VesselParts(go, "LiquidQD", "GasQD", "solidQD_kuai", "solidQD_fenmo", "solidQD_keli",
+            new[] { "Ps_SolidQiPao", "Ps_LiquidQiPao", "Ps_ChengDianTypeA", "Ps_ChenDianTypeB", "ps_PenShuiKou" });
         var bottle = go.AddComponent<_XiaoPenPing_S>();
         go.SetActive(true);
         return bottle;
@@ -133,11 +77,11 @@ static class Apparatus2Paper
     /// </summary>
     public static _PHTestPaper_S Build(Vector3 position)
     {
-        GameObject go = Apparatus2Lab.Root("PHTestPaper(Clone)", position);
+        GameObject go = TestLab.Root("PHTestPaper(Clone)", position);
         var paper = go.AddComponent<_PHTestPaper_S>();
-        paper.gmeTestPaper = Apparatus2Lab.Child(go, "Paper", typeof(BoxCollider));
-        paper.gmeSurfaceTop = Apparatus2Lab.Child(go, "SurfaceTop", typeof(MeshRenderer));
-        paper.gmeSurfaceBottom = Apparatus2Lab.Child(go, "SurfaceBottom", typeof(MeshRenderer));
+        paper.gmeTestPaper = TestLab.Child(go, "Paper", typeof(BoxCollider));
+        paper.gmeSurfaceTop = TestLab.Child(go, "SurfaceTop", typeof(MeshRenderer));
+        paper.gmeSurfaceBottom = TestLab.Child(go, "SurfaceBottom", typeof(MeshRenderer));
         go.SetActive(true);
         return paper;
     }
@@ -152,22 +96,21 @@ static class Apparatus2Ribbon
     public static _RS_MeiTiao_S Build(Vector3 position)
     {
         // CanBeFired_S reads the scene's warning texts on Start
-        foreach (string key in new[] { "emFpUL5X", "Ud68nRe3", "QH1540AF", "28a4IG7r", "xqoYtCU5", "TS3K8eRA", "r7RjhZh3", "BCcnpMZH", "09buHmRs", "WSZ6pzLt", "EymCmSM4", "4kFwP54o", "jKhQhlte" })
-            Lab3D.languagesDic[key] = key;
-        GameObject go = Apparatus2Lab.Root("MeiTiao(Clone)", position);
+        TestLab.Language(TestLab.CanBeFiredWarnings);
+        GameObject go = TestLab.Root("MeiTiao(Clone)", position);
         var ribbon = go.AddComponent<_RS_MeiTiao_S>();
-        ribbon.gmeMeiTiao = Apparatus2Lab.Child(go, "MeiTiao", typeof(MeshRenderer));
-        ribbon.gmeCollider = Apparatus2Lab.Child(go, "Collider", typeof(BoxCollider));
-        ribbon.gmeIn = Apparatus2Lab.Child(go, "In");
-        ribbon.gmeCanBeFired = Apparatus2Lab.Child(go, "CanBeFired", typeof(BoxCollider));
+        ribbon.gmeMeiTiao = TestLab.Child(go, "MeiTiao", typeof(MeshRenderer));
+        ribbon.gmeCollider = TestLab.Child(go, "Collider", typeof(BoxCollider));
+        ribbon.gmeIn = TestLab.Child(go, "In");
+        ribbon.gmeCanBeFired = TestLab.Child(go, "CanBeFired", typeof(BoxCollider));
         ribbon.gmeCanBeFired.AddComponent<CanBeFired_S>().HeatSpeed = 1f;
-        ribbon.gmePS = Apparatus2Lab.Child(go, "PS");
-        ribbon.gmeFlare = Apparatus2Lab.Child(ribbon.gmePS, "Flare", typeof(ParticleSystem));
-        ribbon.gmeSparks = Apparatus2Lab.Child(ribbon.gmePS, "Sparks", typeof(ParticleSystem));
-        ribbon.gmeSmoke_Mg_O2 = Apparatus2Lab.Child(ribbon.gmePS, "Smoke_Mg_O2", typeof(ParticleSystem));
-        ribbon.gmeSmoke_Mg_Cl2 = Apparatus2Lab.Child(ribbon.gmePS, "Smoke_Mg_Cl2", typeof(ParticleSystem));
-        ribbon.psSmoke_Smoke = Apparatus2Lab.Child(ribbon.gmePS, "Smoke", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-        ribbon.gmePointLight = Apparatus2Lab.Child(ribbon.gmePS, "PointLight", typeof(Light));
+        ribbon.gmePS = TestLab.Child(go, "PS");
+        ribbon.gmeFlare = TestLab.Child(ribbon.gmePS, "Flare", typeof(ParticleSystem));
+        ribbon.gmeSparks = TestLab.Child(ribbon.gmePS, "Sparks", typeof(ParticleSystem));
+        ribbon.gmeSmoke_Mg_O2 = TestLab.Child(ribbon.gmePS, "Smoke_Mg_O2", typeof(ParticleSystem));
+        ribbon.gmeSmoke_Mg_Cl2 = TestLab.Child(ribbon.gmePS, "Smoke_Mg_Cl2", typeof(ParticleSystem));
+        ribbon.psSmoke_Smoke = TestLab.Child(ribbon.gmePS, "Smoke", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        ribbon.gmePointLight = TestLab.Child(ribbon.gmePS, "PointLight", typeof(Light));
         go.SetActive(true);
         return ribbon;
     }
@@ -181,14 +124,14 @@ static class Apparatus2Thermometer
     /// </summary>
     public static _WenDuJi_S Build(Vector3 position)
     {
-        GameObject go = Apparatus2Lab.Root("WenDuJi(Clone)", position);
+        GameObject go = TestLab.Root("WenDuJi(Clone)", position);
         var thermometer = go.AddComponent<_WenDuJi_S>();
-        Apparatus2Lab.Child(go, "LinkToCenter");
-        thermometer.gmeKeDu = Apparatus2Lab.Child(go, "KeDu", typeof(MeshRenderer));
-        thermometer.gmeCamera = Apparatus2Lab.Child(go, "Camera", typeof(Camera));
+        TestLab.Child(go, "LinkToCenter");
+        thermometer.gmeKeDu = TestLab.Child(go, "KeDu", typeof(MeshRenderer));
+        thermometer.gmeCamera = TestLab.Child(go, "Camera", typeof(Camera));
         thermometer.gmeCamera.GetComponent<Camera>().targetTexture = new RenderTexture(64, 64, 0);
-        thermometer.gmeShow = Apparatus2Lab.Child(go, "Show");
-        Apparatus2Lab.Child(thermometer.gmeShow, "Canvas", typeof(RectTransform), typeof(UnityEngine.UI.RawImage));
+        thermometer.gmeShow = TestLab.Child(go, "Show");
+        TestLab.Child(thermometer.gmeShow, "Canvas", typeof(RectTransform), typeof(UnityEngine.UI.RawImage));
         go.SetActive(true);
         return thermometer;
     }
@@ -205,24 +148,15 @@ static class Apparatus2BellJar
     /// <summary>A bell jar (_WaiZhao_S) with the parts its Awake looks up by name.</summary>
     public static _WaiZhao_S Build(Vector3 position)
     {
-        GameObject go = Apparatus2Lab.Root("WaiZhao(Clone)", position);
-        Apparatus2Lab.Child(go, "定点标记", typeof(MeshRenderer));
-        Apparatus2Lab.Child(go, KX0HrYNeb(89632));
-        Apparatus2Lab.Child(go, KX0HrYNeb(89648));
-        Apparatus2Lab.Child(go, "点文");
-        foreach (string mesh in new[] { KX0HrYNeb(32998), "气体", "固体", KX0HrYNeb(33062) })
-            Apparatus2Lab.Child(go, mesh, typeof(MeshFilter), typeof(MeshRenderer));
-        for (int i = 0; i < 10; i++)
-            Apparatus2Lab.Child(go, KX0HrYNeb(33094) + i, typeof(MeshFilter), typeof(MeshRenderer));
-        foreach (string ps in new[] { "气泡A", "气泡B", KX0HrYNeb(32878), KX0HrYNeb(32924) })
-            Apparatus2Lab.Child(go, ps, typeof(ParticleSystem));
+        GameObject go = TestLab.Root("WaiZhao(Clone)", position);
+        TestLab.Child(go, "定点标记", typeof(MeshRenderer));
+        TestLab.Child(go, KX0HrYNeb(89632));
+        TestLab.Child(go, KX0HrYNeb(89648));
+        TestLab.Child(go, "点文");
+        TestLab.VesselParts(go, KX0HrYNeb(32998), "气体", "固体", KX0HrYNeb(33062), KX0HrYNeb(33094),
+            new[] { "气泡A", "气泡B", KX0HrYNeb(32878), KX0HrYNeb(32924) });
         var jar = go.AddComponent<_WaiZhao_S>();
         go.SetActive(true);
         return jar;
-    }
-
-    static string KX0HrYNeb(int id)
-    {
-        return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id);
     }
 }

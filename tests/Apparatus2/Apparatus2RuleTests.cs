@@ -1,30 +1,28 @@
 using UnityEngine;
-using UnityEngine.StandIn;
 using Xunit;
-using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 public class Apparatus2RuleTests
 {
     [Fact]
     public void AThermometerTakenOutOfBoilingWaterFallsBackToRoomTemperature()
     {
-        Apparatus2Lab.Start();
+        TestLab.StartChemLabOnTheDesk();
         _ShaoBei_S beaker = Apparatus2Lab.Beaker("HongLin200mLTall", Vector3.zero);
-        LabObjectChem water = Apparatus2Lab.LabObj(beaker);
+        LabObjectChem water = TestLab.LabObj(beaker);
         water.chemContainer.AddYP_By_ml("H2O", 100f);
         _WenDuJi_S thermometer = Apparatus2Thermometer.Build(new Vector3(0f, 0.01f, 0f));
-        Apparatus2Lab.Run(30f, 0.1f);
+        TestLab.Run(30f, 0.1f);
         Assert.Equal(20f, Apparatus2Thermometer.Reading(thermometer), 0);
 
         // dipped in water at 100 degrees its column climbs to the top of the scale
         water.chemContainer.wendu = 100f;
-        Apparatus2Lab.Run(60f, 0.1f);
+        TestLab.Run(60f, 0.1f);
         Assert.True(thermometer.gmeShow.activeSelf);
         Assert.Equal(100f, Apparatus2Thermometer.Reading(thermometer), 0);
 
         // lifted out into the 20-degree room it cools, and its column comes down with it
         thermometer.transform.position = new Vector3(0.5f, 0.01f, 0f);
-        Apparatus2Lab.Run(60f, 0.1f);
+        TestLab.Run(60f, 0.1f);
         Assert.False(thermometer.gmeShow.activeSelf);
         Assert.Equal(20f, Apparatus2Thermometer.Reading(thermometer), 0);
     }
@@ -32,45 +30,26 @@ public class Apparatus2RuleTests
     [Fact]
     public void AGasTubeLedUnderTheBellJarJoinsItAndTheFlasksGasSpreadsIntoTheJar()
     {
-        RunChemLab_S lab = Apparatus2Lab.Start();
+        RunChemLab_S lab = TestLab.StartChemLabOnTheDesk();
         _WaiZhao_S jar = Apparatus2BellJar.Build(Vector3.zero);
-        LabObjectChem labJar = Apparatus2Lab.LabObj(jar);
+        LabObjectChem labJar = TestLab.LabObj(jar);
 
-        // a sealed 250 mL flask of air at two atmospheres
-        var flaskGo = new GameObject("ZhuiXingPing_1");
-        flaskGo.transform.position = new Vector3(0.5f, 0f, 0f);
-        var flask = new LabObjectChem();
-        flask.gmeObj = flaskGo;
-        flask.name = flaskGo.name;
-        flask.chemContainer.fMaxV = 250e-6f;
+        // a sealed 250 mL flask of air at two atmospheres, its neck around its axis
+        LabObjectChem flask = TestLab.Vessel("ZhuiXingPing_1", 250f, new Vector3(0.5f, 0f, 0f));
         flask.chemContainer.isMiFeng = true;
         flask.labRongQi.daoGuanAxisMin = Vector3.zero;
         flask.labRongQi.daoGuanAxisMax = new Vector3(0f, 0.2f, 0f);
         flask.labRongQi.daoGuanAxisR = 0.01f;
-        Lab3D.labObjs.Add(flask);
+        TestLab.FillAir(flask, 2f * 101325f);
         ChemContainer air = flask.chemContainer;
-        air.AddYP("Air", 2f * 101325f * air.fMaxV / (Lab3D.standardR * (air.wendu + 273.15f)));
-        LabRongQi.UpdateChemContainer(air, 0f);
         Assert.Equal(2f * 101325f, air.fPa, 0);
         float mol = air.all_qiti_mol;
 
         // a tube from the flask's neck to a point under the jar, 5 mm off its axis
-        var tube = new LabObject();
-        tube.gmeObj = new GameObject(KX0HrYNeb(35292) + "1");
-        tube.name = tube.gmeObj.name;
-        tube.intDates.Add(0);
-        for (int i = 0; i < 4; i++) tube.floatDates.Add(0f);
-        foreach (Vector3 end in new[] { new Vector3(0.5f, 0.1f, 0f), new Vector3(0.005f, 0.06f, 0f) })
-        {
-            var linkBy = new Lab3D.LinkByProperty();
-            linkBy.linkNameSW = "DaoGuanKou" + tube.linkByPropertys.Count;
-            linkBy.position = end;
-            tube.linkByPropertys.Add(linkBy);
-        }
-        Lab3D.labObjs.Add(tube);
+        TestLab.GasTube(new Vector3(0.5f, 0.1f, 0f), new Vector3(0.005f, 0.06f, 0f));
         lab.Play();
 
-        Apparatus2Lab.Run(1f, 0.1f);
+        TestLab.Run(1f, 0.1f);
 
         ChemCommon.LogicDaoGuan joined = Assert.Single(ChemCommon.logicDaoGuans);
         Assert.Same(flask, joined.labObj1);

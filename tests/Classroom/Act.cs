@@ -89,11 +89,11 @@ namespace Classroom
         public static void OpenPhoto()
         {
             Panel.Photo.gameObject.SetActive(true);
-            GameObject strip = Room.Child(Photo.gameObject, "Slider");
+            GameObject strip = TestLab.UI("Slider", Photo.gameObject.transform);
             strip.AddComponent<OBRORIO_PhotoSlider>();
             foreach (string name in State.UIThumb.Thumbs)
             {
-                Room.Child(strip, name);
+                TestLab.UI(name, strip.transform);
             }
             Photo.OnSelectClient();
             Photo.StartLoad();

@@ -18,18 +18,47 @@ namespace Classroom
         public Class(Action<Side> _beforeTeacherStarts = null)
         {
             int port = Side.FreePort();
-            Teacher = new Side("teacher");
-            Student = new Side("student");
-            Teacher.Call("Device.Settings", port, TeacherMac);
-            Student.Call("Device.Settings", port, StudentMac);
+            Teacher = StartTeacher(port, _beforeTeacherStarts);
+            Student = StartStudent("student", port, StudentMac);
+            Assert.True(Until(() => Teacher.Get<bool>("Look.StudentOnline", 1) && Student.Get<string>("Look.ClientName") != null));
+        }
+
+        /// <summary>The teacher's device on the given port, started and listening.</summary>
+        public static Side StartTeacher(int _port, Action<Side> _beforeTeacherStarts = null)
+        {
+            Side teacher = new Side("teacher");
+            teacher.Call("Device.Settings", _port, TeacherMac);
             if (_beforeTeacherStarts != null)
             {
-                _beforeTeacherStarts(Teacher);
+                _beforeTeacherStarts(teacher);
             }
-            Teacher.Call("Room.Start", "Server");
-            Side.For(300, Teacher);
-            Student.Call("Room.Start", "Client");
-            Assert.True(Until(() => Teacher.Get<bool>("Look.StudentOnline", 1) && Student.Get<string>("Look.ClientName") != null));
+            teacher.Call("Room.Start", "Server");
+            Side.For(300, teacher);
+            return teacher;
+        }
+
+        /// <summary>A student's device with the given MAC, started and connecting to the port.</summary>
+        public static Side StartStudent(string _name, int _port, string _mac)
+        {
+            Side student = new Side(_name);
+            student.Call("Device.Settings", _port, _mac);
+            student.Call("Room.Start", "Client");
+            return student;
+        }
+
+        /// <summary>The same tracked object (OBRORIO_OX) in the lesson scene on both devices.</summary>
+        public void Tracked(string _name)
+        {
+            Teacher.Call("Lesson.Tracked", _name);
+            Student.Call("Lesson.Tracked", _name);
+        }
+
+        /// <summary>The teacher picks the student and monitors it; the student learns it is monitored.</summary>
+        public void Monitor()
+        {
+            Teacher.Call("Panel.Select", 1);
+            Teacher.Call("Panel.Monitor");
+            Assert.True(Until(() => Student.Get<bool>("Watch.ClientMonitor")));
         }
 
         public bool Until(Func<bool> _condition, int _milliseconds = 10000)

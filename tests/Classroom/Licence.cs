@@ -20,7 +20,7 @@ namespace Classroom
         /// </summary>
         public static void AddressDialog(string _ip, int _port)
         {
-            MessageBox();
+            TestLab.MessageBox();
             client = new GameObject("TcpClient").AddComponent<TcpClient_S>();
             GameObject dialog = new GameObject("IP_Port_Setting");
             dialog.SetActive(false);
@@ -66,19 +66,6 @@ namespace Classroom
             snDialog.inputField_UserName.text = "user";
             snDialog.inputField_UnitName.text = "school";
             snDialog.OnButtonOKClick();
-        }
-
-        /// <summary>
-        /// The lab scene's message box (Lab3D.ShowMessageBox fills it).
-        /// </summary>
-        private static void MessageBox()
-        {
-            GameObject box = new GameObject("PanelMessageBox_T");
-            _MessageBox_S messageBox = box.AddComponent<_MessageBox_S>();
-            messageBox.gmeTitle = new GameObject("Title");
-            messageBox.gmeTitle.AddComponent<Text>();
-            messageBox.gmeMessage = new GameObject("Message");
-            messageBox.gmeMessage.AddComponent<Text>();
         }
 
         public static string Notes()

@@ -15,15 +15,10 @@ namespace Classroom
         public void KnownStudentLogsIn_UnknownStudentIsRefused()
         {
             int port = Side.FreePort();
-            using Side teacher = new Side("teacher");
-            teacher.Call("Device.Settings", port, "00-00-00-00-00-09");
-            teacher.Call("Room.Start", "Server");
-            Side.For(300, teacher);
+            using Side teacher = Class.StartTeacher(port);
 
-            using (Side known = new Side("known"))
+            using (Side known = Class.StartStudent("known", port, Class.StudentMac))
             {
-                known.Call("Device.Settings", port, "00-00-00-00-00-01");
-                known.Call("Room.Start", "Client");
                 Assert.True(Side.Until(() => known.Get<string>("Look.ClientName") == "student1"
                     && teacher.Get<bool>("Look.StudentOnline", 1), 10000, teacher, known));
                 Assert.Equal(1, known.Get<int>("Look.ClientId"));
@@ -33,9 +28,7 @@ namespace Classroom
             }
             Assert.True(Side.Until(() => teacher.Get<int>("Look.OnLineCount") == 0, 10000, teacher));
 
-            using Side unknown = new Side("unknown");
-            unknown.Call("Device.Settings", port, "AA-BB-CC-DD-EE-FF");
-            unknown.Call("Room.Start", "Client");
+            using Side unknown = Class.StartStudent("unknown", port, "AA-BB-CC-DD-EE-FF");
             Side.For(1000, teacher, unknown);
             Assert.Null(unknown.Get<string>("Look.ClientName"));
             Assert.Equal(0, teacher.Get<int>("Look.OnLineCount"));

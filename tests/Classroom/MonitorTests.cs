@@ -13,12 +13,8 @@ namespace Classroom
         {
             using Class room = new Class();
             room.Lesson("Lesson1");
-            room.Teacher.Call("Lesson.Tracked", "Beaker");
-            room.Student.Call("Lesson.Tracked", "Beaker");
-
-            room.Teacher.Call("Panel.Select", 1);
-            room.Teacher.Call("Panel.Monitor");
-            Assert.True(room.Until(() => room.Student.Get<bool>("Watch.ClientMonitor")));
+            room.Tracked("Beaker");
+            room.Monitor();
 
             room.Student.Call("Lesson.Move", "Beaker", 1f, 2f, 3f);
             Assert.True(room.Until(() => room.Teacher.Get<string>("Lesson.Position", "Beaker") == "1,2,3"));

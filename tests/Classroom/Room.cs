@@ -68,10 +68,10 @@ namespace Classroom
 
             // The fade the scene loads go through (OBRORIO_Effect_Eye finds it under the main
             // camera).
-            GameObject effectEye = new GameObject("EffectEye", typeof(RectTransform));
+            GameObject effectEye = TestLab.UI("EffectEye");
             effectEye.transform.SetParent(left.transform, false);
             OBRORIO.Effect.Eye.OBRORIO_Eye eye = effectEye.AddComponent<OBRORIO.Effect.Eye.OBRORIO_Eye>();
-            Serialized(eye, "m_FadeImage", Child(effectEye, "FadeImage").AddComponent<Image>());
+            Serialized(eye, "m_FadeImage", TestLab.UI("FadeImage", effectEye.transform).AddComponent<Image>());
             Serialized(eye, "m_FadeColor", Color.black);
             Serialized(eye, "m_FadeDuration", 0.2f);
 
@@ -110,7 +110,7 @@ namespace Classroom
             Root.SetActive(false);
             Root.tag = OBRORIO_ID.Tag_IEM;
 
-            Server = Child(Root, ServerChild);
+            Server = TestLab.UI(ServerChild, Root.transform);
             Server.SetActive(false);
             // Scene values: the sync and mirror rates (10 per second).
             Serialized(Server.AddComponent<OBRORIO_Server>(), "sendRate", 0.1f);
@@ -119,10 +119,10 @@ namespace Classroom
             Server.AddComponent<OBRORIO_S_Monitor>();
             Server.AddComponent<OBRORIO_S_Input>();
             Server.AddComponent<OBRORIO.OX.NetWork.OBRORIO_OServer>().SendRate = 0.1f;
-            Child(Server, OBRORIO_Path.Server_LoginCS).AddComponent<OBRORIO_S_Login>();
-            TeacherUI(Child(Server, "UI"));
+            TestLab.UI(OBRORIO_Path.Server_LoginCS, Server.transform).AddComponent<OBRORIO_S_Login>();
+            TeacherUI(TestLab.UI("UI", Server.transform));
 
-            Client = Child(Root, ClientChild);
+            Client = TestLab.UI(ClientChild, Root.transform);
             Client.SetActive(false);
             Client.AddComponent<OBRORIO_Client>();
             Loader(Client);
@@ -132,9 +132,9 @@ namespace Classroom
             Client.AddComponent<OBRORIO_C_LoginSync>();
             Client.AddComponent<OBRORIO_C_Monitor>();
             Client.AddComponent<OBRORIO.OX.NetWork.OBRORIO_OClient>().SendRate = 0.1f;
-            Child(Client, OBRORIO_Path.Client_LoginCS).AddComponent<OBRORIO_C_Login>();
+            TestLab.UI(OBRORIO_Path.Client_LoginCS, Client.transform).AddComponent<OBRORIO_C_Login>();
 
-            Player = Child(Root, PlayerChild);
+            Player = TestLab.UI(PlayerChild, Root.transform);
             Player.SetActive(false);
             Loader(Player);
             // The standalone player's lesson list, stepped from the first scene after start.
@@ -157,49 +157,42 @@ namespace Classroom
         /// </summary>
         private static void TeacherUI(GameObject _ui)
         {
-            Child(_ui, "BaseCanvas");
+            TestLab.UI("BaseCanvas", _ui.transform);
 
-            GameObject state = Child(_ui, OBRORIO_UIScript.UI_State);
+            GameObject state = TestLab.UI(OBRORIO_UIScript.UI_State, _ui.transform);
             OBRORIO_UIState uiState = state.AddComponent<OBRORIO_UIState>();
-            GameObject info = Child(state, OBRORIO_Path.UI_StateInfo);
+            GameObject info = TestLab.UI(OBRORIO_Path.UI_StateInfo, state.transform);
             info.AddComponent<OBRORIO_UIStateText>();
             foreach (string label in new[] { "ClassName", "OnlineCount", "OfflineCount", "Name", "StudentNo", "MachineState" })
             {
-                Child(info, label).AddComponent<Text>();
+                TestLab.UI(label, info.transform).AddComponent<Text>();
             }
-            Child(state, "UI_MonitorToggle").AddComponent<OBRORIO_MonitorToggle>();
-            Child(state, "MachineThumbRoot").AddComponent<OBRORIO_UIThumb>();
-            Child(state, "UI_Clients");
+            TestLab.UI("UI_MonitorToggle", state.transform).AddComponent<OBRORIO_MonitorToggle>();
+            TestLab.UI("MachineThumbRoot", state.transform).AddComponent<OBRORIO_UIThumb>();
+            TestLab.UI("UI_Clients", state.transform);
 
-            GameObject clientPrefab = new GameObject("ClientPrefab", typeof(RectTransform));
+            GameObject clientPrefab = TestLab.UI("ClientPrefab");
             clientPrefab.SetActive(false);
             clientPrefab.AddComponent<OBRORIO_ClientData>();
-            Child(clientPrefab, "Label").AddComponent<Text>();
+            TestLab.UI("Label", clientPrefab.transform).AddComponent<Text>();
             uiState.ClientPrefab = clientPrefab;
 
-            Child(_ui, OBRORIO_UIScript.UI_Photo).AddComponent<OBRORIO_UIPhoto>();
+            TestLab.UI(OBRORIO_UIScript.UI_Photo, _ui.transform).AddComponent<OBRORIO_UIPhoto>();
 
-            GameObject record = Child(_ui, OBRORIO_UIScript.UI_Record);
+            GameObject record = TestLab.UI(OBRORIO_UIScript.UI_Record, _ui.transform);
             record.AddComponent<OBRORIO_UIRecord>();
-            GameObject register = Child(record, "PhotoPanel");
+            GameObject register = TestLab.UI("PhotoPanel", record.transform);
             register.AddComponent<OBRORIO_UIClassRegister>();
             foreach (string label in new[] { "TeacherText", "ClassNameText", "LessonNameText" })
             {
-                Child(register, label).AddComponent<Text>();
+                TestLab.UI(label, register.transform).AddComponent<Text>();
             }
-            Child(register, "CustomAppraiseText").AddComponent<InputField>();
-            Child(register, "AppraiseButton").AddComponent<OBRORIO_UIAppraise>();
-            Child(record, "QuitPanel");
-            Child(record, "MBSQuitPanel");
+            TestLab.UI("CustomAppraiseText", register.transform).AddComponent<InputField>();
+            TestLab.UI("AppraiseButton", register.transform).AddComponent<OBRORIO_UIAppraise>();
+            TestLab.UI("QuitPanel", record.transform);
+            TestLab.UI("MBSQuitPanel", record.transform);
 
             UI = _ui.AddComponent<OBRORIO_UIManager>();
-        }
-
-        public static GameObject Child(GameObject _parent, string _name)
-        {
-            GameObject child = new GameObject(_name, typeof(RectTransform));
-            child.transform.SetParent(_parent.transform, false);
-            return child;
         }
 
         /// <summary>

@@ -18,9 +18,7 @@ namespace Classroom
         {
             using Class room = new Class();
             room.Lesson("Lesson1");
-            room.Teacher.Call("Panel.Select", 1);
-            room.Teacher.Call("Panel.Monitor");
-            Assert.True(room.Until(() => room.Student.Get<bool>("Watch.ClientMonitor")));
+            room.Monitor();
 
             room.Teacher.Call("Act.BlankScreen", true);
             Assert.False(room.Teacher.Get<bool>("Watch.ServerMonitor"));
@@ -54,8 +52,7 @@ namespace Classroom
         {
             using Class room = new Class();
             room.Lesson("Lesson1");
-            room.Teacher.Call("Lesson.Tracked", "Beaker");
-            room.Student.Call("Lesson.Tracked", "Beaker");
+            room.Tracked("Beaker");
             room.Teacher.Call("Act.SceneMode", "Guidance");
             Assert.True(room.Until(() => room.Student.Get<int>("Look.ClientSceneMode") == 1));
 

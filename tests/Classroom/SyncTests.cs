@@ -11,27 +11,19 @@ namespace Classroom
         [Fact]
         public void TeacherSceneModeAndBlankScreenReachTheStudent()
         {
-            int port = Side.FreePort();
-            using Side teacher = new Side("teacher");
-            using Side student = new Side("student");
-            teacher.Call("Device.Settings", port, "00-00-00-00-00-09");
-            student.Call("Device.Settings", port, "00-00-00-00-00-01");
-            teacher.Call("Room.Start", "Server");
-            Side.For(300, teacher);
-            student.Call("Room.Start", "Client");
-            Assert.True(Side.Until(() => teacher.Get<int>("Look.OnLineCount") == 1, 10000, teacher, student));
+            using Class room = new Class();
+            Side teacher = room.Teacher, student = room.Student;
+            Assert.True(room.Until(() => teacher.Get<int>("Look.OnLineCount") == 1));
 
-            teacher.Call("Act.LoadScene", "Lesson1");
-            Assert.True(Side.Until(() => teacher.Get<string>("Look.ActiveScene") == "Lesson1"
-                && student.Get<string>("Look.ActiveScene") == "Lesson1", 20000, teacher, student));
+            room.Lesson("Lesson1");
 
             teacher.Call("Act.SceneMode", "Guidance");
             teacher.Call("Act.BlankScreen", true);
-            Assert.True(Side.Until(() => student.Get<bool>("Look.ClientBlankScreen")
-                && student.Get<int>("Look.ClientSceneMode") == 1, 10000, teacher, student));
+            Assert.True(room.Until(() => student.Get<bool>("Look.ClientBlankScreen")
+                && student.Get<int>("Look.ClientSceneMode") == 1));
 
             teacher.Call("Act.BlankScreen", false);
-            Assert.True(Side.Until(() => !student.Get<bool>("Look.ClientBlankScreen"), 10000, teacher, student));
+            Assert.True(room.Until(() => !student.Get<bool>("Look.ClientBlankScreen")));
 
             string events = student.Get<string>("Recorder.All");
             Assert.Contains("LoadScene:Lesson1", events);

@@ -12,39 +12,8 @@ public class CoreTestStand : MonoBehaviour
         gameObject.name = "TieJiaTai_" + Lab3D.ObjNameNO++;
         stand.name = gameObject.name;
         stand.prefabName = "CoreTest/TieJiaTai";
-        var ring = new Lab3D.LinkByProperty();
-        ring.linkType = "ring";
-        ring.linkNameSW = "TieQuan";
-        ring.maxLinkCount = 1;
-        ring.isEnable = true;
-        ring.position = transform.position + new Vector3(0f, 0.3f, 0f);
-        ring.rangeMin = new Vector3(-0.05f, -0.05f, -0.05f);
-        ring.rangeMax = new Vector3(0.05f, 0.05f, 0.05f);
-        stand.linkByPropertys.Add(ring);
+        stand.linkByPropertys.Add(TestLab.LinkBy("ring", "TieQuan", transform.position + new Vector3(0f, 0.3f, 0f), 0.05f));
         Lab3D.labObjs.Add(stand);
-    }
-}
-
-/// <summary>A beaker prefab: registers a LabObjectChem of 250 ml whose bottom links to a ring.</summary>
-public class CoreTestBeaker : MonoBehaviour
-{
-    void Awake()
-    {
-        var beaker = new LabObjectChem();
-        beaker.gmeObj = gameObject;
-        gameObject.name = "ShaoBei_" + Lab3D.ObjNameNO++;
-        beaker.name = gameObject.name;
-        beaker.prefabName = "CoreTest/ShaoBei";
-        beaker.mass = 0.1f;
-        beaker.chemContainer.fMaxV = 250e-6f;
-        var bottom = new Lab3D.LinkToProperty();
-        bottom.linkType = "ring";
-        bottom.linkNameSW = "ShaoBeiDi";
-        bottom.isEnable = true;
-        bottom.position = transform.position;
-        bottom.yRevType = 1;
-        beaker.linkToPropertys.Add(bottom);
-        Lab3D.labObjs.Add(beaker);
     }
 }
 
@@ -54,15 +23,15 @@ public class CoreChemLabFileTests
     [Fact]
     public void ALabSavedToAChemLabFileComesBackWithItsObjectsLinksAndContents()
     {
-        RunChemLab_S lab = CoreLab.Start();
+        RunChemLab_S lab = TestLab.StartChemLab();
         new GameObject("_GMESystemFrame");
-        CoreLab.MessageBox();
-        (Resources.Load("CoreTest/TieJiaTai") as GameObject).AddComponent<CoreTestStand>();
-        (Resources.Load("CoreTest/ShaoBei") as GameObject).AddComponent<CoreTestBeaker>();
+        TestLab.MessageBox();
+        TestLab.Prefab("CoreTest/TieJiaTai").AddComponent<CoreTestStand>();
+        TestLab.Prefab(TestLabBeaker.Path).AddComponent<TestLabBeaker>();
         lab.ClearAll(0);
 
-        Object.Instantiate(Resources.Load("CoreTest/TieJiaTai"), Vector3.zero, Quaternion.identity);
-        Object.Instantiate(Resources.Load("CoreTest/ShaoBei"), new Vector3(0.01f, 0.3f, 0f), Quaternion.identity);
+        Object.Instantiate(TestLab.Prefab("CoreTest/TieJiaTai"), Vector3.zero, Quaternion.identity);
+        Object.Instantiate(TestLab.Prefab(TestLabBeaker.Path), new Vector3(0.01f, 0.3f, 0f), Quaternion.identity);
         LabObject stand = Lab3D.labObjs[0];
         var beaker = (LabObjectChem)Lab3D.labObjs[1];
         Lab3D.AddLinkTos(beaker);
@@ -101,8 +70,8 @@ public class CoreChemLabFileTests
         Lab3D.LinkedTo linkedTo = Assert.Single(beaker2.linkedTos);
         Assert.Equal(stand.guid, linkedTo.guid);
         Assert.Single(stand2.linkedBys);
-        Assert.Equal(50f * 0.9982f / 18.015f, CoreLab.Mol(beaker2, "H2O"), 4);
-        Assert.Equal(0.02f, CoreLab.Mol(beaker2, "NaCl[aq]"), 5);
+        Assert.Equal(50f * 0.9982f / 18.015f, TestLab.Mol(beaker2, "H2O"), 4);
+        Assert.Equal(0.02f, TestLab.Mol(beaker2, "NaCl[aq]"), 5);
         Assert.Equal(35f, beaker2.chemContainer.wendu);
     }
 }

@@ -8,7 +8,7 @@ public class CoreChemistryJobTests
     [Fact]
     public void RunChemLabAwakeLoadsTheChemicalAndReactionCatalogues()
     {
-        CoreLab.Start();
+        TestLab.StartChemLab();
 
         Assert.Equal("H2O", ChemCommon.yp_shui.symbol);
         Assert.Equal(18.015f, ChemCommon.yp_shui.fenziliang, 3);
@@ -27,7 +27,7 @@ public class CoreChemistryJobTests
     [Fact]
     public void HydrochloricAcidNeutralisesSodiumHydroxideOverTicks()
     {
-        RunChemLab_S lab = CoreLab.Start();
+        RunChemLab_S lab = TestLab.StartChemLab();
         LabObjectChem beaker = CoreLab.Vessel("ShaoBei_1", 250f, Vector3.zero);
         beaker.chemContainer.AddYP_By_ml("H2O", 100f);
         beaker.chemContainer.AddYP("HCl[aq]", 0.01f);
@@ -35,22 +35,22 @@ public class CoreChemistryJobTests
         lab.Play();
 
         // 0.01 mol/s at reaction speed 1: two 0.1 s steps turn 0.002 mol over
-        CoreLab.Run(0.2f);
-        Assert.Equal(0.008f, CoreLab.Mol(beaker, "HCl[aq]"), 5);
-        Assert.Equal(0.002f, CoreLab.Mol(beaker, "NaOH[aq]"), 5);
-        Assert.Equal(0.002f, CoreLab.Mol(beaker, "NaCl[aq]"), 5);
+        TestLab.Run(0.2f);
+        Assert.Equal(0.008f, TestLab.Mol(beaker, "HCl[aq]"), 5);
+        Assert.Equal(0.002f, TestLab.Mol(beaker, "NaOH[aq]"), 5);
+        Assert.Equal(0.002f, TestLab.Mol(beaker, "NaCl[aq]"), 5);
 
         // the base runs out and the excess acid stays
-        CoreLab.Run(1f);
-        Assert.Equal(0f, CoreLab.Mol(beaker, "NaOH[aq]"), 5);
-        Assert.Equal(0.006f, CoreLab.Mol(beaker, "HCl[aq]"), 5);
-        Assert.Equal(0.004f, CoreLab.Mol(beaker, "NaCl[aq]"), 5);
+        TestLab.Run(1f);
+        Assert.Equal(0f, TestLab.Mol(beaker, "NaOH[aq]"), 5);
+        Assert.Equal(0.006f, TestLab.Mol(beaker, "HCl[aq]"), 5);
+        Assert.Equal(0.004f, TestLab.Mol(beaker, "NaCl[aq]"), 5);
     }
 
     [Fact]
     public void PotassiumNitrateDissolvesUpToItsSolubilityAtTheVesselsTemperature()
     {
-        RunChemLab_S lab = CoreLab.Start();
+        RunChemLab_S lab = TestLab.StartChemLab();
         LabObjectChem cold = CoreLab.Vessel("ShaoBei_20", 100f, Vector3.zero);
         LabObjectChem hot = CoreLab.Vessel("ShaoBei_60", 100f, new Vector3(1f, 0f, 0f));
         foreach (LabObjectChem beaker in new[] { cold, hot })
@@ -63,24 +63,24 @@ public class CoreChemistryJobTests
         hot.chemContainer.wendu = 60f;
         lab.Play();
 
-        CoreLab.Run(2f);
+        TestLab.Run(2f);
 
         // 0.01 mol a step until the water holds 31.6 g per 100 g at 20 °C, 110 g at 60 °C
-        Assert.Equal(3.16f, CoreLab.Mol(cold, "KNO3(aq)") * 101.10f, 2);
-        Assert.Equal(11.0f, CoreLab.Mol(hot, "KNO3(aq)") * 101.10f, 2);
-        Assert.Equal(15f - 11.0f, CoreLab.Mol(hot, "KNO3(固体)") * 101.10f, 2);
+        Assert.Equal(3.16f, TestLab.Mol(cold, "KNO3(aq)") * 101.10f, 2);
+        Assert.Equal(11.0f, TestLab.Mol(hot, "KNO3(aq)") * 101.10f, 2);
+        Assert.Equal(15f - 11.0f, TestLab.Mol(hot, "KNO3(固体)") * 101.10f, 2);
     }
 
     [Fact]
     public void AReversibleReactionIsTakenUpWhenOnlyItsProductIsPresent()
     {
-        RunChemLab_S lab = CoreLab.Start();
+        RunChemLab_S lab = TestLab.StartChemLab();
         LabObjectChem flask = CoreLab.Vessel("JiQiPing_1", 250f, Vector3.zero);
         flask.chemContainer.isMiFeng = true;
         flask.chemContainer.AddYP("N2O4[g]", 0.005f);
         lab.Play();
 
-        CoreLab.Run(0.1f);
+        TestLab.Run(0.1f);
 
         Assert.Equal(0, flask.chemContainer.GetFCSIndex("二氧化氮与四氧化二氮的平衡"));
         Assert.NotEqual(-1, flask.chemContainer.GetYPIndex("NO2[g]"));
@@ -90,7 +90,7 @@ public class CoreChemistryJobTests
     [Fact]
     public void PhTotalsAndBoilingPointOfAVessel()
     {
-        CoreLab.Start();
+        TestLab.StartChemLab();
         LabObjectChem acid = CoreLab.Vessel("ShaoBei_H", 250f, Vector3.zero);
         acid.chemContainer.AddYP_By_ml("H2O", 100f);
         acid.chemContainer.AddYP(KX0HrYNeb(66550), 0.001f);
@@ -103,11 +103,11 @@ public class CoreChemistryJobTests
         // a sealed flask of air at one atmosphere, then with twice the air
         LabObjectChem flask = CoreLab.Vessel("ZhuiXingPing_1", 250f, Vector3.zero);
         flask.chemContainer.isMiFeng = true;
-        CoreLab.FillAir(flask, 101325f);
+        TestLab.FillAir(flask, 101325f);
         Assert.Equal(293.15f, flask.chemContainer.wenduK, 2);
         Assert.Equal(101325f, flask.chemContainer.fPa, 0);
         Assert.Equal(100f, H2O_Pa_T.GetT(flask.chemContainer.fPa), 1);
-        CoreLab.FillAir(flask, 101325f);
+        TestLab.FillAir(flask, 101325f);
         Assert.Equal(202650f, flask.chemContainer.fPa, 0);
         Assert.Equal(119.6f, H2O_Pa_T.GetT(flask.chemContainer.fPa), 1);
     }
@@ -115,7 +115,7 @@ public class CoreChemistryJobTests
     [Fact]
     public void LiquidPoursBetweenVesselsAndGasFlowsThroughATubeUntilThePressuresMatch()
     {
-        RunChemLab_S lab = CoreLab.Start();
+        RunChemLab_S lab = TestLab.StartChemLab();
         LabObjectChem from = CoreLab.Vessel("ShaoBei_A", 250f, Vector3.zero);
         LabObjectChem to = CoreLab.Vessel("ShaoBei_B", 250f, new Vector3(1f, 0f, 0f));
         from.chemContainer.AddYP_By_ml("H2O", 100f);
@@ -125,40 +125,29 @@ public class CoreChemistryJobTests
         LabRongQi.SendYaoPin(LabRongQi.strDrugPositionCards[0], from.chemContainer, to.chemContainer, 40f);
         Assert.Equal(40f, to.chemContainer.all_yeti_tiji, 2);
         Assert.Equal(60f, from.chemContainer.all_yeti_tiji, 2);
-        Assert.Equal(0.04f, CoreLab.Mol(to, "NaCl[aq]"), 4);
+        Assert.Equal(0.04f, TestLab.Mol(to, "NaCl[aq]"), 4);
 
         LabRongQi.SendYPBySymbol("NaCl[aq]", from.chemContainer, to.chemContainer, 0.01f);
-        Assert.Equal(0.05f, CoreLab.Mol(to, "NaCl[aq]"), 4);
-        Assert.Equal(0.05f, CoreLab.Mol(from, "NaCl[aq]"), 4);
+        Assert.Equal(0.05f, TestLab.Mol(to, "NaCl[aq]"), 4);
+        Assert.Equal(0.05f, TestLab.Mol(from, "NaCl[aq]"), 4);
 
         // two sealed flasks joined by one tube whose ends sit in their necks
         LabObjectChem high = CoreLab.Vessel("ZhuiXingPing_A", 250f, new Vector3(0f, 0f, 1f));
         LabObjectChem low = CoreLab.Vessel("ZhuiXingPing_B", 250f, new Vector3(1f, 0f, 1f));
         high.chemContainer.isMiFeng = true;
         low.chemContainer.isMiFeng = true;
-        CoreLab.FillAir(high, 2f * 101325f);
-        CoreLab.FillAir(low, 101325f);
-        float total = CoreLab.Mol(high, "Air") + CoreLab.Mol(low, "Air");
-        var tube = new LabObject();
-        tube.name = KX0HrYNeb(35292) + "1";
-        tube.intDates.Add(0);
-        for (int i = 0; i < 4; i++) tube.floatDates.Add(0f);
-        foreach (Vector3 end in new[] { new Vector3(0f, 0.1f, 1f), new Vector3(1f, 0.1f, 1f) })
-        {
-            var linkBy = new Lab3D.LinkByProperty();
-            linkBy.linkNameSW = "DaoGuanKou" + tube.linkByPropertys.Count;
-            linkBy.position = end;
-            tube.linkByPropertys.Add(linkBy);
-        }
-        Lab3D.labObjs.Add(tube);
+        TestLab.FillAir(high, 2f * 101325f);
+        TestLab.FillAir(low, 101325f);
+        float total = TestLab.Mol(high, "Air") + TestLab.Mol(low, "Air");
+        TestLab.GasTube(new Vector3(0f, 0.1f, 1f), new Vector3(1f, 0.1f, 1f));
 
-        CoreLab.Run(0.2f);
+        TestLab.Run(0.2f);
 
         Assert.Single(ChemCommon.logicDaoGuans);
         Assert.Same(high, ChemCommon.logicDaoGuans[0].labObj1);
         Assert.Same(low, ChemCommon.logicDaoGuans[0].labObj2);
         Assert.Equal(1.5f * 101325f, high.chemContainer.fPa, 50f);
         Assert.Equal(1.5f * 101325f, low.chemContainer.fPa, 50f);
-        Assert.Equal(total, CoreLab.Mol(high, "Air") + CoreLab.Mol(low, "Air"), 6);
+        Assert.Equal(total, TestLab.Mol(high, "Air") + TestLab.Mol(low, "Air"), 6);
     }
 }

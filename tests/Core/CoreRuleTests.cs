@@ -8,7 +8,7 @@ public class CoreRuleTests
     [Fact]
     public void PhIsNeutralForWaterAndBasicForHydroxide()
     {
-        CoreLab.Start();
+        TestLab.StartChemLab();
         LabObjectChem beaker = CoreLab.Vessel("ShaoBei_1", 250f, Vector3.zero);
         beaker.chemContainer.AddYP_By_ml("H2O", 100f);
         LabRongQi.UpdateChemContainer(beaker.chemContainer);
@@ -21,55 +21,55 @@ public class CoreRuleTests
     [Fact]
     public void PouringMoreThanAVesselHoldsEmptiesItWithoutGoingNegative()
     {
-        CoreLab.Start();
+        TestLab.StartChemLab();
         LabObjectChem from = CoreLab.Vessel("ShaoBei_A", 250f, Vector3.zero);
         LabObjectChem to = CoreLab.Vessel("ShaoBei_B", 250f, new Vector3(1f, 0f, 0f));
         from.chemContainer.AddYP_By_ml("H2O", 30f);
         LabRongQi.UpdateChemContainer(from.chemContainer);
 
         LabRongQi.SendYaoPin(LabRongQi.strDrugPositionCards[0], from.chemContainer, to.chemContainer, 80f);
-        Assert.Equal(0f, CoreLab.Mol(from, "H2O"));
+        Assert.Equal(0f, TestLab.Mol(from, "H2O"));
         Assert.Equal(30f, to.chemContainer.all_yeti_tiji, 2);
 
         Assert.Equal(-1, LabRongQi.SendYPBySymbol("NaCl[aq]", from.chemContainer, to.chemContainer, 1f));
         LabRongQi.SendYPBySymbol("H2O", to.chemContainer, from.chemContainer, 100f);
-        Assert.Equal(0f, CoreLab.Mol(to, "H2O"));
+        Assert.Equal(0f, TestLab.Mol(to, "H2O"));
         Assert.Equal(30f, from.chemContainer.all_yeti_tiji, 2);
     }
 
     [Fact]
     public void AReactionWaitsUntilAllItsReactantsArePresent()
     {
-        RunChemLab_S lab = CoreLab.Start();
+        RunChemLab_S lab = TestLab.StartChemLab();
         LabObjectChem beaker = CoreLab.Vessel("ShaoBei_1", 250f, Vector3.zero);
         beaker.chemContainer.AddYP_By_ml("H2O", 50f);
         beaker.chemContainer.AddYP("HCl[aq]", 0.01f);
         lab.Play();
-        CoreLab.Run(0.3f);
+        TestLab.Run(0.3f);
         Assert.Empty(beaker.chemContainer.fcs);
-        Assert.Equal(0.01f, CoreLab.Mol(beaker, "HCl[aq]"), 6);
+        Assert.Equal(0.01f, TestLab.Mol(beaker, "HCl[aq]"), 6);
 
         beaker.chemContainer.AddYP("CaCO3[s]", 0.001f);
-        CoreLab.Run(1.2f);
+        TestLab.Run(1.2f);
         Assert.Equal(0, beaker.chemContainer.GetFCSIndex("大理石与盐酸反应"));
         // 0.001 mol/s of marble until it is used up; twice as much acid goes with it
-        Assert.Equal(0f, CoreLab.Mol(beaker, "CaCO3[s]"), 6);
-        Assert.Equal(0.008f, CoreLab.Mol(beaker, "HCl[aq]"), 5);
-        Assert.Equal(0.001f, CoreLab.Mol(beaker, "CO2"), 5);
+        Assert.Equal(0f, TestLab.Mol(beaker, "CaCO3[s]"), 6);
+        Assert.Equal(0.008f, TestLab.Mol(beaker, "HCl[aq]"), 5);
+        Assert.Equal(0.001f, TestLab.Mol(beaker, "CO2"), 5);
     }
 
     [Fact]
     public void NothingDissolvesWithoutWater()
     {
-        RunChemLab_S lab = CoreLab.Start();
+        RunChemLab_S lab = TestLab.StartChemLab();
         LabObjectChem dry = CoreLab.Vessel("ShaoBei_1", 250f, Vector3.zero);
         dry.chemContainer.AddYP_By_g("NaCl(固体)", 5f);
         dry.chemContainer.isDissolving = true;
         dry.chemContainer.rongJieSpeed = 1f;
         lab.Play();
-        CoreLab.Run(0.5f);
-        Assert.Equal(5f / 58.443f, CoreLab.Mol(dry, "NaCl(固体)"), 5);
-        Assert.Equal(0f, CoreLab.Mol(dry, "NaCl(aq)"));
+        TestLab.Run(0.5f);
+        Assert.Equal(5f / 58.443f, TestLab.Mol(dry, "NaCl(固体)"), 5);
+        Assert.Equal(0f, TestLab.Mol(dry, "NaCl(aq)"));
     }
 
     [Fact]

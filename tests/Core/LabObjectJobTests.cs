@@ -7,51 +7,28 @@ public class CoreLabObjectJobTests
     // An iron stand with one ring that takes one vessel, and a beaker whose bottom links to a ring.
     static LabObject Stand()
     {
-        var go = new GameObject("TieJiaTai_1");
-        var stand = new LabObject();
-        stand.gmeObj = go;
-        stand.name = go.name;
-        var ring = new Lab3D.LinkByProperty();
-        ring.linkType = "ring";
-        ring.linkNameSW = "TieQuan";
-        ring.maxLinkCount = 1;
-        ring.isEnable = true;
-        ring.position = new Vector3(0f, 0.3f, 0f);
-        ring.rangeMin = new Vector3(-0.05f, -0.05f, -0.05f);
-        ring.rangeMax = new Vector3(0.05f, 0.05f, 0.05f);
-        stand.linkByPropertys.Add(ring);
-        Lab3D.labObjs.Add(stand);
+        LabObject stand = TestLab.Part("TieJiaTai_1");
+        stand.linkByPropertys.Add(TestLab.LinkBy("ring", "TieQuan", new Vector3(0f, 0.3f, 0f), 0.05f));
         return stand;
     }
 
     static LabObject Beaker(string name, Vector3 position)
     {
-        var go = new GameObject(name);
-        go.transform.position = position;
-        var body = new GameObject("Body");
-        body.transform.SetParent(go.transform);
-        new GameObject("Liquid").transform.SetParent(body.transform);
-        var beaker = new LabObject();
-        beaker.gmeObj = go;
-        beaker.name = name;
-        var bottom = new Lab3D.LinkToProperty();
-        bottom.linkType = "ring";
-        bottom.linkNameSW = "ShaoBeiDi";
-        bottom.isEnable = true;
-        bottom.position = position;
+        LabObject beaker = TestLab.Part(name, position);
+        TestLab.Child(TestLab.Child(beaker.gmeObj, "Body"), "Liquid");
+        Lab3D.LinkToProperty bottom = TestLab.LinkTo("ring", "ShaoBeiDi", position);
         bottom.xRevType = 1;
         bottom.yRevType = 1;
         bottom.zRevType = 1;
         bottom.rangeMin = new Vector3(0f, 0.01f, 0f);
         beaker.linkToPropertys.Add(bottom);
-        Lab3D.labObjs.Add(beaker);
         return beaker;
     }
 
     [Fact]
     public void ObjectsRegisterLinkWithinRangeKeepTheirLimitsAndAreFoundAgain()
     {
-        CoreLab.Start();
+        TestLab.StartChemLab();
         LabObject stand = Stand();
         LabObject beaker = Beaker("ShaoBei_1", new Vector3(0.02f, 0.31f, 0f));
 
@@ -97,7 +74,7 @@ public class CoreLabObjectJobTests
     [Fact]
     public void AFullLinkPointTakesNoFurtherObject()
     {
-        CoreLab.Start();
+        TestLab.StartChemLab();
         LabObject stand = Stand();
         LabObject first = Beaker("ShaoBei_1", new Vector3(0.02f, 0.31f, 0f));
         LabObject second = Beaker("ShaoBei_2", new Vector3(-0.02f, 0.29f, 0f));
@@ -113,7 +90,7 @@ public class CoreLabObjectJobTests
     [Fact]
     public void APointOutsideTheLinkWindowIsNotLinked()
     {
-        CoreLab.Start();
+        TestLab.StartChemLab();
         LabObject stand = Stand();
         // 0.06 to the side of the ring: outside its -0.05..0.05 window
         LabObject beaker = Beaker("ShaoBei_1", new Vector3(0.06f, 0.3f, 0f));

@@ -8,32 +8,32 @@ public class Experiments1ButtonTests
     [Fact]
     public void ManganeseDioxideButtonAddsFiveGramsToTheTube()
     {
-        Experiments1Lab.Start();
-        Experiments1Lab.Camera("CManage");
-        LabObjectChem tube = Experiments1Lab.Vessel("ShiGuan", 30f);
-        Experiments1Lab.Menu(tube, 10);
+        TestLab.StartChemLab();
+        TestLab.Camera("CManage");
+        LabObjectChem tube = TestLab.Vessel("ShiGuan", 30f, Vector3.zero);
+        TestLab.Menu(tube, 10);
         tube.intDates.Add(0); // the tube's commanded tilt, as the tube apparatus registers it
         tube.gmeObj.AddComponent<CapsuleCollider>();
-        LabObjectChem bottle = Experiments1Lab.Vessel("XiKouPing", 250f);
-        Experiments1Lab.Child(bottle.gmeObj, "BiaoQian");
-        LabObjectChem filter = Experiments1Lab.Vessel("LvZhiPian", 1f);
+        LabObjectChem bottle = TestLab.Vessel("XiKouPing", 250f, Vector3.zero);
+        TestLab.Child(bottle.gmeObj, "BiaoQian");
+        LabObjectChem filter = TestLab.Vessel("LvZhiPian", 1f, Vector3.zero);
 
         var scene = new GameObject("garvetec_chu_019").AddComponent<garvetec_chu_019_S>();
         scene.gmeShiGuan = tube.gmeObj;
         scene.gmeXiKouPing = bottle.gmeObj;
         scene.gmeLvZhiPian = filter.gmeObj;
-        scene.buttonText = Experiments1Lab.Text("ButtonText");
-        Experiments1Lab.Language("ButtonText_CS");
+        scene.buttonText = TestLab.Text("ButtonText");
+        TestLab.Language("ButtonText_CS");
         PlayerLoop.Tick(0.1f);
         Assert.Equal("garvetec_chu_019", Lab3D.currentSceneName);
-        Experiments1Lab.NoErrors();
-        Assert.Equal(0.1f, Experiments1Lab.Mol(filter, "MnO2"), 6);
+        TestLab.NoErrors();
+        Assert.Equal(0.1f, TestLab.Mol(filter, "MnO2"), 6);
         Assert.Equal(-1, tube.chemContainer.GetYPIndex("MnO2"));
 
         scene.AddMnO2();
-        Assert.Equal(5f / 86.937f, Experiments1Lab.Mol(tube, "MnO2"), 6);
+        Assert.Equal(5f / 86.937f, TestLab.Mol(tube, "MnO2"), 6);
         Assert.True(Lab3D.isMouseCtrlButton);
         PlayerLoop.Tick(0.1f);
-        Experiments1Lab.NoErrors();
+        TestLab.NoErrors();
     }
 }

@@ -20,20 +20,20 @@ public class Experiments1ElectrolysisTests
     static Scene Make()
     {
         var s = new Scene();
-        s.lab = Experiments1Lab.Start();
-        Experiments1Lab.Camera("MainCamera");
-        LabObjectChem apparatus = Experiments1Lab.Vessel("ShuiDianJieYanShiQi", 500f);
-        s.tube1 = Experiments1Lab.Vessel("FanYingGuan1", 60f);
-        s.tube2 = Experiments1Lab.Vessel("FanYingGuan2", 60f);
-        LabObjectChem splint = Experiments1Lab.Vessel("MuTiao", 1f);
-        s.bubbles1 = Experiments1Lab.Child(s.tube1.gmeObj, "P_qipao").AddComponent<ParticleSystem>();
-        s.bubbles2 = Experiments1Lab.Child(s.tube2.gmeObj, "P_qipao").AddComponent<ParticleSystem>();
-        Experiments1Lab.Child(s.tube2.gmeObj, "Fire");
-        Experiments1Lab.Child(splint.gmeObj, "Fire").AddComponent<ParticleSystem>();
+        s.lab = TestLab.StartChemLab();
+        TestLab.Camera("MainCamera");
+        LabObjectChem apparatus = TestLab.Vessel("ShuiDianJieYanShiQi", 500f, Vector3.zero);
+        s.tube1 = TestLab.Vessel("FanYingGuan1", 60f, Vector3.zero);
+        s.tube2 = TestLab.Vessel("FanYingGuan2", 60f, Vector3.zero);
+        LabObjectChem splint = TestLab.Vessel("MuTiao", 1f, Vector3.zero);
+        s.bubbles1 = TestLab.Child(s.tube1.gmeObj, "P_qipao").AddComponent<ParticleSystem>();
+        s.bubbles2 = TestLab.Child(s.tube2.gmeObj, "P_qipao").AddComponent<ParticleSystem>();
+        TestLab.Child(s.tube2.gmeObj, "Fire");
+        TestLab.Child(splint.gmeObj, "Fire").AddComponent<ParticleSystem>();
         // the power supply: its lamp and its switch
         var supply = new GameObject("XSDY");
-        s.powerLight = Experiments1Lab.Renderer(Experiments1Lab.Child(Experiments1Lab.Child(supply, "自动打开电源"), "Light1"));
-        s.powerSwitch = Experiments1Lab.Child(supply, "Power");
+        s.powerLight = Experiments1Lab.Renderer(TestLab.Child(TestLab.Child(supply, "自动打开电源"), "Light1"));
+        s.powerSwitch = TestLab.Child(supply, "Power");
         // the brine in both tubes is water with the salt
         s.tube1.chemContainer.AddYP_By_ml("H2O", 40f);
         s.tube2.chemContainer.AddYP_By_ml("H2O", 40f);
@@ -44,21 +44,21 @@ public class Experiments1ElectrolysisTests
         s.script.gmeShuiDianJieFanYingGuan2 = s.tube2.gmeObj;
         s.script.gmeMuTiao = splint.gmeObj;
         s.script.gmeXSDY = supply;
-        s.hintPanel = new GameObject("TiShiPanel", typeof(RectTransform));
-        s.tiShi = Experiments1Lab.Child(s.hintPanel, "TiShi").AddComponent<Text>();
+        s.hintPanel = TestLab.UI("TiShiPanel");
+        s.tiShi = TestLab.Child(s.hintPanel, "TiShi").AddComponent<Text>();
         s.script.tiShi = s.tiShi;
-        s.script.gmeBtnKSTD = new GameObject("BtnKSTD", typeof(RectTransform));
-        s.buttonKSTD = Experiments1Lab.Child(s.script.gmeBtnKSTD, "Text").AddComponent<Text>();
-        s.script.gmeBtnJSTD = new GameObject("BtnJSTD", typeof(RectTransform));
+        s.script.gmeBtnKSTD = TestLab.UI("BtnKSTD");
+        s.buttonKSTD = TestLab.Child(s.script.gmeBtnKSTD, "Text").AddComponent<Text>();
+        s.script.gmeBtnJSTD = TestLab.UI("BtnJSTD");
         s.script.ZhengJi_H2O = Experiments1Lab.Renderer(new GameObject("ZhengJi_H2O"));
         s.script.FuJi_H2O = Experiments1Lab.Renderer(new GameObject("FuJi_H2O"));
-        s.script.buttonText = Experiments1Lab.Text("ButtonText");
-        s.script.buttonTD = Experiments1Lab.Text("ButtonTD");
-        Experiments1Lab.Language("设置视角", "开始通电", "断开通电", "请先打开反应管的阀门/盖子",
+        s.script.buttonText = TestLab.Text("ButtonText");
+        s.script.buttonTD = TestLab.Text("ButtonTD");
+        TestLab.Language("设置视角", "开始通电", "断开通电", "请先打开反应管的阀门/盖子",
             "液面下气泡上升，先出现湿润的KI淀粉试纸变蓝，再出现肥皂液冒出大量气泡，将带火星的木条置于液面上，火焰燃烧");
         s.lab.Play();
-        Experiments1Lab.Run(0.2f);
-        Experiments1Lab.NoErrors();
+        TestLab.Run(0.2f);
+        TestLab.NoErrors();
         return s;
     }
 
@@ -74,16 +74,16 @@ public class Experiments1ElectrolysisTests
         PlayerLoop.Tick(0.1f);
         PlayerLoop.Tick(0.1f);
         // 0.0002 mol a frame at each electrode, and the bubbles rise in both tubes
-        Assert.Equal(0.0004f, Experiments1Lab.Mol(s.tube1, "Cl2-"), 6);
-        Assert.Equal(0.0004f, Experiments1Lab.Mol(s.tube2, "OH-"), 6);
+        Assert.Equal(0.0004f, TestLab.Mol(s.tube1, "Cl2-"), 6);
+        Assert.Equal(0.0004f, TestLab.Mol(s.tube2, "OH-"), 6);
         Assert.True(s.bubbles1.isPlaying);
         Assert.True(s.bubbles2.isPlaying);
 
         // the switch again: power off, the products are taken away and the bubbles stop
         s.script.KSTD();
         PlayerLoop.Tick(0.1f);
-        Assert.Equal(0f, Experiments1Lab.Mol(s.tube1, "Cl2-"));
-        Assert.Equal(0f, Experiments1Lab.Mol(s.tube2, "OH-"));
+        Assert.Equal(0f, TestLab.Mol(s.tube1, "Cl2-"));
+        Assert.Equal(0f, TestLab.Mol(s.tube2, "OH-"));
         Assert.False(s.bubbles1.isPlaying);
         Assert.Equal(new Color(0, 0, 0), s.powerLight.material.color);
         Assert.Equal("[开始通电]", s.buttonKSTD.text);
@@ -100,9 +100,9 @@ public class Experiments1ElectrolysisTests
         Assert.True(s.hintPanel.activeSelf);
         Assert.Equal("[请先打开反应管的阀门/盖子]", s.tiShi.text);
         Assert.Equal(new Color(0, 0, 0), s.powerLight.material.color);
-        Assert.Equal(0f, Experiments1Lab.Mol(s.tube2, "OH-"));
+        Assert.Equal(0f, TestLab.Mol(s.tube2, "OH-"));
 
-        Experiments1Lab.Run(2.1f);
+        TestLab.Run(2.1f);
         Assert.False(s.hintPanel.activeSelf);
     }
 
@@ -122,7 +122,7 @@ public class Experiments1ElectrolysisTests
         Assert.Equal(new Color(0, 0, 0), s.powerLight.material.color);
         Assert.True(s.hintPanel.activeSelf);
         Assert.StartsWith("[液面下气泡上升", s.tiShi.text);
-        Assert.Equal(0f, Experiments1Lab.Mol(s.tube2, "OH-"));
+        Assert.Equal(0f, TestLab.Mol(s.tube2, "OH-"));
         PlayerLoop.Tick(0.1f);
         Assert.False(s.bubbles2.isPlaying);
     }
@@ -145,7 +145,7 @@ public class Experiments1ElectrolysisTests
 
         Assert.Equal(new Color(0, 0, 0), s.powerLight.material.color);
         Assert.Equal("[开始通电]", s.buttonKSTD.text);
-        Assert.Equal(0f, Experiments1Lab.Mol(s.tube1, "Cl2-"));
+        Assert.Equal(0f, TestLab.Mol(s.tube1, "Cl2-"));
         Assert.False(s.bubbles1.isPlaying);
     }
 

@@ -11,27 +11,27 @@ public class Experiments1RuleTests
     [Fact]
     public void SilverNitrateReactsOnlyWhileShakenWithSaltInIt()
     {
-        RunChemLab_S lab = Experiments1Lab.Start();
-        Experiments1Lab.Camera("MainCamera");
-        LabObjectChem saltWater = Experiments1Lab.Vessel("FeiZaoShui", 100f);
-        LabObjectChem silver = Experiments1Lab.Vessel("ShiGuan_YingShui", 30f);
-        LabObjectChem plain = Experiments1Lab.Vessel("ShiGuan_RuanShui", 30f);
-        Experiments1Lab.Menu(silver, 10);
-        Experiments1Lab.Menu(plain, 10);
-        ParticleSystem precipitate = Experiments1Lab.Child(silver.gmeObj, "PsBlackB").AddComponent<ParticleSystem>();
-        Experiments1Lab.Child(plain.gmeObj, "PsBlackb").AddComponent<ParticleSystem>();
-        Experiments1Lab.Child(plain.gmeObj, "RPosition");
+        RunChemLab_S lab = TestLab.StartChemLab();
+        TestLab.Camera("MainCamera");
+        LabObjectChem saltWater = TestLab.Vessel("FeiZaoShui", 100f, Vector3.zero);
+        LabObjectChem silver = TestLab.Vessel("ShiGuan_YingShui", 30f, Vector3.zero);
+        LabObjectChem plain = TestLab.Vessel("ShiGuan_RuanShui", 30f, Vector3.zero);
+        TestLab.Menu(silver, 10);
+        TestLab.Menu(plain, 10);
+        ParticleSystem precipitate = TestLab.Child(silver.gmeObj, "PsBlackB").AddComponent<ParticleSystem>();
+        TestLab.Child(plain.gmeObj, "PsBlackb").AddComponent<ParticleSystem>();
+        TestLab.Child(plain.gmeObj, "RPosition");
 
         var scene = new GameObject("garvetec_chu_025_S").AddComponent<garvetec_chu_025_S>();
         scene.gmeFeiZaoShui = saltWater.gmeObj;
         scene.gmeShiGuanYingshui = silver.gmeObj;
         scene.gmeShiGuanRuanShui = plain.gmeObj;
-        scene.buttonText = Experiments1Lab.Text("ButtonText");
-        Experiments1Lab.Language("ButPMenuEx");
+        scene.buttonText = TestLab.Text("ButtonText");
+        TestLab.Language("ButPMenuEx");
         lab.Play();
-        Experiments1Lab.Run(0.2f);
-        Experiments1Lab.NoErrors();
-        Assert.Equal(0.2f, Experiments1Lab.Mol(silver, "AgNO3"), 6);
+        TestLab.Run(0.2f);
+        TestLab.NoErrors();
+        Assert.Equal(0.2f, TestLab.Mol(silver, "AgNO3"), 6);
         Assert.Equal(0f, silver.chemContainer.fanYingSpeed);
         Assert.Equal(new[] { -1, -1, 2, -1 }, new[] { silver.labMenu.iMenuState[0], silver.labMenu.iMenuState[1], silver.labMenu.iMenuState[2], silver.labMenu.iMenuState[9] });
 
@@ -53,6 +53,6 @@ public class Experiments1RuleTests
         silver.labRongQi.isZhenDang = false;
         PlayerLoop.Tick(0.1f);
         Assert.Equal(0f, silver.chemContainer.fanYingSpeed);
-        Experiments1Lab.NoErrors();
+        TestLab.NoErrors();
     }
 }

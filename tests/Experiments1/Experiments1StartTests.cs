@@ -7,19 +7,19 @@ public class Experiments1StartTests
     [Fact]
     public void GasJarsSceneSetsItsCameraAndNamesAndFillsBothJars()
     {
-        Experiments1Lab.Start();
-        Camera camera = Experiments1Lab.Camera("MainCamera");
-        LabObjectChem o2 = Experiments1Lab.Vessel("JiQiPing_O2", 250f);
-        LabObjectChem co2 = Experiments1Lab.Vessel("JiQiPing_CO2", 250f);
+        TestLab.StartChemLab();
+        Camera camera = TestLab.Camera("MainCamera");
+        LabObjectChem o2 = TestLab.Vessel("JiQiPing_O2", 250f, Vector3.zero);
+        LabObjectChem co2 = TestLab.Vessel("JiQiPing_CO2", 250f, Vector3.zero);
         o2.chemContainer.AddYP("Air", 0.01f);
 
         var scene = new GameObject("garvetec_chu_005").AddComponent<garvetec_chu_005_S>();
         scene.gmeJiQiPingO2 = o2.gmeObj;
         scene.gmeJiQiPingCO2 = co2.gmeObj;
-        scene.buttonText = Experiments1Lab.Text("ButtonText");
-        Experiments1Lab.Language("返回场景选择");
+        scene.buttonText = TestLab.Text("ButtonText");
+        TestLab.Language("返回场景选择");
         PlayerLoop.Tick(0.02f);
-        Experiments1Lab.NoErrors();
+        TestLab.NoErrors();
 
         Assert.Equal("garvetec_chu_005_S", Lab3D.currentSceneName);
         Assert.Equal("chem_chu_0051_S_notes", Lab3D.currentSceneNotesName);
@@ -30,8 +30,8 @@ public class Experiments1StartTests
         // the jar is emptied of its air first: each jar holds one gas, 0.29166666 L at standard conditions
         float mol = 0.29166666f / Lab3D.standardV * 0.9317755f;
         Assert.Single(o2.chemContainer.yp);
-        Assert.Equal(mol, Experiments1Lab.Mol(o2, "O2"), 6);
-        Assert.Equal(mol, Experiments1Lab.Mol(co2, "CO2"), 6);
+        Assert.Equal(mol, TestLab.Mol(o2, "O2"), 6);
+        Assert.Equal(mol, TestLab.Mol(co2, "CO2"), 6);
         Assert.False(o2.isMenuEnable);
         Assert.False(co2.isMenuEnable);
     }

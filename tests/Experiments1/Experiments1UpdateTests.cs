@@ -15,16 +15,15 @@ public class Experiments1UpdateTests
     [Fact]
     public void PotassiumPermanganateBottleHintsFollowThePouringAndTheCap()
     {
-        RunChemLab_S lab = Experiments1Lab.Start();
+        RunChemLab_S lab = TestLab.StartChemLab();
         var player = new GameObject("Player");
-        Experiments1Lab.Child(player, "Main Camera").AddComponent<Camera>();
-        LabObjectChem beaker = Experiments1Lab.Vessel("ShaoBei_250", 250f);
-        LabObjectChem bottle = Experiments1Lab.Vessel("Bottle", 100f);
-        var cap = new LabObject { name = "BottleGai", gmeObj = new GameObject("BottleGai") };
-        Lab3D.labObjs.Add(cap);
-        var canvas = new GameObject("Canvas", typeof(RectTransform));
-        GameObject tishi = Experiments1Lab.Child(canvas, "Tishi");
-        Text message = Experiments1Lab.Child(tishi, "MessageTiShi").AddComponent<Text>();
+        TestLab.Child(player, "Main Camera").AddComponent<Camera>();
+        LabObjectChem beaker = TestLab.Vessel("ShaoBei_250", 250f, Vector3.zero);
+        LabObjectChem bottle = TestLab.Vessel("Bottle", 100f, Vector3.zero);
+        LabObject cap = TestLab.Part("BottleGai");
+        var canvas = TestLab.UI("Canvas");
+        GameObject tishi = TestLab.Child(canvas, "Tishi");
+        Text message = TestLab.Child(tishi, "MessageTiShi").AddComponent<Text>();
 
         var scene = new GameObject("Bg_chu_01").AddComponent<garvetec_chu_037_S>();
         scene.gmeShaoBei = beaker.gmeObj;
@@ -32,10 +31,10 @@ public class Experiments1UpdateTests
         scene.gmeBottleGai = cap.gmeObj;
         scene.gmeBottleWithAnimation = new GameObject("BottleWithAnimation");
         scene.Canvas = canvas;
-        scene.buttonText = Experiments1Lab.Text("ButtonText");
-        Experiments1Lab.Language("button_Text_CH", "messageTiShi2", "messageTiShi3");
+        scene.buttonText = TestLab.Text("ButtonText");
+        TestLab.Language("button_Text_CH", "messageTiShi2", "messageTiShi3");
         lab.Play();
-        Experiments1Lab.Run(0.2f);
+        TestLab.Run(0.2f);
 
         Assert.Equal("Bg_chu_01", Lab3D.currentSceneName);
         Assert.Equal(150f, beaker.chemContainer.all_yeti_tiji, 1);
@@ -46,19 +45,19 @@ public class Experiments1UpdateTests
         PlayerLoop.Tick(0.1f);
         Assert.False(tishi.activeSelf);
         // pouring stops with water left in the beaker: "keep pouring"
-        Experiments1Lab.Run(0.2f);
+        TestLab.Run(0.2f);
         Assert.True(tishi.activeSelf);
         Assert.Equal("[messageTiShi3]", message.text);
 
         // the beaker is emptied to under 5 ml: the cap is not screwed on yet
         Pour(beaker, bottle, 127f);
-        Experiments1Lab.Run(0.2f);
+        TestLab.Run(0.2f);
         Assert.True(tishi.activeSelf);
         Assert.Equal("[messageTiShi2]", message.text);
 
         cap.linkedTos.Add(new Lab3D.LinkedTo { linkType = "threaded", guid = bottle.guid });
         PlayerLoop.Tick(0.1f);
         Assert.False(tishi.activeSelf);
-        Experiments1Lab.NoErrors();
+        TestLab.NoErrors();
     }
 }

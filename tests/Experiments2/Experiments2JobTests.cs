@@ -22,26 +22,26 @@ public class Experiments2JobTests
 
         public Scene040()
         {
-            Experiments2Lab.Start();
+            TestLab.StartChemLab();
             Experiments2Lab.Reagent("LabP_reagent", 124f, ChemCommon.WUTAI_GUTI, 1.82f);
             Experiments2Lab.Reagent("H2SO4 (l)", 98.08f, ChemCommon.WUTAI_YETI, 1.84f);
             Experiments2Lab.Reagent("gJYy_S2O3", 112.1f, ChemCommon.WUTAI_GUTI, 1.7f);
-            P = Experiments2Lab.Vessel("gJYy_P", 50f, new Vector3(-0.2f, 0.1f, 0f));
-            P4 = Experiments2Lab.Vessel("gJYy_P4", 50f, new Vector3(0f, 0.1f, 0f));
-            ShaoBei = Experiments2Lab.Vessel("ShaoBei", 500f, new Vector3(0.1f, 0.1f, 0f));
-            Camera = Experiments2Lab.Camera("Main Camera");
+            P = TestLab.VesselWithMenu("gJYy_P", 50f, new Vector3(-0.2f, 0.1f, 0f));
+            P4 = TestLab.VesselWithMenu("gJYy_P4", 50f, new Vector3(0f, 0.1f, 0f));
+            ShaoBei = TestLab.VesselWithMenu("ShaoBei", 500f, new Vector3(0.1f, 0.1f, 0f));
+            Camera = TestLab.Camera("Main Camera");
 
-            var canvas = new GameObject("Canvas", typeof(RectTransform));
-            Hint = Experiments2Lab.Child(canvas, "In-g-0-TiShi", typeof(RectTransform));
-            HintText = Experiments2Lab.Text("Text-0", Hint);
-            var canvasVR = new GameObject("Canvas_VRShow", typeof(RectTransform));
-            HintVR = Experiments2Lab.Child(canvasVR, "In-g-0-TiShi", typeof(RectTransform));
-            Experiments2Lab.Text("Text-0", HintVR);
+            var canvas = TestLab.UI("Canvas");
+            Hint = TestLab.Child(canvas, "In-g-0-TiShi", typeof(RectTransform));
+            HintText = TestLab.Text("Text-0", Hint.transform);
+            var canvasVR = TestLab.UI("Canvas_VRShow");
+            HintVR = TestLab.Child(canvasVR, "In-g-0-TiShi", typeof(RectTransform));
+            TestLab.Text("Text-0", HintVR.transform);
             Ring = new GameObject("TieQuan");
             Steam = new GameObject("ShuiZhengQi").AddComponent<ParticleSystem>();
-            RestartText = Experiments2Lab.Text("RestartText");
+            RestartText = TestLab.Text("RestartText");
 
-            Controller = Experiments2Lab.Controller<garvetec_chu_040_S>("garvetec_chu_040_S");
+            Controller = TestLab.Controller<garvetec_chu_040_S>("garvetec_chu_040_S");
             Controller.gmeP = P.gmeObj;
             Controller.gmeP4 = P4.gmeObj;
             Controller.gmeShaoBei = ShaoBei.gmeObj;
@@ -82,10 +82,10 @@ public class Experiments2JobTests
         Assert.Equal("garvetec_chu_040_notes", Lab3D.currentSceneNotesName);
         Assert.Equal("title_py_chu_04_0", Lab3D.titleNamePY);
 
-        Assert.Equal(3f, Experiments2Lab.Mol(scene.P, "LabP_reagent"), 5);
-        Assert.Equal(3f, Experiments2Lab.Mol(scene.P4, "H2SO4 (l)"), 5);
-        Assert.Equal(0.45f, Experiments2Lab.Mol(scene.P4, "gJYy_S2O3"), 5);
-        Assert.Equal(300f / 98.08f, Experiments2Lab.Mol(scene.ShaoBei, "H2SO4 (l)"), 4);
+        Assert.Equal(3f, TestLab.Mol(scene.P, "LabP_reagent"), 5);
+        Assert.Equal(3f, TestLab.Mol(scene.P4, "H2SO4 (l)"), 5);
+        Assert.Equal(0.45f, TestLab.Mol(scene.P4, "gJYy_S2O3"), 5);
+        Assert.Equal(300f / 98.08f, TestLab.Mol(scene.ShaoBei, "H2SO4 (l)"), 4);
         Assert.Equal(80f, scene.ShaoBei.chemContainer.wendu);
         Assert.Equal(0.01f, scene.ShaoBei.chemContainer.fanYingSpeed);
         Assert.True(scene.ShaoBei.chemContainer.isDissolving);
@@ -126,7 +126,7 @@ public class Experiments2JobTests
         // a "gJYy" object is held to x 0.26 and every one to y 0.5
         Assert.Equal(new Vector3(0.26f, 0.5f, 0f), scene.P.gmeObj.transform.position);
 
-        Experiments2Lab.Run(3.1f);
+        TestLab.Run(3.1f);
         Assert.False(scene.Hint.activeSelf);
     }
 
@@ -150,15 +150,15 @@ public class Experiments2JobTests
     public void Experiment069SodiumHydroxideDissolvingInWaterWarmsTheTubeThenItCoolsBackTo20()
     {
         var scene = new Experiments2Scene069();
-        Assert.Equal(1f, Experiments2Lab.Mol(scene.GuangKouPing, "H2SO4"));
-        Assert.Equal(2f, Experiments2Lab.Mol(scene.XiKouPing, "H2O"));
+        Assert.Equal(1f, TestLab.Mol(scene.GuangKouPing, "H2SO4"));
+        Assert.Equal(2f, TestLab.Mol(scene.XiKouPing, "H2O"));
         Assert.Equal(new[] { -1, -1, 1, -1 }, scene.ShiGuan.labMenu.iMenuState[0..4]);
         Assert.True(scene.ShiGuan.chemContainer.isDissolving);
         Assert.Equal("R", scene.ButtonText.text);
 
         scene.IntoTube("H2O", 10f);
         scene.IntoTube("NaOH", 2f);
-        Experiments2Lab.Run(1f);
+        TestLab.Run(1f);
 
         // 2 g is below what 10 g of water takes up (109 g per 100 g at 20 °C): while the solid
         // lasts the tube warms by 20 / 10 degrees a second
@@ -167,9 +167,9 @@ public class Experiments2JobTests
         // the solid gone, it cools by a degree a second down to 20 °C
         scene.ShiGuan.chemContainer.yp_mol[scene.ShiGuan.chemContainer.GetYPIndex("NaOH")] = 0f;
         LabRongQi.UpdateChemContainer(scene.ShiGuan.chemContainer, 0f);
-        Experiments2Lab.Run(1f);
+        TestLab.Run(1f);
         Assert.Equal(21f, scene.ShiGuan.chemContainer.wendu, 3);
-        Experiments2Lab.Run(2f);
+        TestLab.Run(2f);
         Assert.InRange(scene.ShiGuan.chemContainer.wendu, 19.9f, 20f);
     }
 }

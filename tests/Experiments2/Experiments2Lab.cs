@@ -4,11 +4,10 @@ using UnityEngine.UI;
 using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 /// <summary>
-/// A lab scene for the experiment controllers 040–069: the stand-in world and the program's static
-/// lab state are reset, and a "_ChemLab" object runs RunChemLab_S (its Awake loads the chemical
-/// catalogues). The scene's apparatus are made the way their own Awake registers them: a
-/// LabObjectChem on its GameObject in Lab3D.labObjs, with a menu; the controller is added to an
-/// inactive object whose inspector fields are then set, and activated, which sends Awake.
+/// What the tests of the experiment controllers 040–069 add to the shared lab (TestLab): the
+/// chemicals of a scene's own catalogue. The scene's apparatus are made the way their own Awake
+/// registers them (TestLab.VesselWithMenu); the controller is added to an inactive object whose
+/// inspector fields are then set, and activated, which sends Awake (TestLab.Controller).
 /// </summary>
 static class Experiments2Lab
 {
@@ -16,22 +15,6 @@ static class Experiments2Lab
     public static string Solid => KX0HrYNeb(27268);
     public static string Liquid => KX0HrYNeb(27030);
     public static string Gas => KX0HrYNeb(27022);
-
-    public static RunChemLab_S Start()
-    {
-        PlayerLoop.Reset();
-        Lab3D.Init();
-        Lab3D.Init1();
-        Lab3D.iPlayStation = 0;
-        Lab3D.iEditStation = 1;
-        Lab3D.mouseState = 0;
-        Lab3D.currentSceneName = "";
-        Lab3D.isLoading = false;
-        Lab3D.languagesDic.Clear();
-        CameraMain_S.IsChange = false;
-        ChemCommon.logicDaoGuans.Clear();
-        return new GameObject("_ChemLab").AddComponent<RunChemLab_S>();
-    }
 
     /// <summary>
     /// A chemical of the scene's catalogue under the symbol the experiment names, as a catalogue row
@@ -49,69 +32,6 @@ static class Experiments2Lab
         yp.a_rongjiedu = "";
         ChemCommon.all_yp.Add(yp);
     }
-
-    /// <summary>A vessel of ml millilitres with a menu of eight entries, all enabled.</summary>
-    public static LabObjectChem Vessel(string name, float ml, Vector3 position)
-    {
-        var go = new GameObject(name);
-        go.transform.position = position;
-        var vessel = new LabObjectChem();
-        vessel.gmeObj = go;
-        vessel.name = name;
-        vessel.chemContainer.fMaxV = ml * 1e-6f;
-        vessel.isMenuEnable = true;
-        vessel.labMenu = new LabMenu();
-        vessel.labMenu.iCount = 8;
-        vessel.labMenu.strMenu = new string[8];
-        vessel.labMenu.iMenuState = new int[8];
-        for (int i = 0; i < 8; i++)
-            vessel.labMenu.iMenuState[i] = 1;
-        Lab3D.labObjs.Add(vessel);
-        return vessel;
-    }
-
-    public static Camera Camera(string name)
-    {
-        return new GameObject(name).AddComponent<Camera>();
-    }
-
-    public static Text Text(string name, GameObject parent = null)
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        if (parent != null)
-            go.transform.SetParent(parent.transform, false);
-        return go.AddComponent<Text>();
-    }
-
-    public static GameObject Child(GameObject parent, string name, params System.Type[] components)
-    {
-        var go = new GameObject(name, components);
-        go.transform.SetParent(parent.transform, false);
-        MeshRenderer renderer = go.GetComponent<MeshRenderer>();
-        if (renderer != null)
-            renderer.material = new Material((Shader)null);
-        return go;
-    }
-
-    /// <summary>An inactive object carrying the controller, to be wired and then activated.</summary>
-    public static T Controller<T>(string name) where T : MonoBehaviour
-    {
-        var go = new GameObject(name);
-        go.SetActive(false);
-        return go.AddComponent<T>();
-    }
-
-    public static float Mol(LabObjectChem vessel, string symbol)
-    {
-        int i = vessel.chemContainer.GetYPIndex(symbol);
-        return i < 0 ? 0f : vessel.chemContainer.yp_mol[i];
-    }
-
-    public static void Run(float seconds, float step = 0.1f)
-    {
-        for (float t = 0f; t < seconds - 1e-4f; t += step)
-            PlayerLoop.Tick(step);
-    }
 }
 
 /// <summary>
@@ -127,18 +47,18 @@ sealed class Experiments2Scene069
 
     public Experiments2Scene069()
     {
-        Experiments2Lab.Start();
-        GuangKouPing = Experiments2Lab.Vessel("GuangKouPing", 125f, new Vector3(-0.2f, 0f, 0f));
-        ShiGuan = Experiments2Lab.Vessel("ShiGuan", 20f, new Vector3(0f, 0.1f, 0f));
-        BiaoMianMin = Experiments2Lab.Vessel("BiaoMianMin", 10f, new Vector3(0.1f, 0f, 0f));
-        XiKouPing = Experiments2Lab.Vessel("XiKouPing", 125f, new Vector3(0.2f, 0f, 0f));
-        Experiments2Lab.Child(BiaoMianMin.gmeObj, KX0HrYNeb(33062), typeof(MeshFilter), typeof(MeshRenderer));
-        Experiments2Lab.Camera(KX0HrYNeb(272));
-        var panel = new GameObject("Message", typeof(RectTransform));
-        Text message = Experiments2Lab.Text("Text", panel);
-        ButtonText = Experiments2Lab.Text("ButtonText");
+        TestLab.StartChemLab();
+        GuangKouPing = TestLab.VesselWithMenu("GuangKouPing", 125f, new Vector3(-0.2f, 0f, 0f));
+        ShiGuan = TestLab.VesselWithMenu("ShiGuan", 20f, new Vector3(0f, 0.1f, 0f));
+        BiaoMianMin = TestLab.VesselWithMenu("BiaoMianMin", 10f, new Vector3(0.1f, 0f, 0f));
+        XiKouPing = TestLab.VesselWithMenu("XiKouPing", 125f, new Vector3(0.2f, 0f, 0f));
+        TestLab.Child(BiaoMianMin.gmeObj, KX0HrYNeb(33062), typeof(MeshFilter), typeof(MeshRenderer));
+        TestLab.Camera(KX0HrYNeb(272));
+        var panel = TestLab.UI("Message");
+        Text message = TestLab.Text("Text", panel.transform);
+        ButtonText = TestLab.Text("ButtonText");
 
-        Controller = Experiments2Lab.Controller<garvetec_chu_069_S>("garvetec_chu_069_S");
+        Controller = TestLab.Controller<garvetec_chu_069_S>("garvetec_chu_069_S");
         Controller.gmeGuangKouPing = GuangKouPing.gmeObj;
         Controller.gmeShiGuan = ShiGuan.gmeObj;
         Controller.gmeBiaoMianMin = BiaoMianMin.gmeObj;

@@ -11,7 +11,7 @@ public class Experiments2RuleTests
         var scene = new Experiments2Scene069();
         scene.IntoTube("NaOH", 2f);
 
-        Experiments2Lab.Run(1f);
+        TestLab.Run(1f);
 
         // no water, nothing dissolves: the tube stays at room temperature
         Assert.Equal(20f, scene.ShiGuan.chemContainer.wendu);
@@ -30,27 +30,27 @@ public class Experiments2RuleTests
 
         public Scene041()
         {
-            Experiments2Lab.Start();
+            TestLab.StartChemLab();
             Experiments2Lab.Reagent("ZB02001", 84f, ChemCommon.WUTAI_GUTI, 2.2f);
             Experiments2Lab.Reagent("ZB26030", 60f, ChemCommon.WUTAI_YETI, 1.05f);
             Experiments2Lab.Reagent("YC01020", 18f, ChemCommon.WUTAI_YETI, 1f);
             Experiments2Lab.Reagent("YC01001", 32f, ChemCommon.WUTAI_QITI, 0.00143f);
-            JarA = Experiments2Lab.Vessel("ShaoBeiA", 250f, new Vector3(0f, 0.2f, 0f));
-            JarB = Experiments2Lab.Vessel("ShaoBeiB", 250f, new Vector3(0.3f, 0.05f, 0f));
-            JarC = Experiments2Lab.Vessel("ShaoBeiC", 250f, new Vector3(0.4f, 0.05f, 0f));
-            Bottle = Experiments2Lab.Vessel("ShiJiPing", 250f, new Vector3(-0.3f, 0.05f, 0f));
-            Experiments2Lab.Child(Bottle.gmeObj, "BiaoQian");
+            JarA = TestLab.VesselWithMenu("ShaoBeiA", 250f, new Vector3(0f, 0.2f, 0f));
+            JarB = TestLab.VesselWithMenu("ShaoBeiB", 250f, new Vector3(0.3f, 0.05f, 0f));
+            JarC = TestLab.VesselWithMenu("ShaoBeiC", 250f, new Vector3(0.4f, 0.05f, 0f));
+            Bottle = TestLab.VesselWithMenu("ShiJiPing", 250f, new Vector3(-0.3f, 0.05f, 0f));
+            TestLab.Child(Bottle.gmeObj, "BiaoQian");
             for (int i = 0; i < 3; i++)
             {
                 Candles[i] = new GameObject("LaZhu" + i, typeof(Rigidbody));
                 Candles[i].GetComponent<Rigidbody>().isKinematic = true;
                 Candles[i].transform.position = new Vector3(-0.1f + 0.1f * i, 0.05f, 0f);
-                Flames[i] = Experiments2Lab.Child(Candles[i], "FX_Hand_Fire_1", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+                Flames[i] = TestLab.Child(Candles[i], "FX_Hand_Fire_1", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
                 Flames[i].Play();
             }
-            Experiments2Lab.Camera("SceneCamera");
+            TestLab.Camera("SceneCamera");
 
-            Controller = Experiments2Lab.Controller<garvetec_chu_041_S>("garvetec_chu_041_S");
+            Controller = TestLab.Controller<garvetec_chu_041_S>("garvetec_chu_041_S");
             Controller.gmeShaoBeiA = JarA.gmeObj;
             Controller.gmeShaoBeiB = JarB.gmeObj;
             Controller.gmeShaoBeiC = JarC.gmeObj;
@@ -58,7 +58,7 @@ public class Experiments2RuleTests
             Controller.gmeLaZhuA = Candles[0];
             Controller.gmeLaZhuB = Candles[1];
             Controller.gmeLaZhuC = Candles[2];
-            Controller.restartText = Experiments2Lab.Text("RestartText");
+            Controller.restartText = TestLab.Text("RestartText");
             Controller.gameObject.SetActive(true);
             Lab3D.languagesDic["Restart"] = "R";
             PlayerLoop.Tick(0.02f);
@@ -73,8 +73,7 @@ public class Experiments2RuleTests
 
         public void Frames(int n)
         {
-            for (int i = 0; i < n; i++)
-                PlayerLoop.Tick(0.02f);
+            PlayerLoop.Run(n, 0.02f);
         }
     }
 
@@ -82,8 +81,8 @@ public class Experiments2RuleTests
     public void Experiment041OnlyTheLoweredJarOverABurningCandleLosesOxygen()
     {
         var scene = new Scene041();
-        Assert.Equal(0.1f, Experiments2Lab.Mol(scene.JarC, "ZB02001"));
-        Assert.Equal(72.08f / 60f, Experiments2Lab.Mol(scene.Bottle, "ZB26030"), 4);
+        Assert.Equal(0.1f, TestLab.Mol(scene.JarC, "ZB02001"));
+        Assert.Equal(72.08f / 60f, TestLab.Mol(scene.Bottle, "ZB26030"), 4);
 
         // lowered (at or below 0.1021) over the first candle: the jar is turned over and sealed,
         // and the flame inside takes 0.000005 mol of oxygen a frame
@@ -92,12 +91,12 @@ public class Experiments2RuleTests
         scene.Frames(10);
         Assert.Equal(180f, scene.JarA.gmeObj.transform.localEulerAngles.z, 3);
         Assert.True(scene.JarA.chemContainer.isMiFeng);
-        Assert.Equal(0.00095f, Experiments2Lab.Mol(scene.JarA, "YC01001"), 7);
+        Assert.Equal(0.00095f, TestLab.Mol(scene.JarA, "YC01001"), 7);
 
         // over a candle that is out, nothing burns
         scene.Flames[0].Stop();
         scene.Frames(10);
-        Assert.Equal(0.00095f, Experiments2Lab.Mol(scene.JarA, "YC01001"), 7);
+        Assert.Equal(0.00095f, TestLab.Mol(scene.JarA, "YC01001"), 7);
 
         // over a burning candle but lifted past the seal height: the jar is open and loses its gas
         scene.Flames[0].Play();
@@ -144,33 +143,31 @@ public class Experiments2RuleTests
 
         public Scene046()
         {
-            Experiments2Lab.Start();
+            TestLab.StartChemLab();
             Experiments2Lab.Reagent("Q5041", 158f, ChemCommon.WUTAI_GUTI, 2.7f);
-            var stand = new LabObject();
-            stand.gmeObj = new GameObject("TieJiaTai");
+            LabObject stand = TestLab.Part("TieJiaTai");
             stand.intDates.AddRange(new[] { 0, 0, 0 });
             stand.labMenu = new LabMenu();
             stand.labMenu.iMenuState = new int[] { 1, 1, 1 };
-            Lab3D.labObjs.Add(stand);
-            TubeA = Experiments2Lab.Vessel("ShiGuanA", 20f, new Vector3(-0.2f, 0.1f, 0f));
-            Experiments2Lab.Child(TubeA.gmeObj, "H2-Q1026-input");
-            TubeB = Experiments2Lab.Vessel("ShiGuanB", 20f, new Vector3(0.3f, 0.1f, 0f));
-            TubeC = Experiments2Lab.Vessel("ShiGuanC", 20f, new Vector3(0.4f, 0.1f, 0f));
-            Bottle = Experiments2Lab.Vessel("ShiJiPing", 125f, new Vector3(-0.4f, 0f, 0f));
-            Experiments2Lab.Child(Bottle.gmeObj, "BiaoQian");
+            TubeA = TestLab.VesselWithMenu("ShiGuanA", 20f, new Vector3(-0.2f, 0.1f, 0f));
+            TestLab.Child(TubeA.gmeObj, "H2-Q1026-input");
+            TubeB = TestLab.VesselWithMenu("ShiGuanB", 20f, new Vector3(0.3f, 0.1f, 0f));
+            TubeC = TestLab.VesselWithMenu("ShiGuanC", 20f, new Vector3(0.4f, 0.1f, 0f));
+            Bottle = TestLab.VesselWithMenu("ShiJiPing", 125f, new Vector3(-0.4f, 0f, 0f));
+            TestLab.Child(Bottle.gmeObj, "BiaoQian");
             Trough = new GameObject("ShuiCao");
-            var canvas = new GameObject("Canvas", typeof(RectTransform));
-            Experiments2Lab.Text("Text", Experiments2Lab.Child(canvas, "TiShi", typeof(RectTransform)));
-            Experiments2Lab.Camera("MainCamera");
+            var canvas = TestLab.UI("Canvas");
+            TestLab.Text("Text", TestLab.Child(canvas, "TiShi", typeof(RectTransform)).transform);
+            TestLab.Camera("MainCamera");
 
-            Controller = Experiments2Lab.Controller<garvetec_chu_046>("garvetec_chu_046");
+            Controller = TestLab.Controller<garvetec_chu_046>("garvetec_chu_046");
             Controller.gameTieJiaTai = stand.gmeObj;
             Controller.gameShiGuanA = TubeA.gmeObj;
             Controller.gameShiGuanB = TubeB.gmeObj;
             Controller.gameShiGuanC = TubeC.gmeObj;
             Controller.gameShuiCao = Trough;
             Controller.gameShiJiPing = Bottle.gmeObj;
-            Controller.buttonText = Experiments2Lab.Text("ButtonText");
+            Controller.buttonText = TestLab.Text("ButtonText");
             Controller.gameObject.SetActive(true);
             Lab3D.languagesDic["2E94"] = "H";
             Lab3D.languagesDic["1536"] = "R";
@@ -182,8 +179,8 @@ public class Experiments2RuleTests
     public void Experiment046AnInvertedTubeIsInTheWaterOnlyInsideTheTroughsBandWhileItIsMoved()
     {
         var scene = new Scene046();
-        Assert.Equal(0.25f, Experiments2Lab.Mol(scene.TubeA, "Q5041"));
-        Assert.Equal(56f / 65.38f, Experiments2Lab.Mol(scene.Bottle, "Zn"), 2);
+        Assert.Equal(0.25f, TestLab.Mol(scene.TubeA, "Q5041"));
+        Assert.Equal(56f / 65.38f, TestLab.Mol(scene.Bottle, "Zn"), 2);
 
         LabObjectChem tube = scene.TubeB;
         tube.gmeObj.transform.localEulerAngles = new Vector3(0f, 0f, 180f);
@@ -213,21 +210,21 @@ public class Experiments2RuleTests
     [Fact]
     public void Experiment062StartFillsTheBottlesAndLabelsItsButton()
     {
-        Experiments2Lab.Start();
+        TestLab.StartChemLab();
         LabObjectChem[] beakers =
         {
-            Experiments2Lab.Vessel("ShaoBeiA", 100f, new Vector3(-0.3f, 0f, 0f)),
-            Experiments2Lab.Vessel("ShaoBeiB", 100f, new Vector3(-0.2f, 0f, 0f)),
-            Experiments2Lab.Vessel("ShaoBeiC", 100f, new Vector3(-0.1f, 0f, 0f)),
+            TestLab.VesselWithMenu("ShaoBeiA", 100f, new Vector3(-0.3f, 0f, 0f)),
+            TestLab.VesselWithMenu("ShaoBeiB", 100f, new Vector3(-0.2f, 0f, 0f)),
+            TestLab.VesselWithMenu("ShaoBeiC", 100f, new Vector3(-0.1f, 0f, 0f)),
         };
-        LabObjectChem cylinder = Experiments2Lab.Vessel("LiangTong", 50f, new Vector3(0f, 0f, 0f));
-        LabObjectChem jar = Experiments2Lab.Vessel("GuangKouPing", 125f, new Vector3(0.1f, 0f, 0f));
-        LabObjectChem bottleA = Experiments2Lab.Vessel("XiKouPingA", 125f, new Vector3(0.2f, 0f, 0f));
-        LabObjectChem bottleB = Experiments2Lab.Vessel("XiKouPingB", 125f, new Vector3(0.3f, 0f, 0f));
-        LabObjectChem water = Experiments2Lab.Vessel("XiKouPing", 125f, new Vector3(0.4f, 0f, 0f));
-        Experiments2Lab.Camera("MainCamera");
+        LabObjectChem cylinder = TestLab.VesselWithMenu("LiangTong", 50f, new Vector3(0f, 0f, 0f));
+        LabObjectChem jar = TestLab.VesselWithMenu("GuangKouPing", 125f, new Vector3(0.1f, 0f, 0f));
+        LabObjectChem bottleA = TestLab.VesselWithMenu("XiKouPingA", 125f, new Vector3(0.2f, 0f, 0f));
+        LabObjectChem bottleB = TestLab.VesselWithMenu("XiKouPingB", 125f, new Vector3(0.3f, 0f, 0f));
+        LabObjectChem water = TestLab.VesselWithMenu("XiKouPing", 125f, new Vector3(0.4f, 0f, 0f));
+        TestLab.Camera("MainCamera");
 
-        var controller = Experiments2Lab.Controller<garvetec_chu_062_S>("garvetec_chu_062_S");
+        var controller = TestLab.Controller<garvetec_chu_062_S>("garvetec_chu_062_S");
         controller.gmeShaoBeiA = beakers[0].gmeObj;
         controller.gmeShaoBeiB = beakers[1].gmeObj;
         controller.gmeShaoBeiC = beakers[2].gmeObj;
@@ -237,14 +234,14 @@ public class Experiments2RuleTests
         controller.gmeXiKouPingB = bottleB.gmeObj;
         controller.gmeXiKouPing = water.gmeObj;
         controller.gmeBoLiBangs = new[] { new GameObject("JBBoLiBang1"), new GameObject("JBBoLiBang2") };
-        controller.buttonText = Experiments2Lab.Text("ButtonText");
+        controller.buttonText = TestLab.Text("ButtonText");
         controller.gameObject.SetActive(true);
         Lab3D.languagesDic["Growth"] = "G";
         PlayerLoop.Tick(0.02f);
 
         Assert.Equal("garvetec_chu_062", Lab3D.titleNamePY);
-        Assert.Equal(100f / 55.845f, Experiments2Lab.Mol(jar, "Fe"), 3);
-        Assert.Equal(90f / ChemCommon.yp_shui.fenziliang, Experiments2Lab.Mol(water, "H2O"), 3);
+        Assert.Equal(100f / 55.845f, TestLab.Mol(jar, "Fe"), 3);
+        Assert.Equal(90f / ChemCommon.yp_shui.fenziliang, TestLab.Mol(water, "H2O"), 3);
         Assert.Equal(0.005f, beakers[1].chemContainer.rongJieSpeed);
         // the cylinder keeps three menu entries, the other enabled vessels two
         Assert.Equal(new[] { 1, 1, 1, 0 }, cylinder.labMenu.iMenuState[0..4]);

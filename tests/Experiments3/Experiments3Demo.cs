@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.StandIn;
 using UnityEngine.UI;
 
 /// <summary>
@@ -23,22 +22,22 @@ sealed class Experiments3Demo
 
     public Experiments3Demo(int lines)
     {
-        Experiments3Lab.Start();
-        var canvas = new GameObject("HUD_Canvas", typeof(RectTransform));
+        TestLab.StartChemLab();
+        var canvas = TestLab.UI("HUD_Canvas");
         Hud = canvas.AddComponent<_CanvasMain_S>();
         Hud.enabled = false;
         Play = Resources.Load<Sprite>("UI/play");
         Pause = Resources.Load<Sprite>("UI/pause");
         Hud.play = Play;
-        Hud.playAndPauseImage = Experiments3Lab.Child(canvas, "PlayAndPause", true, typeof(RectTransform), typeof(Image)).GetComponent<Image>();
+        Hud.playAndPauseImage = TestLab.Child(canvas, "PlayAndPause", typeof(RectTransform), typeof(Image)).GetComponent<Image>();
         Hud.playAndPauseImage.sprite = Pause;
 
         var view = new GameObject("Scroll View", typeof(RectTransform), typeof(ScrollRect));
-        GameObject content = Experiments3Lab.Child(Experiments3Lab.Child(view, "Viewport", true, typeof(RectTransform)), "Content", true, typeof(RectTransform));
-        Experiments3Lab.Child(view, "Scrollbar Horizontal", true, typeof(RectTransform), typeof(Scrollbar));
-        GuideScroll = Experiments3Lab.Child(view, "Scrollbar Vertical", true, typeof(RectTransform), typeof(Scrollbar)).GetComponent<Scrollbar>();
+        GameObject content = TestLab.Child(TestLab.Child(view, "Viewport", typeof(RectTransform)), "Content", typeof(RectTransform));
+        TestLab.Child(view, "Scrollbar Horizontal", typeof(RectTransform), typeof(Scrollbar));
+        GuideScroll = TestLab.Child(view, "Scrollbar Vertical", typeof(RectTransform), typeof(Scrollbar)).GetComponent<Scrollbar>();
         for (int i = 0; i < lines; i++)
-            Lines.Add(Experiments3Lab.Text("tt" + (i + 1), content));
+            Lines.Add(TestLab.Text("tt" + (i + 1), content.transform));
         Guide = new GameObject("RulesSetting").AddComponent<lordetia_RulesSetting>();
         Guide.texts = Lines;
 

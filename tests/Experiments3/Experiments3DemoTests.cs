@@ -60,13 +60,13 @@ public class Experiments3DemoTests
         // steam: after 6 s it fades in on the tube wall, the droplets run down, and the small
         // droplet reaching the bottom ends the demonstration
         demo.Event("ShuiQiOn");
-        Experiments3Lab.Run(5f, 0.05f);
+        TestLab.Run(5f, 0.05f);
         Assert.Equal(0f, script.shiGuanSQ.GetComponent<MeshRenderer>().material.color.a);
-        Experiments3Lab.Run(2f, 0.05f);
+        TestLab.Run(2f, 0.05f);
         Assert.True(script.shiGuanSQ.GetComponent<MeshRenderer>().material.color.a > 0f);
         Assert.True(demo.Hud.isMove);
 
-        Experiments3Lab.Run(80f, 0.05f);
+        TestLab.Run(80f, 0.05f);
         Assert.False(demo.Hud.isMove);
         Assert.True(demo.Hud.isFinsh);
         Assert.Same(demo.Play, demo.Hud.playAndPauseImage.sprite);

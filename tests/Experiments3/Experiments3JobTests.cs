@@ -19,15 +19,15 @@ public class Experiments3JobTests
         Assert.Equal(new Color(80f / 255f, 80f / 255f, 80f / 255f, 1f), eye.backgroundColor);
         Assert.Equal("F", scene.ButtonText.text);
         Assert.Equal("O", scene.TimeText.text);
-        Assert.Equal(60.01f / 18.015f, Experiments3Lab.Mol(scene.Funnel, "H2O"), 4);
-        Assert.Equal(0.5f, Experiments3Lab.Mol(scene.Bottle, CaOH2));
+        Assert.Equal(60.01f / 18.015f, TestLab.Mol(scene.Funnel, "H2O"), 4);
+        Assert.Equal(0.5f, TestLab.Mol(scene.Bottle, CaOH2));
         Assert.False(scene.Bottle.isMenuEnable);
         Assert.Equal(new[] { 1, 1, -1, -1, -1, -1, -1, -1 }, scene.Beaker.labMenu.iMenuState);
         Assert.True(scene.Beaker2.chemContainer.isDissolving);
         Assert.Equal(10f, scene.Funnel.chemContainer.rongJieSpeed);
 
         scene.Controller.AddCaOH2();
-        float added = Experiments3Lab.Mol(scene.Funnel, CaOH2);
+        float added = TestLab.Mol(scene.Funnel, CaOH2);
         Assert.Equal(5f / 74.093f, added, 4);
 
         // the stirring rod in the funnel
@@ -37,12 +37,12 @@ public class Experiments3JobTests
         Assert.True(scene.Effect(scene.Funnel, "Tube").activeSelf);
         Assert.Equal(new Vector3(1f, 1f, 0f), scene.Plate.transform.position);
         Assert.False(scene.Plate.GetComponentInChildren<MeshRenderer>().enabled);
-        Assert.Equal(added - 0.005f, Experiments3Lab.Mol(scene.Funnel, CaOH2), 4);
+        Assert.Equal(added - 0.005f, TestLab.Mol(scene.Funnel, CaOH2), 4);
 
         // stirring goes on by itself until the Ca(OH)2 is used up (0.05 mol/s)
         scene.Funnel.labRongQi.isJiaoBan = false;
-        Experiments3Lab.Run(1.6f);
-        Assert.Equal(0f, Experiments3Lab.Mol(scene.Funnel, CaOH2));
+        TestLab.Run(1.6f);
+        Assert.Equal(0f, TestLab.Mol(scene.Funnel, CaOH2));
         Assert.False(scene.Funnel.labRongQi.isJiaoBan);
         Assert.False(scene.Effect(scene.Funnel, "Tube").activeSelf);
         Assert.Equal(scene.Funnel.gmeObj.transform.position + new Vector3(0.05f, 0.08f, 0f), scene.Plate.transform.position);
@@ -57,7 +57,7 @@ public class Experiments3JobTests
         var scene = new Experiments3Scene070();
         scene.Controller.AddCaOH2();
         scene.Funnel.labRongQi.isJiaoBan = true;
-        Experiments3Lab.Run(2f);
+        TestLab.Run(2f);
         Assert.True(scene.Effect(scene.Funnel, "KuoSan3").activeSelf);
         Assert.False(scene.TimePanel.activeSelf);
 
@@ -68,17 +68,17 @@ public class Experiments3JobTests
         Assert.True(scene.Effect(scene.Funnel, "chengdian").activeSelf);
         Assert.False(scene.Effect(scene.Funnel, "xuanzhuankouzi").activeSelf);
         Assert.False(scene.Effect(scene.Funnel, "KuoSan3").activeSelf);
-        Assert.Equal(3f / 74.093f, Experiments3Lab.Mol(scene.Funnel, CaOH2), 4);
+        Assert.Equal(3f / 74.093f, TestLab.Mol(scene.Funnel, CaOH2), 4);
 
         // a 12-hour sweep of the clock (hour hand at 250 degrees/s) closes the panel
-        Experiments3Lab.Run(1.2f);
+        TestLab.Run(1.2f);
         Assert.True(scene.TimePanel.activeSelf);
-        Experiments3Lab.Run(0.5f);
+        TestLab.Run(0.5f);
         Assert.False(scene.TimePanel.activeSelf);
         Assert.False(scene.Clock.GetComponent<_Time>()._Show);
 
         // the precipitate stays in view until the funnel is poured out
-        Experiments3Lab.Run(0.5f);
+        TestLab.Run(0.5f);
         Assert.True(scene.Effect(scene.Funnel, "chengdian").activeSelf);
         scene.Funnel.labRongQi.isQingDao = true;
         PlayerLoop.Tick(0.1f);
@@ -104,10 +104,10 @@ public class Experiments3JobTests
     public void Experiment071TheBulbsLightOnlyWhenBothElectrodesDipIntoAnElectrolyte()
     {
         var scene = new Experiments3Scene071();
-        Assert.Equal(225f * 0.9982f / 18.015f, Experiments3Lab.Mol(scene.H2O, "H2O"), 3);
-        Assert.Equal(225f * 0.7893f / 46.069f, Experiments3Lab.Mol(scene.YiChun, "C2H5OH"), 3);
-        Assert.Equal(2f, Experiments3Lab.Mol(scene.NaOH, "NaOH"));
-        Assert.Equal(2f, Experiments3Lab.Mol(scene.CaOH2, CaOH2));
+        Assert.Equal(225f * 0.9982f / 18.015f, TestLab.Mol(scene.H2O, "H2O"), 3);
+        Assert.Equal(225f * 0.7893f / 46.069f, TestLab.Mol(scene.YiChun, "C2H5OH"), 3);
+        Assert.Equal(2f, TestLab.Mol(scene.NaOH, "NaOH"));
+        Assert.Equal(2f, TestLab.Mol(scene.CaOH2, CaOH2));
         Assert.All(Lab3D.labObjs, o => Assert.False(o.isMenuEnable));
         Assert.False(scene.Bulb1.enabled);
 
@@ -122,7 +122,7 @@ public class Experiments3JobTests
 
         // sulfuric acid: the brightest bulb, and its ions move toward the electrodes
         scene.Dip(scene.H2SO4);
-        Experiments3Lab.Run(0.2f, 0.02f);
+        TestLab.Run(0.2f, 0.02f);
         Assert.Equal(2f, scene.Bulb2.intensity);
         Assert.Equal(scene.End2.transform.position, scene.LiuSuan.transform.GetChild(0).GetChild(9).position);
         Assert.Equal(scene.End1.transform.position, scene.LiuSuan.transform.GetChild(1).GetChild(4).position);

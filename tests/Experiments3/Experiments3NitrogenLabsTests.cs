@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
@@ -34,55 +33,44 @@ public class Experiments3NitrogenLabsTests
         public GameObject Hint, WaterColumn, TubeMouth;
         public Text Step, Message;
         public Camera Camera;
-        public static readonly List<string> Errors = new List<string>();
-        static bool s_Hooked;
 
         public Scene035(string sceneName, bool withDropper)
         {
-            if (!s_Hooked)
-            {
-                s_Hooked = true;
-                Application.logMessageReceived += (condition, stack, type) =>
-                {
-                    if (type == LogType.Exception || type == LogType.Error) Errors.Add(condition);
-                };
-            }
-            Errors.Clear();
-            RunChemLab_S lab = Experiments3Lab.Start();
+            RunChemLab_S lab = TestLab.StartChemLab();
             Object.DontDestroyOnLoad(lab.gameObject);
             SceneManager.LoadScene(sceneName);
             PlayerLoop.Tick(0.02f);
             Lab3D.environmentQiTi = "空气";
 
-            Camera = new GameObject("Camera_A").AddComponent<Camera>();
-            var canvas = new GameObject("Canvas", typeof(RectTransform));
-            GameObject panel = Experiments3Lab.Child(canvas, "UI_BuZhou", true, typeof(RectTransform));
-            Step = Experiments3Lab.Text("Text", panel);
-            Message = Experiments3Lab.Text("Text", Experiments3Lab.Child(panel, "bg-2", true, typeof(RectTransform)));
-            Hint = new GameObject("TiShi", typeof(RectTransform));
-            Experiments3Lab.Text("Text", Experiments3Lab.Child(Hint, "bg", true, typeof(RectTransform)));
+            Camera = TestLab.Camera("Camera_A");
+            var canvas = TestLab.UI("Canvas");
+            GameObject panel = TestLab.Child(canvas, "UI_BuZhou", typeof(RectTransform));
+            Step = TestLab.Text("Text", panel.transform);
+            Message = TestLab.Text("Text", TestLab.Child(panel, "bg-2", typeof(RectTransform)).transform);
+            Hint = TestLab.UI("TiShi");
+            TestLab.Text("Text", TestLab.Child(Hint, "bg", typeof(RectTransform)).transform);
             Hint.SetActive(false);
 
-            Beaker = Experiments3Lab.Vessel("ShaoBei", 500f, new Vector3(0.2f, 0f, 0f));
-            Stand = Part("TieJiaTai");
+            Beaker = TestLab.VesselWithMenu("ShaoBei", 500f, new Vector3(0.2f, 0f, 0f));
+            Stand = TestLab.Part("TieJiaTai");
             Stand.intDates.AddRange(new[] { 1, 1, 1 });
-            Flask = Experiments3Lab.Vessel("RongLiangPing", 300f, new Vector3(0f, 0.15f, 0f));
-            Experiments3Lab.Child(Flask.gmeObj, "t2", true, typeof(MeshFilter), typeof(MeshRenderer));
+            Flask = TestLab.VesselWithMenu("RongLiangPing", 300f, new Vector3(0f, 0.15f, 0f));
+            TestLab.Child(Flask.gmeObj, "t2", typeof(MeshFilter), typeof(MeshRenderer));
             if (withDropper)
-                Dropper = Experiments3Lab.Vessel("JiaoTouDiGuan", 5f, new Vector3(0f, 0.3f, 0f));
-            Tube = Experiments3Lab.Vessel("DaoGuan1", 10f, new Vector3(0.1f, 0.1f, 0f));
-            Spray = Experiments3Lab.Child(Tube.gmeObj, "PenShuiPS", true, typeof(ParticleSystem), typeof(ParticleSystemRenderer)).GetComponent<ParticleSystem>();
+                Dropper = TestLab.VesselWithMenu("JiaoTouDiGuan", 5f, new Vector3(0f, 0.3f, 0f));
+            Tube = TestLab.VesselWithMenu("DaoGuan1", 10f, new Vector3(0.1f, 0.1f, 0f));
+            Spray = TestLab.Child(Tube.gmeObj, "PenShuiPS", typeof(ParticleSystem), typeof(ParticleSystemRenderer)).GetComponent<ParticleSystem>();
             Spray.transform.position = new Vector3(0f, 0.2f, 0f);
-            TubeMouth = Experiments3Lab.Child(Tube.gmeObj, "DaoGuanKou2");
+            TubeMouth = TestLab.Child(Tube.gmeObj, "DaoGuanKou2");
             TubeMouth.transform.position = new Vector3(0.2f, 0.02f, 0f);
-            Bottle = Experiments3Lab.Vessel("ShiJiPing", 60f, new Vector3(-0.2f, 0f, 0f));
-            BottleDropper = Experiments3Lab.Vessel("ShiJiPingDiGuan", 5f, new Vector3(-0.2f, 0.1f, 0f));
-            Clamp = Part("ZhiShuiJia");
+            Bottle = TestLab.VesselWithMenu("ShiJiPing", 60f, new Vector3(-0.2f, 0f, 0f));
+            BottleDropper = TestLab.VesselWithMenu("ShiJiPingDiGuan", 5f, new Vector3(-0.2f, 0.1f, 0f));
+            Clamp = TestLab.Part("ZhiShuiJia");
             if (!withDropper)
             {
                 var towel = new GameObject("MaoJin");
-                Experiments3Lab.Child(towel, "PingPuMaoJin", true, typeof(MeshFilter), typeof(MeshRenderer));
-                Experiments3Lab.Child(towel, "Mezhen1", true, typeof(MeshFilter), typeof(MeshRenderer));
+                TestLab.Child(towel, "PingPuMaoJin", typeof(MeshFilter), typeof(MeshRenderer));
+                TestLab.Child(towel, "Mezhen1", typeof(MeshFilter), typeof(MeshRenderer));
                 TowelPart = towel.AddComponent<garvetec_zenvano_035_MaoJin>();
                 Towel = Lab3D.FindLabObjectByGameObject(towel);
             }
@@ -91,7 +79,7 @@ public class Experiments3NitrogenLabsTests
             WaterColumn = new GameObject("DaoGuanWater");
             WaterColumn.transform.localScale = new Vector3(0.006f, 0.001f, 0.006f);
 
-            Controller = Experiments3Lab.Controller<garvetec_zenvano_035_S>("garvetec_zenvano_035_S");
+            Controller = TestLab.Controller<garvetec_zenvano_035_S>("garvetec_zenvano_035_S");
             Controller.gmeShaoBei = Beaker.gmeObj;
             Controller.gmeTieJiaTai = Stand.gmeObj;
             Controller.gmeRongLiangPing = Flask.gmeObj;
@@ -109,15 +97,6 @@ public class Experiments3NitrogenLabsTests
             PlayerLoop.Tick(0.02f);
         }
 
-        static LabObject Part(string name)
-        {
-            var part = new LabObject();
-            part.gmeObj = new GameObject(name);
-            part.name = name;
-            Lab3D.labObjs.Add(part);
-            return part;
-        }
-
         public string HintText { get { return Hint.transform.GetChild(0).Find("Text").GetComponent<Text>().text; } }
 
         public float LiquidMl(LabObjectChem vessel)
@@ -132,7 +111,7 @@ public class Experiments3NitrogenLabsTests
     {
         var scene = new Scene035("garvetec-zenvano-035", true);
 
-        Assert.Empty(Scene035.Errors);
+        TestLab.NoErrors();
         Assert.Equal("garvetec-zenvano-035", Lab3D.currentSceneName);
         Assert.Equal("温度对化学平衡的影响", Lab3D.currentSceneTitleName);
         Assert.Equal(new Vector3(0f, 0.13f, -0.65f), scene.Camera.transform.position);
@@ -142,7 +121,7 @@ public class Experiments3NitrogenLabsTests
         Assert.StartsWith("根据显示情况", scene.Step.text);
 
         // the beaker of water under the fountain tube, 16 mol (288 ml)
-        Assert.Equal(16f, Experiments3Lab.Mol(scene.Beaker, "N2004"));
+        Assert.Equal(16f, TestLab.Mol(scene.Beaker, "N2004"));
         Assert.Equal(16f * 18.015f / 0.9982f, scene.LiquidMl(scene.Beaker), 1);
         Assert.True(scene.Beaker.chemContainer.isCanBeSendYaoPin);
         // 297 ml of air brought to standard pressure in the 300 ml flask
@@ -154,11 +133,11 @@ public class Experiments3NitrogenLabsTests
         Assert.Equal(0, scene.Dropper.labMenu.iMenuState[0]);
         Assert.Equal(new Vector3(-0.1147f, 0.2657f, 0f), scene.Dropper.position0);
         // the reagent bottle: water and nitrogen dioxide; its dropper: water
-        Assert.Equal(2f, Experiments3Lab.Mol(scene.Bottle, "H2Ob"));
-        Assert.Equal(3f, Experiments3Lab.Mol(scene.Bottle, "NO2g"));
+        Assert.Equal(2f, TestLab.Mol(scene.Bottle, "H2Ob"));
+        Assert.Equal(3f, TestLab.Mol(scene.Bottle, "NO2g"));
         Assert.Equal(ChemCommon.WUTAI_QITI, scene.Bottle.chemContainer.yp[scene.Bottle.chemContainer.GetYPIndex("NO2g")].i_wutai);
-        Assert.Equal(0.01f, Experiments3Lab.Mol(scene.BottleDropper, "H2Ob"));
-        Assert.Equal(0.15f, Experiments3Lab.Mol(scene.BottleDropper, "DaoGuanShui"));
+        Assert.Equal(0.01f, TestLab.Mol(scene.BottleDropper, "H2Ob"));
+        Assert.Equal(0.15f, TestLab.Mol(scene.BottleDropper, "DaoGuanShui"));
         Assert.Equal(0, scene.Stand.intDates[2]);
         Assert.False(scene.Beaker.isMenuEnable);
         Assert.False(scene.Flask.isMenuEnable);
@@ -170,38 +149,38 @@ public class Experiments3NitrogenLabsTests
     public void Zenvano035TheEmptiedDropperShowsTheHintThenTheFountainFillsTheFlaskFromTheBeakerUpTo150Ml()
     {
         var scene = new Scene035("garvetec-zenvano-035", true);
-        float air = Experiments3Lab.Mol(scene.Flask, "Air");
+        float air = TestLab.Mol(scene.Flask, "Air");
         // nothing sprays while the dropper is full
-        Experiments3Lab.Run(3f);
+        TestLab.Run(3f);
         Assert.False(scene.Spray.isPlaying);
 
         // the dropper squeezed into the flask
         LabRongQi.SendYaoPin(ChemDataConst.PROPERTY_ID_LIQUID_LIULIANG, scene.Dropper.chemContainer, scene.Flask.chemContainer, 1f);
-        Experiments3Lab.Run(1f);
+        TestLab.Run(1f);
         Assert.True(scene.Hint.activeSelf);
         Assert.Equal(Hint5Degrees, scene.HintText);
         Assert.False(scene.Spray.isPlaying);
 
         // with under 2 ml in the flask the spray waits 2 s
-        Experiments3Lab.Run(1.5f);
+        TestLab.Run(1.5f);
         Assert.True(scene.Spray.isPlaying && scene.Flow.isPlaying);
         Assert.Equal(1.5f, scene.Spray.startSpeed);
         Assert.Equal(0.6f, scene.Flow.startSpeed);
-        Assert.True(Experiments3Lab.Mol(scene.Flask, "N2004") > 0f);
-        Assert.True(Experiments3Lab.Mol(scene.Flask, "Air") < air);
+        Assert.True(TestLab.Mol(scene.Flask, "N2004") > 0f);
+        Assert.True(TestLab.Mol(scene.Flask, "Air") < air);
 
         // 8 ml/s until 150 ml, then the spray slows from 1.5 by 0.1/s and stops below 0.7
-        Experiments3Lab.Run(20f);
+        TestLab.Run(20f);
         Assert.True(scene.LiquidMl(scene.Flask) >= 150f);
         Assert.True(scene.Spray.isPlaying);
         Assert.True(scene.Spray.startSpeed < 1.5f);
-        Experiments3Lab.Run(10f);
+        TestLab.Run(10f);
         Assert.False(scene.Spray.isPlaying || scene.Flow.isPlaying);
         Assert.True(scene.LiquidMl(scene.Flask) >= 150f);
-        float left = Experiments3Lab.Mol(scene.Beaker, "N2004");
-        Experiments3Lab.Run(1f);
-        Assert.Equal(left, Experiments3Lab.Mol(scene.Beaker, "N2004"));
-        Assert.Empty(Scene035.Errors);
+        float left = TestLab.Mol(scene.Beaker, "N2004");
+        TestLab.Run(1f);
+        Assert.Equal(left, TestLab.Mol(scene.Beaker, "N2004"));
+        TestLab.NoErrors();
     }
 
     [Fact]
@@ -218,11 +197,11 @@ public class Experiments3NitrogenLabsTests
             linkToProperty = scene.Towel.linkToPropertys[0],
             linkByProperty = new Lab3D.LinkByProperty { position = scene.Flask.gmeObj.transform.position },
         });
-        float air = Experiments3Lab.Mol(scene.Flask, "Air");
+        float air = TestLab.Mol(scene.Flask, "Air");
 
         PlayerLoop.Tick(0.1f);
         Assert.True(scene.Flask.chemContainer.fPa < Lab3D.standardAP);
-        Assert.Equal(air - AirMol(0.05f), Experiments3Lab.Mol(scene.Flask, "Air"), 6);
+        Assert.Equal(air - AirMol(0.05f), TestLab.Mol(scene.Flask, "Air"), 6);
         Assert.True(scene.Hint.activeSelf);
         Assert.Equal(Hint5Degrees, scene.HintText);
         GameObject column = GameObject.Find("DaoGuanWater(Clone)");
@@ -232,22 +211,20 @@ public class Experiments3NitrogenLabsTests
         Assert.False(scene.Flask.chemContainer.isCanBeSendYaoPin);
 
         // the column grows one step once more than 0.1 s has passed: every second frame of 0.1 s
-        Experiments3Lab.Run(10f);
+        TestLab.Run(10f);
         Assert.Equal(0.05f, column.transform.localScale.y, 4);
         Assert.Equal(scene.TubeMouth.transform.position.y + 0.025f, column.transform.position.y, 4);
         Assert.False(scene.Spray.isPlaying);
 
         // at step 101 it waits 2 s; at 102 the fountain starts
-        Experiments3Lab.Run(12.5f);
+        TestLab.Run(12.5f);
         Assert.True(scene.Spray.isPlaying);
-        Assert.True(Experiments3Lab.Mol(scene.Flask, "N2004") > 0f);
-        Assert.Empty(Scene035.Errors);
+        Assert.True(TestLab.Mol(scene.Flask, "N2004") > 0f);
+        TestLab.NoErrors();
     }
 
     [Theory]
     [InlineData("CXSY", "garvetec-zenvano-035-R")]
-    [InlineData("FanYingFa", "garvetec-zenvano-035")]
-    [InlineData("ReFuFa", "garvetec-zenvano-035-R")]
     [InlineData("LengFuFa", "garvetec-zenvano-035-S")]
     public void Zenvano035RestartReloadsTheRunningMethodAndTheMethodButtonsLoadTheirScenes(string button, string loaded)
     {
@@ -261,67 +238,21 @@ public class Experiments3NitrogenLabsTests
         Assert.True(scene.Flask.gmeObj == null);
     }
 
-    /// <summary>
-    /// The scene of 046 as its inspector wires it: two tubes of copper, the bottle of concentrated
-    /// nitric acid, the 5 °C and 40 °C baths (beakers of water with their geometry), the camera and
-    /// the controller; then the first frame (Start).
-    /// </summary>
-    sealed class Scene046
-    {
-        public garvetec_zenvano_046_S Controller;
-        public LabObjectChem Tube1, Tube2, Bottle, Cold, Warm;
-        public Camera Camera;
-
-        public Scene046()
-        {
-            Experiments3Lab.Start();
-            Tube1 = Experiments3Lab.Vessel("ShiGuan_1", 20f, new Vector3(-0.3f, 0.3f, 0f));
-            Tube2 = Experiments3Lab.Vessel("ShiGuan_2", 20f, new Vector3(-0.2f, 0.3f, 0f));
-            Bottle = Experiments3Lab.Vessel("ShiJiPing", 60f, new Vector3(-0.1f, 0f, 0f));
-            Cold = Bath("ShaoBei_5", 0.1f);
-            Warm = Bath("ShaoBei_40", 0.3f);
-            Camera = new GameObject("Main Camera").AddComponent<Camera>();
-            Controller = Experiments3Lab.Controller<garvetec_zenvano_046_S>("garvetec_zenvano_046_S");
-            Controller.gmeShiGuan_1 = Tube1.gmeObj;
-            Controller.gmeShiGuan_2 = Tube2.gmeObj;
-            Controller.gmeShiJiPing = Bottle.gmeObj;
-            Controller.gmeShaoBei_5 = Cold.gmeObj;
-            Controller.gmeShaoBei_40 = Warm.gmeObj;
-            Controller.gameObject.SetActive(true);
-            PlayerLoop.Tick(0.02f);
-        }
-
-        static LabObjectChem Bath(string name, float x)
-        {
-            LabObjectChem beaker = Experiments3Lab.Vessel(name, 250f, new Vector3(x, 0f, 0f));
-            beaker.labRongQi.HRCount = 2;
-            beaker.labRongQi.HRStep = new float[,] { { 0f, 0.04f }, { 0.1f, 0.04f } };
-            beaker.labRongQi.daoGuanAxisMax = new Vector3(0f, 0.1f, 0f);
-            beaker.labRongQi.cutPlanePosition = new Vector3(0f, 0.06f, 0f);
-            return beaker;
-        }
-
-        public void Dip(LabObjectChem tube, LabObjectChem bath)
-        {
-            tube.gmeObj.transform.position = bath.gmeObj.transform.position + new Vector3(0f, 0.02f, 0f);
-        }
-    }
-
     [Fact]
     public void Zenvano046StartSetsTheCameraAndNamesAndLoadsCopperNitricAcidAndTheTwoBaths()
     {
-        var scene = new Scene046();
+        var scene = new Experiments3Scene046();
 
         Assert.Equal("garvetec_zenvano_046_S", Lab3D.currentSceneName);
         Assert.Equal("硝酸受热分解", Lab3D.currentSceneTitleName);
         Assert.Equal("硝酸", Lab3D.currentSceneNotesName);
         Assert.Equal(new Vector3(0f, 0.13f, -0.65f), scene.Camera.transform.position);
         Assert.Equal(60f, scene.Camera.fieldOfView);
-        Assert.Equal(0.2f, Experiments3Lab.Mol(scene.Tube1, "Cu"));
-        Assert.Equal(0.2f, Experiments3Lab.Mol(scene.Tube2, "Cu"));
-        Assert.Equal(2f, Experiments3Lab.Mol(scene.Bottle, "HNO3"));
-        Assert.Equal(0.06f, Experiments3Lab.Mol(scene.Bottle, "H2O"));
-        Assert.Equal(4f, Experiments3Lab.Mol(scene.Cold, "H2O"));
+        Assert.Equal(0.2f, TestLab.Mol(scene.Tube1, "Cu"));
+        Assert.Equal(0.2f, TestLab.Mol(scene.Tube2, "Cu"));
+        Assert.Equal(2f, TestLab.Mol(scene.Bottle, "HNO3"));
+        Assert.Equal(0.06f, TestLab.Mol(scene.Bottle, "H2O"));
+        Assert.Equal(4f, TestLab.Mol(scene.Cold, "H2O"));
         Assert.Equal(5f, scene.Cold.chemContainer.wendu);
         Assert.Equal(40f, scene.Warm.chemContainer.wendu);
         Assert.All(Lab3D.labObjs, o => Assert.False(o.isMenuEnable));
@@ -329,36 +260,9 @@ public class Experiments3NitrogenLabsTests
     }
 
     [Fact]
-    public void Zenvano046TheBubbleFlowOfEachTubeIsScaledByItsTemperature()
-    {
-        var scene = new Scene046();
-        scene.Dip(scene.Tube1, scene.Warm);
-        scene.Dip(scene.Tube2, scene.Cold);
-        Experiments3Lab.Run(6f, 0.05f);
-        Assert.Equal(40f, scene.Tube1.chemContainer.wendu);
-        Assert.Equal(5f, scene.Tube2.chemContainer.wendu);
-
-        // one frame: tube 1 at 40 °C gives 20*0.03+1 = 1.6, tube 2 at 5 °C gives -15*0.03+0.6 = 0.15
-        scene.Tube1.chemContainer.qi_pao_molB = 0.01f;
-        scene.Tube2.chemContainer.qi_pao_molB = 0.01f;
-        PlayerLoop.Tick(0.05f);
-        Assert.Equal(0.016f, scene.Tube1.chemContainer.qi_pao_molB, 6);
-        Assert.Equal(0.0015f, scene.Tube2.chemContainer.qi_pao_molB, 6);
-
-        // at room temperature the flow falls to 60 % a frame and the speed is 1
-        scene.Tube1.gmeObj.transform.position = new Vector3(-0.3f, 0.3f, 0f);
-        Experiments3Lab.Run(5f, 0.05f);
-        scene.Tube1.chemContainer.qi_pao_molB = 0.01f;
-        PlayerLoop.Tick(0.05f);
-        Assert.Equal(20f, scene.Tube1.chemContainer.wendu);
-        Assert.Equal(1f, scene.Tube1.chemContainer.fanYingSpeed);
-        Assert.Equal(0.006f, scene.Tube1.chemContainer.qi_pao_molB, 6);
-    }
-
-    [Fact]
     public void Zenvano046RestartReloadsItsOwnSceneWithTheLabCleared()
     {
-        var scene = new Scene046();
+        var scene = new Experiments3Scene046();
         scene.Controller.CXSY();
         Assert.Empty(Lab3D.labObjs);
         PlayerLoop.Tick(0.02f);

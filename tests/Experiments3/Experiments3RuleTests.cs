@@ -70,101 +70,83 @@ public class Experiments3RuleTests
         scene.Funnel.labRongQi.isJiaoBan = true;
         scene.Beaker.chemContainer.AddYP_By_g("Ca(OH)2", 1f);
         scene.Beaker.labRongQi.isJiaoBan = true;
-        Experiments3Lab.Run(2f);
+        TestLab.Run(2f);
         Assert.True(scene.Effect(scene.Beaker, "KuoSan3").activeSelf);
 
         scene.Effect(scene.Funnel, "xuanzhuankouzi").SetActive(true);
         PlayerLoop.Tick(0.1f);
-        Assert.Equal(3f / 74.093f, Experiments3Lab.Mol(scene.Funnel, "Ca(OH)2"), 4);
+        Assert.Equal(3f / 74.093f, TestLab.Mol(scene.Funnel, "Ca(OH)2"), 4);
 
         // the beaker's knob right after the funnel's: its Ca(OH)2 comes only after 0.5 s
         scene.Effect(scene.Beaker, "xuanzhuankouzi").SetActive(true);
-        Experiments3Lab.Run(0.3f);
-        Assert.Equal(0f, Experiments3Lab.Mol(scene.Beaker, "Ca(OH)2"));
+        TestLab.Run(0.3f);
+        Assert.Equal(0f, TestLab.Mol(scene.Beaker, "Ca(OH)2"));
         Assert.True(scene.Effect(scene.Beaker, "xuanzhuankouzi").activeSelf);
-        Experiments3Lab.Run(0.3f);
-        Assert.Equal(3f / 74.093f, Experiments3Lab.Mol(scene.Beaker, "Ca(OH)2"), 4);
+        TestLab.Run(0.3f);
+        Assert.Equal(3f / 74.093f, TestLab.Mol(scene.Beaker, "Ca(OH)2"), 4);
         Assert.False(scene.Effect(scene.Beaker, "xuanzhuankouzi").activeSelf);
         Assert.True(scene.Effect(scene.Beaker, "chengdian").activeSelf);
     }
 
-    /// <summary>
-    /// The scene of zenvano 046 (nitric acid decomposing with temperature): two tubes of copper, the
-    /// reagent bottle of nitric acid, a 5 °C and a 40 °C water bath (beakers with their geometry and
-    /// water surface), the camera and the controller, then the first frame (Start).
-    /// </summary>
-    static garvetec_zenvano_046_S Scene046(out LabObjectChem tube1, out LabObjectChem tube2, out LabObjectChem cold, out LabObjectChem warm)
-    {
-        Experiments3Lab.Start();
-        tube1 = Experiments3Lab.Vessel("ShiGuan_1", 20f, new Vector3(-0.3f, 0.3f, 0f));
-        tube2 = Experiments3Lab.Vessel("ShiGuan_2", 20f, new Vector3(-0.2f, 0.3f, 0f));
-        LabObjectChem bottle = Experiments3Lab.Vessel("ShiJiPing", 60f, new Vector3(-0.1f, 0f, 0f));
-        cold = Bath("ShaoBei_5", 0.1f);
-        warm = Bath("ShaoBei_40", 0.3f);
-        new GameObject("Main Camera").AddComponent<Camera>();
-        var controller = Experiments3Lab.Controller<garvetec_zenvano_046_S>("garvetec_zenvano_046_S");
-        controller.gmeShiGuan_1 = tube1.gmeObj;
-        controller.gmeShiGuan_2 = tube2.gmeObj;
-        controller.gmeShiJiPing = bottle.gmeObj;
-        controller.gmeShaoBei_5 = cold.gmeObj;
-        controller.gmeShaoBei_40 = warm.gmeObj;
-        controller.gameObject.SetActive(true);
-        PlayerLoop.Tick(0.02f);
-        Assert.Equal(2f, Experiments3Lab.Mol(bottle, "HNO3"));
-        Assert.Equal(0.2f, Experiments3Lab.Mol(tube1, "Cu"));
-        return controller;
-    }
-
-    static LabObjectChem Bath(string name, float x)
-    {
-        LabObjectChem beaker = Experiments3Lab.Vessel(name, 250f, new Vector3(x, 0f, 0f));
-        LabRongQi rq = beaker.labRongQi;
-        rq.HRCount = 2;
-        rq.HRStep = new float[,] { { 0f, 0.04f }, { 0.1f, 0.04f } };
-        rq.daoGuanAxisMax = new Vector3(0f, 0.1f, 0f);
-        rq.cutPlanePosition = new Vector3(0f, 0.06f, 0f);
-        return beaker;
-    }
-
     [Fact]
-    public void Zenvano046ATubeInABathTakesItsTemperatureAndReactionSpeedThenReturnsToRoomTemperatureOutside()
+    public void Zenvano046ATubeInABathTakesItsTemperatureReactionSpeedAndBubbleFlowThenReturnsToRoomTemperatureOutside()
     {
-        Scene046(out LabObjectChem tube1, out LabObjectChem tube2, out LabObjectChem cold, out LabObjectChem warm);
+        var scene = new Experiments3Scene046();
+        LabObjectChem tube1 = scene.Tube1, tube2 = scene.Tube2, cold = scene.Cold, warm = scene.Warm;
+        Assert.Equal(2f, TestLab.Mol(scene.Bottle, "HNO3"));
+        Assert.Equal(0.2f, TestLab.Mol(tube1, "Cu"));
         Assert.Equal(5f, cold.chemContainer.wendu);
         Assert.Equal(40f, warm.chemContainer.wendu);
 
         // tube 1 into the warm bath, tube 2 into the cold one
-        tube1.gmeObj.transform.position = warm.gmeObj.transform.position + new Vector3(0f, 0.02f, 0f);
-        tube2.gmeObj.transform.position = cold.gmeObj.transform.position + new Vector3(0f, 0.02f, 0f);
-        Experiments3Lab.Run(2f, 0.05f);
+        scene.Dip(tube1, warm);
+        scene.Dip(tube2, cold);
+        TestLab.Run(2f, 0.05f);
         Assert.Equal(30f, tube1.chemContainer.wendu, 3);
         Assert.Equal(14f, tube2.chemContainer.wendu, 3);
-        Experiments3Lab.Run(4f, 0.05f);
+        TestLab.Run(4f, 0.05f);
         Assert.Equal(40f, tube1.chemContainer.wendu);
         Assert.Equal(5f, tube2.chemContainer.wendu);
         Assert.Equal(2f, tube1.chemContainer.fanYingSpeed, 4);
         Assert.Equal(0.25f, tube2.chemContainer.fanYingSpeed, 4);
 
-        // above the bath's water surface the tube counts as out of it
+        // the bubble flow of one frame: tube 1 at 40 °C gives 20*0.03+1 = 1.6, tube 2 at 5 °C gives
+        // -15*0.03+0.6 = 0.15
+        tube1.chemContainer.qi_pao_molB = 0.01f;
+        tube2.chemContainer.qi_pao_molB = 0.01f;
+        PlayerLoop.Tick(0.05f);
+        Assert.Equal(0.016f, tube1.chemContainer.qi_pao_molB, 6);
+        Assert.Equal(0.0015f, tube2.chemContainer.qi_pao_molB, 6);
+
+        // above the bath's water surface the tube counts as out of it: at room temperature the
+        // speed is 1 and the flow falls to 60 % a frame
         tube1.gmeObj.transform.position = warm.gmeObj.transform.position + new Vector3(0f, 0.07f, 0f);
-        Experiments3Lab.Run(4.05f, 0.05f);
+        TestLab.Run(4.05f, 0.05f);
         Assert.Equal(20f, tube1.chemContainer.wendu);
         Assert.Equal(1f, tube1.chemContainer.fanYingSpeed);
+        tube1.chemContainer.qi_pao_molB = 0.01f;
+        PlayerLoop.Tick(0.05f);
+        Assert.Equal(20f, tube1.chemContainer.wendu);
+        Assert.Equal(1f, tube1.chemContainer.fanYingSpeed);
+        Assert.Equal(0.006f, tube1.chemContainer.qi_pao_molB, 6);
     }
 
     [Fact]
     public void Zenvano046ATubeOutOfTheBathSettlesAtRoomTemperatureWhateverTheFrameStep()
     {
-        Scene046(out LabObjectChem tube1, out LabObjectChem tube2, out LabObjectChem cold, out LabObjectChem warm);
+        var scene = new Experiments3Scene046();
+        LabObjectChem tube2 = scene.Tube2, cold = scene.Cold;
+        Assert.Equal(2f, TestLab.Mol(scene.Bottle, "HNO3"));
+        Assert.Equal(0.2f, TestLab.Mol(scene.Tube1, "Cu"));
         Vector3 rack = tube2.gmeObj.transform.position;
 
         // one frame in the cold bath at 20 frames a second: 19.85 °C, then back on the rack,
         // where it warms 0.25 °C a frame
-        tube2.gmeObj.transform.position = cold.gmeObj.transform.position + new Vector3(0f, 0.02f, 0f);
+        scene.Dip(tube2, cold);
         PlayerLoop.Tick(0.05f);
         Assert.Equal(19.85f, tube2.chemContainer.wendu, 3);
         tube2.gmeObj.transform.position = rack;
-        Experiments3Lab.Run(2f, 0.05f);
+        TestLab.Run(2f, 0.05f);
 
         Assert.Equal(20f, tube2.chemContainer.wendu);
         Assert.Equal(1f, tube2.chemContainer.fanYingSpeed);

@@ -18,32 +18,32 @@ sealed class Experiments3Scene070
 
     public Experiments3Scene070()
     {
-        Experiments3Lab.Start();
+        TestLab.StartChemLab();
         Funnel = Vessel("ShaoBeiShui", 250f, new Vector3(-0.2f, 0.1f, 0f));
-        Bottle = Experiments3Lab.Vessel("GuangKouPing", 125f, new Vector3(-0.1f, 0f, 0f));
+        Bottle = TestLab.VesselWithMenu("GuangKouPing", 125f, new Vector3(-0.1f, 0f, 0f));
         Beaker = Vessel("ShaoBei", 100f, new Vector3(0.1f, 0f, 0f));
         Beaker2 = Vessel("ShaoBei_2", 100f, new Vector3(0.2f, 0f, 0f));
 
         Plate = new GameObject("BoLiBan");
         Plate.layer = 8;
-        Experiments3Lab.Child(Plate, "mesh", true, typeof(MeshFilter), typeof(MeshRenderer));
+        TestLab.Child(Plate, "mesh", typeof(MeshFilter), typeof(MeshRenderer));
         Ps = new GameObject("PsCD", typeof(ParticleSystem));
 
         TimePanel = new GameObject("GmeTime", typeof(RectTransform), typeof(Image));
         TimePanel.SetActive(false);
-        Clock = Experiments3Lab.Child(TimePanel, "beijing", true, typeof(RectTransform), typeof(Image));
+        Clock = TestLab.Child(TimePanel, "beijing", typeof(RectTransform), typeof(Image));
         foreach (string part in new[] { "IText", "ITextBack", "GmeText", "GmeTextBack", "Image" })
-            Experiments3Lab.Child(Clock, "GmeFx_GmeTime_" + part, true, typeof(RectTransform), typeof(Image));
+            TestLab.Child(Clock, "GmeFx_GmeTime_" + part, typeof(RectTransform), typeof(Image));
         var clock = Clock.AddComponent<_Time>();
-        clock.GmeH = Experiments3Lab.Child(Clock, "H", true, typeof(RectTransform));
-        clock.GmeM = Experiments3Lab.Child(Clock, "M", true, typeof(RectTransform));
+        clock.GmeH = TestLab.Child(Clock, "H", typeof(RectTransform));
+        clock.GmeM = TestLab.Child(Clock, "M", typeof(RectTransform));
         clock._ShiJian = 12f;
 
-        Experiments3Lab.CameraAt("ObjectsOnTubeCanvas", "ObjectsOnTubeSet", "CameraEyeHand", "Camera (eye)");
-        ButtonText = Experiments3Lab.Text("ButtonText");
-        TimeText = Experiments3Lab.Text("TimeText");
+        CameraAt("ObjectsOnTubeCanvas", "ObjectsOnTubeSet", "CameraEyeHand", "Camera (eye)");
+        ButtonText = TestLab.Text("ButtonText");
+        TimeText = TestLab.Text("TimeText");
 
-        Controller = Experiments3Lab.Controller<garvetec_chu_070_S>("garvetec_chu_070_S");
+        Controller = TestLab.Controller<garvetec_chu_070_S>("garvetec_chu_070_S");
         Controller.GmeShaoBeiShui = Funnel.gmeObj;
         Controller.GmeGuangKouPing = Bottle.gmeObj;
         Controller.gmeShaoBei = Beaker.gmeObj;
@@ -61,10 +61,24 @@ sealed class Experiments3Scene070
 
     static LabObjectChem Vessel(string name, float ml, Vector3 position)
     {
-        LabObjectChem vessel = Experiments3Lab.Vessel(name, ml, position);
+        LabObjectChem vessel = TestLab.VesselWithMenu(name, ml, position);
         foreach (string effect in new[] { "chengdian", "xuanzhuankouzi", "KuoSan3", "Tube" })
-            Experiments3Lab.Child(vessel.gmeObj, effect, false);
+            TestLab.Child(vessel.gmeObj, effect).SetActive(false);
         return vessel;
+    }
+
+    /// <summary>A camera at the end of a path of named objects, as GameObject.Find(path) looks it up.</summary>
+    static Camera CameraAt(params string[] path)
+    {
+        GameObject parent = null;
+        foreach (string name in path)
+        {
+            var go = new GameObject(name);
+            if (parent != null)
+                go.transform.SetParent(parent.transform, false);
+            parent = go;
+        }
+        return parent.AddComponent<Camera>();
     }
 
     public GameObject Effect(LabObjectChem vessel, string name)

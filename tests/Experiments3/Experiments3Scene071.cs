@@ -19,7 +19,7 @@ sealed class Experiments3Scene071
 
     public Experiments3Scene071()
     {
-        Experiments3Lab.Start();
+        TestLab.StartChemLab();
         H2O = Bottle("H2O", -0.3f);
         YiChun = Bottle("YiChun", -0.2f);
         HCl = Bottle("HCl", -0.1f);
@@ -28,14 +28,14 @@ sealed class Experiments3Scene071
         CaOH2 = Bottle("CaOH2", 0.2f);
 
         var tester = new GameObject("qiCai_1");
-        Bulb1 = Experiments3Lab.Child(tester, "pointLight", true, typeof(Light)).GetComponent<Light>();
-        Bulb2 = Experiments3Lab.Child(tester, "pointLight (1)", true, typeof(Light)).GetComponent<Light>();
+        Bulb1 = TestLab.Child(tester, "pointLight", typeof(Light)).GetComponent<Light>();
+        Bulb2 = TestLab.Child(tester, "pointLight (1)", typeof(Light)).GetComponent<Light>();
         End1 = new GameObject("endPos_1");
         End2 = new GameObject("endPos_2");
         End1.transform.position = End2.transform.position = new Vector3(0f, 0.3f, -0.3f);
         new GameObject("chemScene").AddComponent<Camera>();
 
-        Controller = Experiments3Lab.Controller<garvetec_chu_071_S>("garvetec_chu_071_S");
+        Controller = TestLab.Controller<garvetec_chu_071_S>("garvetec_chu_071_S");
         Controller.gmeH2O = H2O.gmeObj;
         Controller.gmeYiChun = YiChun.gmeObj;
         Controller.gmeHCl = HCl.gmeObj;
@@ -57,8 +57,8 @@ sealed class Experiments3Scene071
         Controller.qingyangHG = Model("qingyangHG");
         LiuSuan = Model("liuSuan");
         Controller.liuSuan = LiuSuan;
-        ButtonText = Experiments3Lab.Text("ButtonText");
-        ShowText = Experiments3Lab.Text("ShowText");
+        ButtonText = TestLab.Text("ButtonText");
+        ShowText = TestLab.Text("ShowText");
         Controller.buttonText = ButtonText;
         Controller.btnShowText = ShowText;
         Controller.gameObject.SetActive(true);
@@ -70,7 +70,7 @@ sealed class Experiments3Scene071
     /// <summary>A 250 ml bottle 0.1 high with a 0.03 radius, filled to a surface 0.05 above its base.</summary>
     static LabObjectChem Bottle(string name, float x)
     {
-        LabObjectChem bottle = Experiments3Lab.Vessel(name, 250f, new Vector3(x, 0f, 0f));
+        LabObjectChem bottle = TestLab.VesselWithMenu(name, 250f, new Vector3(x, 0f, 0f));
         LabRongQi rq = bottle.labRongQi;
         rq.HRCount = 2;
         rq.HRStep = new float[,] { { 0f, 0.03f }, { 0.1f, 0.03f } };
@@ -86,9 +86,9 @@ sealed class Experiments3Scene071
         var model = new GameObject(name);
         for (int g = 0; g < 2; g++)
         {
-            GameObject group = Experiments3Lab.Child(model, "group" + g);
+            GameObject group = TestLab.Child(model, "group" + g);
             for (int i = 0; i < (g == 0 ? 10 : 5); i++)
-                Experiments3Lab.Child(group, "p" + i, true, typeof(MeshFilter), typeof(MeshRenderer));
+                TestLab.Child(group, "p" + i, typeof(MeshFilter), typeof(MeshRenderer));
         }
         return model;
     }

@@ -12,19 +12,17 @@ public class StartChainTests
 {
     static Text AddLanguageText(Transform canvas, string name)
     {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(canvas, false);
-        return go.AddComponent<LanguageObject>().Tex;
+        return TestLab.UI(name, canvas).AddComponent<LanguageObject>().Tex;
     }
 
     [Fact]
     public void UnityMainStartShowsTheShippedTextsAndFollowsALanguageChange()
     {
-        PlayerLoop.Reset();
+        TestLab.Reset();
         WDMain.Empty();
         SceneManager.LoadScene("Main");
         PlayerLoop.Tick(0f);
-        var canvas = new GameObject("Canvas", typeof(RectTransform)).transform;
+        var canvas = TestLab.UI("Canvas").transform;
         Text title = AddLanguageText(canvas, "Title");
         new GameObject("UnityMain").AddComponent<UnityMain>();
         PlayerLoop.Tick(0.1f);
@@ -37,7 +35,7 @@ public class StartChainTests
     [Fact]
     public void LanguageFilesOnDiskAreReadFromTheProjectsLanguageFolder()
     {
-        PlayerLoop.Reset();
+        TestLab.Reset();
         WDMain.Empty();
         string dir = Path.Combine(Application.dataPath, "Language", "DiskProject", "Language");
         Directory.CreateDirectory(dir);

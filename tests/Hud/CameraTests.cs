@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 public class HudCameraTests
 {
@@ -12,7 +13,7 @@ public class HudCameraTests
     [Fact]
     public void ALeftDragOverEmptySpaceOrbitsTheCameraAroundTheLookAtPoint()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         CameraMain_S rig = HudScene.CameraRig();
         InputState.MousePosition = new Vector3(400f, 300f, 0f);
         PlayerLoop.Tick(0.02f);
@@ -37,17 +38,17 @@ public class HudCameraTests
     [Fact]
     public void HoldingTheZoomKeyMovesTheCameraTowardsTheLookAtPointButNotCloserThanTheLimit()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         CameraMain_S rig = HudScene.CameraRig();
         PlayerLoop.Tick(0.02f);
         float start = DistanceToLookAt(rig);
 
         InputState.PressKey(KeyCode.I);
-        HudScene.Run(0.5f, 0.02f);
+        TestLab.Run(0.5f, 0.02f);
         float zoomed = DistanceToLookAt(rig);
         Assert.True(zoomed < start - 0.1f, start + " -> " + zoomed);
 
-        HudScene.Run(20f, 0.02f);
+        TestLab.Run(20f, 0.02f);
         InputState.ReleaseKey(KeyCode.I);
         Assert.True(DistanceToLookAt(rig) > Lab3D.cameraZ * 0.5f);
         Assert.True(DistanceToLookAt(rig) < zoomed);
@@ -56,20 +57,20 @@ public class HudCameraTests
     [Fact]
     public void TheWKeyWalksTheCameraForwardAndTheResetGlidesBackToTheStartingView()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         CameraMain_S rig = HudScene.CameraRig();
         InputState.MousePosition = new Vector3(400f, 300f, 0f);
         PlayerLoop.Tick(0.02f);
 
         InputState.PressKey(KeyCode.W);
-        HudScene.Run(1f, 0.02f);
+        TestLab.Run(1f, 0.02f);
         InputState.ReleaseKey(KeyCode.W);
-        HudScene.Run(0.5f, 0.02f);
+        TestLab.Run(0.5f, 0.02f);
         Assert.True(rig.transform.position.z > -1.8f, "walked forward: " + rig.transform.position);
         Assert.Equal(1f, rig.transform.position.y, 3);
 
         rig.OnCameraInit();
-        HudScene.Run(3f, 0.02f);
+        TestLab.Run(3f, 0.02f);
         Assert.False(Lab3D.isCameraInit);
         Assert.Equal(new Vector3(0f, 1f, -2f), rig.transform.position);
         Assert.Equal(new Vector3(0f, 0.5f, 0f), Lab3D.labScene.lookAtPositionNow1);
@@ -78,7 +79,7 @@ public class HudCameraTests
     [Fact]
     public void ALockedCameraDoesNotOrbit()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         CameraMain_S rig = HudScene.CameraRig();
         PlayerLoop.Tick(0.02f);
         Lab3D.isCameraLocked = true;
@@ -86,7 +87,7 @@ public class HudCameraTests
         InputState.PressMouse(0);
         PlayerLoop.Tick(0.02f);
         InputState.MousePosition = new Vector3(300f, 0f, 0f);
-        HudScene.Run(0.2f, 0.02f);
+        TestLab.Run(0.2f, 0.02f);
 
         Assert.Equal(new Vector3(0f, 1f, -2f), rig.transform.position);
     }
@@ -94,12 +95,12 @@ public class HudCameraTests
     [Fact]
     public void AfterAPickedObjectIsReleasedItsPopUpMenuOpensBesideTheCursorWithItsEntries()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         CameraMain_S rig = HudScene.CameraRig();
-        HudScene.Prefab("Menu/PMBDianRan").AddComponent<PMBDianRan_S>();
-        HudScene.Prefab("Menu/PMBXiMie").AddComponent<PMBXiMie_S>();
-        HudScene.Prefab("Menu/PMBDaoZhi").AddComponent<PMBDaoZhi_S>();
-        var lamp = new LabObject { name = "_JiuJingDeng_1", gmeObj = new GameObject("_JiuJingDeng_1") };
+        TestLab.Prefab("Menu/PMBDianRan").AddComponent<PMBDianRan_S>();
+        TestLab.Prefab("Menu/PMBXiMie").AddComponent<PMBXiMie_S>();
+        TestLab.Prefab("Menu/PMBDaoZhi").AddComponent<PMBDaoZhi_S>();
+        LabObject lamp = TestLab.Part("_JiuJingDeng_1");
         lamp.isMenuEnable = true;
         lamp.labMenu = new LabMenu
         {
@@ -107,11 +108,10 @@ public class HudCameraTests
             strMenu = new[] { "Menu/PMBDianRan", "Menu/PMBXiMie", "Menu/PMBDaoZhi" },
             iMenuState = new[] { 1, 1, 0 },
         };
-        Lab3D.labObjs.Add(lamp);
         PlayerLoop.Tick(0.02f);
 
         // what a right-click pick leaves behind: the object on the selection layer, the button up
-        lamp.gmeObj.layer = LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588));
+        lamp.gmeObj.layer = LayerMask.NameToLayer(KX0HrYNeb(588));
         Lab3D.isMouseSelected = true;
         Lab3D.lastSelectedGmeObjName = lamp.name;
         Lab3D.mouseState = 3;

@@ -2,43 +2,42 @@ using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
+using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 public class HudDrawingBoardTests
 {
     static readonly Color Red = new Color(0.9f, 0.1f, 0.1f, 1f);
 
-    static string Hidden(int id) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id); }
-
     /// <summary>The drawing board panel under the class HUD, with its tool, colour, size and line-type buttons.</summary>
     static PanelForDrawingBoard_S Board()
     {
-        HudScene.Reset();
-        var canvas = HudScene.UI("Canvas_Main");
+        TestLab.Reset();
+        var canvas = TestLab.UI("Canvas_Main");
         canvas.AddComponent<Canvas>();
-        var board = HudScene.UI("PanelForDrawingBoard", canvas.transform).AddComponent<PanelForDrawingBoard_S>();
+        var board = TestLab.UI("PanelForDrawingBoard", canvas.transform).AddComponent<PanelForDrawingBoard_S>();
         HudScene.Wire(board);
         board.gmePanelForDrawingBoard_Paint.transform.localPosition = Vector3.zero;
         foreach (string name in new[] { "Button_ZhangKaiBuZhou", "Button_ShengChengBuZhou", "Button_Grab", "Button_PencilDraw",
             "Button_Curve", "Button_Electric", "Button_Grow", "Button_Eraser", "PanelLineTypeBtnGroup/Button_ShiXian",
             "PanelLineTypeBtnGroup/Button_XuXian", StringTable.Get(14948), StringTable.Get(14974), StringTable.Get(15000) })
         {
-            HudScene.UI(name, board.transform).AddComponent<Button>();
+            TestLab.UI(name, board.transform).AddComponent<Button>();
         }
         string[] colours = { "White", "Red", "Yellow", "Blue", "Black", "Purple", "Cyan", "Green" };
         Color[] values = { Color.white, Red, Color.yellow, Color.blue, Color.black, new Color(0.5f, 0f, 0.5f, 1f), new Color(0f, 1f, 1f, 1f), Color.green };
         for (int i = 0; i < 8; i++)
         {
-            HudScene.UI("PanelColorBtnGroup/ColorBtn" + colours[i], board.transform).AddComponent<Button>();
-            HudScene.UI("PanelColNowGroup/PanelColorNow_" + colours[i], board.transform).AddComponent<Image>().color = values[i];
-            HudScene.UI(StringTable.Get(15026 + 26 * i), board.transform).AddComponent<Image>().color = values[i];
+            TestLab.UI("PanelColorBtnGroup/ColorBtn" + colours[i], board.transform).AddComponent<Button>();
+            TestLab.UI("PanelColNowGroup/PanelColorNow_" + colours[i], board.transform).AddComponent<Image>().color = values[i];
+            TestLab.UI(StringTable.Get(15026 + 26 * i), board.transform).AddComponent<Image>().color = values[i];
         }
         // the option bar's line-type entries, which the text tool hides
-        HudScene.UI(Hidden(14822), board.gmePanellSubButtons.transform);
-        HudScene.UI(Hidden(14852), board.gmePanellSubButtons.transform);
+        TestLab.UI(KX0HrYNeb(14822), board.gmePanellSubButtons.transform);
+        TestLab.UI(KX0HrYNeb(14852), board.gmePanellSubButtons.transform);
         // the text box prefab: an input field whose label is the child the board looks up
-        board.gmeInputField = HudScene.UI("InputFieldPrefab");
+        board.gmeInputField = TestLab.UI("InputFieldPrefab");
         board.gmeInputField.AddComponent<InputField>();
-        HudScene.Text(Hidden(5554), board.gmeInputField.transform);
+        TestLab.Text(KX0HrYNeb(5554), board.gmeInputField.transform);
         board.gmeInputField.SetActive(false);
         PlayerLoop.Tick(0.02f);
         return board;
@@ -64,7 +63,7 @@ public class HudDrawingBoardTests
         Lab3D.mouseX = 320f;
         Lab3D.mouseY = 240f;
         board.OnPanelForDrawingBoardMouseDown();
-        HudScene.Run(0.2f);
+        TestLab.Run(0.2f);
         board.OnPanelForDrawingBoardMouseUp();
 
         var drawing = Assert.Single(board.drawObjs);

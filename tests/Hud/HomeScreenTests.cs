@@ -7,11 +7,10 @@ using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
+using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 public class HudHomeScreenTests
 {
-    static string Hidden(int id) { return vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(id); }
-
     // two rows of the lab catalogue: the first (not a demo) and the fifth (a demo)
     const int NonDemoLab = 0;
     const int DemoLab = 4;
@@ -53,20 +52,20 @@ public class HudHomeScreenTests
 
     static GameObject Labelled(string name, Transform parent, string label)
     {
-        GameObject button = HudScene.UI(name, parent);
+        GameObject button = TestLab.UI(name, parent);
         button.AddComponent<Image>();
         button.AddComponent<Button>();
-        HudScene.Text(label, button.transform).text = name;
+        TestLab.Text(label, button.transform).text = name;
         return button;
     }
 
     /// <summary>The home canvas prefab "CanvasHome", instantiated as the home scene does.</summary>
     static _CanvasHomeTongBu_S HomeScreen()
     {
-        GameObject root = HudScene.Prefab("CanvasHome");
+        GameObject root = TestLab.Prefab("CanvasHome");
         root.AddComponent<RectTransform>().sizeDelta = new Vector2(1600f, 900f);
         root.AddComponent<Canvas>();
-        HudScene.Text(Hidden(11460), root.transform);
+        TestLab.Text(KX0HrYNeb(11460), root.transform);
         var home = root.AddComponent<_CanvasHomeTongBu_S>();
         foreach (FieldInfo f in typeof(_CanvasHomeTongBu_S).GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
@@ -80,20 +79,20 @@ public class HudHomeScreenTests
             }
             else if (f.Name.StartsWith("gmeText") || f.Name == "gmeBigLabName" || f.Name == "gmePanelItemsTitleText")
             {
-                f.SetValue(home, HudScene.Text(f.Name, root.transform).gameObject);
+                f.SetValue(home, TestLab.Text(f.Name, root.transform).gameObject);
             }
             else if (f.Name.StartsWith("gmeScrollbar"))
             {
-                f.SetValue(home, HudScene.UI(f.Name, root.transform).AddComponent<Scrollbar>().gameObject);
+                f.SetValue(home, TestLab.UI(f.Name, root.transform).AddComponent<Scrollbar>().gameObject);
             }
             else if (f.Name.StartsWith("gmeRawImage"))
             {
-                f.SetValue(home, HudScene.UI(f.Name, root.transform).AddComponent<RawImage>().gameObject);
+                f.SetValue(home, TestLab.UI(f.Name, root.transform).AddComponent<RawImage>().gameObject);
             }
         }
-        home.PanelCenter = new[] { HudScene.UI("PanelCenterList", root.transform), HudScene.UI("PanelCenterPic", root.transform) };
-        home.Btn = new[] { HudScene.UI("BtnList", root.transform), HudScene.UI("BtnPic", root.transform) };
-        home.closeButton = HudScene.UI("CloseButton", root.transform).GetComponent<RectTransform>();
+        home.PanelCenter = new[] { TestLab.UI("PanelCenterList", root.transform), TestLab.UI("PanelCenterPic", root.transform) };
+        home.Btn = new[] { TestLab.UI("BtnList", root.transform), TestLab.UI("BtnPic", root.transform) };
+        home.closeButton = TestLab.UI("CloseButton", root.transform).GetComponent<RectTransform>();
         HudScene.Wire(home);
         home.gmeButtonRun.AddComponent<Button>();
         return ((GameObject)UnityEngine.Object.Instantiate(root)).GetComponent<_CanvasHomeTongBu_S>();
@@ -101,7 +100,7 @@ public class HudHomeScreenTests
 
     static void Start(out _CanvasHomeTongBu_S home, out string[] notes)
     {
-        HudScene.Reset();
+        TestLab.Reset();
         Garvetec_Chu_Labs.currentScene = "";
         Garvetec_Chu_Labs.currentNode = "";
         notes = LabTexts();
@@ -166,13 +165,13 @@ public class HudHomeScreenTests
         try
         {
             home.OnButtonRunDown();
-            HudScene.Run(1f);
+            TestLab.Run(1f);
             Assert.False(home.slidrValue.gameObject.activeSelf);
             Assert.Equal("", SceneManager.GetActiveScene().name);
 
             Garvetec_Chu_Labs.currentScene = Scene(DemoLab);
             home.OnButtonRunDown();
-            HudScene.Run(8f, 0.02f);
+            TestLab.Run(8f, 0.02f);
             Assert.Equal(Scene(DemoLab), SceneManager.GetActiveScene().name);
         }
         finally { foreach (string f in notes) File.Delete(f); }

@@ -4,37 +4,20 @@ using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>A beaker prefab for the HUD tests: registers a 100 ml LabObjectChem in Awake, as the apparatus do.</summary>
-public class HudTestBeaker : MonoBehaviour
-{
-    void Awake()
-    {
-        var beaker = new LabObjectChem();
-        beaker.gmeObj = gameObject;
-        gameObject.name = "ShaoBei_" + Lab3D.ObjNameNO++;
-        beaker.name = gameObject.name;
-        beaker.prefabName = "HudTest/ShaoBei";
-        beaker.mass = 0.1f;
-        beaker.chemContainer.fMaxV = 100e-6f;
-        Lab3D.labObjs.Add(beaker);
-    }
-}
-
 public class HudMenuTests
 {
     /// <summary>The lab HUD "_CanvasMain" with its panels, the lab camera and the chemistry lab "_ChemLab".</summary>
     static _CanvasMain_S LabHud(out RunChemLab_S lab)
     {
-        HudScene.Reset();
-        Lab3D.iPlayStation = 0;
-        HudScene.MessageBoxInScene();
+        TestLab.Reset();
+        TestLab.MessageBox();
         new GameObject("_GMESystemFrame");
-        lab = new GameObject("_ChemLab").AddComponent<RunChemLab_S>();
+        lab = TestLab.ChemLab();
         HudScene.CameraRig("_CameraMain");
-        var hud = HudScene.UI("CanvasMainHud").AddComponent<_CanvasMain_S>();
-        hud.gmeTextS = HudScene.Text("TextS", hud.transform).gameObject;
+        var hud = TestLab.UI("CanvasMainHud").AddComponent<_CanvasMain_S>();
+        hud.gmeTextS = TestLab.Text("TextS", hud.transform).gameObject;
         hud.gmeTextS.GetComponent<Text>().text = "0";
-        hud.gmeTextFN = HudScene.Text("TextFN", hud.transform).gameObject;
+        hud.gmeTextFN = TestLab.Text("TextFN", hud.transform).gameObject;
         HudScene.Wire(hud);
         PlayerLoop.Tick(0.02f);
         return hud;
@@ -46,8 +29,8 @@ public class HudMenuTests
         _CanvasMain_S hud = LabHud(out RunChemLab_S lab);
         Assert.Equal("_CanvasMain", hud.name);
         hud.OnFileNewClick();
-        HudScene.Prefab("HudTest/ShaoBei").AddComponent<HudTestBeaker>();
-        Object.Instantiate(Resources.Load("HudTest/ShaoBei"), new Vector3(0.1f, 0f, 0f), Quaternion.identity);
+        TestLab.Prefab(TestLabBeaker.Path).AddComponent<TestLabBeaker>();
+        Object.Instantiate(TestLab.Prefab(TestLabBeaker.Path), new Vector3(0.1f, 0f, 0f), Quaternion.identity);
         var beaker = (LabObjectChem)Lab3D.labObjs[0];
         beaker.chemContainer.AddYP_By_ml("H2O", 40f);
         string file = Path.Combine(Path.GetTempPath(), "hud_" + System.Guid.NewGuid().ToString("N") + ".chemlab");
@@ -75,8 +58,8 @@ public class HudMenuTests
     public void ACancelledOpenDialogLeavesTheLabAsItIs()
     {
         _CanvasMain_S hud = LabHud(out RunChemLab_S lab);
-        HudScene.Prefab("HudTest/ShaoBei").AddComponent<HudTestBeaker>();
-        Object.Instantiate(Resources.Load("HudTest/ShaoBei"));
+        TestLab.Prefab(TestLabBeaker.Path).AddComponent<TestLabBeaker>();
+        Object.Instantiate(TestLab.Prefab(TestLabBeaker.Path));
         WinDll.NextPath = null;
         hud.OnFileOpenClick();
         PlayerLoop.Tick(0.02f);
@@ -130,19 +113,19 @@ public class HudMenuTests
         Assert.Equal(78.54f, camera.GetComponent<Camera>().fieldOfView);
 
         hud.InitCamera();
-        HudScene.Run(3f, 0.02f);
+        TestLab.Run(3f, 0.02f);
         Assert.Equal(Lab3D.labScene.initCameraPosition1, camera.transform.position);
     }
 
     /// <summary>The synchronised-class HUD "Canvas_Main" with its hint bubbles, and the lab camera "Camera".</summary>
     static _CanvasMain_TongBu_S ClassHud()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         HudScene.CameraRig("Camera");
-        var hud = HudScene.UI("CanvasMainTongBu").AddComponent<_CanvasMain_TongBu_S>();
-        HudScene.UI("Pause", hud.transform);
-        HudScene.UI("Panel_ShowModels", hud.transform);
-        hud.ShowPos = HudScene.Text("ShowPos", hud.transform);
+        var hud = TestLab.UI("CanvasMainTongBu").AddComponent<_CanvasMain_TongBu_S>();
+        TestLab.UI("Pause", hud.transform);
+        TestLab.UI("Panel_ShowModels", hud.transform);
+        hud.ShowPos = TestLab.Text("ShowPos", hud.transform);
         HudScene.Wire(hud);
         hud.gmeTextS = null;
         hud.gmeImageLogoDemo.GetComponent<Image>().sprite = Sprite.Create(new Texture2D(64, 32), new Rect(0, 0, 64, 32), Vector2.zero);
@@ -150,7 +133,7 @@ public class HudMenuTests
             hud.gmeHint3D_VR, hud.gmeHint3D, hud.gmeHintVR, hud.gmeHintMain, hud.gmeHintDrawingBoard, hud.gmeHintScreenCapture,
             hud.gmeHintScreenRecord, hud.gmeHintAbout, hud.gmeHintQuit })
         {
-            HudScene.Text("Text", hint.transform);
+            TestLab.Text("Text", hint.transform);
         }
         PlayerLoop.Tick(0.02f);
         return hud;
@@ -183,9 +166,9 @@ public class HudMenuTests
     {
         _CanvasMain_TongBu_S hud = ClassHud();
         hud.OnScreenCaptureEnter();
-        HudScene.Run(0.3f);
+        TestLab.Run(0.3f);
         Assert.False(hud.gmeHintScreenCapture.activeSelf);
-        HudScene.Run(0.4f);
+        TestLab.Run(0.4f);
         Assert.True(hud.gmeHintScreenCapture.activeSelf);
         hud.OnScreenCaptureExit();
         Assert.False(hud.gmeHintScreenCapture.activeSelf);

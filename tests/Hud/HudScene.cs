@@ -1,50 +1,13 @@
 using System.Reflection;
 using UnityEngine;
-using UnityEngine.StandIn;
 using UnityEngine.UI;
 
 /// <summary>
-/// Scene pieces for the HUD tests: what the lab's scenes and prefabs hold (no scene or prefab assets
-/// exist, so each test builds the objects the scripts find or are wired to).
+/// What the HUD tests add to the shared lab (TestLab): the prefabs' inspector references, the
+/// message box prefab and the lab camera as a lab scene holds it.
 /// </summary>
 static class HudScene
 {
-    /// <summary>A fresh world and a fresh static lab state.</summary>
-    public static void Reset()
-    {
-        PlayerLoop.Reset();
-        Lab3D.Init();
-        Lab3D.mouseState = 0;
-        Lab3D.isShowingDialog = false;
-        Lab3D.isMenuEnable = true;
-        Lab3D.iPlayStation = 0;
-        Lab3D.isMouseCtrlButton = false;
-        Lab3D.isMouseSelected = false;
-        Lab3D.isFreeze = false;
-        Lab3D.iShowModalLevel = 0;
-        Lab3D.isCameraInit = false;
-        Lab3D.isCameraLocked = false;
-        Lab3D.showModel = "";
-        Lab3D.LabModel = "";
-        Lab3D.lastSelectedGmeObjName = "";
-        CameraMain_S.IsVR = false;
-        CameraMain_S.Is3D = false;
-        CameraMain_S.IsChange = false;
-        CameraMain_S.hitObjByMouse = null;
-    }
-
-    public static GameObject UI(string name, Transform parent = null)
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        if (parent != null) go.transform.SetParent(parent, false);
-        return go;
-    }
-
-    public static Text Text(string name, Transform parent = null)
-    {
-        return UI(name, parent).AddComponent<Text>();
-    }
-
     /// <summary>
     /// Gives each unset public GameObject or UI-component field of a script its own object under the
     /// script's object, as the prefab's inspector references do: a GameObject gets an Image (and a Button
@@ -57,46 +20,29 @@ static class HudScene
             if (f.GetValue(script) is Object o && o != null) continue;
             if (f.FieldType == typeof(GameObject))
             {
-                GameObject go = UI(f.Name, script.transform);
+                GameObject go = TestLab.UI(f.Name, script.transform);
                 go.AddComponent<Image>();
                 if (f.Name.Contains("Button")) go.AddComponent<Button>();
                 f.SetValue(script, go);
             }
             else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.FieldType != typeof(Transform))
             {
-                f.SetValue(script, UI(f.Name, script.transform).AddComponent(f.FieldType));
+                f.SetValue(script, TestLab.UI(f.Name, script.transform).AddComponent(f.FieldType));
             }
         }
         return script;
     }
 
-    /// <summary>The prefab behind Resources.Load(path): its placeholder, given the parts the real prefab has.</summary>
-    public static GameObject Prefab(string path)
-    {
-        return (GameObject)Resources.Load(path);
-    }
-
     /// <summary>The message box prefab "MsgBox3D" that Lab3D.ShowMessageBox* puts under "CanvasMain".</summary>
     public static void MessageBoxPrefab()
     {
-        UI("CanvasMain").AddComponent<Canvas>();
-        GameObject prefab = Prefab("MsgBox3D");
+        TestLab.UI("CanvasMain").AddComponent<Canvas>();
+        GameObject prefab = TestLab.Prefab("MsgBox3D");
         prefab.AddComponent<RectTransform>();
         var box = prefab.AddComponent<_MessageBox_S>();
-        box.gmeTitle = UI("Title", prefab.transform);
+        box.gmeTitle = TestLab.UI("Title", prefab.transform);
         box.gmeTitle.AddComponent<Text>();
-        box.gmeMessage = UI("Message", prefab.transform);
-        box.gmeMessage.AddComponent<Text>();
-    }
-
-    /// <summary>The lab scene's message box "PanelMessageBox_T" that Lab3D.ShowMessageBox fills in.</summary>
-    public static void MessageBoxInScene()
-    {
-        var canvas = GameObject.Find("CanvasMain") ?? UI("CanvasMain");
-        var box = UI("PanelMessageBox_T", canvas.transform).AddComponent<_MessageBox_S>();
-        box.gmeTitle = UI("Title", box.transform);
-        box.gmeTitle.AddComponent<Text>();
-        box.gmeMessage = UI("Message", box.transform);
+        box.gmeMessage = TestLab.UI("Message", prefab.transform);
         box.gmeMessage.AddComponent<Text>();
     }
 
@@ -131,9 +77,9 @@ static class HudScene
         go.tag = "MainCamera";
         var camera = go.AddComponent<Camera>();
         camera.fieldOfView = 60f;
-        var canvas = UI("Canvas");
+        var canvas = TestLab.UI("Canvas");
         canvas.AddComponent<Canvas>();
-        var popMenu = UI("PanelPopMenu", canvas.transform);
+        var popMenu = TestLab.UI("PanelPopMenu", canvas.transform);
         popMenu.AddComponent<_PanelPopMenu_S>();
         popMenu.SetActive(false);
 
@@ -142,12 +88,7 @@ static class HudScene
         rig.gmeCameraMain = go;
         rig.gmeCanvas = canvas;
         rig.gmePanelPopMenu = popMenu;
-        rig.ShowText = UI("ShowText", canvas.transform);
+        rig.ShowText = TestLab.UI("ShowText", canvas.transform);
         return rig;
-    }
-
-    public static void Run(float seconds, float step = 0.1f)
-    {
-        for (float t = 0f; t < seconds - 1e-4f; t += step) PlayerLoop.Tick(step);
     }
 }

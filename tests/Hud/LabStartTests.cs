@@ -8,15 +8,15 @@ public class HudLabStartTests
 {
     static BeforeStart Launcher()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         HudScene.MessageBoxPrefab();
         new GameObject("作用于开头VR平台");
-        var canvas = HudScene.UI("Canvas");
+        var canvas = TestLab.UI("Canvas");
         canvas.AddComponent<Canvas>();
         var start = new GameObject("BeforeStart").AddComponent<BeforeStart>();
         start.canvasMain = canvas;
-        start.text_StrDebug = HudScene.Text("TextDebug", canvas.transform);
-        start.panel_Background = HudScene.UI("PanelBackground", canvas.transform);
+        start.text_StrDebug = TestLab.Text("TextDebug", canvas.transform);
+        start.panel_Background = TestLab.UI("PanelBackground", canvas.transform);
         start.panel_Background.AddComponent<Image>();
         return start;
     }
@@ -26,12 +26,12 @@ public class HudLabStartTests
     {
         Launcher();
         var notice = new GameObject("A是描实验室_加密界面");
-        var close = HudScene.UI("关闭_Button", notice.transform).AddComponent<Button>();
+        var close = TestLab.UI("关闭_Button", notice.transform).AddComponent<Button>();
 
-        HudScene.Run(1f);
+        TestLab.Run(1f);
 
         Assert.StartsWith("软件授权到期", HudScene.MessageBoxTitle());
-        HudScene.Run(1f);
+        TestLab.Run(1f);
         Assert.Equal("", SceneManager.GetActiveScene().name);
         Assert.False(PlayerLoop.QuitRequested);
 
@@ -47,10 +47,10 @@ public class HudLabStartTests
         PlayerLoop.Tick(0.2f);
         Assert.Null(GameObject.Find("PanelMessageBox_T"));
 
-        HudScene.Run(0.4f);
+        TestLab.Run(0.4f);
         Assert.NotNull(GameObject.Find("PanelMessageBox_T"));
         Object.Destroy(GameObject.Find("PanelMessageBox_T"));
-        HudScene.Run(1f);
+        TestLab.Run(1f);
         Assert.Null(GameObject.Find("PanelMessageBox_T"));
     }
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 /// <summary>An apparatus that answers the reset entry's message, as a vessel with a standard solution does.</summary>
 public class HudTestStandardSolution : MonoBehaviour
@@ -11,13 +12,12 @@ public class HudTestStandardSolution : MonoBehaviour
 
 public class HudPopMenuActionTests
 {
+    /// <summary>A 100 ml vessel whose menu is enabled and, until a test gives it entries, empty.</summary>
     static LabObjectChem Vessel(string name)
     {
-        var vessel = new LabObjectChem { name = name, gmeObj = new GameObject(name) };
-        vessel.chemContainer.fMaxV = 100e-6f;
+        LabObjectChem vessel = TestLab.Vessel(name, 100f, Vector3.zero);
         vessel.isMenuEnable = true;
-        vessel.labMenu = new LabMenu { iCount = 0, strMenu = new string[0], iMenuState = new int[0] };
-        Lab3D.labObjs.Add(vessel);
+        TestLab.Menu(vessel, 0);
         return vessel;
     }
 
@@ -27,21 +27,21 @@ public class HudPopMenuActionTests
         Lab3D.lastSelectedGmeObjName = chosen.name;
         Lab3D.isMouseSelected = true;
         chosen.labMenu.isShowing = true;
-        var menu = HudScene.UI(panel);
-        return HudScene.UI(typeof(T).Name, menu.transform).AddComponent<T>();
+        var menu = TestLab.UI(panel);
+        return TestLab.UI(typeof(T).Name, menu.transform).AddComponent<T>();
     }
 
     [Fact]
     public void TheIgniteEntryOfTheOpenPopUpMenuLightsTheChosenLampAndClosesTheMenu()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         CameraMain_S rig = HudScene.CameraRig();
-        HudScene.Prefab("Menu/PMBDianRan").AddComponent<PMBDianRan_S>();
-        HudScene.Prefab("Menu/PMBFaMenDaKai").AddComponent<PMBFaMenDaKai_S>();
+        TestLab.Prefab("Menu/PMBDianRan").AddComponent<PMBDianRan_S>();
+        TestLab.Prefab("Menu/PMBFaMenDaKai").AddComponent<PMBFaMenDaKai_S>();
         LabObjectChem lamp = Vessel("_JiuJingDeng_1");
         lamp.labMenu = new LabMenu { iCount = 2, strMenu = new[] { "Menu/PMBDianRan", "Menu/PMBFaMenDaKai" }, iMenuState = new[] { 1, 1 } };
         PlayerLoop.Tick(0.02f);
-        lamp.gmeObj.layer = LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588));
+        lamp.gmeObj.layer = LayerMask.NameToLayer(KX0HrYNeb(588));
         Lab3D.isMouseSelected = true;
         Lab3D.lastSelectedGmeObjName = lamp.name;
         Lab3D.mouseState = 3;
@@ -60,7 +60,7 @@ public class HudPopMenuActionTests
     [Fact]
     public void TheEntriesSetTheChosenObjectsStateAndEachClosesItsOwnPanel()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         LabObjectChem lamp = Vessel("_JiuJingDeng_1");
         Entry<PMBXiMie_S>(lamp, "GmePanelPopMenuLeft").OnPointDown();
         Assert.True(lamp.isXiMieing);
@@ -89,7 +89,7 @@ public class HudPopMenuActionTests
     [Fact]
     public void TheClearEntryEmptiesTheVesselAndTheResetEntryAsksTheApparatusToClearItsSolution()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         ChemCommon.Init();
         LabObjectChem beaker = Vessel("ShaoBei_1");
         beaker.chemContainer.AddYP_By_ml("H2O", 30f);
@@ -108,7 +108,7 @@ public class HudPopMenuActionTests
     [Fact]
     public void NoEntryActsWhileADialogIsShowing()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         LabObjectChem lamp = Vessel("_JiuJingDeng_1");
         Lab3D.isShowingDialog = true;
         Entry<PMBDianRan_S>(lamp, "PanelPopMenu").OnPointDown();

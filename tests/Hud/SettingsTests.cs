@@ -19,16 +19,16 @@ public class HudSettingsTests
     [Fact]
     public void OnAFirstRunConfigOf3DWritesItsDefaultsReadsThemBackAndListsTheDemoLabs()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         string root = ProjectFolder(out string dataPath);
         Garvetec_Chu_Labs.init();
         Lab3D.EyeDis = 0.024f;
         Lab3D.ChangeLR = -1;
         new GameObject("ConfigOf3D").AddComponent<ConfigOf3D>();
 
-        HudScene.Run(0.3f);
+        TestLab.Run(0.3f);
         Assert.False(File.Exists(Path.Combine(root, "XXXXL", "YYYYLL", "LAB_3D")));
-        HudScene.Run(0.3f);
+        TestLab.Run(0.3f);
 
         string[] lines = File.ReadAllLines(Path.Combine(root, "XXXXL", "YYYYLL", "LAB_3D"));
         Assert.Equal(3, lines.Length);
@@ -47,11 +47,11 @@ public class HudSettingsTests
     [Fact]
     public void ConfigOf3DAppliesAnExistingFile()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         string root = ProjectFolder(out string dataPath);
         File.WriteAllLines(Path.Combine(root, "XXXXL", "YYYYLL", "LAB_3D"), new[] { "N3D", (0.03f).ToString(), "yuka6" });
         new GameObject("ConfigOf3D").AddComponent<ConfigOf3D>();
-        HudScene.Run(0.6f);
+        TestLab.Run(0.6f);
 
         Assert.Equal("N3D", Lab3D.typeOf3D);
         Assert.Equal(0.03f, Lab3D.EyeDis);
@@ -63,7 +63,7 @@ public class HudSettingsTests
 
     static _LabSettingDialog_S SettingsDialog()
     {
-        var dialog = HudScene.Wire(HudScene.UI("DialogSetting").AddComponent<_LabSettingDialog_S>());
+        var dialog = HudScene.Wire(TestLab.UI("DialogSetting").AddComponent<_LabSettingDialog_S>());
         for (int i = 0; i < 4; i++) dialog.antiAliasing.options.Add(new Dropdown.OptionData(new[] { "Off", "2x", "4x", "8x" }[i]));
         return dialog;
     }
@@ -85,7 +85,7 @@ public class HudSettingsTests
     [Fact]
     public void TheLabSettingsDialogShowsTheSettingsAppliesEditsAtOnceAndCancelPutsThemBack()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         LabSettings();
         var dialog = SettingsDialog();
         PlayerLoop.Tick(0.02f);
@@ -120,7 +120,7 @@ public class HudSettingsTests
     [Fact]
     public void OkStoresTheSpeedsAndTheBlackboardNotes()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         LabSettings();
         float[] speeds = { ChemCommon.fRunSpeed, ChemCommon.fRongJieSpeed, ChemCommon.fQingDaoSpeed, ChemCommon.fQiPaoRate, ChemCommon.fChenDianRate };
         try

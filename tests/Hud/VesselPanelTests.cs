@@ -18,44 +18,43 @@ public class HudVesselPanelTests
     static _PanelChemContainerYP_S ContentsPanel()
     {
         // the table row prefab
-        GameObject row = HudScene.Prefab("_UISp/PanelChemContainerTableYP");
+        GameObject row = TestLab.Prefab("_UISp/PanelChemContainerTableYP");
         row.AddComponent<RectTransform>();
         foreach (string cell in new[] { "text1-name", "text2-zhiliang", "text3-tiji", "text4-mol" })
-            HudScene.Text(cell, row.transform);
+            TestLab.Text(cell, row.transform);
 
         // the panel prefab, its inspector references set before it wakes
-        GameObject panel = HudScene.Prefab("_UISp/PanelChemContainerYP");
+        GameObject panel = TestLab.Prefab("_UISp/PanelChemContainerYP");
         panel.AddComponent<RectTransform>();
-        HudScene.UI("PanelTableContent", panel.transform);
-        HudScene.Text("PanelTableTitle", panel.transform);
-        HudScene.UI("PanelForControlTable", panel.transform);
-        HudScene.UI("PanelForControlScroll", panel.transform);
-        HudScene.UI("Table-scrollview", panel.transform);
-        HudScene.Text("TextWenDu", panel.transform);
-        HudScene.Text("TextYaQiang", panel.transform);
-        var titles = HudScene.UI("Titles", panel.transform);
-        for (int i = 0; i < 4; i++) HudScene.Text("Text", HudScene.UI("Title" + i, titles.transform).transform);
+        TestLab.UI("PanelTableContent", panel.transform);
+        TestLab.Text("PanelTableTitle", panel.transform);
+        TestLab.UI("PanelForControlTable", panel.transform);
+        TestLab.UI("PanelForControlScroll", panel.transform);
+        TestLab.UI("Table-scrollview", panel.transform);
+        TestLab.Text("TextWenDu", panel.transform);
+        TestLab.Text("TextYaQiang", panel.transform);
+        var titles = TestLab.UI("Titles", panel.transform);
+        for (int i = 0; i < 4; i++) TestLab.Text("Text", TestLab.UI("Title" + i, titles.transform).transform);
         var script = panel.AddComponent<_PanelChemContainerYP_S>();
         script.gmePanelTableTitle = titles;
-        script.gmeWenDuYaQiang = HudScene.UI("WenDuYaQiang", panel.transform);
-        script.gmePanelTable = HudScene.UI("PanelTable", panel.transform);
+        script.gmeWenDuYaQiang = TestLab.UI("WenDuYaQiang", panel.transform);
+        script.gmePanelTable = TestLab.UI("PanelTable", panel.transform);
         return ((GameObject)Object.Instantiate(panel)).GetComponent<_PanelChemContainerYP_S>();
     }
 
     [Fact]
     public void TheContentsPanelListsTheChosenVesselsChemicalsLargestAmountFirstWithItsTemperatureAndPressure()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         ChemCommon.Init();
         Languages();
         Lab3D.strNumberRule = "0.000";
-        var beaker = new LabObjectChem { name = "ShaoBei_1", showName = "Beaker", gmeObj = new GameObject("ShaoBei_1") };
-        beaker.chemContainer.fMaxV = 100e-6f;
+        LabObjectChem beaker = TestLab.Vessel("ShaoBei_1", 100f, Vector3.zero);
+        beaker.showName = "Beaker";
         beaker.chemContainer.AddYP("Zn[s]", 0.01f);
         beaker.chemContainer.AddYP("NaCl[aq]", 0.02f);
         beaker.chemContainer.wendu = 25f;
         beaker.chemContainer.isShowWDAndQY = true;
-        Lab3D.labObjs.Add(beaker);
         Lab3D.lastSelectedGmeObjName = beaker.name;
 
         _PanelChemContainerYP_S panel = ContentsPanel();
@@ -77,14 +76,12 @@ public class HudVesselPanelTests
     [Fact]
     public void TheReagentDishSliderRefillsTheDishWithThatShareOfItsChemical()
     {
-        HudScene.Reset();
+        TestLab.Reset();
         ChemCommon.Init();
         HudScene.CameraRig();
-        var dish = new LabObjectChem { name = "YaoChi_1", gmeObj = new GameObject("YaoChi_1") };
-        dish.chemContainer.fMaxV = 10e-6f;
+        LabObjectChem dish = TestLab.Vessel("YaoChi_1", 10f, Vector3.zero);
         dish.chemContainer.AddYP_By_ml("NaCl[aq]", 0.2f);
-        Lab3D.labObjs.Add(dish);
-        var panel = HudScene.Wire(HudScene.UI("PanelYaoChi_Setting").AddComponent<_PanelYaoChi_Setting_S>());
+        var panel = HudScene.Wire(TestLab.UI("PanelYaoChi_Setting").AddComponent<_PanelYaoChi_Setting_S>());
         panel.gmeRelative = dish.gmeObj;
         panel.chemName = "H2O";
         PlayerLoop.Tick(0.02f);

@@ -1,10 +1,9 @@
 using System.IO;
 using UnityEngine;
-using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>
-/// A fresh molecule viewer for the molecule tests: the stand-in world and the lab list are reset, the
+/// A fresh molecule viewer for the molecule tests: the stand-in world and the lab state are reset, the
 /// atom and stick prefabs get what the viewer reaches in them, and a "RunModelShow" object runs
 /// RunModelShow_S (its Awake fills the atom table).
 /// </summary>
@@ -12,18 +11,14 @@ static class MoleculeLab
 {
     public static RunModelShow_S Start()
     {
-        PlayerLoop.Reset();
-        Lab3D.labObjs.Clear();
-        Lab3D.labQJX.buttons.Clear();
-        Lab3D.ObjNameNO = 0;
-        Lab3D.lastSelectedGmeObjName = "";
+        TestLab.Reset();
 
         // "101white": a sphere with its renderer and the inner "029white_01" part.
-        var atom = (GameObject)Resources.Load("101white");
+        var atom = TestLab.Prefab("101white");
         atom.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Standard"));
         new GameObject("029white_01").transform.SetParent(atom.transform);
         // "cylinder_ChangeColor": a half bond whose BondType1_S points at its coloured body.
-        var stick = (GameObject)Resources.Load("cylinder_ChangeColor");
+        var stick = TestLab.Prefab("cylinder_ChangeColor");
         var body = new GameObject("Body");
         body.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Standard"));
         body.transform.SetParent(stick.transform);

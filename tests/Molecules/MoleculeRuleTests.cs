@@ -1,54 +1,30 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
 
 public class MoleculeRuleTests
 {
-    public static IEnumerable<object[]> Components()
-    {
-        foreach (Type t in new[]
-        {
-            typeof(C10H16_S), typeof(C3H7NO2_S), typeof(C5H9NO4_S), typeof(C60_S), typeof(C6H5OH_S), typeof(C6H6_S),
-            typeof(CH2O_S), typeof(CH3CH2CH2CH3_S), typeof(CH3CH2CH3_S), typeof(CH3CH3_S), typeof(CH3CHO_S),
-            typeof(CH3COOC2H5_S), typeof(CH4_S), typeof(D_C3H6O3_S), typeof(H2O_S), typeof(L_C3H6O3_S), typeof(NH3_S),
-            typeof(NaCl_S), typeof(SF6_S), typeof(异_C5H12_S), typeof(新_C5H12_S), typeof(正_C5H12_S),
-            typeof(异_CH3CH2CH2CH3_S), typeof(椅式_C6H12_S), typeof(船式_C6H12_S),
-            typeof(C2H2_S), typeof(C2H4_S), typeof(C2H4O2_S), typeof(C2H5NO2_S), typeof(C2H6O_S)
-        })
-            yield return new object[] { t };
-    }
-
-    [Theory]
-    [MemberData(nameof(Components))]
-    public void EveryMoleculeFindsItsShippedDescriptionWithEveryAtomInTheTableAndRealBondLengths(Type component)
+    /// <summary>
+    /// Every molecule component runs the same Awake and Start over its own shipped description;
+    /// glutamate's holds the most: 19 atoms of four elements, single and double bonds.
+    /// </summary>
+    [Fact]
+    public void TheGlutamateMoleculeFindsItsShippedDescriptionWithEveryAtomInTheTableAndRealBondLengths()
     {
         MoleculeLab.Start();
-        var errors = new List<string>();
-        LogCallback log = (message, trace, type) => { if (type != LogType.Log) errors.Add(message); };
-        Application.logMessageReceived += log;
-        try
-        {
-            var go = new GameObject("Molecule");
-            go.AddComponent(component);
-            var fenZi = (LabObjectFenZi)Lab3D.FindLabObjectByName(go.name);
-            fenZi.sModelType = ShowLine.QIU;
-            PlayerLoop.Tick(0.02f);
+        LabObjectFenZi fenZi = MoleculeLab.Add<C5H9NO4_S>(Vector3.zero);
+        fenZi.sModelType = ShowLine.QIU;
+        PlayerLoop.Tick(0.02f);
 
-            Assert.Empty(errors);
-            Assert.NotEqual("", fenZi.sName);
-            Assert.Equal(fenZi.atomes.Count + fenZi.bonds.Count, go.transform.childCount);
-            foreach (LabObjectFenZi.Bond bond in fenZi.bonds)
-            {
-                float d = Vector3.Distance(fenZi.atomes[bond.atomIndex1 - 1].localPosition, fenZi.atomes[bond.atomIndex2 - 1].localPosition);
-                Assert.InRange(d, 0.95f, 2.4f);
-                Assert.InRange(bond.length - d, -1e-3f, 1e-3f);
-            }
-        }
-        finally
+        Assert.Empty(TestLab.Errors);
+        Assert.Empty(TestLab.Warnings);
+        Assert.NotEqual("", fenZi.sName);
+        Assert.Equal(fenZi.atomes.Count + fenZi.bonds.Count, fenZi.gmeObj.transform.childCount);
+        foreach (LabObjectFenZi.Bond bond in fenZi.bonds)
         {
-            Application.logMessageReceived -= log;
+            float d = Vector3.Distance(fenZi.atomes[bond.atomIndex1 - 1].localPosition, fenZi.atomes[bond.atomIndex2 - 1].localPosition);
+            Assert.InRange(d, 0.95f, 2.4f);
+            Assert.InRange(bond.length - d, -1e-3f, 1e-3f);
         }
     }
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Valve.VR;
@@ -14,23 +13,8 @@ namespace Platform
         [Fact]
         public void TriggerGrabsTheTouchedObjectWhichFollowsTheHandUntilReleased()
         {
-            PlayerLoop.Reset();
-            Lab3D.Init();
-            Lab3D.Init1();
-            Lab3D.mouseState = 0;
-            ShowLine.UseObj = null;
-            ShowLine.ObjInHandforTrigger = null;
-            ShowLine.lastUseObj = null;
-            ShowLine.isTriggerPressed = false;
-            ShowLine.IsVRUI = false;
-            ShowLine.Droping = false;
+            TestLab.Reset();
             CameraMain_S.IsChange = true;
-            var errors = new List<string>();
-            void OnLog(string message, string stack, LogType type)
-            {
-                if (type == LogType.Exception || type == LogType.Error) errors.Add(message);
-            }
-            Application.logMessageReceived += OnLog;
             // The controller's line material, a Material asset in the program's Resources.
             Resources.Load<Material>("LineMater");
 
@@ -89,9 +73,7 @@ namespace Platform
             hand.transform.position += new Vector3(-0.5f, 0f, 0f);
             PlayerLoop.Tick(0.02f);
             Assert.Equal(dropped, flask.transform.position);
-            Application.logMessageReceived -= OnLog;
-            CameraMain_S.IsChange = false;
-            Assert.Empty(errors);
+            TestLab.NoErrors();
         }
     }
 }

@@ -9,7 +9,7 @@ namespace Platform
         [Fact]
         public void OpeningTheBlankedEyesStartsBothFadesAndKeepsTheCallbackForTheirEnd()
         {
-            PlayerLoop.Reset();
+            TestLab.Reset();
             var rig = new GameObject("Rig");
             var vrMain = new GameObject("VRMain");
             vrMain.transform.SetParent(rig.transform);

@@ -8,18 +8,10 @@ namespace Platform
 {
     public class LabHelperTests
     {
-        static void FreshLab()
-        {
-            PlayerLoop.Reset();
-            Lab3D.Init();
-            Lab3D.Init1();
-            Lab3D.mouseState = 0;
-        }
-
         [Fact]
         public void ToolboxControlRegistersItsRangeAndHoldsTheToolOffTheBench()
         {
-            FreshLab();
+            TestLab.Reset();
             var tool = new GameObject("PenBox");
             tool.SetActive(false);
             tool.tag = "Grab Object";
@@ -64,7 +56,7 @@ namespace Platform
         [Fact]
         public void TimedActionsRunOneAfterAnotherAndTheTimerObjectEndsHidden()
         {
-            PlayerLoop.Reset();
+            TestLab.Reset();
             var timer = new GameObject("Timer").AddComponent<OBRORIO_TimerEvent>();
             var fired = new List<string>();
             var at = new List<float>();
@@ -84,26 +76,18 @@ namespace Platform
 
         static LabObject Tube(string name, Vector3 near)
         {
-            var tube = new LabObject();
-            tube.gmeObj = new GameObject(name);
-            tube.gmeObj.transform.position = near;
-            tube.name = name;
-            var foot = new Lab3D.LinkToProperty();
-            foot.linkType = "PN";
-            foot.linkNameSW = "ShiGuan";
-            foot.isEnable = true;
-            foot.position = near;
+            LabObject tube = TestLab.Part(name, near);
+            Lab3D.LinkToProperty foot = TestLab.LinkTo("PN", "ShiGuan", near);
             foot._rangeMin = new Vector3(-0.01f, -0.01f, -0.01f);
             foot._rangeMax = new Vector3(0.01f, 0.01f, 0.01f);
             tube.linkToPropertys.Add(foot);
-            Lab3D.labObjs.Add(tube);
             return tube;
         }
 
         [Fact]
         public void ClampSitsOnTheDeskCarriesItsLinkPointAndTakesOneTube()
         {
-            FreshLab();
+            TestLab.Reset();
             Lab3D.labScene.desktopMin = new Vector3(-1f, 0.75f, -0.5f);
             Lab3D.labScene.desktopMax = new Vector3(1f, 2f, 0.5f);
             var clampGo = new GameObject("JiaZi_1");

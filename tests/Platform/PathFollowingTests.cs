@@ -41,7 +41,7 @@ namespace Platform
         [Fact]
         public void MoverRunsAlongTheNodesAndFiresEachEventAsItPassesIt()
         {
-            PlayerLoop.Reset();
+            TestLab.Reset();
             var fired = new List<string>();
             Path path = MakePath(new Vector3(0, 0, 0), new Vector3(6, 0, 0), new Vector3(6, 0, 4));
             MoveAlongPathEvent mover = MakeMover(path, 2f, fired, 3f, 8f);
@@ -62,7 +62,7 @@ namespace Platform
         [Fact]
         public void PassingTheEndWrapsToTheStartAndFiresTheEventsThere()
         {
-            PlayerLoop.Reset();
+            TestLab.Reset();
             var fired = new List<string>();
             Path path = MakePath(new Vector3(0, 0, 0), new Vector3(10, 0, 0));
             MoveAlongPathEvent mover = MakeMover(path, 4f, fired, 1f);

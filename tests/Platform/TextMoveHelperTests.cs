@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
 
@@ -9,10 +8,8 @@ namespace Platform
     {
         static Text MakeText(Canvas canvas, string content)
         {
-            var go = new GameObject("Note", typeof(RectTransform));
-            go.transform.SetParent(canvas.transform, false);
-            go.GetComponent<RectTransform>().sizeDelta = new Vector2(400, 100);
-            var text = go.AddComponent<Text>();
+            Text text = TestLab.Text("Note", canvas.transform);
+            text.GetComponent<RectTransform>().sizeDelta = new Vector2(400, 100);
             text.fontSize = 20;
             text.text = content;
             return text;
@@ -21,8 +18,8 @@ namespace Platform
         [Fact]
         public void MarkerPositionFollowsTheFragmentAlongAndDownTheText()
         {
-            PlayerLoop.Reset();
-            var canvas = new GameObject("Canvas", typeof(RectTransform)).AddComponent<Canvas>();
+            TestLab.Reset();
+            var canvas = TestLab.UI("Canvas").AddComponent<Canvas>();
             Text text = MakeText(canvas, "H2O + NaCl\nCO2");
 
             Vector3 water = TextMoveHelper.GetPosAtText(canvas, text, "H2O", 1);

@@ -16,19 +16,8 @@ namespace Platform
 
         public VrRig()
         {
-            PlayerLoop.Reset();
-            ShowLine.UseObj = null;
-            ShowLine.Droping = false;
-            ShowLine.isTriggerPressed = false;
-            ShowLine.isAxisPressed = false;
-            ShowLine.IsShowUIPoint = false;
-            ShowLine.UIHit_Sign = null;
-            ShowLine.InstanceInputField = null;
-            ShowLine.VRKeyBoard = null;
-
-            var head = new GameObject("Head");
-            head.AddComponent<Camera>();
-            ShowLine.VR_Head = head;
+            TestLab.Reset();
+            ShowLine.VR_Head = TestLab.Camera("Head").gameObject;
 
             Hand = new GameObject("Hand");
             ShowLine.RayOrigin = Hand;
@@ -42,7 +31,7 @@ namespace Platform
 
         public static GameObject WorldCanvas(string name, Vector3 position, bool active = true)
         {
-            var go = new GameObject(name, typeof(RectTransform));
+            GameObject go = TestLab.UI(name);
             go.SetActive(active);
             go.transform.position = position;
             go.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
@@ -53,8 +42,7 @@ namespace Platform
         /// <summary>A child UI element with an Image, size in world units, at a local position.</summary>
         public static GameObject Element(Transform parent, string name, Vector2 size, Vector3 localPosition)
         {
-            var go = new GameObject(name, typeof(RectTransform));
-            go.transform.SetParent(parent, false);
+            GameObject go = TestLab.UI(name, parent);
             go.transform.localPosition = localPosition;
             go.GetComponent<RectTransform>().sizeDelta = size;
             go.AddComponent<Image>();

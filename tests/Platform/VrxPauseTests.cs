@@ -19,7 +19,7 @@ namespace Platform
         [Fact]
         public void PauseNotificationDimsStopsTimeAndAudioThenPlayRestoresThem()
         {
-            PlayerLoop.Reset();
+            TestLab.Reset();
             SocketClientSingleton.Reports.Clear();
             var canvas = new GameObject("PauseCanvas").AddComponent<PauseCanvas_>();
             var music = new GameObject("Music").AddComponent<AudioSource>();
@@ -54,7 +54,7 @@ namespace Platform
         [Fact]
         public void AudioStartedDuringThePauseIsHeldAndResumedWithTheRest()
         {
-            PlayerLoop.Reset();
+            TestLab.Reset();
             var late = new GameObject("Late").AddComponent<AudioSource>();
             var pause = new GameObject("VRX").AddComponent<VRXPauseBase>();
             pause.Text = "";
