@@ -228,10 +228,7 @@ public static partial class ChemKernel
 			{
 				next = Lab3D.FindLabObjectByGuid(linkedTo.guid);
 				nextName = linkedTo.linkNameSW;
-				if (next != null
-					&& next.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(35292))
-					&& next.intDates[0] != 1
-					&& next.linkByPropertys.Count > 1)
+				if (IsUnusedDaoGuan(next))
 				{
 					break;
 				}
@@ -246,10 +243,7 @@ public static partial class ChemKernel
 				{
 					next = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 					nextName = linkedBy.linkByNameSW;
-					if (next != null
-						&& next.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(35292))
-						&& next.intDates[0] != 1
-						&& next.linkByPropertys.Count > 1)
+					if (IsUnusedDaoGuan(next))
 					{
 						break;
 					}
@@ -275,5 +269,14 @@ public static partial class ChemKernel
 			logicDaoGuan.daoGuan2LinkNO = 3 - nextLinkNO;
 		}
 		CreatLogicDaoGuan(next, logicDaoGuan, linkNO);
+	}
+
+	/// <summary>另一根还未用过的导管（两端都可连接）。</summary>
+	static bool IsUnusedDaoGuan(LabObject labObj)
+	{
+		return labObj != null
+			&& labObj.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(35292))
+			&& labObj.intDates[0] != 1
+			&& labObj.linkByPropertys.Count > 1;
 	}
 }

@@ -331,20 +331,7 @@ public class RunChemLab_S : MonoBehaviour
         string tempPathName = "";
         GameObject gmeTCBoxA = null;
 
-        OpenFileName openFileName = new OpenFileName();
-        openFileName.structSize = Marshal.SizeOf(openFileName);
-        openFileName.filter = "All Files\0*.*\0\0";
-        // The file and fileTitle buffers are pre-sized. maxFile and maxFileTitle tell the dialog
-        // how many characters it may write into them.
-        openFileName.file = new string(new char[1024]);
-        openFileName.maxFile = openFileName.file.Length;
-        openFileName.fileTitle = new string(new char[256]);
-        openFileName.maxFileTitle = openFileName.fileTitle.Length;
-        openFileName.initialDir = Application.dataPath;
-        openFileName.title = "Open";
-        openFileName.defExt = "";
-        // These are OFN flag bits that change how the open dialog behaves.
-        openFileName.flags = 0x00080000 | 0x00001000 | 0x00000800 | 0x00000200 | 0x00000008;
+        OpenFileName openFileName = FileDialog("Open");
         if (WinDll.GetOpenFileName(openFileName))
         {
             tempPathName = openFileName.file;
@@ -493,31 +480,40 @@ public class RunChemLab_S : MonoBehaviour
     }
     public void SaveAsToFile()
     {
-        // Both save actions currently only show a notice. Neither one calls SaveToFileKernel.
+        // Only shows the notice; SaveToFile asks for the file and saves it.
         Lab3D.ShowMessageBox("提示", "请注意，你保存某个名称的新文件后，当前场景文件将会被更改为这个新文件。", 0, null);
     }
     public void SaveToFile()
     {
         Lab3D.ShowMessageBox("提示", "请注意，你保存某个名称的新文件后，当前场景文件将会被更改为这个新文件。", 0, null);
 
-        // The save dialog is set up like the open dialog in LoadFromFile. The chosen file is
-        // written by SaveToFileKernel and becomes the current scene file.
-        OpenFileName saveFileName = new OpenFileName();
-        saveFileName.structSize = Marshal.SizeOf(saveFileName);
-        saveFileName.filter = "All Files\0*.*\0\0";
-        saveFileName.file = new string(new char[1024]);
-        saveFileName.maxFile = saveFileName.file.Length;
-        saveFileName.fileTitle = new string(new char[256]);
-        saveFileName.maxFileTitle = saveFileName.fileTitle.Length;
-        saveFileName.initialDir = Application.dataPath;
-        saveFileName.title = "Save";
-        saveFileName.defExt = "";
-        saveFileName.flags = 0x00080000 | 0x00001000 | 0x00000800 | 0x00000200 | 0x00000008;
+        // The chosen file is written by SaveToFileKernel and becomes the current scene file.
+        OpenFileName saveFileName = FileDialog("Save");
         if (WinDll.GetSaveFileName(saveFileName))
         {
             SaveToFileKernel(saveFileName.file);
             strCurrentFileName = saveFileName.file;
         }
+    }
+
+    /// <summary>The file dialog of LoadFromFile and SaveToFile, under the given title.</summary>
+    static OpenFileName FileDialog(string title)
+    {
+        OpenFileName fileName = new OpenFileName();
+        fileName.structSize = Marshal.SizeOf(fileName);
+        fileName.filter = "All Files\0*.*\0\0";
+        // The file and fileTitle buffers are pre-sized. maxFile and maxFileTitle tell the dialog
+        // how many characters it may write into them.
+        fileName.file = new string(new char[1024]);
+        fileName.maxFile = fileName.file.Length;
+        fileName.fileTitle = new string(new char[256]);
+        fileName.maxFileTitle = fileName.fileTitle.Length;
+        fileName.initialDir = Application.dataPath;
+        fileName.title = title;
+        fileName.defExt = "";
+        // These are OFN flag bits that change how the dialog behaves.
+        fileName.flags = 0x00080000 | 0x00001000 | 0x00000800 | 0x00000200 | 0x00000008;
+        return fileName;
     }
 
     /// <summary>
