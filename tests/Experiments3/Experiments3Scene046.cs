@@ -32,16 +32,9 @@ sealed class Experiments3Scene046
         PlayerLoop.Tick(0.02f);
     }
 
-    /// <summary>A 250 ml beaker 0.1 high with a 0.04 radius, its water surface 0.06 above its base.</summary>
     static LabObjectChem Bath(string name, float x)
     {
-        LabObjectChem beaker = TestLab.VesselWithMenu(name, 250f, new Vector3(x, 0f, 0f));
-        LabRongQi rq = beaker.labRongQi;
-        rq.HRCount = 2;
-        rq.HRStep = new float[,] { { 0f, 0.04f }, { 0.1f, 0.04f } };
-        rq.daoGuanAxisMax = new Vector3(0f, 0.1f, 0f);
-        rq.cutPlanePosition = new Vector3(0f, 0.06f, 0f);
-        return beaker;
+        return TestLab.Cylinder(name, x, 0.04f, 0.06f);
     }
 
     /// <summary>The tube set into the bath, below its water surface.</summary>

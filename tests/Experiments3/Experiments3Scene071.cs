@@ -67,17 +67,9 @@ sealed class Experiments3Scene071
         PlayerLoop.Tick(0.02f);
     }
 
-    /// <summary>A 250 ml bottle 0.1 high with a 0.03 radius, filled to a surface 0.05 above its base.</summary>
     static LabObjectChem Bottle(string name, float x)
     {
-        LabObjectChem bottle = TestLab.VesselWithMenu(name, 250f, new Vector3(x, 0f, 0f));
-        LabRongQi rq = bottle.labRongQi;
-        rq.HRCount = 2;
-        rq.HRStep = new float[,] { { 0f, 0.03f }, { 0.1f, 0.03f } };
-        rq.daoGuanAxisMin = Vector3.zero;
-        rq.daoGuanAxisMax = new Vector3(0f, 0.1f, 0f);
-        rq.cutPlanePosition = new Vector3(0f, 0.05f, 0f);
-        return bottle;
+        return TestLab.Cylinder(name, x, 0.03f, 0.05f);
     }
 
     /// <summary>A particle model: two groups of ten and five particles, each with a renderer.</summary>

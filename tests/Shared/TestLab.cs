@@ -135,6 +135,21 @@ static class TestLab
         return vessel;
     }
 
+    /// <summary>
+    /// A 250 ml vessel with a menu, a cylinder 0.1 high of the given radius, its liquid surface at
+    /// the given height above its base.
+    /// </summary>
+    public static LabObjectChem Cylinder(string name, float x, float radius, float surface)
+    {
+        LabObjectChem vessel = VesselWithMenu(name, 250f, new Vector3(x, 0f, 0f));
+        LabRongQi rq = vessel.labRongQi;
+        rq.HRCount = 2;
+        rq.HRStep = new float[,] { { 0f, radius }, { 0.1f, radius } };
+        rq.daoGuanAxisMax = new Vector3(0f, 0.1f, 0f);
+        rq.cutPlanePosition = new Vector3(0f, surface, 0f);
+        return vessel;
+    }
+
     /// <summary>The popup menu an apparatus gives its lab object: count entries, all shown (state 1).</summary>
     public static void Menu(LabObject labObj, int count)
     {
