@@ -50,7 +50,7 @@ public class LabObjectFenZi : LabObject
         bonds = new List<Bond>();
     }
 
-    public string sModelType;
+    public string sModelType = ShowLine.QIU;
     /// <summary>
     /// Static, so one value is shared by all molecules, unlike sModelType.
     /// </summary>

@@ -19,9 +19,8 @@ public class MoleculeJobTests
         LabObjectFenZi methane = MoleculeLab.Add<CH4_S>(new Vector3(1f, 2f, 0f));
         Assert.Same(methane, Assert.Single(Lab3D.labObjs));
         Assert.Equal(methane.gmeObj.name, methane.name);
-        // The style the model is built in: ball and stick.
-        methane.sModelType = ShowLine.QIU;
 
+        // Its own Start builds it in ball and stick.
         PlayerLoop.Tick(0.02f);
 
         Assert.Equal("甲烷", methane.sName);
@@ -61,7 +60,6 @@ public class MoleculeJobTests
     {
         RunModelShow_S show = MoleculeLab.Start();
         LabObjectFenZi water = MoleculeLab.Add<H2O_S>(Vector3.zero);
-        water.sModelType = ShowLine.QIU;
         PlayerLoop.Tick(0.02f);
         Transform root = water.gmeObj.transform;
         Assert.Equal(3 + 2, root.childCount);

@@ -13,7 +13,6 @@ public class MoleculeRuleTests
     {
         MoleculeLab.Start();
         LabObjectFenZi fenZi = MoleculeLab.Add<C5H9NO4_S>(Vector3.zero);
-        fenZi.sModelType = ShowLine.QIU;
         PlayerLoop.Tick(0.02f);
 
         Assert.Empty(TestLab.Errors);
@@ -67,10 +66,11 @@ public class MoleculeRuleTests
     [Fact]
     public void StickHalvesSplitTheBondByTheirAtomsSizesAndMeet()
     {
-        MoleculeLab.Start();
+        RunModelShow_S show = MoleculeLab.Start();
         LabObjectFenZi fenZi = MoleculeLab.Add<NaCl_S>(Vector3.zero);
-        fenZi.sModelType = ShowLine.BANGZHUANG;
         PlayerLoop.Tick(0.02f);
+        Lab3D.lastSelectedGmeObjName = fenZi.name;
+        show.OnButtonBangZhuangDown();
 
         Transform root = fenZi.gmeObj.transform;
         Transform na = root.GetChild(0), cl = root.GetChild(2);
