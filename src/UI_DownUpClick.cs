@@ -47,9 +47,9 @@ public class UI_DownUpClick : VRPointer.IWatcher
                 // Still holding but the pointer has left the pressed object: eligibleForClick
                 // stays false, so the press is released with pointer-up and no click.
                 pointerData.eligibleForClick = false;
-                foreach (var hovered in pointerData.hovered)
+                foreach (var hovered in raycastResults)
                 {
-                    if (hovered.transform.BeToHi(pointerData.pointerPress.transform))
+                    if (hovered.gameObject.transform.BeToHi(pointerData.pointerPress.transform))
                     {
                         pointerData.eligibleForClick = true;
                     }

@@ -61,11 +61,12 @@ namespace Platform
             PlayerLoop.Tick(0.02f);
         }
 
-        /// <summary>Points at the element, then pulls and releases the trigger.</summary>
+        /// <summary>Points at the element, then pulls the trigger, holds it a second frame and releases it.</summary>
         public void Click(GameObject element)
         {
             AimAt(element.transform.position);
             ShowLine.isTriggerPressed = true;
+            PlayerLoop.Tick(0.02f);
             PlayerLoop.Tick(0.02f);
             ShowLine.isTriggerPressed = false;
             PlayerLoop.Tick(0.02f);
