@@ -15,11 +15,12 @@ public class UnityMain : MonoBehaviour
         WDMain.Ins.Init(LanguageState.Chinese.ToString(),projectName);
     }
     /// <summary>
-    /// Has no body; only Save does any work.
+    /// Reads back the UI layout that Save wrote and applies it to the UI objects.
     /// </summary>
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void Load()
     {
+        UIMain.Ins.Load();
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -15,21 +15,99 @@ public class StartChainTests
         return TestLab.UI(name, canvas).AddComponent<LanguageObject>().Tex;
     }
 
-    [Fact]
-    public void UnityMainStartShowsTheShippedTextsAndFollowsALanguageChange()
+    /// <summary>A new start: scene "Main" with a Canvas holding what scene puts on it, then UnityMain's Start.</summary>
+    static UnityMain StartMain(System.Action<Transform> scene, string projectName = null)
     {
         TestLab.Reset();
         WDMain.Empty();
         SceneManager.LoadScene("Main");
         PlayerLoop.Tick(0f);
-        var canvas = TestLab.UI("Canvas").transform;
-        Text title = AddLanguageText(canvas, "Title");
-        new GameObject("UnityMain").AddComponent<UnityMain>();
+        scene(TestLab.UI("Canvas").transform);
+        var main = new GameObject("UnityMain").AddComponent<UnityMain>();
+        main.projectName = projectName;
         PlayerLoop.Tick(0.1f);
+        return main;
+    }
+
+    [Fact]
+    public void UnityMainStartShowsTheShippedTextsAndFollowsALanguageChange()
+    {
+        Text title = null;
+        StartMain(canvas => title = AddLanguageText(canvas, "Title"));
 
         Assert.Equal("化学实验室", title.text);
         LanguageMain.Ins.SetLanguage(LanguageState.English.ToString());
         Assert.Equal("Chemistry Lab", title.text);
+    }
+
+    [Fact]
+    public void TextsSavedBySaveLanTxtShowAgainAfterANewStart()
+    {
+        string file = Path.Combine(Application.dataPath, "Resources", "UserText", "Chinese.txt");
+        string shipped = File.ReadAllText(file);
+        try
+        {
+            Text title = null, start = null;
+            System.Action<Transform> scene = canvas => { title = AddLanguageText(canvas, "Title"); start = AddLanguageText(canvas, "Start"); };
+            StartMain(scene);
+            title.text = "实验室";
+            WDMain.SaveLanTxt(Object.FindObjectsOfType<LanguageObject>());
+
+            StartMain(scene);
+            Assert.Equal("实验室", title.text);
+            Assert.Equal("开始实验", start.text);
+        }
+        finally
+        {
+            File.WriteAllText(file, shipped);
+            WDMain.Empty();
+        }
+    }
+
+    [Fact]
+    public void TwoUiObjectsLayoutSavedByUnityMainComesBackWithEachLoad()
+    {
+        // The project's UI image in its UI folder, and two images of the scene showing it.
+        string project = Path.Combine(Application.dataPath, "UI", "UiProject");
+        var texture = new Texture2D(4, 2);
+        Directory.CreateDirectory(Path.Combine(project, "UI", "Base"));
+        File.WriteAllBytes(Path.Combine(project, "UI", "Base", "Panel.png"), texture.EncodeToPNG());
+        try
+        {
+            var rects = new RectTransform[2];
+            UnityMain main = StartMain(canvas =>
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    GameObject go = TestLab.UI("Image" + i, canvas);
+                    Sprite sprite = Sprite.Create(texture, new Rect(0, 0, 4, 2), Vector2.one * 0.5f);
+                    sprite.name = "Panel";
+                    go.AddComponent<Image>().sprite = sprite;
+                    go.AddComponent<UIObject>();
+                    rects[i] = go.GetComponent<RectTransform>();
+                }
+            }, "UiProject");
+            rects[0].anchoredPosition3D = new Vector3(10, 20, 0);
+            rects[1].sizeDelta = new Vector2(40, 60);
+            main.Save();
+
+            for (int n = 0; n < 2; n++)
+            {
+                rects[0].anchoredPosition3D = rects[1].anchoredPosition3D = Vector3.zero;
+                rects[0].sizeDelta = rects[1].sizeDelta = Vector2.one;
+                main.Load();
+                Assert.Equal(new Vector3(10, 20, 0), rects[0].anchoredPosition3D);
+                Assert.Equal(new Vector2(40, 60), rects[1].sizeDelta);
+                Assert.Equal(4, rects[1].GetComponent<Image>().sprite.texture.width);
+            }
+            Assert.Empty(TestLab.Errors);
+        }
+        finally
+        {
+            Directory.Delete(project, true);
+            Directory.Delete(Path.Combine(Application.dataPath, "Resources", "UserUI"), true);
+            WDMain.Empty();
+        }
     }
 
     [Fact]

@@ -32,7 +32,7 @@ namespace DALMEVIA.Language {
         {
             StringBuilder sb = new StringBuilder();
             for (int i = 0; i < q.Length; i++) {
-                sb.Append(i != q.Length - 1 ? q[i].PathName + "\r\n" + q[i].Save() + "\r\n" : q[i].PathName + "\r\n" + q[i].Save());
+                sb.Append(i != q.Length - 1 ? q[i].PathName + PathData.Ins.DataInv[0] + q[i].Save() + PathData.Ins.DataInv[0] : q[i].PathName + PathData.Ins.DataInv[0] + q[i].Save());
             }
 
             string path = PathData.Ins.ResPath + PathData.Ins.Path_ThisLauPath;

@@ -108,9 +108,9 @@ namespace DALMEVIA.UI
         }
         public void Load()
         {
-            // Only images is cleared; imageList keeps earlier entries, so files loaded again from
-            // disk hit Add with an existing key and throw.
+            // Both tables are cleared, so files loaded again from disk are added afresh.
             images.Clear();
+            imageList.Clear();
             LoadBaseImage();
             LanguageState lan;
             // Only the Chinese language folder is loaded here, regardless of any other
@@ -206,9 +206,9 @@ namespace DALMEVIA.UI
             List<JSONObject> vs;
             UIData uiData;
             string key;
-            if (MyFileSystem.IsExist(PathData.Ins.Path_UI, PathData.Ins.PathTXTName_UI))
+            if (MyFileSystem.IsExist(PathData.Ins.ResPath + PathData.Ins.Path_ThisUI, PathData.Ins.PathTXTName_UI))
             {
-                json = new JSONObject(MyFileSystem.ReadFile(PathData.Ins.Path_UI, PathData.Ins.PathTXTName_UI));
+                json = new JSONObject(MyFileSystem.ReadFile(PathData.Ins.ResPath + PathData.Ins.Path_ThisUI, PathData.Ins.PathTXTName_UI));
                 keys = json.GetField(PathData.Ins.DataName).keys;
                 vs = json.GetField(PathData.Ins.DataName).list;
                 // Keys and list are read in the same order, so keys[i] names the type for vs[i].
@@ -259,8 +259,8 @@ namespace DALMEVIA.UI
                 }
                 data2 = new JSONObject();
                 images[keys[i]].Save(data2, values);
-                // Entries are keyed by type name, so two UIData objects of the same type overwrite
-                // each other in the saved file.
+                // Entries are keyed by type name; the name repeats for each object, and
+                // LoadImageTableData reads every entry back.
                 data.AddField(images[keys[i]].GetType().ToString(), data2);
             }
             // A JSONObject that was never given a field reports Count as -1; no file is written in
@@ -271,7 +271,7 @@ namespace DALMEVIA.UI
             }
             json.AddField(PathData.Ins.DataName, data);
 
-            // Saves under the resource UI folder, while LoadImageTableData reads from Path_UI.
+            // Saves under the resource UI folder, where LoadImageTableData reads it.
             MyFileSystem.WriteFile(PathData.Ins.ResPath + PathData.Ins.Path_ThisUI, PathData.Ins.PathTXTName_UI, json.ToString(), false);
         }
 
