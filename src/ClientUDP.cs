@@ -13,7 +13,7 @@ public class ClientUDP : MonoBehaviour
     private UdpClient myUDP;
 
     //端口号
-    private int helloPort;
+    private int helloPort = 15000;
 
     private IPEndPoint theServer;
 
@@ -53,7 +53,7 @@ public class ClientUDP : MonoBehaviour
                 rcvThread.Start();
             }
 
-            StartCoroutine(PCCallBackMyEvent());
+            StartCoroutine(CallBackMyEvent());
         }
         catch (System.Exception exception)
         {
@@ -142,7 +142,7 @@ public class ClientUDP : MonoBehaviour
     private void receiveForever()
     {
         string[] temp = null;
-        while (true)
+        while (rcvThread != null)
         {
             try
             {
@@ -153,13 +153,13 @@ public class ClientUDP : MonoBehaviour
 
                 if (receivedString.Length >= 8)
                 {
-                    temp = receivedString.Split(',');
+                    temp = receivedString.Split(';');
 
                     if (temp.Length == 2)
                     {
                         ServerIP = temp[1];
                         IsGetIP = true;
-                        rcvThread.Abort();
+                        return;
                     }
                 }
             }
@@ -192,10 +192,8 @@ public class ClientUDP : MonoBehaviour
 
     private void OnDestroy()
     {
-        if (rcvThread != null)
-        {
-            rcvThread.Abort();
-        }
+        // Thread.Abort is unsupported on .NET: the receive loop ends once rcvThread is cleared.
+        rcvThread = null;
         if (myUDP != null)
         {
             myUDP.Close();

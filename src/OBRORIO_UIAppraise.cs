@@ -28,7 +28,7 @@ public class OBRORIO_UIAppraise : MonoBehaviour
                     if (_appr)
                     {
                         appraises[i] = _appr;
-                        var _text = _appr.transform.Find(OBRORIO_Path.UI_Record_AppraiseText).GetComponent<Text>();
+                        var _text = OBRORIO_Kit.FindChild<Text>(_appr.gameObject, OBRORIO_Path.UI_Record_AppraiseText);
                         if (_text)
                         {
                             AppraiseTexts[i] = _text.text;

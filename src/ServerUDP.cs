@@ -30,8 +30,7 @@ public class ServerUDP : MonoBehaviour
     private IEnumerator TryStartUDP()
     {
         yield return new WaitForEndOfFrame();
-        // Binding port 15000 can fail while another socket holds it, so the bind is retried once
-        // per frame until it succeeds.
+        // Opening the socket is retried once per frame until it succeeds.
         while (!CheckOpenUDP())
         {
             yield return new WaitForEndOfFrame();
@@ -46,7 +45,7 @@ public class ServerUDP : MonoBehaviour
         {
             if (this.myUDP == null)
             {
-                this.myUDP = new UdpClient(15000);
+                this.myUDP = new UdpClient();
             }
             return true;
         }
@@ -68,7 +67,7 @@ public class ServerUDP : MonoBehaviour
             if (myUDP == null)
             {
                 // IPが分からないので、どこかにブロードキャストするとき
-                myUDP = new UdpClient(15000);
+                myUDP = new UdpClient();
             }
             if (myUDP != null)
             {
@@ -104,7 +103,7 @@ public class ServerUDP : MonoBehaviour
     }
 
     /// <summary>
-    /// Each tick rebinds the socket or rebuilds the endpoint if either is null, so sending recovers
+    /// Each tick reopens the socket or rebuilds the endpoint if either is null, so sending recovers
     /// without a restart; failures are only logged.
     /// </summary>
     private void OnTimer1(object sender, ElapsedEventArgs e)
@@ -113,7 +112,7 @@ public class ServerUDP : MonoBehaviour
         {
             if (myUDP == null)
             {
-                myUDP = new UdpClient(15000);
+                myUDP = new UdpClient();
             }
             if (myIPEndPoint == null)
             {

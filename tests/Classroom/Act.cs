@@ -183,6 +183,12 @@ namespace Classroom
             return Panel.transform.Find("MBSQuitPanel").gameObject.activeSelf;
         }
 
+        /// <summary>The teacher ticks an appraisal (its toggle's click opens it).</summary>
+        public static void Appraise(string _label)
+        {
+            Panel.transform.Find("PhotoPanel/AppraiseButton/" + _label).GetComponent<OBRORIO_Toggle>().IsOpen = true;
+        }
+
         /// <summary>The teacher leaves the lesson for the list.</summary>
         public static void QuitList()
         {

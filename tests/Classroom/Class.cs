@@ -23,8 +23,8 @@ namespace Classroom
             Assert.True(Until(() => Teacher.Get<bool>("Look.StudentOnline", 1) && Student.Get<string>("Look.ClientName") != null));
         }
 
-        /// <summary>The teacher's device on the given port, started and listening.</summary>
-        public static Side StartTeacher(int _port, Action<Side> _beforeTeacherStarts = null)
+        /// <summary>The teacher's device on the given port, started (Room.Start or Room.StartInTestMode) and listening.</summary>
+        public static Side StartTeacher(int _port, Action<Side> _beforeTeacherStarts = null, string _start = "Room.Start")
         {
             Side teacher = new Side("teacher");
             teacher.Call("Device.Settings", _port, TeacherMac);
@@ -32,17 +32,17 @@ namespace Classroom
             {
                 _beforeTeacherStarts(teacher);
             }
-            teacher.Call("Room.Start", "Server");
+            teacher.Call(_start, "Server");
             Side.For(300, teacher);
             return teacher;
         }
 
         /// <summary>A student's device with the given MAC, started and connecting to the port.</summary>
-        public static Side StartStudent(string _name, int _port, string _mac)
+        public static Side StartStudent(string _name, int _port, string _mac, string _start = "Room.Start")
         {
             Side student = new Side(_name);
             student.Call("Device.Settings", _port, _mac);
-            student.Call("Room.Start", "Client");
+            student.Call(_start, "Client");
             return student;
         }
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,6 +14,7 @@ namespace Classroom
         private static TcpClient_S client;
         private static _SN_User_Setting_S snDialog;
         private static _SN_TCPClient_S snClient;
+        private static readonly List<string> Failures = new List<string>();
 
         /// <summary>
         /// The licence client and its address dialog; the user types the licence server's address
@@ -20,6 +22,10 @@ namespace Classroom
         /// </summary>
         public static void AddressDialog(string _ip, int _port)
         {
+            Application.logMessageReceived += (condition, stackTrace, type) =>
+            {
+                if (type == LogType.Exception) lock (Failures) Failures.Add(condition + "\n" + stackTrace);
+            };
             TestLab.MessageBox();
             client = new GameObject("TcpClient").AddComponent<TcpClient_S>();
             GameObject dialog = new GameObject("IP_Port_Setting");
@@ -71,6 +77,12 @@ namespace Classroom
         public static string Notes()
         {
             return snClient.textNotes.text;
+        }
+
+        /// <summary>The exceptions the device logged (a script's thread logs its failure and ends).</summary>
+        public static string Failed()
+        {
+            lock (Failures) return string.Join("\n", Failures);
         }
 
         public static bool Unlocked()

@@ -8,7 +8,9 @@ namespace Classroom
     {
         /// <summary>
         /// Job 8: the licence client, pointed at this machine through its address dialog,
-        /// connects to the licence-server stand-in and is refused: it stays locked.
+        /// connects to the licence-server stand-in and is refused; it can't read the answers, as
+        /// its key strPW is not in the source (GetBytes(null) ends its receive thread), and it
+        /// stays locked.
         /// </summary>
         [Fact]
         public void LicenceClientIsRefusedAndStaysLocked()
@@ -17,7 +19,8 @@ namespace Classroom
             using Side lab = new Side("lab");
             lab.Call("Licence.AddressDialog", "127.0.0.1", server.Port);
             Assert.True(Side.Until(() => server.Connections >= 1, 10000, lab));
-            Side.For(500, lab);
+            Assert.True(Side.Until(() => lab.Get<string>("Licence.Failed").Contains("ArgumentNullException"), 10000, lab));
+            Assert.Contains("at TcpClient_S.SocketReceiveLoop()", lab.Get<string>("Licence.Failed"));
             Assert.False(lab.Get<bool>("Licence.Unlocked"));
         }
 

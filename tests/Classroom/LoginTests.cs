@@ -33,5 +33,25 @@ namespace Classroom
             Assert.Null(unknown.Get<string>("Look.ClientName"));
             Assert.Equal(0, teacher.Get<int>("Look.OnLineCount"));
         }
+
+        /// <summary>
+        /// Job 1 in test mode: a waiting student connects nowhere until the teacher's UDP announce
+        /// (ServerUDP) reaches its discovery (ClientUDP, port 15000); on its next frame it connects
+        /// to the announced address and logs in by itself, and the discovery lets go of its port.
+        /// </summary>
+        [Fact]
+        public void TestModeStudentFindsTheTeacherAndLogsIn()
+        {
+            int port = Side.FreePort();
+            using Side student = Class.StartStudent("student", port, Class.StudentMac, "Room.StartInTestMode");
+            for (int i = 0; i < 3; i++) student.Tick();
+            Assert.Null(student.Get<string>("Look.ServerAddress"));
+            using Side teacher = Class.StartTeacher(port, null, "Room.StartInTestMode");
+            student.Tick();
+            Assert.Equal("127.0.0.1", student.Get<string>("Look.ServerAddress"));
+            Assert.True(Side.Until(() => student.Get<string>("Look.ClientName") == "student1"
+                && teacher.Get<bool>("Look.StudentOnline", 1), 10000, teacher, student));
+            new System.Net.Sockets.UdpClient(15000).Dispose();
+        }
     }
 }

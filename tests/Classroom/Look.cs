@@ -39,6 +39,12 @@ namespace Classroom
             return OBRORIO_Client.ClientInfo.ClientName;
         }
 
+        /// <summary>The teacher's address the student's login connects to.</summary>
+        public static string ServerAddress()
+        {
+            return Room.Client.GetComponentInChildren<OBRORIO_C_Login>().ServerIP;
+        }
+
         public static int ClientId()
         {
             return OBRORIO_Client.ClientInfo.ID;

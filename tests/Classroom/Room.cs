@@ -35,12 +35,33 @@ namespace Classroom
         /// </summary>
         public static void Start(string _role)
         {
+            Wake(_role, false);
+        }
+
+        /// <summary>
+        /// Start with the configuration's test flag on (OBRORIO_Utility.L_IsTest): the login
+        /// objects also hold the UDP announce (ServerUDP) and discovery (ClientUDP) the test-mode
+        /// logins use.
+        /// </summary>
+        public static void StartInTestMode(string _role)
+        {
+            Wake(_role, true);
+        }
+
+        private static void Wake(string _role, bool _test)
+        {
             Build();
             OBRORIO_Utility.UserType role = (OBRORIO_Utility.UserType)Enum.Parse(typeof(OBRORIO_Utility.UserType), _role);
-            if (role != OBRORIO_Utility.UserType.Server)
+            if (_test)
+            {
+                Server.transform.Find(OBRORIO_Path.Server_LoginCS).gameObject.AddComponent<ServerUDP>();
+                Client.transform.Find(OBRORIO_Path.Client_LoginCS).gameObject.AddComponent<ClientUDP>();
+            }
+            if (role != OBRORIO_Utility.UserType.Server || _test)
             {
                 OBRORIO_Utility.Ins.OnInit();
                 OBRORIO_Utility.L_UseType = role;
+                OBRORIO_Utility.L_IsTest = _test;
             }
             Root.SetActive(true);
         }
@@ -188,7 +209,16 @@ namespace Classroom
                 TestLab.UI(label, register.transform).AddComponent<Text>();
             }
             TestLab.UI("CustomAppraiseText", register.transform).AddComponent<InputField>();
-            TestLab.UI("AppraiseButton", register.transform).AddComponent<OBRORIO_UIAppraise>();
+            // The appraisal toggles, each with its label.
+            GameObject appraise = TestLab.UI("AppraiseButton", register.transform);
+            foreach (string label in new[] { "Focused", "Active" })
+            {
+                OBRORIO_Toggle toggle = TestLab.UI(label, appraise.transform).AddComponent<OBRORIO_Toggle>();
+                toggle.Event_Open = new UnityEvent();
+                toggle.Event_Close = new UnityEvent();
+                TestLab.UI("AppraiseText", toggle.transform).AddComponent<Text>().text = label;
+            }
+            appraise.AddComponent<OBRORIO_UIAppraise>();
             TestLab.UI("QuitPanel", record.transform);
             TestLab.UI("MBSQuitPanel", record.transform);
 

@@ -9,9 +9,7 @@ namespace Classroom
     {
         /// <summary>
         /// Blanking the screens ends monitoring on both sides, and monitoring cannot be turned on
-        /// again while the screens are blank. As written, the monitor switch then fails: the
-        /// state panel writes the title prompt from ServerInfo.CurrentMonitor, which the refusal
-        /// left empty (OBRORIO_UIState.SetTitle_Prompt_Monitor throws; Unity logs it).
+        /// again while the screens are blank: the monitor switch is refused without failing.
         /// </summary>
         [Fact]
         public void BlankScreenEndsMonitoringAndKeepsItOff()
@@ -24,7 +22,7 @@ namespace Classroom
             Assert.False(room.Teacher.Get<bool>("Watch.ServerMonitor"));
             Assert.True(room.Until(() => room.Student.Get<bool>("Look.ClientBlankScreen") && !room.Student.Get<bool>("Watch.ClientMonitor")));
 
-            Assert.Throws<System.NullReferenceException>(() => room.Teacher.Call("Panel.Monitor"));
+            room.Teacher.Call("Panel.Monitor");
             Side.For(300, room.Teacher, room.Student);
             Assert.False(room.Teacher.Get<bool>("Watch.ServerMonitor"));
             Assert.False(room.Student.Get<bool>("Watch.ClientMonitor"));

@@ -8,7 +8,8 @@ namespace Classroom
 
         /// <summary>
         /// Job 5: the teacher's panels show the class line and counts and the lesson labels from
-        /// the settings; with the class-record permission, leaving saves the record as JSON.
+        /// the settings; with the class-record permission, leaving saves the record, with the
+        /// ticked appraisal, as JSON and quits.
         /// </summary>
         [Fact]
         public void TeacherPanelsShowTheClassAndTheRecordIsSavedOnQuit()
@@ -29,12 +30,14 @@ namespace Classroom
             Assert.Equal("教师:teacher", room.Teacher.Get<string>("Record.RegisterText", "TeacherText"));
             Assert.Equal("课程:lesson", room.Teacher.Get<string>("Record.RegisterText", "LessonNameText"));
 
+            room.Teacher.Call("Record.Appraise", "Active");
             room.Teacher.Call("Record.QuitList");
             string saved = room.Teacher.Get<string>("Record.Saved", records);
             Assert.Contains("QuitInfo.txt/QuitInfo.json={\"QuitType\":0}", saved);
             Assert.Contains("\"Appraise_LessonName\":\"lesson\"", saved);
             Assert.Contains("\"Appraise_Teacher\":\"teacher\"", saved);
             Assert.Contains("\"Appraise_ClassName\":\"class\"", saved);
+            Assert.Contains("\"Appraise_Title\":\"Active\"", saved);
             Assert.Contains("\"Appraise_BundleIdentifier\":\"ChemLab\"", saved);
             Assert.True(room.Teacher.Get<bool>("Device.QuitRequested"));
         }

@@ -162,7 +162,9 @@ namespace OBRORIO.UI
             CurMonitor = CurSelectClient;
             CurMonitor.OnMonitorEnter();
             UIManager.ServerInfo.CurrentMonitor = CurMonitor;
-            SetTitle_Prompt_Monitor(true);
+            // The title names the monitored client, so it is set only when ServerInfo granted the
+            // monitor (it refuses while the screens are blank).
+            if (UIManager.ServerInfo.CurrentMonitor == CurMonitor) SetTitle_Prompt_Monitor(true);
             // Entering monitor mode hides this panel.
             CloseState();
         }
