@@ -19,7 +19,7 @@ public class CanBeFired_S : MonoBehaviour
 
 	public float HeatSpeed;
 
-	bool isFirstUpdate;
+	bool isFirstUpdate = true;
 
 	string strWDJ;
 	string strZXP;

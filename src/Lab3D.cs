@@ -1915,7 +1915,8 @@ public static partial class Lab3D
         public const string DiGuanPrefabD = "Chem/ShiJiPingDiGuan/ShiJiPingDiGuanD";
         public const string DiGuanTypeError = "ShiJiPingDiGuan: unknown dropper type";
         public const string DiGuanLabType = "ShiJiPingDiGuan";
-        public const string DiGuanLinkType = "ShiJiPingKou";
+        // 滴管插在 30 mL 试剂瓶（_ShiJiPing_S）瓶口的连接类型
+        public const string DiGuanLinkType = "LINK_BY_TYPE_1";
         public const string DiGuanSettingDialog = "ShiJiPingDiGuanSettingDialog";
         public const string LinkTypeFixed = "(Strong3)";
 

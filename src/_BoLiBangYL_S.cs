@@ -111,9 +111,10 @@ public class _BoLiBangYL_S : MonoBehaviour {
 		if (labObj.labRongQi.liquidV<0.0501) gmeLiuShui.SetActive(false);
 		labObj.labRongQi.DealQingDao(labObj,0.05f);
 
-		// The rod takes up liquid from the vessel it stands in only while it holds less than 0.05,
-		// so it refills in steps of 0.05 instead of draining the vessel.
-		if (labObj.chemContainer.all_yeti_tiji<0.05f) {
+		// The rod takes up liquid from the vessel it stands in only while it holds less than 0.05
+		// (a drop that lands a hair under 0.05 counts as taken), so it refills in steps of 0.05
+		// instead of draining the vessel.
+		if (labObj.chemContainer.all_yeti_tiji<0.0499f) {
 			LabObjectChem d = LabRongQi.WorldPositionInWitchRongQiInWater(this.transform.position);
 			if (d!=null)
 				LabRongQi.SendYaoPin(FloatLayout.C_xiPenTi,d.chemContainer,labObj.chemContainer,0.05f);

@@ -143,9 +143,10 @@ public class _BoLiBang_S : MonoBehaviour
             oldMouseY = Lab3D.mouseY;
         }
 
-        // Only a nearly empty rod (under 0.05) takes up liquid, so each dip adds at most the 0.05
-        // sent below and a loaded rod never refills or warns.
-        if (labObj.chemContainer.all_yeti_tiji < 0.05f) {
+        // Only a nearly empty rod (under 0.05; a drop that lands a hair under 0.05 counts as taken)
+        // takes up liquid, so each dip adds at most the 0.05 sent below and a loaded rod never
+        // refills or warns.
+        if (labObj.chemContainer.all_yeti_tiji < 0.0499f) {
             LabObjectChem tmpRongQi;
             tmpRongQi = LabRongQi.WorldPositionInWitchRongQiInWater (transform.position);
 
@@ -185,7 +186,7 @@ public class _BoLiBang_S : MonoBehaviour
                 } else {
                     // Draws a fixed 0.05 from the container the rod tip is in; lastRongQi records
                     // the source for the rack check above.
-                    LabRongQi.SendYaoPin ("quzi", tmpRongQi.chemContainer, labObj.chemContainer, 0.05f);
+                    LabRongQi.SendYaoPin (Lab3D.LAB_MSG_DecLiquitds, tmpRongQi.chemContainer, labObj.chemContainer, 0.05f);
                     // Set only after a real transfer, so warnings never change which container
                     // counts as the source.
                     lastRongQi = tmpRongQi;
@@ -230,7 +231,7 @@ public class _BoLiBang_S : MonoBehaviour
                 tmpLabObj = Lab3D.FindLabObjectByGameObject (other.transform.parent.gameObject) as LabObjectChem;
 
                 if (tmpLabObj != null && labObj.chemContainer.all_yeti_tiji > 0.02f) {
-                    LabRongQi.SendYaoPin ("quzi", labObj.chemContainer, tmpLabObj.chemContainer, labObj.chemContainer.all_yeti_tiji);
+                    LabRongQi.SendYaoPin (Lab3D.LAB_MSG_DecLiquitds, labObj.chemContainer, tmpLabObj.chemContainer, labObj.chemContainer.all_yeti_tiji);
                     tmpLabObj.intDates[0] = 1;
                 }
             }

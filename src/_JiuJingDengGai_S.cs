@@ -60,7 +60,7 @@ public class _JiuJingDengGai_S : MonoBehaviour
             //位置关联
             {
                 Lab3D.LinkToProperty lTP = new Lab3D.LinkToProperty();
-                lTP.linkType = "一个点位置";
+                lTP.linkType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(20724);
                 lTP.linkNameSW = "实验器材";
                 lTP.isStrong = true;
                 lTP.position = new Vector3(0, 0, 0);

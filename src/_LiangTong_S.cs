@@ -58,33 +58,33 @@ public class _LiangTong_S : MonoBehaviour
 		gmePSChenDianTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "PSChenDianTypeB");
 		if (base.gameObject.name.StartsWith("LiangTongA"))
 		{
-			mlType = "mlTypeA";
+			mlType = "10";
 			// The shared counter is post-incremented, so each new instance gets a unique suffix.
 			base.gameObject.name = "LiangTongA_" + Lab3D.ObjNameNO++;
 		}
 		else if (base.gameObject.name.StartsWith("LiangTongB"))
 		{
-			mlType = "mlTypeB";
+			mlType = "25";
 			base.gameObject.name = "LiangTongB_" + Lab3D.ObjNameNO++;
 		}
 		else if (base.gameObject.name.StartsWith("LiangTongC"))
 		{
-			mlType = "mlTypeC";
+			mlType = "50";
 			base.gameObject.name = "LiangTongC_" + Lab3D.ObjNameNO++;
 		}
 		else if (base.gameObject.name.StartsWith("LiangTongD"))
 		{
-			mlType = "mlTypeD";
+			mlType = "100";
 			base.gameObject.name = "LiangTongD_" + Lab3D.ObjNameNO++;
 		}
 		else if (base.gameObject.name.StartsWith("LiangTongE"))
 		{
-			mlType = "mlTypeE";
+			mlType = "250";
 			base.gameObject.name = "LiangTongE_" + Lab3D.ObjNameNO++;
 		}
 		else if (base.gameObject.name.StartsWith("LiangTongF"))
 		{
-			mlType = "mlTypeF";
+			mlType = "500";
 			base.gameObject.name = "LiangTongF_" + Lab3D.ObjNameNO++;
 		}
 		// Ratio of the body's x scale to 0.4343, used to scale every height and radius below. For
@@ -108,32 +108,32 @@ public class _LiangTong_S : MonoBehaviour
 		labObj.chemContainer.labObj = labObj;
 		switch (mlType)
 		{
-			case "mlTypeA":
+			case "10":
 				labObj.prefabName = "LiangTongPrefabA";
 				labObj.type = "liangTongTypeA";
 				halfR = 0.01f;
 				break;
-			case "mlTypeB":
+			case "25":
 				labObj.prefabName = "LiangTongPrefabB";
 				labObj.type = "liangTongTypeB";
 				halfR = 0.015f;
 				break;
-			case "mlTypeC":
+			case "50":
 				labObj.prefabName = "LiangTongPrefabC";
 				labObj.type = "liangTongTypeC";
 				halfR = 0.02f;
 				break;
-			case "mlTypeD":
+			case "100":
 				labObj.prefabName = "LiangTongPrefabD";
 				labObj.type = "liangTongTypeD";
 				halfR = 0.03f;
 				break;
-			case "mlTypeE":
+			case "250":
 				labObj.prefabName = "LiangTongPrefabE";
 				labObj.type = "liangTongTypeE";
 				halfR = 0.04f;
 				break;
-			case "mlTypeF":
+			case "500":
 				labObj.prefabName = "LiangTongPrefabF";
 				labObj.type = "liangTongTypeF";
 				halfR = 0.05f;
@@ -199,7 +199,7 @@ public class _LiangTong_S : MonoBehaviour
 		b.yRevType = 1;
 		b.ryRevType = 1;
 		b.rangeMin.y = 0f;
-		if (mlType == "mlTypeD" || mlType == "mlTypeB" || mlType == "mlTypeC" || mlType == "mlTypeA")
+		if (mlType == "100" || mlType == "25" || mlType == "50" || mlType == "10")
 			b.ry = 0.02f;
 		else
 			b.ry = 0.01f;

@@ -82,7 +82,7 @@ public class _ShiJiPing_S : MonoBehaviour
 
         if (gmeObjMain.name.StartsWith("PREFIX_1"))
         {
-            mlType = "ML_TYPE_1";
+            mlType = "30A";
             // The post-increment gives every bottle its own number. Line 137 reads ObjNameNO - 1
             // to get the number assigned here. For example, if the counter was 5, the name ends in
             // 5, the counter becomes 6, and showName is "试管_5".
@@ -90,38 +90,38 @@ public class _ShiJiPing_S : MonoBehaviour
         }
         else if (gmeObjMain.name.StartsWith("PREFIX_2"))
         {
-            mlType = "ML_TYPE_2";
+            mlType = "30B";
             gmeObjMain.name = "NAME_2_" + Lab3D.ObjNameNO++;
         }
 
         if (gmeObjMain.name.StartsWith("PREFIX_3"))
         {
-            mlType = "ML_TYPE_3";
+            mlType = "60A";
             gmeObjMain.name = "NAME_3_" + Lab3D.ObjNameNO++;
         }
         else if (gmeObjMain.name.StartsWith("PREFIX_4"))
         {
-            mlType = "ML_TYPE_4";
+            mlType = "60B";
             gmeObjMain.name = "NAME_4_" + Lab3D.ObjNameNO++;
         }
         else if (gmeObjMain.name.StartsWith("PREFIX_5"))
         {
-            mlType = "ML_TYPE_5";
+            mlType = "250A";
             gmeObjMain.name = "NAME_5_" + Lab3D.ObjNameNO++;
         }
         else if (gmeObjMain.name.StartsWith("PREFIX_6"))
         {
-            mlType = "ML_TYPE_6";
+            mlType = "250B";
             gmeObjMain.name = "NAME_6_" + Lab3D.ObjNameNO++;
         }
         else if (gmeObjMain.name.StartsWith("PREFIX_7"))
         {
-            mlType = "ML_TYPE_7";
+            mlType = "500A";
             gmeObjMain.name = "NAME_7_" + Lab3D.ObjNameNO++;
         }
         else if (gmeObjMain.name.StartsWith("PREFIX_8"))
         {
-            mlType = "ML_TYPE_8";
+            mlType = "500B";
             gmeObjMain.name = "NAME_8_" + Lab3D.ObjNameNO++;
         }
 
@@ -158,44 +158,44 @@ public class _ShiJiPing_S : MonoBehaviour
 
         switch (mlType)
         {
-            case "ML_TYPE_1":
+            case "30A":
                 labObj.prefabName = "PREFAB_1";
                 labObj.type = "TYPE_1";
                 // halfR is the footprint half-width used to inset the desktop movement limits on x
                 // and z.
                 halfR = 0.02f;
                 break;
-            case "ML_TYPE_2":
+            case "30B":
                 labObj.prefabName = "PREFAB_2";
                 labObj.type = "TYPE_2";
                 halfR = 0.02f;
                 break;
-            case "ML_TYPE_3":
+            case "60A":
                 labObj.prefabName = "PREFAB_3";
                 labObj.type = "TYPE_3";
                 halfR = 0.02f;
                 break;
-            case "ML_TYPE_4":
+            case "60B":
                 labObj.prefabName = "PREFAB_4";
                 labObj.type = "TYPE_4";
                 halfR = 0.02f;
                 break;
-            case "ML_TYPE_5":
+            case "250A":
                 labObj.prefabName = "PREFAB_5";
                 labObj.type = "TYPE_5";
                 halfR = 0.03f;
                 break;
-            case "ML_TYPE_6":
+            case "250B":
                 labObj.prefabName = "PREFAB_6";
                 labObj.type = "TYPE_6";
                 halfR = 0.03f;
                 break;
-            case "ML_TYPE_7":
+            case "500A":
                 labObj.prefabName = "PREFAB_7";
                 labObj.type = "TYPE_7";
                 halfR = 0.04f;
                 break;
-            case "ML_TYPE_8":
+            case "500B":
                 labObj.prefabName = "PREFAB_8";
                 labObj.type = "TYPE_8";
                 halfR = 0.04f;
@@ -236,7 +236,7 @@ public class _ShiJiPing_S : MonoBehaviour
         Lab3D.LinkByProperty linkByProperty = new Lab3D.LinkByProperty();
         linkByProperty.linkNameSW = "LINK_CENTER";
         linkByProperty.maxLinkCount = 1;
-        if (mlType == "ML_TYPE_1")
+        if (mlType == "30A")
         {
             linkByProperty.linkType = "LINK_BY_TYPE_1";
             linkByProperty.rangeMin.x = -0.02f;
@@ -246,7 +246,7 @@ public class _ShiJiPing_S : MonoBehaviour
             linkByProperty.rangeMin.z = -0.02f;
             linkByProperty.rangeMax.z = 0.02f;
         }
-        else if (mlType == "ML_TYPE_2")
+        else if (mlType == "30B")
         {
             linkByProperty.linkType = "LINK_BY_TYPE_1";
             linkByProperty.rangeMin.x = -0.02f;
@@ -256,7 +256,7 @@ public class _ShiJiPing_S : MonoBehaviour
             linkByProperty.rangeMin.z = -0.02f;
             linkByProperty.rangeMax.z = 0.02f;
         }
-        else if (mlType == "ML_TYPE_3")
+        else if (mlType == "60A")
         {
             linkByProperty.linkType = "LINK_BY_TYPE_2";
             linkByProperty.rangeMin.x = -0.02f;
@@ -266,7 +266,7 @@ public class _ShiJiPing_S : MonoBehaviour
             linkByProperty.rangeMin.z = -0.02f;
             linkByProperty.rangeMax.z = 0.02f;
         }
-        else if (mlType == "ML_TYPE_4")
+        else if (mlType == "60B")
         {
             linkByProperty.linkType = "LINK_BY_TYPE_2";
             linkByProperty.rangeMin.x = -0.02f;
@@ -276,7 +276,7 @@ public class _ShiJiPing_S : MonoBehaviour
             linkByProperty.rangeMin.z = -0.02f;
             linkByProperty.rangeMax.z = 0.02f;
         }
-        else if (mlType == "ML_TYPE_5")
+        else if (mlType == "250A")
         {
             linkByProperty.linkType = "LINK_BY_TYPE_3";
             linkByProperty.rangeMin.x = -0.03f;
@@ -286,7 +286,7 @@ public class _ShiJiPing_S : MonoBehaviour
             linkByProperty.rangeMin.z = -0.03f;
             linkByProperty.rangeMax.z = 0.03f;
         }
-        else if (mlType == "ML_TYPE_6")
+        else if (mlType == "250B")
         {
             linkByProperty.linkType = "LINK_BY_TYPE_3";
             linkByProperty.rangeMin.x = -0.03f;
@@ -296,7 +296,7 @@ public class _ShiJiPing_S : MonoBehaviour
             linkByProperty.rangeMin.z = -0.03f;
             linkByProperty.rangeMax.z = 0.03f;
         }
-        else if (mlType == "ML_TYPE_7")
+        else if (mlType == "500A")
         {
             linkByProperty.linkType = "LINK_BY_TYPE_4";
             linkByProperty.rangeMin.x = -0.04f;
@@ -306,7 +306,7 @@ public class _ShiJiPing_S : MonoBehaviour
             linkByProperty.rangeMin.z = -0.04f;
             linkByProperty.rangeMax.z = 0.04f;
         }
-        else if (mlType == "ML_TYPE_8")
+        else if (mlType == "500B")
         {
             linkByProperty.linkType = "LINK_BY_TYPE_4";
             linkByProperty.rangeMin.x = -0.04f;

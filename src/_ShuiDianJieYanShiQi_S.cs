@@ -38,6 +38,7 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "PsQiPaoTypeA");//寻找气泡A物体       
         gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, "PsQiPaoTypeB");//寻找气泡B物体
         initMeshScale = 1f;
+        initOtherScale = 1f;
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "MeshLiquid");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "MeshGas");//寻找气体的模型
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "MeshSolid");//寻找固体的模型

@@ -72,7 +72,7 @@ public class _TCBoxA_S : MonoBehaviour
         
 		var ltp = new Lab3D.LinkByProperty();	
 		
-		ltp.linkType = "static";
+		ltp.linkType = "(Strong3)";
 		ltp.linkNameSW = "static";
 		
 		ltp.maxLinkCount = 10000;

@@ -89,7 +89,7 @@ public class _TieJiaTaiV_S : MonoBehaviour {
 
 		linkByProperty = new Lab3D.LinkByProperty();
 		linkByProperty.linkNameSW = "LinkByQuanSmall";
-		linkByProperty.linkType = "LinkByQuanS";
+		linkByProperty.linkType = "XTCircle";
 		linkByProperty.rangeMin.x = -0.0375f;
 		linkByProperty.rangeMin.y = -0.02f;
 		linkByProperty.rangeMin.z = -0.0375f;
@@ -101,7 +101,7 @@ public class _TieJiaTaiV_S : MonoBehaviour {
 
 		linkByProperty = new Lab3D.LinkByProperty();
 		linkByProperty.linkNameSW = "LinkByQuanBig";
-		linkByProperty.linkType = "LinkByQuanB";
+		linkByProperty.linkType = "XTCircle";
 		linkByProperty.rangeMin.x = -0.045f;
 		linkByProperty.rangeMin.y = -0.02f;
 		linkByProperty.rangeMin.z = -0.045f;

@@ -75,9 +75,7 @@ public class _TuoPanTianPing_S : MonoBehaviour
         tuoPanLeft = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "2SKlc07Z");
         panXinLeft = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "vFqPA3hj");
         tuoPanRight = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "keOUPucq");
-        // This uses the same prefix as hengLiang, so it returns the same child unless the lookup
-        // order differs.
-        panXinRight = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "h4JgvIdh");
+        panXinRight = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "PanXinRight");
         ZhiZhen = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "eP4RrmDI");
         _ZhiZ = new Color(130 / 255.0f, 50 / 255.0f, 50 / 255.0f, 255 / 255.0f);
         labObj = new LabObject();

@@ -16,7 +16,7 @@ public class _YanBo_S : MonoBehaviour
     GameObject gmeGasMesh;
     GameObject gmeSolidMesh;
     GameObject gmeSolidMeshFenMo;
-    GameObject[] gmeSolidMeshKeLi;
+    GameObject[] gmeSolidMeshKeLi = new GameObject[10];
     GameObject gmePSQiPaoTypeA;
     GameObject gmePSQiPaoTypeB;
     GameObject gmePSChenDianTypeA;

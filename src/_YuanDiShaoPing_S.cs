@@ -70,27 +70,27 @@ public class _YuanDiShaoPing_S : MonoBehaviour
         #region 规格
         if (gmeObjMain.name.StartsWith("NAME_PREFIX_1"))
         {
-            mlType = "ML_TYPE_1";
+            mlType = "50";
             gmeObjMain.name = "OBJ_NAME_1" + Lab3D.ObjNameNO++;
         }
         else if (gmeObjMain.name.StartsWith("NAME_PREFIX_2"))
         {
-            mlType = "ML_TYPE_2";
+            mlType = "100";
             gmeObjMain.name = "OBJ_NAME_2" + Lab3D.ObjNameNO++;
         }
         else if (gmeObjMain.name.StartsWith("NAME_PREFIX_3"))
         {
-            mlType = "ML_TYPE_3";
+            mlType = "250";
             gmeObjMain.name = "OBJ_NAME_3" + Lab3D.ObjNameNO++;
         }
         else if (gmeObjMain.name.StartsWith("NAME_PREFIX_4"))
         {
-            mlType = "ML_TYPE_4";
+            mlType = "500";
             gmeObjMain.name = "OBJ_NAME_4" + Lab3D.ObjNameNO++;
         }
         else if (gmeObjMain.name.StartsWith("NAME_PREFIX_5"))
         {
-            mlType = "ML_TYPE_5";
+            mlType = "1000";
             gmeObjMain.name = "OBJ_NAME_5" + Lab3D.ObjNameNO++;
         }
         #endregion
@@ -115,27 +115,27 @@ public class _YuanDiShaoPing_S : MonoBehaviour
 
         switch (mlType)
         {
-            case "ML_TYPE_1":
+            case "50":
                 labObj.prefabName = "PREFAB_1";
                 labObj.type = "TYPE_1";
                 halfR = 0.0215f;
                 break;
-            case "ML_TYPE_2":
+            case "100":
                 labObj.prefabName = "PREFAB_2";
                 labObj.type = "TYPE_2";
                 halfR = 0.028f;
                 break;
-            case "ML_TYPE_3":
+            case "250":
                 labObj.prefabName = "PREFAB_3";
                 labObj.type = "TYPE_3";
                 halfR = 0.039f;
                 break;
-            case "ML_TYPE_4":
+            case "500":
                 labObj.prefabName = "PREFAB_4";
                 labObj.type = "TYPE_4";
                 halfR = 0.05f;
                 break;
-            case "ML_TYPE_5":
+            case "1000":
                 labObj.prefabName = "PREFAB_5";
                 labObj.type = "TYPE_5";
                 halfR = 0.063f;
@@ -198,7 +198,7 @@ public class _YuanDiShaoPing_S : MonoBehaviour
         b.maxLinkCount = 1;
         // The two smaller variants accept the linked item within a narrower box than the larger
         // ones.
-        if (mlType == "ML_TYPE_1" || mlType == "ML_TYPE_2")
+        if (mlType == "50" || mlType == "100")
         {
             b.rangeMin.x = -0.02f;
             b.rangeMax.x = 0.02f;
@@ -235,35 +235,35 @@ public class _YuanDiShaoPing_S : MonoBehaviour
         c.linkNameSW = "LINK_TO_CENTER";
         c.position = linkToCenter.transform.position;
         c.yRevType = 2;
-        // Each size variant has its own vertical range for the neck attachment. For ML_TYPE_4 the
-        // underscore range reaches 0.05 while the plain range stops at 0.045.
+        // Each size variant has its own vertical range for the neck attachment. For the 500 mL flask
+        // the underscore range reaches 0.05 while the plain range stops at 0.045.
         switch (mlType)
         {
-            case "ML_TYPE_1":
+            case "50":
                 c.rangeMin.y = -0.03f;
                 c.rangeMax.y = 0.02f;
                 c._rangeMin.y = -0.03f;
                 c._rangeMax.y = 0.02f;
                 break;
-            case "ML_TYPE_2":
+            case "100":
                 c.rangeMin.y = -0.035f;
                 c.rangeMax.y = 0.026f;
                 c._rangeMin.y = -0.035f;
                 c._rangeMax.y = 0.026f;
                 break;
-            case "ML_TYPE_3":
+            case "250":
                 c.rangeMin.y = -0.04f;
                 c.rangeMax.y = 0.035f;
                 c._rangeMin.y = -0.04f;
                 c._rangeMax.y = 0.035f;
                 break;
-            case "ML_TYPE_4":
+            case "500":
                 c.rangeMin.y = -0.055f;
                 c.rangeMax.y = 0.045f;
                 c._rangeMin.y = -0.055f;
                 c._rangeMax.y = 0.05f;
                 break;
-            case "ML_TYPE_5":
+            case "1000":
                 c.rangeMin.y = -0.06f;
                 c.rangeMax.y = 0.06f;
                 c._rangeMin.y = -0.06f;
@@ -281,31 +281,31 @@ public class _YuanDiShaoPing_S : MonoBehaviour
         c.yRevType = 2;
         switch (mlType)
         {
-            case "ML_TYPE_1":
+            case "50":
                 c.rangeMin.y = -0.03f;
                 c.rangeMax.y = 0.02f;
                 c._rangeMin.y = -0.03f;
                 c._rangeMax.y = 0.02f;
                 break;
-            case "ML_TYPE_2":
+            case "100":
                 c.rangeMin.y = -0.035f;
                 c.rangeMax.y = 0.026f;
                 c._rangeMin.y = -0.035f;
                 c._rangeMax.y = 0.026f;
                 break;
-            case "ML_TYPE_3":
+            case "250":
                 c.rangeMin.y = -0.04f;
                 c.rangeMax.y = 0.035f;
                 c._rangeMin.y = -0.04f;
                 c._rangeMax.y = 0.035f;
                 break;
-            case "ML_TYPE_4":
+            case "500":
                 c.rangeMin.y = -0.055f;
                 c.rangeMax.y = 0.045f;
                 c._rangeMin.y = -0.055f;
                 c._rangeMax.y = 0.05f;
                 break;
-            case "ML_TYPE_5":
+            case "1000":
                 c.rangeMin.y = -0.06f;
                 c.rangeMax.y = 0.06f;
                 c._rangeMin.y = -0.06f;
@@ -323,8 +323,8 @@ public class _YuanDiShaoPing_S : MonoBehaviour
         c.yRevType = 1;
         c.ryRevType = 1;
         c.rangeMin.y = 0f;
-        // ML_TYPE_2 uses a larger ry offset for this link type than the other variants.
-        if (mlType == "ML_TYPE_2")
+        // The 100 mL flask uses a larger ry offset for this link type than the other variants.
+        if (mlType == "100")
             c.ry = 0.02f;
         else
             c.ry = 0.01f;

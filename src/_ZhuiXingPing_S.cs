@@ -52,22 +52,22 @@ public class _ZhuiXingPing_S : MonoBehaviour
         // in between.
         if (gmeObjMain.name.StartsWith("PREFAB_CHEM_WUSHUIJIAOTONG"))
         {
-            mlType = "ML_TYPE_1";
+            mlType = "100";
             gmeObjMain.name = "WUSHUIJIAOTONG" + (Lab3D.ObjNameNO++);
         }
         else if (gmeObjMain.name.StartsWith("PREFAB_CHEM_WUQIZHIQU"))
         {
-            mlType = "ML_TYPE_2";
+            mlType = "150";
             gmeObjMain.name = "WUQIZHIQU" + (Lab3D.ObjNameNO++);
         }
         else if (gmeObjMain.name.StartsWith("PREFAB_CHEM_XIAODAOGUAN"))
         {
-            mlType = "ML_TYPE_3";
+            mlType = "250";
             gmeObjMain.name = "XIAODAOGUAN" + (Lab3D.ObjNameNO++);
         }
         else if (gmeObjMain.name.StartsWith("PREFAB_CHEM_WEIBULUO"))
         {
-            mlType = "ML_TYPE_4";
+            mlType = "500";
             gmeObjMain.name = "WEIBULUO" + (Lab3D.ObjNameNO++);
         }
 
@@ -101,24 +101,24 @@ public class _ZhuiXingPing_S : MonoBehaviour
         //特有属性初始化
         switch (mlType)
         {
-            case "ML_TYPE_1":
+            case "100":
                 labObj.prefabName = "PREFAB_CHEM_FLASK_1";
                 labObj.type = "FLASK_TYPE_1";
                 // halfR keeps the flask's center this far inside the desktop edges in x and z, so
                 // larger variants stop farther from the edge.
                 halfR = 0.03f;
                 break;
-            case "ML_TYPE_2":
+            case "150":
                 labObj.prefabName = "PREFAB_CHEM_FLASK_2";
                 labObj.type = "FLASK_TYPE_2";
                 halfR = 0.034f;
                 break;
-            case "ML_TYPE_3":
+            case "250":
                 labObj.prefabName = "PREFAB_CHEM_FLASK_3";
                 labObj.type = "FLASK_TYPE_3";
                 halfR = 0.04f;
                 break;
-            case "ML_TYPE_4":
+            case "500":
                 labObj.prefabName = "PREFAB_CHEM_FLASK_4";
                 labObj.type = "PREFAB_CHEM_WEIBULUO";
                 halfR = 0.05f;
@@ -236,7 +236,7 @@ public class _ZhuiXingPing_S : MonoBehaviour
         tempLTProperty.rangeMin.y = 0f;
 
         // Only the first size variant uses 0.02 for ry; all others use 0.01.
-        if (mlType == "ML_TYPE_1")
+        if (mlType == "100")
         {
             tempLTProperty.ry = 0.02f;
         }

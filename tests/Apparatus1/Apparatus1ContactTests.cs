@@ -63,22 +63,22 @@ public class Apparatus1ContactTests
         _FenTaiTestPaper_S paper = Apparatus1Paper.Build(new Vector3(-0.3f, 0f, 0f));
         LabObjectChem paperObj = TestLab.LabObj(paper);
         PlayerLoop.Tick(0.02f);
-        // 0.005 mol of hydroxide in 50 mL: pH 13
-        lye.chemContainer.AddYP_By_ml("H2O", 50f);
-        lye.chemContainer.AddYP(KX0HrYNeb(66566), 0.005f);
+        // 0.008 mol of hydroxide in 80 mL: pH 13
+        lye.chemContainer.AddYP_By_ml("H2O", 80f);
+        lye.chemContainer.AddYP(KX0HrYNeb(66566), 0.008f);
         LabRongQi.UpdateChemContainer(lye.chemContainer, 0f);
         Assert.Equal(13f, lye.chemContainer.GetPH(), 3);
         // a fresh paper reads neutral: its spot is the paper's own off-white (227) at 90 %
         Assert.Equal(0.9f * 227f / 255f, Apparatus1Paper.Top(paper).g, 3);
 
-        // the rod stands in the lye and takes up its 0.05 mL
+        // the rod stands in the lye and takes up its one 0.05 mL drop
         GameObject rodGo = TestLab.Root("BoLiBangYL(Clone)", new Vector3(0.3f, 0.01f, 0f));
         TestLab.Child(rodGo, "DongHuaBoLi");
         var rod = rodGo.AddComponent<_BoLiBangYL_S>();
         rod.gmeLiuShui = TestLab.Child(rodGo, "LiuShui");
         rodGo.SetActive(true);
         LabObjectChem rodObj = TestLab.LabObj(rod);
-        PlayerLoop.Tick(0.02f);
+        TestLab.Run(0.1f, 0.02f);
         Assert.Equal(0.05f, rodObj.chemContainer.all_yeti_tiji, 4);
         Assert.Equal(13f, rodObj.chemContainer.GetPH(), 3);
 
@@ -133,5 +133,60 @@ public class Apparatus1ContactTests
         Assert.True(water.chemContainer.wendu < hot);
         TestLab.Run(600f, 0.5f);
         Assert.Equal(20f, water.chemContainer.wendu, 3);
+    }
+
+    [Fact]
+    public void AGlassRodStoodInWaterTakesUpOneDropAndGivesItAllToThePaperItTouches()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        TestLab.Language("请先倒入药品，继续进行实验", "玻璃棒已经放到试管架上，不能拿起");
+        LabObjectChem water = TestLab.LabObj(Apparatus1Lab.Beaker(new Vector3(0.3f, 0f, 0f)));
+        _FenTaiTestPaper_S paper = Apparatus1Paper.Build(new Vector3(-0.3f, 0f, 0f));
+        // the paper's part a rod may touch but not lift it by
+        Collider touch = TestLab.Child(paper.gameObject, "禁止拿起", typeof(BoxCollider)).GetComponent<Collider>();
+        water.chemContainer.AddYP_By_ml("H2O", 80f);
+        TestLab.Run(0.2f, 0.02f);
+
+        GameObject rodGo = TestLab.Root("BoLiBang(Clone)", new Vector3(0.3f, 0.01f, 0f));
+        TestLab.Child(rodGo, "Body");
+        var rod = rodGo.AddComponent<_BoLiBang_S>();
+        rodGo.SetActive(true);
+        LabObjectChem rodObj = TestLab.LabObj(rod);
+        TestLab.Run(0.2f, 0.02f);
+        Assert.Equal(0.05f, rodObj.chemContainer.all_yeti_tiji, 4);
+        Assert.Equal(80f - 0.05f, water.chemContainer.all_yeti_tiji, 3);
+
+        // lifted out and touched to the paper: all it holds goes onto it
+        rod.transform.position = new Vector3(-0.3f, 0.05f, 0f);
+        PlayerLoop.Tick(0.02f);
+        rod.SendMessage("OnTriggerEnter", touch);
+        Assert.Equal(0f, rodObj.chemContainer.all_yeti_tiji, 5);
+        Assert.Equal(0.05f, TestLab.LabObj(paper).chemContainer.all_yeti_tiji, 4);
+        Assert.Equal(1, TestLab.LabObj(paper).intDates[0]);
+        TestLab.NoErrors();
+    }
+
+    [Fact]
+    public void AnAlcoholLampsCapSetOverTheWickSitsOnTheLampAndPutsTheFlameOut()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        _JiuJingDeng_S lamp = Apparatus1Lamp.Build(new Vector3(0.1f, 0.2f, 0f), 0.13f);
+        LabObject labObj = Lab3D.FindLabObjectByGameObject(lamp.gameObject);
+        PlayerLoop.Tick(0.02f);
+        Apparatus1Lamp.Ignite(labObj.name);
+        TestLab.Run(1.2f, 0.02f);
+        Assert.Equal(2, lamp.iDianRanState);
+
+        // the cap brought down over the lamp's centre point (0.3 high) links to it
+        GameObject capGo = TestLab.Root("JiuJingDengGai(Clone)", new Vector3(0.105f, 0.25f, 0f), typeof(Rigidbody));
+        capGo.AddComponent<_JiuJingDengGai_S>();
+        capGo.SetActive(true);
+        TestLab.Run(0.1f, 0.02f);
+        Assert.Equal(labObj.guid, Assert.Single(Lab3D.FindLabObjectByGameObject(capGo).linkedTos).guid);
+        // it sits centred 0.043 below that point, and the flame is out
+        Assert.Equal(0f, Vector3.Distance(new Vector3(0.1f, 0.3f - 0.043f, 0f), capGo.transform.position), 5);
+        Assert.Equal(0, lamp.iDianRanState);
+        Assert.False(lamp.gmeFlare_JJD.GetComponent<ParticleSystem>().isPlaying);
+        TestLab.NoErrors();
     }
 }

@@ -85,4 +85,24 @@ public class Apparatus1JobTests
         Assert.Equal(rod.guid, Assert.Single(labObj.linkedBys).linkByGuid);
         Assert.Equal(alone + 0.02f, labObj.mass, 5);
     }
+
+    [Fact]
+    public void AMeasuringCylinderTakesItsVariantsCapacityAndShowsItsLiquid()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        // the 100 mL cylinder, its body at the scale its tables are authored for
+        var cylinder = Apparatus2Vessel.Build<_LiangTong_S>("LiangTongD", Vector3.zero, "Body", 0.4343f, new string[0],
+            "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo", "SolidMeshKeLi", "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB");
+        LabObjectChem labObj = TestLab.LabObj(cylinder);
+        PlayerLoop.Tick(0.02f);
+        // 100 mL at the 0.3539 mark, 110 at the brim
+        Assert.Equal(110e-6f, labObj.chemContainer.fMaxV, 9);
+
+        // 50 mL of water stands halfway up to the 100 mL mark
+        labObj.chemContainer.AddYP_By_ml("H2O", 50f);
+        TestLab.Run(0.2f, 0.02f);
+        Assert.Equal(0.0287f + 0.5f * (0.3539f - 0.0287f), labObj.labRongQi.liquidHeight, 4);
+        Assert.True(labObj.labRongQi.liquidColor.a > 0f);
+        TestLab.NoErrors();
+    }
 }

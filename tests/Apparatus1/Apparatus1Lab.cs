@@ -10,17 +10,8 @@ static class Apparatus1Lab
     /// <summary>A 100 mL beaker (garvetec_chu_ShaoBei_S) of body scale 0.3 and rigidbody mass 0.1.</summary>
     public static garvetec_chu_ShaoBei_S Beaker(Vector3 position)
     {
-        GameObject go = TestLab.Root("烧杯100mL(Clone)", position, typeof(Rigidbody));
-        go.GetComponent<Rigidbody>().mass = 0.1f;
-        TestLab.Child(go, "Body", typeof(MeshRenderer)).transform.localScale = new Vector3(0.3f, 0.3f, 0.3f);
-        TestLab.Child(go, "Screen2DCenter");
-        TestLab.Child(go, "PointText");
-        TestLab.VesselParts(go, "YeTi", "QiTi", "KuaiShi", "FenMo", "KeLi",
-            new[] { "QiPaoTypeA", "QiPaoTypeB", "ChenDianTypeA", "ChenDianTypeB" });
-        var beaker = go.AddComponent<garvetec_chu_ShaoBei_S>();
-        beaker.psParticleSteam = TestLab.Child(go, "Steam", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
-        go.SetActive(true);
-        return beaker;
+        return Apparatus2Vessel.Build<garvetec_chu_ShaoBei_S>("烧杯100mL(Clone)", position, "Body", 0.3f, new[] { "Screen2DCenter", "PointText" },
+            "YeTi", "QiTi", "KuaiShi", "FenMo", "KeLi", "QiPaoTypeA", "QiPaoTypeB", "ChenDianTypeA", "ChenDianTypeB");
     }
 }
 

@@ -119,4 +119,35 @@ public class Apparatus1RuleTests
         Assert.Equal("", c.parentName);
         Assert.Null(c.chemContainer.parentLabObj);
     }
+
+    [Fact]
+    public void AFlaskHeldInAFlameForMoreThanASecondInTheOfficeLabShowsItsWarning()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        Lab3D.LabModel = "fenxi_xtlr_2019_BanGongQu_4VipJiaoShi";
+        TestLab.Language(TestLab.CanBeFiredWarnings);
+        // the scene's main canvas and its warning panel (its own Start needs the whole canvas: kept off)
+        var canvas = new GameObject("_CanvasMain").AddComponent<_CanvasMain_TongBu_S>();
+        canvas.enabled = false;
+        canvas.gmePanelWaring = new GameObject("PanelWaring");
+        canvas.gmePanelWaring.SetActive(false);
+        canvas.textWaring = TestLab.Text("TextWaring");
+        LabObjectChem flask = TestLab.Vessel("Flask_1", 250f, Vector3.zero);
+        var heated = TestLab.Child(flask.gmeObj, "CanBeFired", typeof(BoxCollider)).AddComponent<CanBeFired_S>();
+        heated.HeatSpeed = 1f;
+        var flame = new GameObject("FlameObj_1", typeof(BoxCollider)).GetComponent<Collider>();
+        PlayerLoop.Tick(0.02f);
+
+        for (int i = 0; i < 60; i++)
+        {
+            heated.SendMessage("OnTriggerStay", flame);
+            PlayerLoop.Tick(0.02f);
+            // no warning in the first second
+            if (i == 40)
+                Assert.False(canvas.gmePanelWaring.activeSelf);
+        }
+        Assert.True(canvas.gmePanelWaring.activeSelf);
+        Assert.Equal("[jKhQhlte]", canvas.textWaring.text);
+        TestLab.NoErrors();
+    }
 }

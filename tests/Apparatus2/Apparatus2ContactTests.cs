@@ -20,8 +20,7 @@ public class Apparatus2ContactTests
         Assert.Equal(before, top.color);
 
         // a drop of 0.01 mol/L acid (pH 2) touches the paper, as a glass rod hands one over: the
-        // liquid goes into the paper's container and its dip flag is raised (the rods' own transfer
-        // names are not ones SendYaoPin knows, so they move nothing)
+        // liquid goes into the paper's container and its dip flag is raised
         var rod = new ChemContainer();
         rod.AddYP_By_ml("H2O", 0.1f);
         rod.AddYP(KX0HrYNeb(66550), 1e-6f);
@@ -84,5 +83,73 @@ public class Apparatus2ContactTests
         Assert.True(flare.isPlaying);
         Assert.Equal(310f, labObj.chemContainer.wendu);
         Assert.Equal(0.1f, flare.startSize, 4);
+    }
+
+    [Fact]
+    public void ADropperInAReagentBottleLinksToItsMouthAndDrawsUpToItsThreeMillilitres()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        // a 30 mL bottle holding 20 mL of water, its dropper standing in it
+        _ShiJiPing_S bottle = Apparatus2Vessel.Bottle("PREFIX_1", new Vector3(0.3f, 0f, 0f));
+        LabObjectChem water = TestLab.LabObj(bottle);
+        water.chemContainer.AddYP_By_ml("H2O", 20f);
+        _ShiJiPingDiGuan_S dropper = Apparatus2Vessel.Dropper(bottle, new Vector3(0f, 0.05f, 0f));
+        LabObjectChem tube = TestLab.LabObj(dropper);
+        TestLab.Run(0.3f, 0.02f);
+
+        // it hangs 0.065 below the mouth, under the water's surface, and the bottle counts as closed
+        Assert.Equal(water.guid, Assert.Single(tube.linkedTos).guid);
+        Assert.Equal(new Vector3(0.3f, 0.0773f - 0.065f, 0f), dropper.transform.position);
+        Assert.True(water.chemContainer.isMiFeng);
+        // it fills to 3 mL less its 0.0103 margin, and no further
+        Assert.Equal(3f - 0.0103f, tube.chemContainer.all_yeti_tiji, 3);
+        Assert.Equal(20f - 3f + 0.0103f, water.chemContainer.all_yeti_tiji, 3);
+        TestLab.NoErrors();
+    }
+
+    [Fact]
+    public void AGauzeSetOnTheStandsBigRingSitsOnItAndMovesWithIt()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        _TieJiaTaiV_S stand = Apparatus2Stand.Build(new Vector3(-0.2f, 0f, 0f));
+        PlayerLoop.Tick(0.02f);
+        Apparatus2Stand.ShowBigRing(stand);
+        PlayerLoop.Tick(0.02f);
+        GameObject ring = stand.transform.Find("QuanBig").gameObject;
+        Assert.True(ring.activeSelf);
+
+        // set down just beside the ring's centre, it sits 0.01 up on the ring
+        _ShiMianWang_S gauze = Apparatus2Gauze.Build(new Vector3(-0.09f, 0.215f, 0f));
+        TestLab.Run(0.1f, 0.02f);
+        Lab3D.LinkedTo onRing = Assert.Single(Lab3D.FindLabObjectByGameObject(gauze.gameObject).linkedTos);
+        Assert.Equal("LinkByQuanBig", onRing.linkNameSW);
+        Assert.Equal(0f, Vector3.Distance(new Vector3(-0.09f, 0.21f, 0f), gauze.transform.position), 5);
+        Assert.True(gauze.GetComponent<Rigidbody>().isKinematic);
+
+        // the ring slid down the rod: the gauze goes down with it
+        ring.transform.localPosition = new Vector3(0.1f, 0.15f, 0f);
+        TestLab.Run(0.1f, 0.02f);
+        Assert.Equal(0f, Vector3.Distance(new Vector3(-0.09f, 0.16f, 0f), gauze.transform.position), 5);
+        TestLab.NoErrors();
+    }
+
+    [Fact]
+    public void AFlaskOnTheDeskLinksToTheDeskBoxAndFollowsItAlongTheDesk()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        GameObject box = TestLab.Root("_TCBoxA", new Vector3(0f, -0.0004f, 0f));
+        box.AddComponent<_TCBoxA_S>();
+        box.SetActive(true);
+        var flask = Apparatus2Vessel.Flask("PREFAB_CHEM_WEIBULUO", new Vector3(0.3f, 0.1f, 0.05f));
+        TestLab.Run(0.1f, 0.02f);
+        // the flask takes the box's z (the desk box link only aligns z)
+        Assert.Equal(Lab3D.FindLabObjectByGameObject(box).guid, Assert.Single(TestLab.LabObj(flask).linkedTos).guid);
+        Assert.Equal(0f, flask.transform.position.z, 5);
+
+        // the box slid along the desk: the flask follows in z and keeps its x
+        box.transform.position = new Vector3(0f, -0.0004f, -0.2f);
+        TestLab.Run(0.1f, 0.02f);
+        Assert.Equal(new Vector3(0.3f, -0.2f), new Vector3(flask.transform.position.x, flask.transform.position.z));
+        TestLab.NoErrors();
     }
 }

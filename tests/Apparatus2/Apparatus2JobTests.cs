@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
+using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 public class Apparatus2JobTests
 {
@@ -65,11 +66,6 @@ public class Apparatus2JobTests
         // a 2 g spray bottle set down on the left pan links to it and rides on it
         _XiaoPenPing_S bottle = Apparatus2SprayBottle.Build("XiaoPenPing", leftPan + new Vector3(0.01f, 0.01f, 0f), 0.002f);
         LabObjectChem labBottle = TestLab.LabObj(bottle);
-        // nothing in the program sets these link points' isEnable (it defaults to false): enabled here
-        foreach (Lab3D.LinkByProperty pan in Lab3D.FindLabObjectByGameObject(balance.gameObject).linkByPropertys)
-            pan.isEnable = true;
-        foreach (Lab3D.LinkToProperty point in labBottle.linkToPropertys)
-            point.isEnable = true;
         TestLab.Run(0.1f, 0.02f);
         Lab3D.LinkedTo onPan = Assert.Single(labBottle.linkedTos);
         Assert.Equal("vFqPA3hj", onPan.linkNameSW);
@@ -88,7 +84,8 @@ public class Apparatus2JobTests
         Assert.Equal(grams * 1.2f, balance.angleS, 1);
         Transform leftTray = Apparatus2Balance.Part(balance, "2SKlc07Z").transform;
         Assert.True(leftTray.localPosition.y < 0.1035f - 0.005f);
-        // the bottle stands on the pan's centre and went down with it
+        // the bottle stands on the pan's centre and went down with it; the beam stays on its pivot
+        Assert.Equal(new Vector3(0f, 0.1035f, 0f), Apparatus2Balance.Part(balance, "h4JgvIdh").transform.localPosition);
         Assert.Equal(Apparatus2Balance.Part(balance, "vFqPA3hj").transform.position.y, bottle.transform.position.y, 4);
 
         // the rider slid to where it weighs the same brings the beam back level and the pointer red
@@ -99,5 +96,49 @@ public class Apparatus2JobTests
         Assert.Equal(0f, balance.angleS, 1);
         Assert.Equal(0.1035f, leftTray.localPosition.y, 4);
         Assert.Equal(Color.red, Apparatus2Balance.Part(balance, "eP4RrmDI").GetComponent<MeshRenderer>().material.color);
+    }
+
+    [Fact]
+    public void TheFlasksAndTheReagentBottleTakeTheirVariantsCapacityOnStartAndShowTheirLiquid()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        // each body at the scale its tables are authored for: the 500 mL conical and round flasks
+        // and the 60 mL bottle (the two 60 mL bottles differ only in their letter)
+        var flask = Apparatus2Vessel.Flask("PREFAB_CHEM_WEIBULUO", new Vector3(-0.5f, 0f, 0f));
+        var round = Apparatus2Vessel.Build<_YuanDiShaoPing_S>("NAME_PREFIX_4", Vector3.zero, "MeshBody", 2f,
+            new[] { "LINK_TO_CENTER", "LINK_BY_CENTER", "POINT_TEXT" },
+            "MeshLiquid", "MeshGas", "MeshSolid", "MeshSFenMo", "MESH_KELI_PREFIX", "PSQiPaoA", "PSQiPaoB", "PSCdA", "PSCdB");
+        var bottle = Apparatus2Vessel.Bottle("PREFIX_4", new Vector3(0.5f, 0f, 0f));
+        PlayerLoop.Tick(0.02f);
+
+        // brim, poured-in water, and the height the table gives it
+        foreach (var (vessel, brim, ml, height) in new (Component, float, float, float)[]
+        {
+            (flask, 580f, 250f, 0.0474f), (round, 600f, 250f, 0.0535f), (bottle, 62f, 30f, 0.002f + 0.5f * 0.0562f),
+        })
+        {
+            LabObjectChem labObj = TestLab.LabObj(vessel);
+            Assert.Equal(brim * 1e-6f, labObj.chemContainer.fMaxV, 9);
+            labObj.chemContainer.AddYP_By_ml("H2O", ml);
+            TestLab.Run(0.2f, 0.02f);
+            Assert.Equal(height, labObj.labRongQi.liquidHeight, 4);
+            Assert.True(labObj.labRongQi.liquidColor.a > 0f);
+        }
+        TestLab.NoErrors();
+    }
+
+    [Fact]
+    public void AMortarRegistersItsLabObjectWithItsGrainMeshesOnAwake()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        int number = Lab3D.ObjNameNO;
+        var mortar = Apparatus2Vessel.Build<_YanBo_S>("YanBo(Clone)", Vector3.zero, KX0HrYNeb(34256), 1f, new string[0],
+            KX0HrYNeb(32998), KX0HrYNeb(33022), KX0HrYNeb(33040), KX0HrYNeb(33062), KX0HrYNeb(33094),
+            KX0HrYNeb(32798), KX0HrYNeb(32838), KX0HrYNeb(32878), KX0HrYNeb(32924));
+        LabObjectChem labObj = TestLab.LabObj(mortar);
+        Assert.Equal(KX0HrYNeb(58106) + number, labObj.name);
+        // seven link points of its own and the desk box's, six menu entries
+        Assert.Equal(8, labObj.linkToPropertys.Count);
+        Assert.Equal(6, labObj.labMenu.iCount);
     }
 }

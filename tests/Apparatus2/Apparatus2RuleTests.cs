@@ -59,4 +59,20 @@ public class Apparatus2RuleTests
         Assert.Equal(air.fPa, labJar.chemContainer.fPa, 200f);
         Assert.Equal(mol, air.all_qiti_mol + labJar.chemContainer.all_qiti_mol, 6);
     }
+
+    [Fact]
+    public void AThermometerStoodInTheElectrolysisVesselReadsItsWatersTemperature()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        var vessel = Apparatus2Vessel.Build<_ShuiDianJieYanShiQi_S>("ShuiDianJieYanShiQi(Clone)", Vector3.zero, "Body", 1f,
+            new[] { "FanYingGuanZheng", "FanYingGuanFu" }, "MeshLiquid", "MeshGas", "MeshSolid", "MeshSolidFenMo", "MeshSolidKeLi_", "PsQiPaoTypeA", "PsQiPaoTypeB");
+        LabObjectChem water = TestLab.LabObj(vessel);
+        water.chemContainer.AddYP_By_ml("H2O", 60f);
+        water.chemContainer.wendu = 55f;
+        _WenDuJi_S thermometer = Apparatus2Thermometer.Build(new Vector3(0.01f, 0.01f, 0f));
+        TestLab.Run(60f, 0.1f);
+        Assert.True(thermometer.gmeShow.activeSelf);
+        Assert.Equal(55f, Apparatus2Thermometer.Reading(thermometer), 0);
+        TestLab.NoErrors();
+    }
 }
