@@ -23,9 +23,6 @@ public class Experiments2JobTests
         public Scene040()
         {
             TestLab.StartChemLab();
-            Experiments2Lab.Reagent("LabP_reagent", 124f, ChemCommon.WUTAI_GUTI, 1.82f);
-            Experiments2Lab.Reagent("H2SO4 (l)", 98.08f, ChemCommon.WUTAI_YETI, 1.84f);
-            Experiments2Lab.Reagent("gJYy_S2O3", 112.1f, ChemCommon.WUTAI_GUTI, 1.7f);
             P = TestLab.VesselWithMenu("gJYy_P", 50f, new Vector3(-0.2f, 0.1f, 0f));
             P4 = TestLab.VesselWithMenu("gJYy_P4", 50f, new Vector3(0f, 0.1f, 0f));
             ShaoBei = TestLab.VesselWithMenu("ShaoBei", 500f, new Vector3(0.1f, 0.1f, 0f));
@@ -85,7 +82,7 @@ public class Experiments2JobTests
         Assert.Equal(3f, TestLab.Mol(scene.P, "LabP_reagent"), 5);
         Assert.Equal(3f, TestLab.Mol(scene.P4, "H2SO4 (l)"), 5);
         Assert.Equal(0.45f, TestLab.Mol(scene.P4, "gJYy_S2O3"), 5);
-        Assert.Equal(300f / 98.08f, TestLab.Mol(scene.ShaoBei, "H2SO4 (l)"), 4);
+        Assert.Equal(300f / 98.079f, TestLab.Mol(scene.ShaoBei, "H2SO4 (l)"), 4);
         Assert.Equal(80f, scene.ShaoBei.chemContainer.wendu);
         Assert.Equal(0.01f, scene.ShaoBei.chemContainer.fanYingSpeed);
         Assert.True(scene.ShaoBei.chemContainer.isDissolving);

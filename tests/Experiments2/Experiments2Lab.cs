@@ -4,37 +4,6 @@ using UnityEngine.UI;
 using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 /// <summary>
-/// What the tests of the experiment controllers 040–069 add to the shared lab (TestLab): the
-/// chemicals of a scene's own catalogue. The scene's apparatus are made the way their own Awake
-/// registers them (TestLab.VesselWithMenu); the controller is added to an inactive object whose
-/// inspector fields are then set, and activated, which sends Awake (TestLab.Controller).
-/// </summary>
-static class Experiments2Lab
-{
-    // states of the catalogue's chemicals (its "state" column)
-    public static string Solid => KX0HrYNeb(27268);
-    public static string Liquid => KX0HrYNeb(27030);
-    public static string Gas => KX0HrYNeb(27022);
-
-    /// <summary>
-    /// A chemical of the scene's catalogue under the symbol the experiment names, as a catalogue row
-    /// gives it: molar mass g/mol, state number (1 solid, 2 liquid, 3 gas) and density g/mL.
-    /// </summary>
-    public static void Reagent(string symbol, float fenziliang, int iWutai, float midu)
-    {
-        var yp = new ChemYP();
-        yp.name = symbol;
-        yp.symbol = symbol;
-        yp.fenziliang = fenziliang;
-        yp.i_wutai = iWutai;
-        yp.wutai = iWutai == ChemCommon.WUTAI_GUTI ? Solid : iWutai == ChemCommon.WUTAI_YETI ? Liquid : Gas;
-        yp.midu = midu;
-        yp.a_rongjiedu = "";
-        ChemCommon.all_yp.Add(yp);
-    }
-}
-
-/// <summary>
 /// The scene of experiment 069 (sodium hydroxide taking up water and dissolving): the wide-mouth
 /// bottle, the test tube, the watch glass with its powder mesh and the narrow-mouth bottle, with the
 /// controller wired as the scene's inspector has it.

@@ -31,10 +31,6 @@ public class Experiments2RuleTests
         public Scene041()
         {
             TestLab.StartChemLab();
-            Experiments2Lab.Reagent("ZB02001", 84f, ChemCommon.WUTAI_GUTI, 2.2f);
-            Experiments2Lab.Reagent("ZB26030", 60f, ChemCommon.WUTAI_YETI, 1.05f);
-            Experiments2Lab.Reagent("YC01020", 18f, ChemCommon.WUTAI_YETI, 1f);
-            Experiments2Lab.Reagent("YC01001", 32f, ChemCommon.WUTAI_QITI, 0.00143f);
             JarA = TestLab.VesselWithMenu("ShaoBeiA", 250f, new Vector3(0f, 0.2f, 0f));
             JarB = TestLab.VesselWithMenu("ShaoBeiB", 250f, new Vector3(0.3f, 0.05f, 0f));
             JarC = TestLab.VesselWithMenu("ShaoBeiC", 250f, new Vector3(0.4f, 0.05f, 0f));
@@ -82,7 +78,7 @@ public class Experiments2RuleTests
     {
         var scene = new Scene041();
         Assert.Equal(0.1f, TestLab.Mol(scene.JarC, "ZB02001"));
-        Assert.Equal(72.08f / 60f, TestLab.Mol(scene.Bottle, "ZB26030"), 4);
+        Assert.Equal(72.08f / 60.052f, TestLab.Mol(scene.Bottle, "ZB26030"), 4);
 
         // lowered (at or below 0.1021) over the first candle: the jar is turned over and sealed,
         // and the flame inside takes 0.000005 mol of oxygen a frame
@@ -144,7 +140,6 @@ public class Experiments2RuleTests
         public Scene046()
         {
             TestLab.StartChemLab();
-            Experiments2Lab.Reagent("Q5041", 158f, ChemCommon.WUTAI_GUTI, 2.7f);
             LabObject stand = TestLab.Part("TieJiaTai");
             stand.intDates.AddRange(new[] { 0, 0, 0 });
             stand.labMenu = new LabMenu();
