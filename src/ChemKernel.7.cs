@@ -46,17 +46,17 @@ public static partial class ChemKernel
         //溶去量确定
         maxHeci = tempResults * fStepTime;
 
-        shuiIndex = ChemCommon.ypname_to_index_in_ChemContainer((ChemContainer)chemContainer, "H2O(l)");
+        shuiIndex = ChemCommon.ypname_to_index_in_ChemContainer((ChemContainer)chemContainer, ChemCommon.yp_shui.symbol);
 
         for (int l = 0; l < ((ChemContainer)chemContainer).yp.Count; l++)
         {
             symbol = ((ChemContainer)chemContainer).yp[l].symbol;
-            //确定需要溶解的药品
-            if (symbol.EndsWith("固体)")||symbol.EndsWith("晶体)"))
+            // This strips a trailing bracketed state ("NaCl(固体)" or "NaCl" give "NaCl") so the
+            // "(aq)" form can be looked up.
+            name = symbol.EndsWith(")") ? symbol.Substring(0, symbol.LastIndexOf('(')) : symbol;
+            //确定需要溶解的药品：药品表里的固体，且药品表有它的溶液
+            if (((ChemContainer)chemContainer).yp[l].i_wutai == ChemCommon.WUTAI_GUTI && ChemCommon.allyp_symbol_to_index(name + "(aq)") != -1)
             {
-                name = symbol;
-                // This strips the trailing bracketed state so the "(aq)" form can be looked up.
-                name = name.Substring(0, name.LastIndexOf('('));
 
                 yaopinIndex = l;
                 new_yaopin_index = ChemCommon.ypname_to_index_in_ChemContainer((ChemContainer)chemContainer, name+"(aq)");//生成的新溶液
@@ -109,7 +109,7 @@ public static partial class ChemKernel
                     //如果药品目标生成物不存在 将会在列表中新加这个药品
                     else
                     {
-                        i = ChemCommon.allyp_symbol_to_index(symbol.Substring(0, symbol.LastIndexOf('(')) + "(aq)");
+                        i = ChemCommon.allyp_symbol_to_index(name + "(aq)");
                         if (i == -1 || ((ChemContainer)chemContainer).yp.Count >= 300)
                         {
                             // When the dissolved form is unknown or the list is full, this solid

@@ -47,9 +47,10 @@ public class LabObjectChem : LabObject
 	{
 		// Throws InvalidCastException unless the source object is also a LabObjectChem.
 		LabObjectChem source = (LabObjectChem)from;
-		// This copies the reference rather than the contents, so both lab objects share one
-		// ChemContainer afterwards.
+		// This takes over the source's container (the reference, not a copy) and joins it to this
+		// object, whose vessel it now fills.
 		chemContainer = source.chemContainer;
+		chemContainer.labObj = this;
 		// Each vessel field is assigned separately; a field added to LabRongQi must also be listed
 		// here to be copied.
 		labRongQi.oldQingDaoDeg = source.labRongQi.oldQingDaoDeg;

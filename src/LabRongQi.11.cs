@@ -57,7 +57,7 @@ public partial class LabRongQi : MonoBehaviour
         //设置容器内固体升数
         container.labObj.labRongQi.solidV = container.all_guti_tiji * 2.0f;
         //设置容器内液体升数
-        container.labObj.labRongQi.liquidV = container.all_yeti_tiji + container.all_guti_tiji * (container.all_yeti_tiji / container.fMaxV * 1000000);
+        container.labObj.labRongQi.liquidV = container.all_yeti_tiji + container.all_guti_tiji * (container.all_yeti_tiji / (container.fMaxV * 1000000));
         container.liquidV = container.labObj.labRongQi.liquidV;
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public static void UpdateChemContainer(ChemContainer chemContainer, float fStepTime = 0f)
@@ -132,7 +132,7 @@ public partial class LabRongQi : MonoBehaviour
             //设置容器内固体升数
             chemContainer.labObj.labRongQi.solidV = (chemContainer.all_guti_tiji * 2.0f);
             //设置容器内液体升数
-            chemContainer.labObj.labRongQi.liquidV = (chemContainer.all_yeti_tiji + chemContainer.all_guti_tiji * (chemContainer.all_yeti_tiji / chemContainer.fMaxV * 1000000));
+            chemContainer.labObj.labRongQi.liquidV = (chemContainer.all_yeti_tiji + chemContainer.all_guti_tiji * (chemContainer.all_yeti_tiji / (chemContainer.fMaxV * 1000000)));
             chemContainer.liquidV = chemContainer.labObj.labRongQi.liquidV;
         }
 

@@ -139,10 +139,10 @@ public partial class _BoLiBangC_S : MonoBehaviour
         oldMouseY = transform.position.y;
 
         labObj.labRongQi.MixYeTi(labObj.chemContainer);
-        // Solid volume is scaled by the liquid-to-capacity ratio times 1e6, so solids only add to
-        // the level when liquid is present; with fMaxV 0.01 and 0.005 liquid, each unit of solid
-        // counts as 500000.
-        labObj.labRongQi.liquidV = labObj.chemContainer.all_yeti_tiji + labObj.chemContainer.all_guti_tiji * (labObj.chemContainer.all_yeti_tiji / labObj.chemContainer.fMaxV * 1000000f);
+        // Solid volume is scaled by the liquid-to-capacity ratio (fMaxV in m³, the volumes in ml),
+        // so solids only add to the level when liquid is present; with 250 ml capacity and 100 ml
+        // liquid, each ml of solid counts as 0.4 ml.
+        labObj.labRongQi.liquidV = labObj.chemContainer.all_yeti_tiji + labObj.chemContainer.all_guti_tiji * (labObj.chemContainer.all_yeti_tiji / (labObj.chemContainer.fMaxV * 1000000f));
         labObj.chemContainer.liquidV = labObj.labRongQi.liquidV;
         // Below 0.0501 of liquid the flow effect is turned off; the threshold sits just above the
         // 0.05 batch that is drawn in.

@@ -73,5 +73,10 @@ public class CoreChemLabFileTests
         Assert.Equal(50f * 0.9982f / 18.015f, TestLab.Mol(beaker2, "H2O"), 4);
         Assert.Equal(0.02f, TestLab.Mol(beaker2, "NaCl[aq]"), 5);
         Assert.Equal(35f, beaker2.chemContainer.wendu);
+
+        // the opened beaker's container fills its own vessel, which draws the 50 ml
+        lab.Play();
+        TestLab.Run(0.2f);
+        Assert.Equal(50f, beaker2.labRongQi.liquidV, 2);
     }
 }

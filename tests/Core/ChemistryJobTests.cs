@@ -48,15 +48,16 @@ public class CoreChemistryJobTests
     }
 
     [Fact]
-    public void PotassiumNitrateDissolvesUpToItsSolubilityAtTheVesselsTemperature()
+    public void SaltAndPotassiumNitrateDissolveInWaterUpToTheirSolubilityAtTheVesselsTemperature()
     {
         RunChemLab_S lab = TestLab.StartChemLab();
         LabObjectChem cold = CoreLab.Vessel("ShaoBei_20", 100f, Vector3.zero);
         LabObjectChem hot = CoreLab.Vessel("ShaoBei_60", 100f, new Vector3(1f, 0f, 0f));
+        cold.chemContainer.AddYP_By_g("NaCl", 15f);
+        hot.chemContainer.AddYP_By_g("KNO3(固体)", 15f);
         foreach (LabObjectChem beaker in new[] { cold, hot })
         {
-            beaker.chemContainer.AddYP_By_g("H2O(l)", 10f);
-            beaker.chemContainer.AddYP_By_g("KNO3(固体)", 15f);
+            beaker.chemContainer.AddYP_By_g("H2O", 10f);
             beaker.chemContainer.isDissolving = true;
             beaker.chemContainer.rongJieSpeed = 0.1f;
         }
@@ -65,14 +66,36 @@ public class CoreChemistryJobTests
 
         TestLab.Run(2f);
 
-        // 0.01 mol a step until the water holds 31.6 g per 100 g at 20 °C, 110 g at 60 °C
-        Assert.Equal(3.16f, TestLab.Mol(cold, "KNO3(aq)") * 101.10f, 2);
+        // 0.01 mol a step until the water holds 36.0 g of salt per 100 g at 20 °C, 110 g of nitre at 60 °C
+        Assert.Equal(3.60f, TestLab.Mol(cold, "NaCl(aq)") * 58.443f, 2);
         Assert.Equal(11.0f, TestLab.Mol(hot, "KNO3(aq)") * 101.10f, 2);
         Assert.Equal(15f - 11.0f, TestLab.Mol(hot, "KNO3(固体)") * 101.10f, 2);
     }
 
     [Fact]
-    public void AReversibleReactionIsTakenUpWhenOnlyItsProductIsPresent()
+    public void AnAcidAndABaseIoniseInWaterAndReadTheirPh()
+    {
+        RunChemLab_S lab = TestLab.StartChemLab();
+        LabObjectChem acid = CoreLab.Vessel("ShaoBei_HCl", 250f, Vector3.zero);
+        LabObjectChem alkali = CoreLab.Vessel("ShaoBei_NaOH", 250f, new Vector3(1f, 0f, 0f));
+        foreach (LabObjectChem beaker in new[] { acid, alkali })
+        {
+            beaker.chemContainer.AddYP_By_ml("H2O", 100f);
+            beaker.chemContainer.isHydrogenion = true;
+        }
+        acid.chemContainer.AddYP("HCl[aq]", 0.01f);
+        alkali.chemContainer.AddYP("NaOH[aq]", 0.001f);
+        lab.Play();
+
+        TestLab.Run(0.2f);
+
+        // 0.1 mol/L of hydrochloric acid, 0.01 mol/L of sodium hydroxide
+        Assert.Equal(1f, acid.chemContainer.GetPH(), 2);
+        Assert.Equal(12f, alkali.chemContainer.GetPH(), 2);
+    }
+
+    [Fact]
+    public void AReversibleReactionIsTakenUpWhenOnlyItsProductIsPresentButDoesNotMove()
     {
         RunChemLab_S lab = TestLab.StartChemLab();
         LabObjectChem flask = CoreLab.Vessel("JiQiPing_1", 250f, Vector3.zero);
@@ -80,11 +103,14 @@ public class CoreChemistryJobTests
         flask.chemContainer.AddYP("N2O4[g]", 0.005f);
         lab.Play();
 
-        TestLab.Run(0.1f);
+        TestLab.Run(1f);
 
         Assert.Equal(0, flask.chemContainer.GetFCSIndex("二氧化氮与四氧化二氮的平衡"));
         Assert.NotEqual(-1, flask.chemContainer.GetYPIndex("NO2[g]"));
         Assert.Equal(-1, flask.chemContainer.GetFCSIndex("盐酸与氢氧化钠中和"));
+        // a [g] tag is read as a gas concentration only where it equals a hidden string: no quotient, no step
+        Assert.Equal(0f, TestLab.Mol(flask, "NO2[g]"));
+        Assert.Equal(0.005f, TestLab.Mol(flask, "N2O4[g]"), 6);
     }
 
     [Fact]

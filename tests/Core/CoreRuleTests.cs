@@ -19,6 +19,19 @@ public class CoreRuleTests
     }
 
     [Fact]
+    public void ASolidUnderTheLiquidRaisesItsLevelByItsShareOfTheVessel()
+    {
+        TestLab.StartChemLab();
+        LabObjectChem beaker = CoreLab.Vessel("ShaoBei_1", 250f, Vector3.zero);
+        beaker.chemContainer.AddYP_By_ml("H2O", 100f);
+        beaker.chemContainer.AddYP_By_g("Zn[s]", 2.3f * 7.14f);
+        LabRongQi.UpdateChemContainer(beaker.chemContainer);
+
+        // 2.3 ml of zinc under 100 ml of water in a 250 ml beaker
+        Assert.Equal(100f + 2.3f * 100f / 250f, beaker.labRongQi.liquidV, 3);
+    }
+
+    [Fact]
     public void PouringMoreThanAVesselHoldsEmptiesItWithoutGoingNegative()
     {
         TestLab.StartChemLab();
