@@ -26,6 +26,7 @@ public partial class CameraMain_S : MonoBehaviour
 
             Lab3D.showModel = "";
             ChangeLEDShow(Lab3D.showModel);
+            Is3D = false;
         }
 
         //3D画面

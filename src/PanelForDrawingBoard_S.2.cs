@@ -22,7 +22,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
         // something else changes it.
         gameObject.layer = LayerMask.NameToLayer("DrawingBoard");
 
-        if (strCreatType == "Eraser")
+        if (strCreatType == StringTable.Get(14496))
         {
             gmeImageRubber.transform.position = new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0f);
 
@@ -31,7 +31,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 for (int b = 0; b < drawObjs.Count; b++)
                 {
                     string strType = drawObjs[b].strType;
-                    if (strType != "Pen" && strType != "Line" && strType != "Arrow" && strType != "Rectangle" && strType != "Ellipse" && strType != "Text")
+                    if (strType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14512) && strType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14522) && strType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14534) && strType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14548) && strType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14560) && strType != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554))
                         continue;
 
                     bool isErased = false;
@@ -54,7 +54,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                             // which marks this as a single removal rather than a whole-board
                             // clear.
                             OperateRecorder recorder = new OperateRecorder();
-                            recorder.strType = "Delete";
+                            recorder.strType = StringTable.Get(14578);
                             recorder.isClear = false;
                             recorder.drawObj.Copy(drawObjs[b]);
                             operateRecorders.Add(recorder);
@@ -68,12 +68,12 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     // Text boxes are also hit anywhere strictly inside their rect, not only near
                     // their dots. This is skipped when the segment test has already erased the
                     // object.
-                    if (!isErased && drawObjs[b].strType == "Text"
+                    if (!isErased && drawObjs[b].strType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554)
                         && localPos.x > drawObjs[b].rect.xMin && localPos.x < drawObjs[b].rect.xMax
                         && localPos.y > drawObjs[b].rect.yMin && localPos.y < drawObjs[b].rect.yMax)
                     {
                         OperateRecorder recorder = new OperateRecorder();
-                        recorder.strType = "Delete";
+                        recorder.strType = StringTable.Get(14578);
                         recorder.isClear = false;
                         recorder.drawObj.Copy(drawObjs[b]);
                         operateRecorders.Add(recorder);
@@ -83,11 +83,11 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 }
             }
         }
-        else if (strCreatType == "Pen")
+        else if (strCreatType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14512))
         {
             gmeImagePen.transform.position = new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0f);
         }
-        else if (strCreatType == "Text")
+        else if (strCreatType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554))
         {
             gmeImageText.transform.position = new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0f);
 
@@ -115,7 +115,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 
         switch (strCreatType)
         {
-            case "Pen":
+            case var t when t == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14512):
             {
                 // The object being drawn is always the last entry in drawObjs, so the list must
                 // already hold an entry for this stroke.
@@ -159,7 +159,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 float angle = rad * 57.29578f;
                 paintScale = gmePanelForDrawingBoard_Paint.transform.lossyScale.x;
 
-                if (strLineType == "Solid")
+                if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
                 {
                     GameObject segment = Instantiate(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
                     segment.transform.SetParent(drawObj.gmeParent.transform);
@@ -172,7 +172,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     segment.transform.localScale = new Vector3(length / paintScale, fWidthNow, 1f);
                     segment.transform.eulerAngles = new Vector3(0f, 0f, angle);
                 }
-                else if (strLineType == "Dashed")
+                else if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14620))
                 {
                     // Phases count dash periods along the whole stroke. The first half of each
                     // period is drawn and the second half is a gap. For example, with a period of
@@ -255,7 +255,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 
                 // Solid strokes get a round dot at every joint to fill the gap between pieces
                 // meeting at an angle. Dashed strokes do not, because dots would show in the gaps.
-                if (strLineType == "Solid")
+                if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
                 {
                     GameObject dot = Instantiate(gmeImageBaseDot, Vector3.zero, Quaternion.identity);
                     dot.transform.SetParent(drawObj.gmeParent.transform);
@@ -267,7 +267,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 break;
             }
 
-            case "Line":
+            case var t when t == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14522):
             {
                 var drawObj = drawObjs[drawObjs.Count - 1];
                 if (drawObj.penDots.Count == 0)
@@ -302,7 +302,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 if (!isCreated)
                     drawObj.penLengths.Add(length);
 
-                if (strLineType == "Solid")
+                if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
                 {
                     // When redrawing, child 0 is the piece made on the first move and is reused,
                     // so no further children are added during the drag.
@@ -316,7 +316,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     segment.transform.localScale = new Vector3(length / paintScale, fWidthNow, 1f);
                     segment.transform.eulerAngles = new Vector3(0f, 0f, angle);
                 }
-                else if (strLineType == "Dashed")
+                else if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14620))
                 {
                     GameObject segment = isCreated
                         ? drawObj.gmeParent.transform.GetChild(0).gameObject
@@ -345,7 +345,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 break;
             }
 
-            case "Arrow":
+            case var t when t == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14534):
             {
                 var drawObj = drawObjs[drawObjs.Count - 1];
                 if (drawObj.penDots.Count == 0)
@@ -385,7 +385,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 if (!isCreated)
                     drawObj.penLengths.Add(length);
 
-                if (strLineType == "Solid")
+                if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
                 {
                     GameObject shaft = isCreated
                         ? drawObj.gmeParent.transform.GetChild(0).gameObject
@@ -397,7 +397,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     shaft.transform.localScale = new Vector3(length / paintScale, fWidthNow, 1f);
                     shaft.transform.eulerAngles = new Vector3(0f, 0f, angle);
                 }
-                else if (strLineType == "Dashed")
+                else if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14620))
                 {
                     GameObject shaft = isCreated
                         ? drawObj.gmeParent.transform.GetChild(0).gameObject
@@ -436,7 +436,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 break;
             }
 
-            case "Rectangle":
+            case var t when t == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14548):
             {
                 var drawObj = drawObjs[drawObjs.Count - 1];
                 if (drawObj.penDots.Count == 0)
@@ -486,7 +486,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     if (!isCreated)
                         drawObj.penLengths.Add(length);
 
-                    if (strLineType == "Solid")
+                    if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
                     {
                         // The four sides are children 0 to 3 in side order, so they can be reused
                         // by index on later frames.
@@ -502,7 +502,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                         edge.transform.localScale = new Vector3((length + fWidthNow) / paintScale, fWidthNow, 1f);
                         edge.transform.eulerAngles = new Vector3(0f, 0f, angle);
                     }
-                    else if (strLineType == "Dashed")
+                    else if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14620))
                     {
                         GameObject edge = isCreated
                             ? drawObj.gmeParent.transform.GetChild(side).gameObject
@@ -533,7 +533,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 break;
             }
 
-            case "Ellipse":
+            case var t when t == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14560):
             {
                 var drawObj = drawObjs[drawObjs.Count - 1];
                 if (drawObj.penDots.Count == 0)
@@ -576,7 +576,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     float angle = rad * 57.29578f;
                     drawObj.penLengths.Add(length);
 
-                    if (strLineType == "Solid")
+                    if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
                     {
                         // In solid style the children alternate between a segment and a dot, so
                         // segment i is child 2i and its dot is child 2i+1.
@@ -590,7 +590,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                         segment.transform.localScale = new Vector3(length / paintScale, fWidthNow, 1f);
                         segment.transform.eulerAngles = new Vector3(0f, 0f, angle);
                     }
-                    else if (strLineType == "Dashed")
+                    else if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14620))
                     {
                         float startPhase = drawObj.fLengthAll / fBrokenWithWidth;
                         int startIndex = (int)startPhase;
@@ -665,7 +665,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     drawObj.penLengths.Add(length);
                     drawObj.fLengthAll += length;
 
-                    if (strLineType == "Solid")
+                    if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
                     {
                         GameObject dot = isCreated
                             ? drawObj.gmeParent.transform.GetChild(index * 2 + 1).gameObject

@@ -88,29 +88,29 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
     /// </summary>
     public void OnButtonShiXianClick()
     {
-        strLineType = "shixian";
+        strLineType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608);
         SetLineTypeButtonColor();
     }
     public void OnButtonXuXianClick()
     {
-        strLineType = "xuxian";
+        strLineType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14620);
         SetLineTypeButtonColor();
     }
 
     /// <summary>
     /// Tints the selected line-type button with the current colour and greys the other. Any value
-    /// of strLineType other than "shixian" or "xuxian" leaves both normal colours as they were.
+    /// of strLineType other than the solid or dashed type leaves both normal colours as they were.
     /// </summary>
     private void SetLineTypeButtonColor()
     {
         ColorBlock c_1 = Lab3D.GetChildGameObjectByName(this.gameObject, "PanelLineTypeBtnGroup/Button_ShiXian").GetComponent<Button>().colors;
         ColorBlock c_2 = Lab3D.GetChildGameObjectByName(this.gameObject, "PanelLineTypeBtnGroup/Button_XuXian").GetComponent<Button>().colors;
-        if (strLineType == "shixian")
+        if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
         {
             c_1.normalColor = colNow;
             c_2.normalColor = new Color(0.5f, 0.5f, 0.5f);
         }
-        else if (strLineType == "xuxian")
+        else if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14620))
         {
             c_2.normalColor = colNow;
             c_1.normalColor = new Color(0.5f, 0.5f, 0.5f);

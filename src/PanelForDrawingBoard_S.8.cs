@@ -16,19 +16,19 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour // 類別名稱必�
         // type leaves the cursor visible.
         switch (strCreatType)
         {
-            case "Pen":
+            case var t when t == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14512):
                 {
                     Cursor.visible = false; // 將游標可見性設置為隱藏
                     gmeImagePen.SetActive(true);
                     break;
                 }
-            case "Eraser":
+            case var t when t == StringTable.Get(14496):
                 {
                     Cursor.visible = false;
                     gmeImageRubber.SetActive(true);
                     break;
                 }
-            case "Text":
+            case var t when t == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554):
                 {
                     Cursor.visible = false;
                     gmeImageText.SetActive(true);
@@ -110,9 +110,9 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour // 類別名稱必�
         // checked.
         if (drawObjs.Count > 0) // 若繪畫物件泛型列表數量大於0
         {
-            if (drawObjs[drawObjs.Count - 1].strType == "Text") // 若繪畫物件泛型列表[繪畫物件泛型列表數量 - 1]的類型是文字
+            if (drawObjs[drawObjs.Count - 1].strType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554)) // 若繪畫物件泛型列表[繪畫物件泛型列表數量 - 1]的類型是文字
             {
-                GameObject gmePanelTextInput = Lab3D.GetChildGameObjectByName(drawObjs[drawObjs.Count - 1].gmeParent, "PanelTextInput"); // 遊戲物件：面板：文字輸入
+                GameObject gmePanelTextInput = Lab3D.GetChildGameObjectByName(drawObjs[drawObjs.Count - 1].gmeParent, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14636)); // 遊戲物件：面板：文字輸入
                 if (gmePanelTextInput.GetComponent<InputField>().interactable) // 若遊戲物件：輸入欄位.是否可互動
                 {
                     // Switching off input first means a second call finds the box non-interactable
@@ -127,7 +127,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour // 類別名稱必�
                     }
                     else
                     {
-                        GameObject gmeTextMesh = Lab3D.GetChildGameObjectByName(gmePanelTextInput, "Text"); // 遊戲物件：文字網格
+                        GameObject gmeTextMesh = Lab3D.GetChildGameObjectByName(gmePanelTextInput, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554)); // 遊戲物件：文字網格
                         Text uitxtTextMeash = gmeTextMesh.GetComponent<Text>(); // ui文字：文字網格
                         uitxtTextMeash.text = gmePanelTextInput.GetComponent<InputField>().text; // ui文字：文字網格.正文 = 遊戲物件：輸入欄位.文字
 

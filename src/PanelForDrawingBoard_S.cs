@@ -81,7 +81,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
     private string strMainButton;
     private float fWidthNow = 2f;
     private float fWidthXiShu = 2f;
-    private string strLineType = "shixian";
+    private string strLineType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608);
     private float fBroken = 10f;
     private float fBrokenWithWidth;
     private bool isPanelForDrawingBoardMouseDown;

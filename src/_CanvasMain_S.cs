@@ -242,7 +242,7 @@ public class _CanvasMain_S : MonoBehaviour {
 
         // The display mode goes back to flat before the camera is refreshed, so the menu is shown
         // through the normal camera.
-        Lab3D.showModel = "Normal";
+        Lab3D.showModel = "";
 
         GameObject gmeCameraMain = GameObject.Find("_CameraMain");
         CameraMain_S scriptCameraMain = gmeCameraMain.GetComponent<CameraMain_S>();
@@ -355,7 +355,7 @@ public class _CanvasMain_S : MonoBehaviour {
             return;
         }
 
-        Lab3D.showModel = "Normal";
+        Lab3D.showModel = "";
 
         isSettingShowModelDown = false;
 

@@ -369,7 +369,7 @@ public class _CanvasMain_TongBu_S : MonoBehaviour {
             gme = GameObject.Find("Camera360");
         }
 
-        if (Lab3D.showModel == "showModel_3D")
+        if (Lab3D.showModel == "3D")
         {
             // Outside the classroom scenes, 3D mode and the other modes each get a fixed front
             // view and return early. Classroom scenes fall through to the side view below.
@@ -449,7 +449,7 @@ public class _CanvasMain_TongBu_S : MonoBehaviour {
         }
         if (Lab3D.showModel == "showModel_VR")
         {
-            Lab3D.showModel = "show_normal";
+            Lab3D.showModel = "";
             gmeCameraMain.GetComponent<CameraMain_S>().ChangeLEDShow(Lab3D.showModel);
         }
         CameraMain_S.IsChange = false;
@@ -637,9 +637,9 @@ public class _CanvasMain_TongBu_S : MonoBehaviour {
             gmePanelShowModels.SetActive(false);
             // Only 3D and VR fall back to normal. Mixed mode is kept, but the camera still
             // refreshes.
-            if (Lab3D.showModel == "showModel_3D" || Lab3D.showModel == "showModel_VR")
+            if (Lab3D.showModel == "3D" || Lab3D.showModel == "showModel_VR")
             {
-                Lab3D.showModel = "show_normal";
+                Lab3D.showModel = "";
             }
             scriptCameraMain.UpdateShowModel();
         }
@@ -653,7 +653,7 @@ public class _CanvasMain_TongBu_S : MonoBehaviour {
             {
                 strHint = "";
                 gmeHint3D.SetActive(false);
-                Lab3D.showModel = "showModel_3D";
+                Lab3D.showModel = "3D";
                 isSettingShowModelDown = false;
                 gmePanelShowModels.SetActive(false);
                 scriptCameraMain.UpdateShowModel();

@@ -4,12 +4,12 @@ using UnityEngine.UI;
 public class _PanelAddChemical_S : MonoBehaviour
 {
     //物态代码（all_yp中的wutai）
-    private const string WUTAI_SOLID_A = "wutai-solid-a";
+    private static readonly string WUTAI_SOLID_A = Lab3D.strWuTai4;
     private const string WUTAI_SOLID_B = "wutai-solid-b";
-    private const string WUTAI_LIQUID = "wutai-liquid";
-    private const string WUTAI_GAS = "wutai-gas";
-    private const string WUTAI_SOLUTION_A = "wutai-solution-a";
-    private const string WUTAI_SOLUTION_B = "wutai-solution-b";
+    private static readonly string WUTAI_LIQUID = Lab3D.strWuTai1;
+    private static readonly string WUTAI_GAS = Lab3D.strWuTai5;
+    private static readonly string WUTAI_SOLUTION_A = Lab3D.strWuTai2;
+    private static readonly string WUTAI_SOLUTION_B = Lab3D.strWuTai3;
     private const string WUTAI_OTHER = "wutai-other";
 
     //物质列表中物态列显示的文本
@@ -230,7 +230,7 @@ public class _PanelAddChemical_S : MonoBehaviour
                     if (iSearchType == 0)
                     {
                         if (ChemCommon.all_yp[i].name.ToUpper().IndexOf(strSearch.ToUpper()) == -1 &&
-                            ChemCommon.all_yp[i].symbol.Substring(0, ChemCommon.all_yp[i].symbol.LastIndexOf("-l")).ToUpper().IndexOf(strSearch.ToUpper()) == -1)
+                            _RongQiSetting_S.SymbolBefore(ChemCommon.all_yp[i].symbol, "-l").ToUpper().IndexOf(strSearch.ToUpper()) == -1)
                         {
                             continue;
                         }
@@ -238,7 +238,7 @@ public class _PanelAddChemical_S : MonoBehaviour
                     else if (iSearchType == 1)
                     {
                         if (ChemCommon.all_yp[i].name.ToUpper() != strSearch.ToUpper() &&
-                            ChemCommon.all_yp[i].symbol.Substring(0, ChemCommon.all_yp[i].symbol.LastIndexOf("-l")).ToUpper() != strSearch.ToUpper())
+                            _RongQiSetting_S.SymbolBefore(ChemCommon.all_yp[i].symbol, "-l").ToUpper() != strSearch.ToUpper())
                         {
                             continue;
                         }
@@ -290,7 +290,7 @@ public class _PanelAddChemical_S : MonoBehaviour
             var gmeText2 = Lab3D.GetChildGameObjectStartsWith(gmeTableLine, "Text_2");
             var gmeText3 = Lab3D.GetChildGameObjectStartsWith(gmeTableLine, "Text_3");
             gmeText0.GetComponent<Text>().text = ChemCommon.all_yp[i].name;
-            gmeText1.GetComponent<Text>().text = ChemCommon.NormalSymbol_To_UpDownSymbol(ChemCommon.all_yp[i].symbol.Substring(0, ChemCommon.all_yp[i].symbol.LastIndexOf("-l")));
+            gmeText1.GetComponent<Text>().text = ChemCommon.NormalSymbol_To_UpDownSymbol(_RongQiSetting_S.SymbolBefore(ChemCommon.all_yp[i].symbol, "-l"));
             //物态
             if (ChemCommon.all_yp[i].wutai.StartsWith(WUTAI_SOLID_A))
             {

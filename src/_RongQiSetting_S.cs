@@ -55,7 +55,7 @@ public class _RongQiSetting_S : MonoBehaviour
         string strTmp;
         int iTmp;
 
-        gameObject.name = "PanelRongQiSetting";
+        gameObject.name = StringTable.Get(30234);
 
         // The panel edits a copy of the selected vessel's container, so nothing reaches the scene
         // object until OnApply copies it back. With no match, Awake stops and chemContainer stays
@@ -759,9 +759,7 @@ public class _RongQiSetting_S : MonoBehaviour
             molInput = Lab3D.GetChildGameObjectStartsWith(newChem, "InputField_MolNum").GetComponent<InputField>();
 
             nameText.text = chemContainer.yp[iYPIndex].name;
-            // This relies on "(固)" being in the symbol: LastIndexOf returns -1 without it, and
-            // Substring then throws.
-            symbolText.text = ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.yp[iYPIndex].symbol.Substring(0, chemContainer.yp[iYPIndex].symbol.LastIndexOf("(固)")));
+            symbolText.text = ChemCommon.NormalSymbol_To_UpDownSymbol(SymbolBefore(chemContainer.yp[iYPIndex].symbol, "(固)"));
 
             if (chemContainer.yp[iYPIndex].wutai.StartsWith("溶质"))
             {
@@ -917,9 +915,7 @@ public class _RongQiSetting_S : MonoBehaviour
                 {
                     s += chemContainer.fcs[i].iReactant[j];
                 }
-                // Like the reagent table, this needs "(固)" in every species name, or Substring
-                // throws.
-                s += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strReactant[j].Substring(0, chemContainer.fcs[i].strReactant[j].LastIndexOf("(固)")));
+                s += ChemCommon.NormalSymbol_To_UpDownSymbol(SymbolBefore(chemContainer.fcs[i].strReactant[j], "(固)"));
                 s += " ";
 
                 if (j < chemContainer.fcs[i].reactantCount - 1)
@@ -935,7 +931,7 @@ public class _RongQiSetting_S : MonoBehaviour
                 {
                     s += chemContainer.fcs[i].iProduct[j];
                 }
-                s += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strProduct[j].Substring(0, chemContainer.fcs[i].strProduct[j].LastIndexOf("(固)")));
+                s += ChemCommon.NormalSymbol_To_UpDownSymbol(SymbolBefore(chemContainer.fcs[i].strProduct[j], "(固)"));
 
                 if (!bReactantGas && chemContainer.fcs[i].strProduct[j].EndsWith("(气)"))
                 {
@@ -1034,6 +1030,13 @@ public class _RongQiSetting_S : MonoBehaviour
         }
     }
 
+
+    /// <summary>The symbol up to the last place the suffix stands in it, or the whole symbol when it has none.</summary>
+    public static string SymbolBefore(string symbol, string suffix)
+    {
+        int i = symbol.LastIndexOf(suffix);
+        return i < 0 ? symbol : symbol.Substring(0, i);
+    }
 
     public void OnScrollbarH_FCS_Change()
     {

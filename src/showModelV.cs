@@ -4,7 +4,7 @@
 public static class showModelV
 {
     // 普通屏幕（_CanvasMain_S 回到平面显示时设置的值）
-    public const string showModelScreen = "Normal";
+    public const string showModelScreen = "";
     // 3D 显示
     public const string showModelButton = "3D";
     // VR 显示

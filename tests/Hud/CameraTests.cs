@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
-using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 public class HudCameraTests
 {
@@ -10,28 +9,44 @@ public class HudCameraTests
         return Vector3.Distance(rig.transform.position, Lab3D.labScene.lookAtPositionNow1);
     }
 
-    [Fact]
-    public void ALeftDragOverEmptySpaceOrbitsTheCameraAroundTheLookAtPoint()
+    /// <summary>A left drag from the cursor at from, 30 pixels right in each of 5 frames.</summary>
+    static void Drag(Vector3 from)
     {
-        TestLab.Reset();
-        CameraMain_S rig = HudScene.CameraRig();
-        InputState.MousePosition = new Vector3(400f, 300f, 0f);
+        InputState.MousePosition = from;
         PlayerLoop.Tick(0.02f);
-        Assert.Equal(new Vector3(0f, 1f, -2f), rig.transform.position);
-        float distance = DistanceToLookAt(rig);
-
         InputState.PressMouse(0);
         PlayerLoop.Tick(0.02f);
         for (int i = 1; i <= 5; i++)
         {
-            InputState.MousePosition = new Vector3(400f + 30f * i, 300f, 0f);
+            InputState.MousePosition = from + new Vector3(30f * i, 0f, 0f);
             PlayerLoop.Tick(0.02f);
         }
         InputState.ReleaseMouse(0);
         PlayerLoop.Tick(0.02f);
+    }
 
+    [Fact]
+    public void ALeftDragOnAFlaskMovesThatFlaskAloneAndOneOverEmptySpaceOrbitsTheCamera()
+    {
+        TestLab.Reset();
+        CameraMain_S rig = HudScene.CameraRig();
+        GameObject flask = HudScene.Pickable(TestLab.Part("ShaoPing_1", new Vector3(0f, 0.5f, 0f)));
+        GameObject other = HudScene.Pickable(TestLab.Part("ShaoPing_2", new Vector3(0.3f, 0.5f, 0f)));
+        PlayerLoop.Tick(0.02f);
+
+        Drag(rig.cameraMain.WorldToScreenPoint(flask.transform.position));
+        Assert.Equal(flask.name, Lab3D.lastSelectedGmeObjName);
+        Assert.True(flask.transform.position.x > 0.05f, "the flask followed the cursor: " + flask.transform.position);
+        Assert.Equal(new Vector3(0.3f, 0.5f, 0f), other.transform.position);
+        Assert.Equal(new Vector3(0f, 1f, -2f), rig.transform.position);
+        Vector3 dragged = flask.transform.position;
+        float distance = DistanceToLookAt(rig);
+
+        Drag(new Vector3(400f, 300f, 0f));
         Assert.True(rig.transform.position.x < -0.5f, "the camera swung round the table: " + rig.transform.position);
         Assert.Equal(distance, DistanceToLookAt(rig), 3);
+        Assert.Equal(dragged, flask.transform.position);
+        Assert.Equal(new Vector3(0.3f, 0.5f, 0f), other.transform.position);
         Assert.Equal(0, Lab3D.mouseState);
     }
 
@@ -108,22 +123,15 @@ public class HudCameraTests
             strMenu = new[] { "Menu/PMBDianRan", "Menu/PMBXiMie", "Menu/PMBDaoZhi" },
             iMenuState = new[] { 1, 1, 0 },
         };
-        PlayerLoop.Tick(0.02f);
-
-        // what a right-click pick leaves behind: the object on the selection layer, the button up
-        lamp.gmeObj.layer = LayerMask.NameToLayer(KX0HrYNeb(588));
-        Lab3D.isMouseSelected = true;
-        Lab3D.lastSelectedGmeObjName = lamp.name;
-        Lab3D.mouseState = 3;
-        InputState.MousePosition = new Vector3(200f, 100f, 0f);
-        PlayerLoop.Tick(0.02f);
+        HudScene.Pickable(lamp);
+        Vector3 cursor = HudScene.RightClick(lamp);
 
         Assert.True(rig.gmePanelPopMenu.activeSelf);
         Assert.Same(lamp, Lab3D.menuLabObject);
         Assert.True(lamp.labMenu.isShowing);
         Assert.Equal(2, rig.gmePanelPopMenu.transform.childCount);
         Assert.NotNull(rig.gmePanelPopMenu.transform.GetChild(0).GetComponent<PMBDianRan_S>());
-        Assert.Equal(new Vector3(215f, 100f, 0f), rig.gmePanelPopMenu.transform.position);
+        Assert.Equal(cursor + new Vector3(15f, 0f, 0f), rig.gmePanelPopMenu.transform.position);
 
         Lab3D.isMenuEnable = false;
         PlayerLoop.Tick(0.02f);

@@ -69,7 +69,7 @@ public class HudDrawingBoardTests
         var drawing = Assert.Single(board.drawObjs);
         Assert.Equal(Red, drawing.col);
         Assert.Equal(9f, drawing.fWidth);
-        Assert.Equal("shixian", drawing.strLineType);
+        Assert.Equal(KX0HrYNeb(14608), drawing.strLineType);
         Text label = drawing.gmeParent.GetComponentInChildren<Text>();
         Assert.Equal(Red, label.color);
         Assert.Equal(32, label.fontSize);
@@ -83,6 +83,93 @@ public class HudDrawingBoardTests
         board.OnClick_CanvasMain();
         Assert.False(board.gameObject.activeSelf);
         Assert.False(Lab3D.isHasPanelShowSelected);
+    }
+
+    /// <summary>The pointer leaves the paint panel and enters it again with the chosen tool.</summary>
+    static void Enter(PanelForDrawingBoard_S board)
+    {
+        board.OnPanelForDrawingBoard_Paint_Exit();
+        board.OnPanelForDrawingBoard_Paint_Enter();
+    }
+
+    /// <summary>A press at the first point, the pointer through the others one frame each, and the release.</summary>
+    static void Stroke(PanelForDrawingBoard_S board, params Vector2[] points)
+    {
+        Lab3D.mouseX = points[0].x;
+        Lab3D.mouseY = points[0].y;
+        board.OnPanelForDrawingBoardMouseDown();
+        foreach (Vector2 p in points)
+        {
+            Lab3D.mouseX = p.x;
+            Lab3D.mouseY = p.y;
+            PlayerLoop.Tick(0.02f);
+        }
+        board.OnPanelForDrawingBoardMouseUp();
+    }
+
+    [Fact]
+    public void AStrokeADashedLineAndATextAreDrawnTheLastIsUndoneAndAClearIsUndoneWhole()
+    {
+        PanelForDrawingBoard_S board = Board();
+        board.OnClick_CanvasMain();
+        board.OnButtonPenClick();
+        Enter(board);
+        Stroke(board, new Vector2(100f, 100f), new Vector2(130f, 100f), new Vector2(160f, 120f), new Vector2(190f, 150f));
+        // a dot at each of the 4 points and a piece between each pair; the pen image follows the pointer
+        Assert.Equal(7, board.drawObjs[0].gmeParent.transform.childCount);
+        Assert.True(board.gmeImagePen.activeSelf);
+        Assert.Equal(new Vector3(190f, 150f, 0f), board.gmeImagePen.transform.position);
+
+        board.OnButtonTextClick();
+        board.OnButtonSize3Click();
+        Enter(board);
+        Assert.True(board.gmeImageText.activeSelf);
+        Stroke(board, new Vector2(300f, 300f));
+        Assert.Equal(new Vector3(300f, 300f, 0f), board.gmeImageText.transform.position);
+        board.drawObjs[1].gmeParent.GetComponentInChildren<InputField>().text = "NaCl";
+        board.OnButtonDown();
+        Assert.Equal("NaCl", board.drawObjs[1].strText);
+
+        board.OnButtonLineClick();
+        board.OnButtonXuXianClick();
+        Stroke(board, new Vector2(100f, 200f), new Vector2(300f, 200f));
+        Assert.Equal(3, board.drawObjs.Count);
+        Assert.Equal(1, board.drawObjs[2].gmeParent.transform.childCount);
+
+        board.OnButtonUndoClick();
+        Assert.Equal(2, board.drawObjs.Count);
+        board.OnButtonDeleteClick();
+        Assert.Empty(board.drawObjs);
+        board.OnButtonUndoClick();
+        Assert.Equal(2, board.drawObjs.Count);
+        Assert.Equal(7, board.drawObjs.Find(d => d.strType == KX0HrYNeb(14512)).gmeParent.transform.childCount);
+        Assert.Equal("NaCl", board.drawObjs.Find(d => d.strType == KX0HrYNeb(5554)).gmeParent.GetComponentInChildren<InputField>().text);
+
+        // the eraser pressed on the stroke removes it, and undo brings it back
+        board.OnButtonRubberClick();
+        Enter(board);
+        Assert.True(board.gmeImageRubber.activeSelf);
+        Lab3D.mouseX = 130f;
+        Lab3D.mouseY = 100f;
+        Lab3D.mouseState = 1;
+        PlayerLoop.Tick(0.02f);
+        PanelForDrawingBoard_S.DrawObject text = Assert.Single(board.drawObjs);
+        board.OnButtonUndoClick();
+        Assert.Equal(2, board.drawObjs.Count);
+        // pressed inside the text box, away from its edges
+        Lab3D.mouseX = text.rect.center.x;
+        Lab3D.mouseY = text.rect.center.y;
+        PlayerLoop.Tick(0.02f);
+        Lab3D.mouseState = 0;
+        Assert.Equal(KX0HrYNeb(14512), Assert.Single(board.drawObjs).strType);
+
+        // a stroke in the dashed type has no joint dots; the solid button is then tinted in the current colour
+        board.OnButtonPenClick();
+        Stroke(board, new Vector2(0f, 400f), new Vector2(200f, 400f));
+        Assert.Equal(2, board.drawObjs[1].gmeParent.transform.childCount);
+        board.OnButtonShiXianClick();
+        Assert.Equal(Color.white, Lab3D.GetChildGameObjectByName(board.gameObject, "PanelLineTypeBtnGroup/Button_ShiXian").GetComponent<Button>().colors.normalColor);
+        TestLab.NoErrors();
     }
 
     [Fact]
@@ -102,7 +189,8 @@ public class HudDrawingBoardTests
 
         Assert.Equal(2, board.drawObjs.Count);
         Assert.Equal(board.drawObjs[0].iNumber + 1, board.drawObjs[1].iNumber);
-        Assert.Equal("xuxian", board.drawObjs[0].strLineType);
+        Assert.Equal(KX0HrYNeb(14620), board.drawObjs[0].strLineType);
+        Assert.Equal(Color.blue, Lab3D.GetChildGameObjectByName(board.gameObject, "PanelLineTypeBtnGroup/Button_XuXian").GetComponent<Button>().colors.normalColor);
         Assert.Equal(5f, board.drawObjs[0].fWidth);
         Assert.Equal(Color.white, board.drawObjs[0].col);
         Assert.Equal(Color.blue, board.drawObjs[1].col);

@@ -81,7 +81,7 @@ public class HudMenuTests
     }
 
     [Fact]
-    public void TheShowModeMenuSwitchesTheCameraTo3DAndAPressElsewhereClosesTheOpenMenus()
+    public void TheShowModeMenuSwitchesTheCameraTo3DAndBackAndAPressElsewhereClosesTheOpenMenus()
     {
         _CanvasMain_S hud = LabHud(out RunChemLab_S lab);
         hud.OnShowModelSettingClick();
@@ -90,6 +90,9 @@ public class HudMenuTests
         Assert.False(hud.gmePanelShowModels.activeSelf);
         Assert.Equal("3D", Lab3D.showModel);
         Assert.True(CameraMain_S.Is3D);
+        hud.SetShowModel_Normal();
+        Assert.Equal("", Lab3D.showModel);
+        Assert.False(CameraMain_S.Is3D);
 
         hud.OnShowSettingClick();
         hud.OnFileClick();
@@ -136,6 +139,7 @@ public class HudMenuTests
             TestLab.Text("Text", hint.transform);
         }
         PlayerLoop.Tick(0.02f);
+        TestLab.NoErrors();
         return hud;
     }
 
@@ -159,6 +163,18 @@ public class HudMenuTests
         hud.OnScreenCaptureClick();
         PlayerLoop.Tick(0.02f);
         Assert.False(File.Exists(file));
+    }
+
+    [Fact]
+    public void TheClassHudsShowModeButtonsSwitchTheCameraTo3DAndBack()
+    {
+        _CanvasMain_TongBu_S hud = ClassHud();
+        hud.SetShowModel_3D();
+        Assert.Equal("3D", Lab3D.showModel);
+        Assert.True(CameraMain_S.Is3D);
+        hud.SetShowModel_Normal();
+        Assert.Equal("", Lab3D.showModel);
+        Assert.False(CameraMain_S.Is3D);
     }
 
     [Fact]

@@ -1,5 +1,6 @@
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.StandIn;
 using UnityEngine.UI;
 
 /// <summary>
@@ -50,6 +51,30 @@ static class HudScene
     {
         GameObject box = GameObject.Find("PanelMessageBox_T");
         return box == null ? null : box.GetComponent<_MessageBox_S>().gmeTitle.GetComponent<Text>().text;
+    }
+
+    /// <summary>
+    /// The lab object's model as its prefab holds it, tagged "Player" with a 10 cm box collider, and the
+    /// lab's refresh of its pickable objects that runs once apparatus are in place (Lab3D.UpdatePlayerAndPlayerControl).
+    /// </summary>
+    public static GameObject Pickable(LabObject labObj)
+    {
+        labObj.gmeObj.tag = "Player";
+        labObj.gmeObj.AddComponent<BoxCollider>().size = Vector3.one * 0.1f;
+        Lab3D.UpdatePlayerAndPlayerControl();
+        return labObj.gmeObj;
+    }
+
+    /// <summary>A right-click on the lab object's place on screen; returns the cursor.</summary>
+    public static Vector3 RightClick(LabObject labObj)
+    {
+        PlayerLoop.Tick(0.02f);
+        InputState.MousePosition = Camera.main.WorldToScreenPoint(labObj.gmeObj.transform.position);
+        InputState.PressMouse(1);
+        PlayerLoop.Tick(0.02f);
+        InputState.ReleaseMouse(1);
+        PlayerLoop.Tick(0.02f);
+        return InputState.MousePosition;
     }
 
     /// <summary>

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
-using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 /// <summary>An apparatus that answers the reset entry's message, as a vessel with a standard solution does.</summary>
 public class HudTestStandardSolution : MonoBehaviour
@@ -12,21 +11,20 @@ public class HudTestStandardSolution : MonoBehaviour
 
 public class HudPopMenuActionTests
 {
-    /// <summary>A 100 ml vessel whose menu is enabled and, until a test gives it entries, empty.</summary>
-    static LabObjectChem Vessel(string name)
+    /// <summary>A pickable 100 ml vessel on the table whose menu is enabled and, until a test gives it entries, empty.</summary>
+    static LabObjectChem Vessel(string name, float x = 0f)
     {
-        LabObjectChem vessel = TestLab.Vessel(name, 100f, Vector3.zero);
+        LabObjectChem vessel = TestLab.Vessel(name, 100f, new Vector3(x, 0.5f, 0f));
         vessel.isMenuEnable = true;
         TestLab.Menu(vessel, 0);
+        HudScene.Pickable(vessel);
         return vessel;
     }
 
-    /// <summary>The chosen object with its menu showing and one entry under a panel of the given name.</summary>
+    /// <summary>The chosen object right-clicked, its menu showing, and one entry under a panel of the given name.</summary>
     static T Entry<T>(LabObject chosen, string panel) where T : MonoBehaviour
     {
-        Lab3D.lastSelectedGmeObjName = chosen.name;
-        Lab3D.isMouseSelected = true;
-        chosen.labMenu.isShowing = true;
+        HudScene.RightClick(chosen);
         var menu = TestLab.UI(panel);
         return TestLab.UI(typeof(T).Name, menu.transform).AddComponent<T>();
     }
@@ -40,12 +38,7 @@ public class HudPopMenuActionTests
         TestLab.Prefab("Menu/PMBFaMenDaKai").AddComponent<PMBFaMenDaKai_S>();
         LabObjectChem lamp = Vessel("_JiuJingDeng_1");
         lamp.labMenu = new LabMenu { iCount = 2, strMenu = new[] { "Menu/PMBDianRan", "Menu/PMBFaMenDaKai" }, iMenuState = new[] { 1, 1 } };
-        PlayerLoop.Tick(0.02f);
-        lamp.gmeObj.layer = LayerMask.NameToLayer(KX0HrYNeb(588));
-        Lab3D.isMouseSelected = true;
-        Lab3D.lastSelectedGmeObjName = lamp.name;
-        Lab3D.mouseState = 3;
-        PlayerLoop.Tick(0.02f);
+        HudScene.RightClick(lamp);
         Assert.True(rig.gmePanelPopMenu.activeSelf);
 
         rig.gmePanelPopMenu.GetComponentInChildren<PMBDianRan_S>().OnPointDown();
@@ -61,12 +54,13 @@ public class HudPopMenuActionTests
     public void TheEntriesSetTheChosenObjectsStateAndEachClosesItsOwnPanel()
     {
         TestLab.Reset();
+        HudScene.CameraRig();
         LabObjectChem lamp = Vessel("_JiuJingDeng_1");
         Entry<PMBXiMie_S>(lamp, "GmePanelPopMenuLeft").OnPointDown();
         Assert.True(lamp.isXiMieing);
         Assert.Null(GameObject.Find("GmePanelPopMenuLeft"));
 
-        LabObjectChem flask = Vessel("_ShaoPing_1");
+        LabObjectChem flask = Vessel("_ShaoPing_1", 0.3f);
         Entry<PMBZhenDang_S>(flask, "GmePanelPopMenuLeft").OnPointDown();
         Assert.True(flask.labRongQi.isZhenDang);
 
@@ -91,6 +85,7 @@ public class HudPopMenuActionTests
     {
         TestLab.Reset();
         ChemCommon.Init();
+        HudScene.CameraRig();
         LabObjectChem beaker = Vessel("ShaoBei_1");
         beaker.chemContainer.AddYP_By_ml("H2O", 30f);
         Assert.True(beaker.chemContainer.GetYPIndex("H2O") >= 0);
@@ -109,6 +104,7 @@ public class HudPopMenuActionTests
     public void NoEntryActsWhileADialogIsShowing()
     {
         TestLab.Reset();
+        HudScene.CameraRig();
         LabObjectChem lamp = Vessel("_JiuJingDeng_1");
         Lab3D.isShowingDialog = true;
         Entry<PMBDianRan_S>(lamp, "PanelPopMenu").OnPointDown();

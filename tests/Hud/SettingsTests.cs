@@ -65,6 +65,12 @@ public class HudSettingsTests
     {
         var dialog = HudScene.Wire(TestLab.UI("DialogSetting").AddComponent<_LabSettingDialog_S>());
         for (int i = 0; i < 4; i++) dialog.antiAliasing.options.Add(new Dropdown.OptionData(new[] { "Off", "2x", "4x", "8x" }[i]));
+        // the speed sliders' range as the prefab sets it: 1..9 for 0.1x..0.9x, 10..13 for 1x..4x
+        foreach (Slider speed in new[] { dialog.sliderRunSpeed, dialog.sliderRongJieSpeed, dialog.sliderQingDaoSpeed, dialog.sliderQiPao, dialog.sliderChenDian })
+        {
+            speed.minValue = 1f;
+            speed.maxValue = 13f;
+        }
         return dialog;
     }
 
@@ -118,28 +124,29 @@ public class HudSettingsTests
     }
 
     [Fact]
-    public void OkStoresTheSpeedsAndTheBlackboardNotes()
+    public void OkKeepsTheSpeedsItOpenedOnStoresTheMovedOnesAndTheBlackboardNotes()
     {
         TestLab.Reset();
         LabSettings();
         float[] speeds = { ChemCommon.fRunSpeed, ChemCommon.fRongJieSpeed, ChemCommon.fQingDaoSpeed, ChemCommon.fQiPaoRate, ChemCommon.fChenDianRate };
         try
         {
-            ChemCommon.fRunSpeed = 0.05f;
+            ChemCommon.fRunSpeed = ChemCommon.fRongJieSpeed = ChemCommon.fQingDaoSpeed = ChemCommon.fQiPaoRate = ChemCommon.fChenDianRate = 1f;
             ChemCommon.chemDiscoveryNotes.strTitle = "old";
             var dialog = SettingsDialog();
             PlayerLoop.Tick(0.02f);
-            Assert.Equal(0.5f, dialog.sliderRunSpeed.value, 4);
+            Assert.Equal(10f, dialog.sliderRunSpeed.value);
             Assert.Equal("old", dialog.inputFieldText.text);
 
-            dialog.sliderRunSpeed.value = 0.8f;
-            dialog.sliderQingDaoSpeed.value = 0.5f;
+            dialog.sliderRunSpeed.value = 12f;
+            dialog.sliderQingDaoSpeed.value = 5f;
             dialog.inputFieldText.text = "Flame colours";
             dialog.inputFieldText1.text = "Na: yellow";
             dialog.OnOK();
 
-            Assert.Equal(0.08f, ChemCommon.fRunSpeed, 4);
-            Assert.Equal(0.05f, ChemCommon.fQingDaoSpeed, 4);
+            Assert.Equal(3f, ChemCommon.fRunSpeed);
+            Assert.Equal(0.5f, ChemCommon.fQingDaoSpeed);
+            Assert.Equal(new[] { 1f, 1f, 1f }, new[] { ChemCommon.fRongJieSpeed, ChemCommon.fQiPaoRate, ChemCommon.fChenDianRate });
             Assert.Equal("Flame colours", ChemCommon.chemDiscoveryNotes.strTitle);
             Assert.Equal("Na: yellow", ChemCommon.chemDiscoveryNotes.strText1);
         }

@@ -15,6 +15,15 @@ public class HudVesselPanelTests
         Lab3D.languagesDic["压强"] = "Pressure";
     }
 
+    /// <summary>A pickable 100 ml beaker on the table under the lab camera.</summary>
+    static LabObjectChem Beaker()
+    {
+        HudScene.CameraRig();
+        LabObjectChem beaker = TestLab.Vessel("ShaoBei_1", 100f, new Vector3(0f, 0.5f, 0f));
+        HudScene.Pickable(beaker);
+        return beaker;
+    }
+
     static _PanelChemContainerYP_S ContentsPanel()
     {
         // the table row prefab
@@ -42,6 +51,102 @@ public class HudVesselPanelTests
         return ((GameObject)Object.Instantiate(panel)).GetComponent<_PanelChemContainerYP_S>();
     }
 
+    /// <summary>The vessel settings panel with its table row prefab "Prefabs_RongQi/Panel_TableLine_YP".</summary>
+    static _RongQiSetting_S SettingsPanel()
+    {
+        GameObject row = TestLab.Prefab("Prefabs_RongQi/Panel_TableLine_YP");
+        row.AddComponent<RectTransform>();
+        foreach (string cell in new[] { "ZhuciText", "SymbolText", "ZhuangtaiText", "FenziliangText" })
+            TestLab.Text(cell, row.transform);
+        foreach (string cell in new[] { "InputField_XiaoFenNum", "InputField_MolNum", "InputField_BodiNum", "InputField_MolNum_BL", "InputField_XiaoFenNum_BL", "Image_BG" })
+            TestLab.UI(cell, row.transform).AddComponent<Image>();
+        var line = row.AddComponent<_PanelTableLineInRongQiSetting_S>();
+        line.gmeInputFieldZhiLiang = row.transform.Find("InputField_XiaoFenNum").gameObject;
+        line.gmeInputFieldMol = row.transform.Find("InputField_MolNum").gameObject;
+        line.gmeInputFieldZhiLiang.AddComponent<InputField>();
+        line.gmeInputFieldMol.AddComponent<InputField>();
+        HudScene.Wire(line);
+        return HudScene.Wire(TestLab.UI("PanelRongQiSetting").AddComponent<_RongQiSetting_S>());
+    }
+
+    /// <summary>The add-chemical dialog as its prefab holds it, with its list row prefab "PanelPeiFang/Prefab_TableLine".</summary>
+    static _PanelAddChemical_S AddDialog()
+    {
+        GameObject row = TestLab.Prefab("PanelPeiFang/Prefab_TableLine");
+        row.AddComponent<RectTransform>();
+        for (int i = 0; i < 4; i++)
+        {
+            TestLab.Text("Text_" + i, row.transform);
+            TestLab.UI("Image_" + i, row.transform).AddComponent<Image>();
+        }
+        GameObject root = TestLab.UI("PanelAddChemical");
+        foreach (string name in new[] { "Table_Content", "Panel_ZhiLiang_Add", "Panel_Mol_Add", "Panel_TiJi_Add", "Panel_ZhiLiangFenShu_Add", "Panel_MolNongDu_Add" })
+            TestLab.UI(name, root.transform);
+        foreach (string name in new[] { "Input_YP_AddYuanPeiFang_SearchChemical", "Text_ZhiLiang_Add", "Text_Moliang_Add", "Label", "Search" })
+            TestLab.Text(name, root.transform);
+        TestLab.UI("Input_Moliang_Add", root.transform).AddComponent<InputField>();
+        var dialog = root.AddComponent<_PanelAddChemical_S>();
+        dialog.gmeScrollVertical = TestLab.UI("Scrollbar", root.transform).AddComponent<Scrollbar>().gameObject;
+        var dropdown = TestLab.UI("Dropdown", root.transform).AddComponent<Dropdown>();
+        for (int i = 0; i < 12; i++) dropdown.options.Add(new Dropdown.OptionData());
+        dialog.gmeDropDown = dropdown.gameObject;
+        dialog.gmeLabelDropdown = root.transform.Find("Label").gameObject;
+        dialog.gmeTextForSearch = root.transform.Find("Search").gameObject;
+        return dialog;
+    }
+
+    static Text Field(Component panel, string name) { return panel.transform.Find(name).GetComponent<Text>(); }
+
+    static string[] Names(Transform rows)
+    {
+        var names = new string[rows.childCount];
+        for (int i = 0; i < names.Length; i++) names[i] = rows.GetChild(i).name;
+        return names;
+    }
+
+    [Fact]
+    public void ABeakersSettingsPanelListsWhatItHoldsAndTheAddDialogAddsTwoChemicalsButRefusesAnEmptyAmount()
+    {
+        TestLab.Reset();
+        ChemCommon.Init();
+        TestLab.MessageBox();
+        LabObjectChem beaker = Beaker();
+        beaker.chemContainer.AddYP("H2O", 5f);
+        beaker.chemContainer.AddYP("NaCl", 0.1f);
+        HudScene.RightClick(beaker);
+
+        _RongQiSetting_S panel = SettingsPanel();
+        PlayerLoop.Tick(0.02f);
+        Transform rows = panel.gmeTableContentYP.transform;
+        Assert.Equal(new[] { "H2O", "NaCl" }, Names(rows));
+        Assert.Equal("NaCl", rows.GetChild(1).Find("SymbolText").GetComponent<Text>().text);
+        rows.GetChild(1).GetComponent<_PanelTableLineInRongQiSetting_S>().OnPointDown();
+        Assert.Same(rows.GetChild(1).gameObject, panel.currentLineYP);
+
+        _PanelAddChemical_S dialog = AddDialog();
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal("Air", dialog.currentLine.name);
+        Field(dialog, "Text_ZhiLiang_Add").text = "2.897";
+        dialog.AddZhiLiang();
+        Field(dialog, "Search").text = "OH";
+        dialog.OnSearchMoHu();
+        // the dropdown's change, as the prefab wires it: its caption shows the search entry and the list is refreshed
+        Field(dialog, "Label").text = "搜索";
+        dialog.OnDropDownChange();
+        // without liquids: no liquid, solution or ion, the solids with "OH" in their symbol
+        Assert.Equal(new[] { "NaOH", "Ca(OH)2" }, Names(dialog.transform.Find("Table_Content")));
+        Field(dialog, "Text_Moliang_Add").text = "0.5";
+        dialog.AddMol();
+        Assert.Equal(0.1f, TestLab.Mol(beaker, "Air"), 4);
+        Assert.Equal(0.5f, TestLab.Mol(beaker, "NaOH"), 4);
+
+        Field(dialog, "Text_Moliang_Add").text = "";
+        dialog.AddMol();
+        Assert.Equal("容器错误", HudScene.MessageBoxTitle());
+        Assert.Equal(0.5f, TestLab.Mol(beaker, "NaOH"), 4);
+        TestLab.NoErrors();
+    }
+
     [Fact]
     public void TheContentsPanelListsTheChosenVesselsChemicalsLargestAmountFirstWithItsTemperatureAndPressure()
     {
@@ -49,13 +154,13 @@ public class HudVesselPanelTests
         ChemCommon.Init();
         Languages();
         Lab3D.strNumberRule = "0.000";
-        LabObjectChem beaker = TestLab.Vessel("ShaoBei_1", 100f, Vector3.zero);
+        LabObjectChem beaker = Beaker();
         beaker.showName = "Beaker";
         beaker.chemContainer.AddYP("Zn[s]", 0.01f);
         beaker.chemContainer.AddYP("NaCl[aq]", 0.02f);
         beaker.chemContainer.wendu = 25f;
         beaker.chemContainer.isShowWDAndQY = true;
-        Lab3D.lastSelectedGmeObjName = beaker.name;
+        HudScene.RightClick(beaker);
 
         _PanelChemContainerYP_S panel = ContentsPanel();
         PlayerLoop.Tick(0.02f);

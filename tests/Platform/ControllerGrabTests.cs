@@ -7,16 +7,11 @@ namespace Platform
 {
     public class ControllerGrabTests
     {
-        // JD_VR_Ctr.Start casts the untyped Resources.Load("LineMater") to Material; the stand-in's untyped load
-        // gives a GameObject placeholder, so Start throws. Runs once an untyped load returns the asset already
-        // loaded at that path under its own type (as in Unity, one asset per path).
         [Fact]
         public void TriggerGrabsTheTouchedObjectWhichFollowsTheHandUntilReleased()
         {
             TestLab.Reset();
             CameraMain_S.IsChange = true;
-            // The controller's line material, a Material asset in the program's Resources.
-            Resources.Load<Material>("LineMater");
 
             // The rig: a right controller whose model is the hand, and the height tips bar.
             var rigRoot = new GameObject("VRRig");

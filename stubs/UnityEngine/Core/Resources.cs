@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: Resources and TextAsset. A TextAsset comes from a file shipped under src/Resources
-// (copied to <program folder>/Resources); any other asset is a blank placeholder of the asked type named after its path.
+// (copied to <program folder>/Resources); any other asset is a blank placeholder of the asked type named after its path,
+// or, loaded untyped, of the type its shipped placeholder file names by its extension (.mat, .renderTexture).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -36,11 +37,12 @@ namespace UnityEngine
     {
         static readonly string[] s_TextExtensions = { ".txt", ".json", ".bytes", ".xml", ".csv" };
         static readonly Dictionary<string, Object> s_Loaded = new Dictionary<string, Object>();
+        static readonly Dictionary<string, Type> s_Placeholders = new Dictionary<string, Type> { { ".mat", typeof(Material) }, { ".renderTexture", typeof(RenderTexture) } };
 
         static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
-        // Without a type: the asset already loaded at the path, else the text file when there is one, else a prefab
-        // placeholder (a GameObject).
+        // Without a type: the asset already loaded at the path, else the text file when there is one, else the type its
+        // placeholder file names, else a prefab placeholder (a GameObject).
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
@@ -59,7 +61,7 @@ namespace UnityEngine
             Object asset = null;
             if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) asset = LoadText(path);
             if (asset == null && systemTypeInstance != typeof(TextAsset))
-                asset = Blank(systemTypeInstance == typeof(Object) ? typeof(GameObject) : systemTypeInstance, NameOf(path));
+                asset = Blank(systemTypeInstance == typeof(Object) ? PlaceholderType(path) : systemTypeInstance, NameOf(path));
             if (asset != null) s_Loaded[key] = asset;
             return asset;
         }
@@ -81,6 +83,13 @@ namespace UnityEngine
             var op = new AsyncOperation();
             op.Finish();
             return op;
+        }
+
+        static Type PlaceholderType(string path)
+        {
+            foreach (var kv in s_Placeholders)
+                if (File.Exists(Path.Combine(Root, path + kv.Key))) return kv.Value;
+            return typeof(GameObject);
         }
 
         static string NameOf(string path) { int i = path.LastIndexOf('/'); return i < 0 ? path : path.Substring(i + 1); }

@@ -1,5 +1,6 @@
 // Stands in for the Unity engine: rigidbodies, colliders, raycasts and layers. Physics simulates nothing: bodies and
-// colliders keep the values they are given, a raycast or overlap hits nothing.
+// colliders keep the values they are given and an overlap or linecast hits nothing; a raycast is plain geometry, the
+// ray against the enabled colliders' bounds.
 using System;
 using System.Collections.Generic;
 
@@ -88,9 +89,39 @@ namespace UnityEngine
     public static class Physics
     {
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = default; return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = default; return false; }
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default; return false; }
+        // Unity's default mask: every layer but "Ignore Raycast" (2).
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, float.PositiveInfinity, ~4); }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { return Raycast(ray, out hitInfo, maxDistance, ~4); }
+
+        // The nearest enabled collider on a layer of the mask whose bounds the ray enters within maxDistance; as in
+        // Unity, a ray starting inside a collider does not hit it.
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            hitInfo = default;
+            float nearest = maxDistance;
+            foreach (Collider c in World.FindObjects(typeof(Collider), false))
+            {
+                if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
+                Bounds b = c.bounds;
+                float enter = 0f, exit = float.PositiveInfinity;
+                int axis = -1;
+                for (int i = 0; i < 3 && enter <= exit; i++)
+                {
+                    float o = ray.origin[i], d = ray.direction[i], lo = b.min[i], hi = b.max[i];
+                    if (d == 0f) { if (o < lo || o > hi) enter = float.PositiveInfinity; continue; }
+                    float t0 = (lo - o) / d, t1 = (hi - o) / d;
+                    if (t0 > t1) { float t = t0; t0 = t1; t1 = t; }
+                    if (t0 > enter) { enter = t0; axis = i; }
+                    exit = Mathf.Min(exit, t1);
+                }
+                if (axis < 0 || enter > exit || enter > nearest) continue;
+                nearest = enter;
+                Vector3 normal = Vector3.zero;
+                normal[axis] = ray.direction[axis] > 0f ? -1f : 1f;
+                hitInfo = new RaycastHit { point = ray.GetPoint(enter), normal = normal, distance = enter, collider = c };
+            }
+            return hitInfo.collider != null;
+        }
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) { hitInfo = default; return false; }
         public static Collider[] OverlapSphere(Vector3 position, float radius) => Array.Empty<Collider>();
     }
@@ -144,6 +175,13 @@ namespace UnityEngine
             for (int i = 0; i < Names.Length; i++) if (Names[i].Length > 0) d[Names[i]] = i;
             return d;
         }
-        public static int NameToLayer(string layerName) => layerName != null && Indices.TryGetValue(layerName, out int i) ? i : -1;
+        // The project's layer table doesn't ship: a name not above gets the next index on first use.
+        public static int NameToLayer(string layerName)
+        {
+            if (string.IsNullOrEmpty(layerName)) return -1;
+            if (!Indices.TryGetValue(layerName, out int i)) Indices[layerName] = i = s_Next++;
+            return i;
+        }
+        static int s_Next = Names.Length;
     }
 }

@@ -55,9 +55,11 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        // No scene sets other bounds, so the value stays within Unity's default 0..1.
-        float m_Value;
-        public virtual float value { get => m_Value; set => m_Value = Mathf.Clamp01(value); }
+        // The value stays within minValue..maxValue (Unity's defaults 0 and 1; a scene sets its own), re-clamped when they change.
+        float m_Value, m_Min, m_Max = 1f;
+        public float minValue { get => m_Min; set { m_Min = value; this.value = m_Value; } }
+        public float maxValue { get => m_Max; set { m_Max = value; this.value = m_Value; } }
+        public virtual float value { get => m_Value; set => m_Value = Mathf.Clamp(value, m_Min, m_Max); }
     }
 
     public class Scrollbar : Selectable
