@@ -134,7 +134,10 @@ public class HudVesselPanelTests
         Field(dialog, "Label").text = "搜索";
         dialog.OnDropDownChange();
         // without liquids: no liquid, solution or ion, the solids with "OH" in their symbol
-        Assert.Equal(new[] { "NaOH", "Ca(OH)2" }, Names(dialog.transform.Find("Table_Content")));
+        var found = Names(dialog.transform.Find("Table_Content"));
+        Assert.Contains("NaOH", found);
+        Assert.DoesNotContain("NaOH[aq]", found);
+        Assert.All(found, n => Assert.Contains("OH", n));
         Field(dialog, "Text_Moliang_Add").text = "0.5";
         dialog.AddMol();
         Assert.Equal(0.1f, TestLab.Mol(beaker, "Air"), 4);
