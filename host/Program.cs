@@ -1,11 +1,14 @@
-// The engine's part for one start: loads a scene named "Main", puts the named start component on a new GameObject
-// (and each further Name:Component on a child of a "Canvas" object, as a scene would hold them), ticks the player
-// loop, lets the log reach the console and prints the texts the scene shows at the end.
-// usage: dotnet run --project host -- <StartComponent> [frames] [seconds-per-frame] [Name:Component ...]
+// The engine's part for one start: loads a scene (named "Main" unless another name is given), puts the named start
+// component on a new GameObject with the objects its unset inspector references name and the lab's message box
+// prefab (or, for OBRORIO_StartIEM, in the classroom scene), and each further Name:Component on a child of a
+// "Canvas" object, as a scene would hold them (Scene.cs); ticks the player loop in real time, lets the log reach the
+// console, names each scene loaded later and prints at the end the texts the scene holds, open or closed.
+// usage: dotnet run --project host -- <StartComponent> [frames] [seconds-per-frame] [Name:Component ...] [Scene]
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
@@ -22,7 +25,7 @@ static class Program
         Type start = args.Length > 0 ? Find(args[0]) : null;
         if (start == null)
         {
-            Console.Error.WriteLine("usage: host <StartComponent> [frames] [seconds-per-frame] [Name:Component ...]");
+            Console.Error.WriteLine("usage: host <StartComponent> [frames] [seconds-per-frame] [Name:Component ...] [Scene]");
             return 2;
         }
         var rest = args.Skip(1).ToList();
@@ -31,8 +34,11 @@ static class Program
         float dt = rest.Count > 0 && float.TryParse(rest[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float d) ? d : 1f / 30f;
         if (rest.Count > 0 && float.TryParse(rest[0], NumberStyles.Float, CultureInfo.InvariantCulture, out _)) rest.RemoveAt(0);
 
-        SceneManager.LoadScene("Main");
+        string first = rest.FirstOrDefault(p => !p.Contains(':')) ?? "Main";
+        rest.Remove(first);
+        SceneManager.LoadScene(first);
         PlayerLoop.Tick(0f);
+        SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("scene " + scene.name);
         GameObject canvas = null;
         foreach (string part in rest)
         {
@@ -48,10 +54,26 @@ static class Program
             child.transform.SetParent(canvas.transform, false);
             child.AddComponent(type);
         }
-        new GameObject(start.Name).AddComponent(start);
+        if (start == typeof(OBRORIO.OBRORIO_StartIEM))
+        {
+            Classroom.Room.Build();
+            Classroom.Room.Root.SetActive(true);
+        }
+        else
+        {
+            HudScene.MessageBoxPrefab();
+            var go = new GameObject(start.Name);
+            go.SetActive(false);
+            HudScene.Wire(go.AddComponent(start));
+            go.SetActive(true);
+        }
         for (int i = 0; i < frames && !PlayerLoop.QuitRequested; i++)
+        {
             PlayerLoop.Tick(dt);
-        foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+            Thread.Sleep((int)(dt * 1000));
+        }
+        foreach (Text text in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)
+                     .SelectMany(t => t.GetComponentsInChildren<Text>(true)).Where(t => t.text != ""))
             Console.WriteLine(WDTools.GetPathName(text.transform) + ": " + text.text);
         return 0;
     }

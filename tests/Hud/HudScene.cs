@@ -1,52 +1,14 @@
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 
 /// <summary>
-/// What the HUD tests add to the shared lab (TestLab): the prefabs' inspector references, the
-/// message box prefab and the lab camera as a lab scene holds it.
+/// What the HUD tests add to the shared lab (TestLab), besides the scene objects the host also
+/// builds (host/Scene.cs): the message box's title, a pickable object, a right-click and the lab
+/// camera as a lab scene holds it.
 /// </summary>
-static class HudScene
+static partial class HudScene
 {
-    /// <summary>
-    /// Gives each unset public GameObject or UI-component field of a script its own object under the
-    /// script's object, as the prefab's inspector references do: a GameObject gets an Image (and a Button
-    /// when it is one; it is named after the field), a component field gets that component.
-    /// </summary>
-    public static T Wire<T>(T script) where T : MonoBehaviour
-    {
-        foreach (FieldInfo f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            if (f.GetValue(script) is Object o && o != null) continue;
-            if (f.FieldType == typeof(GameObject))
-            {
-                GameObject go = TestLab.UI(f.Name, script.transform);
-                go.AddComponent<Image>();
-                if (f.Name.Contains("Button")) go.AddComponent<Button>();
-                f.SetValue(script, go);
-            }
-            else if (typeof(Component).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract && f.FieldType != typeof(Transform))
-            {
-                f.SetValue(script, TestLab.UI(f.Name, script.transform).AddComponent(f.FieldType));
-            }
-        }
-        return script;
-    }
-
-    /// <summary>The message box prefab "MsgBox3D" that Lab3D.ShowMessageBox* puts under "CanvasMain".</summary>
-    public static void MessageBoxPrefab()
-    {
-        TestLab.UI("CanvasMain").AddComponent<Canvas>();
-        GameObject prefab = TestLab.Prefab("MsgBox3D");
-        prefab.AddComponent<RectTransform>();
-        var box = prefab.AddComponent<_MessageBox_S>();
-        box.gmeTitle = TestLab.UI("Title", prefab.transform);
-        box.gmeTitle.AddComponent<Text>();
-        box.gmeMessage = TestLab.UI("Message", prefab.transform);
-        box.gmeMessage.AddComponent<Text>();
-    }
-
     public static string MessageBoxTitle()
     {
         GameObject box = GameObject.Find("PanelMessageBox_T");
