@@ -299,12 +299,7 @@ static class TestLab
     }
 
     /// <summary>A UI object (with a RectTransform), under parent if one is given.</summary>
-    public static GameObject UI(string name, Transform parent = null)
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        if (parent != null) go.transform.SetParent(parent, false);
-        return go;
-    }
+    public static GameObject UI(string name, Transform parent = null) => HudScene.UI(name, parent);
 
     public static Text Text(string name, Transform parent = null)
     {

@@ -136,6 +136,7 @@ namespace UnityEngine
             m_Parent = p;
             if ((object)p != null) p.m_Children.Add(this);
             else m_GameObject.m_Scene = scene;
+            if ((object)p != null && p.root.m_GameObject.m_IsAsset) IntoAsset(this);
             if (worldPositionStays)
             {
                 position = wp;
@@ -143,6 +144,14 @@ namespace UnityEngine
                 m_LocalScale = (object)p == null ? ws : Divide(ws, p.lossyScale);
             }
             World.RefreshTree(m_GameObject);
+        }
+
+        // A child put under a loaded asset (prefab placeholder) becomes part of that asset: in no scene, no messages.
+        static void IntoAsset(Transform t)
+        {
+            t.m_GameObject.m_IsAsset = true;
+            World.objects.Remove(t.m_GameObject);
+            foreach (Transform c in t.m_Children) IntoAsset(c);
         }
 
         public Transform root
