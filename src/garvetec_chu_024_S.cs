@@ -175,7 +175,7 @@ public class garvetec_chu_024_S : MonoBehaviour
     /// </summary>
     private float fAppearTime;
     private bool isStartCount;
-    private Dictionary<LabObject, float[]> shaoBeiShuiLiang;
+    private Dictionary<LabObject, float[]> shaoBeiShuiLiang = new Dictionary<LabObject, float[]>();
     private GameObject gmeQDBoLi;
     private GameObject gmeBoLiLiuShui;
     private LabObjectChem objInQD;

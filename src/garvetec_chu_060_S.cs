@@ -29,8 +29,8 @@ public class garvetec_chu_060_S : MonoBehaviour
     public Text buttonText;
     private int index_NaCl;
     private float RJ_NaCl;
-    private float[] time_JB;
-    private bool[] isJiaoBan;
+    private float[] time_JB = new float[3];
+    private bool[] isJiaoBan = new bool[3];
     void Start()
     {
         Lab3D.currentSceneNotesName = "化学分析1-1";
@@ -163,10 +163,10 @@ public class garvetec_chu_060_S : MonoBehaviour
             index_NaCl = labShaoBei.chemContainer.GetYPIndex("NaCl");
             if (index_NaCl != -1)
             {
-                // Dissolvable mass is the NaOH entry's moles times the water molecular weight
-                // times the solubility, per 100 g. Example: 5.55 mol × 18 ≈ 100 g, so solubility
-                // 36 gives 36 g.
-                RJ_NaCl = labShaoBei.chemContainer.yp_mol[ChemCommon.ypname_to_index_in_ChemContainer(labShaoBei.chemContainer, "NaOH")] * ChemCommon.yp_shui.fenziliang * labShaoBei.chemContainer.yp[index_NaCl].d_rongjiedu * 0.01f;
+                // Dissolvable mass is the water's moles times its molecular weight times the
+                // solubility, per 100 g. Example: 5.55 mol × 18 ≈ 100 g, so solubility 36 gives
+                // 36 g.
+                RJ_NaCl = labShaoBei.chemContainer.yp_mol[ChemCommon.ypname_to_index_in_ChemContainer(labShaoBei.chemContainer, "H2O")] * ChemCommon.yp_shui.fenziliang * labShaoBei.chemContainer.yp[index_NaCl].d_rongjiedu * 0.01f;
             }
         }
         if (!isJiaoBan[index])

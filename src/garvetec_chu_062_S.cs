@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
+using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 public class garvetec_chu_062_S : MonoBehaviour
 {
     public GameObject gmeShaoBeiA;
@@ -135,9 +136,9 @@ public class garvetec_chu_062_S : MonoBehaviour
                 if (LabLiangTong.chemContainer.yp_tiji[i] > 47f)
                 {
                     float fDaoChu = LabLiangTong.chemContainer.yp_tiji[i] - 47f;
-                    LabRongQi.SendYaoPin("Auto", LabLiangTong.chemContainer, LabXiKouPing.chemContainer, fDaoChu);
+                    LabRongQi.SendYaoPin(KX0HrYNeb(32346), LabLiangTong.chemContainer, LabXiKouPing.chemContainer, fDaoChu);
                 }
-                else if (LabLiangTong.chemContainer.yp_tiji[i] == 47f)
+                else if (Mathf.Abs(LabLiangTong.chemContainer.yp_tiji[i] - 47f) <= 0.001f)
                 {
                     state = 2;
                 }
@@ -171,7 +172,7 @@ public class garvetec_chu_062_S : MonoBehaviour
                     if (LabLiangTong.chemContainer.yp_tiji[j] > 25f)
                     {
                         float fDaoChu = LabLiangTong.chemContainer.yp_tiji[j] - 25f;
-                        LabRongQi.SendYaoPin("Auto", LabLiangTong.chemContainer, LabXiKouPing.chemContainer, fDaoChu);
+                        LabRongQi.SendYaoPin(KX0HrYNeb(32346), LabLiangTong.chemContainer, LabXiKouPing.chemContainer, fDaoChu);
                     }
                     else if (LabLiangTong.chemContainer.yp_tiji[j] == 25f)
                     {
@@ -233,7 +234,7 @@ public class garvetec_chu_062_S : MonoBehaviour
         {
             // The source and destination of this call are swapped against the names, so liquid
             // moves from the beaker below into the tilted one.
-            LabRongQi.SendYaoPin("Auto", labObjDest.chemContainer, labObjSrc.chemContainer, fDaoRu);
+            LabRongQi.SendYaoPin(KX0HrYNeb(32346), labObjDest.chemContainer, labObjSrc.chemContainer, fDaoRu);
         }
         // The tilted beaker is set 0.127 to the right of the one below it and at floor height,
         // matching the offset used when moving the small-mouth bottle.
@@ -328,6 +329,7 @@ public class garvetec_chu_062_S : MonoBehaviour
         // fAdded is cleared on every press so each addition is counted from zero.
         isAdding = true;
         fAdded = 0;
+        state = 1;
         gmeYaoChi.SetActive(true);
         Lab3D.isMouseCtrlButton = true;
     }

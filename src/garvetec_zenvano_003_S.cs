@@ -169,6 +169,7 @@ public class garvetec_zenvano_003_S : MonoBehaviour
         // Cleared every frame, so whatever else sets this flag on the flask lasts at most until
         // the next frame.
         labShaoPing.chemContainer.isMiFeng = false;
+        JianCeWater();
 
         // Runs the link check only once in 0.8 s: time builds up and the method returns early, so
         // every counter below moves by one step per 0.8 s tick, not per frame.

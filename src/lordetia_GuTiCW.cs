@@ -46,7 +46,7 @@ public class lordetia_GuTiCW : MonoBehaviour
     {
         animator = transform.GetComponent<Animator>();
         huoMiao.SetActive(false);
-        canvasMain = GameObject.Find("CanvasMain").GetComponent<_CanvasMain_S>();
+        canvasMain = GameObject.Find("_CanvasMain").GetComponent<_CanvasMain_S>();
         huoChaiHM.SetActive(false);
         isFollow = false;
         mS = shuiDiMS.GetComponent<MeshRenderer>().material;

@@ -153,7 +153,7 @@ public class lordetia_GuTiZQ : MonoBehaviour
     {
         animator = transform.GetComponent<Animator>();
 
-        canvasMain = GameObject.Find("HUD_Canvas").GetComponent<_CanvasMain_S>();
+        canvasMain = GameObject.Find("_CanvasMain").GetComponent<_CanvasMain_S>();
 
         huoMiao.SetActive(false);
         huoChaiHM.SetActive(false);

@@ -70,9 +70,9 @@ public class lordetia_GuoLv : MonoBehaviour
     /// </summary>
     private void GuoLv()
     {
-        // Looked up by name on every call, so a "CanvasMain" object with _CanvasMain_S must exist
+        // Looked up by name on every call, so a "_CanvasMain" object with _CanvasMain_S must exist
         // when the animation ends.
-        canvasMain = UnityEngine.GameObject.Find("CanvasMain").GetComponent<_CanvasMain_S>();
+        canvasMain = UnityEngine.GameObject.Find("_CanvasMain").GetComponent<_CanvasMain_S>();
         canvasMain.isMove = false;
         canvasMain.isFinsh = true;
         canvasMain.playAndPauseImage.sprite = canvasMain.play;

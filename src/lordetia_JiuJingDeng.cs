@@ -23,7 +23,7 @@ public class lordetia_JiuJingDeng : MonoBehaviour
     {
         // canvasMain is looked up here because Start never assigns it in this class. The
         // end-of-step handler must run before anything else touches canvasMain.
-        canvasMain = GameObject.Find("HUD_Canvas").GetComponent<_CanvasMain_S>();
+        canvasMain = GameObject.Find("_CanvasMain").GetComponent<_CanvasMain_S>();
         canvasMain.isMove = false;
         canvasMain.isFinsh = true;
         canvasMain.playAndPauseImage.sprite = canvasMain.play;

@@ -19,7 +19,7 @@ public class lordetia_PH : MonoBehaviour
   [MethodImpl(MethodImplOptions.NoInlining)]
   void PHShiZhi()
     {
-        canvasMain = GameObject.Find("兼容教室(隐藏操作台)(=・ω・=).䷄䷅䷆䷇").GetComponent<_CanvasMain_S>();
+        canvasMain = GameObject.Find("_CanvasMain").GetComponent<_CanvasMain_S>();
 
         canvasMain.isMove = false;
         canvasMain.isFinsh = true;

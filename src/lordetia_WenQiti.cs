@@ -16,7 +16,7 @@ public class lordetia_WenQiti : MonoBehaviour
         // backwards.
         animator.Play("熄灭", 0, 0.8333333f);
         animator.SetFloat("Speed", -1.5f);
-        canvasMain = GameObject.Find("兼容教室(隐藏操作台)(=・ω・=).䷄䷅䷆䷇").GetComponent<_CanvasMain_S>();
+        canvasMain = GameObject.Find("_CanvasMain").GetComponent<_CanvasMain_S>();
         isReturn = true;
     }
 

@@ -20,7 +20,7 @@ public class lordetia_YeFenFa : MonoBehaviour
     /// </summary>
     void YeFenFa()
     {
-        canvasMain = GameObject.Find("CanvasMainDesktop").GetComponent<_CanvasMain_S>();
+        canvasMain = GameObject.Find("_CanvasMain").GetComponent<_CanvasMain_S>();
         canvasMain.isMove = false;
 
         canvasMain.isFinsh = true;
@@ -72,7 +72,7 @@ public class lordetia_YeFenFa : MonoBehaviour
     void Start()
     {
         StartCoroutine(DelayTime());
-        canvasMain = GameObject.Find("CanvasMainDesktop").GetComponent<_CanvasMain_S>();
+        canvasMain = GameObject.Find("_CanvasMain").GetComponent<_CanvasMain_S>();
         animator = gameObject.GetComponent<Animator>();
         animator.enabled = true; 
         

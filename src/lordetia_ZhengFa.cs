@@ -52,7 +52,7 @@ public class lordetia_ZhengFa : MonoBehaviour
     private void ZhengFa() {
         // Animation event fired when the sequence ends; it puts the player controls back to the
         // stopped state and shows the play sprite.
-        canvasMain = GameObject.Find("_CanvasMain_S").GetComponent<_CanvasMain_S>();
+        canvasMain = GameObject.Find("_CanvasMain").GetComponent<_CanvasMain_S>();
         canvasMain.isMove = false;
         canvasMain.isFinsh = true;
         canvasMain.playAndPauseImage.sprite = canvasMain.play;

@@ -47,3 +47,62 @@ sealed class Experiments2Scene069
         LabRongQi.UpdateChemContainer(ShiGuan.chemContainer, 0f);
     }
 }
+
+/// <summary>
+/// The scene of experiment 060 (salt dissolving in water by stirring) with the lab HUD: the bench
+/// beaker and the cylinder, beakers A, B and C each with its solution effect "Soln001", the filter
+/// papers A, B and C with their salt, the glass rod taken up (on Ignore Raycast), the controller
+/// wired as the scene's inspector has it, then the first frames (Start).
+/// </summary>
+sealed class Experiments2Scene060
+{
+    public garvetec_chu_060_S Controller;
+    public LabObjectChem A, PaperC;
+    public GameObject Rod, Solution;
+
+    public Experiments2Scene060()
+    {
+        Controller = Experiments1Lab.Scene<garvetec_chu_060_S>("Main Camera");
+        var beakers = new GameObject[3];
+        var papers = new LabObjectChem[3];
+        for (int i = 0; i < 3; i++)
+        {
+            beakers[i] = TestLab.VesselWithMenu("ShaoBei" + i, 100f, new Vector3(0.1f * i, 0f, 0f)).gmeObj;
+            TestLab.Child(beakers[i], "Soln001").SetActive(false);
+            papers[i] = TestLab.VesselWithMenu("LvZhi" + i, 1f, new Vector3(0.1f * i, 0f, 0.2f));
+        }
+        Controller.gmeShaoBei = TestLab.VesselWithMenu("ShaoBei", 250f, new Vector3(-0.3f, 0f, 0f)).gmeObj;
+        Controller.gmeLianTong = TestLab.VesselWithMenu("LiangTong", 50f, new Vector3(-0.2f, 0f, 0f)).gmeObj;
+        Controller.gmeShaoBeiA = beakers[0];
+        Controller.gmeShaoBeiB = beakers[1];
+        Controller.gmeShaoBeiC = beakers[2];
+        Controller.gmeLvZhiA = papers[0].gmeObj;
+        Controller.gmeLvZhiB = papers[1].gmeObj;
+        Controller.gmeLvZhiC = papers[2].gmeObj;
+        Rod = GlassRod();
+        Rod.layer = LayerMask.NameToLayer("Ignore Raycast");
+        Controller.gmeBoLiBang = new[] { Rod };
+        Controller.buttonText = TestLab.Text("ButtonText");
+        Experiments1Lab.Begin(Controller, "EXP_CZLSS5");
+        A = TestLab.LabObj(beakers[0].transform);
+        PaperC = papers[2];
+        Solution = beakers[0].transform.Find("Soln001").gameObject;
+    }
+
+    /// <summary>A glass rod with its mesh, as the rod prefab has it.</summary>
+    public static GameObject GlassRod()
+    {
+        var rod = new GameObject("BoLiBang");
+        TestLab.Child(rod, "Mesh", typeof(MeshFilter), typeof(MeshRenderer));
+        return rod;
+    }
+
+    /// <summary>Millilitres of water and paper C's salt in beaker A, then the rod put in (one frame).</summary>
+    public void StirSaltInto(float ml)
+    {
+        A.chemContainer.AddYP_By_ml("H2O", ml);
+        LabRongQi.SendYPBySymbol("NaCl", PaperC.chemContainer, A.chemContainer, TestLab.Mol(PaperC, "NaCl"));
+        A.labRongQi.isJiaoBan = true;
+        PlayerLoop.Tick(0.1f);
+    }
+}

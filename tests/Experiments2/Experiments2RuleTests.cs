@@ -31,6 +31,7 @@ public class Experiments2RuleTests
         public Scene041()
         {
             TestLab.StartChemLab();
+            Experiments1Lab.Hud();
             JarA = TestLab.VesselWithMenu("ShaoBeiA", 250f, new Vector3(0f, 0.2f, 0f));
             JarB = TestLab.VesselWithMenu("ShaoBeiB", 250f, new Vector3(0.3f, 0.05f, 0f));
             JarC = TestLab.VesselWithMenu("ShaoBeiC", 250f, new Vector3(0.4f, 0.05f, 0f));
@@ -105,6 +106,7 @@ public class Experiments2RuleTests
         scene.JarA.gmeObj.transform.position = new Vector3(-0.1f, 0.05f, 0f);
         scene.Frames(1);
         Assert.Equal(0.09710053f, scene.JarA.gmeObj.transform.position.y, 6);
+        TestLab.NoErrors();
     }
 
     [Fact]
@@ -203,9 +205,9 @@ public class Experiments2RuleTests
     }
 
     [Fact]
-    public void Experiment062StartFillsTheBottlesAndLabelsItsButton()
+    public void Experiment062AfterTheSaltButtonTheCylinderIsMeasuredTo47MlThenTo25Ml()
     {
-        TestLab.StartChemLab();
+        var controller = Experiments1Lab.Scene<garvetec_chu_062_S>("MainCamera");
         LabObjectChem[] beakers =
         {
             TestLab.VesselWithMenu("ShaoBeiA", 100f, new Vector3(-0.3f, 0f, 0f)),
@@ -217,9 +219,6 @@ public class Experiments2RuleTests
         LabObjectChem bottleA = TestLab.VesselWithMenu("XiKouPingA", 125f, new Vector3(0.2f, 0f, 0f));
         LabObjectChem bottleB = TestLab.VesselWithMenu("XiKouPingB", 125f, new Vector3(0.3f, 0f, 0f));
         LabObjectChem water = TestLab.VesselWithMenu("XiKouPing", 125f, new Vector3(0.4f, 0f, 0f));
-        TestLab.Camera("MainCamera");
-
-        var controller = TestLab.Controller<garvetec_chu_062_S>("garvetec_chu_062_S");
         controller.gmeShaoBeiA = beakers[0].gmeObj;
         controller.gmeShaoBeiB = beakers[1].gmeObj;
         controller.gmeShaoBeiC = beakers[2].gmeObj;
@@ -229,10 +228,12 @@ public class Experiments2RuleTests
         controller.gmeXiKouPingB = bottleB.gmeObj;
         controller.gmeXiKouPing = water.gmeObj;
         controller.gmeBoLiBangs = new[] { new GameObject("JBBoLiBang1"), new GameObject("JBBoLiBang2") };
+        controller.gmeBoLiBangs[0].SetActive(false);
+        controller.gmeBoLiBangs[1].SetActive(false);
+        controller.gmeYaoChi = new GameObject("YaoChi");
+        controller.gmeYaoChi.SetActive(false);
         controller.buttonText = TestLab.Text("ButtonText");
-        controller.gameObject.SetActive(true);
-        Lab3D.languagesDic["Growth"] = "G";
-        PlayerLoop.Tick(0.02f);
+        Experiments1Lab.Begin(controller, "Growth");
 
         Assert.Equal("garvetec_chu_062", Lab3D.titleNamePY);
         Assert.Equal(100f / 55.845f, TestLab.Mol(jar, "Fe"), 3);
@@ -241,6 +242,51 @@ public class Experiments2RuleTests
         // the cylinder keeps three menu entries, the other enabled vessels two
         Assert.Equal(new[] { 1, 1, 1, 0 }, cylinder.labMenu.iMenuState[0..4]);
         Assert.Equal(new[] { 1, 1, 0 }, jar.labMenu.iMenuState[0..3]);
-        Assert.Equal("G", controller.buttonText.text);
+        Assert.Equal("[Growth]", controller.buttonText.text);
+
+        // the salt button shows the spoon; 49 ml poured into the cylinder: the 2 ml over 47 go back
+        // into the water bottle, which is set beside the cylinder
+        controller.OnButtonAdd3gNaClDown();
+        Assert.True(controller.gmeYaoChi.activeSelf);
+        Pour(water, cylinder, 49f);
+        PlayerLoop.Run(2, 0.02f);
+        Assert.Equal(47f, Ml(cylinder), 3);
+        Assert.Equal(90f / 0.9982f - 47f, Ml(water), 3);
+        Assert.Equal(cylinder.gmeObj.transform.position.x + 0.127f, water.gmeObj.transform.position.x, 5);
+
+        // the 47 ml poured into beaker B, the cylinder is measured again, now to 25 ml
+        Pour(cylinder, beakers[1], 50f);
+        PlayerLoop.Run(2, 0.02f);
+        Pour(water, cylinder, 27f);
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(25f, Ml(cylinder), 3);
+        Assert.Equal(47f, Ml(beakers[1]), 3);
+        TestLab.NoErrors();
+    }
+
+    /// <summary>Millilitres of water in a vessel.</summary>
+    static float Ml(LabObjectChem vessel)
+    {
+        return vessel.chemContainer.yp_tiji[vessel.chemContainer.GetYPIndex("H2O")];
+    }
+
+    /// <summary>What a vessel tilted over another does: liquid moves by volume (the liquid send type).</summary>
+    static void Pour(LabObjectChem from, LabObjectChem to, float ml)
+    {
+        LabRongQi.SendYaoPin(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32346), from.chemContainer, to.chemContainer, ml);
+    }
+
+    [Fact]
+    public void Experiment060StirringStopsAtOnceWhenTheSaltIsMoreThanTheWaterTakesUp()
+    {
+        var scene = new Experiments2Scene060();
+
+        // 5 ml of water take up 1.8 g of salt, less than the 2 g put in: the first check ends the
+        // stirring with the salt left
+        scene.StirSaltInto(5f);
+        Assert.False(scene.Solution.activeSelf);
+        Assert.True(TestLab.Mol(scene.A, "NaCl") > 0.03f);
+        Assert.True(scene.Rod.GetComponentInChildren<MeshRenderer>().enabled);
+        TestLab.NoErrors();
     }
 }

@@ -3,12 +3,12 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The scene of an animation-driven demonstration (lordetia_*): the HUD canvas "HUD_Canvas" whose
-/// _CanvasMain_S carries the play state and the play/pause button (the lab HUD's own Start is not
-/// part of these scenes: it would rename the canvas "_CanvasMain", where the demos no longer find
-/// it); the guide (lordetia_RulesSetting) with its lines in a scroll view (viewport, horizontal and
-/// vertical scrollbars); the demo's animated model carrying an Animator. The Animator's events are
-/// sent to the model's components by name, as the engine sends animation events.
+/// The scene of an animation-driven demonstration (lordetia_*): the lab HUD (Experiments1Lab.Hud,
+/// its Start running on the first frame) whose _CanvasMain_S carries the play state and the
+/// play/pause button; the guide (lordetia_RulesSetting) with its lines in a scroll view (viewport,
+/// horizontal and vertical scrollbars); the demo's animated model carrying an Animator. The
+/// Animator's events are sent to the model's components by name, as the engine sends animation
+/// events.
 /// </summary>
 sealed class Experiments3Demo
 {
@@ -23,9 +23,8 @@ sealed class Experiments3Demo
     public Experiments3Demo(int lines)
     {
         TestLab.StartChemLab();
-        var canvas = TestLab.UI("HUD_Canvas");
-        Hud = canvas.AddComponent<_CanvasMain_S>();
-        Hud.enabled = false;
+        Hud = Experiments1Lab.Hud();
+        GameObject canvas = Hud.gameObject;
         Play = Resources.Load<Sprite>("UI/play");
         Pause = Resources.Load<Sprite>("UI/pause");
         Hud.play = Play;

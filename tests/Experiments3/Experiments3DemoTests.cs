@@ -1,3 +1,5 @@
+using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -80,5 +82,41 @@ public class Experiments3DemoTests
         Assert.False(script.huoMiao.activeSelf);
         Assert.Equal(new Vector2(0.5f, 0.98f), script.shuiDiMS.GetComponent<MeshRenderer>().material.mainTextureOffset);
         Assert.Equal(0f, script.shiGuanSQ.GetComponent<MeshRenderer>().material.color.a);
+    }
+
+    /// <summary>
+    /// Each demonstration's last animation event reaches the lab HUD, whose Start has renamed its
+    /// canvas "_CanvasMain": the HUD stops, shows the play button and the animator stops.
+    /// </summary>
+    [Theory]
+    [InlineData(typeof(lordetia_GuTiCW), "GuTiCW")]
+    [InlineData(typeof(lordetia_GuoLv), "GuoLv")]
+    [InlineData(typeof(lordetia_JiuJingDeng), "JiuJingDeng")]
+    [InlineData(typeof(lordetia_PH), "PHShiZhi")]
+    [InlineData(typeof(lordetia_WenQiti), "Wenqiti", "Refush")]
+    [InlineData(typeof(lordetia_YeFenFa), "YeFenFa")]
+    [InlineData(typeof(lordetia_ZhengFa), "ZhengFa")]
+    public void TheLastEventOfADemoStopsTheStartedHud(Type demoType, params string[] lastEvents)
+    {
+        var demo = new Experiments3Demo(4);
+        Component script = demo.Model.AddComponent(demoType);
+        foreach (FieldInfo f in demoType.GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            if (f.FieldType == typeof(GameObject)) f.SetValue(script, Experiments3Demo.Effect(f.Name, true));
+            else if (f.FieldType == typeof(Transform)) f.SetValue(script, new GameObject(f.Name).transform);
+            else if (f.FieldType == typeof(Material)) f.SetValue(script, new Material((Shader)null));
+        }
+        demo.Model.SetActive(true);
+        PlayerLoop.Tick(0.05f);
+        Assert.Equal("_CanvasMain", demo.Hud.name);
+        demo.Hud.isMove = true;
+
+        foreach (string e in lastEvents)
+            demo.Event(e);
+        Assert.False(demo.Hud.isMove);
+        Assert.True(demo.Hud.isFinsh);
+        Assert.Same(demo.Play, demo.Hud.playAndPauseImage.sprite);
+        Assert.False(demo.Animator.enabled);
+        TestLab.NoErrors();
     }
 }
