@@ -1126,7 +1126,7 @@ public static partial class Lab3D
 
     public static void ShowWaringPanel(string strWaring)
     {
-        _CanvasMain_S cms = GameObject.Find("CanvasMain").GetComponent<_CanvasMain_S>();
+        _CanvasMain_S cms = GameObject.Find("_CanvasMain").GetComponent<_CanvasMain_S>();
         if (!cms.gmePanelWaring.activeSelf) cms.gmePanelWaring.SetActive(true);
         cms.fTimeWaring = Time.time;
         cms.textWaring.text = strWaring;

@@ -107,6 +107,17 @@ public class HudMenuTests
     }
 
     [Fact]
+    public void AWarningShowsOnTheStartedHudAndHidesTwoSecondsLater()
+    {
+        _CanvasMain_S hud = LabHud(out RunChemLab_S lab);
+        Lab3D.ShowWaringPanel("液面过高，开关已自动关闭");
+        Assert.True(hud.gmePanelWaring.activeSelf);
+        Assert.Equal("液面过高，开关已自动关闭", hud.textWaring.text);
+        TestLab.Run(2.1f, 0.02f);
+        Assert.False(hud.gmePanelWaring.activeSelf);
+    }
+
+    [Fact]
     public void InitCameraGlidesBackAndTheNotesViewFacesTheBlackboard()
     {
         _CanvasMain_S hud = LabHud(out RunChemLab_S lab);
