@@ -208,12 +208,12 @@ public partial class _BoLiBangC_S : MonoBehaviour
         }
 
         //液体
-        if (labObj.chemContainer.all_yeti_tiji < 0.05f && Lab3D.currentSceneName != "测试专用")
+        if (labObj.chemContainer.all_yeti_tiji < 0.0499f && Lab3D.currentSceneName != "测试专用")
         {
             LabObjectChem c = LabRongQi.WorldPositionInWitchRongQiInWater(transform.position);
             if (c != null)
             {
-                LabRongQi.SendYaoPin("ChuanCuoWan", c.chemContainer, labObj.chemContainer, 0.05f);
+                LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, c.chemContainer, labObj.chemContainer, 0.05f);
             }
         }
 
@@ -264,7 +264,7 @@ public partial class _BoLiBangC_S : MonoBehaviour
                 {
                     return;
                 }
-                LabRongQi.SendYaoPin("ChuanCuoWan", labObj.chemContainer, labObjRQ.chemContainer, 0.05f);
+                LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, labObj.chemContainer, labObjRQ.chemContainer, 0.05f);
                 labObjRQ.intDates[0] = 1;
                 return;
             }

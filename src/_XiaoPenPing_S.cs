@@ -284,13 +284,13 @@ public class _XiaoPenPing_S : MonoBehaviour
                 {
                     labObjPK = Lab3D.FindLabObjectByGameObject(hit.collider.gameObject) as LabObjectChem;
                     if (labObjPK != null)
-                        LabRongQi.SendYaoPin("PenShui", labObj.chemContainer, labObjPK.chemContainer, 3);
+                        LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, labObj.chemContainer, labObjPK.chemContainer, 3);
                 }
                 else
                 {
                     // A hit on anything other than a reagent still sends the spray, with no target
                     // container.
-                    LabRongQi.SendYaoPin("PenShui", labObj.chemContainer, null, 3);
+                    LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, labObj.chemContainer, null, 3);
                 }
             }
         }

@@ -149,21 +149,48 @@ public class Apparatus1ContactTests
 
         GameObject rodGo = TestLab.Root("BoLiBang(Clone)", new Vector3(0.3f, 0.01f, 0f));
         TestLab.Child(rodGo, "Body");
-        var rod = rodGo.AddComponent<_BoLiBang_S>();
+        rodGo.AddComponent<_BoLiBang_S>();
+        DipAndTouch(rodGo, water, touch, TestLab.LabObj(paper));
+        TestLab.NoErrors();
+    }
+
+    /// <summary>
+    /// The rod woken in the water beaker takes one drop (0.05 ml), then, lifted out and touched to
+    /// the target's trigger, hands all of it over and marks the target (intDates[0]).
+    /// </summary>
+    static void DipAndTouch(GameObject rodGo, LabObjectChem water, Collider touch, LabObjectChem target)
+    {
         rodGo.SetActive(true);
-        LabObjectChem rodObj = TestLab.LabObj(rod);
+        LabObjectChem rodObj = Lab3D.FindLabObjectByGameObject(rodGo) as LabObjectChem;
         TestLab.Run(0.2f, 0.02f);
         Assert.Equal(0.05f, rodObj.chemContainer.all_yeti_tiji, 4);
         Assert.Equal(80f - 0.05f, water.chemContainer.all_yeti_tiji, 3);
 
-        // lifted out and touched to the paper: all it holds goes onto it
-        rod.transform.position = new Vector3(-0.3f, 0.05f, 0f);
+        rodGo.transform.position = new Vector3(-0.3f, 0.05f, 0f);
         PlayerLoop.Tick(0.02f);
-        rod.SendMessage("OnTriggerEnter", touch);
+        rodGo.SendMessage("OnTriggerEnter", touch);
         Assert.Equal(0f, rodObj.chemContainer.all_yeti_tiji, 5);
-        Assert.Equal(0.05f, TestLab.LabObj(paper).chemContainer.all_yeti_tiji, 4);
-        Assert.Equal(1, TestLab.LabObj(paper).intDates[0]);
-        TestLab.NoErrors();
+        Assert.Equal(0.05f, target.chemContainer.all_yeti_tiji, 4);
+        Assert.Equal(1, target.intDates[0]);
+    }
+
+    [Fact]
+    public void AFilterRodStoodInWaterTakesOneDropAndHandsItToTheVesselItTouches()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        LabObjectChem water = TestLab.LabObj(Apparatus1Lab.Beaker(new Vector3(0.3f, 0f, 0f)));
+        water.chemContainer.AddYP_By_ml("H2O", 80f);
+        LabObjectChem dish = TestLab.Vessel("ZhengFaMin", 50f, new Vector3(-0.3f, 0f, 0f));
+        dish.intDates.Add(0);
+        Collider setting = TestLab.Child(dish.gmeObj, "_SettingXY", typeof(BoxCollider)).GetComponent<Collider>();
+        TestLab.Run(0.2f, 0.02f);
+
+        GameObject rodGo = TestLab.Root("BoLiBangC(Clone)", new Vector3(0.3f, 0.01f, 0f));
+        TestLab.Child(rodGo, "_DiZuo");
+        TestLab.Child(rodGo, "_QingXiYi");
+        TestLab.Child(rodGo, "_Guiti_Ps", typeof(ParticleSystem));
+        rodGo.AddComponent<_BoLiBangC_S>().gmeLiuShui = TestLab.Child(rodGo, "LiuShui");
+        DipAndTouch(rodGo, water, setting, dish);
     }
 
     [Fact]

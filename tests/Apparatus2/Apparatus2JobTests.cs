@@ -56,6 +56,27 @@ public class Apparatus2JobTests
     }
 
     [Fact]
+    public void ASprayBottleWithItsValveOpenSpraysWaterOntoTheReagentItPointsAt()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        _XiaoPenPing_S bottle = Apparatus2SprayBottle.Build("XiaoPenPing", new Vector3(0.3f, 0.2f, 0f), 0.002f);
+        LabObjectChem labBottle = TestLab.LabObj(bottle);
+        labBottle.chemContainer.AddYP_By_ml("H2O", 20f);
+        PlayerLoop.Tick(0.02f);
+        // a reagent down to the left of the nozzle, where the spray goes
+        LabObjectChem reagent = TestLab.Vessel("LabYaoPinA", 100f, new Vector3(0.3f - 0.079f, 0.2f - 0.042f, 0f));
+        reagent.gmeObj.AddComponent<BoxCollider>().size = new Vector3(0.02f, 0.02f, 0.02f);
+
+        labBottle.labRongQi.isFaMenOpen = true;
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(3f, reagent.chemContainer.all_yeti_tiji, 3);
+        Assert.Equal(17f, labBottle.chemContainer.all_yeti_tiji, 3);
+        // the valve stays open for one frame only
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(3f, reagent.chemContainer.all_yeti_tiji, 3);
+    }
+
+    [Fact]
     public void TheBalanceWeighsABottleWithItsContentsAndTheRiderBringsTheBeamLevel()
     {
         TestLab.StartChemLabOnTheDesk();
