@@ -41,11 +41,10 @@ public class UI_Drag : VRPointer.IWatcher
             {
                 pointerData.dragging = false;
 
-                // The drag goes on only while a hovered object is the drag target or lies under
-                // it.
-                foreach (var hovered in pointerData.hovered)
+                // The drag goes on only while a raycast hit is the drag target or lies under it.
+                foreach (var hovered in raycastResults)
                 {
-                    if (hovered.transform.BeToHi(pointerData.pointerDrag.transform))
+                    if (hovered.gameObject.transform.BeToHi(pointerData.pointerDrag.transform))
                     {
                         pointerData.dragging = true;
                     }

@@ -26,11 +26,15 @@ namespace Platform
     {
         VrRig rig;
 
-        /// <summary>A world-space canvas 2 units ahead of the hand with one 1x1 key on it.</summary>
+        /// <summary>
+        /// A world-space canvas 2 units ahead of the hand with one 1x1 key on it, and a second canvas
+        /// off to the side, whose raycaster runs after the key's.
+        /// </summary>
         PointerProbe BuildScene()
         {
             rig = new VrRig();
             GameObject canvas = VrRig.WorldCanvas("Canvas", new Vector3(0, 0, 2));
+            VrRig.WorldCanvas("Side", new Vector3(10, 0, 2));
             return VrRig.Element(canvas.transform, "Key", new Vector2(1, 1), Vector3.zero).AddComponent<PointerProbe>();
         }
 
