@@ -104,9 +104,6 @@ namespace Platform
             PlayerLoop.Tick(0.02f);
             Lab3D.LinkByProperty jaw = Assert.Single(clamp.linkByPropertys);
             Assert.Equal(new Vector3(0.5f, 0.9f, 0.2f), jaw.position);
-            // Nothing in the program enables the clamp's jaw (LinkByProperty.isEnable defaults to
-            // false): enabled here as for any link point.
-            jaw.isEnable = true;
 
             LabObject first = Tube("ShiGuan_1", new Vector3(0.51f, 0.9f, 0.21f));
             LabObject second = Tube("ShiGuan_2", new Vector3(0.49f, 0.9f, 0.19f));
