@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 public class garvetec_chu_062_S : MonoBehaviour
 {
     public GameObject gmeShaoBeiA;
@@ -136,7 +135,7 @@ public class garvetec_chu_062_S : MonoBehaviour
                 if (LabLiangTong.chemContainer.yp_tiji[i] > 47f)
                 {
                     float fDaoChu = LabLiangTong.chemContainer.yp_tiji[i] - 47f;
-                    LabRongQi.SendYaoPin(KX0HrYNeb(32346), LabLiangTong.chemContainer, LabXiKouPing.chemContainer, fDaoChu);
+                    LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, LabLiangTong.chemContainer, LabXiKouPing.chemContainer, fDaoChu);
                 }
                 else if (Mathf.Abs(LabLiangTong.chemContainer.yp_tiji[i] - 47f) <= 0.001f)
                 {
@@ -172,7 +171,7 @@ public class garvetec_chu_062_S : MonoBehaviour
                     if (LabLiangTong.chemContainer.yp_tiji[j] > 25f)
                     {
                         float fDaoChu = LabLiangTong.chemContainer.yp_tiji[j] - 25f;
-                        LabRongQi.SendYaoPin(KX0HrYNeb(32346), LabLiangTong.chemContainer, LabXiKouPing.chemContainer, fDaoChu);
+                        LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, LabLiangTong.chemContainer, LabXiKouPing.chemContainer, fDaoChu);
                     }
                     else if (LabLiangTong.chemContainer.yp_tiji[j] == 25f)
                     {
@@ -234,7 +233,7 @@ public class garvetec_chu_062_S : MonoBehaviour
         {
             // The source and destination of this call are swapped against the names, so liquid
             // moves from the beaker below into the tilted one.
-            LabRongQi.SendYaoPin(KX0HrYNeb(32346), labObjDest.chemContainer, labObjSrc.chemContainer, fDaoRu);
+            LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, labObjDest.chemContainer, labObjSrc.chemContainer, fDaoRu);
         }
         // The tilted beaker is set 0.127 to the right of the one below it and at floor height,
         // matching the offset used when moving the small-mouth bottle.
