@@ -2,7 +2,8 @@
 // component on a new GameObject with the objects its unset inspector references name and the lab's message box
 // prefab (or, for OBRORIO_StartIEM, in the classroom scene), and each further Name:Component on a child of a
 // "Canvas" object, as a scene would hold them (Scene.cs); ticks the player loop in real time, lets the log reach the
-// console, names each scene loaded later and prints at the end the texts the scene holds, open or closed.
+// console, names each scene loaded later and prints at the end the texts the scene holds, open or closed, and each
+// molecule built.
 // usage: dotnet run --project host -- <StartComponent> [frames] [seconds-per-frame] [Name:Component ...] [Scene]
 using System;
 using System.Collections.Generic;
@@ -61,6 +62,7 @@ static class Program
         }
         else
         {
+            HudScene.MoleculePrefabs();
             HudScene.MessageBoxPrefab();
             var go = new GameObject(start.Name);
             go.SetActive(false);
@@ -75,6 +77,8 @@ static class Program
         foreach (Text text in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)
                      .SelectMany(t => t.GetComponentsInChildren<Text>(true)).Where(t => t.text != ""))
             Console.WriteLine(WDTools.GetPathName(text.transform) + ": " + text.text);
+        foreach (LabObjectFenZi m in Lab3D.labObjs.OfType<LabObjectFenZi>())
+            Console.WriteLine(m.sName + " " + m.sFenZiShi + ": " + m.atomes.Count + " atoms, " + m.bonds.Count + " bonds, a model of " + m.gmeObj.transform.childCount + " parts");
         return 0;
     }
 }
