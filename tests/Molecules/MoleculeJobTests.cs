@@ -1,4 +1,7 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.StandIn;
 using Xunit;
@@ -22,6 +25,7 @@ public class MoleculeJobTests
 
         // Its own Start builds it in ball and stick.
         PlayerLoop.Tick(0.02f);
+        TestLab.NoErrors();
 
         Assert.Equal("甲烷", methane.sName);
         Assert.Equal("CH4", methane.sFenZiShi);
@@ -53,6 +57,35 @@ public class MoleculeJobTests
         Assert.InRange(Vector3.Angle(a, b), 109f, 110f);
         Near(new Vector3(1f, 2f, 0f), root.position);
         Near(Vector3.one * 0.2f, root.localScale);
+    }
+
+    /// <summary>
+    /// Every molecule component (each one holding a LabObjectFenZi) runs the same Awake and Start over its own
+    /// shipped description: atoms and bonds, each bond as long as its atoms are apart, and a ball-and-stick model
+    /// of one part per atom and per bond, with nothing logged.
+    /// </summary>
+    [Fact]
+    public void EveryMoleculeComponentBuildsItsModelFromItsShippedDescription()
+    {
+        var failures = new List<string>();
+        Type[] components = typeof(RunModelShow_S).Assembly.GetTypes().Where(t => t.IsSubclassOf(typeof(MonoBehaviour))
+            && t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic).Any(f => f.FieldType == typeof(LabObjectFenZi))).ToArray();
+        Assert.Equal(39, components.Length);
+        foreach (Type component in components)
+        {
+            MoleculeLab.Start();
+            var go = new GameObject("Molecule");
+            go.AddComponent(component);
+            PlayerLoop.Tick(0.02f);
+            var fenZi = (LabObjectFenZi)Lab3D.FindLabObjectByName(go.name);
+            int parts = fenZi.gmeObj.transform.childCount;
+            if (fenZi.atomes.Count == 0 || fenZi.bonds.Count == 0 || parts != fenZi.atomes.Count + fenZi.bonds.Count
+                || TestLab.Errors.Count + TestLab.Warnings.Count > 0 || fenZi.bonds.Any(b => Mathf.Abs(b.length
+                    - Vector3.Distance(fenZi.atomes[b.atomIndex1 - 1].localPosition, fenZi.atomes[b.atomIndex2 - 1].localPosition)) > 1e-3f))
+                failures.Add(component.Name + ": " + fenZi.atomes.Count + " atoms, " + fenZi.bonds.Count + " bonds, " + parts + " parts "
+                    + string.Join(" ", TestLab.Errors.Concat(TestLab.Warnings).Select(e => e.Split('\n')[0])));
+        }
+        Assert.True(failures.Count == 0, string.Join("\n", failures));
     }
 
     [Fact]

@@ -3,8 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// A fresh molecule viewer for the molecule tests: the stand-in world and the lab state are reset, the
-/// atom and stick prefabs get what the viewer reaches in them, and a "RunModelShow" object runs
+/// A fresh molecule viewer for the molecule tests, as the host starts it: the stand-in world and the lab state
+/// are reset, the atom and stick prefabs are built (host/Scene.cs), and a "RunModelShow" object runs
 /// RunModelShow_S (its Awake fills the atom table).
 /// </summary>
 static class MoleculeLab
@@ -12,18 +12,7 @@ static class MoleculeLab
     public static RunModelShow_S Start()
     {
         TestLab.Reset();
-
-        // "101white": a sphere with its renderer and the inner "029white_01" part.
-        var atom = TestLab.Prefab("101white");
-        atom.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Standard"));
-        new GameObject("029white_01").transform.SetParent(atom.transform);
-        // "cylinder_ChangeColor": a half bond whose BondType1_S points at its coloured body.
-        var stick = TestLab.Prefab("cylinder_ChangeColor");
-        var body = new GameObject("Body");
-        body.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Standard"));
-        body.transform.SetParent(stick.transform);
-        stick.AddComponent<BondType1_S>().gmeBody = body;
-
+        HudScene.MoleculePrefabs();
         return new GameObject("RunModelShow").AddComponent<RunModelShow_S>();
     }
 

@@ -4,29 +4,6 @@ using Xunit;
 
 public class MoleculeRuleTests
 {
-    /// <summary>
-    /// Every molecule component runs the same Awake and Start over its own shipped description;
-    /// glutamate's holds the most: 19 atoms of four elements, single and double bonds.
-    /// </summary>
-    [Fact]
-    public void TheGlutamateMoleculeFindsItsShippedDescriptionWithEveryAtomInTheTableAndRealBondLengths()
-    {
-        MoleculeLab.Start();
-        LabObjectFenZi fenZi = MoleculeLab.Add<C5H9NO4_S>(Vector3.zero);
-        PlayerLoop.Tick(0.02f);
-
-        Assert.Empty(TestLab.Errors);
-        Assert.Empty(TestLab.Warnings);
-        Assert.NotEqual("", fenZi.sName);
-        Assert.Equal(fenZi.atomes.Count + fenZi.bonds.Count, fenZi.gmeObj.transform.childCount);
-        foreach (LabObjectFenZi.Bond bond in fenZi.bonds)
-        {
-            float d = Vector3.Distance(fenZi.atomes[bond.atomIndex1 - 1].localPosition, fenZi.atomes[bond.atomIndex2 - 1].localPosition);
-            Assert.InRange(d, 0.95f, 2.4f);
-            Assert.InRange(bond.length - d, -1e-3f, 1e-3f);
-        }
-    }
-
     [Fact]
     public void EachPropertyIsCutFromJustAfterItsOwnKeyToItsOwnClosingQuote()
     {
