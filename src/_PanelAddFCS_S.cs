@@ -204,9 +204,9 @@ public class _PanelAddFCS_S : MonoBehaviour
                 // A coefficient of 1 is not written, so "1 H2" shows as "H2".
                 if (ChemCommon.all_fcs[i].iReactant[iReactChild] != 1)
                     strX += ChemCommon.all_fcs[i].iReactant[iReactChild];
-                // The name up to its last underscore is the formula; a reactant without "_" makes
-                // Substring throw.
-                strX += ChemCommon.NormalSymbol_To_UpDownSymbol(strReactant.Substring(0, strReactant.LastIndexOf("_")));
+                // The name up to its last underscore is the formula; a name without "_" is the
+                // formula whole.
+                strX += ChemCommon.NormalSymbol_To_UpDownSymbol(_RongQiSetting_S.SymbolBefore(strReactant, "_"));
                 strX += " ";
 
                 //用字符串把他给贴起来
@@ -223,7 +223,7 @@ public class _PanelAddFCS_S : MonoBehaviour
 
                 if (ChemCommon.all_fcs[i].iProduct[iProductChild] != 1)
                     strX += ChemCommon.all_fcs[i].iProduct[iProductChild];
-                strX += ChemCommon.NormalSymbol_To_UpDownSymbol(strProduct.Substring(0, strProduct.LastIndexOf("_")));
+                strX += ChemCommon.NormalSymbol_To_UpDownSymbol(_RongQiSetting_S.SymbolBefore(strProduct, "_"));
 
                 //如果生成物是FYW+SCW，且反应物中没有
                 if (isFinded == false && strProduct.EndsWith(ChemCommon.charSCW + "+" + ChemCommon.charFYW))

@@ -490,7 +490,7 @@ public class _RongQiSetting_S : MonoBehaviour
     {
         // The add-reagent dialog is centred on the whole canvas rather than placed in the table.
         // It edits the same chemContainer copy and is given this panel as gmeParent.
-        GameObject newChem = Instantiate(Resources.Load("Prefabs_RongQi/Panel_TableLine_YP"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        GameObject newChem = Instantiate(Resources.Load("Prefabs_RongQi/PanelAddChemical"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 
         GameObject gmeTableContent;
 
@@ -532,7 +532,7 @@ public class _RongQiSetting_S : MonoBehaviour
     }
     public void AddFCS()
     {
-        GameObject newChem = Instantiate(Resources.Load("Prefabs_RongQi/Panel_TableLine_FCS"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+        GameObject newChem = Instantiate(Resources.Load("Prefabs_RongQi/PanelAddFCS"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
 
         GameObject gmeTableContent;
 
@@ -566,6 +566,15 @@ public class _RongQiSetting_S : MonoBehaviour
         newChem.GetComponent<_PanelAddFCS_S>().gmeParent = gameObject;
 
         newChem.transform.localPosition = new Vector3(newChem.transform.localPosition.x, newChem.transform.localPosition.y, 0f);
+    }
+    /// <summary>The add dialogs' word after each add: the table shows the appended row last, selected.</summary>
+    public void ShowPYuanPeiFang(string sInfo)
+    {
+        RefreshYP("刷新");
+    }
+    public void AddFCS_ByName(string strFCSName)
+    {
+        RefreshFCS("刷新");
     }
 
     public void DeleteYP()
