@@ -62,6 +62,7 @@ static class Program
         else
         {
             HudScene.MessageBoxPrefab();
+            HudScene.VesselPanelPrefabs();
             var go = new GameObject(start.Name);
             go.SetActive(false);
             HudScene.Wire(go.AddComponent(start));

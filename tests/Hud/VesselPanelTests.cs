@@ -24,78 +24,7 @@ public class HudVesselPanelTests
         return beaker;
     }
 
-    static _PanelChemContainerYP_S ContentsPanel()
-    {
-        // the table row prefab
-        GameObject row = TestLab.Prefab("_UISp/PanelChemContainerTableYP");
-        row.AddComponent<RectTransform>();
-        foreach (string cell in new[] { "text1-name", "text2-zhiliang", "text3-tiji", "text4-mol" })
-            TestLab.Text(cell, row.transform);
-
-        // the panel prefab, its inspector references set before it wakes
-        GameObject panel = TestLab.Prefab("_UISp/PanelChemContainerYP");
-        panel.AddComponent<RectTransform>();
-        TestLab.UI("PanelTableContent", panel.transform);
-        TestLab.Text("PanelTableTitle", panel.transform);
-        TestLab.UI("PanelForControlTable", panel.transform);
-        TestLab.UI("PanelForControlScroll", panel.transform);
-        TestLab.UI("Table-scrollview", panel.transform);
-        TestLab.Text("TextWenDu", panel.transform);
-        TestLab.Text("TextYaQiang", panel.transform);
-        var titles = TestLab.UI("Titles", panel.transform);
-        for (int i = 0; i < 4; i++) TestLab.Text("Text", TestLab.UI("Title" + i, titles.transform).transform);
-        var script = panel.AddComponent<_PanelChemContainerYP_S>();
-        script.gmePanelTableTitle = titles;
-        script.gmeWenDuYaQiang = TestLab.UI("WenDuYaQiang", panel.transform);
-        script.gmePanelTable = TestLab.UI("PanelTable", panel.transform);
-        return ((GameObject)Object.Instantiate(panel)).GetComponent<_PanelChemContainerYP_S>();
-    }
-
-    /// <summary>The vessel settings panel with its table row prefab "Prefabs_RongQi/Panel_TableLine_YP".</summary>
-    static _RongQiSetting_S SettingsPanel()
-    {
-        GameObject row = TestLab.Prefab("Prefabs_RongQi/Panel_TableLine_YP");
-        row.AddComponent<RectTransform>();
-        foreach (string cell in new[] { "ZhuciText", "SymbolText", "ZhuangtaiText", "FenziliangText" })
-            TestLab.Text(cell, row.transform);
-        foreach (string cell in new[] { "InputField_XiaoFenNum", "InputField_MolNum", "InputField_BodiNum", "InputField_MolNum_BL", "InputField_XiaoFenNum_BL", "Image_BG" })
-            TestLab.UI(cell, row.transform).AddComponent<Image>();
-        var line = row.AddComponent<_PanelTableLineInRongQiSetting_S>();
-        line.gmeInputFieldZhiLiang = row.transform.Find("InputField_XiaoFenNum").gameObject;
-        line.gmeInputFieldMol = row.transform.Find("InputField_MolNum").gameObject;
-        line.gmeInputFieldZhiLiang.AddComponent<InputField>();
-        line.gmeInputFieldMol.AddComponent<InputField>();
-        HudScene.Wire(line);
-        return HudScene.Wire(TestLab.UI("PanelRongQiSetting").AddComponent<_RongQiSetting_S>());
-    }
-
-    /// <summary>The add-chemical dialog as its prefab holds it, with its list row prefab "PanelPeiFang/Prefab_TableLine".</summary>
-    static _PanelAddChemical_S AddDialog()
-    {
-        GameObject row = TestLab.Prefab("PanelPeiFang/Prefab_TableLine");
-        row.AddComponent<RectTransform>();
-        for (int i = 0; i < 4; i++)
-        {
-            TestLab.Text("Text_" + i, row.transform);
-            TestLab.UI("Image_" + i, row.transform).AddComponent<Image>();
-        }
-        GameObject root = TestLab.UI("PanelAddChemical");
-        foreach (string name in new[] { "Table_Content", "Panel_ZhiLiang_Add", "Panel_Mol_Add", "Panel_TiJi_Add", "Panel_ZhiLiangFenShu_Add", "Panel_MolNongDu_Add" })
-            TestLab.UI(name, root.transform);
-        foreach (string name in new[] { "Input_YP_AddYuanPeiFang_SearchChemical", "Text_ZhiLiang_Add", "Text_Moliang_Add", "Label", "Search" })
-            TestLab.Text(name, root.transform);
-        TestLab.UI("Input_Moliang_Add", root.transform).AddComponent<InputField>();
-        var dialog = root.AddComponent<_PanelAddChemical_S>();
-        dialog.gmeScrollVertical = TestLab.UI("Scrollbar", root.transform).AddComponent<Scrollbar>().gameObject;
-        var dropdown = TestLab.UI("Dropdown", root.transform).AddComponent<Dropdown>();
-        for (int i = 0; i < 12; i++) dropdown.options.Add(new Dropdown.OptionData());
-        dialog.gmeDropDown = dropdown.gameObject;
-        dialog.gmeLabelDropdown = root.transform.Find("Label").gameObject;
-        dialog.gmeTextForSearch = root.transform.Find("Search").gameObject;
-        return dialog;
-    }
-
-    static Text Field(Component panel, string name) { return panel.transform.Find(name).GetComponent<Text>(); }
+    static Text Field(Component panel, string name) { return Lab3D.GetChildGameObjectStartsWith(panel.gameObject, name).GetComponent<Text>(); }
 
     static string[] Names(Transform rows)
     {
@@ -105,17 +34,21 @@ public class HudVesselPanelTests
     }
 
     [Fact]
-    public void ABeakersSettingsPanelListsWhatItHoldsAndTheAddDialogAddsTwoChemicalsButRefusesAnEmptyAmount()
+    public void ABeakersSettingsPanelAddsAChemicalAndAReactionThroughItsAddDialogsAndShowsEachNewRowLast()
     {
         TestLab.Reset();
         ChemCommon.Init();
         TestLab.MessageBox();
+        HudScene.VesselPanelPrefabs();
+        // the demo lab, in which the panel opens its add dialogs on "UICanvas"
+        Lab3D.LabModel = "演示模式";
         LabObjectChem beaker = Beaker();
         beaker.chemContainer.AddYP("H2O", 5f);
         beaker.chemContainer.AddYP("NaCl", 0.1f);
+        beaker.chemContainer.fcs.Add(ChemCommon.all_fcs[ChemCommon.NameToIndexALLFCS("nahco3+hcl")]);
         HudScene.RightClick(beaker);
 
-        _RongQiSetting_S panel = SettingsPanel();
+        _RongQiSetting_S panel = HudScene.Wire(TestLab.UI("PanelRongQiSetting").AddComponent<_RongQiSetting_S>());
         PlayerLoop.Tick(0.02f);
         Transform rows = panel.gmeTableContentYP.transform;
         Assert.Equal(new[] { "H2O", "NaCl" }, Names(rows));
@@ -123,11 +56,14 @@ public class HudVesselPanelTests
         rows.GetChild(1).GetComponent<_PanelTableLineInRongQiSetting_S>().OnPointDown();
         Assert.Same(rows.GetChild(1).gameObject, panel.currentLineYP);
 
-        _PanelAddChemical_S dialog = AddDialog();
+        panel.AddYP();
         PlayerLoop.Tick(0.02f);
+        var dialog = GameObject.Find("UICanvas").GetComponentInChildren<_PanelAddChemical_S>();
         Assert.Equal("Air", dialog.currentLine.name);
         Field(dialog, "Text_ZhiLiang_Add").text = "2.897";
         dialog.AddZhiLiang();
+        Assert.Equal(new[] { "H2O", "NaCl", "Air" }, Names(rows));
+        Assert.Same(rows.GetChild(2).gameObject, panel.currentLineYP);
         Field(dialog, "Search").text = "OH";
         dialog.OnSearchMoHu();
         // the dropdown's change, as the prefab wires it: its caption shows the search entry and the list is refreshed
@@ -140,13 +76,23 @@ public class HudVesselPanelTests
         Assert.All(found, n => Assert.Contains("OH", n));
         Field(dialog, "Text_Moliang_Add").text = "0.5";
         dialog.AddMol();
-        Assert.Equal(0.1f, TestLab.Mol(beaker, "Air"), 4);
-        Assert.Equal(0.5f, TestLab.Mol(beaker, "NaOH"), 4);
+        Assert.Equal(new[] { "H2O", "NaCl", "Air", "NaOH" }, Names(rows));
+        Assert.Equal(0.1f, panel.chemContainer.yp_mol[2], 4);
+        Assert.Equal(0.5f, panel.chemContainer.yp_mol[3], 4);
 
         Field(dialog, "Text_Moliang_Add").text = "";
         dialog.AddMol();
         Assert.Equal("容器错误", HudScene.MessageBoxTitle());
-        Assert.Equal(0.5f, TestLab.Mol(beaker, "NaOH"), 4);
+        Assert.Equal(0.5f, panel.chemContainer.yp_mol[3], 4);
+
+        panel.AddFCS();
+        PlayerLoop.Tick(0.02f);
+        var reactions = GameObject.Find("UICanvas").GetComponentInChildren<_PanelAddFCS_S>();
+        reactions.OnShowAll();
+        reactions.AddFCS();
+        rows = panel.gmeTableContentFCS.transform;
+        Assert.Equal(new[] { "nahco3+hcl", "盐酸与氢氧化钠中和" }, Names(rows));
+        Assert.Same(rows.GetChild(1).gameObject, panel.currentLineFCS);
         TestLab.NoErrors();
     }
 
@@ -165,7 +111,8 @@ public class HudVesselPanelTests
         beaker.chemContainer.isShowWDAndQY = true;
         HudScene.RightClick(beaker);
 
-        _PanelChemContainerYP_S panel = ContentsPanel();
+        HudScene.VesselPanelPrefabs();
+        var panel = ((GameObject)Object.Instantiate(Resources.Load("_UISp/PanelChemContainerYP"))).GetComponent<_PanelChemContainerYP_S>();
         PlayerLoop.Tick(0.02f);
 
         Transform rows = panel.transform.Find("PanelTableContent");
