@@ -64,6 +64,7 @@ static class Program
         {
             HudScene.MoleculePrefabs();
             HudScene.MessageBoxPrefab();
+            HudScene.VesselPanelPrefabs();
             var go = new GameObject(start.Name);
             go.SetActive(false);
             HudScene.Wire(go.AddComponent(start));
