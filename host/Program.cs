@@ -1,9 +1,9 @@
 // The engine's part for one start: loads a scene (named "Main" unless another name is given), puts the named start
-// component on a new GameObject with the objects its unset inspector references name and the lab's message box
-// prefab (or, for OBRORIO_StartIEM, in the classroom scene), and each further Name:Component on a child of a
-// "Canvas" object, as a scene would hold them (Scene.cs); ticks the player loop in real time, lets the log reach the
-// console, names each scene loaded later and prints at the end the texts the scene holds, open or closed, and each
-// molecule built.
+// component on a new GameObject with the objects its unset inspector references name and the lab's message box,
+// vessel panel and molecule prefabs (or, for OBRORIO_StartIEM, in the classroom scene), and each further
+// Name:Component on a child of a "Canvas" object, as a scene would hold them (Scene.cs); ticks the player loop in real
+// time, lets the log reach the console, names each scene loaded later and prints at the end the texts the scene
+// holds, open or closed, and each molecule built.
 // usage: dotnet run --project host -- <StartComponent> [frames] [seconds-per-frame] [Name:Component ...] [Scene]
 using System;
 using System.Collections.Generic;
