@@ -54,7 +54,7 @@ public class garvetec_chu_004_S : MonoBehaviour {
 				labShiGuan.labMenu.iMenuState [5] = -1;
 				labShiGuan.labMenu.iMenuState [6] = -1;
 				labShiGuan.labMenu.iMenuState [7] = -1;
-				labShiGuan.chemContainer.AddYP ("Al", 0.05f);
+				labShiGuan.chemContainer.AddYP ("Al[s]", 0.05f);
 				labShiGuan.chemContainer.fanYingSpeed = 0.1f;
 				// Automatic reaction is off; Update sets the reaction speed itself, frame by
 				// frame.
@@ -64,7 +64,7 @@ public class garvetec_chu_004_S : MonoBehaviour {
 			if (labObject.gmeObj == gmeShaoBeiHCl) {
 				labHCl = labObject as LabObjectChem;
 				labHCl.chemContainer.AddYP_By_g ("HCl", 90.1f);
-				labHCl.chemContainer.AddYP_By_g ("NaOH", 51.7898f);
+				labHCl.chemContainer.AddYP_By_g ("NaOH[aq]", 51.7898f);
 			}
 			if (labObject.gmeObj == gmeShaoBeiCaOH) {
 				// Every menu entry of the Ca(OH)2 beaker is disabled, so the learner cannot act on
@@ -90,7 +90,7 @@ public class garvetec_chu_004_S : MonoBehaviour {
 		// The reaction runs only while NaOH is present above 1e-10 mol. Any smaller leftover
 		// counts as used up, and the speed drops to 0.
 		for (int i = 0; i < labShiGuan.chemContainer.yp.Count; i++) {
-			if (labShiGuan.chemContainer.yp [i].symbol == "NaOH") {
+			if (labShiGuan.chemContainer.yp [i].symbol == "NaOH[aq]") {
 				if (labShiGuan.chemContainer.yp_mol [i] > 1e-10) {
 					isFanYing = true;
 					break;
@@ -122,7 +122,7 @@ public class garvetec_chu_004_S : MonoBehaviour {
 			// container is refreshed after each change so its state matches the new amounts.
 			for (int j = 0; j < labCaOH.chemContainer.yp.Count; j++)
 			{
-				if (labCaOH.chemContainer.yp[j].symbol == "Al")
+				if (labCaOH.chemContainer.yp[j].symbol == "Al[s]")
 				{
 					if (labCaOH.chemContainer.yp_mol[j] > 0)
 					{

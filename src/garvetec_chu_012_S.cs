@@ -70,7 +70,7 @@ public class garvetec_chu_012_S : MonoBehaviour
             if (labObj.gmeObj == gmeShiJiPingNaOH)
             {
                 labObjShiJiPingNaOH = labObj as LabObjectChem;
-				labObjShiJiPingNaOH.chemContainer.AddYP("NaOH", 0.5f);
+				labObjShiJiPingNaOH.chemContainer.AddYP("NaOH[aq]", 0.5f);
 				labObjShiJiPingNaOH.chemContainer.AddYP("H2O", 2f);
                 labObjShiJiPingNaOH.labRongQi.speedXiShuQD = 1.0f;               //加速液面上升
                 labObjShiJiPingNaOH.chemContainer.isDissolving = false;             //不再发生反应 
@@ -86,7 +86,7 @@ public class garvetec_chu_012_S : MonoBehaviour
             if (labObj.gmeObj == gmeShiJiPingCuSO4)
             {
                 labObjShiJiPingCuSO4 = labObj as LabObjectChem;
-				labObjShiJiPingCuSO4.chemContainer.AddYP("CuSO4", 0.060f);
+				labObjShiJiPingCuSO4.chemContainer.AddYP("CuSO4[aq]", 0.060f);
 				labObjShiJiPingCuSO4.chemContainer.AddYP("H2O", 3);
                 labObjShiJiPingCuSO4.labRongQi.speedXiShuQD = 1.0f;
                 labObjShiJiPingCuSO4.chemContainer.isDissolving = false;

@@ -3,11 +3,37 @@ using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>
-/// Experiments 007, 012 and 024 started on their scenes with the lab HUD's Start running and the
+/// Experiments 004, 007, 012 and 024 started on their scenes with the lab HUD's Start running and the
 /// shipped catalogue, then two steps through their own handlers and Update.
 /// </summary>
 public class Experiments1HudStartTests
 {
+    [Fact]
+    public void Experiment004SodiumHydroxidePouredOnTheAluminiumInTheTubeGivesAluminateAndHydrogen()
+    {
+        var c = Experiments1Lab.Scene<garvetec_chu_004_S>("MainCamera");
+        LabObjectChem tube = TestLab.VesselWithMenu("ShiGuan", 20f, Vector3.zero);
+        LabObject stand = TestLab.Part("TieJiaTai");
+        stand.intDates.AddRange(new[] { 0, 0, 0 });
+        LabObjectChem beaker = TestLab.VesselWithMenu("ShaoBeiHCl", 100f, new Vector3(0.2f, 0f, 0f));
+        c.gmeShiGuan = tube.gmeObj;
+        c.gmeTieJiaTai = stand.gmeObj;
+        c.gmeShaoBeiHCl = beaker.gmeObj;
+        c.gmeShaoBeiCaOH = TestLab.VesselWithMenu("ShaoBeiCaOH", 100f, new Vector3(0.4f, 0f, 0f)).gmeObj;
+        c.gmeShiGuanAndDaoGuan = TestLab.VesselWithMenu("ShiGuanAndDaoGuan", 20f, new Vector3(0.6f, 0f, 0f)).gmeObj;
+        c.buttonText = TestLab.Text("ButtonText");
+        Experiments1Lab.Begin(c, "返回场景选择");
+        Assert.Equal("garvetec_chu_004_S", Lab3D.currentSceneName);
+        Assert.Equal(0.05f, TestLab.Mol(tube, "Al[s]"));
+
+        // the beaker's sodium hydroxide poured on the aluminium: the tube's reaction runs
+        LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, beaker.chemContainer, tube.chemContainer, 5f);
+        TestLab.Run(2f);
+        Assert.True(TestLab.Mol(tube, "NaAlO2") > 0f);
+        Assert.True(TestLab.Mol(tube, "Al[s]") < 0.05f);
+        TestLab.NoErrors();
+    }
+
     [Fact]
     public void Experiment007BreathMistsThePlateAndTheMistClearsAgain()
     {
@@ -65,7 +91,7 @@ public class Experiments1HudStartTests
     }
 
     [Fact]
-    public void Experiment012TurnsTheLabelOfATippedBottleAndKeepsTheTubeAtMost120Degrees()
+    public void Experiment012SodiumHydroxideDroppedIntoCopperSulfateGivesCopperHydroxideAndATippedBottleTurnsItsLabel()
     {
         var c = Experiments1Lab.Scene<garvetec_chu_012_S>("Main Camera");
         LabObjectChem naoh = TestLab.VesselWithMenu("ShiJiPingNaOH", 125f, Vector3.zero);
@@ -85,8 +111,16 @@ public class Experiments1HudStartTests
         c.buttonText = TestLab.Text("ButtonText");
         Experiments1Lab.Begin(c, "ButtonText");
         Assert.Equal("012changeSTren", Lab3D.currentSceneName);
-        Assert.Equal(0.5f, TestLab.Mol(naoh, "NaOH"));
-        Assert.Equal(0.06f, TestLab.Mol(cuso4, "CuSO4"));
+        Assert.Equal(0.5f, TestLab.Mol(naoh, "NaOH[aq]"));
+        Assert.Equal(0.06f, TestLab.Mol(cuso4, "CuSO4[aq]"));
+
+        // copper sulfate poured into the tube, then sodium hydroxide dropped in: blue copper
+        // hydroxide comes down and the sodium hydroxide is used up
+        LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, cuso4.chemContainer, tube.chemContainer, 5f);
+        LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, naoh.chemContainer, tube.chemContainer, 0.5f);
+        TestLab.Run(2f);
+        Assert.True(TestLab.Mol(tube, "Cu(OH)2") > 0f);
+        Assert.Equal(0f, TestLab.Mol(tube, "NaOH[aq]"));
 
         cuso4.labRongQi.isQingDao = true;
         PlayerLoop.Tick(0.1f);
