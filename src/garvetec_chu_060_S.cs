@@ -50,7 +50,7 @@ public class garvetec_chu_060_S : MonoBehaviour
             if (item.gmeObj == gmeShaoBei)
             {
                 LabShaoBei = item as LabObjectChem;
-                LabShaoBei.chemContainer.AddYP_By_g("NaOH", 120);
+                LabShaoBei.chemContainer.AddYP_By_g("H2O", 120);
                 LabShaoBei.labRongQi.speedXiShuQD = 3;
             }
             if (item.gmeObj == gmeLianTong)

@@ -54,8 +54,9 @@ public class Experiments2HudStartTests
         Assert.Equal("chemistry_Electrolyis", Lab3D.currentSceneName);
         Assert.Equal(2f / 58.443f, TestLab.Mol(scene.PaperC, "NaCl"), 5);
 
-        // 10 ml of water and the 2 g of salt of paper C in beaker A (10 g of water takes up
-        // 3.6 g), then the rod: the solution shows and the rod is parked and hidden
+        // 10 ml of water measured from the bench stock and the 2 g of salt of paper C in beaker A
+        // (10 g of water takes up 3.6 g), then the rod: the solution shows and the rod is parked
+        // and hidden
         scene.StirSaltInto(10f);
         Assert.True(scene.Solution.activeSelf);
         Assert.False(scene.Rod.GetComponentInChildren<MeshRenderer>().enabled);

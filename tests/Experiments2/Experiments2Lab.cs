@@ -50,14 +50,14 @@ sealed class Experiments2Scene069
 
 /// <summary>
 /// The scene of experiment 060 (salt dissolving in water by stirring) with the lab HUD: the bench
-/// beaker and the cylinder, beakers A, B and C each with its solution effect "Soln001", the filter
-/// papers A, B and C with their salt, the glass rod taken up (on Ignore Raycast), the controller
-/// wired as the scene's inspector has it, then the first frames (Start).
+/// beaker (the water stock) and the cylinder, beakers A, B and C each with its solution effect
+/// "Soln001", the filter papers A, B and C with their salt, the glass rod taken up (on Ignore
+/// Raycast), the controller wired as the scene's inspector has it, then the first frames (Start).
 /// </summary>
 sealed class Experiments2Scene060
 {
     public garvetec_chu_060_S Controller;
-    public LabObjectChem A, PaperC;
+    public LabObjectChem A, PaperC, Bench, Cylinder;
     public GameObject Rod, Solution;
 
     public Experiments2Scene060()
@@ -71,8 +71,10 @@ sealed class Experiments2Scene060
             TestLab.Child(beakers[i], "Soln001").SetActive(false);
             papers[i] = TestLab.VesselWithMenu("LvZhi" + i, 1f, new Vector3(0.1f * i, 0f, 0.2f));
         }
-        Controller.gmeShaoBei = TestLab.VesselWithMenu("ShaoBei", 250f, new Vector3(-0.3f, 0f, 0f)).gmeObj;
-        Controller.gmeLianTong = TestLab.VesselWithMenu("LiangTong", 50f, new Vector3(-0.2f, 0f, 0f)).gmeObj;
+        Bench = TestLab.VesselWithMenu("ShaoBei", 250f, new Vector3(-0.3f, 0f, 0f));
+        Cylinder = TestLab.VesselWithMenu("LiangTong", 50f, new Vector3(-0.2f, 0f, 0f));
+        Controller.gmeShaoBei = Bench.gmeObj;
+        Controller.gmeLianTong = Cylinder.gmeObj;
         Controller.gmeShaoBeiA = beakers[0];
         Controller.gmeShaoBeiB = beakers[1];
         Controller.gmeShaoBeiC = beakers[2];
@@ -97,10 +99,14 @@ sealed class Experiments2Scene060
         return rod;
     }
 
-    /// <summary>Millilitres of water and paper C's salt in beaker A, then the rod put in (one frame).</summary>
+    /// <summary>
+    /// Millilitres measured from the bench stock with the cylinder and poured into beaker A (the
+    /// liquid send type), paper C's salt, then the rod put in (one frame).
+    /// </summary>
     public void StirSaltInto(float ml)
     {
-        A.chemContainer.AddYP_By_ml("H2O", ml);
+        LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, Bench.chemContainer, Cylinder.chemContainer, ml);
+        LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, Cylinder.chemContainer, A.chemContainer, ml);
         LabRongQi.SendYPBySymbol("NaCl", PaperC.chemContainer, A.chemContainer, TestLab.Mol(PaperC, "NaCl"));
         A.labRongQi.isJiaoBan = true;
         PlayerLoop.Tick(0.1f);
