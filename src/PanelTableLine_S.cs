@@ -18,9 +18,7 @@ public class PanelTableLine_S : MonoBehaviour
 
     void Start()
     {
-        // The parent panel is looked up by name, so Start fails if no object named
-        // PanelAddChemical exists.
-        gmePanelAddChemical = GameObject.Find("PanelAddChemical");
+        gmePanelAddChemical = GameObject.Find("Panel_YuanPeiFang_AddChemical");
 
         //不加这一行，移动父对象时，还有也会移动本身，使得切换试剂时，发生位移
         transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, 0);

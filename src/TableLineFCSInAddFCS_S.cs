@@ -16,9 +16,7 @@ public class TableLineFCSInAddFCS_S : MonoBehaviour {
 	void Start () {
         for (; ; )
         {
-            // Find by name returns null if no active object is named Table_Add_FCS, and the
-            // GetComponent call below would then throw.
-            gmePanelAddFCS = GameObject.Find("Table_Add_FCS");
+            gmePanelAddFCS = GameObject.Find("_PanelAddFCS_S");
             break;
         }
         for (; ; )

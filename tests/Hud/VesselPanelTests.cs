@@ -69,14 +69,18 @@ public class HudVesselPanelTests
         // the dropdown's change, as the prefab wires it: its caption shows the search entry and the list is refreshed
         Field(dialog, "Label").text = "搜索";
         dialog.OnDropDownChange();
+        PlayerLoop.Tick(0.02f);
         // without liquids: no liquid, solution or ion, the solids with "OH" in their symbol
-        var found = Names(dialog.transform.Find("Table_Content"));
+        Transform table = dialog.transform.Find("Table_Content");
+        var found = Names(table);
         Assert.Contains("NaOH", found);
         Assert.DoesNotContain("NaOH[aq]", found);
         Assert.All(found, n => Assert.Contains("OH", n));
+        // a click on a row other than the preselected first one picks its chemical
+        table.Find("Ca(OH)2").GetComponent<PanelTableLine_S>().OnPointDown();
         Field(dialog, "Text_Moliang_Add").text = "0.5";
         dialog.AddMol();
-        Assert.Equal(new[] { "H2O", "NaCl", "Air", "NaOH" }, Names(rows));
+        Assert.Equal(new[] { "H2O", "NaCl", "Air", "Ca(OH)2" }, Names(rows));
         Assert.Equal(0.1f, panel.chemContainer.yp_mol[2], 4);
         Assert.Equal(0.5f, panel.chemContainer.yp_mol[3], 4);
 
@@ -89,9 +93,11 @@ public class HudVesselPanelTests
         PlayerLoop.Tick(0.02f);
         var reactions = GameObject.Find("UICanvas").GetComponentInChildren<_PanelAddFCS_S>();
         reactions.OnShowAll();
+        PlayerLoop.Tick(0.02f);
+        reactions.gmeTableContentFCS.transform.Find("锌与稀硫酸反应").GetComponent<TableLineFCSInAddFCS_S>().OnPointDown();
         reactions.AddFCS();
         rows = panel.gmeTableContentFCS.transform;
-        Assert.Equal(new[] { "nahco3+hcl", "盐酸与氢氧化钠中和" }, Names(rows));
+        Assert.Equal(new[] { "nahco3+hcl", "锌与稀硫酸反应" }, Names(rows));
         Assert.Same(rows.GetChild(1).gameObject, panel.currentLineFCS);
         TestLab.NoErrors();
     }
@@ -112,7 +118,7 @@ public class HudVesselPanelTests
         HudScene.RightClick(beaker);
 
         HudScene.VesselPanelPrefabs();
-        var panel = ((GameObject)Object.Instantiate(Resources.Load("_UISp/PanelChemContainerYP"))).GetComponent<_PanelChemContainerYP_S>();
+        var panel = HudScene.ContentsPanel();
         PlayerLoop.Tick(0.02f);
 
         Transform rows = panel.transform.Find("PanelTableContent");
