@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// With ExecuteInEditMode this runs each time the object loads, in the editor or in play mode. Each
-/// run adds another InputFieldMagnger to every active input field below it.
+/// run adds an InputFieldMagnger to every active input field below it that does not have one yet.
 /// </summary>
 [ExecuteInEditMode]
 public class AddVRInput:MonoBehaviour
@@ -15,7 +15,8 @@ public class AddVRInput:MonoBehaviour
         InputField[] IPFs = t.GetComponentsInChildren<InputField>();
         for (int i = 0; i < IPFs.Length; i++)
         {
-            IPFs[i].gameObject.AddComponent<InputFieldMagnger>();
+            if (IPFs[i].GetComponent<InputFieldMagnger>() == null)
+                IPFs[i].gameObject.AddComponent<InputFieldMagnger>();
         }
         print(gameObject.name+"inpu");
     }
