@@ -177,8 +177,8 @@ public partial class CameraMain_S : MonoBehaviour
     }
     /// <summary>
     /// Averages a ring of the last updateCount_Frame samples; until the ring is full nothing is
-    /// judged. Below 30 average drops to level 2 with 2x antialiasing, then checking pauses 5
-    /// seconds so the new level's frame rate fills the ring before the next step.
+    /// judged. Below 30 average drops to level 2 with 2x antialiasing and empties the ring, then
+    /// checking pauses 5 seconds, so only the new level's frame rates fill it before the next step.
     /// </summary>
     private void Check_Frame(float curFPS)
     {
@@ -204,6 +204,8 @@ public partial class CameraMain_S : MonoBehaviour
             if (num2 <= 30f)
             {
                 isCheck_Frame = false;
+                list_fps.Clear();
+                curCount_Frame = 0;
                 curState_Frame = 1;
                 QualitySettings.SetQualityLevel(2);
                 QualitySettings.antiAliasing = 2;
