@@ -1047,7 +1047,7 @@ public partial class CameraMain_S : MonoBehaviour
                     {
                         foreach (GameObject controller in Lab3D.PlayerControllers)
                         {
-                            if (hit.transform != controller.transform)
+                            if (controller == null || hit.transform != controller.transform)
                             {
                                 continue;
                             }

@@ -275,7 +275,7 @@ public partial class CameraMain_S : MonoBehaviour
                 {
                     foreach (GameObject playerController in Lab3D.PlayerControllers)
                     {
-                        if (playerController.layer != LayerMask.NameToLayer(KX0HrYNeb(588)))
+                        if (playerController == null || playerController.layer != LayerMask.NameToLayer(KX0HrYNeb(588)))
                         {
                             continue;
                         }
