@@ -41,7 +41,7 @@ public partial class CameraMain_S : MonoBehaviour
                     // On the first move of a drag, a non-local control snaps the object onto its
                     // control plane. RayCastPointToPosition is shifted by the same offset, so the
                     // next raycast keeps the object in its snapped place.
-                    tmpGmeObj.transform.position = Math3D.GetFootOfPlane3D(tmpGmeObj.transform.position, TCControlPlane.transform.TransformDirection(0, 1, 0), TCControlPlane.transform.TransformPoint(tranCtrl.position));
+                    tmpGmeObj.transform.position = Math3D.GetFootOfPlane3D(tmpGmeObj.transform.position, TCControlPlane.transform.TransformDirection(0, 1, 0), TCControlPlane.transform.position);
                     RayCastPointToPosition -= (tmpGmeObj.transform.position - oldPosition);
                 }
                 // The plane is then moved to RayCastPoint. Only its orientation from the steps
