@@ -97,6 +97,7 @@ public partial class CameraMain_S : MonoBehaviour
                         gmeCanvas.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
                     }
                 }
+            }
 
                 // The scenes UI_006 and LAB_E get none of the positioning or camera changes below,
                 // only the canvas conversion above.
@@ -199,6 +200,7 @@ public partial class CameraMain_S : MonoBehaviour
                                         // to L_Cam, so it copies only the name and transform at
                                         // this point.
                                         L_Mouse = Instantiate(L_Cam);
+                                        L_Mouse.AddComponent<Camera>();
                                         L_Cam.AddComponent<Camera>();
                                         L_E = L_Cam.GetComponent<Camera>();
                                         // A depth of 1 draws after a camera at the default depth
@@ -235,6 +237,7 @@ public partial class CameraMain_S : MonoBehaviour
                                         R_Cam.name = "New R_Camera";
                                         R_Cam.transform.localPosition = new Vector3(Lab3D.EyeDis * Lab3D.ChangeLR, 0, 0);
                                         R_Mouse = Instantiate(R_Cam);
+                                        R_Mouse.AddComponent<Camera>();
                                         R_Cam.AddComponent<Camera>();
                                         R_E = R_Cam.GetComponent<Camera>();
                                         R_E.depth = 1;
@@ -303,7 +306,6 @@ public partial class CameraMain_S : MonoBehaviour
                         RendCame.GetComponent<Camera>().targetDisplay = 1;
                     }
                 }
-            }
         }
     }
 }
