@@ -14,7 +14,7 @@ public class ChangeBiaoPian : MonoBehaviour {
         string str;
 		if(material.name.IndexOf("_") != -1)
 		{
-			str = "LabMaterials/" + material.name.Substring(0, material.name.IndexOf("_") - 1);
+			str = "LabMaterials/" + material.name.Substring(0, material.name.IndexOf("_"));
 		}
 		else
 		{
