@@ -647,6 +647,13 @@ public class ChemContainer
             yp_mol_bl[i] = from.yp_mol_bl[i];
             bUpdated[i] = from.bUpdated[i];
             strBL[i] = from.strBL[i];
+            iType[i] = from.iType[i];
+            chendian_mol[i] = from.chendian_mol[i];
+            chendian_mol_add[i] = from.chendian_mol_add[i];
+            chendian_mol_reduce[i] = from.chendian_mol_reduce[i];
+            smoke_mol[i] = from.smoke_mol[i];
+            smoke_mol_add[i] = from.smoke_mol_add[i];
+            smoke_mol_reduce[i] = from.smoke_mol_reduce[i];
         }
         fcs.Clear();
         int fcsCount = from.fcs.Count;
