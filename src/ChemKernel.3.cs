@@ -660,7 +660,7 @@ public static partial class ChemKernel
                 {
                     float freeVolume1b = chem1.chemContainer.fMaxV - (chem1.chemContainer.all_guti_tiji + chem1.chemContainer.all_yeti_tiji + sonVolume1) * 1E-06f;
                     // Volume of end 1 at the mean pressure, used to bound the flow from end 2.
-                    float gasVolume1b = chem1.chemContainer.all_qiti_mol * Lab3D.standardR * chem2.chemContainer.wenduK / (pressure1 + pressure2) * 2f;
+                    float gasVolume1b = chem1.chemContainer.all_qiti_mol * Lab3D.standardR * chem1.chemContainer.wenduK / (pressure1 + pressure2) * 2f;
                     if (gasVolume2b - freeVolume2b < gasVolume1b - freeVolume1b)
                     {
                         ratioB = (gasVolume2b - freeVolume2b) / gasVolume2b;
