@@ -151,6 +151,7 @@ public static partial class ChemKernel
 				{
 					UnityEngine.Debug.LogError("ChemKernel 化学反应引擎找不到：" + container.labObj.name + "containerData.yp 含有 " + yp_chem_sign(text) + "的物质不包括");
 				}
+				continue;
 			}
 
 			float molA = container.yp_mol[enp];
