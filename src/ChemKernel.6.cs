@@ -209,9 +209,22 @@ public static partial class ChemKernel
                     // fLastMol is negative here, which marks that the reaction ran in reverse.
                     chemContainer.fcs[i].fLastMol = -molChange;
                     chemContainer.yp_mol[index] += molChange;
-                    // In this branch reactant moles go up, yet matching QIPAO precipitate is still
-                    // taken away, just as in the forward branch.
+                    // In this branch reactant moles go up, so matching QIPAO precipitate grows
+                    // with them, mirroring how the forward branch adds solid products.
                     if (ChemKernel.yp_biao_shi(chemContainer.fcs[i].strReactant[j]).StartsWith("QIPAO") && chemContainer.chendian_mol[index] > 0f)
+                    {
+                        chemContainer.chendian_mol[index] += molChange;
+                        chemContainer.chendian_mol_add[index] += molChange;
+                    }
+                }
+                for (int j = 0; j < chemContainer.fcs[i].productCount; j++)
+                {
+                    int index = ChemCommon.ypname_to_index_in_ChemContainer(chemContainer, chemContainer.fcs[i].strProduct[j]);
+                    float molChange = chemContainer.fcs[i].iProduct[j] * step;
+                    chemContainer.yp_mol[index] -= molChange;
+                    // A solid product that is being consumed is taken out of the precipitate
+                    // counters here, clamped so chendian_mol never drops below zero.
+                    if (chemContainer.yp[index].i_wutai == ChemCommon.WUTAI_GUTI && chemContainer.liquidV > 0.01 && chemContainer.chendian_mol[index] > 0f)
                     {
                         if (chemContainer.chendian_mol[index] > molChange)
                         {
@@ -223,19 +236,6 @@ public static partial class ChemKernel
                             chemContainer.chendian_mol_reduce[index] += chemContainer.chendian_mol[index];
                             chemContainer.chendian_mol[index] = 0f;
                         }
-                    }
-                }
-                for (int j = 0; j < chemContainer.fcs[i].productCount; j++)
-                {
-                    int index = ChemCommon.ypname_to_index_in_ChemContainer(chemContainer, chemContainer.fcs[i].strProduct[j]);
-                    float molChange = chemContainer.fcs[i].iProduct[j] * step;
-                    chemContainer.yp_mol[index] -= molChange;
-                    // A solid product that is being consumed is still added to the precipitate
-                    // counters here.
-                    if (chemContainer.yp[index].i_wutai == ChemCommon.WUTAI_GUTI && chemContainer.liquidV > 0.01)
-                    {
-                        chemContainer.chendian_mol[index] += molChange;
-                        chemContainer.chendian_mol_add[index] += molChange;
                     }
                     if (chemContainer.yp[index].i_wutai == ChemCommon.WUTAI_QITI)
                     {
