@@ -198,6 +198,10 @@ public static partial class ChemKernel
 
             if (float.Parse(strlist[j]) > targetWendu)
             {
+                if (j == 1)
+                {
+                    return float.Parse(strlist[0]);
+                }
                 index2 = j - 2;
                 index1 = j;
                 break;
