@@ -63,10 +63,8 @@ public static partial class ChemKernel
             float f = 0;
             if (strings[i].StartsWith("wendu:"))
             {
-                // Cuts three characters, not the prefix length, so "wendu:isfixedPa" gives
-                // "du:isfixedPa" and the isfixedPa branch can only match if the prefix itself is
-                // three characters.
-                s = strings[i].Substring(3, strings[i].Length - 3);
+                // Cuts the prefix, so "wendu:isfixedPa" gives "isfixedPa".
+                s = strings[i].Substring(6, strings[i].Length - 6);
                 if (s == "isfixedPa")
                 {
                     float fmin;
@@ -109,7 +107,7 @@ public static partial class ChemKernel
             }
             else if (strings[i].StartsWith("isfixedWendu:"))
             {
-                s = strings[i].Substring(3, strings[i].Length - 3);
+                s = strings[i].Substring(13, strings[i].Length - 13);
                 if (s == "isfixedPa")
                 {
                     float fmax;
@@ -182,9 +180,8 @@ public static partial class ChemKernel
                 }
                 else if (m != -1)
                 {
-                    // Skips only one character past the start of "packin", so the parsed text
-                    // begins with "ackin" and reaches the catch.
-                    s = strings[i].Substring(m + 1, strings[i].Length - m - 1);
+                    // Skips the whole "packin" marker, so the parsed text is what follows it.
+                    s = strings[i].Substring(m + 6, strings[i].Length - m - 6);
                     try
                     {
                         f = float.Parse(s);
