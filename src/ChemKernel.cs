@@ -141,9 +141,9 @@ public static partial class ChemKernel
 						{
 							logicDaoGuan2.isUnderLiquid2 = false;
 						}
-						// Unlike end 1, this test is not chained with else, so a low-volume
-						// container can still end up flagged as submerged here.
-						if (vector.y < labObjectChem.gmeObj.transform.TransformPoint(labObjectChem.labRongQi.cutPlanePosition).y)
+						// As with end 1, this test is chained with else, so a low-volume
+						// container is never flagged as submerged here.
+						else if (vector.y < labObjectChem.gmeObj.transform.TransformPoint(labObjectChem.labRongQi.cutPlanePosition).y)
 						{
 							if (logicDaoGuan2.daoGuan2LinkNO == 1)
 							{
