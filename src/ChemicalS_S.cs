@@ -100,7 +100,7 @@ public class ChemicalS_S : MonoBehaviour {
 			fanYingRate = 0.21f;
 		} else {
 			float gasMol = 0;
-			int gasIndex = pLabObj2.chemContainer.GetYPIndex("H2");
+			int gasIndex = pLabObj2.chemContainer.GetYPIndex("O2");
 			if (gasIndex != -1) {
 				gasMol = pLabObj2.chemContainer.yp_mol[gasIndex];
 			}
@@ -123,7 +123,7 @@ public class ChemicalS_S : MonoBehaviour {
 				psFireS.startColor = new Color(0 / 255f, 7 / 255f, 137f / 255f, 26 / 255f);
 				labObj.chemContainer.iHeatingType = 0;
 			} else {
-				psFireS.Play();
+				psFireS.Stop();
 				labObj.chemContainer.iHeatingType = 0;
 			}
 		}
