@@ -10,6 +10,7 @@ public class ConfigOf3D : MonoBehaviour {
         url = Application.dataPath;
         // Everything before "Assets" is the folder that holds the settings file.
         End = url.LastIndexOf("Assets");
+        if (End < 0) { url = url + "/"; End = url.Length; }
         // The file is read half a second after Awake rather than at once.
         Invoke("wwwGetText", 0.5f);
     }

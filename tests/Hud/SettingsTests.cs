@@ -61,6 +61,26 @@ public class HudSettingsTests
         Application.dataPath = dataPath;
     }
 
+    [Fact]
+    public void ABuiltPlayerWhoseDataFolderHasNoAssetsInItsPathReadsTheFileInThatFolder()
+    {
+        TestLab.Reset();
+        string dataPath = Application.dataPath;
+        string data = Path.Combine(Path.GetTempPath(), "hud3d_" + System.Guid.NewGuid().ToString("N"), "Lab_Data");
+        Directory.CreateDirectory(Path.Combine(data, "XXXXL", "YYYYLL"));
+        Application.dataPath = data;
+        File.WriteAllLines(Path.Combine(data, "XXXXL", "YYYYLL", "LAB_3D"), new[] { "N3D", (0.03f).ToString(), "yuka6" });
+        Lab3D.EyeDis = 0.024f;
+        Lab3D.ChangeLR = 1;
+        new GameObject("ConfigOf3D").AddComponent<ConfigOf3D>();
+        TestLab.Run(0.6f);
+
+        Assert.Equal(0.03f, Lab3D.EyeDis);
+        Assert.Equal(-1, Lab3D.ChangeLR);
+        Directory.Delete(Path.GetDirectoryName(data), true);
+        Application.dataPath = dataPath;
+    }
+
     static _LabSettingDialog_S SettingsDialog()
     {
         var dialog = HudScene.Wire(TestLab.UI("DialogSetting").AddComponent<_LabSettingDialog_S>());
