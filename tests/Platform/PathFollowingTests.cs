@@ -78,5 +78,21 @@ namespace Platform
             PlayerLoop.Tick(1f);
             Near(new Vector3(6, 0, 0), mover.transform.position);
         }
+
+        [Fact]
+        public void RunningBackPastTheStartWrapsToTheEndAndFiresOnlyTheEventsCrossed()
+        {
+            TestLab.Reset();
+            var fired = new List<string>();
+            Path path = MakePath(new Vector3(0, 0, 0), new Vector3(10, 0, 0));
+            MoveAlongPathEvent mover = MakeMover(path, -4f, fired, 1f, 5f, 9.5f);
+            mover.isFall = true;
+            mover.distance = 2f;
+
+            // 2 -> -2 goes below the start (0): distance wraps to 8, crossing 1 and 9.5 but not 5.
+            PlayerLoop.Tick(1f);
+            Assert.Equal(8f, mover.distance, 3);
+            Assert.Equal(new[] { "at 1", "at 9.5" }, fired);
+        }
     }
 }

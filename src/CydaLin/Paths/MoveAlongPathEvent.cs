@@ -67,12 +67,12 @@ namespace CydaLin.Paths
             EventInvoke(lastDis, distance);
             if (isFall)
             {
-                // Wrapping below the start: shift up one length, then fire the spans from both
-                // ends to the new distance.
+                // Wrapping below the start: shift up one length, then fire the span from the old
+                // distance down to zero and from the end down to the new distance.
                 if (distance < -path.length || Mathf.Sign(lastDis) != Mathf.Sign(distance))
                 {
                     distance += path.length;
-                    EventInvoke(0, distance);
+                    EventInvoke(lastDis, 0);
                     EventInvoke(path.length, distance);
                 }
             }
@@ -104,7 +104,7 @@ namespace CydaLin.Paths
                 if (distance < -path.length || Mathf.Sign(lastDis) != Mathf.Sign(distance))
                 {
                     distance += path.length;
-                    EventInvoke(0, distance);
+                    EventInvoke(lastDis, 0);
                     EventInvoke(path.length, distance);
                 }
             }
@@ -134,7 +134,7 @@ namespace CydaLin.Paths
                 if (distance < -path.length || Mathf.Sign(lastDis) != Mathf.Sign(distance))
                 {
                     distance += path.length;
-                    EventInvoke(0, distance);
+                    EventInvoke(lastDis, 0);
                     EventInvoke(path.length, distance);
                 }
             }
