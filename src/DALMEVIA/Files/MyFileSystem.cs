@@ -21,12 +21,6 @@ namespace DALMEVIA.Files
         /// </summary>
         public static string Bias = PathData.Bias, sNull = "";
         public static Text text;
-        /// <summary>
-        /// Splitting on the dot as well as the slashes lets GetFileAllName take the part before the
-        /// extension. For "a/b/img.png" the pieces are "a", "b", "img", "png", and the
-        /// second-to-last is "img".
-        /// </summary>
-        private static char[] c = { '/', '\\', '.' };
         private static char[] c1 = { '/', '\\' };
 
         #region 图片文件相关
@@ -320,13 +314,11 @@ namespace DALMEVIA.Files
                     string[] files = Directory.GetFiles(path);
                     for (int i = 0; i < files.Length; i++)
                     {
-                        // With isSuffix true, only the slashes are split, so the name keeps its
-                        // extension. Otherwise the dot is split too, and the second-to-last piece
-                        // is taken. For a name with more than one dot, such as "a.b.png", that
-                        // piece is "b", not "a.b". A file with no dot in its path ends up taking
-                        // its folder's name.
-                        string[] strs = files[i].Split(isSuffix ? c1 : c);
-                        files[i] = strs[strs.Length - (isSuffix ? 1 : 2)];
+                        // Only the slashes are split, so the last piece is the whole file name.
+                        // With isSuffix true it keeps its extension; otherwise only the last
+                        // extension is removed, so "a.b.png" gives "a.b".
+                        string[] strs = files[i].Split(c1);
+                        files[i] = isSuffix ? strs[strs.Length - 1] : Path.GetFileNameWithoutExtension(strs[strs.Length - 1]);
                     }
                     return files;
                 }
