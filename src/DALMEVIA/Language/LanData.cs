@@ -29,8 +29,8 @@ namespace DALMEVIA.Language {
             // read again on the next selection.
             if (str.Length >= 2) {
                 int i = 0;
-                // An odd part count makes the last key read one past the end and throws.
-                while (i < str.Length) {
+                // An odd part count leaves the last key without a value, and it is skipped.
+                while (i + 1 < str.Length) {
                     // A repeated key keeps its last value and logs a warning instead of failing.
                     if (list.ContainsKey(str[i])) {
                         list[str[i++]] = str[i++];
