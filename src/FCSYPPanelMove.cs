@@ -16,7 +16,7 @@ internal partial class FCSYPPanelMove : MonoBehaviour
 			if(Lab3D.currentSceneName == "WuXianChuanShu" || Lab3D.currentSceneName == "DianCiGanYingXian")
 			{
 				angle = Vector3.Angle(ShowLine.VRcontroller_obj.transform.forward, new Vector3(2.7f, 0, 0));
-				distance = (2.7f - ShowLine.VRcontroller_obj.transform.position.z) / Mathf.Cos(angle * Mathf.PI / 180);
+				distance = (2.7f - ShowLine.VRcontroller_obj.transform.position.x) / Mathf.Cos(angle * Mathf.PI / 180);
 				enterPointBox = (ShowLine.VRcontroller_obj.transform.position + distance * ShowLine.VRcontroller_obj.transform.forward) / 3;
 			}
 			else
