@@ -32,6 +32,7 @@ public class Garvetec_014_JiQiPing_S : MonoBehaviour
     string mlType;
     float halfR;
     Rigidbody tmpRigidbody;
+    string strNameNO;
     void Awake()
 	{
         gmeObjMain = GameObject.Find(this.name);
@@ -48,8 +49,8 @@ public class Garvetec_014_JiQiPing_S : MonoBehaviour
         if (gmeObjMain.name.StartsWith("jiqiping_1"))
         {
             mlType = Lab3D.ML_JiQiPing1;
-            // Post-increment, so Start recovers this bottle's number as ObjNameNO - 1 for its
-            // display name.
+            // Post-increment, so this bottle's number is ObjNameNO - 1 right after the chain and
+            // is kept for its display name.
             gmeObjMain.name = Lab3D.OBJNAME_JiQiPing1 + Lab3D.ObjNameNO++;
         }
         else if (gmeObjMain.name.StartsWith("jiqiping_2"))
@@ -68,6 +69,7 @@ public class Garvetec_014_JiQiPing_S : MonoBehaviour
             gmeObjMain.name = Lab3D.OBJNAME_JiQiPing2_Big + Lab3D.ObjNameNO++;
         }
 
+        strNameNO = (Lab3D.ObjNameNO - 1).ToString();
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "water_liquid");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "water_qi");
         // Body x scale relative to 0.95, so a body scale of 0.95 gives 1.0 and 1.9 gives 2.0;
@@ -199,9 +201,8 @@ public class Garvetec_014_JiQiPing_S : MonoBehaviour
     }
     void Start()
 	{
-        // Relies on ObjNameNO not having been advanced since this bottle's Awake, otherwise the
-        // shown number differs from the one in the object name.
-        this.labObj.showName = Lab3D.languagesDic[Lab3D.mingPingGuiLuShuiJiQiPing] + (Lab3D.ObjNameNO - 1);
+        // Uses the number kept in this bottle's Awake, so it matches the one in the object name.
+        this.labObj.showName = Lab3D.languagesDic[Lab3D.mingPingGuiLuShuiJiQiPing] + strNameNO;
         labObj.chemContainer.isDissolving = true;
         this.psParticleSteam.Stop();
 

@@ -53,6 +53,8 @@ public partial class ShiGuang_Link : MonoBehaviour
     float old_Temp = 0f;//上一次烧瓶体系温度
     float time_TiShi = 0f;//显示文本框的开始时间
 
+    int iNameNO;
+
     private void Awake()
     {
         tiShi = GameObject.Find("Hint_Text");
@@ -68,8 +70,7 @@ public partial class ShiGuang_Link : MonoBehaviour
         linkByCenterShiGuanKou = Lab3D.GetChildGameObjectStartsWith(gameObject, "linkByCenterShiGuanKou");
 
         // The menu prefab name chooses the size variant and its volume, fml. The object is then
-        // renamed with a running number, and Start builds the display name from that number minus
-        // one.
+        // renamed with a running number, which is kept for the display name set in Start.
         if (gameObject.name.StartsWith("MenuShiGuang_Link1_"))
         {
             mlType = "mlType1";
@@ -106,6 +107,7 @@ public partial class ShiGuang_Link : MonoBehaviour
             fml = 98.125f;
             gameObject.name = "ShiGuang_Link6_" + Lab3D.ObjNameNO++;
         }
+        iNameNO = Lab3D.ObjNameNO - 1;
 
         //液面可变化mesh
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "MeshLiquid");
@@ -351,7 +353,7 @@ public partial class ShiGuang_Link : MonoBehaviour
     //初始 设置位置旋转  执行次数1次   
     void Start()
     {
-        labObj.showName = Lab3D.languagesDic["ShiGuang_Link_Name"] + (Lab3D.ObjNameNO - 1);
+        labObj.showName = Lab3D.languagesDic["ShiGuang_Link_Name"] + iNameNO;
 
         // Steam stays stopped until Update decides the vessel is open.
         psParticleSteam.Stop();

@@ -49,6 +49,8 @@ public class TiePian_047 : MonoBehaviour
 
 	private float halfR;
 
+	int iNameNO;
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()
 	{
@@ -59,9 +61,9 @@ public class TiePian_047 : MonoBehaviour
 		gmePSChenDianTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32878));
 		gmePSChenDianTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32924));
 		mlType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(103458);
-		// ObjNameNO is post-incremented here, so Start reads ObjNameNO - 1 to get back this
-		// object's own number, assuming no other Awake ran in between.
+		// ObjNameNO is post-incremented here; the number is kept for the display name set in Start.
 		gmeObjMain.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(103466) + Lab3D.ObjNameNO++;
+		iNameNO = Lab3D.ObjNameNO - 1;
 		gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32998));
 		gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33022));
 		// initMeshScale must be set before Start builds the tables and before the menu position
@@ -257,7 +259,7 @@ public class TiePian_047 : MonoBehaviour
 			labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
 			labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
 		}
-		labObj.showName = Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(103608)] + (Lab3D.ObjNameNO - 1);
+		labObj.showName = Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(103608)] + iNameNO;
 		Lab3D.FixPosition(labObj);
 		Lab3D.FixVelocity(labObj);
 		UpdateLinkByPropertys();

@@ -5,12 +5,14 @@ using UnityEngine;
 
 public class _RS_HongLin_S : MonoBehaviour
 {
+	int iNameNO;
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()
 	{
-		// The static counter makes each instance name unique; Start takes one off the counter to
-		// get this instance's display number.
+		// The static counter makes each instance name unique; the number is kept for the display
+		// name set in Start.
 		base.gameObject.name = "X3_Cack" + Lab3D.ObjNameNO++;
+		iNameNO = Lab3D.ObjNameNO - 1;
 		this.gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "Liquid");
 		this.gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "QingSingle");
 		this.gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "SolidMould");
@@ -92,7 +94,7 @@ public class _RS_HongLin_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Start()
 	{
-		labObj.showName = Lab3D.languagesDic["ObjName_Tool_Base"] + (Lab3D.ObjNameNO - 1);
+		labObj.showName = Lab3D.languagesDic["ObjName_Tool_Base"] + iNameNO;
 		(Resources.Load("MaterialPath", typeof(Material)) as Material).renderQueue = 2010;
 		labObj.labRongQi.SQXb2 = 0.85f;
 

@@ -6,6 +6,7 @@ using UnityEngine.SceneManagement;
 
 public class _RS_LiuFen_S : MonoBehaviour
 {
+	int iNameNO;
 	public GameObject gmeIn;
     LabObjectChem labObj;
     GameObject gmeQingDaoPoint;
@@ -28,6 +29,7 @@ public class _RS_LiuFen_S : MonoBehaviour
 	{
 		//如果赋予一个新名称，一定要确保之前没有用过。
 		gameObject.name = "quanbai" + Lab3D.ObjNameNO++;
+		iNameNO = Lab3D.ObjNameNO - 1;
 
         //
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "liquidtemp");
@@ -130,9 +132,8 @@ public class _RS_LiuFen_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Start()
     {
-		// Awake post-increments ObjNameNO, so subtracting one gives the number used in this
-		// object's name, provided no other object took a number in between.
-		labObj.showName = Lab3D.languagesDic["qingdaoliuq"] + (Lab3D.ObjNameNO - 1); //这里的(Lab3D.ObjNameNO - 1)其实是比自己的编号大1，因为这是需要返回一个编号，所以做了(-1)的运算。
+		// Uses the number kept in Awake, so it matches the one in the object name.
+		labObj.showName = Lab3D.languagesDic["qingdaoliuq"] + iNameNO;
 
         // The fire is detached so it keeps its own orientation while the vessel rotates. Its
         // position is copied from gmeIn every frame instead.

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 public class _RS_MeiTiao_S032 : MonoBehaviour
 {
+	int iNameNO;
 	private Mesh mesh;
 
 	public GameObject gmeMeiTiao;
@@ -49,6 +50,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 	private void Awake()
 	{
 		base.gameObject.name = "RS_MeiTiao_" + Lab3D.ObjNameNO++;
+		iNameNO = Lab3D.ObjNameNO - 1;
 		labObj = new LabObjectChem();
 		labObj.gmeObj = base.gameObject;
 		labObj.name = base.gameObject.name;
@@ -115,7 +117,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 
 	private void Start()
 	{
-		labObj.showName = (string)Lab3D.languagesDic["RS.Mg"] + (Lab3D.ObjNameNO - 1);
+		labObj.showName = (string)Lab3D.languagesDic["RS.Mg"] + iNameNO;
 		// The effects root is unparented so that scaling the strip does not scale the particles;
 		// OnDestroy removes it explicitly for that reason.
 		gmePS.transform.SetParent(null);

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 
 public partial class _RS_MuTan_S : MonoBehaviour
 {
+	int iNameNO;
 	public GameObject gmeFlare;
 	public GameObject gmeSparks;
 	public GameObject gmeCubeMuTan1;
@@ -20,6 +21,7 @@ public partial class _RS_MuTan_S : MonoBehaviour
 	void Awake()
 	{
 		gameObject.name = "_RS_MuTan_S" + (Lab3D.ObjNameNO++);
+		iNameNO = Lab3D.ObjNameNO - 1;
 		labObj = new LabObjectChem();
 		labObj.gmeObj = gameObject;
 		labObj.name = gameObject.name;
@@ -66,7 +68,7 @@ public partial class _RS_MuTan_S : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		labObj.showName = Lab3D.languagesDic["_RS_MuTan_S"] + (Lab3D.ObjNameNO - 1);
+		labObj.showName = Lab3D.languagesDic["_RS_MuTan_S"] + iNameNO;
 		initGmeFlareLocalPosition = gmeFlare.transform.localPosition;
 		gmeFlare.transform.SetParent(null);
 		labObj.gmeObj.transform.position = labObj.position0;

@@ -28,6 +28,8 @@ public class _ShaoBei_C : MonoBehaviour
     private string mlType;
     private float halfR;
 
+    int iNameNO;
+
     private void Awake()
     {
         gmeObjMain = GameObject.Find(name);
@@ -64,6 +66,7 @@ public class _ShaoBei_C : MonoBehaviour
             mlType = "500";
             gmeObjMain.name = "oShaoBeiQ500ML_" + Lab3D.ObjNameNO++;
         }
+        iNameNO = Lab3D.ObjNameNO - 1;
 
         initMeshScale = gmeBody.transform.localScale.x / 0.3f;
         initOtherScale = gmeBody.transform.localScale.x / 0.513f;
@@ -253,7 +256,7 @@ public class _ShaoBei_C : MonoBehaviour
 
     private void Start()
     {
-        labObj.showName = Lab3D.languagesDic["玻璃烧杯"] + (Lab3D.ObjNameNO - 1);
+        labObj.showName = Lab3D.languagesDic["玻璃烧杯"] + iNameNO;
         psParticleSteam.Stop();
 
         labObj.labRongQi.HRCount = 9;

@@ -3,6 +3,7 @@ using UnityEngine.Rendering;
 
 public partial class _ShiGuan_031 : MonoBehaviour
 {
+    int iNameNO;
     private GameObject gmeBody;
     private GameObject linkToCenter, linkByCenterShiGuanKou, gmeShake, gmeLiquidMesh;
     private float initMeshScaleX, initMeshScaleY;
@@ -38,9 +39,8 @@ public partial class _ShiGuan_031 : MonoBehaviour
         {
             mlType = "03ml";
             fml = 6.28f;
-            // ObjNameNO is shared across objects and incremented here; Start reads ObjNameNO - 1
-            // for the display name, so that number only matches this object if no other object is
-            // created between the two calls.
+            // ObjNameNO is shared across objects and incremented here; the number is kept after
+            // the chain for the display name set in Start.
             gameObject.name = "试管03ml-" + Lab3D.ObjNameNO++;
         }
         else if (gameObject.name.StartsWith("滴瓶10ml"))
@@ -73,6 +73,7 @@ public partial class _ShiGuan_031 : MonoBehaviour
             fml = 98.125f;
             gameObject.name = "锥形瓶98.125ml-" + Lab3D.ObjNameNO++;
         }
+        iNameNO = Lab3D.ObjNameNO - 1;
 
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "mLiquid");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "mGas");
@@ -308,9 +309,8 @@ public partial class _ShiGuan_031 : MonoBehaviour
 
     void Start()
     {
-        // Reads the counter after Awake has incremented it, so subtracting one recovers this
-        // object's number.
-        labObj.showName = Lab3D.languagesDic["试管"] + (Lab3D.ObjNameNO - 1);
+        // Uses the number kept in Awake, so it matches the one in the object name.
+        labObj.showName = Lab3D.languagesDic["试管"] + iNameNO;
 
         psParticleSteam.Stop();
 

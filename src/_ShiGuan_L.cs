@@ -5,6 +5,7 @@ using UnityEngine.Rendering;
 
 public partial class _ShiGuan_L : MonoBehaviour
 {
+	int iNameNO;
 	private GameObject gmeBody;
 
 	private GameObject gmeShake;
@@ -107,6 +108,7 @@ public partial class _ShiGuan_L : MonoBehaviour
 			fml = 98.125f;
 			base.gameObject.name = "ShiGuan_L_7_" + Lab3D.ObjNameNO++;
 		}
+		iNameNO = Lab3D.ObjNameNO - 1;
 		gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "液体");
 		gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "气体");
 		// These ratios are 1 when the body's local scale is (0.024, 0.02146). All table heights
@@ -206,10 +208,8 @@ public partial class _ShiGuan_L : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Start()
 	{
-		// This relies on Lab3D.ObjNameNO not having changed since this object's Awake, where it
-		// was post-incremented. With that holding, the shown number matches the suffix in the
-		// object name.
-		labObj.showName = Lab3D.languagesDic["ShiGuan"] + (Lab3D.ObjNameNO - 1);
+		// Uses the number kept in Awake, so it matches the one in the object name.
+		labObj.showName = Lab3D.languagesDic["ShiGuan"] + iNameNO;
 		psParticleSteam.Stop();
 		// The last entry is the rim height, and it equals qingDaoPoint.y. The earlier entries give
 		// fine steps near the bottom. All steps use the same radius, so the tube is modelled as a

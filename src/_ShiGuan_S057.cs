@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public partial class _ShiGuan_S057 : MonoBehaviour {
+    int iNameNO;
 
     GameObject gmeBody;
     GameObject linkToCenter;
@@ -97,6 +98,7 @@ public partial class _ShiGuan_S057 : MonoBehaviour {
             fml = 98.125f;
             gameObject.name = "ShiGuan_S062_" + Lab3D.ObjNameNO++;
         }
+        iNameNO = Lab3D.ObjNameNO - 1;
 
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "Water");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, "AirBubble");
@@ -356,9 +358,8 @@ public partial class _ShiGuan_S057 : MonoBehaviour {
     }
 
     void Start() {
-        // ObjNameNO has already been incremented in Awake, so subtracting 1 gives this tube's own
-        // number.
-        labObj.showName = Lab3D.languagesDic["ShiGuan"] + (Lab3D.ObjNameNO - 1);
+        // Uses the number kept in Awake, so it matches the one in the object name.
+        labObj.showName = Lab3D.languagesDic["ShiGuan"] + iNameNO;
 
         gmeLayeredShiGuan = Lab3D.GetChildGameObjectStartsWith(gameObject, "Link_ShiGuanLayered");
         gmeYouDi = Lab3D.GetChildGameObjectByName(gameObject, "LiuIn_Surface");

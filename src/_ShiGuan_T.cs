@@ -5,6 +5,7 @@ using System.Security.Cryptography;
 
 public partial class _ShiGuan_T : MonoBehaviour           //集气管T型
 {
+	int iNameNO;
 	GameObject gmeBody;                                             //玻璃管体
 	GameObject gmeShake;                                             //摇摆
 	GameObject gmeLiquidMesh;                                       //液体模型体
@@ -92,6 +93,7 @@ public partial class _ShiGuan_T : MonoBehaviour           //集气管T型
 			fml = 98.125f;
 			gameObject.name = VirtualReality.Utils.decode(51824) + (Lab3D.ObjNameNO++);
 		}
+		iNameNO = Lab3D.ObjNameNO - 1;
 		//
 		//液体区域
 		gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, VirtualReality.Utils.decode(32998));
@@ -209,8 +211,8 @@ public partial class _ShiGuan_T : MonoBehaviour           //集气管T型
 	[MethodImpl(MethodImplOptions.NoInlining)]
     void Start()
     {
-		// Awake already incremented ObjNameNO, so subtracting one recovers this object's number.
-		labObj.showName = Lab3D.languagesDic[VirtualReality.Utils.decode(52872)] + (Lab3D.ObjNameNO - 1);
+		// Uses the number kept in Awake, so it matches the one in the object name.
+		labObj.showName = Lab3D.languagesDic[VirtualReality.Utils.decode(52872)] + iNameNO;
 		psParticleSteam.Stop();
 		//
 		labObj.labRongQi.HRCount = 10;

@@ -7,6 +7,7 @@ using static Lab3D;
 /// rules.
 /// </summary>
 public class _TiePian_S : MonoBehaviour {
+    int iNameNO;
     private GameObject gmeObjMain;
     private GameObject gmeBody;
     private GameObject gmeJiaChi;
@@ -37,9 +38,10 @@ public class _TiePian_S : MonoBehaviour {
         gmePSChenDianTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "PS_CD_TypeA");
         gmePSChenDianTypeB = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "PS_CD_TypeB");
         mlType = "75";
-        // The counter is read and then incremented here; Start later subtracts 1 from it for the
-        // display name, which only matches if no other apparatus incremented it in between.
+        // The counter is read and then incremented here; the number is kept for the display name
+        // set in Start.
         gmeObjMain.name = "TiePian" + Lab3D.ObjNameNO++;
+        iNameNO = Lab3D.ObjNameNO - 1;
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "PSQP_liquid");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "PSQP_gas");
         // All container radii, heights and the menu offset are multiplied by this scale, so
@@ -275,7 +277,7 @@ public class _TiePian_S : MonoBehaviour {
             labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
             labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
         }
-        labObj.showName = Lab3D.languagesDic["ObjName.TiePian"] + (Lab3D.ObjNameNO - 1);
+        labObj.showName = Lab3D.languagesDic["ObjName.TiePian"] + iNameNO;
         FixPosition(labObj);
         FixVelocity(labObj);
         UpdateLinkByPropertys();

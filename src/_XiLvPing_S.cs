@@ -8,6 +8,7 @@ using UnityEngine;
 /// </summary>
 public class _XiLvPing_S : MonoBehaviour
 {
+    int iNameNO;
     GameObject gmeObjMain;
     GameObject gmeBody;
     GameObject gmeTextNoraml;
@@ -64,9 +65,8 @@ public class _XiLvPing_S : MonoBehaviour
         if (gmeObjMain.name.StartsWith("xiLvPing125"))
         {
             mlType = "125";
-            // The post-increment hands this object the current counter value. Start rebuilds the
-            // number as ObjNameNO - 1, so the two agree only if no other object bumped the counter
-            // in between.
+            // The post-increment hands this object the current counter value, which is kept after
+            // the chain for the display name set in Start.
             gmeObjMain.name = "xiLvPing125_" + Lab3D.ObjNameNO++;
         }
         else if (gmeObjMain.name.StartsWith("xiLvPing250"))
@@ -79,6 +79,7 @@ public class _XiLvPing_S : MonoBehaviour
             mlType = "500";
             gmeObjMain.name = "xiLvPing500_" + Lab3D.ObjNameNO++;
         }
+        iNameNO = Lab3D.ObjNameNO - 1;
 
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "xiLvPing_LiquidMesh");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "xiLvPing_GasMesh");
@@ -246,9 +247,8 @@ public class _XiLvPing_S : MonoBehaviour
     {
         int n;
 
-        // The display name takes the counter value minus one, which matches the number given in
-        // Awake if no object was created since.
-        labObj.showName = Lab3D.languagesDic["xiLvPing"] + (Lab3D.ObjNameNO - 1);
+        // Uses the number kept in Awake, so it matches the one in the object name.
+        labObj.showName = Lab3D.languagesDic["xiLvPing"] + iNameNO;
         psParticleSteam.Stop();
 
         labObj.labRongQi.HRCount = 9;

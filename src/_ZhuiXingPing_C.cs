@@ -3,6 +3,7 @@ using UnityEngine.Rendering;
 
 public class _ZhuiXingPing_C : MonoBehaviour
 {
+	int iNameNO;
 	private GameObject gmeObjMain;
 
 	private GameObject gmeBody;
@@ -93,6 +94,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
 			mlType = "";
 			gmeObjMain.name = "" + Lab3D.ObjNameNO++;
 		}
+		iNameNO = Lab3D.ObjNameNO - 1;
 
 		gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "gmeLiquidMesh");
 		gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "gmeGasMesh");
@@ -286,9 +288,8 @@ public class _ZhuiXingPing_C : MonoBehaviour
 
 	private void Start()
 	{
-		// This uses the counter value taken in Awake, so it matches the numeric name given there
-		// only if no other instance advanced the counter in between.
-		labObj.showName = Lab3D.languagesDic[""] + (Lab3D.ObjNameNO - 1);
+		// Uses the number kept in Awake, so it matches the one in the object name.
+		labObj.showName = Lab3D.languagesDic[""] + iNameNO;
 		psParticleSteam.Stop();
 		// The fire effect is detached so it does not inherit the flask's rotation or scale.
 		// LateUpdate places it back above gmeRongQi every frame.

@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 
 public class _ZhuiXingPing_S : MonoBehaviour
 {
+    int iNameNO;
     private GameObject gmeObjMain;
     private GameObject gmeBody;
     private GameObject gmeTextNoraml;
@@ -48,8 +49,7 @@ public class _ZhuiXingPing_S : MonoBehaviour
         gmeQingDao = Lab3D.GetChildGameObjectByName(gmeObjMain, "QINGDAO");
 
         // The prefab name prefix picks the size variant and renames the object with a running
-        // number; Start reads that counter minus one for the display name, so it must not change
-        // in between.
+        // number, which is kept after the chain for the display name set in Start.
         if (gmeObjMain.name.StartsWith("PREFAB_CHEM_WUSHUIJIAOTONG"))
         {
             mlType = "100";
@@ -70,6 +70,7 @@ public class _ZhuiXingPing_S : MonoBehaviour
             mlType = "500";
             gmeObjMain.name = "WEIBULUO" + (Lab3D.ObjNameNO++);
         }
+        iNameNO = Lab3D.ObjNameNO - 1;
 
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "GMELIQUIDMESH");
         gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "GMEGASMESH");
@@ -373,9 +374,8 @@ public class _ZhuiXingPing_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Start()
     {
-        // ObjNameNO was advanced once in Awake, so minus one gives the number this flask was named
-        // with.
-        labObj.showName = Lab3D.languagesDic["FLASK_NAME"] + (Lab3D.ObjNameNO - 1);
+        // Uses the number kept in Awake, so it matches the one in the object name.
+        labObj.showName = Lab3D.languagesDic["FLASK_NAME"] + iNameNO;
 
         psParticleSteam.Stop();
 

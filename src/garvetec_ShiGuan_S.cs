@@ -5,6 +5,7 @@ using UnityEngine.UI;
 
 public partial class garvetec_ShiGuan_S : MonoBehaviour 
 {   
+    int iNameNO;
 
     GameObject gmeBody;//主本体
     GameObject linkToCenter, linkByCenterShiGuanKou;
@@ -92,6 +93,7 @@ public partial class garvetec_ShiGuan_S : MonoBehaviour
             fml = 98.125f;
             base.gameObject.name = "ShiGuanF" + Lab3D.ObjNameNO++;
         }
+        iNameNO = Lab3D.ObjNameNO - 1;
 
         //液气体
         //液体
@@ -376,9 +378,8 @@ public partial class garvetec_ShiGuan_S : MonoBehaviour
 
     void Start()
     {
-        // Uses the counter minus one to show the same number Awake appended to the name. This only
-        // matches while no other object has taken a number since this one's Awake.
-        labObj.showName = Lab3D.languagesDic["LabChemShiGuan"] + (Lab3D.ObjNameNO - 1);
+        // Uses the number kept in Awake, so it matches the one in the object name.
+        labObj.showName = Lab3D.languagesDic["LabChemShiGuan"] + iNameNO;
 
         //*********以下液体气体****************
         psParticleSteam.Stop();

@@ -4,6 +4,7 @@ using vJiGl01UUJfXfNWas3;
 
 public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 {
+	int iNameNO;
 	private Vector3 backupPosition;
 
 	private Vector3 backupeulerAngles;
@@ -104,6 +105,7 @@ public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 			fml = 98.125f;
 			base.gameObject.name = DyyVDbaRvM1YfIq9il.KX0HrYNeb(51824) + Lab3D.ObjNameNO++;
 		}
+		iNameNO = Lab3D.ObjNameNO - 1;
 		gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(32998));
 		gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33022));
 		// Scale factors against the reference body size. A body x scale of 0.024 gives 1, and
@@ -369,9 +371,8 @@ public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 
 	private void Start()
 	{
-		// Uses ObjNameNO - 1 because Awake already advanced the counter after naming this object.
-		// This only holds when no other object was numbered in between.
-		labObj.showName = Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(52872)] + (Lab3D.ObjNameNO - 1);
+		// Uses the number kept in Awake, so it matches the one in the object name.
+		labObj.showName = Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(52872)] + iNameNO;
 		psParticleSteam.Stop();
 		int i = 0;
 		// HRStep rows are height and radius pairs, running from the bottom up, in mesh units

@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class garvetec_chu_YingZhiBoLiGuan : MonoBehaviour
 {
+    int iNameNO;
     GameObject gmeBody;
 
     LabObjectChem labObj;
@@ -25,6 +26,7 @@ public class garvetec_chu_YingZhiBoLiGuan : MonoBehaviour
     {
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "Body");
         gameObject.name = "YingZhiBoLiGuan" + Lab3D.ObjNameNO++;
+        iNameNO = Lab3D.ObjNameNO - 1;
         linkByCenter1 = Lab3D.GetChildGameObjectStartsWith(gameObject, "linkByCenter1");
         linkByCenter2 = Lab3D.GetChildGameObjectStartsWith(gameObject, "linkByCenter2");
         linkToCenter = Lab3D.GetChildGameObjectStartsWith(gameObject, "linkToCenter");
@@ -157,9 +159,8 @@ public class garvetec_chu_YingZhiBoLiGuan : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // The suffix is ObjNameNO - 1, which matches the number given in Awake only if no other
-        // object took a number in between.
-        labObj.showName = Lab3D.languagesDic["garvetec_chu_YingZhiBoLiGuan"] + (Lab3D.ObjNameNO - 1);
+        // Uses the number kept in Awake, so it matches the one in the object name.
+        labObj.showName = Lab3D.languagesDic["garvetec_chu_YingZhiBoLiGuan"] + iNameNO;
 
         int i = 0;
         labObj.labRongQi.HRCount = 2;
