@@ -114,7 +114,7 @@ public class garvetec_chu_082_S : MonoBehaviour
 
     bool isStartCount;
 
-    bool istest2firstshow;
+    bool istest2firstshow = true;
     float fAppearTime;
     float fInitNaClMass;
 
