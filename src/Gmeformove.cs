@@ -306,6 +306,7 @@ public partial class Gmeformove : MonoBehaviour
     /// </summary>
     public static void DealParent()
     {
+        ChildTransform.Clear();
         List<Transform> children = new List<Transform>();
         foreach (Transform child in g.transform)
         {
@@ -315,9 +316,8 @@ public partial class Gmeformove : MonoBehaviour
         foreach (Transform child in children)
         {
             child.SetParent(null);
-            // ChildTransform is static and is never cleared, so every call adds these children
-            // again, and the reattach loop below also reparents any transforms left over from
-            // earlier calls.
+            // ChildTransform is static; it is cleared at the start of each call, so the reattach
+            // loop below reparents only this call's children.
             ChildTransform.Add(child);
         }
 
