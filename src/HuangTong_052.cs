@@ -193,6 +193,7 @@ public partial class HuangTong_052 : MonoBehaviour
 			{
 				tmpScratch = Object.Instantiate(other.transform.parent.GetComponent<Lv_052>().gmeScratch);
 			}
+			tmpScratch.name = "tmpScratch";
 			tmpScratch.transform.SetParent(other.gameObject.transform.parent);
 			tmpScratch.SetActive(true);
 			tmpScratch.transform.localScale = Vector3.zero;
