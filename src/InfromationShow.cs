@@ -37,10 +37,12 @@ public class InfromationShow : MonoBehaviour
         }
         else if (Lab3D.lastSelectedGmeObjName != oldLastName)
         {
-            // Assumes the selected object is a molecule; any other selection makes the cast null
-            // and the next line throws.
+            // Only a molecule selection fills the panel; any other selection clears it.
             LabObjectFenZi fenzi_ = Lab3D.FindLabObjectByGameObject(GameObject.Find(Lab3D.lastSelectedGmeObjName)) as LabObjectFenZi;
 
+            if (fenzi_ == null)
+                now_Text.text = "";
+            else
             now_Text.text = "名称：" + fenzi_.sName + "\r\n" +
                 "分子式：" + fenzi_.sFenZiShi + "\r\n" +
                 "类型:" + fenzi_.sType + "\r\n" +
