@@ -355,6 +355,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
         ShowLine.HitPos.transform.SetParent(null);
         ShowLine.UsedByTrigger = false;
         ShowLine.UsedByRay = false;
+        isHasTCBoxA = false;
     }
 
     /// <summary>
