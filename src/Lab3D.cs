@@ -688,9 +688,8 @@ public static partial class Lab3D
     }
 
     /// <summary>
-    /// Does nothing while another dialog is showing. The instantiated prefab is not renamed here,
-    /// so the Find right after it only works if the prefab root is already named
-    /// "PanelMessageBox_T".
+    /// Does nothing while another dialog is showing. The instantiated prefab is renamed to
+    /// "PanelMessageBox_T" so that the Find right after it locates it.
     /// </summary>
     public static int ShowMessageBox(string strTitle, string strMessage, int type = 0, InputField inputFiled = null)
     {
@@ -706,6 +705,7 @@ public static partial class Lab3D
             Rect new_Canvas_Rect = gmeCanvas.GetComponent<RectTransform>().rect;
             // Starts half a canvas width to the left of the anchor.
             caretChoice.anchoredPosition = new Vector2((-new_Canvas_Rect.width) / 2, 0.0f);
+            systemInput.name = "PanelMessageBox_T";
         }
         _MessageBox_S c = GameObject.Find("PanelMessageBox_T").GetComponent<_MessageBox_S>();
         c.gmeTitle.GetComponent<Text>().text = strTitle;
@@ -1134,8 +1134,8 @@ public static partial class Lab3D
 
     /// <summary>
     /// Links each LinkedTo again to its property objects by matching type (and name on the target
-    /// side), for example after Load, which restores only the strings. FindLabObjectByGuid gives
-    /// null for an unknown guid, and that null is then used in the loop.
+    /// side), for example after Load, which restores only the strings. A link whose target is not
+    /// found by FindLabObjectByGuid gets no LinkByProperty.
     /// </summary>
     public static void UpdateLinkedProperty(LabObject labObj)
     {
@@ -1151,7 +1151,9 @@ public static partial class Lab3D
 
             }
 
-            foreach (LinkByProperty linkByProperty in FindLabObjectByGuid(linkedTo.guid).linkByPropertys)
+            LabObject labObjLinked = FindLabObjectByGuid(linkedTo.guid);
+            if (labObjLinked == null) continue;
+            foreach (LinkByProperty linkByProperty in labObjLinked.linkByPropertys)
             {
                 if (linkedTo.linkNameSW == linkByProperty.linkNameSW)
                 {
@@ -1178,8 +1180,8 @@ public static partial class Lab3D
 
             if (labObjTemp != null && !labObjTemp.isUpdatedLinkTosPosition)
             {
-                LateFixedPositionForLink(labObjTemp);
                 labObjTemp.isUpdatedLinkTosPosition = true;
+                LateFixedPositionForLink(labObjTemp);
                 labObjTemp.gmeObj.SendMessage("Start2");
             }
 
@@ -1630,7 +1632,7 @@ public static partial class Lab3D
     }
 
     /// <summary>
-    /// str is passed down but never applied. Matching children are set to "UnTagged".
+    /// str is passed down but never applied. Matching children are set to "Untagged".
     /// </summary>
     public static void SetChildTag(GameObject tmpGmeObj, string str)
     {
@@ -1638,7 +1640,7 @@ public static partial class Lab3D
         {
             if (child.gameObject.tag == "Player" || child.gameObject.tag == "PlayerController")
             {
-                child.gameObject.tag = "UnTagged";
+                child.gameObject.tag = "Untagged";
                 SetChildTag(child.gameObject, str);
             }
         }

@@ -79,4 +79,28 @@ public class CoreChemLabFileTests
         TestLab.Run(0.2f);
         Assert.Equal(50f, beaker2.labRongQi.liquidV, 2);
     }
+
+    [Fact]
+    public void SavingALabShowsItsNoticeInTheMessageBoxMadeFromThePrefabAndWritesTheFile()
+    {
+        RunChemLab_S lab = TestLab.StartChemLab();
+        new GameObject("_GMESystemFrame");
+        HudScene.MessageBoxPrefab();
+        lab.ClearAll(0);
+        LabObjectChem beaker = CoreLab.Vessel("ShaoBei_1", 250f, Vector3.zero);
+        beaker.chemContainer.AddYP_By_ml("H2O", 50f);
+        string file = Path.Combine(Path.GetTempPath(), "core_" + System.Guid.NewGuid().ToString("N") + ".chemlab");
+        try
+        {
+            WinDll.NextPath = file;
+            lab.SaveToFile();
+            Assert.True(File.Exists(file));
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+
+        Assert.StartsWith("请注意", GameObject.Find("CanvasMain/PanelMessageBox_T/Message").GetComponent<UnityEngine.UI.Text>().text);
+    }
 }
