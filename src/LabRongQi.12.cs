@@ -57,10 +57,10 @@ public partial class LabRongQi : MonoBehaviour
                     float v9 = v3 * 0.0094f;
                     float v10 = v3 * 0.00031f;
                     float v11 = v3 * 0.00029f;
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("Ar")], v7);
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("N2")], v7);
                     chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("O2")], v8);
                     chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")], v9);
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("N2")], v10);
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("Ar")], v10);
                     chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("CO2")], v11);
                 }
             }
