@@ -301,7 +301,7 @@ public partial class LabRongQi : MonoBehaviour {
             }
         }
 
-        for (i = 0; i < numSolidKL; i++)
+        for (i = 0; i < solidKLCount; i++)
         {
             // Symbols are copied in the order the indices were chosen.
             solidKLSymbol[i] = chemContainer.yp[solidKLIndex[i]].symbol;
