@@ -85,6 +85,7 @@ public partial class LabRongQi : MonoBehaviour
                 //solid FM
                 gmeSolidFM.GetComponent<MeshFilter>().mesh = null;
                 //init mesh
+                Destroy(initSolidMeshFM);
                 initSolidMeshFM = new Mesh();
 
                 LabMesh.CreatSolidMesh(ref initSolidMeshFM, HRCount,HRStep, fInitHeight, 6f, gutiNaiReRongjieXiShu, randomIndexFM, true, true, true,SQXb2);
@@ -150,6 +151,7 @@ public partial class LabRongQi : MonoBehaviour
                 //清空
                 for (int i = 0; i < gmeSolidKL.Length; i++)
                 {
+                    Destroy(gmeSolidKL[i].GetComponent<MeshFilter>().sharedMesh);
                     gmeSolidKL[i].GetComponent<MeshFilter>().mesh = null;
                 }
             }
@@ -193,6 +195,7 @@ public partial class LabRongQi : MonoBehaviour
                     LabMesh.UpdateSolidMesh(ref psSolidQiPaoR, ref tempMesh, initSolidMeshKL[n], HRCount, HRStep, fInitHeight, psSolidQiPaoXPianYi, 6f, solidKLTiJiPercent * 180f, gutiNaiReRongjieXiShu, solidKLDeg, true, true, true, deg, isQingDao,SQXb2, iType);
                 }
                 
+                Destroy(gmeSolidKL[n].GetComponent<MeshFilter>().sharedMesh);
                 gmeSolidKL[n].GetComponent<MeshFilter>().mesh = tempMesh;
 
                 ((Renderer)gmeSolidKL[n].GetComponent<MeshRenderer>()).material = r;
@@ -203,6 +206,7 @@ public partial class LabRongQi : MonoBehaviour
             // stop rendering.
             for (int i = solidKLCount; i < gmeSolidKL.Length; i++)
             {
+                Destroy(gmeSolidKL[i].GetComponent<MeshFilter>().sharedMesh);
                 gmeSolidKL[i].GetComponent<MeshFilter>().mesh = null;
             }
         }

@@ -66,6 +66,7 @@ namespace UnityEngine
             get { if (m_Mesh == null) m_Mesh = new Mesh(); return m_Mesh; }
             set { m_Mesh = value; }
         }
+        public Mesh sharedMesh { get => m_Mesh; set => m_Mesh = value; }
     }
 
     public sealed class TextMesh : Component
