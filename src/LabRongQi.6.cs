@@ -218,7 +218,7 @@ public partial class LabRongQi : MonoBehaviour
                 {
                     particles[Id].velocity = new Vector3(
                         particles[Id].velocity.x / 1.2f,
-                        particles[Id].velocity.z / 1.2f,
+                        particles[Id].velocity.y / 1.2f,
                         -0.0002f);
                 }
             }
