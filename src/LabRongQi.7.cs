@@ -131,7 +131,7 @@ public partial class LabRongQi : MonoBehaviour
                 return 0;
             }
             // The receiver must be upright (z tilt under 1 degree) and not tipped over.
-            if (labObjectChem.labRongQi.isQingDao || !(Mathf.Abs(rootGameObjectFormChild.transform.eulerAngles.z) < 1f))
+            if (labObjectChem.labRongQi.isQingDao || !(Mathf.Abs(Mathf.DeltaAngle(0f, rootGameObjectFormChild.transform.eulerAngles.z)) < 1f))
             {
                 labObj.gmeLiuShui.SetActive(false);
                 return 0;

@@ -57,7 +57,7 @@ public partial class LabRongQi : MonoBehaviour
 
 		// Pouring is only evaluated while the vessel being poured into stands upright, within 1
 		// degree about z.
-		if(!(Mathf.Abs(rongQiOnHand.transform.eulerAngles.z) < 1f)) {
+		if(!(Mathf.Abs(Mathf.DeltaAngle(0f, rongQiOnHand.transform.eulerAngles.z)) < 1f)) {
 			labObj.gmeLiuShui.SetActive(false);
 			return 0;
 		}

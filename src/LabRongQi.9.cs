@@ -184,8 +184,8 @@ public partial class LabRongQi : MonoBehaviour
             return;
         }
         // The target must be sealed off and tilted less than 1 degree about Z. eulerAngles are
-        // 0..360, so a small negative tilt reads near 360 and is rejected.
-        if (labOther.chemContainer.isMiFeng || !(Mathf.Abs(gmeRayObj.transform.eulerAngles.z) < 1f))
+        // 0..360, so a small negative tilt reads near 360 and is taken as its signed angle.
+        if (labOther.chemContainer.isMiFeng || !(Mathf.Abs(Mathf.DeltaAngle(0f, gmeRayObj.transform.eulerAngles.z)) < 1f))
         {
             // 不倾倒液体
             labObj.gmeLiuShui.SetActive(false);

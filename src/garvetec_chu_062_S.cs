@@ -392,7 +392,7 @@ public class garvetec_chu_062_S : MonoBehaviour
                         return null;
                     // A target tilted by 1 degree or more around z is not accepted, so only an
                     // upright container can receive liquid.
-                    if (Mathf.Abs(go.transform.eulerAngles.z) >= 1f)
+                    if (Mathf.Abs(Mathf.DeltaAngle(0f, go.transform.eulerAngles.z)) >= 1f)
                         return null;
                     return labObj1;
                 }
@@ -429,7 +429,7 @@ public class garvetec_chu_062_S : MonoBehaviour
                     if (labObj1.chemContainer.isMiFeng)
                         return null;
 
-                    if (Mathf.Abs(go.transform.eulerAngles.z) >= 1f)
+                    if (Mathf.Abs(Mathf.DeltaAngle(0f, go.transform.eulerAngles.z)) >= 1f)
                         return null;
                     return go;
                 }
