@@ -284,7 +284,7 @@ public partial class LabRongQi : MonoBehaviour
                 {
                     particleAlpha = 0.5f;
                 }
-                ps.GetComponent<Renderer>().material.color = new Color(guanKouColor.r, guanKouColor.g, guanKouColor.b, particleAlpha);
+                ps.GetComponent<Renderer>().material.SetColor("_TintColor", new Color(guanKouColor.r, guanKouColor.g, guanKouColor.b, particleAlpha));
                 ps.Play();
             }
             changed = true;
