@@ -75,6 +75,7 @@ public class MianHua_047 : MonoBehaviour
 		gmeSmoke = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(39252));
 		psFire = gmeFire.GetComponent<ParticleSystem>();
 		psFire1 = gmeFire1.GetComponent<ParticleSystem>();
+		_KongQiStartSize = psFire.startSize;
 		psFire.Stop();
 		psFire1.Stop();
 		gmeSmoke.GetComponent<ParticleSystem>().Stop();
@@ -82,15 +83,16 @@ public class MianHua_047 : MonoBehaviour
 		gmeNieZiL = Lab3D.GetChildGameObjectStartsWith(gmeNieZi, DyyVDbaRvM1YfIq9il.KX0HrYNeb(103834));
 		gmeNieZiR = Lab3D.GetChildGameObjectStartsWith(gmeNieZi, DyyVDbaRvM1YfIq9il.KX0HrYNeb(103846));
 		fHaveC = 0.05f;
+		ifireState = -1;
+		_bodyScale0 = gmeBodyCube.transform.localScale;
 		MatBody.color = new Color(1f, 1f, 1f);
 		labObj.chemContainer.iHeatingType = 0;
 	}
 
 	private void Update()
 	{
-		// Rescales by fHaveC/0.05 on top of the current scale every frame, so the shrink
-		// compounds: at fHaveC 0.049 each frame multiplies the size by 0.98.
-		gmeBodyCube.transform.localScale = new Vector3(gmeBodyCube.transform.localScale.x * fHaveC / 0.05f, gmeBodyCube.transform.localScale.y * fHaveC / 0.05f, gmeBodyCube.transform.localScale.z * fHaveC / 0.05f);
+		// Scales the starting size by fHaveC/0.05, so the body tracks the remaining amount.
+		gmeBodyCube.transform.localScale = _bodyScale0 * (fHaveC / 0.05f);
 		// Every 60 seconds spent out of the parent's liquid re-arms one more transfer on the next
 		// dip into it.
 		if (fStateTime > 60f)
@@ -272,8 +274,8 @@ public class MianHua_047 : MonoBehaviour
 		{
 			return;
 		}
-		// Ignition only happens from -1. The field starts at 0, so the item can only be ignited
-		// after OnTriggerExit has set -1 from state 2.
+		// Ignition only happens from -1, which Start sets and OnTriggerExit restores from
+		// state 2.
 		if (ifireState != -1)
 		{
 			return;
@@ -380,6 +382,8 @@ public class MianHua_047 : MonoBehaviour
 	private float _KongQiStartSize;
 
 	private float fHaveC;
+
+	private Vector3 _bodyScale0;
 
 	private int ifireState;
 

@@ -30,6 +30,8 @@ public class MianHua_047_1 : MonoBehaviour
 
 	private float fHaveC;
 
+	private Vector3 _bodyScale0;
+
 	private int ifireState;
 
 	private ParticleSystem psFire;
@@ -114,6 +116,8 @@ public class MianHua_047_1 : MonoBehaviour
 	private void Start()
 	{
 		fHaveC = 0.05f;
+		ifireState = -1;
+		_bodyScale0 = gmeBodyCube.transform.localScale;
 		labObj.chemContainer.iHeatingType = 0;
 		gmeNieZi = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(81968));
 		gmeNieZiL = Lab3D.GetChildGameObjectStartsWith(gmeNieZi, DyyVDbaRvM1YfIq9il.KX0HrYNeb(103834));
@@ -130,10 +134,9 @@ public class MianHua_047_1 : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Update()
 	{
-		// Rescales the body by the remaining fraction of fHaveC against its starting 0.05 every
-		// frame. Because the current scale is multiplied again each frame, the shrink compounds:
-		// at fHaveC 0.049 each frame takes off about 2%.
-		gmeBodyCube.transform.localScale = new Vector3(gmeBodyCube.transform.localScale.x * fHaveC / 0.05f, gmeBodyCube.transform.localScale.y * fHaveC / 0.05f, gmeBodyCube.transform.localScale.z * fHaveC / 0.05f);
+		// Scales the starting size by the remaining fraction of fHaveC against its starting 0.05,
+		// so the body tracks the remaining amount.
+		gmeBodyCube.transform.localScale = _bodyScale0 * (fHaveC / 0.05f);
 		// After 60 seconds out of liquid, the next dip into liquid is allowed to pull in one more
 		// portion.
 		if (fStateTime > 60f)
@@ -323,8 +326,8 @@ public class MianHua_047_1 : MonoBehaviour
 		{
 			return;
 		}
-		// Ignition happens only from state -1. Since ifireState starts at 0, this requires a prior
-		// exit from state 2 first.
+		// Ignition happens only from state -1, which Start sets and an exit from state 2
+		// restores.
 		if (ifireState != -1)
 		{
 			return;

@@ -216,4 +216,39 @@ public class Apparatus1ContactTests
         Assert.False(lamp.gmeFlare_JJD.GetComponent<ParticleSystem>().isPlaying);
         TestLab.NoErrors();
     }
+
+    [Fact]
+    public void CottonHeldInAFlameCatchesFireAndShrinksWithWhatIsLeftOfIt()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        GameObject go = TestLab.Root("MianHua(Clone)", new Vector3(0.1f, 0.2f, 0f));
+        TestLab.Child(go, KX0HrYNeb(39252), typeof(ParticleSystem));
+        GameObject tweezers = TestLab.Child(go, KX0HrYNeb(81968));
+        TestLab.Child(tweezers, KX0HrYNeb(103834));
+        TestLab.Child(tweezers, KX0HrYNeb(103846));
+        var cotton = go.AddComponent<MianHua_047>();
+        cotton.gmeBodyCube = TestLab.Child(go, "Body");
+        cotton.gmeFire = TestLab.Child(go, "Fire", typeof(ParticleSystem));
+        cotton.gmeFire1 = TestLab.Child(go, "Fire1", typeof(ParticleSystem));
+        cotton.MatBody = new Material((Shader)null);
+        go.SetActive(true);
+        ParticleSystem fire = cotton.gmeFire.GetComponent<ParticleSystem>();
+        var flame = new GameObject(KX0HrYNeb(39340), typeof(BoxCollider)).GetComponent<Collider>();
+        PlayerLoop.Tick(0.02f);
+        Assert.False(fire.isPlaying);
+
+        // held in a flame in the open air (21 % oxygen) for a second, it burns 0.0005 of its 0.05
+        // a second
+        for (int i = 0; i < 10; i++)
+        {
+            cotton.SendMessage("OnTriggerStay", flame);
+            PlayerLoop.Tick(0.1f);
+        }
+        Assert.True(fire.isPlaying);
+        Assert.Equal(3, cotton.labObj.chemContainer.iHeatingType);
+        // the flame is sized by what is left, 0.0495 of 0.05; the body by what was left as the
+        // frame began, 0.04955
+        Assert.Equal(0.99f, fire.startSize, 4);
+        Assert.Equal(0.991f, cotton.gmeBodyCube.transform.localScale.x, 4);
+    }
 }
