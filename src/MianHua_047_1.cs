@@ -126,6 +126,7 @@ public class MianHua_047_1 : MonoBehaviour
 		gmeSmoke.GetComponent<ParticleSystem>().Stop();
 		MatBody.color = new Color(1f, 1f, 1f);
 		psFire = gmeFire.GetComponent<ParticleSystem>();
+		_KongQiStartSize = psFire.startSize;
 		psFire1 = gmeFire1.GetComponent<ParticleSystem>();
 		psFire.Stop();
 		psFire1.Stop();
