@@ -216,10 +216,13 @@ public class MonitoringManage : MonoBehaviour
                 }
                 Thread.Sleep(0);
             }
+            catch (ObjectDisposedException)
+            {
+                return;
+            }
             catch (Exception e)
             {
                 UnityEngine.Debug.Log(e.ToString());
-                throw;
             }
         }
     }
