@@ -16,8 +16,8 @@ public class MonitoringServerData : OBRORIO_Server
     public List<Texture2D> lists;//显示图片
 
     private RawImage ima;//RawImage组件
-    private List<Byte[]> bytesList;//原始bytes缓存
-    private List<Texture2D> t2ds;//图片数组
+    private List<Byte[]> bytesList = new List<Byte[]>();//原始bytes缓存
+    private List<Texture2D> t2ds = new List<Texture2D>();//图片数组
 
     private void Start()
     {
