@@ -33,7 +33,7 @@ public partial class MuTiao029_S : MonoBehaviour
 
 	private LabObjectChem parentLabObjChem;
 
-	private bool _zhenDang;
+	private bool _zhenDang = true;
 
 	private float startTimeZD;
 
@@ -129,7 +129,7 @@ public partial class MuTiao029_S : MonoBehaviour
 				Lab3D.labScene.desktopMin.z + 0);
 
 			if (base.transform.position.y < 0.2f) {
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, 0.2f, 0f);
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, 0.2f, labObj.gmeObj.transform.position.z);
 			}
 		}
 
@@ -413,6 +413,14 @@ public partial class MuTiao029_S : MonoBehaviour
 
 			labObj.labRongQi.isZhenDang = false;
 			_KongQiStartSize = 0;
+
+			foreach (var linkBy in labObj.linkByPropertys) {
+				linkBy.isEnable = true;
+			}
+
+			foreach (var linkTo in labObj.linkToPropertys) {
+				linkTo.isEnable = true;
+			}
 			return;
 		}
 
@@ -487,6 +495,7 @@ public partial class MuTiao029_S : MonoBehaviour
 		gmeHuoXin.GetComponent<MeshRenderer>().material = gmeBodyCube.transform.GetComponentInChildren<MeshRenderer>().material;
 
 		this._KongQiStartSize = 0.03f;
+		iDianRanState = 0;
 
 		gmeFire.GetComponent<ParticleSystem>().Stop();
 		gmeFire.SetActive(false);

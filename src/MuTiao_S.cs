@@ -33,7 +33,7 @@ public partial class MuTiao_S : MonoBehaviour
 
 	private float fKongQiConstant;
 
-	private bool _zhenDang;
+	private bool _zhenDang = true;
 
 	private float startTimeZD;
 
@@ -435,6 +435,14 @@ public partial class MuTiao_S : MonoBehaviour
 			base.gameObject.transform.eulerAngles = backupeulerAngles;
 			labObj.labRongQi.isZhenDang = false;
 			_KongQiStartSize = 0f;
+			foreach (Lab3D.LinkByProperty linkByProperty3 in labObj.linkByPropertys)
+			{
+				linkByProperty3.isEnable = true;
+			}
+			foreach (Lab3D.LinkToProperty linkToProperty3 in labObj.linkToPropertys)
+			{
+				linkToProperty3.isEnable = true;
+			}
 			return;
 		}
 		if (labObj.labRongQi.boolZD)
