@@ -97,10 +97,14 @@ public partial class MuTiaoTC : MonoBehaviour {
         // GetYPIndex gives -1 when the gas is missing.
         int index = LabJiQiPing.chemContainer.GetYPIndex(DataBridge.KX0HrYNeb(39506));
 
-        // If the jar holds no oxygen entry, fO2mol keeps its value from the last frame.
+        // If the jar holds no oxygen entry, fO2mol is 0.
         if (index != -1)
         {
             fO2mol = LabJiQiPing.chemContainer.yp_mol[index];
+        }
+        else
+        {
+            fO2mol = 0f;
         }
 
         // An empty or near-empty jar would divide by almost zero, so the share is forced to 0,

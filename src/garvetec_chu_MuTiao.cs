@@ -210,6 +210,7 @@ public partial class garvetec_chu_MuTiao : MonoBehaviour {
         else
         {
             int iO2Index = container.chemContainer.GetYPIndex("O2");
+            fO2mol = 0;
             if (iO2Index != -1)
             {
                 fO2mol = container.chemContainer.yp_mol[iO2Index];
@@ -222,8 +223,7 @@ public partial class garvetec_chu_MuTiao : MonoBehaviour {
             }
             else
             {
-                // fO2mol keeps its last value when the container has no O2 entry, so the share
-                // then uses a stale amount.
+                // fO2mol is 0 when the container has no O2 entry.
                 fpersent = fO2mol / container.chemContainer.all_qiti_mol;
             }
         }
