@@ -529,6 +529,7 @@ public partial class MuTiao_S : MonoBehaviour
 		gmeFire.SetActive(false);
 		labObj.chemContainer.wendu = 20f;
 		labObj.chemContainer.iHeatingType = 0;
+		iDianRanState = 0;
 		gmeSmoke.GetComponent<ParticleSystem>().Stop();
 	}
 }
