@@ -22,7 +22,7 @@ public class NumberKeyBoard : MonoBehaviour {
         // This includes inactive children, so the symbol keys get listeners even while their
         // layout is hidden.
         UnityEngine.UI.Button[] numerKeyBoardBtns = _NumberKeyBoard.GetComponentsInChildren<UnityEngine.UI.Button>();
-        UnityEngine.UI.Button[] fukeyBoardBtns = FukeyBoard.GetComponentsInChildren<UnityEngine.UI.Button>();
+        UnityEngine.UI.Button[] fukeyBoardBtns = FukeyBoard.GetComponentsInChildren<UnityEngine.UI.Button>(true);
 
 //数字和符号按钮做对应按钮事件
         for (int i = 0; i < numerKeyBoardBtns.Length; i++) {

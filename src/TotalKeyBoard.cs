@@ -66,11 +66,11 @@ public class TotalKeyBoard : MonoBehaviour
         //数字键盘事件订阅
         var numerKeyBoardBtns=NumberKeyBoard.GetComponentsInChildren<Button>();
         //符号键盘事件订阅
-        var fukeyBoardBtns= FukeyBoard.GetComponentsInChildren<Button>();
+        var fukeyBoardBtns= FukeyBoard.GetComponentsInChildren<Button>(true);
         //大写键盘事件订阅
         var centerKeyUpperBoards = CenterKeyUpperBoard.GetComponentsInChildren<Button>();
         //小写键盘的订阅
-        var centerKeyTowwerBoards= CenterKeyTowwerBoard.GetComponentsInChildren<Button>();
+        var centerKeyTowwerBoards= CenterKeyTowwerBoard.GetComponentsInChildren<Button>(true);
         for (int i = 0; i < numerKeyBoardBtns.Length; i++)//数字键盘
         {
             // Copy the loop counter so each listener keeps its own button rather than the final
