@@ -88,7 +88,7 @@ namespace OBRORIO.Effect
         {
             // Polls once per frame until SetBlackScreen returns true, which is taken as the fade
             // request being accepted. The wrapped callback runs the caller's action first, then
-            // clears IsOpenEye.
+            // sets IsOpenEye to match the new state.
             while (!DA_CameraManager.Inl.SetBlackScreen(() =>
             {
                 if (_callBack != null)
@@ -96,7 +96,7 @@ namespace OBRORIO.Effect
                     _callBack.Invoke();
                 }
 
-                IsOpenEye = false;
+                IsOpenEye = !toBlack;
             }, toBlack, _duration))
             {
                 yield return new WaitForEndOfFrame();
