@@ -92,6 +92,7 @@ namespace OBRORIO.Effect
         public void OnReloadText(string _Text)
         {
             words = _Text;
+            timer = 0;
             mText = GetComponent<TextMesh>();
             mText.text = string.Empty;
             isActive = true;
