@@ -188,6 +188,7 @@ namespace OBRORIO.Effect
         public void OnReloadText(string _Text)
         {
             Info = _Text;
+            timer = 0;
             SetText(string.Empty);
             IsRun = true;
             OnStart.Invoke();
