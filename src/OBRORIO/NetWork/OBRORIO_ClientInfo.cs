@@ -81,7 +81,7 @@ namespace OBRORIO.NetWork
                 data.SetString("IP", IP);
                 data.SetInt("ID", ID);
                 data.SetString("ClientName", ClientName);
-                data.SetBool("IsBlankScreen", this.IsBlankScreen);
+                data.SetBool(OBRORIO_Protocol.Sync_IsBlankScreen, this.IsBlankScreen);
                 data.SetBool("IsMonitor", this.IsMonitor);
                 data.SetBool("IsOnLine", this.IsOnLine);
                 data.SetInt(OBRORIO_Protocol.Sync_SceneMode, (int)CurrentSceneMode);
