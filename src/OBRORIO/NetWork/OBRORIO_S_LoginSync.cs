@@ -36,9 +36,10 @@ namespace OBRORIO.NetWork
 
         private IEnumerator OnSendLoginSync(OBRORIO_ClientInfo _info)
         {
-            // time and timer are shared fields, so a new login resets the start time and send
-            // timing for every sync still running.
-            time = Time.unscaledTime;
+            // time and timer are kept per coroutine, so each login has its own start time and send
+            // timing.
+            float time = Time.unscaledTime;
+            float timer = 0;
             if (_info == null)
                 yield break;
             // Looked up by ID so the loop watches the stored client's IsOnLine flag.
