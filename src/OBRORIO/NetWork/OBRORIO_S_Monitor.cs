@@ -197,7 +197,7 @@ namespace OBRORIO.NetWork
                 }
                 else
                 {
-                    ItemRX = OBRORIO_OBRORIO.L_VRMain.transform.eulerAngles.x;
+                    ItemRX = OBRORIO_OBRORIO.L_VRMain.transform.localEulerAngles.x;
                 }
                 if (MDefaultSet_GearVRMainRY)
                 {
@@ -205,7 +205,7 @@ namespace OBRORIO.NetWork
                 }
                 else
                 {
-                    ItemRY = OBRORIO_OBRORIO.L_VRMain.transform.eulerAngles.y;
+                    ItemRY = OBRORIO_OBRORIO.L_VRMain.transform.localEulerAngles.y;
                 }
                 if (MDefaultSet_GearVRMainRZ)
                 {
@@ -213,7 +213,7 @@ namespace OBRORIO.NetWork
                 }
                 else
                 {
-                    ItemRZ = OBRORIO_OBRORIO.L_VRMain.transform.eulerAngles.z;
+                    ItemRZ = OBRORIO_OBRORIO.L_VRMain.transform.localEulerAngles.z;
                 }
 
                 // All six components are gathered first and then written at once. This way the
