@@ -198,7 +198,7 @@ namespace OBRORIO.NetWork
                 }
 
                 // This goes through the CurrentMonitor setter, so blank screen or a failed
-                // CheckScene can leave it null and the Mac write below would then fail.
+                // CheckScene can leave it null, in which case the Mac write below is skipped.
                 if (value.CheckData(OBRORIO_Protocol.Sync_CurMMac))
                 {
                     if (CurrentMonitor == null)
@@ -206,7 +206,10 @@ namespace OBRORIO.NetWork
                         CurrentMonitor = new OBRORIO.UI.OBRORIO_ClientData();
                     }
 
-                    CurrentMonitor.ClientInfo.Mac = value.GetString(OBRORIO_Protocol.Sync_CurMMac, false);
+                    if (CurrentMonitor != null)
+                    {
+                        CurrentMonitor.ClientInfo.Mac = value.GetString(OBRORIO_Protocol.Sync_CurMMac, false);
+                    }
                 }
             }
         }
