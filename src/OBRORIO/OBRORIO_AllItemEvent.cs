@@ -76,6 +76,11 @@ namespace OBRORIO
             OnClick.Invoke();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
+        private void OnDestroy()
+        {
+            Destroy();
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
         private void Destroy()
         {
             // Mirrors Start. The mode must match the one at subscription, or the ray handlers stay
