@@ -79,8 +79,9 @@ public class OBRORIO_ClipBase : MonoBehaviour
     {
         if (Ator)
         {
-
-            speed = Ator.speed;
+            // Pausing twice in a row keeps the speed saved by the first pause.
+            if (Ator.speed != 0)
+                speed = Ator.speed;
             Ator.speed = 0;
         }
     }

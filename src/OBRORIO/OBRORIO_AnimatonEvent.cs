@@ -235,9 +235,10 @@ namespace OBRORIO
 		{
 			if(Ator)
 			{
-				// The speed is saved before being zeroed. Pausing twice in a row saves 0 and
-				// leaves Play stuck at speed 0.
-				speed = Ator.speed;
+				// The speed is saved before being zeroed. Pausing twice in a row keeps the
+				// speed saved by the first Pause.
+				if(Ator.speed != 0f)
+					speed = Ator.speed;
 				Ator.speed = 0f;
 			}
 		}
