@@ -32,7 +32,11 @@ namespace OBRORIO
             {
                 if (_inl == null)
                 {
-                    _inl = new OBRORIO_AnimatorCol();
+                    _inl = new GameObject("OBRORIO_AnimatorCol").AddComponent<OBRORIO_AnimatorCol>();
+                    if (_inl.ClipEvents == null)
+                    {
+                        _inl.ClipEvents = new OBRORIO_ClipBase[0];
+                    }
                 }
                 return _inl;
             }
