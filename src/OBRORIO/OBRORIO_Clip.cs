@@ -95,6 +95,7 @@ namespace OBRORIO
             }
         }
         private float schedule;
+        private Coroutine timeEventRoutine;
 
         public UnityEvent On_Awake;
 
@@ -172,12 +173,20 @@ namespace OBRORIO
             {
                 this.StateInfo = _stateInFo;
                 this.LoopCount = 0;
+                if (this.Events != null)
+                {
+                    this.ResetEvent();
+                }
                 ClipEnter.Invoke();
                 // Clip length in 60 fps frames, scaled by speed. For example, speed 1 and length 2
                 // s give 120.
                 this.LenghtTime = this.StateInfo.speed * 60 * this.StateInfo.length;
                 base.StartCoroutine(this.OnAlipEnd());
-                base.StartCoroutine(this.ClipTargetTimeEvent(Layer));
+                if (this.timeEventRoutine != null)
+                {
+                    base.StopCoroutine(this.timeEventRoutine);
+                }
+                this.timeEventRoutine = base.StartCoroutine(this.ClipTargetTimeEvent(Layer));
                 this.isLoop = StateInfo.loop;
                 return;
             }
@@ -205,6 +214,11 @@ namespace OBRORIO
             if (this.CheckClip(_stateInFo))
             {
                 this.StateInfo = _stateInFo;
+                if (this.timeEventRoutine != null)
+                {
+                    base.StopCoroutine(this.timeEventRoutine);
+                    this.timeEventRoutine = null;
+                }
                 this.ClipExit.Invoke();
             }
         }
