@@ -32,7 +32,7 @@ namespace OBRORIO {
             try {
                 // The old file is deleted first, so the new text replaces its content instead of
                 // being appended to it.
-                OBRORIO_DeleteFile(path, name);
+                File.Delete(path + OBRORIO_ID.N_112530 + name);
                 FileInfo file = new FileInfo(path + OBRORIO_ID.N_112530 + name);
                 if (!file.Exists) {
                     txt = file.CreateText();
