@@ -70,6 +70,29 @@ namespace OBRORIO
             if(ItemRayClick.Length != 0) OBRORIO_OnInitRayClick();
         }
 
+        private void OnDestroy()
+        {
+            if(ItemClick != null) foreach(var entry in ItemClick) OBRORIO_Unsubscribe(entry.OBRORIO_Item);
+            if(ItemEventSystems != null) foreach(var entry in ItemEventSystems) OBRORIO_Unsubscribe(entry.OBRORIO_Item);
+            if(ItemRayClick != null) foreach(var entry in ItemRayClick) OBRORIO_Unsubscribe(entry.OBRORIO_Item);
+        }
+
+        private void OBRORIO_Unsubscribe(GameObject item)
+        {
+            if(item == null) return;
+            var OBRORIO_SC = item.GetComponent<OBRORIO_Item>();
+            if(OBRORIO_SC == null) return;
+            OBRORIO_SC.OnClick -= On_Click;
+            OBRORIO_SC.OnClick -= OnRayClick_Click;
+            OBRORIO_SC.OnClick -= EventSystem_Click;
+            OBRORIO_SC.OnUp -= EventSystem_Up;
+            OBRORIO_SC.OnDown -= EventSystem_Down;
+            OBRORIO_SC.OnRayEnter -= OnRayClick_Enter;
+            OBRORIO_SC.OnRayEnter -= EventSystem_RayEnter;
+            OBRORIO_SC.OnRayExit -= OnRayClick_Exit;
+            OBRORIO_SC.OnRayExit -= EventSystem_RayExit;
+        }
+
         private void OBRORIO_OnInit()
         {
             for(var i = 0; i < ItemClick.Length; i++)
@@ -79,11 +102,13 @@ namespace OBRORIO
                 var OBRORIO_SC = ItemClick[i].OBRORIO_Item.GetComponent<OBRORIO_Item>();
                 if(OBRORIO_SC != null)
                 {
+                    OBRORIO_SC.OnClick -= On_Click;
                     OBRORIO_SC.OnClick += On_Click;
                 }
                 else
                 {
                     OBRORIO_SC = ItemClick[i].OBRORIO_Item.AddComponent<OBRORIO_Item>();
+                    OBRORIO_SC.OnClick -= On_Click;
                     OBRORIO_SC.OnClick += On_Click;
                 }
             }
@@ -114,8 +139,11 @@ namespace OBRORIO
                 var OBRORIO_SC = ItemRayClick[i].OBRORIO_Item.GetComponent<OBRORIO_Item>();
                 if(OBRORIO_SC != null)
                 {
+                    OBRORIO_SC.OnClick -= OnRayClick_Click;
                     OBRORIO_SC.OnClick += OnRayClick_Click;
+                    OBRORIO_SC.OnRayEnter -= OnRayClick_Enter;
                     OBRORIO_SC.OnRayEnter += OnRayClick_Enter;
+                    OBRORIO_SC.OnRayExit -= OnRayClick_Exit;
                     OBRORIO_SC.OnRayExit += OnRayClick_Exit;
                 }
                 else
@@ -174,10 +202,15 @@ namespace OBRORIO
                 var OBRORIO_SC = ItemEventSystems[i].OBRORIO_Item.GetComponent<OBRORIO_Item>();
                 if(OBRORIO_SC != null)
                 {
+                    OBRORIO_SC.OnClick -= EventSystem_Click;
                     OBRORIO_SC.OnClick += EventSystem_Click;
+                    OBRORIO_SC.OnUp -= EventSystem_Up;
                     OBRORIO_SC.OnUp += EventSystem_Up;
+                    OBRORIO_SC.OnDown -= EventSystem_Down;
                     OBRORIO_SC.OnDown += EventSystem_Down;
+                    OBRORIO_SC.OnRayEnter -= EventSystem_RayEnter;
                     OBRORIO_SC.OnRayEnter += EventSystem_RayEnter;
+                    OBRORIO_SC.OnRayExit -= EventSystem_RayExit;
                     OBRORIO_SC.OnRayExit += EventSystem_RayExit;
                 }
                 else
