@@ -152,18 +152,18 @@ namespace OBRORIO
                 if (CurrentUGUIItem != LastUGUIItem)
                 {
                     // The old item exits before the new one enters, so two items are never entered
-                    // at once. Hit handlers must also implement the enter and exit interfaces, and
+                    // at once. Enter and exit are sent only to handlers that implement them, and
                     // they receive null event data.
                     if (LastUGUIItem != null)
                     {
-                        ((IPointerExitHandler)LastUGUIItem).OnPointerExit(null);
+                        (LastUGUIItem as IPointerExitHandler)?.OnPointerExit(null);
 
                         LastUGUIItem = null;
                     }
 
                     if (acc != null) acc();
 
-                    ((IPointerEnterHandler)CurrentUGUIItem).OnPointerEnter(null);
+                    (CurrentUGUIItem as IPointerEnterHandler)?.OnPointerEnter(null);
 
                     CurrentSelect = l_Hit.collider.gameObject;
 
@@ -173,9 +173,9 @@ namespace OBRORIO
             else
             {
                 // Clearing the item makes the exit and acd fire once per miss, not every frame.
-                if (CurrentUGUIItem != null)
+                if (LastUGUIItem != null)
                 {
-                    ((IPointerExitHandler)CurrentUGUIItem).OnPointerExit(null);
+                    (LastUGUIItem as IPointerExitHandler)?.OnPointerExit(null);
 
                     if (acd != null) acd();
 
@@ -191,9 +191,9 @@ namespace OBRORIO
             base.OnMonitorExit();
 
             // Exits the item so it is not left entered when the monitor role ends.
-            if (CurrentUGUIItem != null)
+            if (LastUGUIItem != null)
             {
-                ((IPointerExitHandler)CurrentUGUIItem).OnPointerExit(null);
+                (LastUGUIItem as IPointerExitHandler)?.OnPointerExit(null);
 
                 if (acd != null) acd();
             }
