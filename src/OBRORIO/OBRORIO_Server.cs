@@ -470,9 +470,9 @@ namespace OBRORIO
                 OBRORIO_ClientInfo info = new OBRORIO_ClientInfo();
                 info.Mac = DataManager.getInstance().GetAllStudents()[i].getMac();
                 info.StudentNo = DataManager.getInstance().GetAllStudents()[i].getStudentEndNo();
-                // The running position in the record list, not a value read from the record,
-                // becomes the ID that FindStudent matches against a class record's student number.
-                info.ID = i;
+                // The record's own student number becomes the ID that FindStudent matches against
+                // a class record's student number.
+                info.ID = info.StudentNo;
                 StudentBean student = FindStudent(info.ID);
                 if (null != student)
                 {
@@ -486,7 +486,7 @@ namespace OBRORIO
                     // grade and class left unset.
                     info.ClientName = "未知";
                 }
-                clientInfos.Add(info.ID, info);
+                clientInfos.Add(i, info);
             }
             return clientInfos;
         }
