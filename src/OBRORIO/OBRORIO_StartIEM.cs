@@ -32,6 +32,12 @@ namespace OBRORIO
             }
 
             GameObject[] objArray = GameObject.FindGameObjectsWithTag(OBRORIO_ID.Tag_IEM);
+            if (IsInit && objArray.Length > 1)
+            {
+                // An initialised instance already persists, so this later copy is the one removed.
+                Destroy(this.gameObject);
+                return;
+            }
             if (objArray.Length > 1)
             {
                 // Index 0 is kept and the rest are destroyed. Which one survives depends on the
