@@ -43,6 +43,16 @@ namespace OBRORIO
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
+        public void OnDisable()
+        {
+            // Deactivating the object stops its coroutines, so a running sequence can no longer clear IsRun itself.
+            if (!base.gameObject.activeInHierarchy)
+            {
+                this.IsRun = false;
+            }
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
         public void StartTimer()
         {
             // Not guarded by IsRun, so repeated calls run overlapping countdowns that each invoke

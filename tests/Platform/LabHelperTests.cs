@@ -74,6 +74,21 @@ namespace Platform
             Assert.False(timer.IsRun);
         }
 
+        [Fact]
+        public void ATimerHiddenByItsOwnActionTakesTheNextSequence()
+        {
+            TestLab.Reset();
+            var timer = new GameObject("Timer").AddComponent<OBRORIO_TimerEvent>();
+            var fired = new List<string>();
+            Assert.True(timer.StartTimer(new TimeAction(0.5f, () => timer.SetActiveObj(false)),
+                new TimeAction(1f, () => fired.Add("after hiding"))));
+            PlayerLoop.Run(20, 0.1f);
+
+            Assert.True(timer.StartTimer(new TimeAction(0.5f, () => fired.Add("next"))));
+            PlayerLoop.Run(20, 0.1f);
+            Assert.Equal(new[] { "next" }, fired);
+        }
+
         static LabObject Tube(string name, Vector3 near)
         {
             LabObject tube = TestLab.Part(name, near);
