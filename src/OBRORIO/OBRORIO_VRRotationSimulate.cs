@@ -20,14 +20,14 @@ namespace OBRORIO
         [HideInInspector]
         public float bottomLimit;//底部限制
 
-        private float minLimit;
-        private float maxLimit;
+        private float minLimit = -60;
+        private float maxLimit = 60;
 
         /// <summary>
         /// 输入模式
         /// </summary>
         OBRORIO_Utility.DeviceType tempDevice;
-        bool interactable;
+        bool interactable = true;
         /// <summary>
         /// 模拟器交互
         /// </summary>
