@@ -223,10 +223,16 @@ namespace OBRORIO.OX {
         /// 更新数据
         /// </summary>
         void SetData(OBRORIO_Data _data) {
-            // This writes the transform directly and bypasses both permission gates.
+            // This writes the transform directly and bypasses both permission gates. When forwardPower
+            // is on, backupData is kept in step so Update does not copy old values back.
             transform.position = OBRORIO_OXData.ParssPosition(_data);
             transform.eulerAngles = OBRORIO_OXData.ParssEulerAngles(_data);
             transform.localScale = OBRORIO_OXData.ParssLocaleScale(_data);
+            if (forwardPower) {
+                backupData.position = transform.position;
+                backupData.eulerAngles = transform.eulerAngles;
+                backupData.localScale = transform.localScale;
+            }
         }
     }
 }
