@@ -106,7 +106,7 @@ namespace OBRORIO.UI
                     {
                         Stars[j].IsOpen = true;
                     }
-                    uiClassRegister.StarCount = i + 1;
+                    UIClassRegister.StarCount = i + 1;
                     IsRefresh = false;
                     return;
                 }
@@ -159,11 +159,11 @@ namespace OBRORIO.UI
                     // star 2 reopens and StarCount is 3. Clicking the top star, index 4, gives
                     // StarCount 4.
                     Stars[i].IsOpen = true;
-                    uiClassRegister.StarCount = i + 1;
+                    UIClassRegister.StarCount = i + 1;
                 }
                 else
                 {
-                    uiClassRegister.StarCount = i;
+                    UIClassRegister.StarCount = i;
                 }
                 return;
             }
