@@ -178,6 +178,14 @@ namespace OBRORIO.UI
             }
         }
 
+        private void OnEnable()
+        {
+            if (IsStartTimer && !IsQuitNormal)
+            {
+                StartCoroutine(StartQuitTimer());
+            }
+        }
+
         /// <summary>
         /// Counts real time with unscaled delta, so a paused or slowed timescale does not stretch
         /// the wait. The timer field is never reset, so time from an earlier run carries over. Once
@@ -237,7 +245,7 @@ namespace OBRORIO.UI
         public override void OnOpenBlankScreen()
         {
             // Screenshot is locked while the screen is blank, and OnCloseBlankScreen unlocks it
-            // again. This unlock ignores the JieTu permission checked in OnLevelWasLoaded.
+            // again. This unlock requires the scene check and the JieTu permission.
             if (UI_Screenshot)
             {
                 UI_Screenshot.Interactable = false;
@@ -268,7 +276,7 @@ namespace OBRORIO.UI
         {
             if (UI_Screenshot)
             {
-                UI_Screenshot.Interactable = true;
+                UI_Screenshot.Interactable = CheckScene() && JurisdictionManage.instans.IsJurisdiction(JurisdictionData.JieTu);
             }
             if (UI_BlankScreen && UI_BlankScreen.IsOpen)
             {
