@@ -23,6 +23,8 @@ namespace OBRORIO.UI
         /// </summary>
         private GameObject currentSelectObj = null;
 
+        private GameObject enterObj = null;
+
         /// <summary>
         /// 是否第一次进入物体3d范围内
         /// </summary>
@@ -206,11 +208,11 @@ namespace OBRORIO.UI
                 if (this.currentESHandler != null)
                 {
                     // Enter work runs once per target span: item, TargetIsUGUI and OnRayEnter are
-                    // set only on the first frame IsEnter is false. Moving straight from one
-                    // handler to another never clears IsEnter, so item and TargetIsUGUI keep the
-                    // first object's values.
-                    if (!this.IsEnter)
+                    // set on the first frame IsEnter is false or when the ray moves straight from
+                    // one handler object to another.
+                    if (!this.IsEnter || this.enterObj != this.currentSelectObj)
                     {
+                        this.enterObj = this.currentSelectObj;
                         this.item = this.currentSelectObj.GetComponent<OBRORIO_Item>();
                         if (currentSelectObj.GetComponent<RectTransform>())
                         {
