@@ -87,7 +87,7 @@ public class OBRORIO_Blink : MonoBehaviour
             if (timer <= EffectDuration)
             {
                 ChangeImage.color = Color.Lerp(StartColor, EndColor, timer / EffectDuration);
-                if (ChangeImage.material)
+                if (ChangeImage.material && ChangeImage.material != ChangeImage.defaultMaterial)
                 {
                     ChangeImage.material.color = ChangeImage.color;
                 }
@@ -97,7 +97,7 @@ public class OBRORIO_Blink : MonoBehaviour
             else
             {
                 ChangeImage.color = EndColor;
-                if (ChangeImage.material)
+                if (ChangeImage.material && ChangeImage.material != ChangeImage.defaultMaterial)
                 {
                     ChangeImage.material.color = ChangeImage.color;
                 }
@@ -221,7 +221,7 @@ public class OBRORIO_Blink : MonoBehaviour
         while (t <= duration)
         {
             ChangeImage.color = Color.Lerp(startCol, endCol, t / duration);
-            if (ChangeImage.material)
+            if (ChangeImage.material && ChangeImage.material != ChangeImage.defaultMaterial)
             {
                 ChangeImage.material.color = ChangeImage.color;
                 Debug.Log(ChangeImage.material.color);

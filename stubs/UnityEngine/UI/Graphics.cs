@@ -31,9 +31,10 @@ namespace UnityEngine.UI
         // Without a material of its own a graphic reports the shared default UI material, never null.
         public virtual Material material
         {
-            get => m_Material != null ? m_Material : s_DefaultUI ??= new Material(Shader.Find("UI/Default")) { name = "Default UI Material" };
+            get => m_Material != null ? m_Material : defaultMaterial;
             set => m_Material = value;
         }
+        public virtual Material defaultMaterial => s_DefaultUI ??= new Material(Shader.Find("UI/Default")) { name = "Default UI Material" };
         // The canvas's draw order of this graphic, -1 when not drawn (see Extra/Platform.cs).
         public int depth => GraphicDepth.Of(this);
         public RectTransform rectTransform => m_RectTransform != null ? m_RectTransform : (m_RectTransform = GetComponent<RectTransform>());
