@@ -9,10 +9,10 @@ public class OBRORIO_ClipBase : MonoBehaviour
 {
     public Animator Ator;
     /// <summary>
-    /// Holds the animator speed saved by PauseClip; it is 0 until PauseClip has run once, so
-    /// resuming before any pause freezes the animator.
+    /// Holds the animator speed saved by PauseClip; it is 1, the Animator default, until PauseClip
+    /// has run once.
     /// </summary>
-    private float speed;
+    private float speed = 1f;
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Awake()
     {
