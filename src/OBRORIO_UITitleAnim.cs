@@ -135,8 +135,9 @@ public class OBRORIO_UITitleAnim : MonoBehaviour
     public void SetValue(float _value)
     {
         // Both images get the same value so the mask stays in step with the title.
-        UI_Animaton.fillAmount = _value;
-        UI_Mask.fillAmount = _value;
+        float fill = Mathf.InverseLerp(StartPos, EndPos, _value);
+        UI_Animaton.fillAmount = fill;
+        UI_Mask.fillAmount = fill;
         UpdateText();
     }
     /// <summary>
