@@ -55,8 +55,8 @@ public class PMBAddYP_S : MonoBehaviour {
 		}
 		else
 		{
-			GameObject.Find ("_GmeeeApp/PanelTip/SPanelTip").SetActive (false);
-			GameObject.Find ("_GmeeeApp/PanelTip/SPanelTip").SetActive (false);
+			GameObject gmeSPanelTip = GameObject.Find ("_GmeeeApp/PanelTip/SPanelTip");
+			gmeSPanelTip.SetActive (false);
 		}
 
 		labObjChem.labMenu.isShowing = false;
