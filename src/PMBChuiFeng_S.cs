@@ -38,8 +38,8 @@ public class PMBChuiFeng_S : MonoBehaviour {
 		}
 		else
 		{
-			GameObject.Find ("_GmeeeApp/PanelTip/SPanelTip").SetActive (false);
-			GameObject.Find ("_GmeeeApp/PanelTip/SPanelTip").SetActive (false);
+			GameObject sPanelTip = GameObject.Find ("_GmeeeApp/PanelTip/SPanelTip");
+			sPanelTip.SetActive (false);
 		}
 
 		labObj.labMenu.isShowing = false;
