@@ -45,7 +45,6 @@ public class PMBDaKai_S : MonoBehaviour {
 		else
 		{
 			GameObject.Find ("_GmeeeApp/PanelTip/SPanelTip").SetActive (false);
-			GameObject.Find ("_GmeeeApp/PanelTip/SPanelTip").SetActive (false);
 		}
 
 		labObj.labMenu.isShowing = false;
