@@ -29,8 +29,8 @@ public class PMBDaQi_S : MonoBehaviour {
 		}
 		else
 		{
-			GameObject.Find ("_GmeeeApp/PanelTip/SPanelTip").SetActive (false);
-			GameObject.Find ("_GmeeeApp/PanelTip/SPanelTip").SetActive (false);
+			GameObject sPanelTip = GameObject.Find ("_GmeeeApp/PanelTip/SPanelTip");
+			sPanelTip.SetActive (false);
 		}
 
 		Lab3D.lastSelectedGmeObjName = "";
