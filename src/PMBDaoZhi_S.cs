@@ -35,7 +35,6 @@ public class PMBDaoZhi_S : MonoBehaviour {
 		else
 		{
 			GameObject.Find ("_GmeeeApp/PanelTip/SPanelTip").SetActive (false);
-			GameObject.Find ("_GmeeeApp/PanelTip/SPanelTip").SetActive (false);
 		}
 
 		// Clearing the selection name means later menu buttons find no selected object.
