@@ -15,7 +15,7 @@ public class PMBDianDi_S : MonoBehaviour
     void Start()
     {
         Canvas = GameObject.Find("Canvas");
-        lastSelectGmeObj = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName).gmeObj;
+        lastSelectGmeObj = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) != null ? Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName).gmeObj : null;
         if (lastSelectGmeObj != null) ani = lastSelectGmeObj.GetComponentInChildren<Animator>();
         if (Canvas.transform.Find("Tishi") != null)
         {
@@ -47,7 +47,7 @@ public class PMBDianDi_S : MonoBehaviour
                 ani.SetFloat("KesongRun", 1);
             }
         }
-        else if (!CameraMain_S.IsVR && ani.speed != 0)
+        else if (!CameraMain_S.IsVR && ani != null && ani.speed != 0)
         {
             // A positive KesongRun means the tap is still opening. It is restarted from the end of
             // "Incline" with -2 so that it plays back closed.
@@ -214,7 +214,7 @@ public class PMBDianDi_S : MonoBehaviour
         // and at least the last HRStep height above the target bottom, scaled by the cosine of the
         // target's z tilt.
         if (Lab3D.currentSceneName == "实验二" && startPosition.y > cutPlaneY
-            && startPosition.y - to_HR >= to_labObjChem.labRongQi.HRStep[to_labObjChem.labRongQi.HRCount - 1, 0] * Mathf.Cos(to_labObjChem.gmeObj.transform.eulerAngles.z))
+            && startPosition.y - to_HR >= to_labObjChem.labRongQi.HRStep[to_labObjChem.labRongQi.HRCount - 1, 0] * Mathf.Cos(to_labObjChem.gmeObj.transform.eulerAngles.z * Mathf.Deg2Rad))
         {
             if (last_labObjChem.chemContainer.all_yeti_tiji <= 0.01f) return;
 
@@ -231,7 +231,7 @@ public class PMBDianDi_S : MonoBehaviour
 
 
             shuidiScript1.startPosition = startPosition;
-            shuidiScript1.endPosition = dropOnHit ? hit.point : new Vector3(hit.point.x, cutPlaneY, hit.point.x);
+            shuidiScript1.endPosition = dropOnHit ? hit.point : new Vector3(hit.point.x, cutPlaneY, hit.point.z);
             shuidiScript1.from = last_labObjChem;
             shuidiScript1.to = to_labObjChem;
 
@@ -260,7 +260,7 @@ public class PMBDianDi_S : MonoBehaviour
 
             shuidiScript2.startPosition = startPosition;
 
-            Vector3 endPosition = new Vector3(hit.point.x, cutPlaneY, hit.point.x);
+            Vector3 endPosition = new Vector3(hit.point.x, cutPlaneY, hit.point.z);
             if (dropOnHit)
             {
                 endPosition = hit.point;
@@ -277,7 +277,7 @@ public class PMBDianDi_S : MonoBehaviour
                     Vector3 cutPlane = to_labObjChem.labRongQi.cutPlanePosition;
                     endPosition = new Vector3(hit.point.x,
                         to_labObjChem.gmeObj.transform.TransformPoint(new Vector3(cutPlane.x, height, cutPlane.z)).y,
-                        hit.point.x);
+                        hit.point.z);
                 }
             }
             shuidiScript2.endPosition = endPosition;
@@ -323,7 +323,7 @@ public class PMBDianDi_S : MonoBehaviour
 
 
                 shuidiScript1.startPosition = startPosition;
-                shuidiScript1.endPosition = new Vector3(hit.point.x, cutPlaneY, hit.point.x);
+                shuidiScript1.endPosition = new Vector3(hit.point.x, cutPlaneY, hit.point.z);
                 shuidiScript1.from = last_labObjChem;
                 shuidiScript1.to = to_labObjChem;
             }

@@ -751,7 +751,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
         // of the target's z angle.
         if (Lab3D.currentSceneName == Lab3D.Names.ShiJiScene
             && startPosition.y > labTo.gmeObj.transform.TransformPoint(labTo.labRongQi.cutPlanePosition).y
-            && startPosition.y - bottomY >= labTo.labRongQi.HRStep[labTo.labRongQi.HRCount - 1, 0] * Mathf.Cos(labTo.gmeObj.transform.eulerAngles.z))
+            && startPosition.y - bottomY >= labTo.labRongQi.HRStep[labTo.labRongQi.HRCount - 1, 0] * Mathf.Cos(labTo.gmeObj.transform.eulerAngles.z * Mathf.Deg2Rad))
         {
             if (labTo.labRongQi.isQingDao)
             {
@@ -781,7 +781,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
             _ShuiDi_S shuiDiClip = gmeShuiDi.GetComponent<_ShuiDi_S>();
             shuiDiClip.startPosition = startPosition;
             // The drop ends at the target's cut plane height in world space.
-            shuiDiClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(labTo.labRongQi.cutPlanePosition).y, hit.point.x);
+            shuiDiClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(labTo.labRongQi.cutPlanePosition).y, hit.point.z);
             shuiDiClip.from = labFrom;
             shuiDiClip.to = labTo;
 
@@ -794,11 +794,11 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
                 if (offsetX > 0)
                 {
                     float stepY = 0.083f + offsetX / 0.0413f * 0.063f;
-                    shuiDiClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(new Vector3(labTo.labRongQi.cutPlanePosition.x, stepY, labTo.labRongQi.cutPlanePosition.z)).y, hit.point.x);
+                    shuiDiClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(new Vector3(labTo.labRongQi.cutPlanePosition.x, stepY, labTo.labRongQi.cutPlanePosition.z)).y, hit.point.z);
                 }
                 else
                 {
-                    shuiDiClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(labTo.labRongQi.cutPlanePosition).y, hit.point.x);
+                    shuiDiClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(labTo.labRongQi.cutPlanePosition).y, hit.point.z);
                 }
             }
 
@@ -843,7 +843,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
                         gmeShuiDi.GetComponent<MeshRenderer>().material.color = new Color(labFrom.labRongQi.liquidColor.r, labFrom.labRongQi.liquidColor.g, labFrom.labRongQi.liquidColor.b, 0.5f);
                         _ShuiDi_S shuiDiClip = gmeShuiDi.GetComponent<_ShuiDi_S>();
                         shuiDiClip.startPosition = startPosition;
-                        shuiDiClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(labTo.labRongQi.cutPlanePosition).y, hit.point.x);
+                        shuiDiClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(labTo.labRongQi.cutPlanePosition).y, hit.point.z);
                         shuiDiClip.from = labFrom;
                         shuiDiClip.to = labTo;
                     }
@@ -890,7 +890,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
         gmeTmpShuiDi.GetComponent<MeshRenderer>().material.color = new Color(labFrom.labRongQi.liquidColor.r, labFrom.labRongQi.liquidColor.g, labFrom.labRongQi.liquidColor.b, 0.5f);
         _ShuiDi_S shuiDiTmpClip = gmeTmpShuiDi.GetComponent<_ShuiDi_S>();
         shuiDiTmpClip.startPosition = startPosition;
-        shuiDiTmpClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(labTo.labRongQi.cutPlanePosition).y, hit.point.x);
+        shuiDiTmpClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(labTo.labRongQi.cutPlanePosition).y, hit.point.z);
         shuiDiTmpClip.from = labFrom;
         shuiDiTmpClip.to = labTo;
 
@@ -910,17 +910,17 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
             if (offsetX > 0)
             {
                 float stepY = 0.083f + offsetX / 0.0413f * 0.063f;
-                shuiDiTmpClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(new Vector3(labTo.labRongQi.cutPlanePosition.x, stepY, labTo.labRongQi.cutPlanePosition.z)).y, hit.point.x);
+                shuiDiTmpClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(new Vector3(labTo.labRongQi.cutPlanePosition.x, stepY, labTo.labRongQi.cutPlanePosition.z)).y, hit.point.z);
             }
             else
             {
-                shuiDiTmpClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(labTo.labRongQi.cutPlanePosition).y, hit.point.x);
+                shuiDiTmpClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(labTo.labRongQi.cutPlanePosition).y, hit.point.z);
             }
         }
         else
         {
             shuiDiTmpClip.startPosition = startPosition;
-            shuiDiTmpClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(labTo.labRongQi.cutPlanePosition).y, hit.point.x);
+            shuiDiTmpClip.endPosition = new Vector3(hit.point.x, labTo.gmeObj.transform.TransformPoint(labTo.labRongQi.cutPlanePosition).y, hit.point.z);
             shuiDiTmpClip.from = labFrom;
             shuiDiTmpClip.to = labTo;
         }
