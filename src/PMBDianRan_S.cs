@@ -43,7 +43,6 @@ public class PMBDianRan_S : MonoBehaviour
         else
         {
             GameObject.Find("PanelPopMenuSub").SetActive(false);
-            GameObject.Find("PanelPopMenuSub").SetActive(false);
         }
         // Clearing the selection state makes the next mouse click start a fresh pick.
         labObj.labMenu.isShowing = false;
