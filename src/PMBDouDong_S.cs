@@ -29,7 +29,7 @@ public class PMBDouDong_S : MonoBehaviour
         }
 
         LabObjectChem labObj = (Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName)) as LabObjectChem;
-        // The null check guards only the shake flag; labObj is used again below without one.
+        // The null check guards only the shake flag; the menu flag below is cleared for any selection.
         if (labObj != null)
         {
             labObj.labRongQi.isZhenDang = true;
@@ -44,11 +44,10 @@ public class PMBDouDong_S : MonoBehaviour
         else
         {
             GameObject.Find("PanelPopMenuSub").SetActive(false);
-            GameObject.Find("PanelPopMenuSub").SetActive(false);
         }
 
         // Reset the menu and selection state so the next mouse click picks again.
-        labObj.labMenu.isShowing = false;
+        Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName).labMenu.isShowing = false;
         Lab3D.isMouseSelected = false;
         CameraMain_S.hitObjByMouse = null;
         Lab3D.isMouseCtrlButton = true;

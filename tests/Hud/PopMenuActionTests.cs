@@ -112,4 +112,22 @@ public class HudPopMenuActionTests
         Assert.NotNull(GameObject.Find("PanelPopMenu"));
         Assert.True(lamp.labMenu.isShowing);
     }
+
+    [Fact]
+    public void ShakingAnObjectWithoutContentsOnlyClosesItsMenu()
+    {
+        TestLab.Reset();
+        HudScene.CameraRig();
+        LabObject stand = TestLab.Part("TieJiaTai_1", new Vector3(0f, 0.5f, 0f));
+        stand.isMenuEnable = true;
+        TestLab.Menu(stand, 0);
+        HudScene.Pickable(stand);
+        Entry<PMBDouDong_S>(stand, "PanelPopMenu").OnPointDown();
+        Assert.False(stand.labMenu.isShowing);
+        Assert.False(Lab3D.isMouseSelected);
+
+        Entry<PMBZhenDang_S>(stand, "GmePanelPopMenuLeft").OnPointDown();
+        Assert.False(stand.labMenu.isShowing);
+        Assert.True(Lab3D.isMouseCtrlButton);
+    }
 }
