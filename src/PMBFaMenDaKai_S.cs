@@ -41,8 +41,8 @@ public class PMBFaMenDaKai_S : MonoBehaviour
         }
         else
         {
-            GameObject.Find("PanelPopMenuSub").SetActive(false);
-            GameObject.Find("PanelPopMenuSub").SetActive(false);
+            GameObject panelSub = GameObject.Find("PanelPopMenuSub");
+            panelSub.SetActive(false);
         }
         labObj.labMenu.isShowing = false;
         Lab3D.isMouseSelected = false;

@@ -101,6 +101,34 @@ public class HudPopMenuActionTests
     }
 
     [Fact]
+    public void AnEntryInASubMenuClosesThatMenuAndEndsTheSelection()
+    {
+        TestLab.Reset();
+        HudScene.CameraRig();
+        LabObjectChem flask = Vessel("_ShaoPing_1");
+        Entry<PMBFaMenDaKai_S>(flask, "PanelPopMenuSub").OnPointDown();
+        Assert.True(flask.labRongQi.isFaMenOpen);
+        Assert.Null(GameObject.Find("PanelPopMenuSub"));
+        Assert.False(flask.labMenu.isShowing);
+        Assert.True(Lab3D.isMouseCtrlButton);
+
+        Entry<PMBZhenDang_S>(flask, "GmePanelPopMenuRight").OnPointDown();
+        Assert.True(flask.labRongQi.isZhenDang);
+        Assert.False(flask.labMenu.isShowing);
+
+        Entry<PMBQingLi_S>(flask, "PMBContainerBuWei").OnPointDown();
+        Assert.Null(GameObject.Find("PMBContainerBuWei"));
+        Assert.False(flask.labMenu.isShowing);
+
+        HudScene.RightClick(flask);
+        var tip = TestLab.UI("SPanelTip", TestLab.UI("PanelTip", TestLab.UI("_GmeeeApp").transform).transform);
+        TestLab.UI("PMBDaoZhi", tip.transform).AddComponent<PMBDaoZhi_S>().OnPointDown();
+        Assert.True(flask.labRongQi.isDaoZhi);
+        Assert.False(tip.activeSelf);
+        Assert.False(flask.labMenu.isShowing);
+    }
+
+    [Fact]
     public void NoEntryActsWhileADialogIsShowing()
     {
         TestLab.Reset();
