@@ -40,8 +40,8 @@ public class PMBFaMenGuanBi_S : MonoBehaviour
         }
         else
         {
-            GameObject.Find("PanelPopMenuSub").SetActive(false);
-            GameObject.Find("PanelPopMenuSub").SetActive(false);
+            GameObject panelSub = GameObject.Find("PanelPopMenuSub");
+            panelSub.SetActive(false);
         }
         labObj.labMenu.isShowing = false;
 
