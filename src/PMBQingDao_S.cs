@@ -89,8 +89,8 @@ public class PMBQingDao_S : MonoBehaviour
         }
         else
         {
-            GameObject.Find("PanelPopMenuSub").SetActive(false);
-            GameObject.Find("PanelPopMenuSub").SetActive(false);
+            GameObject panelPopMenuSub = GameObject.Find("PanelPopMenuSub");
+            panelPopMenuSub.SetActive(false);
         }
         labObj.labMenu.isShowing = false;
 
