@@ -41,8 +41,8 @@ public class PMBQingLi_S : MonoBehaviour
                 GameObject.Find("PMBContainer").SetActive(false);
             else
             {
-                GameObject.Find("PMBContainerBuWei").SetActive(false);
-                GameObject.Find("PMBContainerBuWei").SetActive(false);
+                GameObject pmbContainerBuWei = GameObject.Find("PMBContainerBuWei");
+                pmbContainerBuWei.SetActive(false);
             }
             // Menu, selection and camera-hit state are reset together so the next click starts a
             // fresh selection.
