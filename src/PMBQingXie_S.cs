@@ -44,7 +44,6 @@ public class PMBQingXie_S : MonoBehaviour
             else
             {
                 GameObject.Find("PMBContainerBuWei").SetActive(false);
-                GameObject.Find("PMBContainerBuWei").SetActive(false);
             }
             // Clearing the remembered name and restoring the MouseInteract layer makes the object
             // selectable again.
