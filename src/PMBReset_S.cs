@@ -30,8 +30,8 @@ public class PMBReset_S : MonoBehaviour
                 GameObject.Find("PMBContainer").SetActive(false);
             else
             {
-                GameObject.Find("PMBContainerBuWei").SetActive(false);
-                GameObject.Find("PMBContainerBuWei").SetActive(false);
+                GameObject buWeiMenu = GameObject.Find("PMBContainerBuWei");
+                buWeiMenu.SetActive(false);
             }
             // Selection name and layer are restored so the object can be picked again.
             Lab3D.lastSelectedGmeObjName = "";
