@@ -54,8 +54,8 @@ public class PMBShowFCS_S : MonoBehaviour
             GameObject.Find("PMBContainer").SetActive(false);
         else
         {
-            GameObject.Find("PMBContainerBuWei").SetActive(false);
-            GameObject.Find("PMBContainerBuWei").SetActive(false);
+            GameObject buWei = GameObject.Find("PMBContainerBuWei");
+            buWei.SetActive(false);
         }
         // Needs a remembered selected object, or the lookup result is null.
         Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName).labMenu.isShowing = false;
