@@ -55,8 +55,8 @@ public class PMBShowYP_S : MonoBehaviour
             GameObject.Find("PMBContainer").SetActive(false);
         else
         {
-            GameObject.Find("PMBContainerBuWei").SetActive(false);
-            GameObject.Find("PMBContainerBuWei").SetActive(false);
+            GameObject buWei = GameObject.Find("PMBContainerBuWei");
+            buWei.SetActive(false);
         }
         // Needs a remembered selected object for the menu flag to be cleared.
         Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName).labMenu.isShowing = false;
