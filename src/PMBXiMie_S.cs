@@ -40,7 +40,6 @@ public class PMBXiMie_S : MonoBehaviour
         else
         {
             GameObject.Find("GmePanelPopMenuRight").SetActive(false);
-            GameObject.Find("GmePanelPopMenuRight").SetActive(false);
         }
 
         labObj1.labMenu.isShowing = false;

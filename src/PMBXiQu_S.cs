@@ -83,7 +83,6 @@ public class PMBXiQu_S : MonoBehaviour
         else
         {
             GameObject.Find("GmePanelPopMenuRight").SetActive(false);
-            GameObject.Find("GmePanelPopMenuRight").SetActive(false);
         }
 
         labObj1.labMenu.isShowing = false;

@@ -36,11 +36,9 @@ public class PMBZhenDang_S : MonoBehaviour
         else
         {
             GameObject.Find("GmePanelPopMenuRight").SetActive(false);
-            GameObject.Find("GmePanelPopMenuRight").SetActive(false);
         }
-        // labObj1 is dereferenced here without the null check above, so the selection must not be
-        // null.
-        labObj1.labMenu.isShowing = false;
+        // The menu flag is cleared for any selection, a LabObjectChem or not.
+        Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName).labMenu.isShowing = false;
         Lab3D.isMouseSelected = false;
         CameraMain_S.hitObjByMouse = null;
         Lab3D.isMouseCtrlButton = true;

@@ -51,7 +51,6 @@ public class PMBZhengZhi_S : MonoBehaviour
         else
         {
             GameObject.Find("GmePanelPopMenuRight").SetActive(false);
-            GameObject.Find("GmePanelPopMenuRight").SetActive(false);
         }
         labObj1.labMenu.isShowing = false;
         // Returning to the Default layer and clearing the selected name ends the selection fully,

@@ -43,7 +43,6 @@ public class PMBZhuShui_S : MonoBehaviour
         else
         {
             GameObject.Find("GmePanelPopMenuRight").SetActive(false);
-            GameObject.Find("GmePanelPopMenuRight").SetActive(false);
         }
         labObj1.labMenu.isShowing = false;
         labObj1.gmeObj.layer = LayerMask.NameToLayer("Default");
