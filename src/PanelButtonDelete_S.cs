@@ -33,7 +33,6 @@ public class PanelButtonDelete_S : MonoBehaviour
         else
         {
             GameObject.Find("PanelButtons").SetActive(false);
-            GameObject.Find("PanelButtons").SetActive(false);
         }
 
         if (lbOb != null)

@@ -25,7 +25,7 @@ public class PanelButtonSetting_S : MonoBehaviour
 
         // With nothing selected the general DialogSetting is shown and the method returns before
         // the panel or menu state is touched.
-        if (Lab3D.lastSelectedGmeObjName == null)
+        if (string.IsNullOrEmpty(Lab3D.lastSelectedGmeObjName))
         {
             setGo = Lab3D.GetChildGameObjectStartsWith(theDialog, panelConstV.dialogSettingName);
 
@@ -98,7 +98,6 @@ public class PanelButtonSetting_S : MonoBehaviour
         }
         else
         {
-            GameObject.Find("PanelButtons").SetActive(false);
             GameObject.Find("PanelButtons").SetActive(false);
         }
         lbOb.labMenu.isShowing = false;

@@ -81,6 +81,18 @@ public class HudSettingsTests
         Application.dataPath = dataPath;
     }
 
+    [Fact]
+    public void TheSettingsButtonWithTheChoiceClearedOpensTheGeneralSettingsDialog()
+    {
+        TestLab.Reset();
+        Lab3D.LabModel = labModelV.labModelSimulation;
+        GameObject canvas = TestLab.UI("CanvMain");
+        var button = TestLab.UI("ButtonSetting", TestLab.UI("PanelButtons", canvas.transform).transform).AddComponent<PanelButtonSetting_S>();
+        Lab3D.lastSelectedGmeObjName = "";
+        button.OnButtonSettingDown();
+        Assert.NotNull(Lab3D.GetChildGameObjectStartsWith(canvas, panelConstV.dialogSettingName));
+    }
+
     static _LabSettingDialog_S SettingsDialog()
     {
         var dialog = HudScene.Wire(TestLab.UI("DialogSetting").AddComponent<_LabSettingDialog_S>());
