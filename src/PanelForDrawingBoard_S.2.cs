@@ -327,7 +327,8 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     segment.SetActive(true);
                     segment.transform.localScale = new Vector3(length / paintScale, fWidthNow, 1f);
                     segment.transform.eulerAngles = new Vector3(0f, 0f, angle);
-                    Material material = new Material(segment.GetComponent<Image>().material);
+                    Material oldMaterial = segment.GetComponent<Image>().material;
+                    Material material = new Material(oldMaterial);
                     material.mainTextureScale = new Vector2(length / fBrokenWithWidth, 1f);
                     // fLengthAll is not advanced for a line, so the dash pattern always starts at
                     // phase 0 from the start point.
@@ -335,6 +336,8 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     float dashOffset = drawObj.fLengthAll / fBrokenWithWidth - wholeDashes;
                     material.mainTextureOffset = new Vector2(dashOffset, 1f);
                     segment.GetComponent<Image>().material = material;
+                    if (oldMaterial != gmeImageBaseHalf.GetComponent<Image>().material)
+                        Destroy(oldMaterial);
                 }
 
                 isCreated = true;
@@ -408,12 +411,15 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     shaft.SetActive(true);
                     shaft.transform.localScale = new Vector3(length / paintScale, fWidthNow, 1f);
                     shaft.transform.eulerAngles = new Vector3(0f, 0f, angle);
-                    Material material = new Material(shaft.GetComponent<Image>().material);
+                    Material oldMaterial = shaft.GetComponent<Image>().material;
+                    Material material = new Material(oldMaterial);
                     material.mainTextureScale = new Vector2(length / fBrokenWithWidth, 1f);
                     int wholeDashes = (int)(drawObj.fLengthAll / fBrokenWithWidth);
                     float dashOffset = drawObj.fLengthAll / fBrokenWithWidth - wholeDashes;
                     material.mainTextureOffset = new Vector2(dashOffset, 1f);
                     shaft.GetComponent<Image>().material = material;
+                    if (oldMaterial != gmeImageBaseHalf.GetComponent<Image>().material)
+                        Destroy(oldMaterial);
                 }
 
                 // The head is always child 1, created right after the shaft (child 0), and both
@@ -513,12 +519,15 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                         edge.SetActive(true);
                         edge.transform.localScale = new Vector3((length + fWidthNow) / paintScale, fWidthNow, 1f);
                         edge.transform.eulerAngles = new Vector3(0f, 0f, angle);
-                        Material material = new Material(edge.GetComponent<Image>().material);
+                        Material oldMaterial = edge.GetComponent<Image>().material;
+                        Material material = new Material(oldMaterial);
                         material.mainTextureScale = new Vector2(length / fBrokenWithWidth, 1f);
                         int wholeDashes = (int)(drawObj.fLengthAll / fBrokenWithWidth);
                         float dashOffset = drawObj.fLengthAll / fBrokenWithWidth - wholeDashes;
                         material.mainTextureOffset = new Vector2(dashOffset, 1f);
                         edge.GetComponent<Image>().material = material;
+                        if (oldMaterial != gmeImageBaseHalf.GetComponent<Image>().material)
+                            Destroy(oldMaterial);
                     }
                 }
 
@@ -653,12 +662,15 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                             segment.SetActive(true);
                             segment.transform.localScale = new Vector3(length / paintScale, fWidthNow, 1f);
                             segment.transform.eulerAngles = new Vector3(0f, 0f, angle);
-                            Material material = new Material(segment.GetComponent<Image>().material);
+                            Material oldMaterial = segment.GetComponent<Image>().material;
+                            Material material = new Material(oldMaterial);
                             material.mainTextureScale = new Vector2(length / fBrokenWithWidth, 1f);
                             int wholeDashes = (int)(drawObj.fLengthAll / fBrokenWithWidth);
                             float dashOffset = drawObj.fLengthAll / fBrokenWithWidth - wholeDashes;
                             material.mainTextureOffset = new Vector2(dashOffset, 1f);
                             segment.GetComponent<Image>().material = material;
+                            if (oldMaterial != gmeImageBaseHalf.GetComponent<Image>().material && oldMaterial != gmeImageBaseFull.GetComponent<Image>().material)
+                                Destroy(oldMaterial);
                         }
                     }
 
