@@ -583,7 +583,6 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     float length = Vector2.Distance(start, end);
                     float rad = Math3D.XYToRad(end.x - start.x, end.y - start.y);
                     float angle = rad * 57.29578f;
-                    drawObj.penLengths.Add(length);
 
                     if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
                     {

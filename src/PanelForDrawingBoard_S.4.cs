@@ -354,7 +354,6 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 				float length = Vector2.Distance(from, to);
 				float rad = Math3D.XYToRad(to.x - from.x, to.y - from.y);
 				float angle = rad * 57.29578f;
-				drawObj.penLengths.Add(length);
 				if (drawObj.strLineType == DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
 				{
 					GameObject gameObject20 = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
