@@ -40,7 +40,8 @@ public class Pico : MonoBehaviour
                 m_frameupdata = 0;
                 m_lastupdatashowtime = Time.realtimeSinceStartup;
             }
-            FpsText.GetComponent<TextMesh>().text = m_fps.ToString("FPS_FORMAT");
+            if (FpsText != null)
+                FpsText.GetComponent<TextMesh>().text = m_fps.ToString("FPS_FORMAT");
         }
     }
 
