@@ -177,10 +177,10 @@ public class RuanGuan_ : MonoBehaviour
         labObj.name = gmeObjMain.name;
         labObj.parentName = "";
         // Only "禾苗" or "水草" set prefabName. Because the object was already renamed, the
-        // StartsWith("NaCl") test here sees the "obj" name, and this branch yields "H2SO4".
+        // NaCl variant is told apart here by isHV rather than by its name.
         if (mlType == "禾苗")
         {
-            if (gmeObjMain.name.StartsWith("NaCl"))
+            if (isHV)
             {
                 labObj.prefabName = "NaCl";
             }
@@ -737,13 +737,12 @@ public class RuanGuan_ : MonoBehaviour
                     ps.Stop();
                     ps.Clear();
                 }
+                else if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1)
+                {
+                    ps.Pause();
+                }
                 else if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao"))
                 {
-                    if (Lab3D.iEditStation != 1)
-                    {
-                        ps.Pause();
-                    }
-
                     if (logicDaoGuan.daoGuan1LinkNO == 1)
                     {
                         pt = labObj.floatDates[0];
@@ -872,6 +871,7 @@ public class RuanGuan_ : MonoBehaviour
                 if (Lab3D.iEditStation != 1)
                 {
                     ps.Pause();
+                    continue;
                 }
 
                 if (logicDaoGuan.daoGuan2LinkNO == 1)
