@@ -347,6 +347,8 @@ public class RunChemLab_S : MonoBehaviour
             ClearAll(1);
             fs = new FileStream(tempPathName, FileMode.Open);
             br = new BinaryReader(fs);
+            try
+            {
 
             // Skips the "ChemLab" header string and the format number. Neither is checked, so any
             // file the dialog returns is parsed as a scene.
@@ -418,10 +420,15 @@ public class RunChemLab_S : MonoBehaviour
                     if (chemObject.prefabName != "")
                     {
                         GameObject tempObject = Instantiate(Resources.Load(chemObject.prefabName), chemObject.position0, Quaternion.identity) as GameObject;
-                        // A prefab that fails to load ends the method here. The stream is then
-                        // left open, isLoading stays true and strCurrentFileName is not updated.
+                        // A prefab that fails to load ends the method here. The stream is closed
+                        // and isLoading cleared, but strCurrentFileName is not updated.
                         if (tempObject == null)
+                        {
+                            br.Close();
+                            fs.Close();
+                            Lab3D.isLoading = false;
                             return;
+                        }
 
                         tempObject.transform.Rotate(chemObject.eulerAngles0);
                         tempObject.transform.localScale = chemObject.scale0;
@@ -443,6 +450,14 @@ public class RunChemLab_S : MonoBehaviour
             fs.Close();
 
             Lab3D.ObjNameNO = objNameNO;
+            }
+            catch
+            {
+                br.Close();
+                fs.Close();
+                Lab3D.isLoading = false;
+                throw;
+            }
 
             GameObject mainCamera = GameObject.Find("_MCamera");
             if (mainCamera == null)

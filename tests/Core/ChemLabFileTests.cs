@@ -103,4 +103,25 @@ public class CoreChemLabFileTests
 
         Assert.StartsWith("请注意", GameObject.Find("CanvasMain/PanelMessageBox_T/Message").GetComponent<UnityEngine.UI.Text>().text);
     }
+
+    [Fact]
+    public void OpeningAFileThatIsNotALabEndsTheLoadingAndReleasesTheFile()
+    {
+        RunChemLab_S lab = TestLab.StartChemLab();
+        new GameObject("_GMESystemFrame");
+        lab.ClearAll(0);
+        string file = Path.Combine(Path.GetTempPath(), "core_" + System.Guid.NewGuid().ToString("N") + ".chemlab");
+        File.WriteAllText(file, "not a lab");
+        try
+        {
+            WinDll.NextPath = file;
+            Assert.ThrowsAny<IOException>(() => lab.LoadFromFile());
+            Assert.False(Lab3D.isLoading);
+            using (File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
+        }
+        finally
+        {
+            File.Delete(file);
+        }
+    }
 }
