@@ -84,7 +84,7 @@ public class	Screenshot
     {
         // The camera is rendered twice, once into each texture, so the two captures are separate
         // renders.
-        ScreenshotImageSave(camera);
+        UnityEngine.Object.Destroy(ScreenshotImageSave(camera));
         ScreenshotThumbnailSave(camera);
     }
     /// <summary>
@@ -99,6 +99,7 @@ public class	Screenshot
         // -2.png.
         texture2d.name = "缩略图" + GetDateTime()+"-"+ thumbnailIndex++ + ".png";
         MyFileSystem.WriteImage(thumbnailPath, texture2d.name, texture2d);
+        UnityEngine.Object.Destroy(texture2d);
     }
     /// <summary>
     /// 截图图并保存
