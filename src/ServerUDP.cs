@@ -59,10 +59,11 @@ public class ServerUDP : MonoBehaviour
     {
         try
         {
-            myIPString = "127.0.0.1";
+            // The address announced is the one the teacher listens on (the settings' address).
+            myIPString = XMLInterface.ins().ipAddress;
 
             // トランスポート層はUDPをしようするので定義する
-            myIPEndPoint = new IPEndPoint(IPAddress.Parse("127.0.0.1"), 15000);
+            myIPEndPoint = new IPEndPoint(IPAddress.Broadcast, 15000);
 
             if (myUDP == null)
             {
@@ -116,7 +117,7 @@ public class ServerUDP : MonoBehaviour
             }
             if (myIPEndPoint == null)
             {
-                myIPEndPoint = new IPEndPoint(IPAddress.Parse("127.0.0.1"), 15000);
+                myIPEndPoint = new IPEndPoint(IPAddress.Broadcast, 15000);
             }
             if (myUDP != null && myIPEndPoint != null)
             {

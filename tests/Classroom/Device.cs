@@ -54,6 +54,18 @@ namespace Classroom
         }
 
         /// <summary>
+        /// The teacher's address in this device's settings (the address a teacher listens on).
+        /// </summary>
+        public static void Address(string _ip)
+        {
+            string path = Path.Combine(Application.dataPath, "Resources", XMLInterface.FileName);
+            XmlDocument doc = new XmlDocument();
+            doc.Load(path);
+            doc.DocumentElement.SelectSingleNode("IpAddress").InnerText = _ip;
+            doc.Save(path);
+        }
+
+        /// <summary>
         /// The permission words this device's school set up (stored in its settings through
         /// JurisdictionOBRORIOTxT).
         /// </summary>

@@ -53,5 +53,19 @@ namespace Classroom
                 && teacher.Get<bool>("Look.StudentOnline", 1), 10000, teacher, student));
             new System.Net.Sockets.UdpClient(15000).Dispose();
         }
+
+        /// <summary>
+        /// Test mode with the teacher listening at another address (its settings' IpAddress): the
+        /// announce names that address, and the student logs in there.
+        /// </summary>
+        [Fact]
+        public void TestModeStudentFindsTheTeacherAtItsSettingsAddress()
+        {
+            int port = Side.FreePort();
+            using Side student = Class.StartStudent("student", port, Class.StudentMac, "Room.StartInTestMode");
+            using Side teacher = Class.StartTeacher(port, t => t.Call("Device.Address", "127.0.0.2"), "Room.StartInTestMode");
+            Assert.True(Side.Until(() => student.Get<string>("Look.ClientName") == "student1", 10000, teacher, student));
+            Assert.Equal("127.0.0.2", student.Get<string>("Look.ServerAddress"));
+        }
     }
 }
