@@ -722,7 +722,7 @@ public partial class ShiGuang_Link : MonoBehaviour
                 backupPosition = gameObject.transform.position;
                 backupeulerAngles = gameObject.transform.eulerAngles;
 
-                gmeShake = GameObject.Instantiate(Resources.Load("ShiGuang_Link_Shake"), gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0), Quaternion.identity) as GameObject;
+                gmeShake = GameObject.Instantiate(Resources.Load("ShiGuang_Link_Shake"), gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(6)) * 0.0075f, 0), Quaternion.identity) as GameObject;
 
                 // The vessel is parented to the shake pivot so that the pivot's rotation swings
                 // it.
@@ -825,6 +825,7 @@ public partial class ShiGuang_Link : MonoBehaviour
             {
                 temp.isEnable = true;
             }
+            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
         }
 
         // Link positions are refreshed before the links are resolved and again after the vessel

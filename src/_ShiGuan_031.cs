@@ -777,6 +777,7 @@ public partial class _ShiGuan_031 : MonoBehaviour
             {
                 property.isEnable = true;
             }
+            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
         }
 
         // Positions are refreshed before resolving links, then again after position limits may

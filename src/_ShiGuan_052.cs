@@ -504,8 +504,8 @@ public partial class _ShiGuan_052 : MonoBehaviour
 			}
 		}
 
-		// Any tilt other than 0 or 180 turns off the first link-to point. It is turned back on
-		// further down when neither pouring nor shaking is under way.
+		// Any tilt other than 0 or 180 turns off the first link-to point, and the enable loop
+		// further down keeps it off.
 		if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
 		{
 			labObj.linkToPropertys[0].isEnable = false;
@@ -768,6 +768,7 @@ public partial class _ShiGuan_052 : MonoBehaviour
 			{
 				linkToProperty.isEnable = true;
 			}
+			labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
 		}
 
 		// Link points are refreshed, links are applied, position is clamped, and then points are

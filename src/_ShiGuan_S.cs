@@ -933,6 +933,7 @@ public partial class _ShiGuan_S : MonoBehaviour {
             {
                 linkToProperty.isEnable = true;
             }
+            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
         }
 
         // The link positions are refreshed before and after the link update and position fix, so

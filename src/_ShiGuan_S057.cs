@@ -845,6 +845,7 @@ public partial class _ShiGuan_S057 : MonoBehaviour {
             foreach (Lab3D.LinkToProperty link in labObj.linkToPropertys) {
                 link.isEnable = true;
             }
+            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
         }
 
         // Link points are refreshed before links are resolved and again after the tube has been

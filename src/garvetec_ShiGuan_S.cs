@@ -816,6 +816,7 @@ public partial class garvetec_ShiGuan_S : MonoBehaviour
             {
                 linkToProperty.isEnable = true;
             }
+            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
         }
 
         // Link positions are refreshed before the links are resolved, and again after the position

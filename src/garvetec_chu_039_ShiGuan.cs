@@ -880,6 +880,7 @@ public partial class garvetec_chu_039_ShiGuan : MonoBehaviour
 				post.isEnable = true;
 			foreach (var post in labObj.linkToPropertys)
 				post.isEnable = true;
+			labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
 		}
 
 		// Anchor positions are refreshed before and after links and limits are applied, so the

@@ -457,8 +457,8 @@ public partial class garvetec_chu_040_NeiDan : MonoBehaviour
             }
         }
 
-        // The receive link stays usable only at state 0 or 180. The enable loop near the end of
-        // Update sets it true again whenever the object is neither pouring nor shaking.
+        // The receive link stays usable only at state 0 or 180; the enable loop near the end of
+        // Update keeps it off otherwise.
         if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
         {
             labObj.linkToPropertys[0].isEnable = false;
@@ -756,6 +756,7 @@ public partial class garvetec_chu_040_NeiDan : MonoBehaviour
             {
                 tempLinkToProperty2.isEnable = true;
             }
+            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
         }
 
         // Link points are refreshed before UpdateLinkTos so that it sees this frame's transform.

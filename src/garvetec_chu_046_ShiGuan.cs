@@ -617,6 +617,7 @@ public partial class garvetec_chu_046_ShiGuan : MonoBehaviour
             {
                 linkTo.isEnable = true;
             }
+            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
         }
 
         // Liquid is cleared when forceDeg is -95, the tube is not pouring and nothing is linked to

@@ -792,6 +792,7 @@ public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 			{
 				linkTo.isEnable = true;
 			}
+			labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
 		}
 		// Link points are refreshed before the linked transforms are applied and again after the
 		// position clamp, so other objects read final positions.

@@ -905,6 +905,7 @@ public partial class garvetec_chu_051_ShiGuan : MonoBehaviour
             {
                 lbp.isEnable = true;
             }
+            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
         }
 
         // Properties are refreshed both before and after links move the transform and the position

@@ -862,6 +862,7 @@ public partial class garvetec_chu_ShiGuan_S : MonoBehaviour
 			{
 				lP.isEnable = true;
 			}
+			labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
 		}
 
 		// Link points are refreshed before linking, and again after FixPosition, so that other
