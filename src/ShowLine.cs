@@ -249,9 +249,9 @@ public partial class ShowLine : MonoBehaviour
             }
             else if (TouchInt == 1)
             {
-                // A push is applied only while the object is farther than ObjMaxDis (2.5) from the
+                // A push is applied only while the object is closer than ObjMaxDis (2.5) to the
                 // controller.
-                if (Vector3.Distance(UseObj.transform.position, VRcontroller_pos) > ObjMaxDis)
+                if (Vector3.Distance(UseObj.transform.position, VRcontroller_pos) < ObjMaxDis)
                     UseObj.transform.position += (HitPos.transform.position - VRcontroller_pos) * Time.deltaTime * 5;
             }
             else if (TouchInt == 2)
