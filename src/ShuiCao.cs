@@ -41,7 +41,7 @@ public partial class ShuiCao : MonoBehaviour
 				}
 				else if (this.ShaoBeiA.transform.position.x > this.ShaoBeiB.transform.position.x)
 				{
-					this.ShaoBeiA.transform.position = new Vector3(base.transform.position.x + 0.0255528f, this.ShaoBeiA.transform.position.y, this.ShaoBeiA.transform.position.z);
+					this.ShaoBeiA.transform.position = new Vector3(base.transform.position.x - 0.0255528f, this.ShaoBeiB.transform.position.y, this.ShaoBeiB.transform.position.z);
 				}
 				// Compares the positions saved on the last settled frame. If they are more than
 				// 0.0571 apart, the trough is recentred and the snapshot is not refreshed.
