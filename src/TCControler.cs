@@ -79,9 +79,8 @@ public partial class TCControler : MonoBehaviour
     {
         for (int i = 0; i < Lab3D.tranCtrls.Count; i++)
         {
-            // Matches by name, so the first registered object sharing this name is removed, which
-            // may not be this one.
-            if (Lab3D.tranCtrls[i].gameObject.name == gameObject.name)
+            // Matches by object, so only this object's own entry is removed.
+            if (Lab3D.tranCtrls[i].gameObject == gameObject)
             {
                 Lab3D.tranCtrls.Remove(Lab3D.tranCtrls[i]);
                 return;
