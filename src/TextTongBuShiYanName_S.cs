@@ -71,12 +71,17 @@ public class TextTongBuShiYanName_S : MonoBehaviour, IBeginDragHandler, IEventSy
                         return;
                     }
 
-                    Lab3D.GetChildGameObjectStartsWith(base.gameObject, "图标").GetComponent<Image>()
-                        .overrideSprite = Resources.Load("3D实验室/图标/off_闪电_06", typeof(Sprite)) as Sprite;
-                    Lab3D.GetChildGameObjectStartsWith(base.gameObject, "图标").GetComponent<Image>()
-                        .color = new Color(1f, 1f, 1f, 1f);
-                    Lab3D.GetChildGameObjectStartsWith(base.gameObject, "图标").GetComponent<RawImage>()
-                        .color = new Color(0.6f, 0.6f, 0.6f);
+                    Image iconImage = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "图标").GetComponent<Image>();
+                    if (iconImage != null)
+                    {
+                        iconImage.overrideSprite = Resources.Load("3D实验室/图标/off_闪电_06", typeof(Sprite)) as Sprite;
+                        iconImage.color = new Color(1f, 1f, 1f, 1f);
+                    }
+                    RawImage iconRawImage = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "图标").GetComponent<RawImage>();
+                    if (iconRawImage != null)
+                    {
+                        iconRawImage.color = new Color(0.6f, 0.6f, 0.6f);
+                    }
                     Lab3D.GetChildGameObjectStartsWith(base.gameObject, "名称文本")
                         .GetComponent<Text>().color = new Color(0.6f, 0.6f, 0.6f);
                     base.gameObject.GetComponent<Image>().raycastTarget = false;
