@@ -248,6 +248,11 @@ public class TiePian_047 : MonoBehaviour
 		labObj.labRongQi.shapeChenDianTypeA = labObj.labRongQi.psChenDianTypeA.shape;
 		labObj.labRongQi.psChenDianTypeA.Stop();
 
+		labObj.labRongQi.psChenDianTypeB = gmePSChenDianTypeB.GetComponent<ParticleSystem>();
+		labObj.labRongQi.emChenDianTypeB = labObj.labRongQi.psChenDianTypeB.emission;
+		labObj.labRongQi.shapeChenDianTypeB = labObj.labRongQi.psChenDianTypeB.shape;
+		labObj.labRongQi.psChenDianTypeB.Stop();
+
 		// The transform is reset from the values stored in Awake, so any movement between Awake
 		// and Start is discarded.
 		labObj.gmeObj.transform.position = labObj.position0;
@@ -310,7 +315,7 @@ public class TiePian_047 : MonoBehaviour
 
 		labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-		labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+		labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
 		if (!labObj.chemContainer.isMiFeng)
 		{
 			labObj.labRongQi.DrawZhengQi(psParticleSteam);

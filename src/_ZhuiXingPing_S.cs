@@ -682,7 +682,7 @@ public class _ZhuiXingPing_S : MonoBehaviour
 
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
 
-        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
 
         // Steam is drawn only while the flask is not sealed.
         if (labObj.chemContainer.isMiFeng)

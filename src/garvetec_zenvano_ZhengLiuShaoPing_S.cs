@@ -548,7 +548,7 @@ public class garvetec_zenvano_ZhengLiuShaoPing_S : MonoBehaviour
 		labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
 		// The isMiFeng flag is cleared at the start of each frame and rebuilt below, so a seal
 		// lasts only while the linked object stays in place.
-		labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+		labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
 		// A sealed flask shows no steam.
 		if (labObj.chemContainer.isMiFeng)
 			psParticleSteam.Stop();
