@@ -189,9 +189,8 @@ public class TotalKeyBoard : MonoBehaviour
     {
         if (TextShowTxt != null)
         {
-            // Two space characters are appended per press, so one press of Backspace removes only
-            // one of them.
-            TextShowTxt.text += "  ";//文本赋值
+            // One space character is appended per press, so one press of Backspace removes it.
+            TextShowTxt.text += " ";//文本赋值
         }
         CorMouse = StartCoroutine(IEnd());//显示闪烁
     }
