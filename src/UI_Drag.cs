@@ -9,9 +9,9 @@ public class UI_Drag : VRPointer.IWatcher
 {
     public void Process(PointerEventData pointerData, List<RaycastResult> raycastResults)
     {
-        // A drag needs the button held and the pointer moved this frame; holding still counts as
-        // no drag.
-        pointerData.dragging = (ShowLine.isTriggerPressed || ShowLine.isAxisPressed) && pointerData.delta != Vector2.zero;
+        // A drag needs the button held; starting one also needs the pointer moved this frame, while
+        // an ongoing drag goes on when the pointer holds still.
+        pointerData.dragging = (ShowLine.isTriggerPressed || ShowLine.isAxisPressed) && (pointerData.delta != Vector2.zero || pointerData.pointerDrag != null);
 
         if (pointerData.pointerDrag == null)
         {

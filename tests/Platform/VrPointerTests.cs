@@ -79,5 +79,20 @@ namespace Platform
             Aim(40);
             Assert.DoesNotContain("click", key.Events);
         }
+
+        [Fact]
+        public void HoldingStillInADragKeepsTheDragGoing()
+        {
+            PointerProbe key = BuildScene();
+
+            Aim(0);
+            ShowLine.isTriggerPressed = true;
+            Aim(0);
+            Aim(5);
+            // held still for a frame: no end-drag, and moving on needs no second begin-drag
+            Aim(5);
+            Aim(10);
+            Assert.Equal(new[] { "enter", "down", "begin-drag", "drag", "drag", "drag" }, key.Events);
+        }
     }
 }
