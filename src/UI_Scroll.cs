@@ -8,13 +8,15 @@ public class UI_Scroll : VRPointer.IWatcher
 {
     public void Process(PointerEventData pointerData, List<RaycastResult> raycastResults)
     {
-        // A nonzero scroll goes to every hit, not just the front one.
+        // A nonzero scroll goes to the frontmost hit that handles it.
         foreach (var current in raycastResults)
         {
             if (pointerData.scrollDelta != Vector2.zero)
             {
                 //实现onScroll接口
                 var scrollHandler = ExecuteEvents.ExecuteHierarchy(current.gameObject, pointerData, ExecuteEvents.scrollHandler);
+                if (scrollHandler != null)
+                    break;
             }
         }
     }
