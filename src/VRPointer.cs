@@ -82,8 +82,8 @@ public class VRPointer : MonoBehaviour
                 ShowLine.IsVRUI = true;
             }
 
-            ShowLine.UIPoint = m_pointerData.pointerCurrentRaycast.worldPosition;
-            ShowLine.UIHitObj = m_pointerData.pointerCurrentRaycast.gameObject;
+            ShowLine.UIPoint = results[0].worldPosition;
+            ShowLine.UIHitObj = results[0].gameObject;
 
             if (ShowLine.IsShowUIPoint)
             {
