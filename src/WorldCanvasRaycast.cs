@@ -53,7 +53,7 @@ public partial class WorldCanvasRaycast : BaseRaycaster
 
         Ray ray = new Ray(eventData.pointerCurrentRaycast.worldPosition, eventData.pointerCurrentRaycast.worldNormal);
         RaycastHit hit;
-        if (Physics.Raycast(ray, out hit, 100, -(int)m_BlockingMask))
+        if (Physics.Raycast(ray, out hit, 100, (int)m_BlockingMask))
         {
             hitDistance = hit.distance;
         }
