@@ -76,7 +76,7 @@ public class XiuZhengPs : MonoBehaviour {
                     Phi = 0;
                     // E.g. a drop at the bulb centre gives acos(0) = 90 degrees and rotR = 0.039,
                     // the full radius.
-                    Phi = Mathf.Acos((particles[i].position.y - (gmeRlp.transform.position.y - 0.039f)) / 0.039f);
+                    Phi = Mathf.Acos(Mathf.Clamp((particles[i].position.y - (gmeRlp.transform.position.y - 0.039f)) / 0.039f, -1f, 1f));
                     rotR = 0.039f * Mathf.Sin(Phi);
                     // z is taken from world zero, not from the flask position.
                     deltaV = particles[i].position - new Vector3(gmeRlp.transform.position.x, particles[i].position.y, 0);
