@@ -50,7 +50,7 @@ public class ZhuiXingPing_Chem : MonoBehaviour {
             mlType = "500";
             gmeObjMain.name = "Beaker_" + Lab3D.ObjNameNO++;
         }
-        else if (gmeObjMain.name.StartsWith("Erlenmeyer"))
+        else if (gmeObjMain.name.StartsWith("Erlenmeyer") && !gmeObjMain.name.StartsWith("ErlenmeyerValve"))
         {
             mlType = "100";
             gmeObjMain.name = "Erlenmeyer_" + Lab3D.ObjNameNO++;
@@ -551,7 +551,7 @@ public class ZhuiXingPing_Chem : MonoBehaviour {
                 labObj.chemContainer.isMiFeng = true;
                 break;
             }
-            if (labObjForLink.name.StartsWith("Erlenmeyer"))
+            if (labObjForLink.name.StartsWith("Erlenmeyer") && !labObjForLink.name.StartsWith("ErlenmeyerValve"))
             {
                 // Each prefix needs a different minimum number of objects linked onto it: more
                 // than 0, more than 1 or more than 2. "Beaker" seals with no condition.
@@ -603,7 +603,7 @@ public class ZhuiXingPing_Chem : MonoBehaviour {
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh,
                             ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
 
         // While sealed, steam is always stopped instead of being drawn.
         if (labObj.chemContainer.isMiFeng)
