@@ -302,9 +302,9 @@ public partial class _BoLiBangC_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void OnTriggerExit(Collider other)
     {
-        // The exit test needs the exact name while the enter test only checks the prefix, so guide
-        // triggers with a longer name set isYinLiu but never clear it here.
-        if (other.name == "_yinLiu")
+        // The exit test checks the same prefix as the enter test, so every guide trigger that
+        // sets isYinLiu also clears it here.
+        if (other.name.StartsWith("_yinLiu"))
         {
             isYinLiu = false;
             isCanDrag = true;
