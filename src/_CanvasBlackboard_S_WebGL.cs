@@ -373,7 +373,7 @@ public class _CanvasBlackboard_S_WebGL:MonoBehaviour
             // Only the first occurrence is replaced, so each call handles one marker. The
             // recursion below repeats until no listed marker remains, and the depth equals the
             // number of markers.
-            strSYMD = new Regex("{20}").Replace(strSYMD, "{}", 1);
+            strSYMD = new Regex(@"\{20}").Replace(strSYMD, "{}", 1);
             GameObject fu_Btn = Instantiate<GameObject>(Resources.Load<GameObject>("fu30Button"));
             fu_Btn.transform.SetParent(gmeTextNote.transform);
             fu_Btn.transform.localScale = Vector3.one;
@@ -388,7 +388,7 @@ public class _CanvasBlackboard_S_WebGL:MonoBehaviour
         }
         else if (strSYMD.Contains("{10}"))
         {
-            strSYMD = new Regex("{10}").Replace(strSYMD, "{}", 1);
+            strSYMD = new Regex(@"\{10}").Replace(strSYMD, "{}", 1);
             GameObject chu_Btn = Instantiate<GameObject>(Resources.Load<GameObject>("fu30Button10"));
             chu_Btn.transform.SetParent(gmeTextNote.transform);
             chu_Btn.transform.localScale = Vector3.one;
@@ -399,7 +399,7 @@ public class _CanvasBlackboard_S_WebGL:MonoBehaviour
         }
         else if (strSYMD.Contains("{50}"))
         {
-            strSYMD = new Regex("{50}").Replace(strSYMD, "{}", 1);
+            strSYMD = new Regex(@"\{50}").Replace(strSYMD, "{}", 1);
             GameObject fu30_btn50 = Instantiate<GameObject>(Resources.Load<GameObject>("fu30Button50"));
             fu30_btn50.transform.SetParent(gmeTextNote.transform);
             fu30_btn50.transform.localScale = Vector3.one;
@@ -410,7 +410,7 @@ public class _CanvasBlackboard_S_WebGL:MonoBehaviour
         }
         else if (strSYMD.Contains("{17}"))
         {
-            strSYMD = new Regex("{17}").Replace(strSYMD, "{}", 1);
+            strSYMD = new Regex(@"\{17}").Replace(strSYMD, "{}", 1);
             GameObject fu_btn17 = Instantiate<GameObject>(Resources.Load<GameObject>("fu30Button17"));
             fu_btn17.transform.SetParent(gmeTextNote.transform);
             fu_btn17.transform.localScale = Vector3.one;
@@ -421,7 +421,7 @@ public class _CanvasBlackboard_S_WebGL:MonoBehaviour
         }
         else if (strSYMD.Contains("{13}"))
         {
-            strSYMD = new Regex("{13}").Replace(strSYMD, "{}", 1);
+            strSYMD = new Regex(@"\{13}").Replace(strSYMD, "{}", 1);
             GameObject fu_btn13 = Instantiate<GameObject>(Resources.Load<GameObject>("fu30Button13"));
             fu_btn13.transform.SetParent(gmeTextNote.transform);
             fu_btn13.transform.localScale = Vector3.one;
@@ -432,7 +432,7 @@ public class _CanvasBlackboard_S_WebGL:MonoBehaviour
         }
         else if (strSYMD.Contains("{30}"))
         {
-            strSYMD = new Regex("{30}").Replace(strSYMD, "{}", 1);
+            strSYMD = new Regex(@"\{30}").Replace(strSYMD, "{}", 1);
             GameObject fu30_btn = Instantiate<GameObject>(Resources.Load<GameObject>("fu30Button30"));
             fu30_btn.transform.SetParent(gmeTextNote.transform);
             fu30_btn.transform.localScale = Vector3.one;
@@ -443,7 +443,7 @@ public class _CanvasBlackboard_S_WebGL:MonoBehaviour
         }
         else if (strSYMD.Contains("{40}"))
         {
-            strSYMD = new Regex("{40}").Replace(strSYMD, "{}", 1);
+            strSYMD = new Regex(@"\{40}").Replace(strSYMD, "{}", 1);
             GameObject fu30_btn40 = Instantiate<GameObject>(Resources.Load<GameObject>("fu30Button40"));
             fu30_btn40.transform.SetParent(gmeTextNote.transform);
             fu30_btn40.transform.localScale = Vector3.one;
@@ -454,7 +454,7 @@ public class _CanvasBlackboard_S_WebGL:MonoBehaviour
         }
         else if (strSYMD.Contains("{60}"))
         {
-            strSYMD = new Regex("{60}").Replace(strSYMD, "{}", 1);
+            strSYMD = new Regex(@"\{60}").Replace(strSYMD, "{}", 1);
             GameObject fu30_btn60 = Instantiate<GameObject>(Resources.Load<GameObject>("fu30Button60"));
             fu30_btn60.transform.SetParent(gmeTextNote.transform);
             fu30_btn60.transform.localScale = Vector3.one;
@@ -465,7 +465,7 @@ public class _CanvasBlackboard_S_WebGL:MonoBehaviour
         }
         else if (strSYMD.Contains("{70}"))
         {
-            strSYMD = new Regex("{70}").Replace(strSYMD, "{}", 1);
+            strSYMD = new Regex(@"\{70}").Replace(strSYMD, "{}", 1);
             GameObject fu30_btn70 = Instantiate<GameObject>(Resources.Load<GameObject>("fu30Button70"));
             fu30_btn70.transform.SetParent(gmeTextNote.transform);
             fu30_btn70.transform.localScale = Vector3.one;
@@ -476,7 +476,7 @@ public class _CanvasBlackboard_S_WebGL:MonoBehaviour
         }
         else if (strSYMD.Contains("{80}"))
         {
-            strSYMD = new Regex("{80}").Replace(strSYMD, "{}", 1);
+            strSYMD = new Regex(@"\{80}").Replace(strSYMD, "{}", 1);
             GameObject fu30_btn80 = Instantiate<GameObject>(Resources.Load<GameObject>("fu30Button80"));
             fu30_btn80.transform.SetParent(gmeTextNote.transform);
             fu30_btn80.transform.localScale = Vector3.one;
@@ -489,7 +489,7 @@ public class _CanvasBlackboard_S_WebGL:MonoBehaviour
         {
             // Markers 90 and 99 are replaced with a space rather than with "{}", and they get no
             // extra offset.
-            strSYMD = new Regex("{90}").Replace(strSYMD, " ", 1);
+            strSYMD = new Regex(@"\{90}").Replace(strSYMD, " ", 1);
             GameObject fu30_btn90 = Instantiate<GameObject>(Resources.Load<GameObject>("fu30Button90"));
             fu30_btn90.transform.SetParent(gmeTextNote.transform);
             fu30_btn90.transform.localScale = Vector3.one;
@@ -500,7 +500,7 @@ public class _CanvasBlackboard_S_WebGL:MonoBehaviour
         }
         else if (strSYMD.Contains("{99}"))
         {
-            strSYMD = new Regex("{99}").Replace(strSYMD, " ", 1);
+            strSYMD = new Regex(@"\{99}").Replace(strSYMD, " ", 1);
             GameObject fu30_btn99 = Instantiate<GameObject>(Resources.Load<GameObject>("fu30Button99"));
             fu30_btn99.transform.SetParent(gmeTextNote.transform);
             fu30_btn99.transform.localScale = Vector3.one;
