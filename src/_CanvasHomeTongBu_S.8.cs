@@ -73,9 +73,11 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
         }
         else
         {
-            executableName = "OpticalFiber_*.exe";
-            if (System.IO.File.Exists(exePath + executableName + ".exe"))
+            executableName = "OpticalFiber_*";
+            string[] matches = System.IO.Directory.GetFiles(exePath, executableName + ".exe");
+            if (matches.Length > 0)
             {
+                executableName = System.IO.Path.GetFileNameWithoutExtension(matches[0]);
                 proc1 = System.Diagnostics.Process.GetProcessesByName(executableName);
                 for(int t = 0;proc1.Length > t;t++)
                 {
