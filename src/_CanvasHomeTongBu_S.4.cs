@@ -190,11 +190,11 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
                 }
                 a++;
             }
-            // Columns are derived from the panel width only when more than four extra fit;
-            // otherwise col keeps its previous value.
-            if ((GetComponent<RectTransform>().sizeDelta.x - 145f - 144.5f) / 159.5f > 4f)
+            // Columns are derived from the panel width only when more than four extra fit, or while
+            // col is still zero (then at least 1); otherwise col keeps its previous value.
+            if ((GetComponent<RectTransform>().sizeDelta.x - 145f - 144.5f) / 159.5f > 4f || col == 0)
             {
-                col = (Int32)((GetComponent<RectTransform>().sizeDelta.x - 145f - 144.5f) / 159.5f) + 1;
+                col = Mathf.Max(1, (Int32)((GetComponent<RectTransform>().sizeDelta.x - 145f - 144.5f) / 159.5f) + 1);
             }
             if (shown % col == 0)
             {

@@ -246,7 +246,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
                         Color newColor;
 
                         image = gmeButtonRun.GetComponent<UnityEngine.UI.Image>();
-                        newSprite = UnityEngine.Resources.Load("Sprites/HomeScene/highlighted.png", typeof(Sprite)) as Sprite;
+                        newSprite = UnityEngine.Resources.Load("Sprites/HomeScene/highlighted", typeof(Sprite)) as Sprite;
                         image.sprite = newSprite;
                         newColor = new Color(1f, 1f, 1f, 255 / 255f);
                         image.color = newColor;
@@ -260,7 +260,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
                         Color newColor;
 
                         image = gmeButtonRun.GetComponent<UnityEngine.UI.Image>();
-                        newSprite = UnityEngine.Resources.Load("Sprites/HomeScene/highlighted_disable.png", typeof(Sprite)) as Sprite;
+                        newSprite = UnityEngine.Resources.Load("Sprites/HomeScene/highlighted_disable", typeof(Sprite)) as Sprite;
                         image.sprite = newSprite;
                         newColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 127 / 255f);
                         image.color = newColor;
@@ -363,14 +363,14 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
                 // Once the panel width, less 145 and 144.5 of margins, holds more than 4 cells of
                 // 159.5, col is one more than that cell count. At width 1000 that is (1000 -
                 // 289.5) / 159.5 ≈ 4.45, so col = 5. At or below 4 cells col keeps its earlier
-                // value.
-                if ((gameObject.GetComponent<RectTransform>().sizeDelta.x - 145f - 144.5f) / 159.5f > 4)
+                // value, or is set from the width, at least 1, while it is still unset.
+                if ((gameObject.GetComponent<RectTransform>().sizeDelta.x - 145f - 144.5f) / 159.5f > 4 || col == 0)
                 {
-                    col = (int)((gameObject.GetComponent<RectTransform>().sizeDelta.x - 145f - 144.5f) / 159.5f) + 1;
+                    col = Mathf.Max(1, (int)((gameObject.GetComponent<RectTransform>().sizeDelta.x - 145f - 144.5f) / 159.5f) + 1);
                 }
 
-                // This divides by col, so col must already be above zero. It keeps its default of
-                // zero until the width test above has set it once.
+                // This divides by col, so col must already be above zero. The width test above
+                // sets it before this point.
                 if (count % col == 0)
                 {
                     // Each row of pictures adds 124 units. A full last row needs only a 25 unit

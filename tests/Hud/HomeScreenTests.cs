@@ -196,4 +196,27 @@ public class HudHomeScreenTests
         }
         finally { foreach (string f in notes) File.Delete(f); }
     }
+
+    [Fact]
+    public void InANarrowWindowThePictureViewSetsItsGridHeightWhenASearchIsTyped()
+    {
+        Start(out _CanvasHomeTongBu_S home, out string[] notes);
+        try
+        {
+            // a window too narrow for more than four picture cells
+            home.GetComponent<RectTransform>().sizeDelta = new Vector2(800f, 900f);
+            home.ChnageStyle(0);
+            PlayerLoop.Tick(0.02f);
+            home.seachInput_Pic.text = "salt";
+            PlayerLoop.Tick(0.02f);
+            Assert.Equal(25f, home.gmeContentItems_Pic.GetComponent<RectTransform>().sizeDelta.y);
+            TestLab.NoErrors();
+        }
+        finally
+        {
+            // back to the list view, which the other cases open in
+            home.ChnageStyle(1);
+            foreach (string f in notes) File.Delete(f);
+        }
+    }
 }
