@@ -155,6 +155,7 @@ public class _CanvasMain_TongBu_S : MonoBehaviour {
 
         VRUIMat = (Material)Resources.Load("Materials/ui_main_02");
         isModuleOpened = true;
+        isFirstUpdate = true;
     }
 
     void Update()
@@ -972,9 +973,9 @@ public class _CanvasMain_TongBu_S : MonoBehaviour {
         Lab3D.initWindowsPosX = rt.left;
         Lab3D.initWindowsPoxY = rt.top;
 
-        // The recorder is started from a codecs folder next to the one holding Assets, with the
+        // The recorder is started from a codecs folder next to the data folder (Assets), with the
         // foreground window's width, height, left and top as space-separated arguments. For
         // example, a window from (100,50) to (1700,950) gives " 1600 900 100 50".
-        System.Diagnostics.Process.Start(Application.dataPath.Substring(0, Application.dataPath.LastIndexOf("Assets")) + "codecs/GameRecorder.exe"," " + width + " " + height + " " + rt.left + " " + rt.top);
+        System.Diagnostics.Process.Start(Application.dataPath.Substring(0, Application.dataPath.LastIndexOf("/") + 1) + "codecs/GameRecorder.exe"," " + width + " " + height + " " + rt.left + " " + rt.top);
     }
 }
