@@ -279,12 +279,12 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 
 		string nn;
 
-		if(a != -1)
+		if(a != -1 && b - a - 14 >= 0)
 		{
 			// The section runs from the heading through to the next heading. The first 13
 			// characters from the heading start are skipped and 14 characters are trimmed before
-			// b. This depends on the next heading, found with IndexOf, appearing after this one in
-			// the file.
+			// b. When the next heading, found with IndexOf, is missing or comes before this one,
+			// the section shows empty.
 			nn = "\n" + mm.Substring(a + 13, b - a - 14);
 
 		}
@@ -352,7 +352,7 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 
 		string nn;
 
-		if(a != -1)
+		if(a != -1 && b - a - 14 >= 0)
 		{
 			nn = "\n" + mm.Substring(a + 13, b - a - 14);
 
@@ -414,7 +414,7 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 
       string nn;
 
-      if(a != -1)
+      if(a != -1 && b - a - 14 >= 0)
       {
         nn = "\n" + mm.Substring(a + 13, b - a - 14);
       }
@@ -474,7 +474,7 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 
 		string nn;
 
-		if(a != -1)
+		if(a != -1 && b - a - 14 >= 0)
 		{
 			nn = "\n" + mm.Substring(a + 13, b - a - 14);
 
@@ -534,7 +534,7 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 
 		string nn;
 
-		if(a != -1)
+		if(a != -1 && b - a - 14 >= 0)
 		{
 			nn = "\n" + mm.Substring(a + 13, b - a - 14);
 
