@@ -123,7 +123,7 @@ public class _DaQiTong_S : MonoBehaviour
             gmeQiGuanMiddle.transform.position = new Vector3((gmeQiGuanWei.transform.position.x + gmeQiGuanNext.transform.position.x) / 2,
                 (gmeQiGuanWei.transform.position.y + gmeQiGuanNext.transform.position.y) / 2, gmeQiGuanMiddle.transform.position.z);
             gmeQiGuanNext.transform.position = new Vector3((gmeQiGuanMiddle.transform.position.x + gmeQiGuanSecond.transform.position.x) / 2,
-                (gmeQiGuanMiddle.transform.position.y + gmeQiGuanSecond.transform.position.y) / 3,
+                (gmeQiGuanMiddle.transform.position.y + gmeQiGuanSecond.transform.position.y) / 2,
                 gmeQiGuanNext.transform.position.z);
 
         // The hose head tracks the base hole, mapped from Body's local space into world space.
