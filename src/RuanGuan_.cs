@@ -438,9 +438,10 @@ public class RuanGuan_ : MonoBehaviour
 
                 r = Mathf.Sqrt(x * x + z * z);
                 rad = Math3D.XYToRad(x, z);
-                // At the end face, the radius limit always comes from row 0, even when the face is
-                // taken from the last row.
-                sw = otherLabobj.labRongQi.HRStep[0, 1] - tJiao;
+                // At the end face, the radius limit comes from the same row as the face.
+                sw = (isDaoZhi
+                    ? otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 1]
+                    : otherLabobj.labRongQi.HRStep[0, 1]) - tJiao;
 
                 if (r > sw)
                 {

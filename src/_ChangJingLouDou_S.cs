@@ -354,9 +354,9 @@ public class _ChangJingLouDou_S : MonoBehaviour
                 {
                     float c = UnityEngine.Mathf.Sqrt(vX * vX + vZ * vZ);
                     float d = Math3D.XYToRad(vX, vZ);
-                    // This radius is taken from ring 0, not the top ring, whether or not the
-                    // vessel is upside down.
-                    float r = otherLabobj.labRongQi.HRStep[0, 1] - offset;
+                    // This radius is taken from the top ring, whether or not the vessel is upside
+                    // down.
+                    float r = otherLabobj.labRongQi.HRStep[topIndex, 1] - offset;
                     if (c > r)
                         particles[j].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(r * UnityEngine.Mathf.Cos(d), otherLabobj.labRongQi.HRStep[topIndex, 0] - offset, r * UnityEngine.Mathf.Sin(d)));
                     else

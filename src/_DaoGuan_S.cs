@@ -457,9 +457,8 @@ public class _DaoGuan_S : MonoBehaviour
                 //顶端限制
                 else if (y + minWW > rongQi.HRStep[rongQi.HRCount - 1, 0])
                 {
-                    // At the ceiling the clamp radius is the bottom ring radius HRStep[0,1], not
-                    // the top ring radius.
-                    float radius = rongQi.HRStep[0, 1] - minWW;
+                    // At the ceiling the clamp radius is the top ring radius.
+                    float radius = rongQi.HRStep[rongQi.HRCount - 1, 1] - minWW;
                     float top = rongQi.HRStep[rongQi.HRCount - 1, 0] - minWW;
                     if (len > radius)
                     {
@@ -754,39 +753,42 @@ public class _DaoGuan_S : MonoBehaviour
                     {
                         tempPS1.Pause();
                     }
-                    float qiPaoNum;
-                    if (ldg.daoGuan1LinkNO == 1)
-                    {
-                        qiPaoNum = labObj.floatDates[0];
-                    }
                     else
                     {
-                        qiPaoNum = labObj.floatDates[1];
-                    }
-                    //temperature K 温度修正。水草
-                    qiPaoNum *= Lab3D.environmentT / Lab3D.standardT;
-                    qiPaoNum = qiPaoNum / 2.1446607f;
-                    int emitNum = (int)qiPaoNum;
-                    if (qiPaoNum > 1f)
-                    {
+                        float qiPaoNum;
                         if (ldg.daoGuan1LinkNO == 1)
                         {
-                            labObj.floatDates[0] = labObj.floatDates[0] * (qiPaoNum - emitNum) / qiPaoNum;
+                            qiPaoNum = labObj.floatDates[0];
                         }
                         else
                         {
-                            labObj.floatDates[1] = labObj.floatDates[1] * (qiPaoNum - emitNum) / qiPaoNum;
+                            qiPaoNum = labObj.floatDates[1];
                         }
-                        if (emitNum > 6)
+                        //temperature K 温度修正。水草
+                        qiPaoNum *= Lab3D.environmentT / Lab3D.standardT;
+                        qiPaoNum = qiPaoNum / 2.1446607f;
+                        int emitNum = (int)qiPaoNum;
+                        if (qiPaoNum > 1f)
                         {
-                            emitNum = 6;
+                            if (ldg.daoGuan1LinkNO == 1)
+                            {
+                                labObj.floatDates[0] = labObj.floatDates[0] * (qiPaoNum - emitNum) / qiPaoNum;
+                            }
+                            else
+                            {
+                                labObj.floatDates[1] = labObj.floatDates[1] * (qiPaoNum - emitNum) / qiPaoNum;
+                            }
+                            if (emitNum > 6)
+                            {
+                                emitNum = 6;
+                            }
+                            Math3D.intVar1 += emitNum;
+                            tempPS1.Emit(emitNum);
                         }
-                        Math3D.intVar1 += emitNum;
-                        tempPS1.Emit(emitNum);
+                        tempEM1.rate = new ParticleSystem.MinMaxCurve(0f);
+                        tempPS1.Play();
+                        QiPaoXiuZhengDGInShuiCao(tempPS1, ldg.labObj1);
                     }
-                    tempEM1.rate = new ParticleSystem.MinMaxCurve(0f);
-                    tempPS1.Play();
-                    QiPaoXiuZhengDGInShuiCao(tempPS1, ldg.labObj1);
                 }
             }
 
@@ -876,38 +878,41 @@ public class _DaoGuan_S : MonoBehaviour
                     {
                         tempPS2.Pause();
                     }
-                    float qiPaoNum;
-                    if (ldg.daoGuan2LinkNO == 1)
-                    {
-                        qiPaoNum = labObj.floatDates[0];
-                    }
                     else
                     {
-                        qiPaoNum = labObj.floatDates[1];
-                    }
-                    //temperature K 温度修正。水草
-                    qiPaoNum *= Lab3D.environmentT / Lab3D.standardT;
-                    qiPaoNum = qiPaoNum / 2.1446607f;
-                    int emitNum = (int)qiPaoNum;
-                    if (qiPaoNum > 1f)
-                    {
+                        float qiPaoNum;
                         if (ldg.daoGuan2LinkNO == 1)
                         {
-                            labObj.floatDates[0] = labObj.floatDates[0] * (qiPaoNum - emitNum) / qiPaoNum;
+                            qiPaoNum = labObj.floatDates[0];
                         }
                         else
                         {
-                            labObj.floatDates[1] = labObj.floatDates[1] * (qiPaoNum - emitNum) / qiPaoNum;
+                            qiPaoNum = labObj.floatDates[1];
                         }
-                        if (emitNum > 6)
+                        //temperature K 温度修正。水草
+                        qiPaoNum *= Lab3D.environmentT / Lab3D.standardT;
+                        qiPaoNum = qiPaoNum / 2.1446607f;
+                        int emitNum = (int)qiPaoNum;
+                        if (qiPaoNum > 1f)
                         {
-                            emitNum = 6;
+                            if (ldg.daoGuan2LinkNO == 1)
+                            {
+                                labObj.floatDates[0] = labObj.floatDates[0] * (qiPaoNum - emitNum) / qiPaoNum;
+                            }
+                            else
+                            {
+                                labObj.floatDates[1] = labObj.floatDates[1] * (qiPaoNum - emitNum) / qiPaoNum;
+                            }
+                            if (emitNum > 6)
+                            {
+                                emitNum = 6;
+                            }
+                            tempPS2.Emit(emitNum);
                         }
-                        tempPS2.Emit(emitNum);
+                        tempEM2.rate = new ParticleSystem.MinMaxCurve(0f);
+                        tempPS2.Play();
+                        QiPaoXiuZhengDGInShuiCao(tempPS2, ldg.labObj2);
                     }
-                    tempEM2.rate = new ParticleSystem.MinMaxCurve(0f);
-                    tempPS2.Play();
-                    QiPaoXiuZhengDGInShuiCao(tempPS2, ldg.labObj2);
                 }
             }
         }

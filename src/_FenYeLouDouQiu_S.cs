@@ -371,7 +371,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
                 else if (yPosition + biHou > otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0]) {
                     psColorPositionInObjectChemXZRad = Mathf.Sqrt(xPosition * xPosition + zPosition * zPosition);
                     psColorPositionInObjectChemXZDeg = Math3D.XYToRad(xPosition, zPosition);
-                    yao1 = otherLabobj.labRongQi.HRStep[0, 1] - biHou;
+                    yao1 = otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 1] - biHou;
                     if (psColorPositionInObjectChemXZRad > yao1) {
                         psColorPositionInObjectChem = new Vector3(yao1 * Mathf.Cos(psColorPositionInObjectChemXZDeg), otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - biHou, yao1 * Mathf.Sin(psColorPositionInObjectChemXZDeg));
                     }

@@ -449,9 +449,8 @@ public partial class _FenYeLouDou_S : MonoBehaviour
                 {
                     kR = Mathf.Sqrt(jX * jX + jZ * jZ);
                     kT = Math3D.XYToRad(jX, jZ);
-                    // This uses the radius of the first profile row even though the clamp height
-                    // is the top row.
-                    kRMax = rongQi.HRStep[0, 1] - cutR;
+                    // This uses the radius of the top profile row, the row of the clamp height.
+                    kRMax = rongQi.HRStep[rongQi.HRCount - 1, 1] - cutR;
                     if (kR > kRMax)
                     {
                         v3C = new Vector3(kRMax * Mathf.Cos(kT), yTop - cutR, kRMax * Mathf.Sin(kT));

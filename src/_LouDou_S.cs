@@ -435,7 +435,7 @@ public class _LouDou_S : MonoBehaviour
                 {
                     float topR = Mathf.Sqrt(x1 * x1 + z1 * z1);
                     float topRad = Math3D.XYToRad(x1, z1);
-                    radius = otherLabobj.labRongQi.HRStep[0, 1] - offset;
+                    radius = otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 1] - offset;
                     if (topR > radius)
                         localPosition = new Vector3(radius * Mathf.Cos(topRad), otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - offset, radius * Mathf.Sin(topRad));
                     else

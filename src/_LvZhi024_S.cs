@@ -267,7 +267,7 @@ public class _LvZhi024_S : MonoBehaviour
 				{
 					r = Mathf.Sqrt(x * x + z * z);
 					yaw1 = Math3D.XYToRad(x, z);
-					radius = otherLabobj.labRongQi.HRStep[0, 1] - offset;
+					radius = otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 1] - offset;
 					if (r > radius)
 					{
 						pLocal = new Vector3(radius * Mathf.Cos(yaw1), otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - offset, radius * Mathf.Sin(yaw1));

@@ -355,9 +355,8 @@ public class _LvZhi024_S1 : MonoBehaviour
                 {
                     float r = Mathf.Sqrt(x * x + z * z);
                     float rad = Math3D.XYToRad(x, z);
-                    // The clamp radius here reads row 0, the bottom radius, even though the
-                    // particle is held at the top row.
-                    float rMax = rongQi.HRStep[0, 1] - offset;
+                    // The clamp radius here reads the top row, where the particle is held.
+                    float rMax = rongQi.HRStep[top, 1] - offset;
                     if (r > rMax)
                         pLocal = new Vector3(rMax * Mathf.Cos(rad), rongQi.HRStep[top, 0] - offset, rMax * Mathf.Sin(rad));
                     else

@@ -460,7 +460,7 @@ public class _QiPuFaShengQiTop_S : MonoBehaviour
             else if (rongQi.isDaoZhi ? (y + fOffset > rongQi.HRStep[rongQi.HRCount - 1, 0]) : (y < rongQi.HRStep[0, 0] + fOffset))
             {
                 float yEnd = rongQi.isDaoZhi ? rongQi.HRStep[rongQi.HRCount - 1, 0] - fOffset : rongQi.HRStep[0, 0] + fOffset;
-                float hr = rongQi.HRStep[0, 1] - fOffset;
+                float hr = (rongQi.isDaoZhi ? rongQi.HRStep[rongQi.HRCount - 1, 1] : rongQi.HRStep[0, 1]) - fOffset;
 
                 if (cR > hr)
                 {

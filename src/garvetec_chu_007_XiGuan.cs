@@ -175,9 +175,8 @@ public class garvetec_chu_007_XiGuan : MonoBehaviour
                     //计算出y1，z1在xz平面内的半径
                     float RR = Mathf.Sqrt(posX * posX + posZ * posZ);
                     float xzAngle = Math3D.XYToRad(posX, posZ);
-                    // The clamp radius here is taken from step 0 even though the height is taken
-                    // from the last step.
-                    float myR = otherLabobj.labRongQi.HRStep[0, 1] - diffH;
+                    // The clamp radius here is taken from the last step, as the height is.
+                    float myR = otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 1] - diffH;
                     if (RR > myR)
                     {
                         pOldParticle = new Vector3(myR * Mathf.Cos(xzAngle), otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - diffH, myR * Mathf.Sin(xzAngle));

@@ -419,7 +419,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                 {
                     float lr = Mathf.Sqrt(x * x + z * z);
                     float hrRad = Math3D.XYToRad(x, z);
-                    radPP = rq.HRStep[0, 1] - k;
+                    radPP = rq.HRStep[rq.HRCount - 1, 1] - k;
                     if (lr > radPP)
                     {
                         pos = new Vector3(radPP * Mathf.Cos(hrRad), rq.HRStep[rq.HRCount - 1, 0] - k, radPP * Mathf.Sin(hrRad));
@@ -728,13 +728,12 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                     ps.Stop();
                     ps.Clear();
                 }
+                else if (ld.labObj1.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1)
+                {
+                    ps.Pause();
+                }
                 else if (ld.labObj1.name.StartsWith("ShuiCao"))
                 {
-                    if (Lab3D.iEditStation != 1)
-                    {
-                        ps.Pause();
-                    }
-
                     float v0 = ld.daoGuan1LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
                     v0 *= Lab3D.environmentT / Lab3D.standardT;
                     float ratio = v0 / py;
@@ -834,13 +833,12 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                 ps.Stop();
                 ps.Clear();
             }
+            else if (ld.labObj2.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1)
+            {
+                ps.Pause();
+            }
             else if (ld.labObj2.name.StartsWith("ShuiCao"))
             {
-                if (Lab3D.iEditStation != 1)
-                {
-                    ps.Pause();
-                }
-
                 float v0 = ld.daoGuan2LinkNO == 1 ? labObj.floatDates[0] : labObj.floatDates[1];
                 v0 *= Lab3D.environmentT / Lab3D.standardT;
                 float ratio = v0 / py;

@@ -303,9 +303,8 @@ void QiPaoXiuZhengDG(ParticleSystem ps, LabObjectChem otherLabobj){
             } else if (py + gap > otherLabobj.labRongQi.HRStep[lastStep, 0]){
                 float XYDis = Mathf.Sqrt(px * px + pz * pz);
                 float XYRad = Math3D.XYToRad(px, pz);
-                // The cap uses HRStep[0, 1], the radius of the first row, even though the height
-                // comes from the last row.
-                radius = otherLabobj.labRongQi.HRStep[0, 1] - gap;
+                // The cap uses the radius of the last row, the row its height also comes from.
+                radius = otherLabobj.labRongQi.HRStep[lastStep, 1] - gap;
                 Vector3 newPos;
                 if (XYDis > radius){
                     newPos = new Vector3(radius * Mathf.Cos(XYRad), otherLabobj.labRongQi.HRStep[lastStep, 0] - gap, radius * Mathf.Sin(XYRad));
@@ -586,12 +585,9 @@ void LateUpdate(){
             }else if (lgcDaoGuan.labObj1 == null){
                 psQiPao.Stop();
                 psQiPao.Clear();
+            }else if (lgcDaoGuan.labObj1.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1){
+                psQiPao.Pause();
             }else if (lgcDaoGuan.labObj1.name.StartsWith("ShuiCao")){
-                // Unlike the vessel path, bubbles are still emitted and Play is called below even
-                // when not in iEditStation 1, so the Pause here is overridden in the same frame.
-                if (Lab3D.iEditStation != 1){
-                    psQiPao.Pause();
-                }
                 if (lgcDaoGuan.daoGuan1LinkNO == 1){
                     fQiTi = labObj.floatDates[0];
                 }else{
@@ -671,10 +667,9 @@ void LateUpdate(){
             }else if (lgcDaoGuan.labObj2 == null){
                 psQiPao.Stop();
                 psQiPao.Clear();
+            }else if (lgcDaoGuan.labObj2.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1){
+                psQiPao.Pause();
             }else if (lgcDaoGuan.labObj2.name.StartsWith("ShuiCao")){
-                if (Lab3D.iEditStation != 1){
-                    psQiPao.Pause();
-                }
                 if (lgcDaoGuan.daoGuan2LinkNO == 1){
                     fQiTi = labObj.floatDates[0];
                 }else{

@@ -379,7 +379,7 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
                 {
                     rTemp = Mathf.Sqrt(hTemp * hTemp + iTemp * iTemp);
                     sTemp = Math3D.XYToRad(hTemp, iTemp);
-                    jTemp = otherLabobj.labRongQi.HRStep[0, 1] - lTemp;
+                    jTemp = otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 1] - lTemp;
                     if (rTemp > jTemp)
                     {
                         _pTemp = new Vector3(jTemp * Mathf.Cos(sTemp), otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - lTemp, jTemp * Mathf.Sin(sTemp));
@@ -695,12 +695,12 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
                 }
                 else if (logicDaoGuan.labObj1 != null)
                 {
-                    if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao"))
+                    if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1)
                     {
-                        if (Lab3D.iEditStation != 1)
-                        {
-                            psTemp.Pause();
-                        }
+                        psTemp.Pause();
+                    }
+                    else if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao"))
+                    {
                         tijiTemp = labObj.floatDates[datesIndex];
                         // The water trough uses the environment temperature over the standard
                         // temperature, with no pressure term.
@@ -789,12 +789,12 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
                 }
                 else if (logicDaoGuan.labObj2 != null)
                 {
-                    if (logicDaoGuan.labObj2.name.StartsWith("ShuiCao"))
+                    if (logicDaoGuan.labObj2.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1)
                     {
-                        if (Lab3D.iEditStation != 1)
-                        {
-                            psTemp.Pause();
-                        }
+                        psTemp.Pause();
+                    }
+                    else if (logicDaoGuan.labObj2.name.StartsWith("ShuiCao"))
+                    {
                         tijiTemp = labObj.floatDates[datesIndex];
                         tijiTemp *= Lab3D.environmentT / Lab3D.standardT;
                         countTemp = tijiTemp / 0.06544985f;
