@@ -36,7 +36,8 @@ public partial class _DianDiBan : MonoBehaviour
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33040));
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33062));
 		// Exactly ten granule meshes are looked up by prefix plus index 0 to 9; gmeSolidMeshKeLi
-		// must already hold at least ten slots or this throws.
+		// is allocated with ten slots to hold them.
+		gmeSolidMeshKeLi = new GameObject[10];
 		for (int a = 0; a < 10; a++)
 		{
 			gmeSolidMeshKeLi[a] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33094) + a);
