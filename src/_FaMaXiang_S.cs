@@ -205,8 +205,11 @@ public class _FaMaXiang_S : MonoBehaviour
             labObj.limitPZType = 1;
             // While dragged over the garbage bin, the minimum Z is pinned to the linked object's Z
             // and this box is snapped to that Z, so it stays in line with what it is linked to.
-            labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj.transform.position.z);
-            this.gameObject.transform.position = new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y, Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj.transform.position.z);
+            if (Lab3D.FindLabObjectByGuid(linkTo.guid) != null)
+            {
+               labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj.transform.position.z);
+               this.gameObject.transform.position = new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y, Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj.transform.position.z);
+            }
          }
          else
          {
