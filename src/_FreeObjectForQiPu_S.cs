@@ -187,8 +187,8 @@ public class _FreeObjectForQiPu_S : MonoBehaviour
     void LateUpdate ()
 	{
                     // This converts the bubble position into the parent vessel's local space. It
-                    // needs parentLabObj to be set, because there is no null check here, unlike in
-                    // Update.
+                    // does nothing when there is no parentLabObj, as in Update.
+                    if (labObj.chemContainer.parentLabObj == null) return;
                     Vector3 vec3WorldToLocal =  labObj.chemContainer.parentLabObj.gmeObj.transform.InverseTransformPoint(gmePSQiPaoTypeA.transform.position);
                     LabRongQi.PSXiuZheng(labObj.labRongQi.psSolidQiPao, labObj.chemContainer.parentLabObj, vec3WorldToLocal, 0);
 
