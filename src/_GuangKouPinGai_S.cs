@@ -295,7 +295,7 @@ public class _GuangKouPinGai_S : MonoBehaviour
 	{
 		// The link points follow the lid's world position.
 		labObj.linkToPropertys[0].position = this.gameObject.transform.position;
-		labObj.linkToPropertys[1].position = this.gameObject.transform.position;
+		if (labObj.linkToPropertys.Count > 1) labObj.linkToPropertys[1].position = this.gameObject.transform.position;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
