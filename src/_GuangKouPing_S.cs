@@ -63,7 +63,7 @@ public class _GuangKouPing_S : MonoBehaviour
             mlType = "30";
             gmeObjMain.name = "Vs_Yd_STICK_L-" + Lab3D.ObjNameNO++;
         }
-        else if (gmeObjMain.name.StartsWith("Beaker(clone)"))
+        else if (gmeObjMain.name.StartsWith("Beaker(Clone)"))
         {
             mlType = "7";
             gmeObjMain.name = "Beaker(clone)-" + Lab3D.ObjNameNO++;
@@ -123,26 +123,26 @@ public class _GuangKouPing_S : MonoBehaviour
         switch (mlType)
         {
             case "14":
-                // The prefab name is the part of the object name before "(". The renames above
-                // contain no "(", so IndexOf returns -1 here and Substring throws.
-                labObj.prefabName = "Prefab" + gmeObjMain.name.Substring(0, gmeObjMain.name.IndexOf("("));
+                // The prefab name is the part of the object name before "(", or before the last
+                // "-" when the renamed object name contains no "(".
+                labObj.prefabName = "Prefab" + GetPrefabBaseName(gmeObjMain.name);
                 labObj.type = "VD_L_GuangKouPing";
                 // halfR is half the footprint. It shrinks the desktop limits so the container
                 // cannot overhang the edge.
                 halfR = 0.02f;
                 break;
             case "30":
-                labObj.prefabName = "Prefab" + gmeObjMain.name.Substring(0, gmeObjMain.name.IndexOf("("));
+                labObj.prefabName = "Prefab" + GetPrefabBaseName(gmeObjMain.name);
                 labObj.type = "YD_L_GuangKouPing";
                 halfR = 0.025f;
                 break;
             case "7":
-                labObj.prefabName = "Prefab" + gmeObjMain.name.Substring(0, gmeObjMain.name.IndexOf("("));
+                labObj.prefabName = "Prefab" + GetPrefabBaseName(gmeObjMain.name);
                 labObj.type = HelVS_MaiChong.LAB_TPYE_BEAKER;
                 halfR = 0.03f;
                 break;
             case "60":
-                labObj.prefabName = "Prefab" + gmeObjMain.name.Substring(0, gmeObjMain.name.IndexOf("("));
+                labObj.prefabName = "Prefab" + GetPrefabBaseName(gmeObjMain.name);
                 labObj.type = "L_GuangKouPing";
                 halfR = 0.04f;
                 break;
@@ -593,6 +593,15 @@ public class _GuangKouPing_S : MonoBehaviour
         Lab3D.FixVelocity(labObj);
         UpdateLinkByPropertys();
         UpdateLinkToPropertys();
+    }
+    private string GetPrefabBaseName(string objName)
+    {
+        int idx = objName.IndexOf("(");
+        if (idx == -1)
+        {
+            idx = objName.LastIndexOf("-");
+        }
+        return idx == -1 ? objName : objName.Substring(0, idx);
     }
     public void UpdateLinkByPropertys()
     {

@@ -105,4 +105,19 @@ public class Apparatus1JobTests
         Assert.True(labObj.labRongQi.liquidColor.a > 0f);
         TestLab.NoErrors();
     }
+
+    [Fact]
+    public void AStickBeakerMadeFromItsPrefabTakesItsSizeAndCapacity()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        // a copy made of the prefab carries Unity's "(Clone)" suffix
+        var beaker = Apparatus2Vessel.Build<_GuangKouPing_S>("Beaker(Clone)", Vector3.zero, "Body", 0.95f, new[] { "LinkByCenter", "【点】" },
+            "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo", "SolidMeshKeLi", "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB");
+        LabObjectChem labObj = TestLab.LabObj(beaker);
+        Assert.Equal("PrefabBeaker", labObj.prefabName);
+        PlayerLoop.Tick(0.02f);
+        // the 7 mL size: 70 * 7 / 60 mL at the brim
+        Assert.Equal(70f * 7f / 60f * 1e-6f, labObj.chemContainer.fMaxV, 9);
+        TestLab.NoErrors();
+    }
 }
