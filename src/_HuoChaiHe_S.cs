@@ -160,7 +160,7 @@ public class _HuoChaiHe_S : MonoBehaviour
         {
             return; //自己静止时不受贴贴对象的影响
         }
-        if (gmeObjMain.layer != LayerMask.NameToLayer("DragObj"))  //自己为active贴附状态时，不响应位移（比如吸盘），拖到桌面时才脱离
+        if (gmeObjMain.layer == LayerMask.NameToLayer("DragObj"))  //自己为active贴附状态时，不响应位移（比如吸盘），拖到桌面时才脱离
         {
             return;
         }
