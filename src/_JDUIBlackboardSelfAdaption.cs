@@ -45,6 +45,8 @@ public class _JDUIBlackboardSelfAdaption : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        if (cloneRectTra == null)
+            return;
         cloneRectTra.anchoredPosition = new Vector2(1.27f, rectTra.anchoredPosition.y);
         // Reflow only when the text differs from the last reflowed result, or when Y is released.
         // Because ChangeText writes its output back to tx.text and textNote, the next frame sees
@@ -133,6 +135,7 @@ public class _JDUIBlackboardSelfAdaption : MonoBehaviour
                     }
                 }
 
+                numberSpaceWide = CalculateNumberSpace(textTmp[i].ToCharArray());
                 if (textTmp[i].Length * 2 - numberSpaceWide > lineMaxCount * 2)
                 {
                     // The prefix may have changed the line's length, so the same index is
