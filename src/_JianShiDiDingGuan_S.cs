@@ -350,25 +350,27 @@ public class _JianShiDiDingGuan_S : MonoBehaviour
                 if (Physics.Raycast(ray, out hit, 0.5f, layerMask))
                 {
                     GameObject gmeRoot = Lab3D.GetRootGameObjectFormChild(hit.transform.gameObject, 1);
-                    // The cast result is used without a null check. The hit object's root must be
-                    // a registered LabObjectChem.
+                    // The hit object's root must be a registered LabObjectChem to catch a drop.
                     LabObjectChem tmpBianShu = Lab3D.FindLabObjectByGameObject(gmeRoot) as LabObjectChem;
-                    float yBottom = gmeRoot.transform.TransformPoint(0, tmpBianShu.labRongQi.yBottomQD, 0).y;
-                    float yCutPlane = tmpBianShu.gmeObj.transform.TransformPoint(tmpBianShu.labRongQi.cutPlanePosition).y;
-                    // A drop is made only if the tip is above the target's cut plane, within the
-                    // target's maxHeightQD of its bottom, and the burette holds more than 0.001 of
-                    // liquid.
-                    if (p0.y > yCutPlane
-                        && p0.y - yBottom < tmpBianShu.labRongQi.maxHeightQD
-                        && labObj.chemContainer.all_yeti_tiji > 0.001f)
+                    if (tmpBianShu != null)
                     {
-                        GameObject liuShui = Instantiate(Resources.Load("_ShuiDi"), p0, Quaternion.identity) as GameObject;//流水出
-                        liuShui.GetComponent<MeshRenderer>().material.color = new Color(labObj.labRongQi.liquidColor.r, labObj.labRongQi.liquidColor.g, labObj.labRongQi.liquidColor.b, 0.5f);
-                        _ShuiDi_S shuiDi = liuShui.GetComponent<_ShuiDi_S>();
-                        shuiDi.startPosition = p0;
-                        shuiDi.endPosition = new Vector3(hit.point.x, yCutPlane, hit.point.z);
-                        shuiDi.from = this.labObj;
-                        shuiDi.to = tmpBianShu;
+                        float yBottom = gmeRoot.transform.TransformPoint(0, tmpBianShu.labRongQi.yBottomQD, 0).y;
+                        float yCutPlane = tmpBianShu.gmeObj.transform.TransformPoint(tmpBianShu.labRongQi.cutPlanePosition).y;
+                        // A drop is made only if the tip is above the target's cut plane, within the
+                        // target's maxHeightQD of its bottom, and the burette holds more than 0.001 of
+                        // liquid.
+                        if (p0.y > yCutPlane
+                            && p0.y - yBottom < tmpBianShu.labRongQi.maxHeightQD
+                            && labObj.chemContainer.all_yeti_tiji > 0.001f)
+                        {
+                            GameObject liuShui = Instantiate(Resources.Load("_ShuiDi"), p0, Quaternion.identity) as GameObject;//流水出
+                            liuShui.GetComponent<MeshRenderer>().material.color = new Color(labObj.labRongQi.liquidColor.r, labObj.labRongQi.liquidColor.g, labObj.labRongQi.liquidColor.b, 0.5f);
+                            _ShuiDi_S shuiDi = liuShui.GetComponent<_ShuiDi_S>();
+                            shuiDi.startPosition = p0;
+                            shuiDi.endPosition = new Vector3(hit.point.x, yCutPlane, hit.point.z);
+                            shuiDi.from = this.labObj;
+                            shuiDi.to = tmpBianShu;
+                        }
                     }
                 }
                 // The timer is reset even when no drop is made, so the next check waits a full
