@@ -504,7 +504,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 		// In the Chemistry scene a tip above the cut plane and at least the target's top profile
 		// height (scaled by Mathf.Cos of its z angle) over its bottom drops straight in.
 		if (Lab3D.currentSceneName == "Chemistry" && startPos.y > fCutPlaneY
-		    && startPos.y - fBottomY >= labFTObj.labRongQi.HRStep[labFTObj.labRongQi.HRCount - 1, 0] * Mathf.Cos (labFTObj.gmeObj.transform.eulerAngles.z)) {
+		    && startPos.y - fBottomY >= labFTObj.labRongQi.HRStep[labFTObj.labRongQi.HRCount - 1, 0] * Mathf.Cos (labFTObj.gmeObj.transform.eulerAngles.z * Mathf.Deg2Rad)) {
 			// At 0.01 or less no drop is made.
 			if (chooseObj.chemContainer.all_yeti_tiji <= 0.01f)
 				return;
