@@ -21,7 +21,7 @@ public class BiaoQian : MonoBehaviour
     {
         if (gmeObjMain == null)
         {
-            gmeObjMain = GameObject.Find(name);
+            gmeObjMain = gameObject;
         }
 
         if (gmeObjMain != null)

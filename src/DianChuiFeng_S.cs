@@ -73,7 +73,7 @@ public class DianChuiFeng_S : MonoBehaviour
     private void Awake()
     {
         //记录主对象
-        gmeMain = GameObject.Find(gameObject.name);
+        gmeMain = gameObject;
         //记录本身body
         gmeBody = Lab3D.GetChildGameObjectByName(gmeMain, "DCF_body");
 

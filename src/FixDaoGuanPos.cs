@@ -15,9 +15,8 @@ public class FixDaoGuanPos : MonoBehaviour
     void Start()
     {
         pos = transform.Find("9").gameObject;
-        // Looks the object up by this object's name, so the first object found with that name is
-        // the one adjusted.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
         linkToCenter1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SPOINT_EX_3");
         linkToCenter2 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "9");
     }

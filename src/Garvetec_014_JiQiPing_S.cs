@@ -35,7 +35,7 @@ public class Garvetec_014_JiQiPing_S : MonoBehaviour
     string strNameNO;
     void Awake()
 	{
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "body");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "ps_d");

@@ -16,9 +16,8 @@ public class MaoJin_S : MonoBehaviour
 	LabObjectChem labObj;
 
 	void Awake() {
-		// Looks up by name, so a second scene object with the same name can be picked instead of
-		// this one.
-		gmeObjMain = GameObject.Find(gameObject.name);
+		// This component's own object; the rename below gives it a unique name.
+		gmeObjMain = gameObject;
 		linkByCenter = gmeObjMain;
 		gmeMaoJinQuan.SetActive(false);
 		//create labObj

@@ -41,9 +41,8 @@ public partial class Rotate_GameObject : MonoBehaviour
 
     void Start()
     {
-        // GameObject.Find by this object's own name gives the first object that carries that name.
-        // If several share it, that may be a different one.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
         labObj = new LabObjectChem();
         labObj.name = gmeObjMain.name;
         labObj.gmeObj = gmeObjMain;

@@ -53,9 +53,9 @@ public class RuanGuan_ : MonoBehaviour
     {
         isHV = false;
         isFirstUpdate = true;
-        // This runs before the object is renamed below, so it finds the object by its
-        // prefab-derived name. The prefix checks that follow also depend on that name.
-        gmeObjMain = GameObject.Find(this.name);
+        // This component's own object; the prefix checks that follow read its prefab-derived
+        // name before it is renamed below.
+        gmeObjMain = this.gameObject;
 
         gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "ParticleQiPaoTypeC1");
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();

@@ -8,7 +8,7 @@ public partial class ShuiCao : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		this.gmeObjMain = GameObject.Find(base.name);
+		this.gmeObjMain = base.gameObject;
 		this.labObj = new LabObjectChem();
 		this.labObj.gmeObj = this.gmeObjMain;
 		this.labObj.name = this.gmeObjMain.name;

@@ -18,7 +18,7 @@ public class ZhiHua_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()
 	{
-		this.gmeMain = GameObject.Find(base.name);
+		this.gmeMain = base.gameObject;
 		this.gmeBody = Lab3D.GetChildGameObjectByName(this.gmeMain, "Body");
 		// The name takes the current counter and then increments it, so showName uses ObjNameNO -
 		// 1 to give the same number.

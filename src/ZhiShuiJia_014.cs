@@ -14,8 +14,8 @@ public class ZhiShuiJia_014 : MonoBehaviour
 	void Start()
 	{
 		Lab3D.LinkToProperty linkToProperty;
-		// Find must run before the rename below, while the object still has its scene name.
-		gmeObjMain = GameObject.Find(gameObject.name);
+		// This component's own object; the rename below gives it a unique name.
+		gmeObjMain = gameObject;
 		// Each instance gets a unique "qrj" name from the shared counter, so several clamps never
 		// collide.
 		gameObject.name = "qrj" + Lab3D.ObjNameNO++;

@@ -44,9 +44,8 @@ public partial class _Bottle_S : MonoBehaviour
                 break;
             }
         }
-        // This lookup has to run before the rename below. It finds the object by the bottle's
-        // current name, and that name is only replaced afterwards.
-        gmeObjMain = GameObject.Find(this.name);//此命名不甚严谨
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = this.gameObject;
         #endregion
         #region Get Component 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "_Body");

@@ -36,10 +36,8 @@ public class _ChangJingLouDou_S : MonoBehaviour
     void Awake()
     {
         // 初始化
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
 
-        // The rename on the next line has to come after GameObject.Find(this.name), which uses the
-        // old name.
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "实体(");
         // ObjNameNO is incremented after it is used, so the showName below uses ObjNameNO - 1 to
         // get the same number.

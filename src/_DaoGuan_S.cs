@@ -49,7 +49,7 @@ public class _DaoGuan_S : MonoBehaviour
     {
         isHV = false;
         isFirstUpdate = true;
-        gmeObjMain = GameObject.Find(name); //设置小物体
+        gmeObjMain = gameObject; //设置小物体
 
         gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "QiPao");
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();

@@ -19,9 +19,9 @@ public class _FaMaXiang_S : MonoBehaviour
 
    void Awake()
    {
-      // Find by this.name may return another object that has the same name. Renaming right after,
-      // to "Model" plus a running number, gives each instance a unique name and key.
-      gmeObjMain = GameObject.Find(this.name);
+      // Renaming right after, to "Model" plus a running number, gives each instance a unique name
+      // and key.
+      gmeObjMain = this.gameObject;
       gmeObjMain.name = "Model" + Lab3D.ObjNameNO++;
 
       linkByCenter = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "ActionCenter");

@@ -34,7 +34,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
     private float dropTime;
 
     void Awake() {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "body");
         gmeGaiZi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "gaiZi");
         v3GaiZiInitLocalPosition = gmeGaiZi.transform.localPosition;

@@ -40,9 +40,8 @@ public partial class _FenYeLouDou_S : MonoBehaviour
         // This runs once. break acts as an early exit out of the setup block.
         for (int i = 0; i < 1; i++)
         {
-            // The object is found by name before being renamed below. This assumes the name is
-            // unique in the scene at load time.
-            gmeObjMain = GameObject.Find(name);
+            // This component's own object; the rename below gives it a unique name.
+            gmeObjMain = gameObject;
 
             Lab3D.LinkToProperty linkToProperty;
 

@@ -36,9 +36,8 @@ public class _GuangKouPing_S : MonoBehaviour
             }
         }
 
-        // Looks the object up by its own name, so any earlier object with the same name in the
-        // scene would be returned instead of this one.
-        gmeObjMain = GameObject.Find(this.name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = this.gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
         gmeLinkByCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkByCenter");

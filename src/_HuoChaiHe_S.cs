@@ -10,9 +10,9 @@ public class _HuoChaiHe_S : MonoBehaviour
 
     void Awake()
     {
-        // The object is found by its own name and then given a name with a running number, so
-        // every matchbox instance has a unique name in the lab object list.
-        gmeObjMain = GameObject.Find(gameObject.name);
+        // The object is given a name with a running number, so every matchbox instance has a
+        // unique name in the lab object list.
+        gmeObjMain = gameObject;
         gmeObjMain.name = "\u706B\u67f4_" + Lab3D.ObjNameNO++;  
 
         labObj = new LabObject();

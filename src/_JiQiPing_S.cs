@@ -40,7 +40,7 @@ public partial class _JiQiPing_S : MonoBehaviour {
 
 	void Awake () {
 
-		gmeObjMain = GameObject.Find (base.name);
+		gmeObjMain = base.gameObject;
 
 		gmeBody = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, "Body");
 

@@ -41,9 +41,8 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 
 	void Awake(){
 				
-		// The object is looked up by its own name and then renamed with a running counter, so each
-		// dropper gets a unique name that later lookups by name rely on.
-		gmeObjMain = GameObject.Find (this.name);
+		// This component's own object; the rename below gives it a unique name.
+		gmeObjMain = this.gameObject;
 		gmeObjMain.name = "JiaoTouDiGuan_" + Lab3D.ObjNameNO++;
 		jiaoTou = Lab3D.GetChildGameObjectByName (gmeObjMain, "jiaoTou");
 		JiaoTouClip = GetComponentInChildren<Animator> ();

@@ -9,7 +9,7 @@ public class _JiuJingDengGai_S : MonoBehaviour
     {
         // Renames the object with a running counter so each lamp cap in the scene gets a unique
         // name; labObj.name copies it, so lookups by name rely on this rename happening first.
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         gmeObjMain.name = "JiuJingDengGai" + Lab3D.ObjNameNO++;
         {
             labObj = new LabObject();

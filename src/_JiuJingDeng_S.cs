@@ -75,7 +75,7 @@ public class _JiuJingDeng_S : MonoBehaviour
 
         #endregion
 
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
 
         #region 连接参数
 

@@ -13,7 +13,7 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 	private void Awake()
 	{
 		Lab3D.LinkToProperty linkToProperty;
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		gmeObjMain.name = "无名" + Lab3D.ObjNameNO++;
 		gmeFire.SetActive(false);
 		gmeHuoChai.SetActive(false);

@@ -10,9 +10,8 @@ public class _LengNingGuan_S : MonoBehaviour
     GameObject Bottom;
     void Awake()
     {
-        // Awake looks the object up by its own name, so it runs before the rename below makes the
-        // name unique.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
 
         labObj = new LabObjectChem();
         labObj.name = gmeObjMain.name;

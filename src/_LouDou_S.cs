@@ -33,9 +33,8 @@ public class _LouDou_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Awake()
     {
-        // Lookup is by the object's own name, which is renamed a few lines later. So the lookup
-        // must run before the rename.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
         gmeBody = GetChildGameObjectStartsWith(gameObject, "楼斗_body");
         gmePSQiPaoTypeA = GetChildGameObjectStartsWith(gameObject, "楼斗_堆_气泡_粒子系统");
         gmePSQiPaoTypeB = GetChildGameObjectStartsWith(gameObject, "楼斗_瓶_气泡_粒子系统");

@@ -32,7 +32,7 @@ public class _LvZhi024_S : MonoBehaviour
 	{
 		Lab3D.LinkToProperty linkTP;
 		//
-		gmeObjMain = GameObject.Find(name);
+		gmeObjMain = gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "_5520_Reaction_Kit_A_-_pH_Universal_indicator_paper");
 		objMainMat = gmeBody.GetComponent<MeshRenderer>().material;
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "元液体积变化反应现象1");

@@ -41,7 +41,7 @@ public class _LvZhi024_S1 : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Awake()
     {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, StringXor.Decode(100078));
         objMainMat = gmeBody.GetComponent<MeshRenderer>().material;
         objMainMat.SetColor(StringXor.Decode(8284), new Color(1f, 1f, 1f, 1f));

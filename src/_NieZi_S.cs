@@ -30,9 +30,8 @@ public partial class _NieZi_S : MonoBehaviour
 
     void Awake()
     {
-        // Looks this object up by its own name, then renames it with a running counter so each
-        // pair of tweezers in the scene gets a unique name.
-        gmeObjMain = GameObject.Find(this.name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = this.gameObject;
         gmeObjMain.name = "NieZi_S" + Lab3D.ObjNameNO++;
 
         labObj = new LabObjectChem();

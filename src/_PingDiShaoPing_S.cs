@@ -51,9 +51,8 @@ public class _PingDiShaoPing_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()
 	{
-		// The object is looked up by its scene name before Awake renames it, so this find has to
-		// come before the prefix checks below.
-		this.gmeObjMain = GameObject.Find(base.name);
+		// This component's own object; the rename below gives it a unique name.
+		this.gmeObjMain = base.gameObject;
 		this.gmeBody = Lab3D.GetChildGameObjectStartsWith(this.gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(44474));
 		this.gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32798));
 		this.gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32838));

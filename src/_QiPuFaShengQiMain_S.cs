@@ -33,7 +33,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
     //================================================================================
     void Awake()
     {
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "_Body");
         gmeLinkByCenterDaoGuan = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "_LinkByCenterDaoGuan");
         gmeXiangPiGuan = Lab3D.GetChildGameObjectStartsWith(gmeLinkByCenterDaoGuan, "_XiangPiGuan");

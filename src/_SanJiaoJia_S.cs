@@ -16,9 +16,8 @@ public class _SanJiaoJia_S : MonoBehaviour {
 	private void Awake () {
 		Lab3D.LinkByProperty linkByProperty;
 
-		// Looked up by the current name before renaming, so this runs only while the scene name is
-		// still the original one.
-		gmeObjMain = GameObject.Find (gameObject.name);
+		// This component's own object; the rename below gives it a unique name.
+		gmeObjMain = gameObject;
 
 		linkByCenter = Lab3D.GetChildGameObjectStartsWith (gmeObjMain, KX0HrYNeb(20182));
 		// The post-increment gives every instance a distinct name; labObj.name copies it

@@ -54,9 +54,8 @@ public class _ShaoBei_50ml : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	void Awake()
 	{
-		// The object is found by its own name before the rename below. The name is used as the
-		// lookup key, so it must match a scene object when Awake runs.
-		gmeObjMain = GameObject.Find(this.name);
+		// This component's own object; the rename below gives it a unique name.
+		gmeObjMain = this.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SBGroup");
 		gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "screen2DCenter");
 

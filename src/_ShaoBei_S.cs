@@ -40,7 +40,7 @@ public partial class _ShaoBei_S : MonoBehaviour
     void Awake()
     {
         // 绑定GameObject
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "body");
 
         gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "screen2DCenter");

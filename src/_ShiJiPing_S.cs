@@ -59,10 +59,8 @@ public class _ShiJiPing_S : MonoBehaviour
             }
         }
 
-        // Looks up the scene object by this component's name. Only the first matching object is
-        // found, so the name must be unique when Awake runs. The renaming below gives each bottle
-        // a unique name right after this lookup.
-        gmeObjMain = GameObject.Find(this.name);//这些物体需要动态创建，不使用全局变量，从UnityEditor中创建的这个脚本的物体名不变，值从场景中找说明它是动态创建出的对象，名字已改变。而真正的原始物体是不变的
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = this.gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "试剂瓶_");
 

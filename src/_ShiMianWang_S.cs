@@ -14,7 +14,7 @@ public class _ShiMianWang_S : MonoBehaviour
 	{
         // The object is renamed with a running counter, so each copy gets a unique name that
         // labObj.name copies.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeObjMain.name = "StaticObj"+Lab3D.ObjNameNO++;
 
         //labObj

@@ -31,9 +31,8 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void Awake()
     {
-        // The object is found by its own name before renaming, so a second object with the same
-        // name in the scene could be returned instead.
-        gmeObjMain = GameObject.Find(gameObject.name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
         gmeObjMain.name = "ShuiDianJieFanYingGuan" + ObjNameNO++;
 
         gmeLink1 = GetChildGameObjectByName(gameObject, "Link1");

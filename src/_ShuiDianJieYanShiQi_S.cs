@@ -27,7 +27,7 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
     private void Awake()//awake
     {
         //寻找物件
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         // The counter is read and then advanced, so the showName at line 57 subtracts one to reuse
         // the same number. For example, if ObjNameNO was 3, the name ends in 3, the counter
         // becomes 4, and the showName suffix is 3.

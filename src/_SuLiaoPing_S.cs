@@ -48,11 +48,10 @@ public class _SuLiaoPing_S : MonoBehaviour
 	private void Awake()
 	{
 		// 设定物体参数
-		gmeObjMain = GameObject.Find(this.name);
+		gmeObjMain = this.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "a_插件试管");
 		gmePointText = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "a_插件U型弯管端点");
-		// Rename only after Find(this.name) has run, because Find looks the object up by its old
-		// name. Each instance takes the next ObjNameNO, so names stay unique.
+		// Each instance takes the next ObjNameNO, so names stay unique.
 		gmeObjMain.name = "ObjName_" + Lab3D.ObjNameNO++;
 		gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "a_苏了苹液体");
 		gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "a_苏了苹气体");

@@ -10,7 +10,7 @@ public class _TCBoxA_S : MonoBehaviour
 	{
 		// Renames the found object to name plus a running counter, so every box placed in the
 		// scene gets a unique name that labObj.name then copies.
-		gmeObjMain = GameObject.Find(gameObject.name);
+		gmeObjMain = gameObject;
 		gmeObjMain.name = gameObject.name + Lab3D.ObjNameNO++;
 
 		//--- 添加拖拽组件

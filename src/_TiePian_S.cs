@@ -29,9 +29,8 @@ public class _TiePian_S : MonoBehaviour {
     private float halfR;
 
     void Awake() {
-        // Looks the object up by its own name, so this must run before the rename below; another
-        // scene object with the same name could be found instead.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "PS_QP_TypeA");
         gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "PS_QP_TypeB");

@@ -44,7 +44,7 @@ public class _XiKouPingZ_019 : MonoBehaviour
 
 		// The rename below changes gmeObjMain.name, so every later lookup by name must use the new
 		// name.
-		gmeObjMain = GameObject.Find(this.name);
+		gmeObjMain = this.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "Body");
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "PSQiPaoTypeA");
 		gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(this.gameObject, "PSQiPaoTypeB");

@@ -30,9 +30,8 @@ public class _XiaoPenPing_S : MonoBehaviour
     {
         int i = 0;
 
-        // Looks itself up by its current name, so this must run before the object is renamed
-        // below.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
         labObj = new LabObjectChem();
         initMeshScale = 1;
         labObj.isMenuEnable = true;

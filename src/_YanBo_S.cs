@@ -24,9 +24,8 @@ public class _YanBo_S : MonoBehaviour
     LabObjectChem labObj;
     void Awake()
     {
-        // The lookup by the current name must run before the rename below, or the find would miss
-        // this object.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, DyyVDbaRvM1YfIq9il.KX0HrYNeb(34256));
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(32798));
         gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(32838));

@@ -31,9 +31,8 @@ public class _YaoChi_C : MonoBehaviour {
     /// </summary>
     string[] CanAddYPByYC = new string[7];
     void Awake() {
-        // The lookup uses the prefab name before it is renamed below; the counter keeps every
-        // spoon's name unique.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
         gmeObjMain.name = "_YaoChi_C" + Lab3D.ObjNameNO++;
 
         CanAddYPByYC[0] = "_12";

@@ -32,7 +32,7 @@ public class _ZhengFaMin_S : MonoBehaviour
         Lab3D.LinkByProperty linkByProperty;
         Lab3D.LinkToProperty linkToProperty;
 
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Cylinder");
         gmeRongQi = Lab3D.GetChildGameObjectByName(gmeObjMain, "Bottom");
         gmeJiaChi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "JiaChiM");

@@ -19,8 +19,8 @@ public class _ZhengLiuShaoPing_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Awake()
     {
-        // This lookup uses the name before the rename below, so it must come first.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
         
         ///Mesh:初始mesh、将被blade切割的mesh
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "font-L");

@@ -41,9 +41,8 @@ public class garvetec_YaoChi_S : MonoBehaviour
 
     void Awake()
     {
-        // Finding the object by this.name assumes the name is unique at Awake. Renaming it right
-        // away with a global counter keeps later spoons from matching this one.
-        gmeObjMain = GameObject.Find(this.name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = this.gameObject;
         gmeObjMain.name = "YaoChi-" + Lab3D.ObjNameNO++;
 
         CanAddYPByYC[0] = "DangAnSuanGuanZhong";

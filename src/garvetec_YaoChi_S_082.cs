@@ -36,7 +36,7 @@ public class garvetec_YaoChi_S_082 : MonoBehaviour
     {
         // The object is renamed with a running counter, so each spoon in the scene has its own
         // name and later name lookups can tell instances apart.
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeObjMain.name = "_exp082_yaoChi S" + Lab3D.ObjNameNO++;
 
         CanAddYPByYC[0] = "_exp082_yaoPing030_daLiuSuanYin";

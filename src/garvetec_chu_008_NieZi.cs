@@ -5,9 +5,8 @@ public class garvetec_chu_008_NieZi : MonoBehaviour
     LabObjectChem labObj;
     void Awake()
     {
-        // Looks up this object by its own name before renaming it, so the name must be unique in
-        // the scene at that point.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
         // The shared counter is incremented after use, so each instance gets a distinct numbered
         // name.
         gmeObjMain.name = "烧杯" + Lab3D.ObjNameNO++;

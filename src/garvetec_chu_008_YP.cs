@@ -33,9 +33,8 @@ public partial class garvetec_chu_008_YP : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void Awake()
     {
-        // Finds the object by its own name, so a second scene object with the same name could be
-        // returned instead.
-        gmeObjMain = GameObject.Find(base.name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = base.gameObject;
         labObj = new LabObjectChem();
         labObj.gmeObj = gmeObjMain;
         labObj.name = gmeObjMain.name;

@@ -18,7 +18,7 @@ public partial class garvetec_chu_038_NieZi : MonoBehaviour {
 
     // Use this for initialization
     void Awake() {
-        gmeObjMain = GameObject.Find(gameObject.name);
+        gmeObjMain = gameObject;
         gmeObjMain.name = "garvetec_chu_038_NieZi" + (Lab3D.ObjNameNO++);
 
         labObj = new LabObject();

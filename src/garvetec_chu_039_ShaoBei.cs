@@ -50,10 +50,8 @@ public class garvetec_chu_039_ShaoBei : MonoBehaviour
       Lab3D.LinkByProperty linkByProperty;
       Lab3D.LinkToProperty linkToProperty;
 
-      // The lookup by this.name has to run before the renames below. Each rename appends
-      // Lab3D.ObjNameNO, so later lookups of this beaker by name do not collide with other
-      // beakers.
-      gmeObjMain = GameObject.Find(this.name);
+      // This component's own object; the rename below gives it a unique name.
+      gmeObjMain = this.gameObject;
 
       gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "GARVETEC_液体_水");
 

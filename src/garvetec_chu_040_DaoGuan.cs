@@ -49,7 +49,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
 
         if (true)
         {
-            gmeObjMain = GameObject.Find(this.name);
+            gmeObjMain = this.gameObject;
             gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "DaoGuan_Particle1");
             psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();
             emQiPaoTypeC1 = psQiPaoTypeC1.emission;

@@ -26,9 +26,8 @@ public class garvetec_chu_040_NieZi : MonoBehaviour
 
     void Awake()
     {
-        // The name is changed right after the lookup, so it must run before any other object also
-        // searches by this name.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
         gmeObjMain.name = "NieZi" + Lab3D.ObjNameNO++;
         labObj = new LabObjectChem();
         labObj.gmeObj = gmeObjMain;

@@ -115,7 +115,7 @@ public class garvetec_chu_040_ShaoBei : MonoBehaviour
 	private void Awake()
 	{
 		//加载主模型
-		gmeObjMain = UnityEngine.GameObject.Find(name);
+		gmeObjMain = gameObject;
 
 		//加载几何节点
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "body");

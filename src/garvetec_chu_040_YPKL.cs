@@ -8,9 +8,8 @@ public class garvetec_chu_040_YPKL : MonoBehaviour
     GameObject gmeBody;
     void Awake()
     {
-        // Find by the object's own name can return another object that has the same name, so the
-        // renamed object may not be this one.
-        gmeObjMain = GameObject.Find(gameObject.name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
         // The shared counter goes up by one on each rename, which gives every spawned sample a
         // distinct scene name.
         gmeObjMain.name = "garvetec_chu_040_YPKL_Obj" + Lab3D.ObjNameNO++;

@@ -37,9 +37,8 @@ public class garvetec_chu_040_YaoChi : MonoBehaviour
 
     private void Awake()
     {
-        // The object is found by its current name before being renamed, so duplicate names in the
-        // scene can return another instance.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
         //虚拟仪器吸取药液管，给虚拟仪器名称改名 方便FindLabObjectByGameObject
         gmeObjMain.name = "LabPart_chemYaoChi_" + Lab3D.ObjNameNO++;
 

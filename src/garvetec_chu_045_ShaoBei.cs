@@ -33,7 +33,7 @@ public partial class garvetec_chu_045_ShaoBei : MonoBehaviour {
 		int i;
 		Rigidbody gmeRig;
 
-		gmeObjMain = GameObject.Find(this.name);
+		gmeObjMain = this.gameObject;
 
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "body");
 		gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Screen2DCenter");

@@ -56,7 +56,7 @@ public class garvetec_chu_051_DingZi : MonoBehaviour
 
     void Start()
     {
-        gmeObjMain = GameObject.Find(base.name);
+        gmeObjMain = base.gameObject;
         base.gameObject.name = "garvetec_chu_051_DingZi" + Lab3D.ObjNameNO++;
         gmeDingMao = Lab3D.GetChildGameObjectStartsWith(gameObject, "garvetec_chu_051_DingZi_m");
         gmeDingDi = Lab3D.GetChildGameObjectStartsWith(gameObject, "garvetec_chu_051_DingZi_d");

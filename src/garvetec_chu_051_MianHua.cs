@@ -10,9 +10,8 @@ public class garvetec_chu_051_MianHua : MonoBehaviour {
 
 
 	private void Start() {
-		// Captured before the rename on the next line, so the main object is looked up by the name
-		// the scene gave it.
-		gmeObjMain = GameObject.Find(name);
+		// This component's own object; the rename below gives it a unique name.
+		gmeObjMain = gameObject;
 		// The running counter makes every spawned piece's name unique, which matters because
 		// lookups here go by name.
 		gameObject.name = GetText(84158) + Lab3D.ObjNameNO++;

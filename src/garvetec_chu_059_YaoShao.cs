@@ -25,7 +25,7 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
 
     string[] CanAddYPByYC;
     private void Awake() {
-        gmeObjMain = GameObject.Find(base.name);
+        gmeObjMain = base.gameObject;
         gmeObjMain.name = Lab3D.ObjName.yaoshao + (Lab3D.ObjNameNO++);
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "body");

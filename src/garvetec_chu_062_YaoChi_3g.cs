@@ -32,7 +32,7 @@ public class garvetec_chu_062_YaoChi_3g : MonoBehaviour
     float fAdded = 0;
     void Awake()
     {
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
         gmeObjMain.name = "garvetec_chu_062_YaoChi_3g" + Lab3D.ObjNameNO++;
         CanAddYPByYC[0] = "jiu_jing_deng";
         CanAddYPByYC[1] = "Beakers_100_zhi_";

@@ -36,7 +36,7 @@ public class garvetec_chu_067_FenCeng: MonoBehaviour
 	// Use this for initialization
 	void Awake ()
 	{
-		gmeObjMain = GameObject.Find(name);
+		gmeObjMain = gameObject;
 
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, KX0HrYNeb(32180) );
 		gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, KX0HrYNeb(50378) );

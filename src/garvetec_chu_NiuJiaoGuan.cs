@@ -8,9 +8,9 @@ public class garvetec_chu_NiuJiaoGuan : MonoBehaviour
 {
     private void Awake()
     {
-        this.gmeObjMain = GameObject.Find(base.name);
+        this.gmeObjMain = base.gameObject;
         this.linkToCenter = Lab3D.GetChildGameObjectStartsWith(this.gmeObjMain, "Center");
-        // Renaming runs after the Find above, and each instance takes the next value of the shared
+        // Renaming runs after the object is taken above; each instance takes the next value of the shared
         // counter, so every object gets its own name.
         this.gmeObjMain.name = "HingeJoint" + Lab3D.ObjNameNO++;
         this.labObj = new LabObject();

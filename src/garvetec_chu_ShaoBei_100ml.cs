@@ -29,7 +29,7 @@ public class garvetec_chu_ShaoBei_100ml : MonoBehaviour
 
 #region Init
 
-gmeObjMain =  UnityEngine.GameObject.Find(this.name);
+gmeObjMain =  this.gameObject;
 gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LDYanS_");
 gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain,"鼠标坐标系中心(");
 

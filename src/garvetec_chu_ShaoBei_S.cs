@@ -20,7 +20,7 @@ public class garvetec_chu_ShaoBei_S : MonoBehaviour
 
     void Awake()
     {
-        gmeObjMain = GameObject.Find(gameObject.name);
+        gmeObjMain = gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Body");
 

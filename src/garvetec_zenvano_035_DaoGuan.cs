@@ -39,7 +39,7 @@ void Awake() {
     isFirstUpdate = true;
 
 //初始化物体
-    gmeObjMain = GameObject.Find(base.name);
+    gmeObjMain = base.gameObject;
     gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "QiPaoTypeC1");
     psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();
     emQiPaoTypeC1 = psQiPaoTypeC1.emission;

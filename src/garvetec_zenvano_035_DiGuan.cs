@@ -29,7 +29,7 @@ public class garvetec_zenvano_035_DiGuan : MonoBehaviour
 	private void Awake()
 	{
 		//主物体节点 
-		gmeObjMain = GameObject.Find(name);
+		gmeObjMain = gameObject;
 		// The counter is incremented on every load, so each tube gets a distinct name.
 		gmeObjMain.name = $"{DyyVDbaRvM1YfIq9il.KX0HrYNeb(39842)}{Lab3D.ObjNameNO++}";
 		meshRenderJiaoTou = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, DyyVDbaRvM1YfIq9il.KX0HrYNeb(39874)).GetComponent<MeshRenderer>();

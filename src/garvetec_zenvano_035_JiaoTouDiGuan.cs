@@ -16,9 +16,8 @@ public class garvetec_zenvano_035_JiaoTouDiGuan : MonoBehaviour {
         int i;
         Lab3D.LinkToProperty linkToProperty;
 
-        // The object is looked up by its current name and then renamed with a running counter, so
-        // every dropper instance gets its own name, such as JiaoTouDiGuan0 and JiaoTouDiGuan1.
-        gmeObjMain = GameObject.Find(this.name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = this.gameObject;
         gmeObjMain.name = "JiaoTouDiGuan" + Lab3D.ObjNameNO++;
         initMeshScale = 1;
         gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Liquid");

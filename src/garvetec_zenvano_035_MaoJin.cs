@@ -31,7 +31,7 @@ public class garvetec_zenvano_035_MaoJin : MonoBehaviour
 		// maoJinWenDu is stored relative to standardT, so room temperature is environmentT -
 		// standardT, not environmentT itself.
 		maoJinWenDu = Lab3D.environmentT - Lab3D.standardT;
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		pingPuMaoJin = Lab3D.GetChildGameObjectByName(gmeObjMain, "PingPuMaoJin");
 		pingPuMaterial = pingPuMaoJin.GetComponent<MeshRenderer>().material;
 		baoGuoMaoJin = Lab3D.GetChildGameObjectByName(gmeObjMain, "Mezhen1");

@@ -49,9 +49,8 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
         Lab3D.LinkByProperty pXTemp;
         isHV = false;
         isFirstUpdate = true;
-        // The object is looked up by its own name before it is renamed, so the prefab's name must
-        // still be unique in the scene at this point.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
 
         gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "ParticleQiPaoTypeC1");
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();

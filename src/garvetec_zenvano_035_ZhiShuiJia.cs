@@ -16,9 +16,8 @@ public class garvetec_zenvano_035_ZhiShuiJia : MonoBehaviour {
 
     void Start()
     {
-        // Looked up by name before the rename below, so the name must still match this object at
-        // this point.
-        gmeObjMain = GameObject.Find(base.name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = base.gameObject;
         // The running counter makes each clamp name unique, e.g. "ZhiShuiJia3", "ZhiShuiJia4".
         base.gameObject.name = "ZhiShuiJia" + Lab3D.ObjNameNO++;
 

@@ -46,9 +46,8 @@ public class garvetec_zenvano_058_GKP : MonoBehaviour
 			}
 		}
 
-		// This looks the object up by its current name, so it must run before the renaming below
-		// changes that name.
-		gmeObjMain = GameObject.Find(name);
+		// This component's own object; the rename below gives it a unique name.
+		gmeObjMain = gameObject;
 
 		gmeBody  			= Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringPool.Get(34256));
 		gmeLinkByCenter  	= Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "linkByCenter");

@@ -43,7 +43,7 @@ public class garvetec_zenvano_058_YaoChi : MonoBehaviour
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	private void Awake()
 	{
-		this.gmeObjMain = GameObject.Find(this.name);
+		this.gmeObjMain = this.gameObject;
 		// Renames with a global counter so every spoon instance has a unique name for lookups by
 		// GameObject name.
 		this.gmeObjMain.name = "yaochi" + (Lab3D.ObjNameNO++);

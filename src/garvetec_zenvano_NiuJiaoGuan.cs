@@ -10,7 +10,7 @@ public class garvetec_zenvano_NiuJiaoGuan : MonoBehaviour
 
 	private void Awake()
 	{
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		// The post-increment gives each new part the next number in the scene.
 		gmeObjMain.name = "G0" + Lab3D.ObjNameNO++;
 		linkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "LinkToCenter");
