@@ -188,10 +188,11 @@ public partial class _LaZhu_S : MonoBehaviour
 		if (labObj5 != null)
 		{
 			int iO2 = labObj5.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb((int)39506));
+			fO2mol = 0f;
 			if (iO2 != -1)
 			{
-				// fO2mol is a field and is only overwritten when oxygen is listed, so a container
-				// without oxygen reuses the last value read. Example: 0.002 mol O2 in 0.01 mol gas
+				// fO2mol is a field, reset to zero and only overwritten when oxygen is listed, so a
+				// container without oxygen reads zero. Example: 0.002 mol O2 in 0.01 mol gas
 				// gives 0.2, which keeps the flame.
 				fO2mol = labObj5.chemContainer.yp_mol[iO2];
 			}
