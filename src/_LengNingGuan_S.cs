@@ -24,7 +24,7 @@ public class _LengNingGuan_S : MonoBehaviour
 
         linkToCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SK");
         Top = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SG");
-        Bottom = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SG");
+        Bottom = GetOtherChildStartsWith(gmeObjMain, "SG", Top);
 
         labObj.parentName = "";
         labObj.gmeObj = gmeObjMain;
@@ -251,6 +251,18 @@ public class _LengNingGuan_S : MonoBehaviour
             labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
             labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
         }
+    }
+
+    private GameObject GetOtherChildStartsWith(GameObject parent, string prefix, GameObject exclude)
+    {
+        foreach (Transform t in parent.GetComponentsInChildren<Transform>(true))
+        {
+            if (t.gameObject != parent && t.gameObject != exclude && t.name.StartsWith(prefix))
+            {
+                return t.gameObject;
+            }
+        }
+        return exclude;
     }
 
     public void UpdateLinkByPropertys()
