@@ -299,6 +299,10 @@ public class _LouDou_S : MonoBehaviour
         labObj.labRongQi.emChenDianTypeA = labObj.labRongQi.psChenDianTypeA.emission;
         labObj.labRongQi.shapeChenDianTypeA = labObj.labRongQi.psChenDianTypeA.shape;
         labObj.labRongQi.psChenDianTypeA.Stop();
+        labObj.labRongQi.psChenDianTypeB = gmePSChenDianTypeB.GetComponent<ParticleSystem>();
+        labObj.labRongQi.emChenDianTypeB = labObj.labRongQi.psChenDianTypeB.emission;
+        labObj.labRongQi.shapeChenDianTypeB = labObj.labRongQi.psChenDianTypeB.shape;
+        labObj.labRongQi.psChenDianTypeB.Stop();
         labObj.gmeObj.transform.position = labObj.position0;
         labObj.gmeObj.transform.rotation = Quaternion.identity;
         labObj.gmeObj.transform.Rotate(labObj.eulerAngles0);
@@ -478,6 +482,7 @@ public class _LouDou_S : MonoBehaviour
         LabRongQi.PSXiuZheng(labObj.labRongQi.psSolidQiPao, labObj, gmePSQiPaoTypeA.transform.localPosition, 0);
         LabRongQi.PSXiuZheng(labObj.labRongQi.psLiquidQiPao, labObj, gmePSQiPaoTypeB.transform.localPosition, 0);
         LabRongQi.PSXiuZheng(labObj.labRongQi.psChenDianTypeA, labObj, gmePSChenDianTypeA.transform.localPosition, 1);
+        LabRongQi.PSXiuZheng(labObj.labRongQi.psChenDianTypeB, labObj, gmePSChenDianTypeB.transform.localPosition, 2);
         LabObjectChem otherObj = LabRongQi.WorldPositionInWitchRongQiInWater(transform.position);
         ParticleSystem parSystem = psQiPaoTypeC1;
         ParticleSystem.EmissionModule emission = emQiPaoTypeC1;
@@ -541,7 +546,7 @@ public class _LouDou_S : MonoBehaviour
         labObj.chemContainer.isMiFeng = false;
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
         // Pouring and draining through the stem are exclusive. Draining, with step 0.005, runs
         // only when not pouring.
         if (labObj.labRongQi.isQingDao)
