@@ -56,8 +56,8 @@ public class _LvZhi024_S1 : MonoBehaviour
         initMeshScale = 1f;
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringXor.Decode(33040));
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringXor.Decode(33062));
-        // The array is indexed here, so it must already be sized for ten entries before Awake
-        // runs.
+        // The array is sized for ten entries here before it is indexed.
+        gmeSolidMeshKeLi = new GameObject[10];
         for (int i = 0; i < 10; i++)
         {
             gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringXor.Decode(33094) + i);
