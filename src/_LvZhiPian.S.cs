@@ -417,7 +417,7 @@ public class _LvZhiPian_S : MonoBehaviour {
 
 			// With two or more links, every link that is not "操作动词连接类型" is removed.
 			if (labObj.linkedTos.Count >= 2) {
-				for (i = 0; i < labObj.linkedTos.Count; i++) {
+				for (i = labObj.linkedTos.Count - 1; i >= 0; i--) {
 					if (labObj.linkedTos [i].linkType != "操作动词连接类型") {
 						Lab3D.RemoveLinkTosByLinkToProperty (labObj, labObj.linkedTos [i].linkToProperty);
 					}

@@ -374,11 +374,10 @@ public class _ZhengFaMin_S : MonoBehaviour
         }
 
         // While pouring, every non-"聚合" link is removed once two or more links exist. The list
-        // shrinks during the loop, so an entry right after a removed one can be skipped this
-        // frame.
+        // is walked from its end, so removals do not shift the entries still to be checked.
         if (labObj.labRongQi.isQingDao && labObj.linkedTos.Count >= 2)
         {
-            for (int i = 0; i < labObj.linkedTos.Count; i++)
+            for (int i = labObj.linkedTos.Count - 1; i >= 0; i--)
             {
                 if (labObj.linkedTos[i].linkType != "聚合")
                 {
