@@ -9,9 +9,9 @@ public class _MuKuai_S : MonoBehaviour
 
 	void Awake ()
 	{
-        // The lookup by this object's own name has to run before the rename, because afterwards
-        // the name is "#B" plus the shared counter, which keeps each block's name distinct.
-        gmeObjMain = GameObject.Find( name );
+        // The block is taken from this component's own object and then renamed to "#B" plus the
+        // shared counter, which keeps each block's name distinct.
+        gmeObjMain = gameObject;
 		gmeObjMain.name = "#B" + Lab3D.ObjNameNO++;
         linkByCenter = Lab3D.GetChildGameObjectStartsWith( gmeObjMain, "@Link_ByCenter" );
         tmpRigidbody = GetComponent<Rigidbody>();
