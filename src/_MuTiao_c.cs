@@ -9,6 +9,7 @@ public class _MuTiao_c : MonoBehaviour
 	private float iHeatingType_HC;
 	private float fpersent;
 	private float fO2mol;
+	private Color colorHuoXin;
 	private void Awake()
 	{
 		gameObject.name = LanguageManager.GetTextById(20922) + Lab3D.ObjNameNO++;
@@ -34,6 +35,7 @@ public class _MuTiao_c : MonoBehaviour
 		labObj.limitEYType = 1;
 		labObj.limitEZType = 1;
 		labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
+		colorHuoXin = gmeHuoXin.GetComponent<MeshRenderer>().material.color;
 		Lab3D.AddTCBoxA(labObj, LanguageManager.GetTextById(20922));
 		Lab3D.labObjs.Add(labObj);
 	}
@@ -118,6 +120,14 @@ public class _MuTiao_c : MonoBehaviour
 		if (fO2Persent > 0.22f)
 		{
 			gmeFire.GetComponent<ParticleSystem>().startSize = 0.05f * (fO2Persent - 0.21f) + 0.03f;
+			if (iHeatingType_HC != 3f)
+			{
+				gmeHuoXin.GetComponent<MeshRenderer>().material.color = colorHuoXin;
+			}
+			if (!gmeFire.GetComponent<ParticleSystem>().isPlaying)
+			{
+				gmeFire.GetComponent<ParticleSystem>().Play();
+			}
 			iHeatingType_HC = 3f;
 		}
 		else if (fO2Persent > 0.03f)
