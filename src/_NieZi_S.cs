@@ -7,7 +7,7 @@ public partial class _NieZi_S : MonoBehaviour
 
     LabObjectChem labObj;
 
-    string[] CanAddYPByNZ;
+    string[] CanAddYPByNZ = new string[6];
 
     GameObject gmeYP;
     Vector3 gmeYP_Pos;
