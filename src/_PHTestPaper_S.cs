@@ -342,10 +342,13 @@ public class _PHTestPaper_S : MonoBehaviour
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
             // Any link other than type "x" pins the strip rigidly at the holder's position plus
-            // the stored offset; this needs a Rigidbody on the object.
+            // the stored offset; a Rigidbody on the object, if present, is made kinematic.
             if (linkedTo.linkType != "x")
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                {
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                }
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
             }
