@@ -50,7 +50,7 @@ public class _PanelAddChemical_S : MonoBehaviour
 
     //复选框状态
     private bool isSolidEnable;//固体复选框，未启用
-    private bool isLiquidEnable;//液体复选框
+    private bool isLiquidEnable = true;//液体复选框
     private bool isGasEnabled;//气体复选框，未启用
 
     //物质列表的行数
@@ -459,6 +459,9 @@ public class _PanelAddChemical_S : MonoBehaviour
         }
         //
         chemContainer.isAutoFanYingNeedUpdate = true;
+
+        LabRongQi.UpdateChemContainer(tmpChemContainer, 0);
+        SendMessageToParent();
     }
 
     //按质量添加

@@ -59,7 +59,9 @@ public class HudVesselPanelTests
         panel.AddYP();
         PlayerLoop.Tick(0.02f);
         var dialog = GameObject.Find("UICanvas").GetComponentInChildren<_PanelAddChemical_S>();
-        Assert.Equal("Air", dialog.currentLine.name);
+        // the whole catalogue, liquids first: the preselected first row is water
+        Assert.Equal("H2O", dialog.currentLine.name);
+        dialog.transform.Find("Table_Content").Find("Air").GetComponent<PanelTableLine_S>().OnPointDown();
         Field(dialog, "Text_ZhiLiang_Add").text = "2.897";
         dialog.AddZhiLiang();
         Assert.Equal(new[] { "H2O", "NaCl", "Air" }, Names(rows));
@@ -70,11 +72,11 @@ public class HudVesselPanelTests
         Field(dialog, "Label").text = "搜索";
         dialog.OnDropDownChange();
         PlayerLoop.Tick(0.02f);
-        // without liquids: no liquid, solution or ion, the solids with "OH" in their symbol
+        // the solids, liquids and solutions with "OH" in their symbol
         Transform table = dialog.transform.Find("Table_Content");
         var found = Names(table);
         Assert.Contains("NaOH", found);
-        Assert.DoesNotContain("NaOH[aq]", found);
+        Assert.Contains("NaOH[aq]", found);
         Assert.All(found, n => Assert.Contains("OH", n));
         // a click on a row other than the preselected first one picks its chemical
         table.Find("Ca(OH)2").GetComponent<PanelTableLine_S>().OnPointDown();
@@ -83,6 +85,15 @@ public class HudVesselPanelTests
         Assert.Equal(new[] { "H2O", "NaCl", "Air", "Ca(OH)2" }, Names(rows));
         Assert.Equal(0.1f, panel.chemContainer.yp_mol[2], 4);
         Assert.Equal(0.5f, panel.chemContainer.yp_mol[3], 4);
+        // a gas added by its volume: 2240 ml is 0.1 mol
+        Field(dialog, "Search").text = "O2";
+        dialog.OnSearchMoHu();
+        PlayerLoop.Tick(0.02f);
+        table.Find("O2").GetComponent<PanelTableLine_S>().OnPointDown();
+        Field(dialog, "Text_TiJi_Add").text = "2240";
+        dialog.AddTiJi();
+        Assert.Equal(new[] { "H2O", "NaCl", "Air", "Ca(OH)2", "O2" }, Names(rows));
+        Assert.Equal(0.1f, panel.chemContainer.yp_mol[4], 4);
 
         Field(dialog, "Text_Moliang_Add").text = "";
         dialog.AddMol();
