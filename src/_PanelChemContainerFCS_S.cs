@@ -185,6 +185,7 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                     Text txtY = Lab3D.GetChildGameObjectStartsWith(gme, "txtSubstanceY").GetComponent<Text>();
                     Image imgJian = Lab3D.GetChildGameObjectStartsWith(gme, "imgJian").GetComponent<Image>();
                     txtY.text = null;
+                    imgJian.transform.localScale = new Vector3(1, 1, 1);
                     if (!Lab3D.GetChildGameObjectStartsWith(gme, "imgJian").activeSelf)
                     {
                         Lab3D.GetChildGameObjectStartsWith(gme, "imgJian").SetActive(true);
