@@ -185,9 +185,11 @@ public class _PanelChemContainerYP_S : MonoBehaviour
             #endregion
 
             int yPCount = 0;
+            double ypMinMol = 1e-30;
             // These two scenes count a chemical only above 1e-08 mol; other scenes use 1e-30.
             if (Lab3D.currentSceneName == "zzz_TelvaNixPrimaryPharmacologyExp" || Lab3D.currentSceneName == "SCENE_NAME_2")
             {
+                ypMinMol = 1e-08;
                 for (int i = 0; i < chemContainer.yp.Count; i++)
                 {
                     if (chemContainer.yp_mol[i] > 1e-08)
@@ -226,7 +228,7 @@ public class _PanelChemContainerYP_S : MonoBehaviour
             // count changes.
             if (yPCount < YPCount)
             {
-                int index = YPCount - chemContainer.yp.Count;
+                int index = YPCount - yPCount;
                 for (int i = 0; i < index; i++)
                 {
                     Destroy(gmeTableContent.transform.GetChild(i).gameObject);
@@ -234,9 +236,8 @@ public class _PanelChemContainerYP_S : MonoBehaviour
             }
             else if (yPCount > YPCount)
             {
-                // Rows added are yp.Count minus the old count, which can exceed the number of
-                // listed chemicals when some are below the threshold.
-                int index = chemContainer.yp.Count - YPCount;
+                // Rows added are the new count minus the old count.
+                int index = yPCount - YPCount;
                 for (int i = 0; i < index; i++)
                 {
                     GameObject cell = Instantiate(Resources.Load("_UISp/PanelChemContainerTableYP"), new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
@@ -263,7 +264,7 @@ public class _PanelChemContainerYP_S : MonoBehaviour
             for (int i = 0; i < chemContainer.yp.Count; i++)
             {
                 // Written as a negation so a NaN amount is also skipped.
-                if (!(chemContainer.yp_mol[i] > 1e-30))
+                if (!(chemContainer.yp_mol[i] > ypMinMol))
                 {
                     continue;
                 }

@@ -143,6 +143,12 @@ public class HudVesselPanelTests
         beaker.chemContainer.wendu = 60f;
         PlayerLoop.Tick(0.02f);
         Assert.Equal("Temperature：60℃", panel.transform.Find("TextWenDu").GetComponent<Text>().text);
+
+        // a chemical used up leaves the table, the vessel still holding its entry
+        beaker.chemContainer.yp_mol[beaker.chemContainer.GetYPIndex("Zn[s]")] = 0f;
+        PlayerLoop.Tick(0.02f);
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(new[] { "NaCl[aq]" }, Names(rows));
     }
 
     [Fact]
