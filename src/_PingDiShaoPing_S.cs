@@ -97,6 +97,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
 		this.initOtherScale = this.gmeBody.transform.localScale.x / 0.848f;
 		this.gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(this.gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33040));
 		this.gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(this.gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33062));
+		this.gmeSolidMeshKeLi = new GameObject[10];
 		for (int i = 0; i < 10; i++)
 		{
 			this.gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(this.gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33094) + i);
@@ -611,7 +612,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
 
 		this.labObj.labRongQi.DrawAll(this.labObj, ref this.gmeLiquidMesh, ref this.gmeGasMesh, ref this.gmeSolidMeshFenMo, ref this.gmeSolidMeshKeLi);
 		this.labObj.labRongQi.DrawQiPao(this.labObj, ref this.gmePSQiPaoTypeA, ref this.gmePSQiPaoTypeB);
-		this.labObj.labRongQi.DrawChenDian(this.labObj, ref this.gmePSChenDianTypeA, ref this.gmePSChenDianTypeA);
+		this.labObj.labRongQi.DrawChenDian(this.labObj, ref this.gmePSChenDianTypeA, ref this.gmePSChenDianTypeB);
 		if (this.labObj.chemContainer.isMiFeng)
 		{
 			this.psParticleSteam.Stop();
@@ -706,9 +707,9 @@ public class _PingDiShaoPing_S : MonoBehaviour
 		int index = 0;
 		foreach (Lab3D.LinkToProperty linkTo in this.labObj.linkToPropertys)
 		{
-			// The first two entries follow linkToCenter and the rest follow the object's own
+			// Entries 0 and 2 follow linkToCenter and the rest follow the object's own
 			// position. This split depends on the order the entries were added in Awake.
-			if (index == 0 || index == 1)
+			if (index == 0 || index == 2)
 			{
 				linkTo.position = this.linkToCenter.transform.position;
 			}
