@@ -155,7 +155,10 @@ public class _PlaneBlackboard_S : MonoBehaviour
                 noteText.text = strShow;
                 // Only the aim and principle sections place symbols over the text. Equipment,
                 // steps and records show plain text.
+                int fuHaoStart = fuHaos_SYYL.Count;
                 ReplceStr(strShow);
+                fuHaos_SYMD.AddRange(fuHaos_SYYL.GetRange(fuHaoStart, fuHaos_SYYL.Count - fuHaoStart));
+                fuHaos_SYYL.RemoveRange(fuHaoStart, fuHaos_SYYL.Count - fuHaoStart);
             }
         }
         #endregion
@@ -514,7 +517,7 @@ public class _PlaneBlackboard_S : MonoBehaviour
             gmeTemp.transform.localPosition = TextMoveHelper.GetPosAtText(gmeCanvasNotesSub1.GetComponent<Canvas>(),
                 gmeTextNote.GetComponent<Text>(), ConstData.percentage202Regex, 7) + (new Vector3(-0.25f, 3, 0));
             // All symbols made here go into fuHaos_SYYL, even when they are placed on the aim
-            // section. They are destroyed whenever the current tab is not the principle tab.
+            // section. The aim branch in Update then moves the ones it made to fuHaos_SYMD.
             fuHaos_SYYL.Add(gmeTemp);
             // The shortened string is written back to the Text before recursing, so the next
             // position lookup measures the updated layout.
