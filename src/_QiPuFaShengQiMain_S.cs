@@ -468,7 +468,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
         LabObjectChem labObjTemp1 = null;
         foreach (Lab3D.LinkedBy temp in labObj.linkedBys)
         {
-            if (!temp.linkType.StartsWith("_dgjj")) continue;
+            if (temp.linkType != labObj.linkByPropertys[0].linkType) continue;
 
             labObjTemp1 = (LabObjectChem)Lab3D.FindLabObjectByGuid(temp.linkByGuid);
             gme1 = labObjTemp1.gmeObj;
