@@ -256,6 +256,7 @@ public class _RS_LvTiao_S : MonoBehaviour
 					psFlare.startSpeed = 0.015000001f;
 					psFlare.gravityModifier = -0.21000001f;
 					psSparks.startSpeed = 0.15f;
+					isPSStoping = false;
 					isPSStarting = true;
 					gmePointLight.GetComponent<Light>().enabled = true;
 				}

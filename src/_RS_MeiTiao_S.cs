@@ -257,6 +257,7 @@ public class _RS_MeiTiao_S : MonoBehaviour
                     psFlare.startSpeed = 0.015f;
                     psFlare.gravityModifier = -0.21f;
                     psSparks.startSpeed = 0.15f;
+                    isPSStoping = false;
                     isPSStarting = true;
                     gmePointLight.GetComponent<Light>().enabled = true;
                 }

@@ -288,6 +288,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 					psFlare.startSpeed = 0.015000001f;
 					psFlare.gravityModifier = -0.21000001f;
 					psSparks.startSpeed = 0.15f;
+					isPSStoping = false;
 					isPSStarting = true;
 					((Light)gmePointLight.GetComponent("Light")).enabled = true;
 				}

@@ -288,6 +288,7 @@ public class garvetec_zenvano_058_MeiTiao : MonoBehaviour
                     psFlare.startSpeed = 0.015f;
                     psFlare.gravityModifier = -0.21f;
                     psSparks.startSpeed = 0.15f;
+                    isPSStoping = false;
                     isPSStarting = true;
                     gmePointLight.GetComponent<Light>().enabled = true;
                 }
