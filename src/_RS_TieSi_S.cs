@@ -280,8 +280,8 @@ public partial class _RS_TieSi_S : MonoBehaviour
 		else
 		{
 			float num5 = 0f;
-			// The KMnO4 amount is used here as the oxygen-producing fraction of the vessel gas.
-			int yPIndex = labObjectChem.chemContainer.GetYPIndex("KMnO4");
+			// The O2 amount gives the oxygen fraction of the vessel gas.
+			int yPIndex = labObjectChem.chemContainer.GetYPIndex("O2");
 			if (yPIndex != -1)
 			{
 				num5 = labObjectChem.chemContainer.yp_mol[yPIndex];
