@@ -33,6 +33,7 @@ public class _RanShaoChi_S : MonoBehaviour
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33040));
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33062));
 		// Ten granule children are looked up, with suffixes 0 to 9 appended to the same prefix.
+		gmeSolidMeshKeLi = new GameObject[10];
 		for (int num = 0; num < 10; num++)
 		{
 			gmeSolidMeshKeLi[num] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33094) + num);

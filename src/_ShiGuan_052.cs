@@ -96,10 +96,9 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		initmlScale = fml / 98.125f;
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, EncryptedStrings.Get(33040));
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, EncryptedStrings.Get(33062));
+		gmeSolidMeshKeLi = new GameObject[10];
 		for (int i = 0; i < 10; i++)
 		{
-			// Each element is written by index, so gmeSolidMeshKeLi must already hold at least ten
-			// slots when this runs.
 			gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, EncryptedStrings.Get(33094) + i);
 		}
 

@@ -121,8 +121,8 @@ public partial class _ShiGuan_L : MonoBehaviour
 		initmlScale = fml / 98.125f;
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "固体容器");
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "粉末粉末");
-		// Fills indices 0..9, so gmeSolidMeshKeLi must already hold an array of at least 10
-		// elements.
+		// Fills indices 0..9 of a new ten-element array.
+		gmeSolidMeshKeLi = new GameObject[10];
 		for (int i = 0; i < 10; i++)
 		{
 			gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "粉末" + i);

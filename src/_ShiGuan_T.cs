@@ -111,6 +111,7 @@ public partial class _ShiGuan_T : MonoBehaviour           //集气管T型
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gameObject, VirtualReality.Utils.decode(33040));
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gameObject, VirtualReality.Utils.decode(33062));
 		//
+		gmeSolidMeshKeLi = new GameObject[10];
 		for (int i = 0; i < 10; i++)
 		{
 			gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gameObject, VirtualReality.Utils.decode(33094) + i);

@@ -91,6 +91,7 @@ public partial class garvetec_chu_045_ShaoBei : MonoBehaviour {
 		gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "GasMesh");
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SolidMesh");
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SolidMeshFenMo");
+		gmeSolidMeshKeLi = new GameObject[10];
 		for(i = 0; i < 10; i++)
 		{
 			gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "SolidMeshKeLi" + i);

@@ -118,6 +118,7 @@ public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33040));
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33062));
 		// Expects ten granule children whose names end in the digits 0 to 9.
+		gmeSolidMeshKeLi = new GameObject[10];
 		for (int d = 0; d < 10; d++)
 		{
 			gmeSolidMeshKeLi[d] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33094) + d);

@@ -94,6 +94,7 @@ public class garvetec_zenvano_058_GKP : MonoBehaviour
 		initOtherScale = gmeBody.transform.localScale.x / 0.95f;
 		gmeSolidMesh  	 	= Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringPool.Get(33040));
 		gmeSolidMeshFenMo	= Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringPool.Get(33062));
+		gmeSolidMeshKeLi = new GameObject[10];
 		for(int i = 0; i < 10; i++) {
 			gmeSolidMeshKeLi[i]    = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringPool.Get(33094) + i);
 		}
