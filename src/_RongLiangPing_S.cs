@@ -24,7 +24,7 @@ public partial class _RongLiangPing_S : MonoBehaviour
     void Awake()
     {
 
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
 
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "_Body");
         gmeGaiZi = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "_Lid");
@@ -72,6 +72,7 @@ public partial class _RongLiangPing_S : MonoBehaviour
         initMeshScale = gmeBody.transform.localScale.x / 1.077f;
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "_SolidMesh");
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "_SolidMeshFenMo");
+        gmeSolidMeshKeLi = new GameObject[10];
         for (int i = 0; i < 10; i++)
         {
             // gmeSolidMeshKeLi is indexed here for ten entries, so it must already hold an array

@@ -162,4 +162,18 @@ public class Apparatus2JobTests
         Assert.Equal(8, labObj.linkToPropertys.Count);
         Assert.Equal(6, labObj.labMenu.iCount);
     }
+
+    [Fact]
+    public void AVolumetricFlaskRegistersOnAwakeWithItsGrainMeshes()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        int number = Lab3D.ObjNameNO;
+        var flask = Apparatus2Vessel.Build<_RongLiangPing_S>("_RongYe_Cylinder_Liquid_250ml(Clone)", Vector3.zero, "_Body", 1.077f,
+            new[] { "_Lid", "_Top" }, "_LiquidMesh", "_GasMesh", "_SolidMesh", "_SolidMeshFenMo", "_SolidMeshKeLi",
+            "_PSQiPaoTypeA", "_PSQiPaoTypeB", "_PSChenDianTypeA", "_PSChenDianTypeB");
+        LabObjectChem labObj = TestLab.LabObj(flask);
+        Assert.Equal("_RongYe_Cylinder_Liquid_250ml_" + number, labObj.name);
+        Assert.Equal("_Rongqi/_250mL_0001-Prefab", labObj.prefabName);
+        Assert.Contains(labObj, Lab3D.labObjs);
+    }
 }
