@@ -34,7 +34,11 @@ public class _SN_MessageBox_S : MonoBehaviour
         }
         // Closing the box unlocks input and reopens module interaction on the main canvas.
         Lab3D.isUnlocked = true;
-        GameObject.Find("Canvas_Main_S").GetComponent<_CanvasMain_S>().isModuleOpened = true;
+        GameObject canvasMain = GameObject.Find("Canvas_Main_S");
+        if (canvasMain != null)
+        {
+            canvasMain.GetComponent<_CanvasMain_S>().isModuleOpened = true;
+        }
     }
 
 }
