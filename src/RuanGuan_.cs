@@ -53,9 +53,9 @@ public class RuanGuan_ : MonoBehaviour
     {
         isHV = false;
         isFirstUpdate = true;
-        // This runs before the object is renamed below, so it finds the object by its
-        // prefab-derived name. The prefix checks that follow also depend on that name.
-        gmeObjMain = GameObject.Find(this.name);
+        // This component's own object; the prefix checks that follow read its prefab-derived
+        // name before it is renamed below.
+        gmeObjMain = this.gameObject;
 
         gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "ParticleQiPaoTypeC1");
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();
@@ -177,10 +177,10 @@ public class RuanGuan_ : MonoBehaviour
         labObj.name = gmeObjMain.name;
         labObj.parentName = "";
         // Only "禾苗" or "水草" set prefabName. Because the object was already renamed, the
-        // StartsWith("NaCl") test here sees the "obj" name, and this branch yields "H2SO4".
+        // NaCl variant is told apart here by isHV rather than by its name.
         if (mlType == "禾苗")
         {
-            if (gmeObjMain.name.StartsWith("NaCl"))
+            if (isHV)
             {
                 labObj.prefabName = "NaCl";
             }
@@ -438,9 +438,10 @@ public class RuanGuan_ : MonoBehaviour
 
                 r = Mathf.Sqrt(x * x + z * z);
                 rad = Math3D.XYToRad(x, z);
-                // At the end face, the radius limit always comes from row 0, even when the face is
-                // taken from the last row.
-                sw = otherLabobj.labRongQi.HRStep[0, 1] - tJiao;
+                // At the end face, the radius limit comes from the same row as the face.
+                sw = (isDaoZhi
+                    ? otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 1]
+                    : otherLabobj.labRongQi.HRStep[0, 1]) - tJiao;
 
                 if (r > sw)
                 {
@@ -737,13 +738,12 @@ public class RuanGuan_ : MonoBehaviour
                     ps.Stop();
                     ps.Clear();
                 }
+                else if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1)
+                {
+                    ps.Pause();
+                }
                 else if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao"))
                 {
-                    if (Lab3D.iEditStation != 1)
-                    {
-                        ps.Pause();
-                    }
-
                     if (logicDaoGuan.daoGuan1LinkNO == 1)
                     {
                         pt = labObj.floatDates[0];
@@ -872,6 +872,7 @@ public class RuanGuan_ : MonoBehaviour
                 if (Lab3D.iEditStation != 1)
                 {
                     ps.Pause();
+                    continue;
                 }
 
                 if (logicDaoGuan.daoGuan2LinkNO == 1)

@@ -49,19 +49,21 @@ public class TiePian_047 : MonoBehaviour
 
 	private float halfR;
 
+	int iNameNO;
+
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()
 	{
-		gmeObjMain = GameObject.Find(base.name);
+		gmeObjMain = base.gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(58228));
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32798));
 		gmePSQiPaoTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32838));
 		gmePSChenDianTypeA = Lab3D.GetChildGameObjectStartsWith(base.gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32878));
 		gmePSChenDianTypeB = Lab3D.GetChildGameObjectStartsWith(base.gameObject, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32924));
 		mlType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(103458);
-		// ObjNameNO is post-incremented here, so Start reads ObjNameNO - 1 to get back this
-		// object's own number, assuming no other Awake ran in between.
+		// ObjNameNO is post-incremented here; the number is kept for the display name set in Start.
 		gmeObjMain.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(103466) + Lab3D.ObjNameNO++;
+		iNameNO = Lab3D.ObjNameNO - 1;
 		gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32998));
 		gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33022));
 		// initMeshScale must be set before Start builds the tables and before the menu position
@@ -246,6 +248,11 @@ public class TiePian_047 : MonoBehaviour
 		labObj.labRongQi.shapeChenDianTypeA = labObj.labRongQi.psChenDianTypeA.shape;
 		labObj.labRongQi.psChenDianTypeA.Stop();
 
+		labObj.labRongQi.psChenDianTypeB = gmePSChenDianTypeB.GetComponent<ParticleSystem>();
+		labObj.labRongQi.emChenDianTypeB = labObj.labRongQi.psChenDianTypeB.emission;
+		labObj.labRongQi.shapeChenDianTypeB = labObj.labRongQi.psChenDianTypeB.shape;
+		labObj.labRongQi.psChenDianTypeB.Stop();
+
 		// The transform is reset from the values stored in Awake, so any movement between Awake
 		// and Start is discarded.
 		labObj.gmeObj.transform.position = labObj.position0;
@@ -257,7 +264,7 @@ public class TiePian_047 : MonoBehaviour
 			labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
 			labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
 		}
-		labObj.showName = Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(103608)] + (Lab3D.ObjNameNO - 1);
+		labObj.showName = Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(103608)] + iNameNO;
 		Lab3D.FixPosition(labObj);
 		Lab3D.FixVelocity(labObj);
 		UpdateLinkByPropertys();
@@ -308,7 +315,7 @@ public class TiePian_047 : MonoBehaviour
 
 		labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-		labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+		labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
 		if (!labObj.chemContainer.isMiFeng)
 		{
 			labObj.labRongQi.DrawZhengQi(psParticleSteam);

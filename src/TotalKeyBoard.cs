@@ -66,11 +66,11 @@ public class TotalKeyBoard : MonoBehaviour
         //数字键盘事件订阅
         var numerKeyBoardBtns=NumberKeyBoard.GetComponentsInChildren<Button>();
         //符号键盘事件订阅
-        var fukeyBoardBtns= FukeyBoard.GetComponentsInChildren<Button>();
+        var fukeyBoardBtns= FukeyBoard.GetComponentsInChildren<Button>(true);
         //大写键盘事件订阅
         var centerKeyUpperBoards = CenterKeyUpperBoard.GetComponentsInChildren<Button>();
         //小写键盘的订阅
-        var centerKeyTowwerBoards= CenterKeyTowwerBoard.GetComponentsInChildren<Button>();
+        var centerKeyTowwerBoards= CenterKeyTowwerBoard.GetComponentsInChildren<Button>(true);
         for (int i = 0; i < numerKeyBoardBtns.Length; i++)//数字键盘
         {
             // Copy the loop counter so each listener keeps its own button rather than the final
@@ -189,9 +189,8 @@ public class TotalKeyBoard : MonoBehaviour
     {
         if (TextShowTxt != null)
         {
-            // Two space characters are appended per press, so one press of Backspace removes only
-            // one of them.
-            TextShowTxt.text += "  ";//文本赋值
+            // One space character is appended per press, so one press of Backspace removes it.
+            TextShowTxt.text += " ";//文本赋值
         }
         CorMouse = StartCoroutine(IEnd());//显示闪烁
     }

@@ -36,10 +36,8 @@ public class _ChangJingLouDou_S : MonoBehaviour
     void Awake()
     {
         // 初始化
-        gmeObjMain = GameObject.Find(this.name);
+        gmeObjMain = this.gameObject;
 
-        // The rename on the next line has to come after GameObject.Find(this.name), which uses the
-        // old name.
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "实体(");
         // ObjNameNO is incremented after it is used, so the showName below uses ObjNameNO - 1 to
         // get the same number.
@@ -354,9 +352,9 @@ public class _ChangJingLouDou_S : MonoBehaviour
                 {
                     float c = UnityEngine.Mathf.Sqrt(vX * vX + vZ * vZ);
                     float d = Math3D.XYToRad(vX, vZ);
-                    // This radius is taken from ring 0, not the top ring, whether or not the
-                    // vessel is upside down.
-                    float r = otherLabobj.labRongQi.HRStep[0, 1] - offset;
+                    // This radius is taken from the top ring, whether or not the vessel is upside
+                    // down.
+                    float r = otherLabobj.labRongQi.HRStep[topIndex, 1] - offset;
                     if (c > r)
                         particles[j].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(r * UnityEngine.Mathf.Cos(d), otherLabobj.labRongQi.HRStep[topIndex, 0] - offset, r * UnityEngine.Mathf.Sin(d)));
                     else

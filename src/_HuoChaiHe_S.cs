@@ -10,9 +10,9 @@ public class _HuoChaiHe_S : MonoBehaviour
 
     void Awake()
     {
-        // The object is found by its own name and then given a name with a running number, so
-        // every matchbox instance has a unique name in the lab object list.
-        gmeObjMain = GameObject.Find(gameObject.name);
+        // The object is given a name with a running number, so every matchbox instance has a
+        // unique name in the lab object list.
+        gmeObjMain = gameObject;
         gmeObjMain.name = "\u706B\u67f4_" + Lab3D.ObjNameNO++;  
 
         labObj = new LabObject();
@@ -160,7 +160,7 @@ public class _HuoChaiHe_S : MonoBehaviour
         {
             return; //自己静止时不受贴贴对象的影响
         }
-        if (gmeObjMain.layer != LayerMask.NameToLayer("DragObj"))  //自己为active贴附状态时，不响应位移（比如吸盘），拖到桌面时才脱离
+        if (gmeObjMain.layer == LayerMask.NameToLayer("DragObj"))  //自己为active贴附状态时，不响应位移（比如吸盘），拖到桌面时才脱离
         {
             return;
         }

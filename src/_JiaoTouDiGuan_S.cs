@@ -41,9 +41,8 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 
 	void Awake(){
 				
-		// The object is looked up by its own name and then renamed with a running counter, so each
-		// dropper gets a unique name that later lookups by name rely on.
-		gmeObjMain = GameObject.Find (this.name);
+		// This component's own object; the rename below gives it a unique name.
+		gmeObjMain = this.gameObject;
 		gmeObjMain.name = "JiaoTouDiGuan_" + Lab3D.ObjNameNO++;
 		jiaoTou = Lab3D.GetChildGameObjectByName (gmeObjMain, "jiaoTou");
 		JiaoTouClip = GetComponentInChildren<Animator> ();
@@ -504,7 +503,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 		// In the Chemistry scene a tip above the cut plane and at least the target's top profile
 		// height (scaled by Mathf.Cos of its z angle) over its bottom drops straight in.
 		if (Lab3D.currentSceneName == "Chemistry" && startPos.y > fCutPlaneY
-		    && startPos.y - fBottomY >= labFTObj.labRongQi.HRStep[labFTObj.labRongQi.HRCount - 1, 0] * Mathf.Cos (labFTObj.gmeObj.transform.eulerAngles.z)) {
+		    && startPos.y - fBottomY >= labFTObj.labRongQi.HRStep[labFTObj.labRongQi.HRCount - 1, 0] * Mathf.Cos (labFTObj.gmeObj.transform.eulerAngles.z * Mathf.Deg2Rad)) {
 			// At 0.01 or less no drop is made.
 			if (chooseObj.chemContainer.all_yeti_tiji <= 0.01f)
 				return;

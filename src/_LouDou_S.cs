@@ -33,9 +33,8 @@ public class _LouDou_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Awake()
     {
-        // Lookup is by the object's own name, which is renamed a few lines later. So the lookup
-        // must run before the rename.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
         gmeBody = GetChildGameObjectStartsWith(gameObject, "楼斗_body");
         gmePSQiPaoTypeA = GetChildGameObjectStartsWith(gameObject, "楼斗_堆_气泡_粒子系统");
         gmePSQiPaoTypeB = GetChildGameObjectStartsWith(gameObject, "楼斗_瓶_气泡_粒子系统");
@@ -300,6 +299,10 @@ public class _LouDou_S : MonoBehaviour
         labObj.labRongQi.emChenDianTypeA = labObj.labRongQi.psChenDianTypeA.emission;
         labObj.labRongQi.shapeChenDianTypeA = labObj.labRongQi.psChenDianTypeA.shape;
         labObj.labRongQi.psChenDianTypeA.Stop();
+        labObj.labRongQi.psChenDianTypeB = gmePSChenDianTypeB.GetComponent<ParticleSystem>();
+        labObj.labRongQi.emChenDianTypeB = labObj.labRongQi.psChenDianTypeB.emission;
+        labObj.labRongQi.shapeChenDianTypeB = labObj.labRongQi.psChenDianTypeB.shape;
+        labObj.labRongQi.psChenDianTypeB.Stop();
         labObj.gmeObj.transform.position = labObj.position0;
         labObj.gmeObj.transform.rotation = Quaternion.identity;
         labObj.gmeObj.transform.Rotate(labObj.eulerAngles0);
@@ -435,7 +438,7 @@ public class _LouDou_S : MonoBehaviour
                 {
                     float topR = Mathf.Sqrt(x1 * x1 + z1 * z1);
                     float topRad = Math3D.XYToRad(x1, z1);
-                    radius = otherLabobj.labRongQi.HRStep[0, 1] - offset;
+                    radius = otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 1] - offset;
                     if (topR > radius)
                         localPosition = new Vector3(radius * Mathf.Cos(topRad), otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - offset, radius * Mathf.Sin(topRad));
                     else
@@ -479,6 +482,7 @@ public class _LouDou_S : MonoBehaviour
         LabRongQi.PSXiuZheng(labObj.labRongQi.psSolidQiPao, labObj, gmePSQiPaoTypeA.transform.localPosition, 0);
         LabRongQi.PSXiuZheng(labObj.labRongQi.psLiquidQiPao, labObj, gmePSQiPaoTypeB.transform.localPosition, 0);
         LabRongQi.PSXiuZheng(labObj.labRongQi.psChenDianTypeA, labObj, gmePSChenDianTypeA.transform.localPosition, 1);
+        LabRongQi.PSXiuZheng(labObj.labRongQi.psChenDianTypeB, labObj, gmePSChenDianTypeB.transform.localPosition, 2);
         LabObjectChem otherObj = LabRongQi.WorldPositionInWitchRongQiInWater(transform.position);
         ParticleSystem parSystem = psQiPaoTypeC1;
         ParticleSystem.EmissionModule emission = emQiPaoTypeC1;
@@ -542,7 +546,7 @@ public class _LouDou_S : MonoBehaviour
         labObj.chemContainer.isMiFeng = false;
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
         // Pouring and draining through the stem are exclusive. Draining, with step 0.005, runs
         // only when not pouring.
         if (labObj.labRongQi.isQingDao)

@@ -32,7 +32,7 @@ public class _LvZhi024_S : MonoBehaviour
 	{
 		Lab3D.LinkToProperty linkTP;
 		//
-		gmeObjMain = GameObject.Find(name);
+		gmeObjMain = gameObject;
 		gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, "_5520_Reaction_Kit_A_-_pH_Universal_indicator_paper");
 		objMainMat = gmeBody.GetComponent<MeshRenderer>().material;
 		gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "元液体积变化反应现象1");
@@ -267,7 +267,7 @@ public class _LvZhi024_S : MonoBehaviour
 				{
 					r = Mathf.Sqrt(x * x + z * z);
 					yaw1 = Math3D.XYToRad(x, z);
-					radius = otherLabobj.labRongQi.HRStep[0, 1] - offset;
+					radius = otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 1] - offset;
 					if (r > radius)
 					{
 						pLocal = new Vector3(radius * Mathf.Cos(yaw1), otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - offset, radius * Mathf.Sin(yaw1));

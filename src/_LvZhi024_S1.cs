@@ -41,7 +41,7 @@ public class _LvZhi024_S1 : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void Awake()
     {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gameObject, StringXor.Decode(100078));
         objMainMat = gmeBody.GetComponent<MeshRenderer>().material;
         objMainMat.SetColor(StringXor.Decode(8284), new Color(1f, 1f, 1f, 1f));
@@ -56,8 +56,8 @@ public class _LvZhi024_S1 : MonoBehaviour
         initMeshScale = 1f;
         gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringXor.Decode(33040));
         gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringXor.Decode(33062));
-        // The array is indexed here, so it must already be sized for ten entries before Awake
-        // runs.
+        // The array is sized for ten entries here before it is indexed.
+        gmeSolidMeshKeLi = new GameObject[10];
         for (int i = 0; i < 10; i++)
         {
             gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, StringXor.Decode(33094) + i);
@@ -355,9 +355,8 @@ public class _LvZhi024_S1 : MonoBehaviour
                 {
                     float r = Mathf.Sqrt(x * x + z * z);
                     float rad = Math3D.XYToRad(x, z);
-                    // The clamp radius here reads row 0, the bottom radius, even though the
-                    // particle is held at the top row.
-                    float rMax = rongQi.HRStep[0, 1] - offset;
+                    // The clamp radius here reads the top row, where the particle is held.
+                    float rMax = rongQi.HRStep[top, 1] - offset;
                     if (r > rMax)
                         pLocal = new Vector3(rMax * Mathf.Cos(rad), rongQi.HRStep[top, 0] - offset, rMax * Mathf.Sin(rad));
                     else

@@ -15,7 +15,7 @@ public class _ShaoBei_C : MonoBehaviour
     private GameObject gmeGasMesh;
     private GameObject gmeSolidMesh;
     private GameObject gmeSolidMeshFenMo;
-    private GameObject[] gmeSolidMeshKeLi;
+    private GameObject[] gmeSolidMeshKeLi = new GameObject[10];
 
     private GameObject gmePSQiPaoTypeA;
     private GameObject gmePSQiPaoTypeB;
@@ -28,9 +28,11 @@ public class _ShaoBei_C : MonoBehaviour
     private string mlType;
     private float halfR;
 
+    int iNameNO;
+
     private void Awake()
     {
-        gmeObjMain = GameObject.Find(name);
+        gmeObjMain = gameObject;
         gmeBody = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "烧杯");
         gmeScreen2DCenter = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "Screen2DCenter");
         gmePSQiPaoTypeA = Lab3D.GetChildGameObjectStartsWith(gameObject, "PSQiPaoTypeA");
@@ -64,6 +66,7 @@ public class _ShaoBei_C : MonoBehaviour
             mlType = "500";
             gmeObjMain.name = "oShaoBeiQ500ML_" + Lab3D.ObjNameNO++;
         }
+        iNameNO = Lab3D.ObjNameNO - 1;
 
         initMeshScale = gmeBody.transform.localScale.x / 0.3f;
         initOtherScale = gmeBody.transform.localScale.x / 0.513f;
@@ -253,7 +256,7 @@ public class _ShaoBei_C : MonoBehaviour
 
     private void Start()
     {
-        labObj.showName = Lab3D.languagesDic["玻璃烧杯"] + (Lab3D.ObjNameNO - 1);
+        labObj.showName = Lab3D.languagesDic["玻璃烧杯"] + iNameNO;
         psParticleSteam.Stop();
 
         labObj.labRongQi.HRCount = 9;

@@ -96,10 +96,9 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		initmlScale = fml / 98.125f;
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, EncryptedStrings.Get(33040));
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, EncryptedStrings.Get(33062));
+		gmeSolidMeshKeLi = new GameObject[10];
 		for (int i = 0; i < 10; i++)
 		{
-			// Each element is written by index, so gmeSolidMeshKeLi must already hold at least ten
-			// slots when this runs.
 			gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, EncryptedStrings.Get(33094) + i);
 		}
 
@@ -504,8 +503,8 @@ public partial class _ShiGuan_052 : MonoBehaviour
 			}
 		}
 
-		// Any tilt other than 0 or 180 turns off the first link-to point. It is turned back on
-		// further down when neither pouring nor shaking is under way.
+		// Any tilt other than 0 or 180 turns off the first link-to point, and the enable loop
+		// further down keeps it off.
 		if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
 		{
 			labObj.linkToPropertys[0].isEnable = false;
@@ -768,6 +767,7 @@ public partial class _ShiGuan_052 : MonoBehaviour
 			{
 				linkToProperty.isEnable = true;
 			}
+			labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
 		}
 
 		// Link points are refreshed, links are applied, position is clamped, and then points are

@@ -4,6 +4,7 @@ using vJiGl01UUJfXfNWas3;
 
 public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 {
+	int iNameNO;
 	private Vector3 backupPosition;
 
 	private Vector3 backupeulerAngles;
@@ -104,6 +105,7 @@ public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 			fml = 98.125f;
 			base.gameObject.name = DyyVDbaRvM1YfIq9il.KX0HrYNeb(51824) + Lab3D.ObjNameNO++;
 		}
+		iNameNO = Lab3D.ObjNameNO - 1;
 		gmeLiquidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(32998));
 		gmeGasMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33022));
 		// Scale factors against the reference body size. A body x scale of 0.024 gives 1, and
@@ -116,6 +118,7 @@ public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 		gmeSolidMesh = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33040));
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33062));
 		// Expects ten granule children whose names end in the digits 0 to 9.
+		gmeSolidMeshKeLi = new GameObject[10];
 		for (int d = 0; d < 10; d++)
 		{
 			gmeSolidMeshKeLi[d] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33094) + d);
@@ -369,9 +372,8 @@ public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 
 	private void Start()
 	{
-		// Uses ObjNameNO - 1 because Awake already advanced the counter after naming this object.
-		// This only holds when no other object was numbered in between.
-		labObj.showName = Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(52872)] + (Lab3D.ObjNameNO - 1);
+		// Uses the number kept in Awake, so it matches the one in the object name.
+		labObj.showName = Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(52872)] + iNameNO;
 		psParticleSteam.Stop();
 		int i = 0;
 		// HRStep rows are height and radius pairs, running from the bottom up, in mesh units
@@ -791,6 +793,7 @@ public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 			{
 				linkTo.isEnable = true;
 			}
+			labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
 		}
 		// Link points are refreshed before the linked transforms are applied and again after the
 		// position clamp, so other objects read final positions.

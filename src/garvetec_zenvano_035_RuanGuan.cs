@@ -49,9 +49,8 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
         Lab3D.LinkByProperty pXTemp;
         isHV = false;
         isFirstUpdate = true;
-        // The object is looked up by its own name before it is renamed, so the prefab's name must
-        // still be unique in the scene at this point.
-        gmeObjMain = GameObject.Find(name);
+        // This component's own object; the rename below gives it a unique name.
+        gmeObjMain = gameObject;
 
         gmeParticleQiPaoTypeC1 = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, "ParticleQiPaoTypeC1");
         psQiPaoTypeC1 = gmeParticleQiPaoTypeC1.GetComponent<ParticleSystem>();
@@ -379,7 +378,7 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
                 {
                     rTemp = Mathf.Sqrt(hTemp * hTemp + iTemp * iTemp);
                     sTemp = Math3D.XYToRad(hTemp, iTemp);
-                    jTemp = otherLabobj.labRongQi.HRStep[0, 1] - lTemp;
+                    jTemp = otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 1] - lTemp;
                     if (rTemp > jTemp)
                     {
                         _pTemp = new Vector3(jTemp * Mathf.Cos(sTemp), otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - lTemp, jTemp * Mathf.Sin(sTemp));
@@ -695,12 +694,12 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
                 }
                 else if (logicDaoGuan.labObj1 != null)
                 {
-                    if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao"))
+                    if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1)
                     {
-                        if (Lab3D.iEditStation != 1)
-                        {
-                            psTemp.Pause();
-                        }
+                        psTemp.Pause();
+                    }
+                    else if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao"))
+                    {
                         tijiTemp = labObj.floatDates[datesIndex];
                         // The water trough uses the environment temperature over the standard
                         // temperature, with no pressure term.
@@ -789,12 +788,12 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
                 }
                 else if (logicDaoGuan.labObj2 != null)
                 {
-                    if (logicDaoGuan.labObj2.name.StartsWith("ShuiCao"))
+                    if (logicDaoGuan.labObj2.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1)
                     {
-                        if (Lab3D.iEditStation != 1)
-                        {
-                            psTemp.Pause();
-                        }
+                        psTemp.Pause();
+                    }
+                    else if (logicDaoGuan.labObj2.name.StartsWith("ShuiCao"))
+                    {
                         tijiTemp = labObj.floatDates[datesIndex];
                         tijiTemp *= Lab3D.environmentT / Lab3D.standardT;
                         countTemp = tijiTemp / 0.06544985f;

@@ -101,6 +101,34 @@ public class HudPopMenuActionTests
     }
 
     [Fact]
+    public void AnEntryInASubMenuClosesThatMenuAndEndsTheSelection()
+    {
+        TestLab.Reset();
+        HudScene.CameraRig();
+        LabObjectChem flask = Vessel("_ShaoPing_1");
+        Entry<PMBFaMenDaKai_S>(flask, "PanelPopMenuSub").OnPointDown();
+        Assert.True(flask.labRongQi.isFaMenOpen);
+        Assert.Null(GameObject.Find("PanelPopMenuSub"));
+        Assert.False(flask.labMenu.isShowing);
+        Assert.True(Lab3D.isMouseCtrlButton);
+
+        Entry<PMBZhenDang_S>(flask, "GmePanelPopMenuRight").OnPointDown();
+        Assert.True(flask.labRongQi.isZhenDang);
+        Assert.False(flask.labMenu.isShowing);
+
+        Entry<PMBQingLi_S>(flask, "PMBContainerBuWei").OnPointDown();
+        Assert.Null(GameObject.Find("PMBContainerBuWei"));
+        Assert.False(flask.labMenu.isShowing);
+
+        HudScene.RightClick(flask);
+        var tip = TestLab.UI("SPanelTip", TestLab.UI("PanelTip", TestLab.UI("_GmeeeApp").transform).transform);
+        TestLab.UI("PMBDaoZhi", tip.transform).AddComponent<PMBDaoZhi_S>().OnPointDown();
+        Assert.True(flask.labRongQi.isDaoZhi);
+        Assert.False(tip.activeSelf);
+        Assert.False(flask.labMenu.isShowing);
+    }
+
+    [Fact]
     public void NoEntryActsWhileADialogIsShowing()
     {
         TestLab.Reset();
@@ -111,5 +139,23 @@ public class HudPopMenuActionTests
         Assert.False(lamp.isDianRaning);
         Assert.NotNull(GameObject.Find("PanelPopMenu"));
         Assert.True(lamp.labMenu.isShowing);
+    }
+
+    [Fact]
+    public void ShakingAnObjectWithoutContentsOnlyClosesItsMenu()
+    {
+        TestLab.Reset();
+        HudScene.CameraRig();
+        LabObject stand = TestLab.Part("TieJiaTai_1", new Vector3(0f, 0.5f, 0f));
+        stand.isMenuEnable = true;
+        TestLab.Menu(stand, 0);
+        HudScene.Pickable(stand);
+        Entry<PMBDouDong_S>(stand, "PanelPopMenu").OnPointDown();
+        Assert.False(stand.labMenu.isShowing);
+        Assert.False(Lab3D.isMouseSelected);
+
+        Entry<PMBZhenDang_S>(stand, "GmePanelPopMenuLeft").OnPointDown();
+        Assert.False(stand.labMenu.isShowing);
+        Assert.True(Lab3D.isMouseCtrlButton);
     }
 }
