@@ -108,7 +108,6 @@ namespace OBRORIO
                 else
                 {
                     OBRORIO_SC = ItemClick[i].OBRORIO_Item.AddComponent<OBRORIO_Item>();
-                    OBRORIO_SC.OnClick -= On_Click;
                     OBRORIO_SC.OnClick += On_Click;
                 }
             }
