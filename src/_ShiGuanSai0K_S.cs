@@ -259,7 +259,9 @@ public class _ShiGuanSai0K_S : MonoBehaviour
                 // Copies the linked object's intDates[0] so the stopper takes the same z angle.
                 // Rotation is reset to identity first because Rotate is relative, so only that z
                 // angle remains.
-                labObj.intDates[0] = Lab3D.FindLabObjectByGuid(lt.guid).intDates[0];
+                var linkedLabObj = Lab3D.FindLabObjectByGuid(lt.guid);
+                if (linkedLabObj != null)
+                    labObj.intDates[0] = linkedLabObj.intDates[0];
 
                 labObj.gmeObj.transform.rotation = Quaternion.identity;
 
