@@ -127,6 +127,7 @@ public partial class _ShiGuan_TC : MonoBehaviour
         {
             //清除连接的物体集合
             LinkByCenter.Clear();
+            _my.x += _cha.x;
             int c = 0;
             foreach (Transform transform1 in ShiGuanZhiJia.transform)
             {
@@ -414,9 +415,9 @@ public partial class _ShiGuan_TC : MonoBehaviour
         {
             intDate = (int)Mathf.Round(_eulerAngles.z - 360);
         }
-        // The liquid is emptied only in a narrow window just past 270, or at exactly 90.00001, so
+        // The liquid is emptied only in a narrow window around 270, or at exactly 90.00001, so
         // a tilt that jumps past these values in one frame does not empty the tube.
-        if ((_eulerAngles.z > 270 && _eulerAngles.z < 271) || _eulerAngles.z == 90.00001f)
+        if (Mathf.Abs(_eulerAngles.z - 270) < 1 || _eulerAngles.z == 90.00001f)
         {
             LabShiGuan.chemContainer.ClearLiquid();
         }

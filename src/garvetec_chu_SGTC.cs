@@ -506,9 +506,9 @@ public partial class garvetec_chu_SGTC : MonoBehaviour
         {
             _intDate = (int)Mathf.Round(AA.z - 360);
         }
-        // At horizontal, that is exactly 90.00001 or just past 270, the liquid is emptied as
+        // At horizontal, that is exactly 90.00001 or around 270, the liquid is emptied as
         // poured out.
-        if ((AA.z > 270 && AA.z < 271) || AA.z == 90.00001f)
+        if (Mathf.Abs(AA.z - 270) < 1 || AA.z == 90.00001f)
         {
             LabShiGuan.chemContainer.ClearLiquid();
         }
