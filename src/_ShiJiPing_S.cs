@@ -567,7 +567,7 @@ public class _ShiJiPing_S : MonoBehaviour
         {
             if (labObj.gmeObj.transform.position.y < 0.01f)
             {
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, 0.015f);
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, 0.015f, labObj.gmeObj.transform.position.z);
             }
         }
 
