@@ -522,6 +522,6 @@ public class _RS_LiuFen_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     void OnDestroy()
     {
-        DestroyImmediate(psFireS);
+        DestroyImmediate(gmeFire);
     }
 }

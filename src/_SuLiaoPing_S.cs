@@ -421,9 +421,9 @@ public class _SuLiaoPing_S : MonoBehaviour
 		Lab3D.psWorlds.Remove(psFireBall);
 		Lab3D.psWorlds.Remove(psFireSmoke);
 
-		GameObject.DestroyImmediate(psFireCloud);
+		GameObject.DestroyImmediate(gmeFireCloud);
 		GameObject.DestroyImmediate(psFireBall);
-		GameObject.DestroyImmediate(psFireSmoke);
+		GameObject.DestroyImmediate(gmeFireSmoke);
 	}
 
 }
