@@ -108,7 +108,10 @@ public class _SuanJianShiDiDingGuan_S : MonoBehaviour
 		// Each link overwrites the position, so with several links the last one wins.
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			labObj.gmeObj.GetComponent<Rigidbody>().Sleep();
+			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+			{
+				labObj.gmeObj.GetComponent<Rigidbody>().Sleep();
+			}
 			labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 		}
 	}
