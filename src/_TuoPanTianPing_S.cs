@@ -222,7 +222,7 @@ public class _TuoPanTianPing_S : MonoBehaviour
         if (gameObject.layer == LayerMask.NameToLayer("Temporary") && Lab3D.mouseState == 1)
         {
             linkedTo = Lab3D.FindLinkedToByType(labObj, "TransForm");
-            if (linkedTo != null)
+            if (linkedTo != null && Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
             {
                 labObj.limitPZType = 1;
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj.transform.position.z);
