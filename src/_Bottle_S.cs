@@ -280,6 +280,10 @@ public partial class _Bottle_S : MonoBehaviour
         labObj.labRongQi.emChenDianTypeA = labObj.labRongQi.psChenDianTypeA.emission;
         labObj.labRongQi.shapeChenDianTypeA = labObj.labRongQi.psChenDianTypeA.shape;
         labObj.labRongQi.psChenDianTypeA.Stop();
+        labObj.labRongQi.psChenDianTypeB = gmePSChenDianTypeB.GetComponent<ParticleSystem>();
+        labObj.labRongQi.emChenDianTypeB = labObj.labRongQi.psChenDianTypeB.emission;
+        labObj.labRongQi.shapeChenDianTypeB = labObj.labRongQi.psChenDianTypeB.shape;
+        labObj.labRongQi.psChenDianTypeB.Stop();
 
         // The transform is reset to the values saved in Awake before the position and velocity
         // limits are applied.
@@ -317,7 +321,7 @@ public partial class _Bottle_S : MonoBehaviour
         }
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
         labObj.labRongQi.DealQingDao(labObj, 0);
         labObj.labRongQi.DealYiChu(labObj);
 

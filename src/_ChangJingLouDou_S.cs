@@ -285,6 +285,10 @@ public class _ChangJingLouDou_S : MonoBehaviour
         labObj.labRongQi.shapeChenDianTypeA = labObj.labRongQi.psChenDianTypeA.shape;
         labObj.labRongQi.emChenDianTypeA = labObj.labRongQi.psChenDianTypeA.emission;
         labObj.labRongQi.psChenDianTypeA.Stop();
+        labObj.labRongQi.psChenDianTypeB = gmePSChenDianTypeB.GetComponent<ParticleSystem>();
+        labObj.labRongQi.shapeChenDianTypeB = labObj.labRongQi.psChenDianTypeB.shape;
+        labObj.labRongQi.emChenDianTypeB = labObj.labRongQi.psChenDianTypeB.emission;
+        labObj.labRongQi.psChenDianTypeB.Stop();
         /***********粒子调整*************/
 
         labObj.gmeObj.transform.position = labObj.position0;
@@ -533,8 +537,7 @@ public class _ChangJingLouDou_S : MonoBehaviour
         labObj.chemContainer.fPa = 101325.0f;//压强，Pa，1大气压
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        // Type A is passed for both sediment slots, so type B is never drawn here.
-        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA); // 沉淀部分：固体、不可溶
+        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB); // 沉淀部分：固体、不可溶
 
         // Pouring and funnel outflow are mutually exclusive in each frame, and they are checked
         // after drawing. Overflow is handled after both.

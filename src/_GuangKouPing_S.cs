@@ -406,6 +406,10 @@ public class _GuangKouPing_S : MonoBehaviour
         labObj.labRongQi.emChenDianTypeA = labObj.labRongQi.psChenDianTypeA.emission;
         labObj.labRongQi.shapeChenDianTypeA = labObj.labRongQi.psChenDianTypeA.shape;
         labObj.labRongQi.psChenDianTypeA.Stop();
+        labObj.labRongQi.psChenDianTypeB = gmePSChenDianTypeB.GetComponent<ParticleSystem>();
+        labObj.labRongQi.emChenDianTypeB = labObj.labRongQi.psChenDianTypeB.emission;
+        labObj.labRongQi.shapeChenDianTypeB = labObj.labRongQi.psChenDianTypeB.shape;
+        labObj.labRongQi.psChenDianTypeB.Stop();
 
         // Re-applies the stored initial pose and scale, with rotation rebuilt from identity,
         // before the position and velocity are clamped.
@@ -494,9 +498,7 @@ public class _GuangKouPing_S : MonoBehaviour
 
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        // The type A precipitate object is passed for both arguments, so the type B system is
-        // never drawn here.
-        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
 
         labObj.labRongQi.DealQingDao(labObj, 0);
         labObj.labRongQi.DealYiChu(labObj);

@@ -234,6 +234,10 @@ public class _SuLiaoPing_S : MonoBehaviour
 		labObj.labRongQi.emChenDianTypeA = labObj.labRongQi.psChenDianTypeA.emission;
 		labObj.labRongQi.shapeChenDianTypeA = labObj.labRongQi.psChenDianTypeA.shape;
 		labObj.labRongQi.psChenDianTypeA.Stop();
+		labObj.labRongQi.psChenDianTypeB = gmePSChenDianTypeB.GetComponent<ParticleSystem>();
+		labObj.labRongQi.emChenDianTypeB = labObj.labRongQi.psChenDianTypeB.emission;
+		labObj.labRongQi.shapeChenDianTypeB = labObj.labRongQi.psChenDianTypeB.shape;
+		labObj.labRongQi.psChenDianTypeB.Stop();
 
 		// The pose saved in Awake is restored here, after all container setup is done.
 		labObj.gmeObj.transform.position = labObj.position0;
@@ -291,7 +295,7 @@ public class _SuLiaoPing_S : MonoBehaviour
 
 		labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-		labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+		labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
 
 		// 属性计算 反应容器
 		labObj.labRongQi.DealQingDao(labObj, 0f);

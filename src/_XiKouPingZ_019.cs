@@ -429,6 +429,10 @@ public class _XiKouPingZ_019 : MonoBehaviour
 		labObj.labRongQi.emChenDianTypeA = labObj.labRongQi.psChenDianTypeA.emission;
 		labObj.labRongQi.shapeChenDianTypeA = labObj.labRongQi.psChenDianTypeA.shape;
 		labObj.labRongQi.psChenDianTypeA.Stop();
+		labObj.labRongQi.psChenDianTypeB = gmePSChenDianTypeB.GetComponent<ParticleSystem>();
+		labObj.labRongQi.emChenDianTypeB = labObj.labRongQi.psChenDianTypeB.emission;
+		labObj.labRongQi.shapeChenDianTypeB = labObj.labRongQi.psChenDianTypeB.shape;
+		labObj.labRongQi.psChenDianTypeB.Stop();
 
 		// The rotation is reset before Rotate, so eulerAngles0 is applied absolutely and not on
 		// top of the prefab rotation.
@@ -482,7 +486,7 @@ public class _XiKouPingZ_019 : MonoBehaviour
 
 		labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
 		labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-		labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+		labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
 		labObj.labRongQi.DealQingDao(labObj, 0);
 		labObj.labRongQi.DealYiChu(labObj);
 

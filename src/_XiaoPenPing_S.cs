@@ -230,6 +230,10 @@ public class _XiaoPenPing_S : MonoBehaviour
         labObj.labRongQi.psChenDianTypeA.Stop();
         labObj.labRongQi.shapeChenDianTypeA = labObj.labRongQi.psChenDianTypeA.shape;
         labObj.labRongQi.emChenDianTypeA = labObj.labRongQi.psChenDianTypeA.emission;
+        labObj.labRongQi.psChenDianTypeB = gmePSChenDianTypeB.GetComponent<ParticleSystem>();
+        labObj.labRongQi.psChenDianTypeB.Stop();
+        labObj.labRongQi.shapeChenDianTypeB = labObj.labRongQi.psChenDianTypeB.shape;
+        labObj.labRongQi.emChenDianTypeB = labObj.labRongQi.psChenDianTypeB.emission;
         labObj.labRongQi.psChenDianTypeAPosition = new Vector3(0, 0.05f, 0);
 
         psPenShui.Stop();
@@ -298,8 +302,7 @@ public class _XiaoPenPing_S : MonoBehaviour
 
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        // The type A precipitate object is passed for both references.
-        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
         labObj.labRongQi.DealQingDao(labObj, 0);
         labObj.labRongQi.DealYiChu(labObj);
 
