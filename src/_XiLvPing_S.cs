@@ -577,7 +577,7 @@ public class _XiLvPing_S : MonoBehaviour
             // cannot sink through the desktop.
             if (labObj.gmeObj.transform.position.y <= 0.002f)
             {
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, 0.002f, 0f);
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, 0.002f, labObj.gmeObj.transform.position.z);
                 body.isKinematic = true;
             }
             else

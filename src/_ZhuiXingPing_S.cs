@@ -760,11 +760,10 @@ public class _ZhuiXingPing_S : MonoBehaviour
         }
         else if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
         {
-            // Below 1 mm the body is clamped to 1 mm and made kinematic so it cannot fall through;
-            // note that this also sets z to 0.
+            // Below 1 mm the body is clamped to 1 mm and made kinematic so it cannot fall through.
             if (labObj.gmeObj.transform.position.y <= 0.001f)
             {
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, 0.001f, 0f);
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, 0.001f, labObj.gmeObj.transform.position.z);
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
             }
             else
