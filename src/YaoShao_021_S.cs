@@ -270,9 +270,9 @@ public class YaoShao_021_S : MonoBehaviour
                 if (UnityEngine.Vector3.Distance(_Link.transform.position, _ShiGuang.transform.position) > 0.044f)
                 {
                     var obj = transform.Find("saimiangai").gameObject;
-                    if (obj.transform.localEulerAngles.x < 359f)
+                    if (obj.transform.localEulerAngles.x > 180f && obj.transform.localEulerAngles.x < 359f)
                     {
-                        var right = obj.transform.localEulerAngles.x + UnityEngine.Time.deltaTime * 52.666668f;
+                        var right = Mathf.Min(obj.transform.localEulerAngles.x + UnityEngine.Time.deltaTime * 52.666668f, 359f);
                         obj.transform.localEulerAngles = new Vector3(right, obj.transform.localEulerAngles.y, obj.transform.localEulerAngles.z);
                     }
                 }

@@ -296,9 +296,9 @@ public class _YaoShao_S : MonoBehaviour
                     GameObject yaoShao = this.transform.Find("YaoShao").gameObject;
                     // Straightens the spoon back toward 359 at the same rate once it is empty and
                     // clear of the tube.
-                    if (yaoShao.transform.localEulerAngles.x < 359)
+                    if (yaoShao.transform.localEulerAngles.x > 180 && yaoShao.transform.localEulerAngles.x < 359)
                     {
-                        yaoShao.transform.localEulerAngles = new Vector3(yaoShao.transform.localEulerAngles.x + Time.deltaTime * 52.666668f, yaoShao.transform.localEulerAngles.y, yaoShao.transform.localEulerAngles.z);
+                        yaoShao.transform.localEulerAngles = new Vector3(Mathf.Min(yaoShao.transform.localEulerAngles.x + Time.deltaTime * 52.666668f, 359), yaoShao.transform.localEulerAngles.y, yaoShao.transform.localEulerAngles.z);
                     }
                 }
             }

@@ -258,9 +258,9 @@ public class garvetec_chu_009_YaoShao : MonoBehaviour
             if (!_gmeYan.activeSelf && Vector3.Distance(_Link.transform.position, _ShiGuang.transform.position) > 0.044f)
             {
                 _YaoPing = transform.Find("_YaoPing").gameObject;
-                if (_YaoPing.transform.localEulerAngles.x < 359)
+                if (_YaoPing.transform.localEulerAngles.x > 180 && _YaoPing.transform.localEulerAngles.x < 359)
                 {
-                    _YaoPing.transform.localEulerAngles = new Vector3(_YaoPing.transform.localEulerAngles.x + Time.deltaTime * 52.666668f, _YaoPing.transform.localEulerAngles.y, _YaoPing.transform.localEulerAngles.z);
+                    _YaoPing.transform.localEulerAngles = new Vector3(Mathf.Min(_YaoPing.transform.localEulerAngles.x + Time.deltaTime * 52.666668f, 359), _YaoPing.transform.localEulerAngles.y, _YaoPing.transform.localEulerAngles.z);
                 }
             }
         }
