@@ -233,7 +233,7 @@ public class _ZH_LvPian_S052 : MonoBehaviour
             labObj.chemContainer.isAutoFanYingNeedUpdate = true;
         }
 
-        if (otherLabObj != null)
+        if (otherLabObj != null && vh0 < 0)
         {
             for (int i = 0; i < otherLabObj.chemContainer.yp.Count; i++)
             {

@@ -234,7 +234,7 @@ public class _ZH_TiePian_S052: MonoBehaviour
             labObj.chemContainer.isAutoFanYingNeedUpdate = true;
         }
 
-        if (parentLabObj != null)
+        if (parentLabObj != null && ZhongJIN_Z < 0)
         {
             for (int e = 0; e < parentLabObj.chemContainer.yp.Count; e++)
             {

@@ -152,4 +152,32 @@ public class Apparatus2ContactTests
         Assert.Equal(new Vector3(0.3f, -0.2f), new Vector3(flask.transform.position.x, flask.transform.position.z));
         TestLab.NoErrors();
     }
+
+    [Fact]
+    public void AStripHeldAboveTheLiquidInABeakerTakesNoMetalFromItUntilItIsDipped()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        LabObjectChem beaker = TestLab.Cylinder("ShaoBei", 0f, 0.03f, 0.02f);
+        beaker.chemContainer.AddYP("Fe", 0.3f);
+        GameObject go = TestLab.Root("ZH_LvPian", new Vector3(0f, 0.08f, 0f), typeof(Rigidbody));
+        TestLab.Child(go, "SZhiHuanMetalPS", typeof(ParticleSystem), typeof(ParticleSystemRenderer))
+            .GetComponent<ParticleSystemRenderer>().material = new Material(Shader.Find("Standard"));
+        var strip = go.AddComponent<_ZH_LvPian_S052>();
+        strip.gmeCollider = TestLab.Child(go, "TCBoxA");
+        go.SetActive(true);
+        LabObjectChem labStrip = TestLab.LabObj(strip);
+
+        // in the beaker but above its liquid (surface at 0.02): the iron stays in the beaker
+        TestLab.Run(0.1f, 0.02f);
+        Assert.Equal(beaker.name, labStrip.parentName);
+        Assert.Equal(0.3f, TestLab.Mol(beaker, "Fe"));
+        Assert.Equal(0.05f, TestLab.Mol(labStrip, "C"));
+
+        // dipped into the liquid, the strip takes it: a third of its moles as carbon
+        go.transform.position = new Vector3(0f, 0.01f, 0f);
+        TestLab.Run(0.1f, 0.02f);
+        Assert.Equal(0f, TestLab.Mol(beaker, "Fe"));
+        Assert.Equal(0.15f, TestLab.Mol(labStrip, "C"), 5);
+        TestLab.NoErrors();
+    }
 }
