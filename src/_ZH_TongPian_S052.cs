@@ -205,7 +205,7 @@ public class _ZH_TongPian_S052 : MonoBehaviour
 			float h = 0;
 			for (int i = 0; i < cPL.chemContainer.yp.Count; i++)
 			{
-				if (cPL.chemContainer.yp[i].symbol == "H")
+				if (cPL.chemContainer.yp[i].symbol == "H" && fV < 0)
 				{
 					// Each mole of H in the container adds half a mole of Zn to the strip, and the
 					// next call then removes the same amount of H from the container. A container
