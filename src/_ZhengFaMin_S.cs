@@ -301,6 +301,11 @@ public class _ZhengFaMin_S : MonoBehaviour
         labObj.labRongQi.shapeChenDianTypeA = labObj.labRongQi.psChenDianTypeA.shape;
         labObj.labRongQi.psChenDianTypeA.Stop();
 
+        labObj.labRongQi.psChenDianTypeB = gmePSChenDianTypeB.GetComponent<ParticleSystem>();
+        labObj.labRongQi.emChenDianTypeB = labObj.labRongQi.psChenDianTypeB.emission;
+        labObj.labRongQi.shapeChenDianTypeB = labObj.labRongQi.psChenDianTypeB.shape;
+        labObj.labRongQi.psChenDianTypeB.Stop();
+
         labObj.gmeObj.transform.position = labObj.position0;
         labObj.gmeObj.transform.rotation = Quaternion.identity;
         labObj.gmeObj.transform.Rotate(labObj.eulerAngles0);
@@ -388,8 +393,7 @@ public class _ZhengFaMin_S : MonoBehaviour
 
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
         labObj.labRongQi.DrawQiPao(labObj, ref gmePSQiPaoTypeA, ref gmePSQiPaoTypeB);
-        // Type A is passed for both precipitate slots. Type B is only corrected in LateUpdate.
-        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeA);
+        labObj.labRongQi.DrawChenDian(labObj, ref gmePSChenDianTypeA, ref gmePSChenDianTypeB);
 
         if (!labObj.chemContainer.isMiFeng)
         {
@@ -623,6 +627,7 @@ public class _ZhengFaMin_S : MonoBehaviour
             {
                 Destroy(cubeList[i]);
             }
+            cubeList.Clear();
         }
     }
 
