@@ -314,6 +314,7 @@ public class _TuoPanTianPing_S : MonoBehaviour
         else if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
         {
             labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
+            labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
             labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
             labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0, labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0);
         }

@@ -96,6 +96,7 @@ public class garvetec_chu_007_BoLiPian : MonoBehaviour {
             }
         } else if (rigid != null) {
             rigid.useGravity = labObj.isUseGravity;
+            rigid.isKinematic = labObj.isKinematic;
             rigid.WakeUp();
             // Horizontal velocity is cleared on release so only falling motion continues.
             rigid.velocity = new Vector3(0f, rigid.velocity.y, 0f);
