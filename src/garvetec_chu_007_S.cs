@@ -254,12 +254,11 @@ public class garvetec_chu_007_S : MonoBehaviour
                 labJQP.chemContainer.AddYP_By_ml("氧分子", tongQiTiJi * 0.75f * Time.deltaTime);
                 labJQP.chemContainer.AddYP_By_ml("水蒸气", tongQiTiJi * 0.16f * Time.deltaTime);
                 labJQP.chemContainer.AddYP_By_ml("二氧化碳", tongQiTiJi * 0.25f * Time.deltaTime);
-                // The jar counts as filled with breath only when the stored mass of the first gas
-                // has dropped to zero or below. Only then is it labelled and recorded once in
-                // labJQPRT.
+                // The jar counts as filled with breath only once the breath has driven all liquid
+                // out of it. Only then is it labelled and recorded once in labJQPRT.
                 if (labJQP.chemContainer.GetYPIndex("氧分子") != -1)
                 {
-                    if (labJQP.chemContainer.yp_zhiliang[labJQP.chemContainer.GetYPIndex("氧分子")] <= 0)
+                    if (labJQP.chemContainer.all_yeti_tiji <= 0)
                     {
                         isChuiQi = false;
                         Lab3D.GetChildGameObjectByName(labJQP.gmeObj, "haixuan").SetActive(true);

@@ -184,4 +184,45 @@ public class Experiments1HudStartTests
         Assert.True(rod.gmeObj.transform.GetChild(3).gameObject.activeSelf);
         TestLab.NoErrors();
     }
+
+    [Fact]
+    public void Experiment007BreathBlownIntoAWaterFilledJarLabelsItOnceTheWaterIsDrivenOut()
+    {
+        var c = Experiments1Lab.Scene<garvetec_chu_007_S>("Main Camera");
+        c.gmeShuiCao = TestLab.Part("ShuiCao").gmeObj;
+        c.gmeBoLiPianHC = TestLab.Part("BoLiPianHC").gmeObj;
+        TestLab.Child(c.gmeBoLiPianHC, "BoLiPian", typeof(MeshFilter), typeof(MeshRenderer));
+        c.gmeXiGuan = TestLab.Root("XiGuan", Vector3.zero);
+        GameObject bubble = TestLab.Child(c.gmeXiGuan, "QiPao");
+        TestLab.Child(c.gmeXiGuan, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(34546), typeof(ParticleSystem));
+        TestLab.Child(c.gmeXiGuan, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(99896));
+        c.gmeXiGuan.AddComponent<garvetec_chu_007_XiGuan>();
+        c.gmeXiGuan.SetActive(true);
+        c.buttonText = TestLab.Text("ButtonText");
+        c.buttonKSCQ = TestLab.Text("ButtonKSCQ");
+        c.buttonBLHQ = TestLab.Text("ButtonBLHQ");
+        c.chuiQiKou = new GameObject("ChuiQiKou").AddComponent<TextMesh>();
+        c.haQi = new GameObject("HaQi").AddComponent<TextMesh>();
+        Experiments1Lab.Begin(c, "停止喷气", "制作二氧化碳", "灼烧钙片", "出气口", "哈气");
+
+        // a jar of 100 mL of water upside down in the trough, its label not yet shown, and the
+        // straw's bubble in the jar
+        LabObjectChem jar = TestLab.Cylinder("PROBE1", 0f, 0.03f, 0.1f);
+        GameObject label = TestLab.Child(jar.gmeObj, "haixuan", typeof(MeshRenderer));
+        label.transform.localPosition = new Vector3(0f, 0.01f, 0f);
+        label.SetActive(false);
+        jar.chemContainer.AddYP_By_ml("H2O", 100f);
+        jar.labRongQi.isDaoZhi = true;
+        bubble.transform.position = new Vector3(0f, 0.05f, 0f);
+        PlayerLoop.Tick(0.1f);
+
+        // blowing: the breath drives the water out, and only then is the jar labelled
+        c.StartCQ();
+        TestLab.Run(10f);
+        Assert.False(label.activeSelf);
+        TestLab.Run(20f);
+        Assert.Equal(0f, jar.chemContainer.all_yeti_tiji);
+        Assert.True(label.activeSelf);
+        TestLab.NoErrors();
+    }
 }
