@@ -281,7 +281,7 @@ float nm = 0, nmm = 0;
                 // The volume is scaled by 1e-3 (read here as mL to L). For example, 1e-5 mol in 10
                 // gives 1e-5 / (10 × 1e-3) = 1e-3 mol/L, so pH 3. The result is never raised to 14
                 // by this branch alone.
-                ph = -Mathf.Log10(nm / chemContainer.all_yeti_tiji * 1e-3f);
+                ph = -Mathf.Log10(nm / (chemContainer.all_yeti_tiji * 1e-3f));
                 if (ph > 14)
                 {
                     ph = 14;

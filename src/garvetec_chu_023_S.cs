@@ -491,7 +491,7 @@ public class garvetec_chu_023_S : MonoBehaviour
         // and an OH- excess gives 14 + log10 of it. Equal amounts leave the value at 7.
         if (yeti_H_mol > yeti_OH_mol)
         {
-            yeti_mol = (yeti_H_mol - yeti_OH_mol) / yeti_tiji * 0.001f;
+            yeti_mol = (yeti_H_mol - yeti_OH_mol) / (yeti_tiji * 0.001f);
 
             yeti_pH = -Mathf.Log10(yeti_mol);
 
@@ -499,7 +499,7 @@ public class garvetec_chu_023_S : MonoBehaviour
         }
         else if (yeti_H_mol < yeti_OH_mol)
         {
-            yeti_mol = (yeti_OH_mol - yeti_H_mol) / yeti_tiji * 0.001f;
+            yeti_mol = (yeti_OH_mol - yeti_H_mol) / (yeti_tiji * 0.001f);
 
             yeti_pH = 14f + Mathf.Log10(yeti_mol);
 
@@ -538,7 +538,7 @@ public class garvetec_chu_023_S : MonoBehaviour
         //C = n/V (浓度 = 物质的量 / 体积)
         if (yeti_H_mol > 0)
         {
-            yeti_pH = -Mathf.Log10(yeti_H_mol / chemContainer.all_yeti_tiji * 0.001f);
+            yeti_pH = -Mathf.Log10(yeti_H_mol / (chemContainer.all_yeti_tiji * 0.001f));
         }
         else if (yeti_OH_mol > 0)
         {
