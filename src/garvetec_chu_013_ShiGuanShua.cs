@@ -17,6 +17,8 @@ public class garvetec_chu_013_ShiGuanShua : MonoBehaviour
 
     bool isRefrush;
 
+    bool isScrubbing;
+
     // Start is called before the first frame update
     void Start()
     {
@@ -39,9 +41,9 @@ public class garvetec_chu_013_ShiGuanShua : MonoBehaviour
             iTween.RotateTo(this.gameObject, new Vector3(0, 0, gmeShiGuan.transform.localEulerAngles.z - 180), 0.3f);
             _RotateTo = false;
         }
-        // The exact position match succeeds only when a MoveTo tween has finished at To2. Each
-        // frame spent there takes 0.02 off both residue alphas, clamped at 0.
-        if (this.transform.position == To2.transform.position)
+        // While the brush is scrubbing between To1 and To2, each frame takes 0.02 off both
+        // residue alphas, clamped at 0.
+        if (isScrubbing)
         {
             field = gmeWuZi1.GetComponent<MeshRenderer>().material.GetColor("_TintColor").a;
             field -= 0.02f;
@@ -100,6 +102,7 @@ public class garvetec_chu_013_ShiGuanShua : MonoBehaviour
                 if (refrushNum >= 3)
                 {
                     iTween.MoveTo(this.gameObject, To3.transform.position, 0.1f);
+                    isScrubbing = false;
                 }
                 else
                 {
@@ -111,6 +114,7 @@ public class garvetec_chu_013_ShiGuanShua : MonoBehaviour
                         isRefrush = false;
                     }
                     iTween.MoveTo(this.gameObject, To2.transform.position, 0.1f);
+                    isScrubbing = true;
                 }
             }
             if (this.transform.position == To2.transform.position)
@@ -136,6 +140,7 @@ public class garvetec_chu_013_ShiGuanShua : MonoBehaviour
         if (other.name == gmeShiGuan.name)
         {
             refrushNum = 0;
+            isScrubbing = false;
         }
     }
 
