@@ -415,7 +415,7 @@ public class garvetec_chu_014_S : MonoBehaviour
                 _CanBeJC = false;
             }
         }
-        else
+        else if (!_JcAnNiu || !_QM)
         {
             // Unwrapping after more than 9 seconds of checking marks the check as done, which lets
             // the water rise while the bottle stays sealed.
@@ -426,6 +426,7 @@ public class garvetec_chu_014_S : MonoBehaviour
             _CanBeJC = true;
             _QM = false;
             _JS = false;
+            _JcAnNiu = false;
         }
 
         if (_QM)
@@ -523,10 +524,10 @@ public class garvetec_chu_014_S : MonoBehaviour
     // 检查气密性
     public void JCQMX()
     {
-        _JcAnNiu = true;
         // The check needs something linked into the bottle and no check already running.
         if (LabJiQiPing.linkedBys.Count > 0 && _CanBeJC)
         {
+            _JcAnNiu = true;
             _QM = true;
             _JS = true;
             _CanBeJC = false;
