@@ -57,7 +57,7 @@ public partial class garvetec_chu_021_S : MonoBehaviour
     public ParticleSystem P22;
     public ParticleSystem P31;
     private int State;
-    private List<float> _time;
+    private List<float> _time = new List<float>();
     private Dictionary<LabObject, Vector3> allLabObjPos = new Dictionary<LabObject, Vector3>();
     private GameObject _Shou;
     public GameObject _MessageBox;
