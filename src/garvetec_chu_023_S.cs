@@ -41,7 +41,7 @@ public class garvetec_chu_023_S : MonoBehaviour
 
     public GameObject fenzi;
     public GameObject fenziDongHua;
-    bool refush = false;
+    bool refush = true;
 
     public GameObject restartButton;
 
