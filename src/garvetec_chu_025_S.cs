@@ -146,7 +146,7 @@ public class garvetec_chu_025_S : MonoBehaviour
         else if (!_RuanCount)
         {
             PsRuan.transform.position = new Vector3(gmeShiGuanRuanShui.transform.position.x, LabShiGuanRuan.labRongQi.liquidHeight + gmeShiGuanRuanShui.transform.position.y - 0.00075141f, gmeShiGuanRuanShui.transform.position.z);
-            PsY.playbackSpeed = 0.1f;
+            PsR.playbackSpeed = 0.1f;
         }
 
         if (LabShiGuanYing.labRongQi.isZhenDang)

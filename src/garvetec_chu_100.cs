@@ -319,9 +319,7 @@ public class garvetec_chu_100 : MonoBehaviour
         else if (!_RuanCount)
         {
             PsRuan.transform.position = new Vector3(gmeShiGuanZhengLiu.transform.position.x, labShiGuanZhengLiu.labRongQi.liquidHeight + gmeShiGuanZhengLiu.transform.position.y - 0.00075141f, gmeShiGuanZhengLiu.transform.position.z);
-            // Reached only for the other tube, so it slows that tube's emitter while this one is
-            // still.
-            PsY.playbackSpeed = 0.1f;
+            PsR.playbackSpeed = 0.1f;
         }
         if (labShiGuanWeiZhengLiu.labRongQi.isZhenDang)
         {

@@ -369,7 +369,7 @@ public class garvetec_zenvano_003_S : MonoBehaviour
         else if (!_RuanCount)
         {
             PsRuan.transform.position = new Vector3(gmeShiGuanZhengLiu.transform.position.x, labShiGuanZhengLiu.labRongQi.liquidHeight + gmeShiGuanZhengLiu.transform.position.y - 0.00075141f, gmeShiGuanZhengLiu.transform.position.z);
-            PsY.playbackSpeed = 0.1f;
+            PsR.playbackSpeed = 0.1f;
         }
 
         if (labShiGuanWeiZhengLiu.labRongQi.isZhenDang)
