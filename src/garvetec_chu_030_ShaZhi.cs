@@ -30,7 +30,7 @@ public class garvetec_chu_030_ShaZhi : MonoBehaviour
                 Hashtable param = new Hashtable();
                 param.Add("position", transform.position + new Vector3(0, 0.02f, 0));
                 param.Add("time", 1f);
-                param.Add("position", "JudgePosition");
+                param.Add("name", "JudgePosition");
                 iTween.MoveTo(gameObject, param);
 
                 if (meiTiao)
