@@ -17,6 +17,7 @@ public class garvetec_chu_033_MuTan : MonoBehaviour {
     void Update()
     {
         float z=0;
+        if (this.transform.parent == null) return;
         GameObject Fujieobj = this.transform.parent.gameObject;
         if (this.transform.parent.name==gmeZhuXinPing.name)
         {
@@ -35,7 +36,7 @@ public class garvetec_chu_033_MuTan : MonoBehaviour {
     {
         if (other.name == gmeZhuXinPing.name)
         {
-            if (this.transform.parent.name==gmeZhuXinPing.name)
+            if (this.transform.parent != null && this.transform.parent.name==gmeZhuXinPing.name)
             {
                 // Euler z is read in 0..360, so a tilt the other way (e.g. -5 reads as 355) also
                 // passes this check.
@@ -56,7 +57,7 @@ public class garvetec_chu_033_MuTan : MonoBehaviour {
     {
         if (other.name == gmeZhuXinPing.name)
         {
-            if (this.transform.parent.name == gmeZhuXinPing.name)
+            if (this.transform.parent != null && this.transform.parent.name == gmeZhuXinPing.name)
             {
                 if (this.transform.parent.gameObject.transform.localEulerAngles.z >= 18f)
                 {

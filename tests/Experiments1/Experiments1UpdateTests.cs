@@ -60,4 +60,22 @@ public class Experiments1UpdateTests
         Assert.False(tishi.activeSelf);
         TestLab.NoErrors();
     }
+
+    /// <summary>garvetec_chu_033_MuTan: the charcoal lies free until it is put on its holder, then slides down the tilted holder.</summary>
+    [Fact]
+    public void CharcoalLiesFreeWithoutErrorsAndSlidesOnceOnItsTiltedHolder()
+    {
+        TestLab.Reset();
+        var holder = new GameObject("ZhuXinPing");
+        var charcoal = new GameObject("MuTan").AddComponent<garvetec_chu_033_MuTan>();
+        charcoal.gmeZhuXinPing = holder;
+        TestLab.Run(0.3f);
+        TestLab.NoErrors();
+
+        charcoal.transform.SetParent(holder.transform, false);
+        holder.transform.localEulerAngles = new Vector3(0f, 0f, 15f);
+        PlayerLoop.Tick(0.1f);
+        Assert.Equal(-0.0005f, charcoal.transform.localPosition.x, 6);
+        TestLab.NoErrors();
+    }
 }
