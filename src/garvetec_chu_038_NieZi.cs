@@ -101,14 +101,14 @@ public partial class garvetec_chu_038_NieZi : MonoBehaviour {
         // layer; a hit on a root without a LabObjectChem gives null for lao.
         if (Physics.Raycast(rayF, out hitF, 0.19f, maskC)) {
             LabObjectChem lao = Lab3D.FindLabObjectByGameObject(Lab3D.GetRootGameObjectFormChild(hitF.collider.gameObject, 1)) as LabObjectChem;
-            if (lao.name.StartsWith("tf_guan") || lao.name.StartsWith("tf_guan")) {
+            if (lao != null && (lao.name.StartsWith("tf_guan") || lao.name.StartsWith("tf_guan"))) {
                 if (!lao.chemContainer.isMiFeng) {
                     transform.localEulerAngles = new Vector3(0, -90, -90);
                     // isDirection is set only after a tube was dropped here or in OnTriggerStay; a
                     // held tube below 0.048 m is then released over an unsealed tube.
                     if (isDirection) {
                         GameObject gmeGuanzi = Lab3D.GetChildGameObjectStartsWith(gameObject, "tf_guan");
-                        if (gmeGuanzi != null && gmeGuanzi.transform.position.y < 0.048f) {
+                        if (gmeGuanzi != null && gmeGuanzi.GetComponent<Collider>() != null && gmeGuanzi.transform.position.y < 0.048f) {
                             labObj.isSongKaiIng = true;
                             gmeGuanzi.transform.SetParent(null);
                             // An empty placeholder named tf_guan replaces the released tube under
