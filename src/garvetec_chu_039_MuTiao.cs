@@ -167,6 +167,8 @@ public class garvetec_chu_039_MuTiao : MonoBehaviour
                     this.labObj.parentName = container.name;
                     break;
                 }
+                this.labObj.parentName = "";
+                container = null;
             }
             else
             {
