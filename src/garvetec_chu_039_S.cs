@@ -644,7 +644,7 @@ public class garvetec_chu_039_S : MonoBehaviour
 
     /// <summary>
     /// Adds the reagents for the rotation demo. Since it sets State to 2, JCQMX then returns at
-    /// once; it also expects labShiGuan1 to be assigned.
+    /// once; labShiGuan1 gets its reagents only once it is assigned.
     /// </summary>
     public void OnClickXZSY()
     {
@@ -653,8 +653,11 @@ public class garvetec_chu_039_S : MonoBehaviour
         labShiGuan.chemContainer.AddYP("YP_MnO2_SW", 0.045f);
         labShiGuan.chemContainer.AddYP_By_g("YP_Zn_SQ", 10);
         labShiGuan.chemContainer.AddYP_By_g("YP_HCl_31_SY", 5.6f);
-        labShiGuan1.chemContainer.AddYP_By_g("YP_Zn_SQ", 8);
-        labShiGuan1.chemContainer.AddYP_By_g("YP_Cl2_SQ", 3);
+        if (labShiGuan1 != null)
+        {
+            labShiGuan1.chemContainer.AddYP_By_g("YP_Zn_SQ", 8);
+            labShiGuan1.chemContainer.AddYP_By_g("YP_Cl2_SQ", 3);
+        }
     }
 
     /// <summary>
