@@ -39,7 +39,12 @@ public class garvetec_chu_039_WaterSC : MonoBehaviour
 		}
 		else
 		{
-			otherPos = other.gameObject.transform.parent.Find("Pos/WaterPos_1");
+			Transform otherParent = other.gameObject.transform.parent;
+			otherPos = otherParent != null ? otherParent.Find("Pos/WaterPos_1") : null;
+			if (otherPos == null)
+			{
+				return;
+			}
 		}
 
 		// Leaving counts only when this object is more than 0.05 away from the reference point in

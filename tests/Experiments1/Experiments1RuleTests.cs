@@ -55,4 +55,18 @@ public class Experiments1RuleTests
         Assert.Equal(0f, silver.chemContainer.fanYingSpeed);
         TestLab.NoErrors();
     }
+
+    /// <summary>garvetec_chu_039_WaterSC: a part without a parent leaving the trough's trigger leaves the water flag as it is.</summary>
+    [Fact]
+    public void APartWithoutAParentLeavingTheTroughLeavesItsWaterFlag()
+    {
+        TestLab.Reset();
+        var trough = new GameObject("ShuiCao").AddComponent<garvetec_chu_039_WaterSC>();
+        trough.SendMessage("OnTriggerEnter", new GameObject("WenShuangZhai", typeof(BoxCollider)).GetComponent<Collider>());
+        Assert.True(trough.isInWater);
+
+        trough.SendMessage("OnTriggerExit", new GameObject("HuoChai", typeof(BoxCollider)).GetComponent<Collider>());
+        TestLab.NoErrors();
+        Assert.True(trough.isInWater);
+    }
 }
