@@ -98,9 +98,10 @@ public class garvetec_chu_040_BaiLin : MonoBehaviour
 			// elsewhere.
 			if (rs_time > 0f)
 			{
-				// Gas index is looked up on the sample's container but used in the beaker's array;
-				// burning stops when that gas is at most 21% of the beaker's total gas moles.
-				if (labShaoBei.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(39506))] <= 0.21f * labShaoBei.chemContainer.all_qiti_mol)
+				// Gas index is looked up on the beaker's container and used in the beaker's array;
+				// burning stops when that gas is absent or at most 21% of the beaker's total gas moles.
+				int gasIndex = labShaoBei.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(39506));
+				if (gasIndex < 0 || labShaoBei.chemContainer.yp_mol[gasIndex] <= 0.21f * labShaoBei.chemContainer.all_qiti_mol)
 				{
 					labObj.chemContainer.fanYingSpeed = 0f;
 					if (P4Fire.isPlaying)
