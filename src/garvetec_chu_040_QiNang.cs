@@ -231,7 +231,10 @@ public partial class garvetec_chu_040_QiNang : MonoBehaviour
 			// make it kinematic.
 			if (linkedTo.linkType != "滑动夹")
 			{
-				this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
+				{
+					this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+				}
 				this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer("LDrag") || this.labObj.linkedTos.Count == 1)
