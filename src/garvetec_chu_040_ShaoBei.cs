@@ -630,7 +630,7 @@ public class garvetec_chu_040_ShaoBei : MonoBehaviour
 			if (labObj.labMenu.iMenuState[1] != -1)
 			{
 				labObj.labMenu.iMenuState[1] = 1;
-				if (!labObj.labRongQi.isDaoZhi && !labObj.labRongQi.isQingDao)
+				if (labObj.labRongQi.isDaoZhi || labObj.labRongQi.isQingDao)
 					labObj.labMenu.iMenuState[1] = 0;
 			}
 		}
