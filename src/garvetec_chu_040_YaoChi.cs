@@ -225,7 +225,7 @@ public class garvetec_chu_040_YaoChi : MonoBehaviour
     {
         if (CameraMain_S.IsVR)
         {
-            if (Controller_right == null && Controller_left == null)
+            if (Controller_right == null || Controller_left == null)
             {
                 Controller_left = GameObject.Find("Controller (left)");
                 Controller_right = GameObject.Find("Controller (right)");
@@ -504,10 +504,9 @@ public class garvetec_chu_040_YaoChi : MonoBehaviour
                 {
                     isGetYP = true;
                     labObj.chemContainer.AddYP_By_ml(YPname, 0.5f);
-                    // The source loses the moles of 2 ml (2 * density / molar mass) while the
-                    // spoon gains only 0.5 ml, so taking reagent removes more than the spoon
-                    // holds.
-                    labYPRongQi.chemContainer.yp_mol[i] -= 2f * labYPRongQi.chemContainer.yp[i].midu / labYPRongQi.chemContainer.yp[i].fenziliang;
+                    // The source loses the moles of 0.5 ml (0.5 * density / molar mass), the
+                    // same portion the spoon gains.
+                    labYPRongQi.chemContainer.yp_mol[i] -= 0.5f * labYPRongQi.chemContainer.yp[i].midu / labYPRongQi.chemContainer.yp[i].fenziliang;
                     LabRongQi.UpdateChemContainer(labYPRongQi.chemContainer, 0f);
                 }
                 break;

@@ -146,7 +146,7 @@ public class garvetec_chu_062_YaoChi_3g : MonoBehaviour
     {
         if (CameraMain_S.IsVR)
         {
-            if (Controller_right == null && Controller_left == null)
+            if (Controller_right == null || Controller_left == null)
             {
                 Controller_left = GameObject.Find("Controller_left");
                 Controller_right = GameObject.Find("Controller_right");
