@@ -215,7 +215,7 @@ public class garvetec_chu_042_S : MonoBehaviour
             // frame, and the tube's z tilt is held at zero.
             if (labShiGuan.chemContainer.yp_mol[labShiGuan.chemContainer.GetYPIndex("HCl")] > 0)
             {
-                LabRongQi.SendYaoPin("硫酸", labShiGuan.chemContainer, labXiLvPing.chemContainer, 0.9f);
+                LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, labShiGuan.chemContainer, labXiLvPing.chemContainer, 0.9f);
                 gmeShiGuan.transform.localEulerAngles = new Vector3(gmeShiGuan.transform.localEulerAngles.x, gmeShiGuan.transform.localEulerAngles.y, 0);
             }
 
@@ -225,6 +225,7 @@ public class garvetec_chu_042_S : MonoBehaviour
                 if (labXiLvPing.linkedBys[i].linkByNameSW == "daoGuanDuan1")
                 {
                     gmePenShuiKou = Lab3D.GetChildGameObjectByName(gmeDaoGuanXiangPi, "daoGuanDuan2");
+                    break;
                 }
                 else if (labXiLvPing.linkedBys[i].linkByNameSW == "daoGuanDuan2")
                 {
@@ -299,11 +300,11 @@ public class garvetec_chu_042_S : MonoBehaviour
                         tarObj = scriptPsTest.gmeTarObj;
                         if (tarObj == null)
                         {
-                            LabRongQi.SendYaoPin("硫酸", labXiLvPing.chemContainer, null, 0.03f);
+                            LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, labXiLvPing.chemContainer, null, 0.03f);
                         }
                         else if (tarObj.name.StartsWith("WCQ_BST"))
                         {
-                            LabRongQi.SendYaoPin("硫酸", labXiLvPing.chemContainer, labZhengFaMin.chemContainer, 0.03f);
+                            LabRongQi.SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, labXiLvPing.chemContainer, labZhengFaMin.chemContainer, 0.03f);
                             isZFMChange = true;
                         }
                     }

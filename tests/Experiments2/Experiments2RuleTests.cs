@@ -289,4 +289,57 @@ public class Experiments2RuleTests
         Assert.True(scene.Rod.GetComponentInChildren<MeshRenderer>().enabled);
         TestLab.NoErrors();
     }
+
+    [Fact]
+    public void Experiment042TheInvertedFlaskTakesInTheTubesAcidAndSpraysOutLiquidDownTo55Ml()
+    {
+        TestLab.StartChemLab();
+        LabObjectChem flask = TestLab.VesselWithMenu("XiLvPing", 500f, new Vector3(0f, 0.1f, 0f));
+        TestLab.Child(flask.gmeObj, "XLPPenShui").transform.localPosition = new Vector3(0.05f, 0f, 0f);
+        TestLab.Child(flask.gmeObj, "daoGuanDuan1");
+        LabObjectChem tube = TestLab.VesselWithMenu("ShiGuan", 20f, new Vector3(0.2f, 0.1f, 0f));
+        LabObjectChem dish = TestLab.VesselWithMenu("WCQ_BST", 100f, new Vector3(-0.3f, 0f, 0f));
+        dish.gmeObj.AddComponent<ParticleTestLiquid>();
+        LabObject hose = TestLab.Part("DaoGuanXiangPi", new Vector3(-0.2f, 0.1f, 0f));
+        TestLab.Child(hose.gmeObj, "daoGuanDuan1");
+        TestLab.Child(TestLab.Child(hose.gmeObj, "daoGuanDuan2"), "pensui");
+        var stopper = new GameObject("XiangPiSai");
+        TestLab.Child(stopper, "Collider", typeof(CapsuleCollider));
+        var canvas = TestLab.UI("Canvas");
+        TestLab.UI("BtnDZFY", canvas.transform);
+        TestLab.UI("LabMessage", canvas.transform);
+        TestLab.Camera("Main Camera");
+        TestLab.Language("倒置烧杯", "停止反应", "是否倒置烧杯反应？");
+        var c = TestLab.Controller<garvetec_chu_042_S>("garvetec_chu_042_S");
+        c.gmeXiLvPing = flask.gmeObj;
+        c.gmeShiGuan = tube.gmeObj;
+        c.gmeFeiZhi = TestLab.Vessel("FeiZhi", 1f, new Vector3(0.4f, 0f, 0f)).gmeObj;
+        c.gmeZhengFaMin = dish.gmeObj;
+        c.gmeDaoGuanXiangPi = hose.gmeObj;
+        c.gmeXiangPiSai = stopper;
+        c.gmePenShui = new GameObject("PenShui", typeof(ParticleSystem));
+        c.gmeCanvas = canvas;
+        c.messageTxt = TestLab.Text("Message");
+        c.buttonText = TestLab.Text("ButtonText");
+        c.buttonDZ = TestLab.Text("ButtonDZ");
+        c.gameObject.SetActive(true);
+        PlayerLoop.Tick(0.1f);
+        Assert.InRange(tube.chemContainer.all_yeti_tiji, 32f, 33f);
+
+        // the hose's end sealed into the flask, the flask is turned over: the tube's acid runs in
+        flask.chemContainer.isMiFeng = true;
+        flask.linkedBys.Add(new Lab3D.LinkedBy { linkType = "terminal", linkNameSW = "terminal", linkByNameSW = "daoGuanDuan1", linkByGuid = hose.guid });
+        c.DZFY();
+        TestLab.Run(6f);
+        Assert.True(tube.chemContainer.all_yeti_tiji < 0.01f);
+
+        // the hose's far end sprays the flask's liquid out until 55 ml are left
+        ParticleSystem spray = c.gmePenShui.GetComponent<ParticleSystem>();
+        Assert.True(spray.isPlaying);
+        for (int i = 0; i < 10000 && spray.isPlaying; i++)
+            PlayerLoop.Tick(0.1f);
+        Assert.False(spray.isPlaying);
+        Assert.InRange(flask.chemContainer.all_yeti_tiji, 54.9f, 55f);
+        TestLab.NoErrors();
+    }
 }

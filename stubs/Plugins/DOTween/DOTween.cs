@@ -138,8 +138,16 @@ namespace DG.Tweening
             {
                 var start = target.rotation;
                 var goal = Quaternion.Euler(endValue);
-                return (e, end, begin) => target.rotation = end ? goal : begin ? start : Quaternion.SlerpUnclamped(start, goal, e);
+                Vector3 from = start.eulerAngles, change = endValue - from;
+                change = new Vector3(Shortest(change.x), Shortest(change.y), Shortest(change.z));
+                return (e, end, begin) => target.rotation = end ? goal : begin ? start : Quaternion.Euler(from + change * e);
             });
+        }
+
+        static float Shortest(float angle)
+        {
+            angle %= 360f;
+            return angle > 180f ? angle - 360f : angle < -180f ? angle + 360f : angle;
         }
 
         public static int DOPause(this Component target) { return DOTween.Pause(t => Equals(t.target, target)); }
