@@ -185,7 +185,7 @@ public class garvetec_chu_044_S : MonoBehaviour
             return;
 
         if (labShiGuan.chemContainer.wendu > 20)
-            labShiGuan.chemContainer.wendu -= (100 - labShiGuan.chemContainer.wendu) * Time.deltaTime;
+            labShiGuan.chemContainer.wendu -= (labShiGuan.chemContainer.wendu - 20) * Time.deltaTime;
         else
             labShiGuan.chemContainer.wendu = 20;
 
