@@ -21,7 +21,7 @@ public class garvetec_chu_048_HuaHeng : MonoBehaviour {
         {
             // Both dots must lie within 0.1 of the parent's x, and that bound is multiplied by the
             // parent's x scale.
-            if ((Dot1.transform.position.x <= (gmePatent.transform.position.x + 0.1f) * transform.parent.localScale.x) && (Dot2.transform.position.x >= (gmePatent.transform.position.x - 0.1f) * transform.parent.localScale.x))
+            if ((Dot1.transform.position.x <= gmePatent.transform.position.x + 0.1f * transform.parent.localScale.x) && (Dot2.transform.position.x >= gmePatent.transform.position.x - 0.1f * transform.parent.localScale.x))
             {
                 // When both dots have the same z, the line is neither moved, turned nor stretched.
                 if (Dot1.transform.position.z != Dot2.transform.position.z)
