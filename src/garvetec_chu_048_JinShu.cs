@@ -150,7 +150,7 @@ public partial class garvetec_chu_048_JinShu : MonoBehaviour
 
             // Scratching needs a matching metal pair and the sample tilted to about 148 degrees on
             // z, within 1 degree, the angle the drag limit forces while held.
-            if (_CanBeHuaheng && Mathf.Abs(gameObject.transform.localEulerAngles.z - 148) < 1)
+            if (_CanBeHuaheng && hit.transform != null && Mathf.Abs(gameObject.transform.localEulerAngles.z - 148) < 1)
             {
                 if (hit.transform.gameObject != null)
                 {
@@ -163,6 +163,8 @@ public partial class garvetec_chu_048_JinShu : MonoBehaviour
                 if (state == 1)
                 {
                     StartDot = hit.point;
+                    _Oldx = 0;
+                    _Offset = 0;
                     GameObject hengPrefab = Lab3D.GetChildGameObjectStartsWith(hit.transform.gameObject, "garvetec_chu_048_water");
                     // The mark comes from a "garvetec_chu_048_water" child of the struck block and is
                     // parented to it, so it stays on the block when that block is moved.
