@@ -375,7 +375,10 @@ public class garvetec_chu_051_DingZi : MonoBehaviour
                 // off so it cannot re-trigger.
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = LT.linkByProperty.position + LT.relativePosition;
-                labObj.gmeObj.transform.eulerAngles = Lab3D.FindLabObjectByGuid(LT.guid).gmeObj.transform.eulerAngles + new Vector3(0, 0, -3.5f);
+                if (Lab3D.FindLabObjectByGuid(LT.guid) != null)
+                {
+                    labObj.gmeObj.transform.eulerAngles = Lab3D.FindLabObjectByGuid(LT.guid).gmeObj.transform.eulerAngles + new Vector3(0, 0, -3.5f);
+                }
                 transform.GetComponent<BoxCollider>().enabled = false;
                 continue;
             }

@@ -266,9 +266,11 @@ public class garvetec_zenvano_035_DiGuan : MonoBehaviour
 				// Position comes from the partner's link point plus the stored offset, and
 				// rotation is copied from the partner object.
 				labObj.gmeObj.transform.position = labLinkTo.linkByProperty.position + labLinkTo.relativePosition;
-				labObj.gmeObj.transform.eulerAngles = Lab3D.FindLabObjectByGuid(labLinkTo.guid).gmeObj.transform.eulerAngles;
+				if (Lab3D.FindLabObjectByGuid(labLinkTo.guid) != null) {
+					labObj.gmeObj.transform.eulerAngles = Lab3D.FindLabObjectByGuid(labLinkTo.guid).gmeObj.transform.eulerAngles;
+				}
 			}
-			else if (labObj.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) || labObj.linkedTos.Count == 1) {
+			else if ((labObj.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(labLinkTo.guid) != null) {
 				GameObject linkToObj = Lab3D.FindLabObjectByGuid(labLinkTo.guid).gmeObj;
 				// Only z follows the linked object; x and y keep their current values.
 				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkToObj.transform.position.z);

@@ -342,4 +342,25 @@ public class Experiments2RuleTests
         Assert.InRange(flask.chemContainer.all_yeti_tiji, 54.9f, 55f);
         TestLab.NoErrors();
     }
+
+    [Fact]
+    public void Experiment051CottonStaysWhereItIsWhenTheObjectHoldingItIsDeleted()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        GameObject go = TestLab.Root("MianHua", new Vector3(0.1f, 0.2f, 0f), typeof(Rigidbody));
+        TestLab.Child(go, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(81968));
+        TestLab.Child(go, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98172), typeof(MeshFilter), typeof(MeshRenderer));
+        go.AddComponent<garvetec_chu_051_MianHua>();
+        go.SetActive(true);
+        LabObject holder = TestLab.Part("DingZi", new Vector3(0.1f, 0.2f, 0f));
+        holder.linkByPropertys.Add(TestLab.LinkBy(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98148), "DingZi", new Vector3(0.1f, 0.2f, 0f), 0.05f));
+        TestLab.Run(0.2f);
+        Assert.Single(Lab3D.FindLabObjectByGameObject(go).linkedTos);
+
+        Lab3D.lastSelectedGmeObjName = holder.name;
+        new GameObject("Delete").AddComponent<ButtonDelete>().OnDelete();
+        TestLab.Run(0.2f);
+        Assert.Equal(0.2f, go.transform.position.y, 4);
+        TestLab.NoErrors();
+    }
 }
