@@ -99,7 +99,7 @@ public class garvetec_chu_051_ShaoBei : MonoBehaviour
         labObj.chemContainer.labObj = labObj;
 
         // Only these five codes set halfR. Any other name leaves halfR at 0, so the desk limits
-        // below shrink by nothing. Start would then also hit float.Parse on a null mlType.
+        // below shrink by nothing. Start would then also read an unset HVStep.
         switch (mlType)
         {
             case "12":
@@ -414,29 +414,28 @@ public class garvetec_chu_051_ShaoBei : MonoBehaviour
         labObj.labRongQi.QDStep[0, 1] = 0;
         labObj.labRongQi.QDStep[0, 2] = 0;
         labObj.labRongQi.QDStep[1, 0] = 70;
-        // Each pour amount scales with the numeric mlType code, not with the beaker volume. With
-        // "12", this row gives 20 * 12 / 500 = 0.48. float.Parse runs without a culture or a
-        // fallback, so mlType must be one of the five digit codes set in Awake. If it is not, the
-        // parse throws.
-        labObj.labRongQi.QDStep[1, 1] = 20F * float.Parse(mlType) / 500;
+        // Each pour amount scales with the nominal volume, the second-to-last HVStep row. With
+        // "12", this row gives 20 * 100 / 500 = 4.
+        float nominalV = labObj.labRongQi.HVStep[labObj.labRongQi.HVCount - 2, 1];
+        labObj.labRongQi.QDStep[1, 1] = 20F * nominalV / 500;
         labObj.labRongQi.QDStep[1, 2] = 0;
         labObj.labRongQi.QDStep[2, 0] = 60;
-        labObj.labRongQi.QDStep[2, 1] = 100F * float.Parse(mlType) / 500;
+        labObj.labRongQi.QDStep[2, 1] = 100F * nominalV / 500;
         labObj.labRongQi.QDStep[2, 2] = 0;
         labObj.labRongQi.QDStep[3, 0] = 50;
-        labObj.labRongQi.QDStep[3, 1] = 250F * float.Parse(mlType) / 500;
+        labObj.labRongQi.QDStep[3, 1] = 250F * nominalV / 500;
         labObj.labRongQi.QDStep[3, 2] = 0;
         labObj.labRongQi.QDStep[4, 0] = 40;
-        labObj.labRongQi.QDStep[4, 1] = 350F * float.Parse(mlType) / 500;
+        labObj.labRongQi.QDStep[4, 1] = 350F * nominalV / 500;
         labObj.labRongQi.QDStep[4, 2] = 0;
         labObj.labRongQi.QDStep[5, 0] = 30;
-        labObj.labRongQi.QDStep[5, 1] = 400F * float.Parse(mlType) / 500;
+        labObj.labRongQi.QDStep[5, 1] = 400F * nominalV / 500;
         labObj.labRongQi.QDStep[5, 2] = 0;
         labObj.labRongQi.QDStep[6, 0] = 20;
-        labObj.labRongQi.QDStep[6, 1] = 500F * float.Parse(mlType) / 500;
+        labObj.labRongQi.QDStep[6, 1] = 500F * nominalV / 500;
         labObj.labRongQi.QDStep[6, 2] = 0;
         labObj.labRongQi.QDStep[7, 0] = 15;
-        labObj.labRongQi.QDStep[7, 1] = 650F * float.Parse(mlType) / 500;
+        labObj.labRongQi.QDStep[7, 1] = 650F * nominalV / 500;
         labObj.labRongQi.QDStep[7, 2] = 0;
 
         // The last row of HVStep holds the largest volume, and the 0.000001 factor rescales it for

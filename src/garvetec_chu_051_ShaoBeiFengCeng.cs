@@ -42,7 +42,7 @@ public class garvetec_chu_051_ShaoBeiFengCeng : MonoBehaviour
 
         // The name prefix picks the size variant and the name is then rewritten. The order of
         // these checks matters only if one prefix starts another. A name matching none leaves
-        // mlType null, which breaks the switch defaults and the float.Parse calls in Start.
+        // mlType null, which breaks the switch defaults and the HVStep reads in Start.
         if (gmeObjMain.name.StartsWith("ShaoBeiNamePrefix0"))
         {
             mlType = "0";
@@ -401,28 +401,29 @@ public class garvetec_chu_051_ShaoBeiFengCeng : MonoBehaviour
         labObj.labRongQi.QDStep[0, 1] = 0;
         labObj.labRongQi.QDStep[0, 2] = 0;
         labObj.labRongQi.QDStep[1, 0] = 70;
-        // The volume per pour step scales with mlType parsed as a number, so variant "0" gives 0
-        // at every step. Variant "3" gives 20 * 3 / 500 = 0.12 here. If mlType were null because
-        // no name prefix matched, float.Parse would throw.
-        labObj.labRongQi.QDStep[1, 1] = 20f * float.Parse(mlType) / 500f;
+        // The volume per pour step scales with the nominal volume, the second-to-last HVStep row.
+        // Variant "3" gives 20 * 500 / 500 = 20 here. If no name prefix matched, HVStep is unset
+        // and this throws.
+        float nominalV = labObj.labRongQi.HVStep[labObj.labRongQi.HVCount - 2, 1];
+        labObj.labRongQi.QDStep[1, 1] = 20f * nominalV / 500f;
         labObj.labRongQi.QDStep[1, 2] = 0;
         labObj.labRongQi.QDStep[2, 0] = 60;
-        labObj.labRongQi.QDStep[2, 1] = 100f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[2, 1] = 100f * nominalV / 500f;
         labObj.labRongQi.QDStep[2, 2] = 0;
         labObj.labRongQi.QDStep[3, 0] = 50;
-        labObj.labRongQi.QDStep[3, 1] = 250f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[3, 1] = 250f * nominalV / 500f;
         labObj.labRongQi.QDStep[3, 2] = 0;
         labObj.labRongQi.QDStep[4, 0] = 40;
-        labObj.labRongQi.QDStep[4, 1] = 350f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[4, 1] = 350f * nominalV / 500f;
         labObj.labRongQi.QDStep[4, 2] = 0;
         labObj.labRongQi.QDStep[5, 0] = 30;
-        labObj.labRongQi.QDStep[5, 1] = 400f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[5, 1] = 400f * nominalV / 500f;
         labObj.labRongQi.QDStep[5, 2] = 0;
         labObj.labRongQi.QDStep[6, 0] = 20;
-        labObj.labRongQi.QDStep[6, 1] = 500f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[6, 1] = 500f * nominalV / 500f;
         labObj.labRongQi.QDStep[6, 2] = 0;
         labObj.labRongQi.QDStep[7, 0] = 15;
-        labObj.labRongQi.QDStep[7, 1] = 650f * float.Parse(mlType) / 500f;
+        labObj.labRongQi.QDStep[7, 1] = 650f * nominalV / 500f;
         labObj.labRongQi.QDStep[7, 2] = 0;
 
         // Capacity is the last HVStep row's volume times 1e-6, so the last row must hold the
