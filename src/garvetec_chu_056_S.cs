@@ -127,6 +127,7 @@ public class garvetec_chu_056_S : MonoBehaviour
                     // 2 at y=60); the return step finds the rod again by this exact position.
                     gmeBoLiBang[a].transform.position = new Vector3(0, 20 * (index + 1), 0);
                     ((MeshRenderer)gmeBoLiBang[a].GetComponentInChildren(typeof(MeshRenderer))).enabled = false;
+                    break;
                 }
             }
         }
