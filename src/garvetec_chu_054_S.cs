@@ -153,6 +153,10 @@ public class garvetec_chu_054_S : MonoBehaviour
         {
             UITiShi(labShaoBei2);
         }
+        else if (tarQDbottom != null && !tarQDbottom.activeSelf)
+        {
+            tarQDbottom.SetActive(true);
+        }
     }
 
     private void LateUpdate()

@@ -140,6 +140,10 @@ public class garvetec_chu_057_S : MonoBehaviour
         // Everything below only runs while beaker 3 is pouring.
         if (!labShaoBei3.labRongQi.isQingDao)
         {
+            if (tarQDbottom != null && !tarQDbottom.activeSelf)
+            {
+                tarQDbottom.SetActive(true);
+            }
             return;
         }
         // The pour point is stored in beaker 3's local space, so it is moved to world space before
