@@ -260,6 +260,7 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
                                 labAddYPByYC = Lab3D.FindLabObjectByGameObject(gmeRongQi) as LabObjectChem;
                                 break;
                             }
+                            break;
                         }
                         else {
                             // Setting mouseState to 0 here ends the drag at once, so the pour
@@ -279,6 +280,9 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
                         isFirstChangePosition = true;
                         Lab3D.isMouseCtrlButton = true;
                         gmeRongQi = hit.transform.gameObject;
+                        break;
+                    }
+                    else {
                         break;
                     }
 
@@ -369,9 +373,9 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
                 labAddYPByYC.chemContainer.AddYP_By_g(YPname, fAdd);
             }
             else {
-                // For other containers the transfer is twice the cached load per second with no
+                // For other containers the transfer is the cached load per second with no
                 // cap, for as long as the one-second stream in DelYPToShaoBei plays.
-                labAddYPByYC.chemContainer.AddYP_By_g(YPname, YPZhiLiangInYC * Time.deltaTime * 2f);
+                labAddYPByYC.chemContainer.AddYP_By_g(YPname, YPZhiLiangInYC * Time.deltaTime);
                 // The inner child rolls toward the side the target leans to, at 70 degrees per
                 // second.
                 if (gmeRongQi.transform.eulerAngles.z < 90) {
@@ -428,7 +432,7 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
     float fAdded;
 
     /// <summary>
-    /// Scoops 5 g of the first solid found in the well, only if that solid has at least 1 g;
+    /// Scoops up to 5 g of the first solid found in the well, only if that solid has at least 1 g;
     /// liquids and later solids are ignored.
     /// </summary>
     IEnumerator GetYP() {
@@ -436,15 +440,17 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
         iTween.MoveTo(gmeObjMain, new Vector3(transform.position.x, gmeRongQi.transform.Find("xingwaiyuan").position.y + 0.07f, 0), 1);
         LabObjectChem labRongQiObj = Lab3D.FindLabObjectByGameObject(gmeRongQi.gameObject) as LabObjectChem;
         bool isGetYP = false;
+        float fGet = 5f;
         for (int i = 0; i < labRongQiObj.chemContainer.yp.Count; i++) {
             if (labRongQiObj.chemContainer.yp[i].wutai == "solid") {
                 YPname = labRongQiObj.chemContainer.yp[i].symbol;
                 if (labRongQiObj.chemContainer.yp_zhiliang[i] >= 1) {
                     isGetYP = true;
-                    labObj.chemContainer.AddYP_By_g(YPname, 5);
-                    // The well loses 5 g converted to moles by molar mass, the same amount the
-                    // spoon gains.
-                    labRongQiObj.chemContainer.yp_mol[i] -= 5f / labRongQiObj.chemContainer.yp[i].fenziliang;
+                    fGet = Mathf.Min(5f, labRongQiObj.chemContainer.yp_zhiliang[i]);
+                    labObj.chemContainer.AddYP_By_g(YPname, fGet);
+                    // The well loses the scooped grams converted to moles by molar mass, the same
+                    // amount the spoon gains.
+                    labRongQiObj.chemContainer.yp_mol[i] -= fGet / labRongQiObj.chemContainer.yp[i].fenziliang;
                     LabRongQi.UpdateChemContainer(labRongQiObj.chemContainer, 0f); //只改变颜色，ChemContainer作为静态实例传过去的
                 }
                 break;
@@ -453,11 +459,11 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
         yield return new WaitForSeconds(0.5f);
         iTween.RotateTo(gmeObjMain, new Vector3(0, 0, 13), .5f);
         yield return new WaitForSeconds(0.5f);
-        // The spoon is cleared and refilled so that it only ever holds the single 5 g solid after
-        // a scoop.
+        // The spoon is cleared and refilled so that it only ever holds the single scooped solid
+        // after a scoop.
         if (isGetYP) {
             labObj.chemContainer.ClearYP();
-            labObj.chemContainer.AddYP_By_g(YPname, 5);
+            labObj.chemContainer.AddYP_By_g(YPname, fGet);
         }
     }
     /// <summary>

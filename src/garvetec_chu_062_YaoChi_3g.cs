@@ -421,9 +421,10 @@ public class garvetec_chu_062_YaoChi_3g : MonoBehaviour
         iTween.MoveTo(gmeObjMain, new Vector3(transform.position.x, gmeRongQi.transform.Find("zonghe_cailiao").position.y + 0.07f, 0), 1.0f);
         LabObjectChem rongQiLabObj = Lab3D.FindLabObjectByGameObject(gmeRongQi.gameObject) as LabObjectChem;
         bool isGot = false;
+        float fGet = 3.0f;
         int i = 0;
-        // Only the first solid in the bottle is considered; 3 g are taken only when at least 1 g
-        // of it is present, otherwise nothing is scooped but YPname still names that solid.
+        // Only the first solid in the bottle is considered; up to 3 g are taken only when at least
+        // 1 g of it is present, otherwise nothing is scooped but YPname still names that solid.
         for (i = 0; i < rongQiLabObj.chemContainer.yp.Count; i++)
         {
             if (rongQiLabObj.chemContainer.yp[i].wutai == "Solid")
@@ -432,9 +433,10 @@ public class garvetec_chu_062_YaoChi_3g : MonoBehaviour
                 if (rongQiLabObj.chemContainer.yp_zhiliang[i] >= 1)
                 {
                     isGot = true;
-                    labObj.chemContainer.AddYP_By_g(YPname, 3.0f);
-                    // The bottle loses 3 g expressed in moles as 3 / molar mass.
-                    rongQiLabObj.chemContainer.yp_mol[i] -= 3.0f / rongQiLabObj.chemContainer.yp[i].fenziliang;
+                    fGet = Mathf.Min(3.0f, rongQiLabObj.chemContainer.yp_zhiliang[i]);
+                    labObj.chemContainer.AddYP_By_g(YPname, fGet);
+                    // The bottle loses the scooped grams expressed in moles as grams / molar mass.
+                    rongQiLabObj.chemContainer.yp_mol[i] -= fGet / rongQiLabObj.chemContainer.yp[i].fenziliang;
                     LabRongQi.UpdateChemContainer(rongQiLabObj.chemContainer, 0.0f);
                 }
                 break;
@@ -443,11 +445,11 @@ public class garvetec_chu_062_YaoChi_3g : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         iTween.RotateTo(gmeObjMain, new Vector3(0, 0, 13), 0.5f);
         yield return new WaitForSeconds(0.5f);
-        // After the tilt the spoon's contents are rebuilt to exactly 3 g of the scooped solid.
+        // After the tilt the spoon's contents are rebuilt to exactly the scooped grams of the solid.
         if (isGot)
         {
             labObj.chemContainer.ClearYP();
-            labObj.chemContainer.AddYP_By_g(YPname, 3.0f);
+            labObj.chemContainer.AddYP_By_g(YPname, fGet);
         }
     }
 
