@@ -476,10 +476,8 @@ public class garvetec_YaoChi_S : MonoBehaviour
             // YPZhiLiangInYC is zero between pours, because both pour coroutines zero it after
             // stopping the particles. It is sampled once here, at the start of a pour, from the
             // mass the spoon holds.
-            if (YPZhiLiangInYC == 0)
+            if (YPZhiLiangInYC == 0 && labObj.chemContainer.GetYPIndex(YPname) != -1)
             {
-                // GetYPIndex can return -1, and the guard below checks for it, but this read has
-                // no guard. The pour coroutines set YPname to the reagent that was scooped.
                 YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex(YPname)];
             }
 

@@ -348,7 +348,7 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
             // The loaded mass is cached on the first playing frame and reused as the rate base, so
             // the per-frame amounts stay constant as the spoon's moles fall; the coroutines reset
             // it to zero when the pour ends.
-            if (YPZhiLiangInYC == 0) {
+            if (YPZhiLiangInYC == 0 && labObj.chemContainer.GetYPIndex(YPname) != -1) {
                 YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex(YPname)];
             }
             if (labObj.chemContainer.GetYPIndex(YPname) != -1) {

@@ -323,7 +323,7 @@ public class garvetec_chu_062_YaoChi_3g : MonoBehaviour
             // YPZhiLiangInYC is the spoon's mass of the reagent cached at the first pouring frame
             // and reset to 0 by both pour coroutines, so the drain rate stays constant during one
             // pour.
-            if (YPZhiLiangInYC == 0)
+            if (YPZhiLiangInYC == 0 && labObj.chemContainer.GetYPIndex(YPname) != -1)
             {
                 YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex(YPname)];
             }
