@@ -141,13 +141,13 @@ public class garvetec_chu_066_Cloth : MonoBehaviour
             }
         }
 
-        // intDates[0] equal to 1 is the drip flag. It is only reset to 0 inside the time > 0
-        // branch, so while time is not positive the flag stays set and DianDiCount keeps growing
+        // intDates[0] equal to 1 is the drip flag. It is only reset to 0 inside the time <= 0
+        // branch, so while time is positive the flag stays set and DianDiCount keeps growing
         // every frame.
         if (labObj.intDates[0] == 1)
         {
             DianDiCount++;
-            if (time > 0)
+            if (time <= 0)
             {
                 dotMaterialBottom = gmeSurfaceBottom.GetComponent<MeshRenderer>().material;
                 labObj.intDates[0] = 0;
@@ -204,10 +204,9 @@ public class garvetec_chu_066_Cloth : MonoBehaviour
             }
         }
 
-        // This block runs only when time is strictly negative. With time at exactly 0, the top
-        // animates but the bottom does not. It also needs dotMaterialBottom, which is assigned
-        // only in the time > 0 branch above.
-        if (isBottomEnabled && time < 0)
+        // This block runs only when time is not positive. It also needs dotMaterialBottom,
+        // which is assigned only in the time <= 0 branch above.
+        if (isBottomEnabled && time <= 0)
         {
             baseScaleBottom -= baseScaleBottom * Time.deltaTime;
             if (baseScaleBottom < 0.25f)
