@@ -40,9 +40,9 @@ public class garvetec_chu_066_Line : MonoBehaviour {
 
         if (changeTime > 0.1f)
         {
-            // addNumber starts at 0 and only increases, so this step runs once: colorR = 0*2 -
-            // colorB = 0, colorG = 0, colorB = 200 - sqrt(40000) = 0.
-            if (addNumber <= 0)
+            // addNumber starts at 0 and steps down to -200, one colour step each time; the first
+            // step gives colorR = 0*2 - colorB = 0, colorG = 0, colorB = 200 - sqrt(40000) = 0.
+            if (addNumber <= 0 && addNumber >= -200)
             {
                 if (colorR < 180) {
                     colorR = colorG * 2 - colorB;
@@ -54,7 +54,7 @@ public class garvetec_chu_066_Line : MonoBehaviour {
                 colorG = -addNumber;
                 colorB = (int)(200 - Mathf.Sqrt(40000 - addNumber * addNumber));
                 mat.color = new Color( colorR/ 255f, colorG/255f, colorB/255f, 1);
-                addNumber++;
+                addNumber--;
             }
             changeTime = 0;
         }
