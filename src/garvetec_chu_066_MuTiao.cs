@@ -27,8 +27,8 @@ public class garvetec_chu_066_MuTiao : MonoBehaviour {
             }
         }
 
-        // height starts at 0 and only ever decreases, so this block also runs before any contact.
-        if (height <= 0f)
+        // height starts at 0 and only ever decreases, so this block runs only after the stick reaches the liquid.
+        if (height < 0f)
         {
             if (time > 0f)
             {
