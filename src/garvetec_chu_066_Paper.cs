@@ -30,6 +30,7 @@ public class garvetec_chu_066_Paper : MonoBehaviour
     {
         labObj = new LabObjectChem();
         labObj.gmeObj = gameObject;
+        gmeSurface = new GameObject[21];
         // The shared counter gives each instance its own name; showName uses the value from before
         // the increment.
         gameObject.name = "选液滴纸片" + ObjNameNO;
@@ -204,11 +205,10 @@ public class garvetec_chu_066_Paper : MonoBehaviour
             if (DGOrBLB == 1)
             {
                 DGOrBLB = 0;
-                return;
             }
             // gmeSurface is indexed by DianDiCount, so the array needs at least 21 slots for this
             // bound; no new spot is made once 21 exist.
-            if (DianDiCount <= 20)
+            else if (DianDiCount <= 20)
             {
                 Vector3 dropPosition = new Vector3(gmeDiGuan.transform.position.x, transform.position.y + 0.001f, 0);
                 bool hasSurface = false;

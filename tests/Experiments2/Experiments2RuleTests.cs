@@ -363,4 +363,32 @@ public class Experiments2RuleTests
         Assert.Equal(0.2f, go.transform.position.y, 4);
         TestLab.NoErrors();
     }
+
+    [Fact]
+    public void Experiment066ADropOnTheDropPaperLeavesASpotThatSpreads()
+    {
+        // the drop paper as its prefab has it: the spot prefab, the dropper and the rod it watches
+        TestLab.StartChemLabOnTheDesk();
+        GameObject go = TestLab.Root("Paper(Clone)", new Vector3(0f, 0.1f, 0f));
+        var paper = go.AddComponent<garvetec_chu_066_Paper>();
+        paper.SurfaceBottom = TestLab.Child(new GameObject("Prefabs"), "SurfaceBottom", typeof(MeshRenderer));
+        paper.gmeTestPaper = TestLab.Child(go, "TestPaper", typeof(BoxCollider));
+        paper.gmeDiGuan = new GameObject("DiGuan");
+        paper.gmeDiGuan.transform.position = new Vector3(0.01f, 0.15f, 0f);
+        paper.gmeBoLiBang = new GameObject("BoLiBang");
+        paper.Line = new GameObject("Line", typeof(LineRenderer));
+        go.SetActive(true);
+        PlayerLoop.Tick(0.02f);
+
+        // a drop from the dropper lands on the paper: a spot appears under the dropper and spreads
+        TestLab.LabObj(paper).intDates[0] = 1;
+        PlayerLoop.Tick(0.02f);
+        Transform spot = go.transform.Find("SurfaceBottom(Clone)");
+        Assert.NotNull(spot);
+        Assert.Equal(0.01f, spot.position.x, 4);
+        TestLab.Run(4f);
+        Assert.Equal(new Vector3(3f, 0.4f, 0.2f), spot.localScale);
+        Assert.Equal(0, TestLab.LabObj(paper).intDates[0]);
+        TestLab.NoErrors();
+    }
 }
