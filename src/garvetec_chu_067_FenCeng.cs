@@ -346,28 +346,29 @@ public class garvetec_chu_067_FenCeng: MonoBehaviour
 
 		if(type == KX0HrYNeb(37060))
 		{
-			// HVCount is 7 here but only five rows are assigned, so the last two rows stay at 0
-			// and the volume read at index HVCount - 1 becomes 0.
 			labObj.labRongQi.HVCount = 7;
 			labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount,2];
 			iStep = 0;
 			labObj.labRongQi.HVStep[iStep,0] = 0.002f * initMeshScale;
 			labObj.labRongQi.HVStep[iStep,1] = 0f;
 			iStep++;
-			labObj.labRongQi.HVStep[iStep,0] = 0.002f * initMeshScale;
-			labObj.labRongQi.HVStep[iStep,1] = 0f;
+			labObj.labRongQi.HVStep[iStep,0] = 0.0262f;
+			labObj.labRongQi.HVStep[iStep,1] = 100f;
 			iStep++;
-			labObj.labRongQi.HVStep[iStep,0] = 0.0216f;
-			labObj.labRongQi.HVStep[iStep,1] = 50f;
+			labObj.labRongQi.HVStep[iStep,0] = 0.04419f;
+			labObj.labRongQi.HVStep[iStep,1] = 200f;
 			iStep++;
-			labObj.labRongQi.HVStep[iStep,0] = 0.0789f;
-			labObj.labRongQi.HVStep[iStep,1] = 250f;
+			labObj.labRongQi.HVStep[iStep,0] = 0.0622f;
+			labObj.labRongQi.HVStep[iStep,1] = 300f;
 			iStep++;
-			// The top row in each branch uses the body scale over 0.513, which is initOtherScale
-			// times 0.1172, so the top of the fill profile matches maxHeightQD before its 0.05
-			// margin. The middle rows are absolute values and are not scaled.
-			labObj.labRongQi.HVStep[iStep,0] = 0.1172f *  gmeBody.transform.localScale.x / 0.513f;
-			labObj.labRongQi.HVStep[iStep,1] = 310f;
+			labObj.labRongQi.HVStep[iStep,0] = 0.0802f;
+			labObj.labRongQi.HVStep[iStep,1] = 400f;
+			iStep++;
+			labObj.labRongQi.HVStep[iStep,0] = 0.0982f;
+			labObj.labRongQi.HVStep[iStep,1] = 500f;
+			iStep++;
+			labObj.labRongQi.HVStep[iStep,0] = 0.1172f;
+			labObj.labRongQi.HVStep[iStep,1] = 650f;
 		}
 		else if(type == KX0HrYNeb(36514))
 		{
@@ -383,6 +384,9 @@ public class garvetec_chu_067_FenCeng: MonoBehaviour
 			labObj.labRongQi.HVStep[iStep,0] = 0.0789f;
 			labObj.labRongQi.HVStep[iStep,1] = 250f;
 			iStep++;
+			// The top row in this and the later branches uses the body scale over 0.513, which is
+			// initOtherScale times 0.1172, so the top of the fill profile matches maxHeightQD
+			// before its 0.05 margin. The middle rows are absolute values and are not scaled.
 			labObj.labRongQi.HVStep[iStep,0] = 0.1172f *  gmeBody.transform.localScale.x / 0.513f;
 			labObj.labRongQi.HVStep[iStep,1] = 310f;
 		}
