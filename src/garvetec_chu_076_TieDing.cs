@@ -219,11 +219,9 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 					{
 						if (timeForFuShi < 30f)
 						{
-							tieDing_4.color += new Color(0.03f, 0.03f, 0.03f);
-							// The colour is clamped to white when alpha exceeds 1. Because the
-							// increments also raise alpha, this resets the colour after only a few
-							// frames.
-							if (tieDing_4.color.a > 1f)
+							tieDing_4.color += new Color(0.03f, 0.03f, 0.03f, 0f);
+							// The colour is clamped to white once its red component exceeds 1.
+							if (tieDing_4.color.r > 1f)
 							{
 								tieDing_4.color = new Color(1f, 1f, 1f);
 							}
@@ -282,8 +280,8 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 						if (timeForFuShi > 12f && timeForFuShi < 18f)
 						{
 							gmeIn.GetComponent<MeshRenderer>().material = tieDing_1;
-							tieDing_1.color += new Color(0.3f, 0.3f, 0.3f) * Time.deltaTime;
-							if (tieDing_1.color.a > 1f)
+							tieDing_1.color += new Color(0.3f, 0.3f, 0.3f, 0f) * Time.deltaTime;
+							if (tieDing_1.color.r > 1f)
 							{
 								tieDing_1.color = new Color(1f, 1f, 1f);
 							}
@@ -302,8 +300,8 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 						else if (timeForFuShi >= 18f)
 						{
 							gmeIn.GetComponent<MeshRenderer>().material = tieDing_2;
-							tieDing_2.color += new Color(0.3f, 0.3f, 0.3f) * Time.deltaTime;
-							if (tieDing_2.color.a > 1f)
+							tieDing_2.color += new Color(0.3f, 0.3f, 0.3f, 0f) * Time.deltaTime;
+							if (tieDing_2.color.r > 1f)
 							{
 								tieDing_2.color = new Color(1f, 1f, 1f);
 							}

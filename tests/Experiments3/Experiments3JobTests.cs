@@ -151,4 +151,35 @@ public class Experiments3JobTests
         Assert.False(model.enabled);
         Assert.Equal("H", scene.ShowText.text);
     }
+
+    [Fact]
+    public void Experiment076TheIronNailInAcidLightensGraduallyFromTwelveSeconds()
+    {
+        // a tube of dilute acid, its surface 0.08 above its base
+        TestLab.StartChemLabOnTheDesk();
+        LabObjectChem tube = TestLab.Cylinder("ShiGuan", 0f, 0.02f, 0.08f);
+        tube.chemContainer.isHydrogenion = true;
+        tube.chemContainer.AddYP_By_ml("H2O", 10f);
+        tube.chemContainer.AddYP(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(66550), 0.001f);
+        LabRongQi.UpdateChemContainer(tube.chemContainer, 0f);
+
+        // the iron nail as its prefab has it, its tip in the acid
+        GameObject go = TestLab.Root("TieDing(Clone)", new Vector3(0f, 0.03f, 0f));
+        var nail = go.AddComponent<garvetec_chu_076_TieDing>();
+        nail.gmeIn = TestLab.Child(go, "In", typeof(MeshRenderer));
+        nail.gmeShapeTieSi = TestLab.Child(go, "ShapeTieSi", typeof(MeshRenderer));
+        nail.Dot_1 = TestLab.Child(go, "Dot_1", typeof(MeshRenderer));
+        nail.Dot_2 = TestLab.Child(go, "Dot_2", typeof(MeshFilter), typeof(MeshRenderer));
+        nail.tieDing_1 = new Material((Shader)null);
+        nail.tieDing_2 = new Material((Shader)null);
+        nail.tieDing_3 = new Material((Shader)null);
+        nail.tieDing_4 = new Material((Shader)null);
+        go.SetActive(true);
+
+        // a second into the stage from 12 to 18 seconds its grey of 0.38 has risen by about 0.3, not to white
+        TestLab.Run(13f);
+        Assert.Same(nail.tieDing_1, nail.gmeIn.GetComponent<MeshRenderer>().material);
+        Assert.InRange(nail.tieDing_1.color.r, 0.6f, 0.8f);
+        TestLab.NoErrors();
+    }
 }
