@@ -59,7 +59,7 @@ public class garvetec_chu_080_S : MonoBehaviour
 			else if (item.gmeObj == gmeShiGuanB)
 			{
 				LabShiGuanB = item as LabObjectChem;
-				LabShiGuanB.chemContainer.AddYP("hcl", 0.05f);
+				LabShiGuanB.chemContainer.AddYP("nahco3", 0.05f);
 				LabShiGuanB.chemContainer.AddYP("hcl", 0.4f);
 			}
 
