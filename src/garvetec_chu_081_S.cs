@@ -162,6 +162,7 @@ public class garvetec_chu_081_S : MonoBehaviour
     void Update()
     {
         float molN = 0;
+        haveAnChou = false;
 
         // The check only runs after the plate's container has an ammonium chloride entry; the
         // entry remains at zero mol after it is used up, so GetYPIndex keeps finding it.
@@ -201,10 +202,13 @@ public class garvetec_chu_081_S : MonoBehaviour
             }
         }
 
-        // The plate and the mortar are checked one after the other, so the mortar's result
-        // overwrites the plate's whenever the mortar has reactions that reach the reset line.
+        // The plate is checked first; the mortar is checked only when the plate does not
+        // already show the warning.
         ChemHaveNH3(labTiePian);
-        ChemHaveNH3(labYanBo);
+        if (haveAnChou == false)
+        {
+            ChemHaveNH3(labYanBo);
+        }
 
         if (haveAnChou == true)
         {
