@@ -36,6 +36,7 @@ public class garvetec_chu_087_RsPs : MonoBehaviour
 			else
 			{
 				base.GetComponent<CapsuleCollider>().isTrigger = false;
+				isPlay = false;
 			}
 		}
 		private void OnTriggerStay(Collider other)
