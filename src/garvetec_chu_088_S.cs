@@ -227,7 +227,7 @@ public class garvetec_chu_088_S : MonoBehaviour
                 {
                     if (daoGuan.labObj1 == labQiNang)
                     {
-                        if (!daoGuan.labObj2.name.StartsWith(DyyVDbaRvM1YfIq9il.KX0HrYNeb(58372)))
+                        if (daoGuan.labObj2 == null || !daoGuan.labObj2.name.StartsWith(DyyVDbaRvM1YfIq9il.KX0HrYNeb(58372)))
                         {
                             continue;
                         }
@@ -245,7 +245,7 @@ public class garvetec_chu_088_S : MonoBehaviour
                     }
                     else if (daoGuan.labObj2 == labQiNang)
                     {
-                        if (!daoGuan.labObj1.name.StartsWith(DyyVDbaRvM1YfIq9il.KX0HrYNeb(58372)))
+                        if (daoGuan.labObj1 == null || !daoGuan.labObj1.name.StartsWith(DyyVDbaRvM1YfIq9il.KX0HrYNeb(58372)))
                         {
                             continue;
                         }
