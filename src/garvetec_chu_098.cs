@@ -115,11 +115,11 @@ public class garvetec_chu_098 : MonoBehaviour {
     void Update () {
 
         // 氨水有介质时 按装载量开关氨水烟雾
-        if (LabAnShui.chemContainer.GetYPIndex(Util.GetLabStr("85842")) != -1)
+        if (LabAnShui.chemContainer.GetYPIndex(Util.GetLabStr("87495")) != -1)
         {
             // yp_mol is indexed by the value GetYPIndex returns, so the outer -1 check must stay
             // in front of this access.
-            if (LabAnShui.chemContainer.yp_mol[LabAnShui.chemContainer.GetYPIndex(Util.GetLabStr("85842"))] > 0)
+            if (LabAnShui.chemContainer.yp_mol[LabAnShui.chemContainer.GetYPIndex(Util.GetLabStr("87495"))] > 0)
             {
                 SmokeController(anShuiSmoke, 2);
             }
@@ -131,9 +131,9 @@ public class garvetec_chu_098 : MonoBehaviour {
         }
 
         // 烟酸有介质时 按装载量开关烟酸烟雾
-        if (LabYanSuan.chemContainer.GetYPIndex(Util.GetLabStr("87495")) != -1)
+        if (LabYanSuan.chemContainer.GetYPIndex(Util.GetLabStr("85842")) != -1)
         {
-            if (LabYanSuan.chemContainer.yp_mol[LabYanSuan.chemContainer.GetYPIndex(Util.GetLabStr("87495"))] > 0)
+            if (LabYanSuan.chemContainer.yp_mol[LabYanSuan.chemContainer.GetYPIndex(Util.GetLabStr("85842"))] > 0)
             {
                 SmokeController(yanSuanSmoke, 2);
             }
