@@ -180,9 +180,11 @@ public class garvetec_chu_100 : MonoBehaviour
                         continue;
                     }
                 }
-                // Every tube entry that is not the flask-to-target link counts down, so with
-                // several tubes in the list the counter can drop even while the link exists; it
-                // never goes below 0.
+            }
+            // When no tube entry is the flask-to-target link, the counter counts down; it
+            // never goes below 0.
+            if (!isLinkedTo)
+            {
                 timeForToLink--;
                 if (timeForToLink <= 0)
                 {
