@@ -210,7 +210,7 @@ public partial class garvetec_chu_SGTC : MonoBehaviour
     #region 计算差距
     /// <summary>
     /// Moves the tube to the x of the nearest of the six rack slots. Here the slots are looked up
-    /// as ShiGuanJian1 to ShiGuanJian6.
+    /// as ShiGuanJian0 to ShiGuanJian5.
     /// </summary>
     private void Compare()
     {
@@ -218,7 +218,7 @@ public partial class garvetec_chu_SGTC : MonoBehaviour
         for (int i = 0; i < 6; i++)
         {
 
-            _LinkByCenter[i] = Lab3D.GetChildGameObjectStartsWith(ShiGuanZhiJia, "ShiGuanJian" + (i + 1)).transform.position;
+            _LinkByCenter[i] = Lab3D.GetChildGameObjectStartsWith(ShiGuanZhiJia, "ShiGuanJian" + i).transform.position;
         }
         for (int i = 0; i < 6; i++)
         {

@@ -75,9 +75,9 @@ public class Apparatus1RuleTests
     public void ATestTubeLeftBetweenTheRacksSlotsMovesToTheNearestSlot()
     {
         TestLab.StartChemLabOnTheDesk();
-        // a rack of seven holes 0.05 apart, named as the rack prefab names them
+        // a rack of six holes 0.05 apart, named as the rack prefab names them
         var rack = new GameObject("ShiGuanJia_1");
-        for (int i = 0; i < 7; i++)
+        for (int i = 0; i < 6; i++)
             TestLab.Child(rack, "ShiGuanJian" + i).transform.position = new Vector3(0.05f * i, 0.1f, 0f);
         GameObject tubeGo = TestLab.Root("ShiGuan_1", new Vector3(0.138f, 0.15f, 0f));
         TestLab.Child(tubeGo, "Shape");
@@ -86,7 +86,7 @@ public class Apparatus1RuleTests
         tubeGo.SetActive(true);
 
         PlayerLoop.Tick(0.02f);
-        // slot 3 (x 0.15) is the nearest of holes 1..6: x snaps to it, height and depth stay
+        // slot 3 (x 0.15) is the nearest of holes 0..5: x snaps to it, height and depth stay
         Assert.Equal(new Vector3(0.15f, 0.15f, 0f), tubeGo.transform.position);
 
         // the rack shifted by 0.03: the tube drops into the hole now nearest, x 0.13
