@@ -83,11 +83,11 @@ public partial class garvetec_chu_ShiLa : MonoBehaviour
 		}
 		else
 		{
-			// Below 0.0038f the cup is pinned at that height; z is also forced to 0, not kept.
+			// Below 0.0038f the cup is pinned at that height; x and z are kept.
 			if (base.gameObject.transform.position.y <= 0.0038f)
 			{
 				base.gameObject.GetComponent<Rigidbody>().isKinematic = true;
-				base.gameObject.transform.position = new Vector3(base.gameObject.transform.position.x, 0.0038f, 0);
+				base.gameObject.transform.position = new Vector3(base.gameObject.transform.position.x, 0.0038f, base.gameObject.transform.position.z);
 			}
 			else
 			{
