@@ -92,9 +92,9 @@ public class garvetec_chu_Smoke_S : MonoBehaviour
 					particleSystemArray[num3].remainingLifetime = 0f;
 				}
 			}
-			// Once PsCD has stopped emitting, the state returns to 1 so a later contact can light
-			// again.
-			if (!PsCD.isPlaying)
+			// Once PsCD has stopped and no live particles remain, the state returns to 1 so a later
+			// contact can light again.
+			if (!PsCD.IsAlive())
 			{
 				YWState = 1;
 			}

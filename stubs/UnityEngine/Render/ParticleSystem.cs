@@ -103,6 +103,8 @@ namespace UnityEngine
         public bool isPlaying { get { return m_Playing; } }
         public bool isStopped { get { return !m_Playing && !m_Paused; } }
         public int particleCount { get { return m_Particles.Count; } }
+        // alive while it or a child plays or still holds a particle with lifetime left
+        public bool IsAlive() { return WithChildren().Exists(ps => ps.m_Playing || ps.m_Particles.Exists(p => p.remainingLifetime > 0f)); }
 
         // Play, Stop, Pause and Clear act on the child systems too, as Unity's default withChildren = true does
         List<ParticleSystem> WithChildren()
