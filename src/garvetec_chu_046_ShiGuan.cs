@@ -774,6 +774,7 @@ public partial class garvetec_chu_046_ShiGuan : MonoBehaviour
                 {
                     linkTo.isEnable = true;
                 }
+                labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
             }
         }
 

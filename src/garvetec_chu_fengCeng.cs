@@ -621,6 +621,9 @@ public partial class garvetec_chu_fengCeng : MonoBehaviour {
 			foreach(Lab3D.LinkToProperty linkTo in labObj.linkToPropertys){
 				linkTo.isEnable = true;
 			}
+			if(labObj.intDates [0] != 0 && labObj.intDates [0] != 180){
+				labObj.linkToPropertys [0].isEnable = false;
+			}
 		}
 	}
 	/// <summary>
