@@ -29,7 +29,7 @@ public class garvetec_zenvano_006_S : MonoBehaviour
 
 	private int iState;
 	private int isZheng;
-	private int num;
+	private int num = -1;
 	private bool isShake;
 	private float time_Shake;
 

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Experiments Garvetec_chu_003, cm.chu.030, 076 and zenvano 003 started on their scenes with the
+/// Experiments Garvetec_chu_003, cm.chu.030, 076 and zenvano 003 and 006 started on their scenes with the
 /// lab HUD's Start running and the shipped catalogue, then two steps through their own handlers
 /// and Update.
 /// </summary>
@@ -196,5 +196,41 @@ public class Experiments3HudStartTests
         Assert.Equal(0f, tube.chemContainer.fanYingSpeed);
         Assert.Equal(0.1f, bubbles.playbackSpeed);
         TestLab.NoErrors();
+    }
+
+    [Fact]
+    public void Zenvano006TheFlaskStaysPutUntilShakenThenSwirlsForFourSecondsAndStandsUpright()
+    {
+        var c = Experiments1Lab.Scene<garvetec_zenvano_006_S>("#272");
+        c.gmeShaoBei = TestLab.VesselWithMenu("ShaoBei", 100f, Vector3.zero).gmeObj;
+        c.gmeXiKouPing = TestLab.VesselWithMenu("XiKouPing", 250f, Vector3.zero).gmeObj;
+        c.gmeGuangKouPing = TestLab.VesselWithMenu("GuangKouPing", 60f, Vector3.zero).gmeObj;
+        LabObjectChem flask = TestLab.VesselWithMenu("RongLiangPing", 100f, new Vector3(0.1f, 0f, 0f));
+        for (int i = 0; i < 10; i++)
+            TestLab.Child(flask.gmeObj, "Part" + i).SetActive(i < 8);
+        c.gmeRongLiangPing = flask.gmeObj;
+        c.gmeTuoPanTP = Apparatus2Balance.Build(new Vector3(-0.3f, 0f, 0f)).gameObject;
+        c.messageTiShi = TestLab.UI("MessageTiShi");
+        TestLab.Text("#101472", c.messageTiShi.transform);
+        TestLab.Text("#107136", c.messageTiShi.transform);
+        TestLab.Text("#17356", TestLab.UI("Bg", TestLab.UI("TiShiError").transform).transform);
+        TestLab.UI("#107158");
+        TestLab.UI("#107178");
+        c.rotateAround = new GameObject("RotateAround");
+        c.gmeBoLiBang = TestLab.Part("BoLiBang", new Vector3(-0.2f, 0f, 0f)).gmeObj;
+        TestLab.Child(c.gmeBoLiBang, "Bang");
+        Experiments1Lab.Begin(c);
+        GameObject swirl = flask.gmeObj.transform.GetChild(9).gameObject;
+
+        // nothing lifts or turns the flask before a button is pressed
+        Assert.Equal(new Vector3(0.1f, 0f, 0f), flask.gmeObj.transform.position);
+        Assert.False(flask.gmeObj.transform.GetChild(8).gameObject.activeSelf);
+
+        c.YaoHuang();
+        PlayerLoop.Tick(0.1f);
+        Assert.True(swirl.activeSelf);
+        TestLab.Run(4.5f);
+        Assert.False(swirl.activeSelf);
+        Assert.Equal(Vector3.zero, flask.gmeObj.transform.eulerAngles);
     }
 }
