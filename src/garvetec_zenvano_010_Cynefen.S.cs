@@ -71,7 +71,7 @@ public class garvetec_zenvano_010_S : MonoBehaviour
                 // Test tube menus are turned off while the bottle menus stay on.
                 o.isMenuEnable = false;
                 labShiGuan_1 = o as LabObjectChem;
-                labShiGuan_1.chemContainer.AddYP("dianJiShuiBox", 0.01f);
+                labShiGuan_1.chemContainer.AddYP("shuiCao", 0.01f);
                 labShiGuan_1.chemContainer.AddYP("dianJiShuiBox", 0.2f);
                 labShiGuan_1.chemContainer.isHydrogenion = true;
             }
