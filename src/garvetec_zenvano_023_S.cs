@@ -18,7 +18,7 @@ public class garvetec_zenvano_023_S : MonoBehaviour
 
     int isTrue;
     bool HaveSolid;
-    int index_gt;
+    int index_gt = -1;
     float time_Lz;
     float chenDian;
     // Use this for initialization
@@ -88,7 +88,7 @@ public class garvetec_zenvano_023_S : MonoBehaviour
         }
         // While the tube is shaken, 0.0005 per second is added to the precipitate reduction. For
         // example, 2 s of shaking adds 0.001.
-        if (labShiGuan_2.labRongQi.isZhenDang)
+        if (index_gt != -1 && labShiGuan_2.labRongQi.isZhenDang)
         {
             labShiGuan_2.chemContainer.chendian_mol_reduce[index_gt] += 0.0005f * Time.deltaTime;
         }
