@@ -93,7 +93,7 @@ public class garvetec_zenvano_035_DiGuan : MonoBehaviour
 		labObj.limitVYType = 1;
 		labObj.limitVZType = 2;
 		labObj.limitMinVelocity = Vector3.zero;
-		labObj.limitMaxEulerAngles = new Vector3(0f, 0f, 180);
+		labObj.limitMaxVelocity = new Vector3(0f, 0f, 180);
 		//链接部位属性
 		Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
 		linkToProperty.linkType = DyyVDbaRvM1YfIq9il.KX0HrYNeb(23488);
