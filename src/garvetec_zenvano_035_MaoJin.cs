@@ -185,9 +185,9 @@ public class garvetec_zenvano_035_MaoJin : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void OnTriggerExit(Collider other)
 	{
-		// The wet flag is cleared only on leaving a collider whose name starts with
-		// ContainerLiquid. Leaving a trough alone does not resume drift.
-		if (other.gameObject.name.StartsWith("ContainerLiquid"))
+		// The wet flag is cleared on leaving a collider whose name starts with
+		// ContainerLiquid, or on leaving either trough, so drift resumes.
+		if (other.gameObject.name.StartsWith("ContainerLiquid") || other.gameObject.name == "MaoJinCao" || other.gameObject.name == "MaoJinCao2")
 		{
 			isZhanShui = false;
 		}

@@ -271,4 +271,22 @@ public class Experiments3NitrogenLabsTests
         Assert.True(scene.Controller == null);
         Assert.True(scene.Tube1.gmeObj == null);
     }
+
+    [Fact]
+    public void Zenvano035ATowelTakenOutOfTheWarmTroughCoolsBackTowardTheRoom()
+    {
+        var scene = new Scene035("garvetec-zenvano-035-R", false);
+        Collider trough = new GameObject("MaoJinCao", typeof(BoxCollider)).GetComponent<Collider>();
+        for (int i = 0; i < 10; i++)
+        {
+            scene.TowelPart.SendMessage("OnTriggerStay", trough);
+            PlayerLoop.Tick(0.1f);
+        }
+        float warm = scene.TowelPart.maoJinWenDu;
+        Assert.True(warm > Lab3D.environmentT - Lab3D.standardT + 1f);
+
+        scene.TowelPart.SendMessage("OnTriggerExit", trough);
+        TestLab.Run(2f);
+        Assert.Equal(warm - 0.1f, scene.TowelPart.maoJinWenDu, 3);
+    }
 }
