@@ -1495,6 +1495,7 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
                 // one end fixed, the whole tube moves so that end meets its link.
                 if (Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LinkToCenter2") != null)
                 {
+                    linkToCenter1.transform.position = pTemp5.linkByProperty.position + pTemp5.relativePosition;
                     if (mlType == "C")
                     {
                         width = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
@@ -1503,6 +1504,7 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
                         shapesV.transform.localScale = new Vector3(1, height * 100, 1);
                         gmeObjMain.transform.position = new Vector3(gmeObjMain.transform.position.x, linkToCenter1.transform.position.y, gmeObjMain.transform.position.z);
                         linkToCenter2.transform.localPosition = new Vector3(0, height, 0);
+                        linkToCenter1.transform.localPosition = new Vector3(width, 0, 0);
                     }
                 }
                 else if (mlType == "B")
