@@ -79,6 +79,10 @@ public class garvetec_zenvano_053_S : MonoBehaviour
                 ps_Cu.Stop();
             }
         }
+        else if (ps_Cu.isPlaying)
+        {
+            ps_Cu.Stop();
+        }
         if (TiShi.activeSelf) { 
             timeForTiShi -= Time.deltaTime;
             if (timeForTiShi <= 0)
