@@ -185,7 +185,10 @@ public class garvetec_zenvano_055_S : MonoBehaviour
 
         // Returning here also skips everything after it in this frame. Keep any tube-1 logic above
         // this point.
-        if (iPos_Cuaq2 == -1 || iPos2 == -1 || iPos_NHg == -1)
+        if (iPos_Cuaq2 == -1 || iPos2 == -1 || iPos_NHg == -1
+            || labShiGuan_2.chemContainer.yp_mol[iPos_Cuaq2] <= 0
+            || labShiGuan_2.chemContainer.yp_mol[iPos2] <= 0
+            || labShiGuan_2.chemContainer.yp_mol[iPos_NHg] <= 0)
         {
             return;
         }
@@ -209,7 +212,7 @@ public class garvetec_zenvano_055_S : MonoBehaviour
             }
         }
         else if (Mathf.Abs(LinkToCenter_2.transform.position.x - gmeShiGuan_1.transform.position.x) < 0.02f
-            && LinkToCenter_2.transform.position.y - gmeShiGuan_2.transform.position.y - labShiGuan_2.labRongQi.liquidHeight < 0.04f)
+            && LinkToCenter_2.transform.position.y - gmeShiGuan_1.transform.position.y - labShiGuan_1.labRongQi.liquidHeight < 0.04f)
         {
             labShiGuan_1.chemContainer.AddYP(StringTable.Get(110180), 0.0004f * Time.deltaTime);
             if (textTiShi.transform.parent.parent.gameObject.activeSelf == false)
