@@ -296,11 +296,11 @@ Lab3D.labObjs.Add(labObj);
             }
         }
         // An object that sank below the bench is lifted back to y = 0 and the smoke steps still
-        // run. The transfer and burn checks are skipped for that frame.
+        // run once a burn has started. The transfer and burn checks are skipped for that frame.
         if (base.transform.position.y < 0)
         {
             base.transform.position = new Vector3(base.transform.position.x, 0, base.transform.position.z);
-            isSmokeUpdate = true;
+            isSmokeUpdate = PsTime != 0;
         }
         else
         {
