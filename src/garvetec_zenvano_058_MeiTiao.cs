@@ -312,10 +312,13 @@ public class garvetec_zenvano_058_MeiTiao : MonoBehaviour
         }
         else
         {
+            // Losing the gas while burning sets the fade-out running, which ends with the strip
+            // deleted, so an extinguished strip does not stay on the table.
+            if (iHeatingType_Mg == 3)
+            {
+                isPSStoping = true;
+            }
             iHeatingType_Mg = 0;
-            // Losing the gas sets the fade-out running, which ends with the strip deleted, so an
-            // extinguished strip does not stay on the table.
-            isPSStoping = true;
             gmePointLight.GetComponent<Light>().enabled = false;
             rs_music.Stop();
         }
