@@ -177,7 +177,10 @@ public class garvetec_zenvano_058_QianZi : MonoBehaviour
             {
                 // Any other link type pins the tongs at a fixed offset from the linked object, and
                 // the rigidbody is made kinematic so physics cannot pull them away.
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                {
+                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                }
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) || labObj.linkedTos.Count == 1)
