@@ -185,7 +185,7 @@ public class garvetec_zenvano_058_S : MonoBehaviour
             if(lablvzhi_2.linkedBys.Count > 0){
                 // When lvzhi_1 is cut, lvzhi_2's contents are checked, otherwise lvzhi_1's; both
                 // "49364" and "93660" must be present with a mass above zero.
-                if(lvzhi_1.GetComponent<garvetec_zenvano_058_isCJ>().isCaiJian){
+                if(lvzhi_1 == null || lvzhi_1.GetComponent<garvetec_zenvano_058_isCJ>().isCaiJian){
                     int iYP_Index_lab = lablvzhi_2.chemContainer.GetYPIndex("49364");
                     int iYP_Index_scroll = lablvzhi_2.chemContainer.GetYPIndex("93660");
                     // GetYPIndex returns -1 when the substance is absent, so both indexes are
@@ -325,9 +325,9 @@ public class garvetec_zenvano_058_S : MonoBehaviour
         // The container is placed 0.08 right of and 0.02 below the small ring.
         labTiePan.gmeObj.transform.position = smallQuan.transform.position + new Vector3(0.08f, -0.02f, 0);
 
-        // Deleting inside this index loop can shift later items down, so an item right after a
-        // deleted one may be skipped.
-        for(int i = 0; i < Lab3D.labObjs.Count; i++)
+        // The loop runs from the end, so deleting an item does not shift items still to be
+        // checked.
+        for(int i = Lab3D.labObjs.Count - 1; i >= 0; i--)
         {
             if(Lab3D.labObjs[i].name.StartsWith("Coco")){
                 Lab3D.DeleteLabObject(Lab3D.labObjs[i].name);
@@ -383,7 +383,7 @@ public class garvetec_zenvano_058_S : MonoBehaviour
         labTiePan.gmeObj.transform.Find("pan/fireplace").gameObject.SetActive(false);
         labTiePan.gmeObj.transform.position = smallQuan.transform.position + new Vector3(0.08f, -0.02f, 0);
 
-        for(int i = 0; i < Lab3D.labObjs.Count; i++)
+        for(int i = Lab3D.labObjs.Count - 1; i >= 0; i--)
         {
             if(Lab3D.labObjs[i].name.StartsWith("Coco")){
                 Lab3D.DeleteLabObject(Lab3D.labObjs[i].name);
