@@ -118,13 +118,13 @@ public partial class MuTiao_S : MonoBehaviour
 		{
 			labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0f, Lab3D.labScene.desktopMin.y + 0.2f, Lab3D.labScene.desktopMin.z + 0f);
 		}
-		// Heat above 230 starts lighting directly in state 1. The match is placed to one side and
-		// is not shown, so it only has to reach the bottom point.
-		if (labObj.chemContainer.wendu > 230f && !labObj.isDianRaning)
+		// Heat above 230 starts lighting an unburning splint directly in state 1. The match is put
+		// on the bottom point and is not shown, so the splint lights at the next check.
+		if (labObj.chemContainer.wendu > 230f && !labObj.isDianRaning && iDianRanState != 2)
 		{
 			iDianRanState = 1;
 			labObj.isDianRaning = true;
-			gmeHuoChai.transform.localPosition = new Vector3(-0.02915762f, -0.1976f, 0f);
+			gmeHuoChai.transform.position = gmeBottom.position;
 		}
 		if (labObj.isDianRaning)
 		{

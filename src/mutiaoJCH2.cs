@@ -111,14 +111,14 @@ public partial class mutiaoJCH2 : MonoBehaviour
             labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0, Lab3D.labScene.desktopMin.y + 0.2f, Lab3D.labScene.desktopMin.z + 0);
         }
 
-        // Reaching above 230 degrees while not already lighting counts as being lit by heat. State
-        // 1 is set directly, so the match skips its "appear and start moving" step and is only
-        // parked at a start offset.
-        if (labObj.chemContainer.wendu > 230 && !labObj.isDianRaning)
+        // Reaching above 230 degrees while not already lighting or burning counts as being lit by
+        // heat. State 1 is set directly with the hidden match put on the bottom point, so the
+        // splint lights at the next check without a match being shown.
+        if (labObj.chemContainer.wendu > 230 && !labObj.isDianRaning && iDianRanState != 2)
         {
             iDianRanState = 1;
             labObj.isDianRaning = true;
-            gmeHuoChai.transform.localPosition = new Vector3(-0.02915762f, -0.1976f, 0);
+            gmeHuoChai.transform.position = gmeBottom.position;
         }
 
         if (labObj.isDianRaning)
@@ -241,7 +241,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
                     bool _bool = false;
                     // The H2 check only happens when the object hit below the flame tip is a
                     // container, and the flame tip must also be within 0.1623 of it.
-                    if (zhyp_2Name.Length >= 9 && zhyp_2Name.Substring(0, 9) == "zhyp_3Canc")
+                    if (zhyp_2Name.Length >= 10 && zhyp_2Name.Substring(0, 10) == "zhyp_3Canc")
                     {
                         for (int i = 0; i < zhyp_2Read.chemContainer.yp.Count; i++)
                         {
@@ -271,15 +271,16 @@ public partial class mutiaoJCH2 : MonoBehaviour
                 }
             }
 
-            // mol is the share that drives the flame. Inside a container it is the "Ca(OH)2"
-            // amount divided by the total gas amount, and it falls to 0 when the total gas is
-            // below 1e-10, to avoid dividing by zero. In open air it is fixed at 0.21.
+            // mol is the share that drives the flame. Inside a container it is the "O2"
+            // amount divided by the total gas amount, and it falls to 0 with the tip in the
+            // liquid or when the total gas is below 1e-10, to avoid dividing by zero. In open air
+            // it is fixed at 0.21.
             var mol = 0f;
             if (parentLabObject != null)
             {
                 var tempV = 0f;
-                var tempI = parentLabObject.chemContainer.GetYPIndex("Ca(OH)2");
-                if (tempI != -1)
+                var tempI = parentLabObject.chemContainer.GetYPIndex("O2");
+                if (tempI != -1 && !labObj.chemContainer.isInParentLiquid)
                 {
                     tempV = parentLabObject.chemContainer.yp_mol[tempI];
                 }
