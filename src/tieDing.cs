@@ -15,11 +15,15 @@ public class tieDing: MonoBehaviour
 
     Vector3[] vertices;
 
+    Vector3[] baseVertices;
+
     void Awake()
     {
         mesh = gmeShapeTieSi.GetComponent<MeshFilter>().mesh;
 
         vertices = mesh.vertices;
+
+        baseVertices = mesh.vertices;
 
         // The counter is read and then incremented here, so showName below subtracts 1 to reuse
         // the same number.
@@ -211,13 +215,13 @@ public class tieDing: MonoBehaviour
         // shape has zero width.
         gmeShapeTieSi.transform.localScale = new Vector3(fV / 0.01f, 1f, 1f);
 
-        // The cached vertex array is scaled by 0.99 on every frame and written back, so the shrink
-        // compounds with the frame count and does not depend on fV.
+        // The vertex array is rebuilt from the original vertices on every frame, scaled by the
+        // fraction left, so the shrink follows fV and does not compound.
         for (int i = 0; i < mesh.vertexCount; i++)
         {
-            vertices[i].x *= 0.99f;
+            vertices[i].x = baseVertices[i].x * (fV / 0.01f);
 
-            vertices[i].y *= 0.99f;
+            vertices[i].y = baseVertices[i].y * (fV / 0.01f);
         }
 
         mesh.vertices = vertices;
