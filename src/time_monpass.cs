@@ -6,12 +6,16 @@ public class time_monpass : MonoBehaviour {
     public Text t2;
     public int num;
     void Start () {
-        // Counts from 0 to num linearly over 5 seconds, calling fun by name each tween update.
+        // Counts from 0 to num linearly over 5 seconds, calling funFloat by name each tween update.
         iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", num, "time",5f,
-            "easetype", iTween.EaseType.linear,"onupdate", "fun"));
+            "easetype", iTween.EaseType.linear,"onupdate", "funFloat"));
     }
 
     void Update () {
+    }
+    void funFloat(float value)
+    {
+        fun((int)value);
     }
     void fun(int value)
     {

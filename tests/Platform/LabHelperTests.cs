@@ -129,5 +129,18 @@ namespace Platform
             Assert.Empty(second.linkedTos);
             Assert.Equal(first.guid, Assert.Single(clamp.linkedBys).linkByGuid);
         }
+
+        [Fact]
+        public void CounterShowsItsNumberAsTwoDigitsAfterCounting()
+        {
+            TestLab.Reset();
+            var counter = HudScene.Wire(new GameObject("Time").AddComponent<time_monpass>());
+            counter.num = 37;
+            TestLab.Run(5.5f);
+
+            Assert.Equal("3", counter.t1.text);
+            Assert.Equal("7", counter.t2.text);
+            TestLab.NoErrors();
+        }
     }
 }

@@ -27,7 +27,7 @@ public class iTween : MonoBehaviour
     Vector3 v0, v1, vEnd;
     Color c0, c1;
     float f0, f1;
-    enum ValueType { Float, Int, Vector3, Vector2, Color }
+    enum ValueType { Float, Vector3, Vector2, Color }
     ValueType vtype;
     Renderer[] renderers;
     Color[] rendererStart;
@@ -137,7 +137,8 @@ public class iTween : MonoBehaviour
                 else if (from is Vector2 f2 && to is Vector2 t2) { vtype = ValueType.Vector2; v0 = f2; v1 = t2; distance = Vector3.Distance(v0, v1); }
                 else if (IsNumber(from) && IsNumber(to))
                 {
-                    vtype = from is int && to is int ? ValueType.Int : ValueType.Float;
+                    // iTween casts int and double arguments to float, so numbers reach "onupdate" as floats
+                    vtype = ValueType.Float;
                     f0 = Convert.ToSingle(from); f1 = Convert.ToSingle(to); distance = Math.Abs(f1 - f0);
                 }
                 else { Debug.LogError("iTween.ValueTo: unsupported \"from\"/\"to\" types"); return false; }
@@ -179,7 +180,6 @@ public class iTween : MonoBehaviour
                     case ValueType.Color: v = atTo ? c1 : atFrom ? c0 : Lerp(c0, c1, e); break;
                     case ValueType.Vector3: v = atTo ? v1 : atFrom ? v0 : Vector3.LerpUnclamped(v0, v1, e); break;
                     case ValueType.Vector2: { var w = atTo ? v1 : atFrom ? v0 : Vector3.LerpUnclamped(v0, v1, e); v = new Vector2(w.x, w.y); break; }
-                    case ValueType.Int: v = (int)Math.Round(atTo ? f1 : atFrom ? f0 : f0 + (f1 - f0) * e); break;
                     default: v = atTo ? f1 : atFrom ? f0 : f0 + (f1 - f0) * e; break;
                 }
                 Send("onupdate", v);
