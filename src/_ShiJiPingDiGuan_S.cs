@@ -435,7 +435,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
         // the previous frame's state, so moving it earlier would make the edges never fire.
         lastMouseState = Lab3D.mouseState;
 
-        if (Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) != null)
+        if ((Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem) != null)
         {
             LabObjectChem labShiJiPingUp = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem;
             if (labShiJiPingUp == null)

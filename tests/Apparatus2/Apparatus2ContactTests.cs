@@ -180,4 +180,18 @@ public class Apparatus2ContactTests
         Assert.Equal(0.15f, TestLab.Mol(labStrip, "C"), 5);
         TestLab.NoErrors();
     }
+
+    [Fact]
+    public void ADropperStillDrawsWhenAStandWasTheLastObjectSelected()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        _ShiJiPing_S bottle = Apparatus2Vessel.Bottle("PREFIX_1", new Vector3(0.3f, 0f, 0f));
+        TestLab.LabObj(bottle).chemContainer.AddYP_By_ml("H2O", 20f);
+        // the last object the user clicked holds no contents
+        Lab3D.lastSelectedGmeObjName = TestLab.Part("TieJiaTai_1", new Vector3(-0.3f, 0f, 0f)).name;
+        _ShiJiPingDiGuan_S dropper = Apparatus2Vessel.Dropper(bottle, new Vector3(0f, 0.05f, 0f));
+        TestLab.Run(0.3f, 0.02f);
+        Assert.Equal(3f - 0.0103f, TestLab.LabObj(dropper).chemContainer.all_yeti_tiji, 3);
+        TestLab.NoErrors();
+    }
 }
