@@ -831,9 +831,9 @@ public partial class _ShiGuan_S : MonoBehaviour {
                 backupPosition = gameObject.transform.position;
                 backupeulerAngles = gameObject.transform.eulerAngles;
 
-                // The pivot height comes from the first two characters of mlType. For example,
+                // The pivot height comes from the number before "ml" in mlType. For example,
                 // "10ml" gives 10 × 0.0075 = 0.075 above the tube.
-                Vector3 worldPosition = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, 2)) * 0.0075f, 0);
+                Vector3 worldPosition = gameObject.transform.position + new Vector3(0, float.Parse(mlType.Substring(0, mlType.Length - 2)) * 0.0075f, 0);
 
                 gmeShake = Instantiate(Resources.Load("Prefabs/Shake"), worldPosition, Quaternion.identity) as GameObject;
                 gameObject.transform.parent = gmeShake.transform;

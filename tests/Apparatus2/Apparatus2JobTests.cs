@@ -176,4 +176,25 @@ public class Apparatus2JobTests
         Assert.Equal("_Rongqi/_250mL_0001-Prefab", labObj.prefabName);
         Assert.Contains(labObj, Lab3D.labObjs);
     }
+
+    [Fact]
+    public void TheSmallestTubeShakenFromItsMenuShakesAndComesBackToRest()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        TestLab.Language("o_lingqi");
+        var tube = Apparatus2Vessel.Build<_ShiGuan_S>("ShiGuan_S", new Vector3(0.3f, 0.1f, 0f), "Body", 0.024f,
+            new[] { "LinkToCenter", "LinkByCenterShiGuanKou" }, "Liquid", "WaterGasMesh", "SolidMesh", "SolidMeshFenMo", "SolidMeshKeLi",
+            "QiPaoTypeA", "QiPaoTypeB", "ChenDianTypeA", "ChenDianTypeB");
+        LabObjectChem labObj = TestLab.LabObj(tube);
+        labObj.chemContainer.AddYP_By_ml("H2O", 1f);
+        PlayerLoop.Tick(0.02f);
+        Vector3 rest = tube.transform.position;
+
+        // the shake the menu asks for runs its course on the 2 mL tube and is over
+        labObj.labRongQi.isZhenDang = true;
+        TestLab.Run(0.1f, 0.02f);
+        Assert.False(labObj.labRongQi.isZhenDang);
+        Assert.Equal(rest, tube.transform.position);
+        TestLab.NoErrors();
+    }
 }
