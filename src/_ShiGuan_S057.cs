@@ -645,7 +645,9 @@ public partial class _ShiGuan_S057 : MonoBehaviour {
                 // main tube and starts the droplet effect. Layering then stays off until the
                 // droplets stop.
                 if (labObj.labRongQi.isZhenDang && labObj.chemContainer.all_yeti_tiji > 2) {
-                    LabRongQi.SendYPBySymbol(tarYP.symbol, labObjSQ.chemContainer, labObj.chemContainer, labObjSQ.chemContainer.yp_mol[labObjSQ.chemContainer.GetYPIndex(tarYP.symbol)], true);
+                    if (tarYP != null && labObjSQ.chemContainer.GetYPIndex(tarYP.symbol) != -1) {
+                        LabRongQi.SendYPBySymbol(tarYP.symbol, labObjSQ.chemContainer, labObj.chemContainer, labObjSQ.chemContainer.yp_mol[labObjSQ.chemContainer.GetYPIndex(tarYP.symbol)], true);
+                    }
                     if (gmeYouDi != null) {
                         psYouDi.Play();
                         gmeYouDi.transform.localPosition = new Vector3(0, labObj.labRongQi.cutPlanePosition.y - 0.01f, 0);
@@ -899,10 +901,13 @@ public partial class _ShiGuan_S057 : MonoBehaviour {
     public void UpdateLinkToPropertys() {
         // Indexes follow the order links were added in Awake: the "In" link, then "InSide" (all
         // sizes but S057), then "On", which uses the tube origin.
+        int k = (mlType == "01n6Hw") ? 0 : 1;
         labObj.linkToPropertys[0].position = linkToCenter.transform.position;
-        labObj.linkToPropertys[1].position = linkToCenter.transform.position;
-        labObj.linkToPropertys[2].position = gameObject.transform.position;
-        labObj.linkToPropertys[3].position = linkToCenter.transform.position;
+        if (k == 1) {
+            labObj.linkToPropertys[1].position = linkToCenter.transform.position;
+        }
+        labObj.linkToPropertys[1 + k].position = gameObject.transform.position;
+        labObj.linkToPropertys[2 + k].position = linkToCenter.transform.position;
     }
 
     void OnTriggerEnter(Collider other) {

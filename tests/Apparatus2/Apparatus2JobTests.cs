@@ -197,4 +197,25 @@ public class Apparatus2JobTests
         Assert.Equal(rest, tube.transform.position);
         TestLab.NoErrors();
     }
+
+    [Fact]
+    public void TheSmallestLayeringTubeStandsOnTheDeskBoxAndFollowsIt()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        TestLab.Language("ShiGuan");
+        GameObject box = TestLab.Root("_TCBoxA", new Vector3(0f, -0.0004f, 0f));
+        box.AddComponent<_TCBoxA_S>();
+        box.SetActive(true);
+        var tube = Apparatus2Vessel.Build<_ShiGuan_S057>("_ShiGuan_S057", new Vector3(0.3f, 0.1f, 0.05f), "Body", 0.024f,
+            new[] { "Link_ToCenter1", "LinkedShiGuan", "Link_ShiGuanLayered" }, "Water", "AirBubble", "LiuIn_Solid", "LiuIn_FenMo", "LiuIn_KeLi",
+            "PS_QiPaoTypeA", "PS_QiPaoTypeB", "PS_ChenDianTypeA", "PS_ChenDianTypeB", "LiuIn_Surface");
+        TestLab.Run(0.1f, 0.02f);
+        Assert.Equal(Lab3D.FindLabObjectByGameObject(box).guid, Assert.Single(TestLab.LabObj(tube).linkedTos).guid);
+        Assert.Equal(0f, tube.transform.position.z, 5);
+
+        box.transform.position = new Vector3(0f, -0.0004f, -0.2f);
+        TestLab.Run(0.1f, 0.02f);
+        Assert.Equal(-0.2f, tube.transform.position.z, 5);
+        TestLab.NoErrors();
+    }
 }
