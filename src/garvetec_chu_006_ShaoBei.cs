@@ -290,6 +290,7 @@ public class garvetec_chu_006_ShaoBei : MonoBehaviour
 	private void Start()
 	{
 		psParticleSteam.Stop();
+		PaS = new ParticleSystem[gmePS.transform.childCount];
 		foreach (Transform child in gmePS.transform)
 		{
 			PaS[Index] = child.GetComponent<ParticleSystem>();
