@@ -755,10 +755,10 @@ public class _YuanDiShaoPing_S : MonoBehaviour
         int index = 0;
         foreach (Lab3D.LinkToProperty linkToPropertys in labObj.linkToPropertys)
         {
-            // The first two link-to entries are the "YY1" and "YY" entries that attach at the
-            // neck, so they track the LINK_TO_CENTER child. Every other entry uses the flask
+            // The first three link-to entries, the first one and the "YY1" and "YY" entries that
+            // attach at the neck, track the LINK_TO_CENTER child. Every other entry uses the flask
             // origin. Reordering the Add calls in Awake would break this index mapping.
-            if (index < 2)
+            if (index < 3)
                 linkToPropertys.position = linkToCenter.transform.position;
             else
                 linkToPropertys.position = gameObject.transform.position;
