@@ -1055,6 +1055,6 @@ public class _ZhuiXingPing_C : MonoBehaviour
 		Lab3D.psWorlds.Remove(psSmoke_P2O5);
 
 		// The fire was detached from the hierarchy, so it is not destroyed along with the flask.
-		UnityEngine.Object.DestroyImmediate(psFire_P);
+		UnityEngine.Object.Destroy(gmeFire_P);
 	}
 }
