@@ -27,7 +27,7 @@ public partial class FeiZhi_S : MonoBehaviour
 
 	private ParticleSystem psFire;
 
-	private bool _zhenDang;
+	private bool _zhenDang = true;
 
 	private float startTimeZD;
 	private Vector3 OldPos;

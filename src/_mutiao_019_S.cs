@@ -19,7 +19,7 @@ public partial class _mutiao_019_S : MonoBehaviour
 	Vector3 backupPosition;
 	Vector3 backupeulerAngles;
 	float fO2mol;
-	bool _zhenDang;
+	bool _zhenDang = true;
 	float startTimeZD;
 	bool isShaking;
 

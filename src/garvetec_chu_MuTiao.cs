@@ -22,7 +22,7 @@ public partial class garvetec_chu_MuTiao : MonoBehaviour {
     Vector3 backupeulerAngles;
     float fO2mol;
 
-    bool _zhenDang = false;
+    bool _zhenDang = true;
     float startTimeZD;
     bool isShaking = false;
     void Awake () {

@@ -19,7 +19,7 @@ public partial class garvetec_zenvano_058_MuTiao : MonoBehaviour
     float _addiTween=0;
     float _KongQiStartSize = 0;
     ParticleSystem Fire_Ps;
-    bool _zhenDang = false;
+    bool _zhenDang = true;
     float startTimeZD;
     Vector3 OldPos;
     Vector3 backupPosition;

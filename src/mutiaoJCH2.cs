@@ -26,7 +26,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
     float _KongQiStartSize;
     RaycastHit Rayhit;
 
-    bool _zhenDang;
+    bool _zhenDang = true;
     float startTimeZD;
     bool isShaking;
 

@@ -120,4 +120,29 @@ public class Apparatus1JobTests
         Assert.Equal(70f * 7f / 60f * 1e-6f, labObj.chemContainer.fMaxV, 9);
         TestLab.NoErrors();
     }
+
+    [Fact]
+    public void ALitSplintShakesForTwoSecondsWhenAskedThenClearsTheRequest()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        GameObject go = TestLab.Root("MuTiao(Clone)", new Vector3(0f, 0.5f, 0f));
+        TestLab.Child(go, "d项点火药烟", typeof(ParticleSystem));
+        var splint = go.AddComponent<garvetec_chu_MuTiao>();
+        splint.gmeHuoChai = TestLab.Child(go, "HuoChai");
+        splint.gmeHuoXin = TestLab.Child(go, "HuoXin", typeof(MeshRenderer));
+        splint.gmeBodyCube = TestLab.Child(go, "BodyCube");
+        splint.gmeFire = TestLab.Child(go, "Fire", typeof(ParticleSystem));
+        go.SetActive(true);
+        splint.labObj.isDianRaning = true;
+        TestLab.Run(1.5f, 0.02f);
+        Assert.Equal(2, splint.iDianRanState);
+
+        // the menu's shake lasts 2 s, then the request is done
+        splint.labObj.labRongQi.isZhenDang = true;
+        TestLab.Run(1f, 0.02f);
+        Assert.True(splint.labObj.labRongQi.isZhenDang);
+        TestLab.Run(1.2f, 0.02f);
+        Assert.False(splint.labObj.labRongQi.isZhenDang);
+        TestLab.NoErrors();
+    }
 }
