@@ -222,7 +222,7 @@ public class _TuoPanTianPing_S : MonoBehaviour
         if (gameObject.layer == LayerMask.NameToLayer("Temporary") && Lab3D.mouseState == 1)
         {
             linkedTo = Lab3D.FindLinkedToByType(labObj, "TransForm");
-            if (linkedTo != null)
+            if (linkedTo != null && Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
             {
                 labObj.limitPZType = 1;
                 labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj.transform.position.z);
@@ -314,6 +314,7 @@ public class _TuoPanTianPing_S : MonoBehaviour
         else if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
         {
             labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
+            labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
             labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
             labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0, labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0);
         }

@@ -774,6 +774,7 @@ public partial class garvetec_chu_046_ShiGuan : MonoBehaviour
                 {
                     linkTo.isEnable = true;
                 }
+                labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
             }
         }
 
@@ -861,6 +862,10 @@ public partial class garvetec_chu_046_ShiGuan : MonoBehaviour
                 // Once rotated, the tube is placed by its hit point rather than by its link
                 // center, and relativePosition is ignored.
                 labObj.gmeObj.transform.position = link.linkByProperty.position - gameObject.transform.TransformVector(hitPoint.transform.localPosition);
+            }
+            if (Lab3D.FindLabObjectByGuid(link.guid) == null)
+            {
+                continue;
             }
             Vector3 eulerAngles = Lab3D.FindLabObjectByGuid(link.guid).gmeObj.transform.eulerAngles;
             if (Mathf.Abs(eulerAngles.z - transform.eulerAngles.z) > 1.0f)

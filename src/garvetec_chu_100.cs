@@ -180,9 +180,11 @@ public class garvetec_chu_100 : MonoBehaviour
                         continue;
                     }
                 }
-                // Every tube entry that is not the flask-to-target link counts down, so with
-                // several tubes in the list the counter can drop even while the link exists; it
-                // never goes below 0.
+            }
+            // When no tube entry is the flask-to-target link, the counter counts down; it
+            // never goes below 0.
+            if (!isLinkedTo)
+            {
                 timeForToLink--;
                 if (timeForToLink <= 0)
                 {
@@ -319,9 +321,7 @@ public class garvetec_chu_100 : MonoBehaviour
         else if (!_RuanCount)
         {
             PsRuan.transform.position = new Vector3(gmeShiGuanZhengLiu.transform.position.x, labShiGuanZhengLiu.labRongQi.liquidHeight + gmeShiGuanZhengLiu.transform.position.y - 0.00075141f, gmeShiGuanZhengLiu.transform.position.z);
-            // Reached only for the other tube, so it slows that tube's emitter while this one is
-            // still.
-            PsY.playbackSpeed = 0.1f;
+            PsR.playbackSpeed = 0.1f;
         }
         if (labShiGuanWeiZhengLiu.labRongQi.isZhenDang)
         {

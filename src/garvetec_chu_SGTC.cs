@@ -210,7 +210,7 @@ public partial class garvetec_chu_SGTC : MonoBehaviour
     #region 计算差距
     /// <summary>
     /// Moves the tube to the x of the nearest of the six rack slots. Here the slots are looked up
-    /// as ShiGuanJian1 to ShiGuanJian6.
+    /// as ShiGuanJian0 to ShiGuanJian5.
     /// </summary>
     private void Compare()
     {
@@ -218,7 +218,7 @@ public partial class garvetec_chu_SGTC : MonoBehaviour
         for (int i = 0; i < 6; i++)
         {
 
-            _LinkByCenter[i] = Lab3D.GetChildGameObjectStartsWith(ShiGuanZhiJia, "ShiGuanJian" + (i + 1)).transform.position;
+            _LinkByCenter[i] = Lab3D.GetChildGameObjectStartsWith(ShiGuanZhiJia, "ShiGuanJian" + i).transform.position;
         }
         for (int i = 0; i < 6; i++)
         {
@@ -506,9 +506,9 @@ public partial class garvetec_chu_SGTC : MonoBehaviour
         {
             _intDate = (int)Mathf.Round(AA.z - 360);
         }
-        // At horizontal, that is exactly 90.00001 or just past 270, the liquid is emptied as
+        // At horizontal, that is exactly 90.00001 or around 270, the liquid is emptied as
         // poured out.
-        if ((AA.z > 270 && AA.z < 271) || AA.z == 90.00001f)
+        if (Mathf.Abs(AA.z - 270) < 1 || AA.z == 90.00001f)
         {
             LabShiGuan.chemContainer.ClearLiquid();
         }

@@ -93,7 +93,7 @@ public class garvetec_zenvano_035_DiGuan : MonoBehaviour
 		labObj.limitVYType = 1;
 		labObj.limitVZType = 2;
 		labObj.limitMinVelocity = Vector3.zero;
-		labObj.limitMaxEulerAngles = new Vector3(0f, 0f, 180);
+		labObj.limitMaxVelocity = new Vector3(0f, 0f, 180);
 		//链接部位属性
 		Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty();
 		linkToProperty.linkType = DyyVDbaRvM1YfIq9il.KX0HrYNeb(23488);
@@ -266,9 +266,11 @@ public class garvetec_zenvano_035_DiGuan : MonoBehaviour
 				// Position comes from the partner's link point plus the stored offset, and
 				// rotation is copied from the partner object.
 				labObj.gmeObj.transform.position = labLinkTo.linkByProperty.position + labLinkTo.relativePosition;
-				labObj.gmeObj.transform.eulerAngles = Lab3D.FindLabObjectByGuid(labLinkTo.guid).gmeObj.transform.eulerAngles;
+				if (Lab3D.FindLabObjectByGuid(labLinkTo.guid) != null) {
+					labObj.gmeObj.transform.eulerAngles = Lab3D.FindLabObjectByGuid(labLinkTo.guid).gmeObj.transform.eulerAngles;
+				}
 			}
-			else if (labObj.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) || labObj.linkedTos.Count == 1) {
+			else if ((labObj.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(labLinkTo.guid) != null) {
 				GameObject linkToObj = Lab3D.FindLabObjectByGuid(labLinkTo.guid).gmeObj;
 				// Only z follows the linked object; x and y keep their current values.
 				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkToObj.transform.position.z);

@@ -289,4 +289,106 @@ public class Experiments2RuleTests
         Assert.True(scene.Rod.GetComponentInChildren<MeshRenderer>().enabled);
         TestLab.NoErrors();
     }
+
+    [Fact]
+    public void Experiment042TheInvertedFlaskTakesInTheTubesAcidAndSpraysOutLiquidDownTo55Ml()
+    {
+        TestLab.StartChemLab();
+        LabObjectChem flask = TestLab.VesselWithMenu("XiLvPing", 500f, new Vector3(0f, 0.1f, 0f));
+        TestLab.Child(flask.gmeObj, "XLPPenShui").transform.localPosition = new Vector3(0.05f, 0f, 0f);
+        TestLab.Child(flask.gmeObj, "daoGuanDuan1");
+        LabObjectChem tube = TestLab.VesselWithMenu("ShiGuan", 20f, new Vector3(0.2f, 0.1f, 0f));
+        LabObjectChem dish = TestLab.VesselWithMenu("WCQ_BST", 100f, new Vector3(-0.3f, 0f, 0f));
+        dish.gmeObj.AddComponent<ParticleTestLiquid>();
+        LabObject hose = TestLab.Part("DaoGuanXiangPi", new Vector3(-0.2f, 0.1f, 0f));
+        TestLab.Child(hose.gmeObj, "daoGuanDuan1");
+        TestLab.Child(TestLab.Child(hose.gmeObj, "daoGuanDuan2"), "pensui");
+        var stopper = new GameObject("XiangPiSai");
+        TestLab.Child(stopper, "Collider", typeof(CapsuleCollider));
+        var canvas = TestLab.UI("Canvas");
+        TestLab.UI("BtnDZFY", canvas.transform);
+        TestLab.UI("LabMessage", canvas.transform);
+        TestLab.Camera("Main Camera");
+        TestLab.Language("倒置烧杯", "停止反应", "是否倒置烧杯反应？");
+        var c = TestLab.Controller<garvetec_chu_042_S>("garvetec_chu_042_S");
+        c.gmeXiLvPing = flask.gmeObj;
+        c.gmeShiGuan = tube.gmeObj;
+        c.gmeFeiZhi = TestLab.Vessel("FeiZhi", 1f, new Vector3(0.4f, 0f, 0f)).gmeObj;
+        c.gmeZhengFaMin = dish.gmeObj;
+        c.gmeDaoGuanXiangPi = hose.gmeObj;
+        c.gmeXiangPiSai = stopper;
+        c.gmePenShui = new GameObject("PenShui", typeof(ParticleSystem));
+        c.gmeCanvas = canvas;
+        c.messageTxt = TestLab.Text("Message");
+        c.buttonText = TestLab.Text("ButtonText");
+        c.buttonDZ = TestLab.Text("ButtonDZ");
+        c.gameObject.SetActive(true);
+        PlayerLoop.Tick(0.1f);
+        Assert.InRange(tube.chemContainer.all_yeti_tiji, 32f, 33f);
+
+        // the hose's end sealed into the flask, the flask is turned over: the tube's acid runs in
+        flask.chemContainer.isMiFeng = true;
+        flask.linkedBys.Add(new Lab3D.LinkedBy { linkType = "terminal", linkNameSW = "terminal", linkByNameSW = "daoGuanDuan1", linkByGuid = hose.guid });
+        c.DZFY();
+        TestLab.Run(6f);
+        Assert.True(tube.chemContainer.all_yeti_tiji < 0.01f);
+
+        // the hose's far end sprays the flask's liquid out until 55 ml are left
+        ParticleSystem spray = c.gmePenShui.GetComponent<ParticleSystem>();
+        Assert.True(spray.isPlaying);
+        for (int i = 0; i < 10000 && spray.isPlaying; i++)
+            PlayerLoop.Tick(0.1f);
+        Assert.False(spray.isPlaying);
+        Assert.InRange(flask.chemContainer.all_yeti_tiji, 54.9f, 55f);
+        TestLab.NoErrors();
+    }
+
+    [Fact]
+    public void Experiment051CottonStaysWhereItIsWhenTheObjectHoldingItIsDeleted()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        GameObject go = TestLab.Root("MianHua", new Vector3(0.1f, 0.2f, 0f), typeof(Rigidbody));
+        TestLab.Child(go, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(81968));
+        TestLab.Child(go, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98172), typeof(MeshFilter), typeof(MeshRenderer));
+        go.AddComponent<garvetec_chu_051_MianHua>();
+        go.SetActive(true);
+        LabObject holder = TestLab.Part("DingZi", new Vector3(0.1f, 0.2f, 0f));
+        holder.linkByPropertys.Add(TestLab.LinkBy(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(98148), "DingZi", new Vector3(0.1f, 0.2f, 0f), 0.05f));
+        TestLab.Run(0.2f);
+        Assert.Single(Lab3D.FindLabObjectByGameObject(go).linkedTos);
+
+        Lab3D.lastSelectedGmeObjName = holder.name;
+        new GameObject("Delete").AddComponent<ButtonDelete>().OnDelete();
+        TestLab.Run(0.2f);
+        Assert.Equal(0.2f, go.transform.position.y, 4);
+        TestLab.NoErrors();
+    }
+
+    [Fact]
+    public void Experiment066ADropOnTheDropPaperLeavesASpotThatSpreads()
+    {
+        // the drop paper as its prefab has it: the spot prefab, the dropper and the rod it watches
+        TestLab.StartChemLabOnTheDesk();
+        GameObject go = TestLab.Root("Paper(Clone)", new Vector3(0f, 0.1f, 0f));
+        var paper = go.AddComponent<garvetec_chu_066_Paper>();
+        paper.SurfaceBottom = TestLab.Child(new GameObject("Prefabs"), "SurfaceBottom", typeof(MeshRenderer));
+        paper.gmeTestPaper = TestLab.Child(go, "TestPaper", typeof(BoxCollider));
+        paper.gmeDiGuan = new GameObject("DiGuan");
+        paper.gmeDiGuan.transform.position = new Vector3(0.01f, 0.15f, 0f);
+        paper.gmeBoLiBang = new GameObject("BoLiBang");
+        paper.Line = new GameObject("Line", typeof(LineRenderer));
+        go.SetActive(true);
+        PlayerLoop.Tick(0.02f);
+
+        // a drop from the dropper lands on the paper: a spot appears under the dropper and spreads
+        TestLab.LabObj(paper).intDates[0] = 1;
+        PlayerLoop.Tick(0.02f);
+        Transform spot = go.transform.Find("SurfaceBottom(Clone)");
+        Assert.NotNull(spot);
+        Assert.Equal(0.01f, spot.position.x, 4);
+        TestLab.Run(4f);
+        Assert.Equal(new Vector3(3f, 0.4f, 0.2f), spot.localScale);
+        Assert.Equal(0, TestLab.LabObj(paper).intDates[0]);
+        TestLab.NoErrors();
+    }
 }
