@@ -435,14 +435,9 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
         // the previous frame's state, so moving it earlier would make the edges never fire.
         lastMouseState = Lab3D.mouseState;
 
-        if ((Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem) != null)
+        LabObjectChem labShiJiPingUp = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem;
+        if (labShiJiPingUp != null)
         {
-            LabObjectChem labShiJiPingUp = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem;
-            if (labShiJiPingUp == null)
-            {
-                return;
-            }
-
             Vector3 upPosition = labShiJiPingUp.gmeObj.transform.position;
             Ray ray = new Ray(upPosition, Vector3.down);
             int layerMask = 1 << LayerMask.NameToLayer(Lab3D.Names.LiquidName);

@@ -222,12 +222,13 @@ public class _TuoPanTianPing_S : MonoBehaviour
         if (gameObject.layer == LayerMask.NameToLayer("Temporary") && Lab3D.mouseState == 1)
         {
             linkedTo = Lab3D.FindLinkedToByType(labObj, "TransForm");
-            if (linkedTo != null && Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
+            LabObject linkedLab = linkedTo != null ? Lab3D.FindLabObjectByGuid(linkedTo.guid) : null;
+            if (linkedLab != null)
             {
                 labObj.limitPZType = 1;
-                labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj.transform.position.z);
+                labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, linkedLab.gmeObj.transform.position.z);
                 gameObject.transform.position = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y,
-                    Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj.transform.position.z);
+                    linkedLab.gmeObj.transform.position.z);
             }
             else
             {

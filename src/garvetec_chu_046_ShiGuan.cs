@@ -863,11 +863,12 @@ public partial class garvetec_chu_046_ShiGuan : MonoBehaviour
                 // center, and relativePosition is ignored.
                 labObj.gmeObj.transform.position = link.linkByProperty.position - gameObject.transform.TransformVector(hitPoint.transform.localPosition);
             }
-            if (Lab3D.FindLabObjectByGuid(link.guid) == null)
+            LabObject linked = Lab3D.FindLabObjectByGuid(link.guid);
+            if (linked == null)
             {
                 continue;
             }
-            Vector3 eulerAngles = Lab3D.FindLabObjectByGuid(link.guid).gmeObj.transform.eulerAngles;
+            Vector3 eulerAngles = linked.gmeObj.transform.eulerAngles;
             if (Mathf.Abs(eulerAngles.z - transform.eulerAngles.z) > 1.0f)
             {
                 labObj.gmeObj.transform.eulerAngles = eulerAngles;

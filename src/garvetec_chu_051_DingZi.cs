@@ -375,9 +375,10 @@ public class garvetec_chu_051_DingZi : MonoBehaviour
                 // off so it cannot re-trigger.
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 labObj.gmeObj.transform.position = LT.linkByProperty.position + LT.relativePosition;
-                if (Lab3D.FindLabObjectByGuid(LT.guid) != null)
+                LabObject holder = Lab3D.FindLabObjectByGuid(LT.guid);
+                if (holder != null)
                 {
-                    labObj.gmeObj.transform.eulerAngles = Lab3D.FindLabObjectByGuid(LT.guid).gmeObj.transform.eulerAngles + new Vector3(0, 0, -3.5f);
+                    labObj.gmeObj.transform.eulerAngles = holder.gmeObj.transform.eulerAngles + new Vector3(0, 0, -3.5f);
                 }
                 transform.GetComponent<BoxCollider>().enabled = false;
                 continue;

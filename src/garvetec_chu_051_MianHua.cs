@@ -101,8 +101,9 @@ public class garvetec_chu_051_MianHua : MonoBehaviour {
 				// position and rotation.
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
-				if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null) {
-					labObj.gmeObj.transform.eulerAngles = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj.transform.eulerAngles;
+				LabObject holder = Lab3D.FindLabObjectByGuid(linkedTo.guid);
+				if (holder != null) {
+					labObj.gmeObj.transform.eulerAngles = holder.gmeObj.transform.eulerAngles;
 				}
 				continue;
 			}

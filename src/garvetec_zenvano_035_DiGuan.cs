@@ -266,12 +266,17 @@ public class garvetec_zenvano_035_DiGuan : MonoBehaviour
 				// Position comes from the partner's link point plus the stored offset, and
 				// rotation is copied from the partner object.
 				labObj.gmeObj.transform.position = labLinkTo.linkByProperty.position + labLinkTo.relativePosition;
-				if (Lab3D.FindLabObjectByGuid(labLinkTo.guid) != null) {
-					labObj.gmeObj.transform.eulerAngles = Lab3D.FindLabObjectByGuid(labLinkTo.guid).gmeObj.transform.eulerAngles;
+				LabObject partner = Lab3D.FindLabObjectByGuid(labLinkTo.guid);
+				if (partner != null) {
+					labObj.gmeObj.transform.eulerAngles = partner.gmeObj.transform.eulerAngles;
 				}
 			}
-			else if ((labObj.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(labLinkTo.guid) != null) {
-				GameObject linkToObj = Lab3D.FindLabObjectByGuid(labLinkTo.guid).gmeObj;
+			else if (labObj.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) || labObj.linkedTos.Count == 1) {
+				LabObject partner = Lab3D.FindLabObjectByGuid(labLinkTo.guid);
+				if (partner == null) {
+					continue;
+				}
+				GameObject linkToObj = partner.gmeObj;
 				// Only z follows the linked object; x and y keep their current values.
 				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkToObj.transform.position.z);
 			}
