@@ -58,18 +58,7 @@ public class Experiments1HudStartTests
         MeshRenderer plate = TestLab.Child(c.gmeBoLiPianHC, "BoLiPian", typeof(MeshFilter), typeof(MeshRenderer)).GetComponent<MeshRenderer>();
         GameObject limestone = TestLab.Child(c.gmeBoLiPianHC, "ScienceToy_Rock_Limestone_01");
         limestone.SetActive(false);
-        c.gmeXiGuan = TestLab.Root("XiGuan", Vector3.zero);
-        TestLab.Child(c.gmeXiGuan, "QiPao");
-        TestLab.Child(c.gmeXiGuan, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(34546), typeof(ParticleSystem));
-        TestLab.Child(c.gmeXiGuan, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(99896));
-        c.gmeXiGuan.AddComponent<garvetec_chu_007_XiGuan>();
-        c.gmeXiGuan.SetActive(true);
-        c.buttonText = TestLab.Text("ButtonText");
-        c.buttonKSCQ = TestLab.Text("ButtonKSCQ");
-        c.buttonBLHQ = TestLab.Text("ButtonBLHQ");
-        c.chuiQiKou = new GameObject("ChuiQiKou").AddComponent<TextMesh>();
-        c.haQi = new GameObject("HaQi").AddComponent<TextMesh>();
-        Experiments1Lab.Begin(c, "停止喷气", "制作二氧化碳", "灼烧钙片", "出气口", "哈气");
+        BeginWithTheStraw(c);
         Assert.Equal("ChemLScene", Lab3D.currentSceneName);
         Assert.True(TestLab.Mol(bottle, "二氧化碳") > 0f);
         Assert.Equal("[哈气]\n＜飞溅花＞", c.haQi.text);
@@ -192,18 +181,7 @@ public class Experiments1HudStartTests
         c.gmeShuiCao = TestLab.Part("ShuiCao").gmeObj;
         c.gmeBoLiPianHC = TestLab.Part("BoLiPianHC").gmeObj;
         TestLab.Child(c.gmeBoLiPianHC, "BoLiPian", typeof(MeshFilter), typeof(MeshRenderer));
-        c.gmeXiGuan = TestLab.Root("XiGuan", Vector3.zero);
-        GameObject bubble = TestLab.Child(c.gmeXiGuan, "QiPao");
-        TestLab.Child(c.gmeXiGuan, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(34546), typeof(ParticleSystem));
-        TestLab.Child(c.gmeXiGuan, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(99896));
-        c.gmeXiGuan.AddComponent<garvetec_chu_007_XiGuan>();
-        c.gmeXiGuan.SetActive(true);
-        c.buttonText = TestLab.Text("ButtonText");
-        c.buttonKSCQ = TestLab.Text("ButtonKSCQ");
-        c.buttonBLHQ = TestLab.Text("ButtonBLHQ");
-        c.chuiQiKou = new GameObject("ChuiQiKou").AddComponent<TextMesh>();
-        c.haQi = new GameObject("HaQi").AddComponent<TextMesh>();
-        Experiments1Lab.Begin(c, "停止喷气", "制作二氧化碳", "灼烧钙片", "出气口", "哈气");
+        GameObject bubble = BeginWithTheStraw(c);
 
         // a jar of 100 mL of water upside down in the trough, its label not yet shown, and the
         // straw's bubble in the jar
@@ -224,5 +202,23 @@ public class Experiments1HudStartTests
         Assert.Equal(0f, jar.chemContainer.all_yeti_tiji);
         Assert.True(label.activeSelf);
         TestLab.NoErrors();
+    }
+
+    // experiment 007's straw and HUD texts, then its Start: gives the straw's bubble
+    static GameObject BeginWithTheStraw(garvetec_chu_007_S c)
+    {
+        c.gmeXiGuan = TestLab.Root("XiGuan", Vector3.zero);
+        GameObject bubble = TestLab.Child(c.gmeXiGuan, "QiPao");
+        TestLab.Child(c.gmeXiGuan, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(34546), typeof(ParticleSystem));
+        TestLab.Child(c.gmeXiGuan, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(99896));
+        c.gmeXiGuan.AddComponent<garvetec_chu_007_XiGuan>();
+        c.gmeXiGuan.SetActive(true);
+        c.buttonText = TestLab.Text("ButtonText");
+        c.buttonKSCQ = TestLab.Text("ButtonKSCQ");
+        c.buttonBLHQ = TestLab.Text("ButtonBLHQ");
+        c.chuiQiKou = new GameObject("ChuiQiKou").AddComponent<TextMesh>();
+        c.haQi = new GameObject("HaQi").AddComponent<TextMesh>();
+        Experiments1Lab.Begin(c, "停止喷气", "制作二氧化碳", "灼烧钙片", "出气口", "哈气");
+        return bubble;
     }
 }
