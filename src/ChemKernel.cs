@@ -8,26 +8,26 @@ public static partial class ChemKernel
 	public static void UpdateLogicDaoGuans()
 	{
 		ChemCommon.LogicDaoGuan logicDaoGuan = null;
-		Vector3 vector = default(Vector3);
-		Vector3 vector2 = default(Vector3);
+		Vector3 endPosition = default(Vector3);
+		Vector3 localPoint = default(Vector3);
 		ChemCommon.logicDaoGuans.Clear();
-		for (int num = 0; num < Lab3D.labObjs.Count; num++)
+		for (int i = 0; i < Lab3D.labObjs.Count; i++)
 		{
 			// Pass 1 resets intDates[0] on every matching object before any chain is built; pass 2
 			// treats 1 as already consumed, so without this reset objects would stay skipped on
 			// later calls.
-			if (Lab3D.labObjs[num].name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(35292)))
+			if (Lab3D.labObjs[i].name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(35292)))
 			{
-				Lab3D.labObjs[num].intDates[0] = 0;
+				Lab3D.labObjs[i].intDates[0] = 0;
 			}
 		}
-		for (int num2 = 0; num2 < Lab3D.labObjs.Count; num2++)
+		for (int i = 0; i < Lab3D.labObjs.Count; i++)
 		{
-			if (!Lab3D.labObjs[num2].name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(35292)))
+			if (!Lab3D.labObjs[i].name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(35292)))
 			{
 				continue;
 			}
-			LabObject labObject = Lab3D.labObjs[num2];
+			LabObject labObject = Lab3D.labObjs[i];
 			if (labObject.intDates[0] != 1)
 			{
 				// Objects whose intDates[0] is already 1 are skipped, so a logicDaoGuan is started
@@ -35,15 +35,15 @@ public static partial class ChemKernel
 				CreatLogicDaoGuan(labObject, logicDaoGuan, 0);
 			}
 		}
-		for (int num3 = 0; num3 < ChemCommon.logicDaoGuans.Count; num3++)
+		for (int i = 0; i < ChemCommon.logicDaoGuans.Count; i++)
 		{
-			ChemCommon.LogicDaoGuan logicDaoGuan2 = ChemCommon.logicDaoGuans[num3];
+			ChemCommon.LogicDaoGuan logicDaoGuan2 = ChemCommon.logicDaoGuans[i];
 			if (logicDaoGuan2.labObj1 == null)
 			{
-				bool flag = false;
+				bool isInRongQi1 = false;
 				// LinkNO is 1-based, so this picks linkByPropertys[0] for end 1 and [1] for end 2;
 				// the result is a world position.
-				vector = logicDaoGuan2.daoGuan1.linkByPropertys[logicDaoGuan2.daoGuan1LinkNO - 1].position;
+				endPosition = logicDaoGuan2.daoGuan1.linkByPropertys[logicDaoGuan2.daoGuan1LinkNO - 1].position;
 				foreach (LabObject current in Lab3D.labObjs)
 				{
 					LabObjectChem labObjectChem = current as LabObjectChem;
@@ -51,11 +51,11 @@ public static partial class ChemKernel
 					{
 						continue;
 					}
-					vector2 = labObjectChem.gmeObj.transform.InverseTransformPoint(vector);
+					localPoint = labObjectChem.gmeObj.transform.InverseTransformPoint(endPosition);
 					// The end counts as inside when, in the container's local space, y lies
 					// between the axis min and max and x²+z² ≤ R². For example R = 0.02 accepts x
 					// = 0.01, z = 0.015, since 0.000325 ≤ 0.0004.
-					if (vector2.y >= labObjectChem.labRongQi.daoGuanAxisMin.y && vector2.y <= labObjectChem.labRongQi.daoGuanAxisMax.y && vector2.x * vector2.x + vector2.z * vector2.z <= labObjectChem.labRongQi.daoGuanAxisR * labObjectChem.labRongQi.daoGuanAxisR)
+					if (localPoint.y >= labObjectChem.labRongQi.daoGuanAxisMin.y && localPoint.y <= labObjectChem.labRongQi.daoGuanAxisMax.y && localPoint.x * localPoint.x + localPoint.z * localPoint.z <= labObjectChem.labRongQi.daoGuanAxisR * labObjectChem.labRongQi.daoGuanAxisR)
 					{
 						logicDaoGuan2.labObj1 = labObjectChem;
 						// A container holding under 0.1 of liquid volume never counts as
@@ -64,7 +64,7 @@ public static partial class ChemKernel
 						{
 							logicDaoGuan2.isUnderLiquid1 = false;
 						}
-						else if (vector.y < labObjectChem.gmeObj.transform.TransformPoint(labObjectChem.labRongQi.cutPlanePosition).y)
+						else if (endPosition.y < labObjectChem.gmeObj.transform.TransformPoint(labObjectChem.labRongQi.cutPlanePosition).y)
 						{
 							// floatDates[2] holds the flag for link 1 and floatDates[3] for link
 							// 2: -1 below the cut plane, +1 above it.
@@ -90,7 +90,7 @@ public static partial class ChemKernel
 							}
 							logicDaoGuan2.isUnderLiquid1 = false;
 						}
-						flag = true;
+						isInRongQi1 = true;
 						// In the scene named here, a container whose name has the given prefix
 						// does not stop the search, so a later container that also contains the
 						// point overwrites labObj1 and the flags.
@@ -100,7 +100,7 @@ public static partial class ChemKernel
 						}
 					}
 				}
-				if (!flag)
+				if (!isInRongQi1)
 				{
 					// The trough check runs only when no container matched; a trough hit always
 					// counts as under liquid and writes no floatDates flag.
@@ -110,10 +110,10 @@ public static partial class ChemKernel
 						{
 							continue;
 						}
-						vector2 = current.gmeObj.transform.InverseTransformPoint(vector);
+						localPoint = current.gmeObj.transform.InverseTransformPoint(endPosition);
 						// The trough box is local: y from 0.005 to 0.056, x within ±0.092, z
 						// within ±0.063, with all bounds exclusive.
-						if (vector2.y > 0.005f && vector2.y < 0.056f && vector2.x > -0.092f && vector2.x < 0.092f && vector2.z > -0.063f && vector2.z < 0.063f)
+						if (localPoint.y > 0.005f && localPoint.y < 0.056f && localPoint.x > -0.092f && localPoint.x < 0.092f && localPoint.z > -0.063f && localPoint.z < 0.063f)
 						{
 							logicDaoGuan2.labObj1 = current;
 							logicDaoGuan2.isUnderLiquid1 = true;
@@ -124,8 +124,8 @@ public static partial class ChemKernel
 			}
 			if (logicDaoGuan2.labObj2 == null)
 			{
-				bool flag2 = false;
-				vector = logicDaoGuan2.daoGuan2.linkByPropertys[logicDaoGuan2.daoGuan2LinkNO - 1].position;
+				bool isInRongQi2 = false;
+				endPosition = logicDaoGuan2.daoGuan2.linkByPropertys[logicDaoGuan2.daoGuan2LinkNO - 1].position;
 				foreach (LabObject current in Lab3D.labObjs)
 				{
 					LabObjectChem labObjectChem = current as LabObjectChem;
@@ -133,8 +133,8 @@ public static partial class ChemKernel
 					{
 						continue;
 					}
-					vector2 = labObjectChem.gmeObj.transform.InverseTransformPoint(vector);
-					if (vector2.y >= labObjectChem.labRongQi.daoGuanAxisMin.y && vector2.y <= labObjectChem.labRongQi.daoGuanAxisMax.y && vector2.x * vector2.x + vector2.z * vector2.z <= labObjectChem.labRongQi.daoGuanAxisR * labObjectChem.labRongQi.daoGuanAxisR)
+					localPoint = labObjectChem.gmeObj.transform.InverseTransformPoint(endPosition);
+					if (localPoint.y >= labObjectChem.labRongQi.daoGuanAxisMin.y && localPoint.y <= labObjectChem.labRongQi.daoGuanAxisMax.y && localPoint.x * localPoint.x + localPoint.z * localPoint.z <= labObjectChem.labRongQi.daoGuanAxisR * labObjectChem.labRongQi.daoGuanAxisR)
 					{
 						logicDaoGuan2.labObj2 = labObjectChem;
 						if (labObjectChem.chemContainer.all_yeti_tiji < 0.1f)
@@ -143,7 +143,7 @@ public static partial class ChemKernel
 						}
 						// As with end 1, this test is chained with else, so a low-volume
 						// container is never flagged as submerged here.
-						else if (vector.y < labObjectChem.gmeObj.transform.TransformPoint(labObjectChem.labRongQi.cutPlanePosition).y)
+						else if (endPosition.y < labObjectChem.gmeObj.transform.TransformPoint(labObjectChem.labRongQi.cutPlanePosition).y)
 						{
 							if (logicDaoGuan2.daoGuan2LinkNO == 1)
 							{
@@ -167,14 +167,14 @@ public static partial class ChemKernel
 							}
 							logicDaoGuan2.isUnderLiquid2 = false;
 						}
-						flag2 = true;
+						isInRongQi2 = true;
 						if (Lab3D.currentSceneName != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65786) || !logicDaoGuan2.labObj2.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32180)))
 						{
 							break;
 						}
 					}
 				}
-				if (!flag2)
+				if (!isInRongQi2)
 				{
 					foreach (LabObject current in Lab3D.labObjs)
 					{
@@ -182,8 +182,8 @@ public static partial class ChemKernel
 						{
 							continue;
 						}
-						vector2 = current.gmeObj.transform.InverseTransformPoint(vector);
-						if (vector2.y > 0.005f && vector2.y < 0.056f && vector2.x > -0.092f && vector2.x < 0.092f && vector2.z > -0.063f && vector2.z < 0.063f)
+						localPoint = current.gmeObj.transform.InverseTransformPoint(endPosition);
+						if (localPoint.y > 0.005f && localPoint.y < 0.056f && localPoint.x > -0.092f && localPoint.x < 0.092f && localPoint.z > -0.063f && localPoint.z < 0.063f)
 						{
 							logicDaoGuan2.labObj2 = current;
 							logicDaoGuan2.isUnderLiquid2 = true;
