@@ -6,32 +6,32 @@ public static partial class ChemKernel
 	private static void fanying_danxiang(object chemContainer, int i, float d_fanying_sd, float fStepTime)
 	{
 		ChemContainer container = (ChemContainer)chemContainer;
-		bool flag = false;
+		bool markedWithoutChendian = false;
 		bool markedReactant = false;
 		bool otherMarkedReactant = false;
-		string text;
+		string reactant;
 		int a;
 
 		// This loop stops at the first present reactant tagged "x" or "MARK_B". Reactants at or
 		// below 1e-10 mol are skipped.
 		for (a = 0; a < container.fcs[i].reactantCount; a++)
 		{
-			text = container.fcs[i].strReactant[a];
-			int temp = ChemCommon.ypname_to_index_in_ChemContainer_Ignore_SubWutai(container, text);
+			reactant = container.fcs[i].strReactant[a];
+			int temp = ChemCommon.ypname_to_index_in_ChemContainer_Ignore_SubWutai(container, reactant);
 			if (temp == -1 || !(container.yp_mol[temp] > 1e-10))
 			{
 				continue;
 			}
-			if (yp_biao_shi(text) == "x")
+			if (yp_biao_shi(reactant) == "x")
 			{
 				markedReactant = true;
 				if (container.chendian_mol[temp] < 1e-10)
 				{
-					flag = true;
+					markedWithoutChendian = true;
 				}
 				break;
 			}
-			if (yp_biao_shi(text) == "MARK_B")
+			if (yp_biao_shi(reactant) == "MARK_B")
 			{
 				otherMarkedReactant = true;
 				break;
@@ -41,11 +41,11 @@ public static partial class ChemKernel
 		bool enough = true;
 		for (a = 0; a < container.fcs[i].reactantCount; a++)
 		{
-			text = container.fcs[i].strReactant[a];
+			reactant = container.fcs[i].strReactant[a];
 			float available = 0f;
 			for (int p = 0; p < container.yp.Count; p++)
 			{
-				if (container.yp[p].symbol.StartsWith(text.Substring(0, text.Length - 1)))
+				if (container.yp[p].symbol.StartsWith(reactant.Substring(0, reactant.Length - 1)))
 				{
 					available += container.yp_mol[p];
 				}
@@ -63,17 +63,17 @@ public static partial class ChemKernel
 		if (!enough)
 		{
 			float total = 0f;
-			text = container.fcs[i].strReactant[0];
+			reactant = container.fcs[i].strReactant[0];
 			int enp;
 			int tetp;
-			if (yp_biao_shi(text) == "x")
+			if (yp_biao_shi(reactant) == "x")
 			{
-				enp = ChemCommon.ypname_to_index_in_ChemContainer(container, yp_chem_sign(text) + "x");
-				tetp = ChemCommon.ypname_to_index_in_ChemContainer(container, yp_chem_sign(text) + "SUFFIX_B");
+				enp = ChemCommon.ypname_to_index_in_ChemContainer(container, yp_chem_sign(reactant) + "x");
+				tetp = ChemCommon.ypname_to_index_in_ChemContainer(container, yp_chem_sign(reactant) + "SUFFIX_B");
 			}
 			else
 			{
-				enp = ChemCommon.ypname_to_index_in_ChemContainer(container, text);
+				enp = ChemCommon.ypname_to_index_in_ChemContainer(container, reactant);
 				tetp = -1;
 			}
 			if (enp != -1)
@@ -92,15 +92,15 @@ public static partial class ChemKernel
 			for (a = 1; a < container.fcs[i].reactantCount; a++)
 			{
 				float v = 0f;
-				text = container.fcs[i].strReactant[a];
-				if (yp_biao_shi(text) == "x")
+				reactant = container.fcs[i].strReactant[a];
+				if (yp_biao_shi(reactant) == "x")
 				{
-					enp = ChemCommon.ypname_to_index_in_ChemContainer(container, yp_chem_sign(text) + "x");
-					tetp = ChemCommon.ypname_to_index_in_ChemContainer(container, yp_chem_sign(text) + "SUFFIX_B");
+					enp = ChemCommon.ypname_to_index_in_ChemContainer(container, yp_chem_sign(reactant) + "x");
+					tetp = ChemCommon.ypname_to_index_in_ChemContainer(container, yp_chem_sign(reactant) + "SUFFIX_B");
 				}
 				else
 				{
-					enp = ChemCommon.ypname_to_index_in_ChemContainer(container, text);
+					enp = ChemCommon.ypname_to_index_in_ChemContainer(container, reactant);
 					tetp = -1;
 				}
 				if (enp != -1)
@@ -121,13 +121,13 @@ public static partial class ChemKernel
 
 		for (a = 0; a < container.fcs[i].reactantCount; a++)
 		{
-			text = container.fcs[i].strReactant[a];
+			reactant = container.fcs[i].strReactant[a];
 			int enp;
 			int tetp;
-			if (yp_biao_shi(text) == "x")
+			if (yp_biao_shi(reactant) == "x")
 			{
-				enp = ChemCommon.ypname_to_index_in_ChemContainer(container, yp_chem_sign(text) + "x");
-				tetp = ChemCommon.ypname_to_index_in_ChemContainer(container, yp_chem_sign(text) + "SUFFIX_B");
+				enp = ChemCommon.ypname_to_index_in_ChemContainer(container, yp_chem_sign(reactant) + "x");
+				tetp = ChemCommon.ypname_to_index_in_ChemContainer(container, yp_chem_sign(reactant) + "SUFFIX_B");
 				// If only the SUFFIX_B form exists, it becomes the primary form, so no split
 				// happens.
 				if (enp == -1 && tetp != -1)
@@ -138,7 +138,7 @@ public static partial class ChemKernel
 			}
 			else
 			{
-				enp = ChemCommon.ypname_to_index_in_ChemContainer(container, text);
+				enp = ChemCommon.ypname_to_index_in_ChemContainer(container, reactant);
 				tetp = -1;
 			}
 			if (enp == -1)
@@ -149,7 +149,7 @@ public static partial class ChemKernel
 				}
 				else
 				{
-					UnityEngine.Debug.LogError("ChemKernel 化学反应引擎找不到：" + container.labObj.name + "containerData.yp 含有 " + yp_chem_sign(text) + "的物质不包括");
+					UnityEngine.Debug.LogError("ChemKernel 化学反应引擎找不到：" + container.labObj.name + "containerData.yp 含有 " + yp_chem_sign(reactant) + "的物质不包括");
 				}
 				continue;
 			}
@@ -238,9 +238,9 @@ public static partial class ChemKernel
 
 			if (container.yp[temp].i_wutai == ChemCommon.WUTAI_QITI && !otherMarkedReactant)
 			{
-				// flag is set only when a present "x" reactant had no precipitate. Gas then goes
+				// markedWithoutChendian is set only when a present "x" reactant had no precipitate. Gas then goes
 				// to bubble pool A, otherwise to pool B.
-				if (flag)
+				if (markedWithoutChendian)
 				{
 					container.qi_pao_molA += adddic;
 				}
