@@ -139,7 +139,6 @@ public static partial class ChemKernel
         string[] strarr;
         List<string> strlist;
         int index1,index2,j;
-        float result;
         int yp_index;
 
         targetWendu = wd;
@@ -215,9 +214,7 @@ public static partial class ChemKernel
 
         // This interpolates linearly between the listed temperature below the target and the one
         // above it. For example, 30 at 20 degrees and 40 at 40 degrees give 35 at 30 degrees.
-        result = (float.Parse(strlist[index2 - 1]) - float.Parse(strlist[index1 - 1])) / (float.Parse(strlist[index2]) - float.Parse(strlist[index1])) * (targetWendu - float.Parse(strlist[index2])) + float.Parse(strlist[index2 - 1]);
-
-        return result;
+        return (float.Parse(strlist[index2 - 1]) - float.Parse(strlist[index1 - 1])) / (float.Parse(strlist[index2]) - float.Parse(strlist[index1])) * (targetWendu - float.Parse(strlist[index2])) + float.Parse(strlist[index2 - 1]);
     }
 
 
