@@ -67,19 +67,19 @@ public static partial class ChemKernel
 
             for (int j = 0; j < ChemCommon.all_fcs.Count; j++)
             {
-                int a = 0;
+                int registered = 0;
                 // Skips catalogue reactions that comp_fcs in mode 1 matches to one already
                 // registered, so none is added twice.
                 for (int i = 0; i < chemContainer.fcs.Count; i++)
                 {
                     if (comp_fcs(chemContainer.fcs[i], ChemCommon.all_fcs[j], 1) == 1)
                     {
-                        a = 1;
+                        registered = 1;
                         break;
                     }
                 }
 
-                if (a == 1)
+                if (registered == 1)
                 {
                     continue;
                 }
