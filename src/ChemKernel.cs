@@ -37,13 +37,13 @@ public static partial class ChemKernel
 		}
 		for (int i = 0; i < ChemCommon.logicDaoGuans.Count; i++)
 		{
-			ChemCommon.LogicDaoGuan logicDaoGuan2 = ChemCommon.logicDaoGuans[i];
-			if (logicDaoGuan2.labObj1 == null)
+			ChemCommon.LogicDaoGuan curLogicDaoGuan = ChemCommon.logicDaoGuans[i];
+			if (curLogicDaoGuan.labObj1 == null)
 			{
 				bool isInRongQi1 = false;
 				// LinkNO is 1-based, so this picks linkByPropertys[0] for end 1 and [1] for end 2;
 				// the result is a world position.
-				endPosition = logicDaoGuan2.daoGuan1.linkByPropertys[logicDaoGuan2.daoGuan1LinkNO - 1].position;
+				endPosition = curLogicDaoGuan.daoGuan1.linkByPropertys[curLogicDaoGuan.daoGuan1LinkNO - 1].position;
 				foreach (LabObject current in Lab3D.labObjs)
 				{
 					LabObjectChem labObjectChem = current as LabObjectChem;
@@ -57,44 +57,44 @@ public static partial class ChemKernel
 					// = 0.01, z = 0.015, since 0.000325 ≤ 0.0004.
 					if (localPoint.y >= labObjectChem.labRongQi.daoGuanAxisMin.y && localPoint.y <= labObjectChem.labRongQi.daoGuanAxisMax.y && localPoint.x * localPoint.x + localPoint.z * localPoint.z <= labObjectChem.labRongQi.daoGuanAxisR * labObjectChem.labRongQi.daoGuanAxisR)
 					{
-						logicDaoGuan2.labObj1 = labObjectChem;
+						curLogicDaoGuan.labObj1 = labObjectChem;
 						// A container holding under 0.1 of liquid volume never counts as
 						// submerged, and floatDates is left unchanged for it.
 						if (labObjectChem.chemContainer.all_yeti_tiji < 0.1f)
 						{
-							logicDaoGuan2.isUnderLiquid1 = false;
+							curLogicDaoGuan.isUnderLiquid1 = false;
 						}
 						else if (endPosition.y < labObjectChem.gmeObj.transform.TransformPoint(labObjectChem.labRongQi.cutPlanePosition).y)
 						{
 							// floatDates[2] holds the flag for link 1 and floatDates[3] for link
 							// 2: -1 below the cut plane, +1 above it.
-							if (logicDaoGuan2.daoGuan1LinkNO == 1)
+							if (curLogicDaoGuan.daoGuan1LinkNO == 1)
 							{
-								logicDaoGuan2.daoGuan1.floatDates[2] = -1f;
+								curLogicDaoGuan.daoGuan1.floatDates[2] = -1f;
 							}
 							else
 							{
-								logicDaoGuan2.daoGuan1.floatDates[3] = -1f;
+								curLogicDaoGuan.daoGuan1.floatDates[3] = -1f;
 							}
-							logicDaoGuan2.isUnderLiquid1 = true;
+							curLogicDaoGuan.isUnderLiquid1 = true;
 						}
 						else
 						{
-							if (logicDaoGuan2.daoGuan1LinkNO == 1)
+							if (curLogicDaoGuan.daoGuan1LinkNO == 1)
 							{
-								logicDaoGuan2.daoGuan1.floatDates[2] = 1f;
+								curLogicDaoGuan.daoGuan1.floatDates[2] = 1f;
 							}
 							else
 							{
-								logicDaoGuan2.daoGuan1.floatDates[3] = 1f;
+								curLogicDaoGuan.daoGuan1.floatDates[3] = 1f;
 							}
-							logicDaoGuan2.isUnderLiquid1 = false;
+							curLogicDaoGuan.isUnderLiquid1 = false;
 						}
 						isInRongQi1 = true;
 						// In the scene named here, a container whose name has the given prefix
 						// does not stop the search, so a later container that also contains the
 						// point overwrites labObj1 and the flags.
-						if (Lab3D.currentSceneName != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65786) || !logicDaoGuan2.labObj1.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32180)))
+						if (Lab3D.currentSceneName != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65786) || !curLogicDaoGuan.labObj1.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32180)))
 						{
 							break;
 						}
@@ -115,17 +115,17 @@ public static partial class ChemKernel
 						// within ±0.063, with all bounds exclusive.
 						if (localPoint.y > 0.005f && localPoint.y < 0.056f && localPoint.x > -0.092f && localPoint.x < 0.092f && localPoint.z > -0.063f && localPoint.z < 0.063f)
 						{
-							logicDaoGuan2.labObj1 = current;
-							logicDaoGuan2.isUnderLiquid1 = true;
+							curLogicDaoGuan.labObj1 = current;
+							curLogicDaoGuan.isUnderLiquid1 = true;
 							break;
 						}
 					}
 				}
 			}
-			if (logicDaoGuan2.labObj2 == null)
+			if (curLogicDaoGuan.labObj2 == null)
 			{
 				bool isInRongQi2 = false;
-				endPosition = logicDaoGuan2.daoGuan2.linkByPropertys[logicDaoGuan2.daoGuan2LinkNO - 1].position;
+				endPosition = curLogicDaoGuan.daoGuan2.linkByPropertys[curLogicDaoGuan.daoGuan2LinkNO - 1].position;
 				foreach (LabObject current in Lab3D.labObjs)
 				{
 					LabObjectChem labObjectChem = current as LabObjectChem;
@@ -136,39 +136,39 @@ public static partial class ChemKernel
 					localPoint = labObjectChem.gmeObj.transform.InverseTransformPoint(endPosition);
 					if (localPoint.y >= labObjectChem.labRongQi.daoGuanAxisMin.y && localPoint.y <= labObjectChem.labRongQi.daoGuanAxisMax.y && localPoint.x * localPoint.x + localPoint.z * localPoint.z <= labObjectChem.labRongQi.daoGuanAxisR * labObjectChem.labRongQi.daoGuanAxisR)
 					{
-						logicDaoGuan2.labObj2 = labObjectChem;
+						curLogicDaoGuan.labObj2 = labObjectChem;
 						if (labObjectChem.chemContainer.all_yeti_tiji < 0.1f)
 						{
-							logicDaoGuan2.isUnderLiquid2 = false;
+							curLogicDaoGuan.isUnderLiquid2 = false;
 						}
 						// As with end 1, this test is chained with else, so a low-volume
 						// container is never flagged as submerged here.
 						else if (endPosition.y < labObjectChem.gmeObj.transform.TransformPoint(labObjectChem.labRongQi.cutPlanePosition).y)
 						{
-							if (logicDaoGuan2.daoGuan2LinkNO == 1)
+							if (curLogicDaoGuan.daoGuan2LinkNO == 1)
 							{
-								logicDaoGuan2.daoGuan2.floatDates[2] = -1f;
+								curLogicDaoGuan.daoGuan2.floatDates[2] = -1f;
 							}
 							else
 							{
-								logicDaoGuan2.daoGuan2.floatDates[3] = -1f;
+								curLogicDaoGuan.daoGuan2.floatDates[3] = -1f;
 							}
-							logicDaoGuan2.isUnderLiquid2 = true;
+							curLogicDaoGuan.isUnderLiquid2 = true;
 						}
 						else
 						{
-							if (logicDaoGuan2.daoGuan2LinkNO == 1)
+							if (curLogicDaoGuan.daoGuan2LinkNO == 1)
 							{
-								logicDaoGuan2.daoGuan2.floatDates[2] = 1f;
+								curLogicDaoGuan.daoGuan2.floatDates[2] = 1f;
 							}
 							else
 							{
-								logicDaoGuan2.daoGuan2.floatDates[3] = 1f;
+								curLogicDaoGuan.daoGuan2.floatDates[3] = 1f;
 							}
-							logicDaoGuan2.isUnderLiquid2 = false;
+							curLogicDaoGuan.isUnderLiquid2 = false;
 						}
 						isInRongQi2 = true;
-						if (Lab3D.currentSceneName != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65786) || !logicDaoGuan2.labObj2.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32180)))
+						if (Lab3D.currentSceneName != vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(65786) || !curLogicDaoGuan.labObj2.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32180)))
 						{
 							break;
 						}
@@ -185,8 +185,8 @@ public static partial class ChemKernel
 						localPoint = current.gmeObj.transform.InverseTransformPoint(endPosition);
 						if (localPoint.y > 0.005f && localPoint.y < 0.056f && localPoint.x > -0.092f && localPoint.x < 0.092f && localPoint.z > -0.063f && localPoint.z < 0.063f)
 						{
-							logicDaoGuan2.labObj2 = current;
-							logicDaoGuan2.isUnderLiquid2 = true;
+							curLogicDaoGuan.labObj2 = current;
+							curLogicDaoGuan.isUnderLiquid2 = true;
 							break;
 						}
 					}
