@@ -12,7 +12,7 @@ public static partial class ChemKernel
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     private static bool fcs_nd(ChemContainer chemContainer, ChemFCS fcs, float[] fyw_nd, float[] scw_nd, int n)
     {
-        int i, b;
+        int i, yp_index;
         bool testOK = true;
         float solutetiji = 0f, qiti_tiji = 0f, geti_per_tiji = 0f;
 
@@ -39,7 +39,7 @@ public static partial class ChemKernel
         // be present in the container.
         for (i = 0; i < fcs.reactantCount; ++i)
         {
-            b = ChemCommon.ypname_to_index_in_ChemContainer(chemContainer, fcs.strReactant[i]);
+            yp_index = ChemCommon.ypname_to_index_in_ChemContainer(chemContainer, fcs.strReactant[i]);
 
             // The three strings checked here all share the liquid-phase total as the divisor.
             if (yp_biao_shi(fcs.strReactant[i]) == GlobalData.funsOther.getString(67124) ||
@@ -56,7 +56,7 @@ public static partial class ChemKernel
                 else
                 {
                     // With 0.5 mol in 250 units of volume, the result is 0.5 / 250 * 1000 = 2.
-                    fyw_nd[i] = chemContainer.yp_mol[b] / solutetiji * 1000f;
+                    fyw_nd[i] = chemContainer.yp_mol[yp_index] / solutetiji * 1000f;
                 }
             }
             else if (yp_biao_shi(fcs.strReactant[i]) == GlobalData.funsOther.getString(28850))
@@ -68,7 +68,7 @@ public static partial class ChemKernel
                 }
                 else
                 {
-                    fyw_nd[i] = chemContainer.yp_mol[b] / qiti_tiji * 1000f;
+                    fyw_nd[i] = chemContainer.yp_mol[yp_index] / qiti_tiji * 1000f;
                 }
 
                 // A fixed object uses its own pressure and temperature with standardT. A free
@@ -90,7 +90,7 @@ public static partial class ChemKernel
                 }
                 else
                 {
-                    fyw_nd[i] = chemContainer.yp_mol[b] / geti_per_tiji * 1000f;
+                    fyw_nd[i] = chemContainer.yp_mol[yp_index] / geti_per_tiji * 1000f;
                 }
             }
 
@@ -101,11 +101,11 @@ public static partial class ChemKernel
 
         for (i = 0; i < fcs.productCount; ++i)
         {
-            b = ChemCommon.ypname_to_index_in_ChemContainer(chemContainer, fcs.strProduct[i]);
+            yp_index = ChemCommon.ypname_to_index_in_ChemContainer(chemContainer, fcs.strProduct[i]);
 
             // A missing product counts as zero and does not fail the check, since products may not
             // exist yet.
-            if (b == -1)
+            if (yp_index == -1)
             {
                 scw_nd[i] = 0f;
             }
@@ -120,7 +120,7 @@ public static partial class ChemKernel
                 }
                 else
                 {
-                    scw_nd[i] = chemContainer.yp_mol[b] / solutetiji * 1000f;
+                    scw_nd[i] = chemContainer.yp_mol[yp_index] / solutetiji * 1000f;
                 }
             }
             else if (yp_biao_shi(fcs.strProduct[i]) == GlobalData.funsOther.getString(28850))
@@ -132,7 +132,7 @@ public static partial class ChemKernel
                 }
                 else
                 {
-                    scw_nd[i] = chemContainer.yp_mol[b] / qiti_tiji * 1000f;
+                    scw_nd[i] = chemContainer.yp_mol[yp_index] / qiti_tiji * 1000f;
                 }
 
                 if (!chemContainer.labObj.isFreeObject)
@@ -151,7 +151,7 @@ public static partial class ChemKernel
                 }
                 else
                 {
-                    scw_nd[i] = chemContainer.yp_mol[b] / geti_per_tiji * 1000f;
+                    scw_nd[i] = chemContainer.yp_mol[yp_index] / geti_per_tiji * 1000f;
                 }
             }
 
