@@ -17,15 +17,15 @@ public static partial class ChemKernel
 		for (a = 0; a < container.fcs[i].reactantCount; a++)
 		{
 			reactant = container.fcs[i].strReactant[a];
-			int temp = ChemCommon.ypname_to_index_in_ChemContainer_Ignore_SubWutai(container, reactant);
-			if (temp == -1 || !(container.yp_mol[temp] > 1e-10))
+			int ypIndex = ChemCommon.ypname_to_index_in_ChemContainer_Ignore_SubWutai(container, reactant);
+			if (ypIndex == -1 || !(container.yp_mol[ypIndex] > 1e-10))
 			{
 				continue;
 			}
 			if (yp_biao_shi(reactant) == "x")
 			{
 				markedReactant = true;
-				if (container.chendian_mol[temp] < 1e-10)
+				if (container.chendian_mol[ypIndex] < 1e-10)
 				{
 					markedWithoutChendian = true;
 				}
@@ -91,7 +91,7 @@ public static partial class ChemKernel
 
 			for (a = 1; a < container.fcs[i].reactantCount; a++)
 			{
-				float v = 0f;
+				float mol = 0f;
 				reactant = container.fcs[i].strReactant[a];
 				if (yp_biao_shi(reactant) == "x")
 				{
@@ -105,15 +105,15 @@ public static partial class ChemKernel
 				}
 				if (enp != -1)
 				{
-					v += container.yp_mol[enp];
+					mol += container.yp_mol[enp];
 				}
 				if (tetp != -1)
 				{
-					v += container.yp_mol[tetp];
+					mol += container.yp_mol[tetp];
 				}
-				if (container.fcs[i].iReactant[a] * limit > v)
+				if (container.fcs[i].iReactant[a] * limit > mol)
 				{
-					total = v;
+					total = mol;
 					limit = total / container.fcs[i].iReactant[a];
 				}
 			}
@@ -222,21 +222,21 @@ public static partial class ChemKernel
 
 		for (a = 0; a < container.fcs[i].productCount; a++)
 		{
-			int temp = ChemCommon.ypname_to_index_in_ChemContainer(container, container.fcs[i].strProduct[a]);
+			int ypIndex = ChemCommon.ypname_to_index_in_ChemContainer(container, container.fcs[i].strProduct[a]);
 			float adddic = enough
 				? container.fcs[i].iProduct[a] * container.fcs[i].fSpeed * fStepTime * d_fanying_sd
 				: container.fcs[i].iProduct[a] * limit;
-			container.yp_mol[temp] += adddic;
+			container.yp_mol[ypIndex] += adddic;
 
 			// A solid product counts as precipitate only in more than 0.01 of liquid, when no "x"
 			// reactant was marked and the reaction is not REACTION_B.
-			if (container.yp[temp].i_wutai == ChemCommon.WUTAI_GUTI && container.liquidV > 0.01 && !markedReactant && container.fcs[i].name != "REACTION_B")
+			if (container.yp[ypIndex].i_wutai == ChemCommon.WUTAI_GUTI && container.liquidV > 0.01 && !markedReactant && container.fcs[i].name != "REACTION_B")
 			{
-				container.chendian_mol[temp] += adddic;
-				container.chendian_mol_add[temp] += adddic;
+				container.chendian_mol[ypIndex] += adddic;
+				container.chendian_mol_add[ypIndex] += adddic;
 			}
 
-			if (container.yp[temp].i_wutai == ChemCommon.WUTAI_QITI && !otherMarkedReactant)
+			if (container.yp[ypIndex].i_wutai == ChemCommon.WUTAI_QITI && !otherMarkedReactant)
 			{
 				// markedWithoutChendian is set only when a present "x" reactant had no precipitate. Gas then goes
 				// to bubble pool A, otherwise to pool B.
@@ -253,7 +253,7 @@ public static partial class ChemKernel
 			// Only these three reactions also add their products to smoke.
 			if (container.fcs[i].name == "REACTION_D" || container.fcs[i].name == "REACTION_C" || container.fcs[i].name == "REACTION_A")
 			{
-				container.smoke_mol[temp] += adddic;
+				container.smoke_mol[ypIndex] += adddic;
 			}
 		}
 	}
