@@ -11,21 +11,21 @@ public static partial class ChemKernel
         // IndexOutOfRangeException.
         string[] strings = new string[10];
         string ReactionConditionString = fcs.strCondition;
-        int c = 0;
+        int count = 0;
         //condition格式，|连接
         while (ReactionConditionString.Length > 1)
         {
             if (ReactionConditionString.IndexOf("|") != -1)
             {
-                strings[c++] = ReactionConditionString.Substring(0, ReactionConditionString.IndexOf("|"));
+                strings[count++] = ReactionConditionString.Substring(0, ReactionConditionString.IndexOf("|"));
                 ReactionConditionString = ReactionConditionString.Substring(ReactionConditionString.IndexOf("|") + 1, ReactionConditionString.Length - ReactionConditionString.IndexOf("|") - 1);
                 continue;
             }
-            strings[c++] = ReactionConditionString;
+            strings[count++] = ReactionConditionString;
             break;
         }
 
-        for (int i = 0; i < c; i++)
+        for (int i = 0; i < count; i++)
         {
             if (strings[i] == "0" || strings[i] == "ispH" || strings[i] == "wisPh")
             {
@@ -151,12 +151,12 @@ public static partial class ChemKernel
                 float[] dxx = new float[10];
                 // Fills xzhi with one value per reactant index; at most ten reactants are read.
                 fcs_nd(chemContainer, fcs, xzhi, dxx, 10);
-                int j = strings[i].IndexOf("#");
-                int m = strings[i].IndexOf("packin");
+                int hashIndex = strings[i].IndexOf("#");
+                int packinIndex = strings[i].IndexOf("packin");
                 // "#" marks a lower bound and "packin" an upper bound; "#" wins if both appear.
-                if (j != -1)
+                if (hashIndex != -1)
                 {
-                    s = strings[i].Substring(j + 1, strings[i].Length - j - 1);
+                    s = strings[i].Substring(hashIndex + 1, strings[i].Length - hashIndex - 1);
                     try
                     {
                         f = float.Parse(s);
@@ -178,10 +178,10 @@ public static partial class ChemKernel
                         }
                     }
                 }
-                else if (m != -1)
+                else if (packinIndex != -1)
                 {
                     // Skips the whole "packin" marker, so the parsed text is what follows it.
-                    s = strings[i].Substring(m + 6, strings[i].Length - m - 6);
+                    s = strings[i].Substring(packinIndex + 6, strings[i].Length - packinIndex - 6);
                     try
                     {
                         f = float.Parse(s);
