@@ -233,15 +233,15 @@ namespace OBRORIO.Effect.Eye
         private IEnumerator BeginFade(Action _CallBack, Color startCol, Color endCol, float duration)
         {
             this.m_IsFading = true;
-            float num = 0f;
+            float elapsed = 0f;
             // With a duration of 0 the loop runs once and the final assignment below sets the end
             // colour.
-            while (num <= duration)
+            while (elapsed <= duration)
             {
                 // For example, a 2 second fade that is 0.5 seconds in draws 25% of the way from
                 // start to end.
-                this.m_FadeImage.color = Color.Lerp(startCol, endCol, num / duration);
-                num += Time.unscaledDeltaTime;
+                this.m_FadeImage.color = Color.Lerp(startCol, endCol, elapsed / duration);
+                elapsed += Time.unscaledDeltaTime;
                 yield return null;
             }
             // Snaps to the end colour because the last step usually falls short of t = 1.
