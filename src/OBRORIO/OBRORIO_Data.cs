@@ -247,15 +247,15 @@ namespace OBRORIO
             // A stored length of 0 or less returns null before any array is allocated.
             if (field.GetField("Length").i <= 0)
                 return null;
-            Vector3[] array = new Vector3[field.GetField("Length").i];
-            for (int i = 0; i < array.Length; i++)
+            Vector3[] vectors = new Vector3[field.GetField("Length").i];
+            for (int i = 0; i < vectors.Length; i++)
             {
                 item = field.GetField(i.ToString());
-                array[i].x = item.GetField("x").f;
-                array[i].y = item.GetField("y").f;
-                array[i].z = item.GetField("z").f;
+                vectors[i].x = item.GetField("x").f;
+                vectors[i].y = item.GetField("y").f;
+                vectors[i].z = item.GetField("z").f;
             }
-            return array;
+            return vectors;
         }
 
         /// <summary>
@@ -321,10 +321,10 @@ namespace OBRORIO
             {
                 return Vector3.zero;
             }
-            JSONObject jSONObject = Data[_index];
-            float x = jSONObject[0].f;
-            float y = jSONObject[1].f;
-            float z = jSONObject[2].f;
+            JSONObject item = Data[_index];
+            float x = item[0].f;
+            float y = item[1].f;
+            float z = item[2].f;
             return new Vector3(x, y, z);
         }
 
@@ -372,12 +372,12 @@ namespace OBRORIO
             // An empty stored array, with "Length" 0, comes back as null.
             if (field.GetField("Length").i <= 0)
                 return null;
-            float[] array = new float[field.GetField("Length").i];
-            for (int i = 0; i < array.Length; i++)
+            float[] floats = new float[field.GetField("Length").i];
+            for (int i = 0; i < floats.Length; i++)
             {
-                array[i] = field.GetField(i.ToString()).f;
+                floats[i] = field.GetField(i.ToString()).f;
             }
-            return array;
+            return floats;
         }
 
         public void SetInt(string _name, int _value)
@@ -425,12 +425,12 @@ namespace OBRORIO
             // A length of 0 gives null, so an empty int[] written by SetInt comes back as null.
             if (field.GetField("Length").i <= 0)
                 return null;
-            int[] array = new int[field.GetField("Length").i];
-            for (int i = 0; i < array.Length; i++)
+            int[] ints = new int[field.GetField("Length").i];
+            for (int i = 0; i < ints.Length; i++)
             {
-                array[i] = (int)field.GetField(i.ToString()).i;
+                ints[i] = (int)field.GetField(i.ToString()).i;
             }
-            return array;
+            return ints;
         }
 
         public void SetBool(string _name, bool _value)
@@ -479,12 +479,12 @@ namespace OBRORIO
             // A length of 0 gives null, so an empty bool[] comes back as null.
             if (field.GetField("Length").i <= 0)
                 return null;
-            bool[] array = new bool[field.GetField("Length").i];
-            for (int i = 0; i < array.Length; i++)
+            bool[] bools = new bool[field.GetField("Length").i];
+            for (int i = 0; i < bools.Length; i++)
             {
-                array[i] = field.GetField(i.ToString()).b;
+                bools[i] = field.GetField(i.ToString()).b;
             }
-            return array;
+            return bools;
         }
 
         public void SetString(string _name, string _value)
@@ -532,12 +532,12 @@ namespace OBRORIO
             // A length of 0 gives null, so an empty string[] comes back as null.
             if (field.GetField("Length").i <= 0)
                 return null;
-            string[] array = new string[field.GetField("Length").i];
-            for (int i = 0; i < array.Length; i++)
+            string[] strings = new string[field.GetField("Length").i];
+            for (int i = 0; i < strings.Length; i++)
             {
-                array[i] = field.GetField(i.ToString()).str;
+                strings[i] = field.GetField(i.ToString()).str;
             }
-            return array;
+            return strings;
         }
 
         /// <summary>
@@ -605,16 +605,16 @@ namespace OBRORIO
             // A length of 0 or less returns null.
             if (field.GetField("Length").i <= 0)
                 return null;
-            UnityEngine.Quaternion[] array = new Quaternion[field.GetField("Length").i];
-            for (int i = 0; i < array.Length; i++)
+            UnityEngine.Quaternion[] quaternions = new Quaternion[field.GetField("Length").i];
+            for (int i = 0; i < quaternions.Length; i++)
             {
                 item = field.GetField(i.ToString());
-                array[i].x = item.GetField("x").f;
-                array[i].y = item.GetField("y").f;
-                array[i].z = item.GetField("z").f;
-                array[i].w = item.GetField("w").f;
+                quaternions[i].x = item.GetField("x").f;
+                quaternions[i].y = item.GetField("y").f;
+                quaternions[i].z = item.GetField("z").f;
+                quaternions[i].w = item.GetField("w").f;
             }
-            return array;
+            return quaternions;
         }
 
         /// <summary>
