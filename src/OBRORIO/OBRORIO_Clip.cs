@@ -80,8 +80,8 @@ namespace OBRORIO
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                int a = (int)StateInfo.normalizedTime;
-                return StateInfo.normalizedTime - a;
+                int currentInt = (int)StateInfo.normalizedTime;
+                return StateInfo.normalizedTime - currentInt;
             }
         }
         public float CurrentFrame
