@@ -71,10 +71,10 @@ namespace OBRORIO.UI
 
         public void UpdateClientNameUI()
         {
-            Text text = NameText;
-            if (text != null)
+            Text label = NameText;
+            if (label != null)
             {
-                text.text = ClientInfo.ClientName;
+                label.text = ClientInfo.ClientName;
             }
         }
 
