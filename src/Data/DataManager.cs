@@ -19,13 +19,13 @@ namespace Data
 
         private DataManager()
         {
-            TextAsset text = Resources.Load<TextAsset>(RosterName);
-            if (text == null)
+            TextAsset rosterAsset = Resources.Load<TextAsset>(RosterName);
+            if (rosterAsset == null)
             {
                 Debug.Log("DataManager: no roster " + RosterName);
                 return;
             }
-            JSONObject roster = new JSONObject(text.text);
+            JSONObject roster = new JSONObject(rosterAsset.text);
             JSONObject students = roster.GetField("students");
             for (int i = 0; students != null && i < students.Count; i++)
             {
