@@ -237,7 +237,7 @@ namespace DALMEVIA.UI
         /// </summary>
         private void SaveImageTableData()
         {
-            JSONObject data = null,data2 = null;
+            JSONObject data = null,imageData = null;
             string[] keys;
             List<string> values;
             
@@ -257,11 +257,11 @@ namespace DALMEVIA.UI
                 {
                     continue;
                 }
-                data2 = new JSONObject();
-                images[keys[i]].Save(data2, values);
+                imageData = new JSONObject();
+                images[keys[i]].Save(imageData, values);
                 // Entries are keyed by type name; the name repeats for each object, and
                 // LoadImageTableData reads every entry back.
-                data.AddField(images[keys[i]].GetType().ToString(), data2);
+                data.AddField(images[keys[i]].GetType().ToString(), imageData);
             }
             // A JSONObject that was never given a field reports Count as -1; no file is written in
             // that case.
