@@ -74,8 +74,8 @@ namespace DalsaLia
                 #region 添加节点头
                 // A new file gets a UTF-8 declaration and an empty Root element. It is saved at
                 // once so the next start can load it.
-                XmlDeclaration xmlDoc1 = xmlDoc.CreateXmlDeclaration("1.0", "UTF-8", null);
-                xmlDoc.AppendChild(xmlDoc1);
+                XmlDeclaration xmlDeclaration = xmlDoc.CreateXmlDeclaration("1.0", "UTF-8", null);
+                xmlDoc.AppendChild(xmlDeclaration);
                 #endregion 
 
                 #region 添加根节点
