@@ -21,7 +21,7 @@ namespace DALMEVIA.Files
         /// </summary>
         public static string Bias = PathData.Bias, sNull = "";
         public static Text text;
-        private static char[] c1 = { '/', '\\' };
+        private static char[] pathSeparators = { '/', '\\' };
 
         #region 图片文件相关
         /// <summary>
@@ -37,8 +37,8 @@ namespace DALMEVIA.Files
                 CreateFile(path);
                 FileStream fStream = new FileInfo(path + Bias + fName).Create();
                 // The file is always JPEG-encoded, whatever extension fName carries.
-                byte[] b = t.EncodeToJPG();
-                fStream.Write(b, 0, b.Length);
+                byte[] datas = t.EncodeToJPG();
+                fStream.Write(datas, 0, datas.Length);
                 fStream.Close();
                 fStream.Dispose();
             }
@@ -317,7 +317,7 @@ namespace DALMEVIA.Files
                         // Only the slashes are split, so the last piece is the whole file name.
                         // With isSuffix true it keeps its extension; otherwise only the last
                         // extension is removed, so "a.b.png" gives "a.b".
-                        string[] strs = files[i].Split(c1);
+                        string[] strs = files[i].Split(pathSeparators);
                         files[i] = isSuffix ? strs[strs.Length - 1] : Path.GetFileNameWithoutExtension(strs[strs.Length - 1]);
                     }
                     return files;
