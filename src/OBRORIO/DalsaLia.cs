@@ -39,18 +39,18 @@ namespace OBRORIO
 
         public static string GetNextScene()
         {
-            string str = null;
+            string sceneName = null;
             // Wraps to the first scene, so the list repeats in a loop; an empty list still fails
             // on the access below.
             if (currentIndex >= ScenesList.Length)
             {
                 currentIndex = 0;
             }
-            str = ScenesList[currentIndex];
+            sceneName = ScenesList[currentIndex];
             // Index advances after reading, so after Reset the first call returns Scenes[0].
             currentIndex++;
             Debug.Log(currentIndex);
-            return str;
+            return sceneName;
         }
 
         public static void Reset()
