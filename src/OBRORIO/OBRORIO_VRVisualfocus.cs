@@ -98,8 +98,7 @@ namespace OBRORIO
                     // rotation is computed from these values, so they must be captured before
                     // ReSetPosition runs.
                     vrVisualfocus = base.gameObject;
-                    Transform transform = base.gameObject.transform.parent;
-                    Canvas canvas = transform.GetComponent<Canvas>();
+                    Canvas canvas = base.gameObject.transform.parent.GetComponent<Canvas>();
                     if (canvas)
                     {
                         canvas.worldCamera = MainCamera;
