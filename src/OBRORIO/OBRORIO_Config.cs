@@ -121,15 +121,15 @@ namespace OBRORIO {
             try {
                 // A missing resource or a non-text asset throws here, and the catch below turns
                 // that into null.
-                string[] templeList = ((TextAsset)Resources.Load(_file)).text.Split('\n');
-                ArrayList temple = new ArrayList();
+                string[] pieces = ((TextAsset)Resources.Load(_file)).text.Split('\n');
+                ArrayList lines = new ArrayList();
 
                 // The last piece after the final '\n' is dropped. For text ending in a newline,
                 // this is the empty trailing piece. Lines keep any '\r'.
-                for (int i = 0; i < templeList.Length - 1; i++) {
-                    temple.Add(templeList[i]);
+                for (int i = 0; i < pieces.Length - 1; i++) {
+                    lines.Add(pieces[i]);
                 }
-                return temple;
+                return lines;
             } catch { return null; }
         }
 
