@@ -31,20 +31,20 @@ namespace OBRORIO
                 return;
             }
 
-            GameObject[] objArray = GameObject.FindGameObjectsWithTag(OBRORIO_ID.Tag_IEM);
-            if (IsInit && objArray.Length > 1)
+            GameObject[] iemObjects = GameObject.FindGameObjectsWithTag(OBRORIO_ID.Tag_IEM);
+            if (IsInit && iemObjects.Length > 1)
             {
                 // An initialised instance already persists, so this later copy is the one removed.
                 Destroy(this.gameObject);
                 return;
             }
-            if (objArray.Length > 1)
+            if (iemObjects.Length > 1)
             {
                 // Index 0 is kept and the rest are destroyed. Which one survives depends on the
                 // order FindGameObjectsWithTag returns them.
-                for (int index = 1; index < objArray.Length; index++)
+                for (int index = 1; index < iemObjects.Length; index++)
                 {
-                    Destroy(objArray[index]);
+                    Destroy(iemObjects[index]);
                 }
             }
 
