@@ -16,9 +16,9 @@ namespace OBRORIO.User {
             if (!TimerEvent) {
                 TimerEvent = GetComponent<OBRORIO_TimerEvent>();
             }
-            GameObject modem = GameObject.FindGameObjectWithTag(OBRORIO_ID.Tag_IEM);
-            if (modem) {
-                eye = modem.GetComponent<OBRORIO_Effect_GLEye>();
+            GameObject iem = GameObject.FindGameObjectWithTag(OBRORIO_ID.Tag_IEM);
+            if (iem) {
+                eye = iem.GetComponent<OBRORIO_Effect_GLEye>();
             }
             if (TimerEvent) {
                 // The timer duration and its end action are set here, in Start, so they apply to
