@@ -251,7 +251,7 @@ namespace OBRORIO.UI
             // carry over.
             UIManager.ServerInfo.Cliens = new System.Collections.Generic.Dictionary<int, OBRORIO_ClientData>();
 
-            var GetClassStudents_ = UIManager.GetClassStudents();
+            var classStudents = UIManager.GetClassStudents();
 
             OBRORIO_ClientInfo ClientInfo = null;
 
@@ -259,9 +259,9 @@ namespace OBRORIO.UI
 
             // Students are indexed from 1, so a class of 30 reads keys 1 to 30; the dictionary
             // uses the same keys.
-            for (var i = 1; i < GetClassStudents_.Count + 1; i++)
+            for (var i = 1; i < classStudents.Count + 1; i++)
             {
-                ClientInfo = GetClassStudents_[i];
+                ClientInfo = classStudents[i];
                 // Every student begins offline; the login handler later brings the count up.
                 ClientInfo.IsOnLine = false;
                 clientData = CreateClient(ClientInfo, ClientRoot);
