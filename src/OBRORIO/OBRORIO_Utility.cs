@@ -135,8 +135,7 @@ namespace OBRORIO
             }
             // Runs even when the saved configuration failed to load, in which case the role is the
             // enum default, Server.
-            OBRORIO_Utility.UserType _type = L_UseType;
-            switch (_type)
+            switch (L_UseType)
             {
                 case UserType.Server:
                     {
@@ -256,8 +255,7 @@ namespace OBRORIO
                 // For server and client roles the value is read back from the role's info object
                 // each time, so it reflects changes made there; the cached copy is only
                 // authoritative in player mode.
-                UserType type = L_UseType;
-                switch (type)
+                switch (L_UseType)
                 {
                     case UserType.Server:
                         {
@@ -280,8 +278,7 @@ namespace OBRORIO
                 // Cached locally first so player mode, which has no info object, still keeps the
                 // value.
                 Ins.l_SceneMode = value;
-                UserType type = L_UseType;
-                switch (type)
+                switch (L_UseType)
                 {
                     case UserType.Server:
                         {
