@@ -58,8 +58,7 @@ namespace OBRORIO
             OBRORIO_Utility.Ins.OnInit();
             // Utility must be initialised before the mode is applied and then read back.
             OBRORIO_Utility.SetUserMode(OBRORIO_Utility.L_UseType);
-            OBRORIO_Utility.UserType l_UseType = OBRORIO_Utility.L_UseType;
-            switch (l_UseType)
+            switch (OBRORIO_Utility.L_UseType)
             {
                 case OBRORIO_Utility.UserType.PlayerMode:
                     this.OnAwake_PlayerScene.Invoke();

@@ -26,8 +26,7 @@ namespace OBRORIO.User {
                 TimerEvent.time = OBRORIO_Utility.L_MarketingDuration;
                 TimerEvent.OnEndTime.AddListener(OBRORIO_Load_TobeContinue);
             }
-            OBRORIO_Utility.UserType _type = OBRORIO_Utility.L_UseType;
-            switch (_type) {
+            switch (OBRORIO_Utility.L_UseType) {
                 case OBRORIO_Utility.UserType.Client:
                     StartSceneName = OBRORIO_Client.ClientInfo.StartScene;
                     break;
