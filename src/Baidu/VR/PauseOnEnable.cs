@@ -74,8 +74,8 @@ namespace Baidu.VR
 			jsonData["lessonName"] = (LitJson.JsonData)Singleton2<SocketClient>.Instance.lessonName;
 			jsonData["sceneName"] = (LitJson.JsonData)Singleton2<SceneSwitch>.Instance.GetCurSceneName();
 			jsonData["params"] = (LitJson.JsonData)status;
-			string deviceDataType = jsonData.ToJson();
-			Singleton<SocketClientSingleton>.Instance.reportStatus(deviceDataType);
+			string json = jsonData.ToJson();
+			Singleton<SocketClientSingleton>.Instance.reportStatus(json);
 		}
 	}
 }
