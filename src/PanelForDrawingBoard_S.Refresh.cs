@@ -44,7 +44,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 			// The dot's diameter is twice the pen width. Solid strokes place one at every vertex
 			// to fill the joints between rotated segments.
 			gmeStartDot.transform.localScale = new Vector3(2f * drawObj.fWidth, 2f * drawObj.fWidth, 1f);
-			(gmeStartDot.GetComponent<Image>() as Graphic).color = drawObj.col;
+			gmeStartDot.GetComponent<Image>().color = drawObj.col;
 			gmeStartDot.SetActive(true);
 			// With fewer than two points the loop does not run and only the start dot is drawn.
 			for (int i = 1; i < drawObj.penDots.Count; i++)
@@ -60,7 +60,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 					GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
 					gmeSegment.transform.SetParent(drawObj.gmeParent.transform);
 					gmeSegment.transform.localPosition = (from + to) / 2f;
-					(gmeSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+					gmeSegment.GetComponent<Image>().color = drawObj.col;
 					gmeSegment.SetActive(true);
 					gmeSegment.transform.localScale = new Vector3(length, drawObj.fWidth, 1f);
 					gmeSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
@@ -90,7 +90,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 								GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
 								gmeSegment.transform.SetParent(drawObj.gmeParent.transform);
 								gmeSegment.transform.localPosition = (from + to) / 2f;
-								(gmeSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+								gmeSegment.GetComponent<Image>().color = drawObj.col;
 								gmeSegment.SetActive(true);
 								gmeSegment.transform.localScale = new Vector3(length, drawObj.fWidth, 1f);
 								gmeSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
@@ -104,7 +104,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 								GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
 								gmeSegment.transform.SetParent(drawObj.gmeParent.transform);
 								gmeSegment.transform.localPosition = new Vector3(from.x + fBrokenWithWidth * (0.5f - fromFrac) / 2f * Mathf.Cos(rad), from.y + fBrokenWithWidth * (0.5f - fromFrac) / 2f * Mathf.Sin(rad), 0f);
-								(gmeSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+								gmeSegment.GetComponent<Image>().color = drawObj.col;
 								gmeSegment.SetActive(true);
 								gmeSegment.transform.localScale = new Vector3(length / (toFrac - fromFrac) * (0.5f - fromFrac), drawObj.fWidth, 1f);
 								gmeSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
@@ -119,7 +119,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 							GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
 							gmeSegment.transform.SetParent(drawObj.gmeParent.transform);
 							gmeSegment.transform.localPosition = new Vector3(to.x - fBrokenWithWidth * toFrac / 2f * Mathf.Cos(rad), to.y - fBrokenWithWidth * toFrac / 2f * Mathf.Sin(rad), 0f);
-							(gmeSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+							gmeSegment.GetComponent<Image>().color = drawObj.col;
 							gmeSegment.SetActive(true);
 							gmeSegment.transform.localScale = new Vector3(length / (1f + toFrac - fromFrac) * toFrac, drawObj.fWidth, 1f);
 							gmeSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
@@ -132,13 +132,13 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 						GameObject gmeDashedSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseHalf, Vector3.zero, Quaternion.identity);
 						gmeDashedSegment.transform.SetParent(drawObj.gmeParent.transform);
 						gmeDashedSegment.transform.localPosition = (from + to) / 2f;
-						(gmeDashedSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+						gmeDashedSegment.GetComponent<Image>().color = drawObj.col;
 						gmeDashedSegment.SetActive(true);
 						gmeDashedSegment.transform.localScale = new Vector3(length + 0f, drawObj.fWidth, 1f);
 						gmeDashedSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
 						// Each segment gets its own material copy so that its tiling and offset do
 						// not overwrite those of other segments.
-						Material material = new Material((gmeDashedSegment.GetComponent<Image>() as Graphic).material);
+						Material material = new Material(gmeDashedSegment.GetComponent<Image>().material);
 						// The tiling equals the number of periods in the segment. A length of 35
 						// with a period of 10 repeats the pattern 3.5 times.
 						material.mainTextureScale = new Vector2(length / fBrokenWithWidth, 1f);
@@ -148,7 +148,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 						// the offset is 0.3.
 						float offset = drawObj.fLengthAll / fBrokenWithWidth - whole;
 						material.mainTextureOffset = new Vector2(offset, 1f);
-						(gmeDashedSegment.GetComponent<Image>() as Graphic).material = material;
+						gmeDashedSegment.GetComponent<Image>().material = material;
 					}
 				}
 				// The running totals must be updated after the segment is drawn, because the dash
@@ -161,7 +161,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 					gmeDot.transform.SetParent(drawObj.gmeParent.transform);
 					gmeDot.transform.localPosition = to;
 					gmeDot.transform.localScale = new Vector3(2f * drawObj.fWidth, 2f * drawObj.fWidth, 1f);
-					(gmeDot.GetComponent<Image>() as Graphic).color = drawObj.col;
+					gmeDot.GetComponent<Image>().color = drawObj.col;
 					gmeDot.SetActive(true);
 				}
 			}
@@ -189,7 +189,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 					GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
 					gmeSegment.transform.SetParent(drawObj.gmeParent.transform);
 					gmeSegment.transform.localPosition = (from + to) / 2f;
-					(gmeSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+					gmeSegment.GetComponent<Image>().color = drawObj.col;
 					gmeSegment.SetActive(true);
 					gmeSegment.transform.localScale = new Vector3(length, drawObj.fWidth, 1f);
 					gmeSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
@@ -199,16 +199,16 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 					GameObject gmeDashedSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseHalf, Vector3.zero, Quaternion.identity);
 					gmeDashedSegment.transform.SetParent(drawObj.gmeParent.transform);
 					gmeDashedSegment.transform.localPosition = (from + to) / 2f;
-					(gmeDashedSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+					gmeDashedSegment.GetComponent<Image>().color = drawObj.col;
 					gmeDashedSegment.SetActive(true);
 					gmeDashedSegment.transform.localScale = new Vector3(length + 0f, drawObj.fWidth, 1f);
 					gmeDashedSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
-					Material material = new Material((gmeDashedSegment.GetComponent<Image>() as Graphic).material);
+					Material material = new Material(gmeDashedSegment.GetComponent<Image>().material);
 					material.mainTextureScale = new Vector2(length / fBrokenWithWidth, 1f);
 					int whole = (int)(drawObj.fLengthAll / fBrokenWithWidth);
 					float offset = drawObj.fLengthAll / fBrokenWithWidth - whole;
 					material.mainTextureOffset = new Vector2(offset, 1f);
-					(gmeDashedSegment.GetComponent<Image>() as Graphic).material = material;
+					gmeDashedSegment.GetComponent<Image>().material = material;
 				}
 				drawObj.penLengths.Add(length);
 				drawObj.fLengthAll += length;
@@ -245,7 +245,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 					GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
 					gmeSegment.transform.SetParent(drawObj.gmeParent.transform);
 					gmeSegment.transform.localPosition = (from + to) / 2f;
-					(gmeSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+					gmeSegment.GetComponent<Image>().color = drawObj.col;
 					gmeSegment.SetActive(true);
 					gmeSegment.transform.localScale = new Vector3(length, drawObj.fWidth, 1f);
 					gmeSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
@@ -255,21 +255,21 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 					GameObject gmeDashedSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseHalf, Vector3.zero, Quaternion.identity);
 					gmeDashedSegment.transform.SetParent(drawObj.gmeParent.transform);
 					gmeDashedSegment.transform.localPosition = (from + to) / 2f;
-					(gmeDashedSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+					gmeDashedSegment.GetComponent<Image>().color = drawObj.col;
 					gmeDashedSegment.SetActive(true);
 					gmeDashedSegment.transform.localScale = new Vector3(length + 0f, drawObj.fWidth, 1f);
 					gmeDashedSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
-					Material material = new Material((gmeDashedSegment.GetComponent<Image>() as Graphic).material);
+					Material material = new Material(gmeDashedSegment.GetComponent<Image>().material);
 					material.mainTextureScale = new Vector2(length / fBrokenWithWidth, 1f);
 					int whole = (int)(drawObj.fLengthAll / fBrokenWithWidth);
 					float offset = drawObj.fLengthAll / fBrokenWithWidth - whole;
 					material.mainTextureOffset = new Vector2(offset, 1f);
-					(gmeDashedSegment.GetComponent<Image>() as Graphic).material = material;
+					gmeDashedSegment.GetComponent<Image>().material = material;
 				}
 				GameObject gmeArrowHead = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseArrow, Vector3.zero, Quaternion.identity);
 				gmeArrowHead.transform.SetParent(drawObj.gmeParent.transform);
 				gmeArrowHead.transform.localPosition = tip;
-				(gmeArrowHead.GetComponent<Image>() as Graphic).color = drawObj.col;
+				gmeArrowHead.GetComponent<Image>().color = drawObj.col;
 				gmeArrowHead.SetActive(true);
 				// The head grows more slowly than the pen width, by width to the power 0.3. A
 				// width of 1 gives a scale of 1.2, and a width of 10 gives about 2.39.
@@ -302,7 +302,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 					GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
 					gmeSegment.transform.SetParent(drawObj.gmeParent.transform);
 					gmeSegment.transform.localPosition = (from + to) / 2f;
-					(gmeSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+					gmeSegment.GetComponent<Image>().color = drawObj.col;
 					gmeSegment.SetActive(true);
 					// Each edge is lengthened by one pen width, half at each end, so that the
 					// corners overlap instead of leaving notches.
@@ -314,18 +314,18 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 					GameObject gmeDashedSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseHalf, Vector3.zero, Quaternion.identity);
 					gmeDashedSegment.transform.SetParent(drawObj.gmeParent.transform);
 					gmeDashedSegment.transform.localPosition = (from + to) / 2f;
-					(gmeDashedSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+					gmeDashedSegment.GetComponent<Image>().color = drawObj.col;
 					gmeDashedSegment.SetActive(true);
 					gmeDashedSegment.transform.localScale = new Vector3(length + drawObj.fWidth, drawObj.fWidth, 1f);
 					gmeDashedSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
-					Material material = new Material((gmeDashedSegment.GetComponent<Image>() as Graphic).material);
+					Material material = new Material(gmeDashedSegment.GetComponent<Image>().material);
 					// The dash tiling uses the unextended edge length even though the edge itself
 					// is scaled longer.
 					material.mainTextureScale = new Vector2(length / fBrokenWithWidth, 1f);
 					int whole = (int)(drawObj.fLengthAll / fBrokenWithWidth);
 					float offset = drawObj.fLengthAll / fBrokenWithWidth - whole;
 					material.mainTextureOffset = new Vector2(offset, 1f);
-					(gmeDashedSegment.GetComponent<Image>() as Graphic).material = material;
+					gmeDashedSegment.GetComponent<Image>().material = material;
 				}
 				drawObj.penLengths.Add(length);
 				drawObj.fLengthAll += length;
@@ -359,7 +359,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 					GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
 					gmeSegment.transform.SetParent(drawObj.gmeParent.transform);
 					gmeSegment.transform.localPosition = (from + to) / 2f;
-					(gmeSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+					gmeSegment.GetComponent<Image>().color = drawObj.col;
 					gmeSegment.SetActive(true);
 					gmeSegment.transform.localScale = new Vector3(length, drawObj.fWidth, 1f);
 					gmeSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
@@ -381,7 +381,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 								GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
 								gmeSegment.transform.SetParent(drawObj.gmeParent.transform);
 								gmeSegment.transform.localPosition = (from + to) / 2f;
-								(gmeSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+								gmeSegment.GetComponent<Image>().color = drawObj.col;
 								gmeSegment.SetActive(true);
 								gmeSegment.transform.localScale = new Vector3(length, drawObj.fWidth, 1f);
 								gmeSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
@@ -391,7 +391,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 								GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
 								gmeSegment.transform.SetParent(drawObj.gmeParent.transform);
 								gmeSegment.transform.localPosition = (from + to) / 2f;
-								(gmeSegment.GetComponent<Image>() as Graphic).color = new Color(0f, 0f, 0f, 0f);
+								gmeSegment.GetComponent<Image>().color = new Color(0f, 0f, 0f, 0f);
 								gmeSegment.SetActive(true);
 							}
 							else
@@ -399,7 +399,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 								GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
 								gmeSegment.transform.SetParent(drawObj.gmeParent.transform);
 								gmeSegment.transform.localPosition = new Vector3(from.x + fBrokenWithWidth * (0.5f - fromFrac) / 2f * Mathf.Cos(rad), from.y + fBrokenWithWidth * (0.5f - fromFrac) / 2f * Mathf.Sin(rad), 0f);
-								(gmeSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+								gmeSegment.GetComponent<Image>().color = drawObj.col;
 								gmeSegment.SetActive(true);
 								gmeSegment.transform.localScale = new Vector3(length / (toFrac - fromFrac) * (0.5f - fromFrac), drawObj.fWidth, 1f);
 								gmeSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
@@ -410,7 +410,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 							GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
 							gmeSegment.transform.SetParent(drawObj.gmeParent.transform);
 							gmeSegment.transform.localPosition = new Vector3(to.x - fBrokenWithWidth * toFrac / 2f * Mathf.Cos(rad), to.y - fBrokenWithWidth * toFrac / 2f * Mathf.Sin(rad), 0f);
-							(gmeSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+							gmeSegment.GetComponent<Image>().color = drawObj.col;
 							gmeSegment.SetActive(true);
 							gmeSegment.transform.localScale = new Vector3(length / (1f + toFrac - fromFrac) * toFrac, drawObj.fWidth, 1f);
 							gmeSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
@@ -421,16 +421,16 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 						GameObject gmeDashedSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseHalf, Vector3.zero, Quaternion.identity);
 						gmeDashedSegment.transform.SetParent(drawObj.gmeParent.transform);
 						gmeDashedSegment.transform.localPosition = (from + to) / 2f;
-						(gmeDashedSegment.GetComponent<Image>() as Graphic).color = drawObj.col;
+						gmeDashedSegment.GetComponent<Image>().color = drawObj.col;
 						gmeDashedSegment.SetActive(true);
 						gmeDashedSegment.transform.localScale = new Vector3(length + 0f, drawObj.fWidth, 1f);
 						gmeDashedSegment.transform.eulerAngles = new Vector3(0f, 0f, angle);
-						Material material = new Material((gmeDashedSegment.GetComponent<Image>() as Graphic).material);
+						Material material = new Material(gmeDashedSegment.GetComponent<Image>().material);
 						material.mainTextureScale = new Vector2(length / fBrokenWithWidth, 1f);
 						int whole = (int)(drawObj.fLengthAll / fBrokenWithWidth);
 						float offset = drawObj.fLengthAll / fBrokenWithWidth - whole;
 						material.mainTextureOffset = new Vector2(offset, 1f);
-						(gmeDashedSegment.GetComponent<Image>() as Graphic).material = material;
+						gmeDashedSegment.GetComponent<Image>().material = material;
 					}
 				}
 				drawObj.penLengths.Add(length);
@@ -441,7 +441,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 					gmeDot.transform.SetParent(drawObj.gmeParent.transform);
 					gmeDot.transform.localPosition = to;
 					gmeDot.transform.localScale = new Vector3(2f * drawObj.fWidth, 2f * drawObj.fWidth, 1f);
-					(gmeDot.GetComponent<Image>() as Graphic).color = drawObj.col;
+					gmeDot.GetComponent<Image>().color = drawObj.col;
 					gmeDot.SetActive(true);
 				}
 			}
@@ -463,7 +463,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 			gmeTextInput.transform.localPosition = drawObj.vct2Start;
 			gmeTextInput.transform.localScale = new Vector3(1f, 1f, 1f);
 			gmeTextInput.SetActive(true);
-			(Lab3D.GetChildGameObjectByName(gmeTextInput, DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554)).GetComponent<Text>() as Graphic).color = drawObj.col;
+			Lab3D.GetChildGameObjectByName(gmeTextInput, DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554)).GetComponent<Text>().color = drawObj.col;
 			// The font size is chosen by matching the pen width to 1, 2.5 or 4.5 times fWidthXiShu
 			// within 0.1. Any other width keeps the prefab's font size.
 			if (Mathf.Abs(drawObj.fWidth - 1f * fWidthXiShu) < 0.1f)
