@@ -36,14 +36,14 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 			string strType = this.operateRecorders[this.operateRecorders.Count - 1].strType;
 			if (strType == StringTable.Get(14660))
 			{
-				foreach (PanelForDrawingBoard_S.DrawObject drawObject2 in this.drawObjs)
+				foreach (PanelForDrawingBoard_S.DrawObject drawObject in this.drawObjs)
 				{
-					if (drawObject2.iNumber == this.operateRecorders[this.operateRecorders.Count - 1].drawObj.iNumber)
+					if (drawObject.iNumber == this.operateRecorders[this.operateRecorders.Count - 1].drawObj.iNumber)
 					{
-						UnityEngine.Object.DestroyImmediate(drawObject2.gmeParent);
+						UnityEngine.Object.DestroyImmediate(drawObject.gmeParent);
 						// The list is changed while it is being iterated, so the break right after
 						// is required; without it the next MoveNext throws.
-						this.drawObjs.Remove(drawObject2);
+						this.drawObjs.Remove(drawObject);
 						break;
 					}
 				}
@@ -97,9 +97,9 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void SetPanelSubButtonsAllActiveTrue()
 	{
-		foreach (object obj in this.gmePanellSubButtons.transform)
+		foreach (Transform tranSubButton in this.gmePanellSubButtons.transform)
 		{
-			((Transform)obj).gameObject.SetActive(true);
+			tranSubButton.gameObject.SetActive(true);
 		}
 	}
 
