@@ -206,9 +206,9 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
         {
             if (gmePanelItems.activeSelf)
             {
-                float display = UnityEngine.Input.GetAxis("MouseScrollWheel");
+                float scrollWheel = UnityEngine.Input.GetAxis("MouseScrollWheel");
 
-                if (display > 0)
+                if (scrollWheel > 0)
                 {
                     Scrollbar scrollbarV = gmeScrollbarVertical.GetComponent<Scrollbar>();
                     // One wheel notch moves the list by 20 units. The step is turned into a
@@ -222,7 +222,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
                         gmeScrollbarVertical.GetComponent<Scrollbar>().value = 1;
                     }
                 }
-                else if (display < 0)
+                else if (scrollWheel < 0)
                 {
                     Scrollbar scrollbarV = gmeScrollbarVertical.GetComponent<Scrollbar>();
                     scrollbarV.value -= 20f / (gmeContentItems.GetComponent<RectTransform>().rect.height - gmeViewPort.GetComponent<RectTransform>().rect.height);
@@ -242,28 +242,20 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
                     if (Garvetec_Chu_Labs.isDemo[i] == true)//开（亮）
                     {
                         UnityEngine.UI.Image image;
-                        Sprite newSprite;
-                        Color newColor;
 
                         image = gmeButtonRun.GetComponent<UnityEngine.UI.Image>();
-                        newSprite = UnityEngine.Resources.Load("Sprites/HomeScene/highlighted", typeof(Sprite)) as Sprite;
-                        image.sprite = newSprite;
-                        newColor = new Color(1f, 1f, 1f, 255 / 255f);
-                        image.color = newColor;
+                        image.sprite = UnityEngine.Resources.Load("Sprites/HomeScene/highlighted", typeof(Sprite)) as Sprite;
+                        image.color = new Color(1f, 1f, 1f, 255 / 255f);
 
                         gmeButtonRun.GetComponent<Button>().enabled = true;
                     }
                     else
                     {
                         UnityEngine.UI.Image image;
-                        Sprite newSprite;
-                        Color newColor;
 
                         image = gmeButtonRun.GetComponent<UnityEngine.UI.Image>();
-                        newSprite = UnityEngine.Resources.Load("Sprites/HomeScene/highlighted_disable", typeof(Sprite)) as Sprite;
-                        image.sprite = newSprite;
-                        newColor = new Color(255 / 255f, 255 / 255f, 255 / 255f, 127 / 255f);
-                        image.color = newColor;
+                        image.sprite = UnityEngine.Resources.Load("Sprites/HomeScene/highlighted_disable", typeof(Sprite)) as Sprite;
+                        image.color = new Color(255 / 255f, 255 / 255f, 255 / 255f, 127 / 255f);
 
                         gmeButtonRun.GetComponent<Button>().enabled = false;
                     }
@@ -283,20 +275,20 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
 
                 for (int i = 0; i < gmeContentItems.transform.childCount; i++)
                 {
-                    GameObject obj = gmeContentItems.transform.GetChild(i).gameObject;
+                    GameObject item = gmeContentItems.transform.GetChild(i).gameObject;
 
-                    if (obj.GetComponentInChildren<Text>().text.ToLower().Contains(input))
+                    if (item.GetComponentInChildren<Text>().text.ToLower().Contains(input))
                     {
                         // Surviving rows are restacked 21 units apart from the top, so the third
                         // kept row (i = 2) lands at y = 10 - 63 = -53, and it is nudged right by a
                         // quarter of its logo text width.
-                        obj.transform.localPosition = new Vector2(Lab3D.GetChildGameObjectStartsWith(obj, "Logo").GetComponent<Text>().preferredWidth / 4, 10 - 21 * (1 + i));
+                        item.transform.localPosition = new Vector2(Lab3D.GetChildGameObjectStartsWith(item, "Logo").GetComponent<Text>().preferredWidth / 4, 10 - 21 * (1 + i));
                     }
                     else
                     {
                         // Destroying the child shifts the later siblings down one index, so i is
                         // stepped back to visit the child that now sits at this index.
-                        DestroyImmediate(obj);
+                        DestroyImmediate(item);
                         i--;
                     }
                 }
@@ -312,9 +304,9 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
         {
             if (PanelCenter[1].activeSelf)
             {
-                float display = UnityEngine.Input.GetAxis("MouseScrollWheel");
+                float scrollWheel = UnityEngine.Input.GetAxis("MouseScrollWheel");
 
-                if (display > 0)
+                if (scrollWheel > 0)
                 {
                     Scrollbar scrollbarV = gmeScrollbarVertical_Pic.GetComponent<Scrollbar>();
                     scrollbarV.value += 20f / (gmeContentItems_Pic.GetComponent<RectTransform>().rect.height - gmeViewPort_Pic.GetComponent<RectTransform>().rect.height);
@@ -324,7 +316,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
                         gmeScrollbarVertical_Pic.GetComponent<Scrollbar>().value = 1;
                     }
                 }
-                else if (display < 0)
+                else if (scrollWheel < 0)
                 {
                     Scrollbar scrollbarV = gmeScrollbarVertical_Pic.GetComponent<Scrollbar>();
                     scrollbarV.value -= 20f / (gmeContentItems_Pic.GetComponent<RectTransform>().rect.height - gmeViewPort_Pic.GetComponent<RectTransform>().rect.height);
@@ -346,17 +338,17 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
 
                 for (int j = 0; j < gmeContentItems_Pic.transform.childCount; j++)
                 {
-                    GameObject obj = gmeContentItems_Pic.transform.GetChild(j).gameObject;
-                    obj.SetActive(false);
+                    GameObject item = gmeContentItems_Pic.transform.GetChild(j).gameObject;
+                    item.SetActive(false);
 
-                    if (obj.GetComponentInChildren<Text>().text.ToLower().Contains(input))
+                    if (item.GetComponentInChildren<Text>().text.ToLower().Contains(input))
                     {
-                        obj.SetActive(true);
+                        item.SetActive(true);
                         count++;
                     }
                     else
                     {
-                        obj.SetActive(false);
+                        item.SetActive(false);
                     }
                 }
 
