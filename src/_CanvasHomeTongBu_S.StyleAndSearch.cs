@@ -56,17 +56,17 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
                 bool found = false;
                 // The +1 matches the +1 applied when remNum is filled in SearchLab, so indices
                 // compare on the same scale.
-                int x = Garvetec_Chu_Labs.SceneNameToIndex(Garvetec_Chu_Labs.currentScene) + 1;
+                int currentNum = Garvetec_Chu_Labs.SceneNameToIndex(Garvetec_Chu_Labs.currentScene) + 1;
                 int indexNum = 0;
                 for (int a = 0; a < remNum.Count; a++)
                 {
                     // indexNum counts shown items up to and including the current one, giving its
                     // 1-based position in the grid.
-                    if (x >= remNum[a])
+                    if (currentNum >= remNum[a])
                     {
                         indexNum++;
                     }
-                    if (x == remNum[a])
+                    if (currentNum == remNum[a])
                     {
                         found = true;
                     }
@@ -74,23 +74,23 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
 
                 if (found)
                 {
-                    int row = remNum.Count / col;
+                    int rowCount = remNum.Count / col;
                     if (remNum.Count % col > 0)
                     {
-                        row++;
+                        rowCount++;
                     }
-                    int indext = indexNum / col;
+                    int currentRow = indexNum / col;
                     if (indexNum % col > 0)
                     {
-                        indext++;
+                        currentRow++;
                     }
                     // Only when at least three rows lie below the target's row; otherwise the
                     // target sits near the end and the bar goes to the bottom.
-                    if (row - indext >= 3)
+                    if (rowCount - currentRow >= 3)
                     {
                         // Maps the target's row to a scrollbar value, where 1 is the top. Example:
-                        // 40 items, col 5, item 23: row 8, indext 5, value 1 - 1/5*4 = 0.2.
-                        Pic_sliderNum = 1.00f - 1.0f / (row - 3) * (indext - 1);
+                        // 40 items, col 5, item 23: rowCount 8, currentRow 5, value 1 - 1/5*4 = 0.2.
+                        Pic_sliderNum = 1.00f - 1.0f / (rowCount - 3) * (currentRow - 1);
                     }
                     else
                     {
@@ -166,8 +166,8 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
         }
         else if (_style == 0)
         {
-            string lower2 = seachInput_Pic.text.ToLower();
-            if (lower2 == null)
+            string lower = seachInput_Pic.text.ToLower();
+            if (lower == null)
             {
                 return;
             }
@@ -176,17 +176,17 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
             int a = 0;
             while (a < gmeContentItems_Pic.transform.childCount)
             {
-                GameObject child2 = gmeContentItems_Pic.transform.GetChild(a).gameObject;
+                GameObject child = gmeContentItems_Pic.transform.GetChild(a).gameObject;
                 gmeContentItems_Pic.transform.GetChild(a).gameObject.SetActive(false);
-                if (child2.GetComponentInChildren<global::UnityEngine.UI.Text>().text.ToLower().Contains(lower2))
+                if (child.GetComponentInChildren<global::UnityEngine.UI.Text>().text.ToLower().Contains(lower))
                 {
-                    child2.SetActive(true);
+                    child.SetActive(true);
                     shown++;
                     remNum.Add(Garvetec_Chu_Labs.SceneNameToIndex(gmeContentItems_Pic.transform.GetChild(a).name) + 1);
                 }
                 else
                 {
-                    child2.SetActive(false);
+                    child.SetActive(false);
                 }
                 a++;
             }
@@ -200,11 +200,11 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
             {
                 // Each grid row is 124 tall; a partial last row adds a full row height, giving 149
                 // instead of 25.
-                gmeContentItems_Pic.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 25 + 124 * ((Int32)(shown / col)));
+                gmeContentItems_Pic.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 25 + 124 * (shown / col));
             }
             else
             {
-                gmeContentItems_Pic.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 149 + 124 * ((Int32)(shown / col)));
+                gmeContentItems_Pic.GetComponent<RectTransform>().sizeDelta = new Vector2(0, 149 + 124 * (shown / col));
             }
         }
         else
