@@ -425,8 +425,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
     
     public void OnQuanBuEnter()
     {
-        GameObject childLogo = Lab3D.GetChildGameObjectStartsWith(gmeButtonQuanBu, "Logo");
-        childLogo.GetComponent<Text>().color = Color.white;
+        Lab3D.GetChildGameObjectStartsWith(gmeButtonQuanBu, "Logo").GetComponent<Text>().color = Color.white;
     }
 
     public void OnQuanBuExit()
