@@ -26,7 +26,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
         {
             gmeImageRubber.transform.position = new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0f);
 
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
             {
                 for (int b = 0; b < drawObjs.Count; b++)
                 {
