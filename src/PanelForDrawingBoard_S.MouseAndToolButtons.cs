@@ -38,7 +38,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 
             if (strCreatType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554))
             {
-                bi bBag = new bi();
+                InputFieldActivator activator = new InputFieldActivator();
 
                 //画布，点击哪个可绘制区域就挂载哪个
                 GameObject gmeFatherDrawingArea = new GameObject(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14594) + drawObjs[drawObjs.Count - 1].iNumber);  //得到一次绘画预制体中画布的名字
@@ -52,31 +52,31 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 
                 drawObjs[drawObjs.Count - 1].gmeParent = gmeFatherDrawingArea;  //并将与画布绑定好，只有最后一个绘画对象能接收操作，使得赋值能起作用
 
-                bBag.tmpInputField = Instantiate(gmeInputField, Vector3.zero, Quaternion.identity);
-                bBag.tmpInputField.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14636);
-                bBag.tmpInputField.transform.SetParent(drawObjs[drawObjs.Count - 1].gmeParent.transform);
+                activator.tmpInputField = Instantiate(gmeInputField, Vector3.zero, Quaternion.identity);
+                activator.tmpInputField.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14636);
+                activator.tmpInputField.transform.SetParent(drawObjs[drawObjs.Count - 1].gmeParent.transform);
                 // The text box is placed at the pointer in world space, with z set to 0.
-                bBag.tmpInputField.transform.position = new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0);
-                bBag.tmpInputField.transform.localScale = new Vector3(1, 1, 1);
+                activator.tmpInputField.transform.position = new Vector3(Lab3D.mouseX, Lab3D.mouseY, 0);
+                activator.tmpInputField.transform.localScale = new Vector3(1, 1, 1);
 
                 //初始化时让输入框不可用看不到，但是点击时才会显示出来
-                bBag.tmpInputField.SetActive(true);
+                activator.tmpInputField.SetActive(true);
 
-                Lab3D.GetChildGameObjectByName(bBag.tmpInputField, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554)).GetComponent<Text>().color = colNow;
+                Lab3D.GetChildGameObjectByName(activator.tmpInputField, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554)).GetComponent<Text>().color = colNow;
 
                 //输入框的字体一定要改动，根据输入框的height的不同做到不同的字体大小
                 if (Mathf.Abs(fWidthNow - 1 * fWidthXiShu) < 0.1f)
-                { Lab3D.GetChildGameObjectByName(bBag.tmpInputField, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554)).GetComponent<Text>().fontSize = 13; }
+                { Lab3D.GetChildGameObjectByName(activator.tmpInputField, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554)).GetComponent<Text>().fontSize = 13; }
                 else if (Mathf.Abs(fWidthNow - 2.5f * fWidthXiShu) < 0.1f)
-                { Lab3D.GetChildGameObjectByName(bBag.tmpInputField, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554)).GetComponent<Text>().fontSize = 20; }
+                { Lab3D.GetChildGameObjectByName(activator.tmpInputField, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554)).GetComponent<Text>().fontSize = 20; }
                 else if (Mathf.Abs(fWidthNow - 4.5f * fWidthXiShu) < 0.1f)
-                { Lab3D.GetChildGameObjectByName(bBag.tmpInputField, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554)).GetComponent<Text>().fontSize = 32; }
+                { Lab3D.GetChildGameObjectByName(activator.tmpInputField, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(5554)).GetComponent<Text>().fontSize = 32; }
 
-                bBag.tmpInputField.GetComponent<InputField>().text = "";
-                bBag.tmpInputField.GetComponent<InputField>().ActivateInputField();
+                activator.tmpInputField.GetComponent<InputField>().text = "";
+                activator.tmpInputField.GetComponent<InputField>().ActivateInputField();
 
                 // The action runs after a 0.1 second delay instead of at once.
-                StartCoroutine(TestInputField(bBag.pc));
+                StartCoroutine(TestInputField(activator.activate));
 
                 isCreated = true;
             }
@@ -89,14 +89,14 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
     }
     
     // 新建文字输入框的闭包：延时后让该输入框获得输入焦点
-    class bi
+    class InputFieldActivator
     {
         public GameObject tmpInputField;
-        public System.Action pc;
+        public System.Action activate;
 
-        public bi()
+        public InputFieldActivator()
         {
-            pc = () => tmpInputField.GetComponent<InputField>().ActivateInputField();
+            activate = () => tmpInputField.GetComponent<InputField>().ActivateInputField();
         }
     }
 
