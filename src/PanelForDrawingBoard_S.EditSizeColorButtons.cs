@@ -129,9 +129,9 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void SetSizeButtonColor()
 	{
-		ColorBlock colors = Lab3D.GetChildGameObjectByName(base.gameObject, StringTable.Get(14948)).GetComponent<Button>().colors;
-		ColorBlock colors2 = Lab3D.GetChildGameObjectByName(base.gameObject, StringTable.Get(14974)).GetComponent<Button>().colors;
-		ColorBlock colors3 = Lab3D.GetChildGameObjectByName(base.gameObject, StringTable.Get(15000)).GetComponent<Button>().colors;
+		ColorBlock cbSize1 = Lab3D.GetChildGameObjectByName(base.gameObject, StringTable.Get(14948)).GetComponent<Button>().colors;
+		ColorBlock cbSize2 = Lab3D.GetChildGameObjectByName(base.gameObject, StringTable.Get(14974)).GetComponent<Button>().colors;
+		ColorBlock cbSize3 = Lab3D.GetChildGameObjectByName(base.gameObject, StringTable.Get(15000)).GetComponent<Button>().colors;
 		// The thresholds of 2 and 4 sit between the widths 1, 2.5 and 4.5, so each size button
 		// maps to one branch. For example, with fWidthXiShu = 2, size 2 gives 5, which is above 4
 		// and not above 8, so the middle button is highlighted.
@@ -139,33 +139,33 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 		{
 			if (this.fWidthNow > 4f * this.fWidthXiShu)
 			{
-				colors3.normalColor = this.colNow;
+				cbSize3.normalColor = this.colNow;
 				// Unselected size buttons are shown in plain grey. The selected one takes the
 				// current pen colour.
-				colors.normalColor = new Color(0.5f, 0.5f, 0.5f);
-				colors2.normalColor = new Color(0.5f, 0.5f, 0.5f);
+				cbSize1.normalColor = new Color(0.5f, 0.5f, 0.5f);
+				cbSize2.normalColor = new Color(0.5f, 0.5f, 0.5f);
 			}
 			else
 			{
-				colors2.normalColor = this.colNow;
-				colors.normalColor = new Color(0.5f, 0.5f, 0.5f);
-				colors3.normalColor = new Color(0.5f, 0.5f, 0.5f);
+				cbSize2.normalColor = this.colNow;
+				cbSize1.normalColor = new Color(0.5f, 0.5f, 0.5f);
+				cbSize3.normalColor = new Color(0.5f, 0.5f, 0.5f);
 			}
 		}
 		else
 		{
-			colors.normalColor = this.colNow;
-			colors2.normalColor = new Color(0.5f, 0.5f, 0.5f);
-			colors3.normalColor = new Color(0.5f, 0.5f, 0.5f);
+			cbSize1.normalColor = this.colNow;
+			cbSize2.normalColor = new Color(0.5f, 0.5f, 0.5f);
+			cbSize3.normalColor = new Color(0.5f, 0.5f, 0.5f);
 		}
 		// ColorBlock is a struct. These edits change only local copies until they are assigned
 		// back below.
-		colors.highlightedColor = this.colNow;
-		colors2.highlightedColor = this.colNow;
-		colors3.highlightedColor = this.colNow;
-		Lab3D.GetChildGameObjectByName(base.gameObject, StringTable.Get(14948)).GetComponent<Button>().colors = colors;
-		Lab3D.GetChildGameObjectByName(base.gameObject, StringTable.Get(14974)).GetComponent<Button>().colors = colors2;
-		Lab3D.GetChildGameObjectByName(base.gameObject, StringTable.Get(15000)).GetComponent<Button>().colors = colors3;
+		cbSize1.highlightedColor = this.colNow;
+		cbSize2.highlightedColor = this.colNow;
+		cbSize3.highlightedColor = this.colNow;
+		Lab3D.GetChildGameObjectByName(base.gameObject, StringTable.Get(14948)).GetComponent<Button>().colors = cbSize1;
+		Lab3D.GetChildGameObjectByName(base.gameObject, StringTable.Get(14974)).GetComponent<Button>().colors = cbSize2;
+		Lab3D.GetChildGameObjectByName(base.gameObject, StringTable.Get(15000)).GetComponent<Button>().colors = cbSize3;
 	}
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
