@@ -91,9 +91,9 @@ public partial class CameraMain_S : MonoBehaviour
 
 
         // Added last so the early-exit scan above never sees it on the first pass.
-        GameObject Trigger = new GameObject();
-        Trigger.name = "Box";
-        Trigger.transform.parent = Tar.transform;
+        GameObject boxMarker = new GameObject();
+        boxMarker.name = "Box";
+        boxMarker.transform.parent = Tar.transform;
     }
 
     //Func
@@ -112,12 +112,12 @@ public partial class CameraMain_S : MonoBehaviour
         // frame.
         yield return new WaitForEndOfFrame();
 
-        Texture2D t = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
-        t.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0, false);
-        t.Apply();
-        byte[] b = t.EncodeToPNG();
+        Texture2D screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
+        screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0, false);
+        screenTexture.Apply();
+        byte[] pngBytes = screenTexture.EncodeToPNG();
         //Save
-        File.WriteAllBytes(fileName, b);
+        File.WriteAllBytes(fileName, pngBytes);
         Debug.Log("Save camera image" + fileName);
     }
 
@@ -142,9 +142,9 @@ public partial class CameraMain_S : MonoBehaviour
         ma.SerChange[3].UserHead_Rot = new float[3] { Camera.allCameras[3].transform.eulerAngles.x, Camera.allCameras[3].transform.eulerAngles.y, Camera.allCameras[3].transform.eulerAngles.z };
   
 
-        var mo = JsonUtility.ToJson(DataManage_S.Instance.ma);
+        var json = JsonUtility.ToJson(DataManage_S.Instance.ma);
         //Save
-        File.WriteAllText(fileName, mo);
+        File.WriteAllText(fileName, json);
         Debug.Log("Save message"+ fileName);
         yield return true;
     }
@@ -192,16 +192,16 @@ public partial class CameraMain_S : MonoBehaviour
         if (curCount_Frame >= updateCount_Frame)
             curCount_Frame = 0;
 
-        float num1 = 0;
+        float fpsSum = 0;
         for (int index = 0; index < list_fps.Count; ++index)
-            num1 += list_fps[index];
+            fpsSum += list_fps[index];
 
         // Divides by updateCount_Frame rather than the list count; both are equal here because the
         // early return keeps partial lists out.
-        float num2 = num1 / updateCount_Frame;
+        float fpsAverage = fpsSum / updateCount_Frame;
         if (curState_Frame == 0)
         {
-            if (num2 <= 30f)
+            if (fpsAverage <= 30f)
             {
                 isCheck_Frame = false;
                 list_fps.Clear();
@@ -218,7 +218,7 @@ public partial class CameraMain_S : MonoBehaviour
         {
             // Second step only raises the event with state 2; it changes no quality settings and
             // leaves checking off for good, so state 2 is final.
-            if (num2 <= 20f)
+            if (fpsAverage <= 20f)
             {
                 isCheck_Frame = false;
                 curState_Frame = 2;
