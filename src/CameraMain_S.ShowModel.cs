@@ -12,7 +12,7 @@ public partial class CameraMain_S : MonoBehaviour
         //2D画面
         if (Lab3D.showModel == "")
         {
-            if ((bool)Mouse3D)
+            if (Mouse3D)
             {
                 Mouse3D.SetActive(false);
             }
@@ -32,7 +32,7 @@ public partial class CameraMain_S : MonoBehaviour
         //3D画面
         if (Lab3D.showModel == "3D")
         {
-            if ((bool)Mouse3D)
+            if (Mouse3D)
             {
                 //3D空间用
                 Mouse3D.SetActive(true);
@@ -104,7 +104,7 @@ public partial class CameraMain_S : MonoBehaviour
         //VR画面
         if (Lab3D.showModel == "Player")
         {
-            if ((bool)Mouse3D)
+            if (Mouse3D)
             {
                 Mouse3D.SetActive(false);
             }
@@ -142,7 +142,7 @@ public partial class CameraMain_S : MonoBehaviour
 
             //投屏UI管理和射线
             gmeCanvas.AddComponent<WorldCanvasRaycast>();
-            if ((bool)gmePlaneBlackboard)
+            if (gmePlaneBlackboard)
             {
                 gmePlaneBlackboard.transform.Find("4K_PC_DCCMain_UI").gameObject.AddComponent<WorldCanvasRaycast>();
                 // The screen-space raycaster is turned off so that only the world-canvas ray
