@@ -97,8 +97,7 @@ public partial class CameraMain_S : MonoBehaviour
                 {
                     if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1))
                     {
-                        Vector3 hitPoint = hit.point;
-                        hitoffset = hitPoint - player.transform.position;
+                        hitoffset = hit.point - player.transform.position;
                     }
                 }
             }
