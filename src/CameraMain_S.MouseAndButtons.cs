@@ -110,8 +110,8 @@ public partial class CameraMain_S : MonoBehaviour
                     // the position. FindLabObjectByGuid is trusted to return an object for
                     // tmpLink.guid here.
                     tmpGmeObj.transform.position = new Vector3(tmpGmeObj.transform.position.x, tmpGmeObj.transform.position.y, Lab3D.FindLabObjectByGuid(tmpLink.guid).gmeObj.transform.position.z);
-                    LabObject labObj2 = Lab3D.FindLabObjectByGuid(tmpLink.guid);
-                    TCControlPlane.transform.position = labObj2.gmeObj.transform.position;
+                    LabObject labObjLinked = Lab3D.FindLabObjectByGuid(tmpLink.guid);
+                    TCControlPlane.transform.position = labObjLinked.gmeObj.transform.position;
                     TCControlPlane.transform.rotation = Quaternion.identity;
                     TCControlPlane.transform.Rotate(90, 0, 0);
                     TCControlPlane.transform.position = RayCastPoint;
