@@ -19,7 +19,7 @@ public partial class CameraMain_S : MonoBehaviour
 
         foreach (LabQJX.QJXButton btnQJX in Lab3D.labQJX.buttons)
         {
-            Vector3[] v = new Vector3[4];
+            Vector3[] corners = new Vector3[4];
             // Only buttons on the visible sub-panel that still have stock and a real type can
             // start a drag.
             if (btnQJX.subPanelQJX == Lab3D.labQJX.currentSubPanelQJX && btnQJX.Count != 0 
@@ -27,15 +27,15 @@ public partial class CameraMain_S : MonoBehaviour
             {
                 var gmeObjBtn = GameObject.Find(btnQJX.gmeObjBtnName);
 
-                // World corners run bottom-left, top-left, top-right, bottom-right, so v[0] and
-                // v[2] bound the button. They are compared directly with mouse pixels, which
+                // World corners run bottom-left, top-left, top-right, bottom-right, so corners[0] and
+                // corners[2] bound the button. They are compared directly with mouse pixels, which
                 // matches a screen-space canvas.
-                gmeObjBtn.GetComponent<RectTransform>().GetWorldCorners(v);
+                gmeObjBtn.GetComponent<RectTransform>().GetWorldCorners(corners);
 
-                minX = v[0].x;
-                maxX = v[2].x;
-                minY = v[0].y;
-                maxY = v[2].y;
+                minX = corners[0].x;
+                maxX = corners[2].x;
+                minY = corners[0].y;
+                maxY = corners[2].y;
 
                 if (Input.mousePosition.x >= minX && Input.mousePosition.x <= maxX
                     && Input.mousePosition.y >= minY && Input.mousePosition.y <= maxY)
