@@ -3,10 +3,10 @@ using UnityEngine;
 public partial class CameraMain_S : MonoBehaviour
 {
     /// <summary>
-    /// Num is matched as an exact string against fixed mode labels. Any value that matches none of
+    /// mode is matched as an exact string against fixed mode labels. Any value that matches none of
     /// them only repositions the canvas and sets the main camera's culling mask.
     /// </summary>
-    public void All3DChange(string Num)
+    public void All3DChange(string mode)
     {
         if (Lab3D.showModel != "无3D")
         {
@@ -19,7 +19,7 @@ public partial class CameraMain_S : MonoBehaviour
         }
         // In this branch the eye cameras are torn down only when L_Cam exists, so calling restore
         // twice in a row leaves the second call doing nothing past the mouse handling.
-        if (Num == "还原")
+        if (mode == "还原")
         {
             if (L_Cam != null)
             {
@@ -63,7 +63,7 @@ public partial class CameraMain_S : MonoBehaviour
         {
             // This block runs for every mode except restore, and the inner checks pick the
             // sub-mode. The "重现" label skips the canvas setup here but is handled further down.
-            if (Num != "重现")
+            if (mode != "重现")
             {
                 // CanvasMain_Head takes precedence when present; otherwise gmeCanvas is used, and
                 // that field must already be assigned.
@@ -112,9 +112,9 @@ public partial class CameraMain_S : MonoBehaviour
                         cameraMain.cullingMask = ~((1 << LayerMask.NameToLayer("Card"))
                             | (1 << LayerMask.NameToLayer("L_Camera")) | (1 << LayerMask.NameToLayer("UI"))
                             | (1 << LayerMask.NameToLayer("R_Card")));
-                        if (Num != "分屏")
+                        if (mode != "分屏")
                         {
-                            if (Num == "重现")
+                            if (mode == "重现")
                             {
                                 if (GameObject.Find("CanvasMain_Head") == null)
                                 {
@@ -131,9 +131,9 @@ public partial class CameraMain_S : MonoBehaviour
                             }
                             else
                             {
-                                if (Num != "分屏关")
+                                if (mode != "分屏关")
                                 {
-                                    if (Num == "还原")
+                                    if (mode == "还原")
                                     {
                                         if (GameObject.Find("CanvasMain_Head") == null)
                                         {
