@@ -170,8 +170,7 @@ public partial class CameraMain_S : MonoBehaviour
         }
 
         // The pop-up menu is shown every frame in every scene except the one with this name.
-        Scene IS = SceneManager.GetActiveScene();
-        if (IS.name != "SCENE_NAME")
+        if (SceneManager.GetActiveScene().name != "SCENE_NAME")
         {
             ShowPopMenu();
         }
