@@ -16,14 +16,14 @@ public partial class CameraMain_S : MonoBehaviour
 
     public static event CameraMain_S.ChangeFrame OnFrameChanged
     {
-        add { qd += value; }
-        remove { qd -= value; }
+        add { frameChanged += value; }
+        remove { frameChanged -= value; }
     }
 
     public static event CameraMain_S.ChangeQuality OnQualityChanged
     {
-        add { qe += value; }
-        remove { qe -= value; }
+        add { qualityChanged += value; }
+        remove { qualityChanged -= value; }
     }
 
     /// <summary>
@@ -169,8 +169,8 @@ public partial class CameraMain_S : MonoBehaviour
             this.fps = (float)((double)this.frames / (Time.realtimeSinceStartup - this.lastInterval));
             frames = 0;
             this.lastInterval = Time.realtimeSinceStartup;
-            if (qd != null)
-                qd(fps);
+            if (frameChanged != null)
+                frameChanged(fps);
             if (isCheck_Frame)
                 Check_Frame(fps);
         }
@@ -209,8 +209,8 @@ public partial class CameraMain_S : MonoBehaviour
                 curState_Frame = 1;
                 QualitySettings.SetQualityLevel(2);
                 QualitySettings.antiAliasing = 2;
-                if (qe != null)
-                    qe(curState_Frame);
+                if (qualityChanged != null)
+                    qualityChanged(curState_Frame);
                 StartCoroutine(WaitForSeconds(5f, () => isCheck_Frame = true));
             }
         }
@@ -222,8 +222,8 @@ public partial class CameraMain_S : MonoBehaviour
             {
                 isCheck_Frame = false;
                 curState_Frame = 2;
-                if (qe != null)
-                    qe(curState_Frame);
+                if (qualityChanged != null)
+                    qualityChanged(curState_Frame);
             }
         }
 

@@ -11,8 +11,8 @@ public partial class CameraMain_S : MonoBehaviour
     public static bool IsVr { get { return IsVR; } }
     public static GameObject hitObjByMouse;
     private static float TriggerFree;
-    private static ChangeFrame qd;
-    private static ChangeQuality qe;
+    private static ChangeFrame frameChanged;
+    private static ChangeQuality qualityChanged;
     #endregion
 
     #region 场景对象
