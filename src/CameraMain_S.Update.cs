@@ -1531,16 +1531,16 @@ public partial class CameraMain_S : MonoBehaviour
                 step_SP = 0f;
                 speed_FY = 0f;
                 step_FY = 0f;
-                bool isTouchMoved = false;
+                bool isAnyTouchMoved = false;
                 for (int touchIndex = 0; touchIndex < Input.touchCount; touchIndex++)
                 {
                     if (Input.GetTouch(touchIndex).phase == TouchPhase.Moved)
                     {
-                        isTouchMoved = true;
+                        isAnyTouchMoved = true;
                         break;
                     }
                 }
-                if (isTouchMoved)
+                if (isAnyTouchMoved)
                 {
                     float distance = Vector3.Distance(transform.position, Lab3D.labScene.lookAtPositionNow1);
                     // Pinch zoom uses the square root of the relative change in spread. Example: a
