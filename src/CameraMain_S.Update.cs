@@ -103,10 +103,10 @@ public partial class CameraMain_S : MonoBehaviour
         {
             if (Input.GetKeyDown(KeyCode.L))
             {
-                MyModel = !MyModel;
+                isStereoTuning = !isStereoTuning;
             }
         }
-        if (MyModel)
+        if (isStereoTuning)
         {
             ShowText.SetActive(true);
             if (Input.GetKeyDown(KeyCode.Q))

@@ -56,7 +56,7 @@ public partial class CameraMain_S : MonoBehaviour
     public GameObject RendCame;
     public Camera L_E;
     public Camera R_E;
-    private bool MyModel;
+    private bool isStereoTuning;
     #endregion
 
     #region 开场镜头
