@@ -11,8 +11,8 @@ public partial class CameraMain_S : MonoBehaviour
     public static bool IsVr { get { return IsVR; } }
     public static GameObject hitObjByMouse;
     private static float TriggerFree;
-    private static ChangeFrame qd;
-    private static ChangeQuality qe;
+    private static ChangeFrame frameChanged;
+    private static ChangeQuality qualityChanged;
     #endregion
 
     #region 场景对象
@@ -56,7 +56,7 @@ public partial class CameraMain_S : MonoBehaviour
     public GameObject RendCame;
     public Camera L_E;
     public Camera R_E;
-    private bool MyModel;
+    private bool isStereoTuning;
     #endregion
 
     #region 开场镜头
@@ -170,8 +170,7 @@ public partial class CameraMain_S : MonoBehaviour
         }
 
         // The pop-up menu is shown every frame in every scene except the one with this name.
-        Scene IS = SceneManager.GetActiveScene();
-        if (IS.name != "SCENE_NAME")
+        if (SceneManager.GetActiveScene().name != "SCENE_NAME")
         {
             ShowPopMenu();
         }
