@@ -26,7 +26,7 @@ public partial class LabRongQi : MonoBehaviour
                 // Rate in particles per second: gas moles this frame times Lab3D.standardV, scaled
                 // by 1/1e-6 and ChemCommon.fQiPaoRate, divided by Time.deltaTime so the rate stays
                 // the same at any frame rate.
-                float psSolidQiPaoNorSpeed = (float)labObj.chemContainer.qi_pao_molA * Lab3D.standardV / 1.0E-6f * ChemCommon.fQiPaoRate / Time.deltaTime;//uL/s = (mol / mL) * uL / 10^-6 * fQiPaoRate / s
+                float psSolidQiPaoNorSpeed = labObj.chemContainer.qi_pao_molA * Lab3D.standardV / 1.0E-6f * ChemCommon.fQiPaoRate / Time.deltaTime;//uL/s = (mol / mL) * uL / 10^-6 * fQiPaoRate / s
                 //固态气泡的大小
                 float psSolidQiPaoStartSize = 0.0012407f;
                 // Rates above 500 are capped at 500 and the excess goes into bubble size instead.
@@ -92,7 +92,7 @@ public partial class LabRongQi : MonoBehaviour
             }
             if (labObj.chemContainer.qi_pao_molB > 1e-08 && labObj.labRongQi.liquidV > 0.1f)
             {
-                float psLiquidQiPaoNorSpeed = (float)labObj.chemContainer.qi_pao_molB * Lab3D.standardV / 1.0E-6f * ChemCommon.fQiPaoRate / Time.deltaTime;
+                float psLiquidQiPaoNorSpeed = labObj.chemContainer.qi_pao_molB * Lab3D.standardV / 1.0E-6f * ChemCommon.fQiPaoRate / Time.deltaTime;
                 //液态态气泡的大小
                 float psLiquidQiPaoStartSize = 0.0012407f;
                 if (psLiquidQiPaoNorSpeed > 500f)

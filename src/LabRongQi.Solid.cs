@@ -109,7 +109,7 @@ public partial class LabRongQi : MonoBehaviour
                         //update solid
                         tempMesh = gmeSolidFM.GetComponent<MeshFilter>().mesh;
                         LabMesh.CreatSolidMesh(ref initSolidMeshFM, HRCount, HRStep, fInitHeight, 6f, gutiNaiReRongjieXiShu, randomIndexFM, true, true, true,SQXb2);
-                        ((Renderer)gmeSolidFM.GetComponent<MeshRenderer>()).material.color = solidFMColor;
+                        gmeSolidFM.GetComponent<MeshRenderer>().material.color = solidFMColor;
 
                         break;
                     }
@@ -117,7 +117,7 @@ public partial class LabRongQi : MonoBehaviour
             }
             else
             {
-                ((Renderer)gmeSolidFM.GetComponent<MeshRenderer>()).material.color = solidFMColor;
+                gmeSolidFM.GetComponent<MeshRenderer>().material.color = solidFMColor;
             }
         }
         else
@@ -128,7 +128,7 @@ public partial class LabRongQi : MonoBehaviour
             {
                 isReDrawSolid = true;
                 oldSolidFMColor = solidFMColor;
-                ((Renderer)gmeSolidFM.GetComponent<MeshRenderer>()).material.color = solidFMColor;
+                gmeSolidFM.GetComponent<MeshRenderer>().material.color = solidFMColor;
             }
         }
 
@@ -198,7 +198,7 @@ public partial class LabRongQi : MonoBehaviour
                 Destroy(gmeSolidKL[n].GetComponent<MeshFilter>().sharedMesh);
                 gmeSolidKL[n].GetComponent<MeshFilter>().mesh = tempMesh;
 
-                ((Renderer)gmeSolidKL[n].GetComponent<MeshRenderer>()).material = r;
+                gmeSolidKL[n].GetComponent<MeshRenderer>().material = r;
             }
 
 
