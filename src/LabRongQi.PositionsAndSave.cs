@@ -16,52 +16,52 @@ public partial class LabRongQi : MonoBehaviour
         if (chemContainer.fPa > Lab3D.standardAP)
         {
             //加压
-            float v1 = chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji) * 0.000001f;
+            float freeV = chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji) * 0.000001f;
             // This is the volume the current gas would fill at standard pressure and the
             // container's current temperature.
-            float v = chemContainer.all_qiti_mol * Lab3D.standardR * chemContainer.wenduK / Lab3D.standardAP;
-            // This is the share of the gas that does not fit in the free space. For example, v = 2
-            // and v1 = 1.5 give 0.25 of the moles to vent.
-            float v4 = (v - v1) / v;
+            float gasV = chemContainer.all_qiti_mol * Lab3D.standardR * chemContainer.wenduK / Lab3D.standardAP;
+            // This is the share of the gas that does not fit in the free space. For example, gasV = 2
+            // and freeV = 1.5 give 0.25 of the moles to vent.
+            float ventShare = (gasV - freeV) / gasV;
             //标准压中的体积
-            float v5 = chemContainer.all_qiti_mol * v4;
+            float ventMol = chemContainer.all_qiti_mol * ventShare;
             // The vented moles are converted to a volume at standard temperature and pressure. The
             // 1000000 factor scales it the same way the 0.000001 factor scales the solid and
             // liquid volumes into fMaxV units.
-            float v6 = v5 * Lab3D.standardR * Lab3D.standardT / Lab3D.standardAP * 1000000f;
-            SendYaoPin("加压", chemContainer, null, v6);
+            float ventV = ventMol * Lab3D.standardR * Lab3D.standardT / Lab3D.standardAP * 1000000f;
+            SendYaoPin("加压", chemContainer, null, ventV);
         }
         else if (chemContainer.fPa < Lab3D.standardAP)
         {
             //减压
-            float v1 = chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji) * 0.000001f;
-            float v2 = chemContainer.all_qiti_mol * Lab3D.standardR * chemContainer.wenduK / Lab3D.standardAP;
+            float freeV = chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji) * 0.000001f;
+            float gasV = chemContainer.all_qiti_mol * Lab3D.standardR * chemContainer.wenduK / Lab3D.standardAP;
             // Gas is drawn in only when the free space is larger than the gas's standard-pressure
             // volume. Otherwise nothing is added.
-            if (v1 > v2)
+            if (freeV > gasV)
             {
                 // The missing volume is divided by standardV * 0.001 and scaled by standardT /
                 // wenduK. For example, a missing volume equal to standardV * 0.001 at wenduK =
-                // standardT gives v3 = 1.
-                float v3 = (v1 - v2) / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
+                // standardT gives addMol = 1.
+                float addMol = (freeV - gasV) / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK);
                 // Any other environment name adds nothing.
                 if(Lab3D.environmentQiTi == "真空")
                 {
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")], v3);
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")], addMol);
                 }
                 else if (Lab3D.environmentQiTi == "空气")
                 {
-                    // The five shares sum to exactly 1.0, so all of v3 is added.
-                    float v7 = v3 * 0.78f;
-                    float v8 = v3 * 0.21f;
-                    float v9 = v3 * 0.0094f;
-                    float v10 = v3 * 0.00031f;
-                    float v11 = v3 * 0.00029f;
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("N2")], v7);
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("O2")], v8);
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")], v9);
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("Ar")], v10);
-                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("CO2")], v11);
+                    // The five shares sum to exactly 1.0, so all of addMol is added.
+                    float N2_mol = addMol * 0.78f;
+                    float O2_mol = addMol * 0.21f;
+                    float H2O_mol = addMol * 0.0094f;
+                    float Ar_mol = addMol * 0.00031f;
+                    float CO2_mol = addMol * 0.00029f;
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("N2")], N2_mol);
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("O2")], O2_mol);
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("H2O")], H2O_mol);
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("Ar")], Ar_mol);
+                    chemContainer.AddYP(ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index("CO2")], CO2_mol);
                 }
             }
         }
@@ -93,10 +93,10 @@ public partial class LabRongQi : MonoBehaviour
                 continue;
             }
 
-            Vector3 v1 = labObjChem.gmeObj.transform.InverseTransformPoint(dotPosition);
+            Vector3 localPos = labObjChem.gmeObj.transform.InverseTransformPoint(dotPosition);
             // The height range is half-open here, so a point exactly at daoGuanAxisMax.y is
             // outside.
-            if (v1.y >= labObjChem.labRongQi.daoGuanAxisMin.y && v1.y < labObjChem.labRongQi.daoGuanAxisMax.y)
+            if (localPos.y >= labObjChem.labRongQi.daoGuanAxisMin.y && localPos.y < labObjChem.labRongQi.daoGuanAxisMax.y)
             {
                 for (int m = 0; m < labObjChem.labRongQi.HRCount; m++)
                 {
@@ -107,15 +107,15 @@ public partial class LabRongQi : MonoBehaviour
                         break;
                     }
 
-                    if (v1.y >= labObjChem.labRongQi.HRStep[m, 0])
+                    if (localPos.y >= labObjChem.labRongQi.HRStep[m, 0])
                     {
-                        if (v1.y < labObjChem.labRongQi.HRStep[m+1, 0])
+                        if (localPos.y < labObjChem.labRongQi.HRStep[m+1, 0])
                         {
                             // The radius is interpolated linearly between rows m and m+1. For
                             // example, heights 0 and 2 with radii 1 and 3 give a radius of 2 at y
                             // = 1.
-                            float rad70 = labObjChem.labRongQi.HRStep[m, 1] + ((1 - (labObjChem.labRongQi.HRStep[m + 1, 0] - v1.y) / (labObjChem.labRongQi.HRStep[m + 1, 0] - labObjChem.labRongQi.HRStep[m, 0])) * (labObjChem.labRongQi.HRStep[m + 1, 1] - labObjChem.labRongQi.HRStep[m, 1]));
-                            if (v1.y < labObjChem.labRongQi.cutPlanePosition.y)
+                            float radius = labObjChem.labRongQi.HRStep[m, 1] + ((1 - (labObjChem.labRongQi.HRStep[m + 1, 0] - localPos.y) / (labObjChem.labRongQi.HRStep[m + 1, 0] - labObjChem.labRongQi.HRStep[m, 0])) * (labObjChem.labRongQi.HRStep[m + 1, 1] - labObjChem.labRongQi.HRStep[m, 1]));
+                            if (localPos.y < labObjChem.labRongQi.cutPlanePosition.y)
                             {
                                 // This is negative when the point is below the cut plane, measured
                                 // in world units.
@@ -126,7 +126,7 @@ public partial class LabRongQi : MonoBehaviour
                                 fWaterDistance = 0f;
                             }
 
-                            if (Mathf.Sqrt((v1.x * v1.x) + (v1.z * v1.z)) <= rad70)
+                            if (Mathf.Sqrt((localPos.x * localPos.x) + (localPos.z * localPos.z)) <= radius)
                             {
                                 return labObjChem;
                             }
@@ -159,12 +159,12 @@ public partial class LabRongQi : MonoBehaviour
                 continue;
             }
 
-            Vector3 v1 = labObjChem.gmeObj.transform.InverseTransformPoint(dotPosition);
-            if (v1.y >= labObjChem.labRongQi.daoGuanAxisMin.y && v1.y <= labObjChem.labRongQi.daoGuanAxisMax.y)
+            Vector3 localPos = labObjChem.gmeObj.transform.InverseTransformPoint(dotPosition);
+            if (localPos.y >= labObjChem.labRongQi.daoGuanAxisMin.y && localPos.y <= labObjChem.labRongQi.daoGuanAxisMax.y)
             {
-                if (v1.x * v1.x + v1.z * v1.z <= labObjChem.labRongQi.daoGuanAxisR * labObjChem.labRongQi.daoGuanAxisR)
+                if (localPos.x * localPos.x + localPos.z * localPos.z <= labObjChem.labRongQi.daoGuanAxisR * labObjChem.labRongQi.daoGuanAxisR)
                 {
-                    if (v1.y < labObjChem.labRongQi.cutPlanePosition.y)
+                    if (localPos.y < labObjChem.labRongQi.cutPlanePosition.y)
                     {
                         fWaterDistance = dotPosition.y - labObjChem.gmeObj.transform.TransformPoint(labObjChem.labRongQi.cutPlanePosition).y;
                     }
@@ -198,10 +198,10 @@ public partial class LabRongQi : MonoBehaviour
                 continue;
             }
 
-            Vector3 v1 = labObjChem.gmeObj.transform.InverseTransformPoint(dotPosition);
-            if (v1.y >= labObjChem.labRongQi.daoGuanAxisMin.y && v1.y <= labObjChem.labRongQi.daoGuanAxisMax.y)
+            Vector3 localPos = labObjChem.gmeObj.transform.InverseTransformPoint(dotPosition);
+            if (localPos.y >= labObjChem.labRongQi.daoGuanAxisMin.y && localPos.y <= labObjChem.labRongQi.daoGuanAxisMax.y)
             {
-                if (v1.x * v1.x + v1.z * v1.z <= labObjChem.labRongQi.daoGuanAxisR * labObjChem.labRongQi.daoGuanAxisR)
+                if (localPos.x * localPos.x + localPos.z * localPos.z <= labObjChem.labRongQi.daoGuanAxisR * labObjChem.labRongQi.daoGuanAxisR)
                 {
                     if (null != labObjChem.gmeObj)
                     {
