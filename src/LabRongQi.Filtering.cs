@@ -145,17 +145,17 @@ public partial class LabRongQi : MonoBehaviour
 			labObj.gmeLiuShui.transform.position = new Vector3(startPos.x, (startPos.y + targetPos.y) / 2, startPos.z);
 
 			//线的长度
-			float xdgd = labObj.labRongQi.speedXiShuQD / 10f * 0.005f;
+			float thickness = labObj.labRongQi.speedXiShuQD / 10f * 0.005f;
 
-			if(xdgd < 0.001f) {
-				xdgd = 0.001f;
+			if(thickness < 0.001f) {
+				thickness = 0.001f;
 			}
 
-			if(xdgd > 0.005f) {
-				xdgd = 0.005f;
+			if(thickness > 0.005f) {
+				thickness = 0.005f;
 			}
 
-			labObj.gmeLiuShui.transform.localScale = new Vector3(xdgd, (startPos.y - targetPos.y) / 2, xdgd);
+			labObj.gmeLiuShui.transform.localScale = new Vector3(thickness, (startPos.y - targetPos.y) / 2, thickness);
 
 			labObj.gmeLiuShui.GetComponent<MeshRenderer>().material.color = labObj.labRongQi.liquidColor;
 
@@ -181,20 +181,20 @@ public partial class LabRongQi : MonoBehaviour
 			return 0;
 		}
 
-		float lliuliang = Time.deltaTime * srcLabObj.labRongQi.speedXiShuQD;
+		float liuLiang = Time.deltaTime * srcLabObj.labRongQi.speedXiShuQD;
 
 		// Drawback is capped at a quarter of the free volume, keeping a 0.1 reserve. fMaxV times
 		// 1000000 converts it to the liquidV unit.
 		float maxLiuLiang = (labObj.chemContainer.fMaxV * 1000000f - (labObj.chemContainer.liquidV + 0.1f)) / 4f;
-		if(lliuliang > maxLiuLiang) {
-			lliuliang = maxLiuLiang;
+		if(liuLiang > maxLiuLiang) {
+			liuLiang = maxLiuLiang;
 		}
 
-		if(lliuliang < 0f) {
-			lliuliang = 0f;
+		if(liuLiang < 0f) {
+			liuLiang = 0f;
 		}
 
-		SendYaoPin(ChemDataConst.PROPERTY_ID_LIQUID_LIULIANG, srcLabObj.chemContainer, labObj.chemContainer, lliuliang);
+		SendYaoPin(ChemDataConst.PROPERTY_ID_LIQUID_LIULIANG, srcLabObj.chemContainer, labObj.chemContainer, liuLiang);
 
 		labObj.gmeLiuShui.SetActive(false);
 		return -1;
