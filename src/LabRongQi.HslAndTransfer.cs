@@ -14,21 +14,21 @@ public partial class LabRongQi : MonoBehaviour
         float b;
         float max;
         float min;
-        float f;
-        float i;
-        float j;
-        float k;
+        float deltaB;
+        float chroma;
+        float deltaR;
+        float deltaG;
         r = AColor.r;
         g = AColor.g;
         b = AColor.b;
         max = Mathf.Max(r, Mathf.Max(g, b));
         min = Mathf.Min(r, Mathf.Min(g, b));
-        i = max - min;
+        chroma = max - min;
         L = (max + min) / 2;
         H = 0;
         // A grey colour (all channels equal) has no chroma, so hue and saturation are both zero
         // and only lightness carries information.
-        if (i == 0)
+        if (chroma == 0)
         {
             H = 0;
             S = 0;
@@ -38,21 +38,21 @@ public partial class LabRongQi : MonoBehaviour
             // Saturation divides chroma by the span below or above mid-lightness. For example,
             // r=1, g=0.5, b=0 gives max=1, min=0, L=0.5, so the second branch gives S = 1 / (2 - 1
             // - 0) = 1.
-            if (L < 0.5) S = i / (max + min);
-            else S = i / (2 - max - min);
+            if (L < 0.5) S = chroma / (max + min);
+            else S = chroma / (2 - max - min);
             // These are each channel's distance from max, scaled to sixths of the hue circle and
             // offset by half the chroma. Subtracting two of them gives the hue offset inside the
             // sector led by the max channel.
-            j = ((max - r) / 6 + i / 2) / i;
-            k = ((max - g) / 6 + i / 2) / i;
-            f = ((max - b) / 6 + i / 2) / i;
+            deltaR = ((max - r) / 6 + chroma / 2) / chroma;
+            deltaG = ((max - g) / 6 + chroma / 2) / chroma;
+            deltaB = ((max - b) / 6 + chroma / 2) / chroma;
             // The channel equal to max picks the sector: red starts at 0, green at 1/3 and blue at
             // 2/3. Red is checked first, so ties go to red and then green.
-            if (r == max) H = f - k;
-            else if (g == max) H = 1.0f / 3 + j - f;
-            else if (b == max) H = 2.0f / 3 + k - j;
+            if (r == max) H = deltaB - deltaG;
+            else if (g == max) H = 1.0f / 3 + deltaR - deltaB;
+            else if (b == max) H = 2.0f / 3 + deltaG - deltaR;
 
-            // Wraps the hue back into 0..1. For r=1, g=0, b=0.5, the value f - k comes out
+            // Wraps the hue back into 0..1. For r=1, g=0, b=0.5, the value deltaB - deltaG comes out
             // negative and is lifted by 1 to about 0.917.
             if (H < 0) H = H + 1;
             if (H > 1) H = H - 1;
