@@ -62,16 +62,16 @@ public partial class LabRongQi : MonoBehaviour
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public static void UpdateChemContainer(ChemContainer chemContainer, float fStepTime = 0f)
     {
-        float all_zhiliang;
+        float son_tiji;
         float e_zhiliang;
-        float wenduK1;
+        float feidian_wendu;
 
         chemContainer.all_yeti_tiji = 0;
         chemContainer.all_guti_tiji = 0;
         chemContainer.all_qiti_tiji = 0;
         chemContainer.all_qiti_mol = 0;
         chemContainer.all_zhi_liang = 0;
-        all_zhiliang = 0;
+        son_tiji = 0;
         e_zhiliang = 0;
 
         //递归底层
@@ -80,7 +80,7 @@ public partial class LabRongQi : MonoBehaviour
             // The child container is updated first so its solid and liquid volume is current; that
             // volume is subtracted from this container's gas space below.
             UpdateChemContainer(chemContainer.sonLabObj.chemContainer, fStepTime);
-            all_zhiliang = chemContainer.sonLabObj.chemContainer.all_yeti_tiji + chemContainer.sonLabObj.chemContainer.all_guti_tiji;
+            son_tiji = chemContainer.sonLabObj.chemContainer.all_yeti_tiji + chemContainer.sonLabObj.chemContainer.all_guti_tiji;
         }
 
         //计算物料体积
@@ -144,18 +144,18 @@ public partial class LabRongQi : MonoBehaviour
         {
             if (chemContainer.isMiFeng)
             {
-                wenduK1 = H2O_Pa_T.GetT(chemContainer.fPa);
+                feidian_wendu = H2O_Pa_T.GetT(chemContainer.fPa);
             }
             else
             {
-                wenduK1 = H2O_Pa_T.GetT(Lab3D.standardAP);
+                feidian_wendu = H2O_Pa_T.GetT(Lab3D.standardAP);
             }
-            if (chemContainer.wendu > wenduK1 + 0.1f)
+            if (chemContainer.wendu > feidian_wendu + 0.1f)
             {
                 chemContainer.wendu -= (10f * fStepTime);
-                if (chemContainer.wendu < wenduK1 + 0.1f)
+                if (chemContainer.wendu < feidian_wendu + 0.1f)
                 {
-                    chemContainer.wendu = wenduK1 + 0.1f;
+                    chemContainer.wendu = feidian_wendu + 0.1f;
                 }
             }
         }
@@ -190,7 +190,7 @@ public partial class LabRongQi : MonoBehaviour
             if (chemContainer.isMiFeng)
             {
                 //封闭容器的气压变化
-                chemContainer.fPa = chemContainer.all_qiti_mol * Lab3D.standardR * chemContainer.wenduK / (chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji + all_zhiliang) * 0.000001f);
+                chemContainer.fPa = chemContainer.all_qiti_mol * Lab3D.standardR * chemContainer.wenduK / (chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji + son_tiji) * 0.000001f);
                 if (chemContainer.fPa < 101325f)
                 {
                     chemContainer.fPa = 101325f;
@@ -204,7 +204,7 @@ public partial class LabRongQi : MonoBehaviour
         }
         else
         {
-            chemContainer.fPa = chemContainer.all_qiti_mol * Lab3D.standardR * chemContainer.wenduK / (chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji + all_zhiliang) * 0.000001f);
+            chemContainer.fPa = chemContainer.all_qiti_mol * Lab3D.standardR * chemContainer.wenduK / (chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji + son_tiji) * 0.000001f);
         }
         #endregion
     }
