@@ -170,8 +170,8 @@ public partial class LabRongQi : MonoBehaviour
                 solidKLTiJiPercent = solidKLTiJi[n] / solidV;
 
 
-                Material r;
-                r = (Material)Resources.Load(LabChemical.smDrawPath + chemContainer.yp[solidKLIndex[n]].material);
+                Material klMaterial;
+                klMaterial = (Material)Resources.Load(LabChemical.smDrawPath + chemContainer.yp[solidKLIndex[n]].material);
 
                 for (int l = 0; l < QDSolidCount - 1; l++)
                 {
@@ -198,7 +198,7 @@ public partial class LabRongQi : MonoBehaviour
                 Destroy(gmeSolidKL[n].GetComponent<MeshFilter>().sharedMesh);
                 gmeSolidKL[n].GetComponent<MeshFilter>().mesh = tempMesh;
 
-                gmeSolidKL[n].GetComponent<MeshRenderer>().material = r;
+                gmeSolidKL[n].GetComponent<MeshRenderer>().material = klMaterial;
             }
 
 
