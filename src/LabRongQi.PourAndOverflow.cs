@@ -302,11 +302,11 @@ public partial class LabRongQi : MonoBehaviour
         if (labObj.labRongQi.liquidV > maxV - 0.01f)
         {
             // 溢出液体
-            float xxxV = (maxV - labObj.chemContainer.all_yeti_tiji) * maxV - labObj.chemContainer.all_guti_tiji * labObj.chemContainer.all_yeti_tiji;
-            xxxV = xxxV / (-maxV - labObj.chemContainer.all_guti_tiji) + 0.0101f;
-            if (xxxV > 0f)
+            float yiChuV = (maxV - labObj.chemContainer.all_yeti_tiji) * maxV - labObj.chemContainer.all_guti_tiji * labObj.chemContainer.all_yeti_tiji;
+            yiChuV = yiChuV / (-maxV - labObj.chemContainer.all_guti_tiji) + 0.0101f;
+            if (yiChuV > 0f)
             {
-                SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, labObj.chemContainer, null, xxxV);
+                SendYaoPin(Lab3D.LAB_MSG_DecLiquitds, labObj.chemContainer, null, yiChuV);
                 iYiHun = 1;
             }
         }
@@ -314,12 +314,12 @@ public partial class LabRongQi : MonoBehaviour
         if (labObj.labRongQi.solidV > maxSV - 0.01f)
         {
             // 溢出固体
-            float xxxSv = labObj.labRongQi.solidV - maxSV + 0.0101f;
-            if (xxxSv > 0f)
+            float yiChuSV = labObj.labRongQi.solidV - maxSV + 0.0101f;
+            if (yiChuSV > 0f)
             {
                 // Solids are sent with the KeepTheTryngWater message, and only half the computed
                 // excess goes per call, so a large overflow drains over several frames.
-                SendYaoPin(Lab3D.LAB_MSG_KeepTheTryngWater, labObj.chemContainer, null, xxxSv / 2f);
+                SendYaoPin(Lab3D.LAB_MSG_KeepTheTryngWater, labObj.chemContainer, null, yiChuSV / 2f);
                 iYiHun += 2;
             }
         }
