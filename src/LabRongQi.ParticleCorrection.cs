@@ -17,15 +17,15 @@ public partial class LabRongQi : MonoBehaviour
 
         ParticleSystem.Particle[] particles;
         particles = new ParticleSystem.Particle[ps.particleCount];
-        int l = ps.GetParticles(particles);
+        int particleCount = ps.GetParticles(particles);
         int Id = 0;
-        for (; Id < l; Id++)
+        for (; Id < particleCount; Id++)
         {
             float depth;
             // A particle outside every vessel, or at negative depth, is killed by zero lifetime
             // and moved far up so it cannot be drawn or counted before the system removes it.
-            LabObjectChem networkObj = WorldPositionInWitchRongQiByHRStep(null, particles[Id].position, out depth);
-            if (networkObj == null)
+            LabObjectChem rongQiObj = WorldPositionInWitchRongQiByHRStep(null, particles[Id].position, out depth);
+            if (rongQiObj == null)
             {
                 if (Lab3D.currentSceneName == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(8550))
                 {
@@ -41,10 +41,10 @@ public partial class LabRongQi : MonoBehaviour
                 continue;
             }
 
-            LabRongQi rongQi = networkObj.labRongQi;
+            LabRongQi rongQi = rongQiObj.labRongQi;
             // Positions are converted into the vessel's local frame, so HRStep heights and radii
             // are local, with Y as the vessel axis and XZ as the cross-section.
-            Transform objTransform = networkObj.gmeObj.transform;
+            Transform objTransform = rongQiObj.gmeObj.transform;
             Vector3 localPos = objTransform.InverseTransformPoint(particles[Id].position);
             float x = localPos.x;
             float y = localPos.y;
@@ -67,7 +67,7 @@ public partial class LabRongQi : MonoBehaviour
                             particles[Id].velocity.z * 0.5f);
             }
             //密封容器顶部反弹
-            else if (y >= rongQi.HRStep[rongQi.HRCount - 1, 0] - halfSize && networkObj.chemContainer.isMiFeng)
+            else if (y >= rongQi.HRStep[rongQi.HRCount - 1, 0] - halfSize && rongQiObj.chemContainer.isMiFeng)
             {
                 particles[Id].position = objTransform.TransformPoint(new Vector3(x, rongQi.HRStep[rongQi.HRCount - 1, 0] - halfSize, z));
                 particles[Id].velocity =
@@ -110,8 +110,8 @@ public partial class LabRongQi : MonoBehaviour
             }
         }
 
-        // Only the first l particles are written back, the number GetParticles filled.
-        ps.SetParticles(particles, l);
+        // Only the first particleCount particles are written back, the number GetParticles filled.
+        ps.SetParticles(particles, particleCount);
     }
 
     /// <summary>
@@ -127,23 +127,23 @@ public partial class LabRongQi : MonoBehaviour
             return;
 
         ParticleSystem.Particle[] particles;
-        int l;
+        int particleCount;
         particles = new ParticleSystem.Particle[ps.particleCount];
-        l = ps.GetParticles(particles);
+        particleCount = ps.GetParticles(particles);
 
-        float QingDao = 0;
+        float qingDaoRad = 0;
         if(labObj.labRongQi.isForceDeg==true)
         {
             // Degrees to radians; a forced angle overrides the tilt angle.
-            QingDao = labObj.labRongQi.forceDeg * 0.017453292f;
+            qingDaoRad = labObj.labRongQi.forceDeg * 0.017453292f;
 
         }else
         {
-            QingDao = labObj.labRongQi.oldQingDaoDeg * 0.017453292f;
+            qingDaoRad = labObj.labRongQi.oldQingDaoDeg * 0.017453292f;
         }
 
         int Id = 0;
-        for (; Id < l; Id++)
+        for (; Id < particleCount; Id++)
         {
             float y = particles[Id].position.z + localPosition.y;
             float x = particles[Id].position.x + localPosition.x;
@@ -171,10 +171,10 @@ public partial class LabRongQi : MonoBehaviour
                 // This is the particle's height along the tilted surface normal; when it is above
                 // the cut plane less half its height, the particle is past the liquid surface and
                 // is removed.
-                if ((x * Mathf.Sin(QingDao) + y * Mathf.Cos(QingDao))
+                if ((x * Mathf.Sin(qingDaoRad) + y * Mathf.Cos(qingDaoRad))
                     > (-h / 2f +
-                    labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(QingDao)
-                    + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(QingDao)))
+                    labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(qingDaoRad)
+                    + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(qingDaoRad)))
                 {
                     particles[Id].remainingLifetime = 0;
                     continue;
@@ -271,11 +271,11 @@ public partial class LabRongQi : MonoBehaviour
             }
 
             //液面以上的粒子压回液面
-            float localY = x * Mathf.Sin(QingDao) + y * Mathf.Cos(QingDao) + h / 2f - (labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(QingDao) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(QingDao));
+            float localY = x * Mathf.Sin(qingDaoRad) + y * Mathf.Cos(qingDaoRad) + h / 2f - (labObj.labRongQi.cutPlanePosition.y * Mathf.Cos(qingDaoRad) + labObj.labRongQi.cutPlanePosition.x * Mathf.Sin(qingDaoRad));
             if (localY > 0)
             {
-                y -= localY * Mathf.Cos(QingDao);
-                x -= localY * Mathf.Sin(QingDao);
+                y -= localY * Mathf.Cos(qingDaoRad);
+                x -= localY * Mathf.Sin(qingDaoRad);
                 particles[Id].position = new Vector3(x - localPosition.x, particles[Id].position.y, y - localPosition.y);
             }
 
@@ -311,7 +311,7 @@ public partial class LabRongQi : MonoBehaviour
             }
         }
 
-        ps.SetParticles(particles, l);
+        ps.SetParticles(particles, particleCount);
 
         if (iType == 1 || iType == 2)
         {
