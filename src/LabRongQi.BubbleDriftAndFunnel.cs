@@ -17,7 +17,7 @@ public partial class LabRongQi : MonoBehaviour
         int particleCount = ps.GetParticles(particles);
         // Tilt angle converted from degrees to radians (pi/180), e.g. 30 degrees gives about
         // 0.5236.
-        float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f;
+        float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
         for (int i = 0; i < particleCount; i++)
         {
             Vector3 localPos = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[i].position);

@@ -135,11 +135,11 @@ public partial class LabRongQi : MonoBehaviour
         if(labObj.labRongQi.isForceDeg==true)
         {
             // Degrees to radians; a forced angle overrides the tilt angle.
-            qingDaoRad = labObj.labRongQi.forceDeg * 0.017453292f;
+            qingDaoRad = labObj.labRongQi.forceDeg * Mathf.Deg2Rad;
 
         }else
         {
-            qingDaoRad = labObj.labRongQi.oldQingDaoDeg * 0.017453292f;
+            qingDaoRad = labObj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
         }
 
         int Id = 0;
