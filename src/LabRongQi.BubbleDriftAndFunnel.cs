@@ -115,10 +115,10 @@ public partial class LabRongQi : MonoBehaviour
         // The outlet sits fixedHeight above the vessel origin; the ray looks at most 0.5 units
         // down for a receiving vessel.
         Vector3 startPos = labObj.gmeObj.transform.position + new Vector3(0f, fixedHeight, 0f);
-        RaycastHit raycastHit;
-        if (Physics.Raycast(new Ray(startPos, Vector3.down), out raycastHit, 0.5f, 1 << LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2284))))
+        RaycastHit hit;
+        if (Physics.Raycast(new Ray(startPos, Vector3.down), out hit, 0.5f, 1 << LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(2284))))
         {
-            GameObject gmeRayObj = Lab3D.GetRootGameObjectFormChild(raycastHit.transform.gameObject, 1);
+            GameObject gmeRayObj = Lab3D.GetRootGameObjectFormChild(hit.transform.gameObject, 1);
             // A hit on the pouring vessel itself counts as no target.
             if (gmeRayObj.name == labObj.name)
             {
