@@ -185,7 +185,7 @@ public partial class LabRongQi : MonoBehaviour
                 return;
             }
             //沉淀粒子的大小
-            float psLiquidQiPaoStartSize = 0.003f;
+            float psChenDianStartSize = 0.003f;
             // One EmitParams is shared by every species. Only startColor is set on it, so each
             // Emit uses the color of the species being processed.
             ParticleSystem.EmitParams emitParams = new ParticleSystem.EmitParams();
@@ -214,9 +214,9 @@ public partial class LabRongQi : MonoBehaviour
                     {
                         playChenDianA = true;
                         gmePSChenDianTypeA.transform.localPosition = new Vector3(labObj.labRongQi.psChenDianTypeAPosition.x + labObj.labRongQi.psChenDianTypeAXPianYi,
-                            labObj.labRongQi.psChenDianTypeAPosition.y + psLiquidQiPaoStartSize, labObj.labRongQi.psChenDianTypeAPosition.z);
+                            labObj.labRongQi.psChenDianTypeAPosition.y + psChenDianStartSize, labObj.labRongQi.psChenDianTypeAPosition.z);
                         ParticleSystem.MainModule psMaiMain = labObj.labRongQi.psChenDianTypeA.main;
-                        psMaiMain.startSize = psLiquidQiPaoStartSize;
+                        psMaiMain.startSize = psChenDianStartSize;
                         ParticleSystem.VelocityOverLifetimeModule psMaiVelocity = labObj.labRongQi.psChenDianTypeA.velocityOverLifetime;
                         psMaiVelocity.z = new ParticleSystem.MinMaxCurve(0f);
                         // Emission over time is set to zero, so particles come only from the
@@ -239,9 +239,9 @@ public partial class LabRongQi : MonoBehaviour
                     {
                         playChenDianB = true;
                         gmePSChenDianTypeB.transform.localPosition = new Vector3(labObj.labRongQi.psChenDianTypeBPosition.x + labObj.labRongQi.psChenDianTypeBXPianYi,
-                            labObj.labRongQi.psChenDianTypeBPosition.y + psLiquidQiPaoStartSize, labObj.labRongQi.psChenDianTypeBPosition.z);
+                            labObj.labRongQi.psChenDianTypeBPosition.y + psChenDianStartSize, labObj.labRongQi.psChenDianTypeBPosition.z);
                         ParticleSystem.MainModule psMaiMain = labObj.labRongQi.psChenDianTypeB.main;
-                        psMaiMain.startSize = psLiquidQiPaoStartSize;
+                        psMaiMain.startSize = psChenDianStartSize;
                         ParticleSystem.VelocityOverLifetimeModule psMaiVelocity = labObj.labRongQi.psChenDianTypeB.velocityOverLifetime;
                         psMaiVelocity.z = new ParticleSystem.MinMaxCurve(0f);
                         emChenDianTypeB.rateOverTime = new ParticleSystem.MinMaxCurve(0f);
