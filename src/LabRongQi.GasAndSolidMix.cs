@@ -81,7 +81,7 @@ public partial class LabRongQi : MonoBehaviour {
         float[] R;
         float[] G;
         float[] B;
-        float[] tiji;
+        float[] mol;
         int i;
         int count = 0;
         float total = 0;
@@ -95,7 +95,7 @@ public partial class LabRongQi : MonoBehaviour {
         R = new float[300];
         G = new float[300];
         B = new float[300];
-        tiji = new float[300];
+        mol = new float[300];
 
         count = 0;
         for (i = 0; i < chemContainer.yp.Count; i++)
@@ -111,7 +111,7 @@ public partial class LabRongQi : MonoBehaviour {
                     R[count] = chemContainer.yp[i].color_R;
                     G[count] = chemContainer.yp[i].color_G;
                     B[count] = chemContainer.yp[i].color_B;
-                    tiji[count] = chemContainer.yp_mol[i];
+                    mol[count] = chemContainer.yp_mol[i];
                     colorTotal += chemContainer.yp_mol[i];
                     count++;
                 }
@@ -125,7 +125,7 @@ public partial class LabRongQi : MonoBehaviour {
         {
             // Weights are shares of the coloured moles only, so the blend is not pulled toward
             // black by colourless gas.
-            w = tiji[i] / colorTotal;
+            w = mol[i] / colorTotal;
             r += R[i] * w;
             g += G[i] * w;
             b += B[i] * w;
