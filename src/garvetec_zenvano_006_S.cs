@@ -29,7 +29,7 @@ public class garvetec_zenvano_006_S : MonoBehaviour
 
 	private int iState;
 	private int isZheng;
-	private int num = -1;
+	private int rlpTurnStep = -1;
 	private bool isShake;
 	private float time_Shake;
 
@@ -183,24 +183,24 @@ public class garvetec_zenvano_006_S : MonoBehaviour
 				iState = 4;
 				buttonDD.SetActive(true);
 			}
-			float num2;
+			float totalMass;
 			// Solid still left in the flask is added to the dissolved amount, so the total mass is
 			// checked either way. The total must lie in 5.5–6.1, for example 3.5 + 2.4 = 5.9
 			// passes.
 			if (labRLP.labRongQi.solidV > 0)
 			{
-				num2 = labRLP.chemContainer.yp_zhiliang[labRLP.chemContainer.GetYPIndex(EncryptedString.Decrypt(90530))] + labRLP.chemContainer.yp_zhiliang[labRLP.chemContainer.GetYPIndex(EncryptedString.Decrypt(90576))];
+				totalMass = labRLP.chemContainer.yp_zhiliang[labRLP.chemContainer.GetYPIndex(EncryptedString.Decrypt(90530))] + labRLP.chemContainer.yp_zhiliang[labRLP.chemContainer.GetYPIndex(EncryptedString.Decrypt(90576))];
 			}
 			else
 			{
-				num2 = labRLP.chemContainer.yp_zhiliang[labRLP.chemContainer.GetYPIndex(EncryptedString.Decrypt(90576))];
+				totalMass = labRLP.chemContainer.yp_zhiliang[labRLP.chemContainer.GetYPIndex(EncryptedString.Decrypt(90576))];
 			}
-			if (num2 < 5.5f)
+			if (totalMass < 5.5f)
 			{
 				TiShi_error.text = EncryptedString.Decrypt(107602);
 				TiShi_error.transform.parent.parent.gameObject.SetActive(true);
 			}
-			else if (num2 > 6.1f)
+			else if (totalMass > 6.1f)
 			{
 				TiShi_error.text = EncryptedString.Decrypt(107640);
 				TiShi_error.transform.parent.parent.gameObject.SetActive(true);
@@ -208,9 +208,9 @@ public class garvetec_zenvano_006_S : MonoBehaviour
 		}
 
 		//容量瓶旋转
-		if (num >= 0 && num < 4)
+		if (rlpTurnStep >= 0 && rlpTurnStep < 4)
 		{
-			if (num == 0)
+			if (rlpTurnStep == 0)
 			{
 				gmeRongLiangPing.transform.GetChild(8).gameObject.SetActive(true);
 				gmeRongLiangPing.transform.position += new Vector3(0f, 0.05f, 0f);
@@ -219,7 +219,7 @@ public class garvetec_zenvano_006_S : MonoBehaviour
 			}
 			gmeRongLiangPing.layer = LayerMask.NameToLayer(EncryptedString.Decrypt(646));
 			// A z angle in [180,270) turns the flask back at -180°/s. At 270 or more, or exactly
-			// 0, it turns forward at 180°/s and advances num.
+			// 0, it turns forward at 180°/s and advances rlpTurnStep.
 			if (gmeRongLiangPing.transform.eulerAngles.z >= 180 && gmeRongLiangPing.transform.eulerAngles.z < 270)
 			{
 				isZheng = 1;
@@ -227,7 +227,7 @@ public class garvetec_zenvano_006_S : MonoBehaviour
 			else if (gmeRongLiangPing.transform.eulerAngles.z >= 270 || gmeRongLiangPing.transform.eulerAngles.z == 0)
 			{
 				isZheng = 2;
-				num++;
+				rlpTurnStep++;
 			}
 			if (isZheng == 1)
 			{
@@ -238,28 +238,28 @@ public class garvetec_zenvano_006_S : MonoBehaviour
 				gmeRongLiangPing.transform.RotateAround(rotateAround.transform.position, Vector3.forward, 180 * Time.deltaTime);
 			}
 		}
-		else if (num == 4)
+		else if (rlpTurnStep == 4)
 		{
 			labRLP.isKinematic = false;
 			// The angles are reset to zero because the rotation by deltaTime never lands exactly
 			// upright.
 			gmeRongLiangPing.transform.eulerAngles = Vector3.zero;
 			gmeRongLiangPing.transform.GetChild(8).gameObject.SetActive(false);
-			num++;
+			rlpTurnStep++;
 		}
 
-		// The swirl only runs after YaoHuang sets isShake. Setup happens once at -1, and num then
+		// The swirl only runs after YaoHuang sets isShake. Setup happens once at -1, and rlpTurnStep then
 		// moves to -2 so the setup is not repeated.
-		if (isShake && num > -3 && num < 0)
+		if (isShake && rlpTurnStep > -3 && rlpTurnStep < 0)
 		{
-			if (num == -1)
+			if (rlpTurnStep == -1)
 			{
 				gmeRongLiangPing.transform.position += new Vector3(0f, 0.05f, 0f);
 				gmeRongLiangPing.transform.GetChild(9).gameObject.SetActive(true);
 				rotateAround.transform.position = gmeRongLiangPing.transform.position + new Vector3(0f, 0.09f, 0f);
 				labRLP.isKinematic = true;
 				isZheng = 1;
-				num--;
+				rlpTurnStep--;
 			}
 			if (time_Shake < 4)
 			{
@@ -286,7 +286,7 @@ public class garvetec_zenvano_006_S : MonoBehaviour
 			}
 			else
 			{
-				num = -3;
+				rlpTurnStep = -3;
 				labRLP.isKinematic = false;
 				gmeRongLiangPing.transform.eulerAngles = Vector3.zero;
 				gmeRongLiangPing.transform.GetChild(9).gameObject.SetActive(false);
@@ -346,7 +346,7 @@ public class garvetec_zenvano_006_S : MonoBehaviour
 			gmeBoLiBang.transform.position = gmeRongLiangPing.transform.position - new Vector3(0.07f, -0.15f, 0);
 		}
 		// Inverting is refused until the volume exceeds 98. It is also refused until the flask is
-		// sealed, and both of these conditions return before num is set.
+		// sealed, and both of these conditions return before rlpTurnStep is set.
 		if (labRLP.labRongQi.liquidV <= 98)
 		{
 			TiShi_error.text = EncryptedString.Decrypt(107716);
@@ -365,11 +365,11 @@ public class garvetec_zenvano_006_S : MonoBehaviour
 		}
 		TiShi_error.transform.parent.parent.gameObject.SetActive(false);
 		Lab3D.isMouseCtrlButton = true;
-		// num is reset to 0 only when it is negative, so the inversion cannot restart while it is
+		// rlpTurnStep is reset to 0 only when it is negative, so the inversion cannot restart while it is
 		// still running.
-		if (num <= -1)
+		if (rlpTurnStep <= -1)
 		{
-			num = 0;
+			rlpTurnStep = 0;
 		}
 	}
 
