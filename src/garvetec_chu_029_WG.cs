@@ -18,7 +18,7 @@ public class garvetec_chu_029_WG : MonoBehaviour
     public GameObject O2Parent;//氧气父物体
     public GameObject H2Parent;//氢气父物体
     private bool isRefush;//是否通电
-    private int num;//走到第几个水
+    private int numSplit;//走到第几个水
     private int numWater;
     private int numCount;
 
@@ -62,7 +62,7 @@ public class garvetec_chu_029_WG : MonoBehaviour
         //判断是否通电
         if (isRefush)
         {
-            if (num < numCount)
+            if (numSplit < numCount)
             {
                 // Splits one molecule per second of fixed time. With 10 molecules the last splits
                 // after about 10 s.
@@ -70,20 +70,20 @@ public class garvetec_chu_029_WG : MonoBehaviour
                 //如果时间大于等于1
                 if (time >= 1)
                 {
-                    water.transform.GetChild(num).GetChild(1).GetComponent<MeshRenderer>().material = liZiO;
-                    water.transform.GetChild(num).GetChild(2).GetChild(1).GetComponent<MeshRenderer>().material = liZiH;
-                    water.transform.GetChild(num).GetChild(3).GetChild(1).GetComponent<MeshRenderer>().material = liZiH;
-                    water.transform.GetChild(num).GetChild(3).gameObject.AddComponent<Rigidbody>();
-                    water.transform.GetChild(num).GetChild(3).gameObject.GetComponent<Rigidbody>().useGravity = false;
-                    water.transform.GetChild(num).GetChild(2).gameObject.AddComponent<Rigidbody>();
-                    water.transform.GetChild(num).GetChild(2).gameObject.GetComponent<Rigidbody>().useGravity = false;
+                    water.transform.GetChild(numSplit).GetChild(1).GetComponent<MeshRenderer>().material = liZiO;
+                    water.transform.GetChild(numSplit).GetChild(2).GetChild(1).GetComponent<MeshRenderer>().material = liZiH;
+                    water.transform.GetChild(numSplit).GetChild(3).GetChild(1).GetComponent<MeshRenderer>().material = liZiH;
+                    water.transform.GetChild(numSplit).GetChild(3).gameObject.AddComponent<Rigidbody>();
+                    water.transform.GetChild(numSplit).GetChild(3).gameObject.GetComponent<Rigidbody>().useGravity = false;
+                    water.transform.GetChild(numSplit).GetChild(2).gameObject.AddComponent<Rigidbody>();
+                    water.transform.GetChild(numSplit).GetChild(2).gameObject.GetComponent<Rigidbody>().useGravity = false;
                     // Child 3 must be reparented before child 2. Moving child 2 first would shift
                     // the second hydrogen down to index 2, so the wrong object would move.
-                    water.transform.GetChild(num).GetChild(3).parent = liZiHParent.transform;
-                    water.transform.GetChild(num).GetChild(2).parent = liZiHParent.transform;
-                    num++;
+                    water.transform.GetChild(numSplit).GetChild(3).parent = liZiHParent.transform;
+                    water.transform.GetChild(numSplit).GetChild(2).parent = liZiHParent.transform;
+                    numSplit++;
                     time = 0;
-                    if (num == numCount)
+                    if (numSplit == numCount)
                     {
                         // Stops the timer once every molecule is split. The movement below keeps
                         // running, since it does not depend on isRefush.
@@ -94,25 +94,25 @@ public class garvetec_chu_029_WG : MonoBehaviour
         }
 
         // Nothing has split yet, so no ion needs to move.
-        if (num <= 0)
+        if (numSplit <= 0)
         {
             return;
         }
 
         //氧离子向正极移动
-        for (int a = 0; a < num; a++)
+        for (int a = 0; a < numSplit; a++)
         {
             // Oxygen ions step 0.005 units per fixed step, which is 0.25 units per second at 50
-            // steps per second. Indices below num are the molecules already split.
+            // steps per second. Indices below numSplit are the molecules already split.
             water.transform.GetChild(a).localPosition = Vector3.MoveTowards(water.transform.GetChild(a).localPosition, zhengPos.position, 0.005f);
             // Pairing only starts within 5.2 units of the electrode. Two active ions closer than
             // 0.1 merge into one O2 and are deactivated, so neither can pair again. Inactive
             // children keep their index, so the loop bounds stay valid.
             if (Vector3.Distance(water.transform.GetChild(a).localPosition, zhengPos.position) < 5.2f)
             {
-                if (a < num - 1)
+                if (a < numSplit - 1)
                 {
-                    for (int b = a + 1; b < num; b++)
+                    for (int b = a + 1; b < numSplit; b++)
                     {
                         if (Vector3.Distance(water.transform.GetChild(a).localPosition, water.transform.GetChild(b).localPosition) < 0.1f)
                         {
@@ -133,16 +133,16 @@ public class garvetec_chu_029_WG : MonoBehaviour
         }
 
         //氢离子向负极移动
-        for (int c = 0; c < num * 2; c++)
+        for (int c = 0; c < numSplit * 2; c++)
         {
-            // Each split moves two hydrogens into liZiHParent, so num * 2 indexes them only if
+            // Each split moves two hydrogens into liZiHParent, so numSplit * 2 indexes them only if
             // that parent starts with no children.
             liZiHParent.transform.GetChild(c).localPosition = Vector3.MoveTowards(liZiHParent.transform.GetChild(c).localPosition, fuPos.position, 0.005f);
             if (Vector3.Distance(liZiHParent.transform.GetChild(c).localPosition, fuPos.position) < 5.2f)
             {
-                if (c < (num * 2) - 1)
+                if (c < (numSplit * 2) - 1)
                 {
-                    for (int d = c + 1; d < num * 2; d++)
+                    for (int d = c + 1; d < numSplit * 2; d++)
                     {
                         // The hydrogen merge distance is 0.05, half the oxygen one, before two
                         // ions become one H2.
