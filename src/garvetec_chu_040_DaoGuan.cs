@@ -378,9 +378,9 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
             deg = rq.oldQingDaoDeg * Mathf.Deg2Rad;
         }
 
-        for (int num = 0; num < count; num++)
+        for (int i = 0; i < count; i++)
         {
-            Vector3 pos = otherLabobj.gmeObj.transform.InverseTransformPoint(p[num].position);
+            Vector3 pos = otherLabobj.gmeObj.transform.InverseTransformPoint(p[i].position);
             float y = pos.y;
             float x = pos.x;
             float z = pos.z;
@@ -411,8 +411,8 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                 // zero lifetime, which removes it on the next particle update.
                 if (y - k < rq.cutPlanePosition.y)
                 {
-                    p[num].position = new Vector3(0, 1000, 0);
-                    p[num].remainingLifetime = 0;
+                    p[i].position = new Vector3(0, 1000, 0);
+                    p[i].remainingLifetime = 0;
                     isFixed = true;
                 }
                 else if (y + k > rq.HRStep[rq.HRCount - 1, 0])
@@ -428,9 +428,9 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                     {
                         pos = new Vector3(x, rq.HRStep[rq.HRCount - 1, 0] - k, z);
                     }
-                    p[num].position = otherLabobj.gmeObj.transform.TransformPoint(pos);
+                    p[i].position = otherLabobj.gmeObj.transform.TransformPoint(pos);
                     isFixed = true;
-                    p[num].velocity = new Vector3(p[num].velocity.x, 0, p[num].velocity.z);
+                    p[i].velocity = new Vector3(p[i].velocity.x, 0, p[i].velocity.z);
                 }
                 else
                 {
@@ -454,7 +454,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                             // written below.
                             if (lr > radPP)
                             {
-                                p[num].position = otherLabobj.gmeObj.transform.TransformPoint(
+                                p[i].position = otherLabobj.gmeObj.transform.TransformPoint(
                                     new Vector3(radPP * Mathf.Cos(hrRad), y, radPP * Mathf.Sin(hrRad)));
                                 isFixed = true;
                             }
@@ -472,8 +472,8 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                 if (x * Mathf.Sin(deg) + y * Mathf.Cos(deg) >
                     -k + rq.cutPlanePosition.y * Mathf.Cos(deg) + rq.cutPlanePosition.x * Mathf.Sin(deg))
                 {
-                    p[num].position = new Vector3(0, 1000, 0);
-                    p[num].remainingLifetime = 0;
+                    p[i].position = new Vector3(0, 1000, 0);
+                    p[i].remainingLifetime = 0;
                     isFixed = true;
                 }
                 else if (y < rq.HRStep[0, 0] + k)
@@ -489,9 +489,9 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                     {
                         pos = new Vector3(x, rq.HRStep[0, 0] + k, z);
                     }
-                    p[num].position = otherLabobj.gmeObj.transform.TransformPoint(pos);
+                    p[i].position = otherLabobj.gmeObj.transform.TransformPoint(pos);
                     isFixed = true;
-                    p[num].velocity = new Vector3(p[num].velocity.x, 0, p[num].velocity.z);
+                    p[i].velocity = new Vector3(p[i].velocity.x, 0, p[i].velocity.z);
                 }
                 else
                 {
@@ -506,7 +506,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                                         (rq.HRStep[n + 1, 1] - rq.HRStep[n, 1]) - k;
                             if (lr > radPP)
                             {
-                                p[num].position = otherLabobj.gmeObj.transform.TransformPoint(
+                                p[i].position = otherLabobj.gmeObj.transform.TransformPoint(
                                     new Vector3(radPP * Mathf.Cos(hrRad), y, radPP * Mathf.Sin(hrRad)));
                                 isFixed = true;
                             }
@@ -520,7 +520,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
             // keeps the position its case chose.
             if (!isFixed)
             {
-                p[num].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
+                p[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
             }
         }
 
@@ -538,9 +538,9 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
         var p = new ParticleSystem.Particle[ps.particleCount];
         var count = ps.GetParticles(p);
 
-        for (int num = 0; num < count; num++)
+        for (int i = 0; i < count; i++)
         {
-            Vector3 pos = otherLabObj.gmeObj.transform.InverseTransformPoint(p[num].position);
+            Vector3 pos = otherLabObj.gmeObj.transform.InverseTransformPoint(p[i].position);
             float y = pos.y;
             float x = pos.x;
             float z = pos.z;
@@ -558,8 +558,8 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
             // same way as in a vessel.
             if (y > 0.056f)
             {
-                p[num].position = new Vector3(0, 1000, 0);
-                p[num].remainingLifetime = 0;
+                p[i].position = new Vector3(0, 1000, 0);
+                p[i].remainingLifetime = 0;
                 continue;
             }
 
@@ -593,10 +593,10 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
             // so it marks bubbles resting on the floor and stops their vertical motion.
             if (y == 0.005f + k)
             {
-                p[num].velocity = new Vector3(p[num].velocity.x, 0, p[num].velocity.z);
+                p[i].velocity = new Vector3(p[i].velocity.x, 0, p[i].velocity.z);
             }
 
-            p[num].position = otherLabObj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
+            p[i].position = otherLabObj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
         }
 
         ps.SetParticles(p, count);
