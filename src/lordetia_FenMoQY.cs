@@ -65,11 +65,11 @@ public class lordetia_FenMoQY : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
 
     
-    private void ReturnNum(int num)
+    private void ReturnNum(int ruleIndex)
     {
-        // Resets every rule colour first, so only rule num ends up marked.
+        // Resets every rule colour first, so only rule ruleIndex ends up marked.
         lordetia_RulesSetting.instance.OnRefushColor();
-        lordetia_RulesSetting.instance.OnChangeColor(num);
+        lordetia_RulesSetting.instance.OnChangeColor(ruleIndex);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

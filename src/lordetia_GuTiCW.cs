@@ -210,10 +210,10 @@ public class lordetia_GuTiCW : MonoBehaviour
     /// <summary>
     /// 修改颜色
     /// </summary>
-    private void ReturnNum(int num)
+    private void ReturnNum(int ruleIndex)
     {
         lordetia_RulesSetting.instance.OnRefushColor();
-        lordetia_RulesSetting.instance.OnChangeColor(num);
+        lordetia_RulesSetting.instance.OnChangeColor(ruleIndex);
     }
     /// <summary>
     /// 水底面移动

@@ -141,12 +141,12 @@ public class lordetia_GuTiZQ : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears the guide's highlight first, so only step num is coloured.
+    /// Clears the guide's highlight first, so only step ruleIndex is coloured.
     /// </summary>
-    void ReturnNum(int num)
+    void ReturnNum(int ruleIndex)
     {
         lordetia_RulesSetting.instance.OnRefushColor();
-        lordetia_RulesSetting.instance.OnChangeColor(num);
+        lordetia_RulesSetting.instance.OnChangeColor(ruleIndex);
     }
 
     void Start()

@@ -154,11 +154,11 @@ public class lordetia_GuoLv : MonoBehaviour
     /// <summary>
     /// 场景四的肠道内颜色变化调用最大的算法
     /// </summary>
-    private void ReturnNum(int num)
+    private void ReturnNum(int ruleIndex)
     {
-        // Colors are refreshed before num is applied, so each call starts from the refreshed
+        // Colors are refreshed before ruleIndex is applied, so each call starts from the refreshed
         // state.
         lordetia_RulesSetting.instance.OnRefushColor();
-        lordetia_RulesSetting.instance.OnChangeColor(num);
+        lordetia_RulesSetting.instance.OnChangeColor(ruleIndex);
     }
 }

@@ -65,12 +65,12 @@ public class lordetia_JiuJingDeng : MonoBehaviour
     }
 
     /// <summary>
-    /// Clears previous highlights, then colours guide entry num.
+    /// Clears previous highlights, then colours guide entry ruleIndex.
     /// </summary>
-    void ReturnNum(int num)
+    void ReturnNum(int ruleIndex)
     {
         lordetia_RulesSetting.instance.OnRefushColor();
-        lordetia_RulesSetting.instance.OnChangeColor(num);
+        lordetia_RulesSetting.instance.OnChangeColor(ruleIndex);
     }
 
     void Start()

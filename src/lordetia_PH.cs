@@ -32,10 +32,10 @@ public class lordetia_PH : MonoBehaviour
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    void ReturnNum(int num)
+    void ReturnNum(int ruleIndex)
     {
         lordetia_RulesSetting.instance.OnRefushColor();
-            lordetia_RulesSetting.instance.OnChangeColor(num);
+            lordetia_RulesSetting.instance.OnChangeColor(ruleIndex);
            
     }
 

@@ -34,9 +34,9 @@ public class lordetia_RulesSetting : MonoBehaviour
     public static float highNum05;
     private float scrollBarValue;
 
-    public void OnChangeColor(int num)
+    public void OnChangeColor(int ruleIndex)
     {
-        texts[num].color = color02;
+        texts[ruleIndex].color = color02;
 
         // At 380 or less the list is assumed to fit without scrolling, so only the colour changes.
         if (highCount > 380)
@@ -49,25 +49,25 @@ public class lordetia_RulesSetting : MonoBehaviour
                     scrollBarValue = 0 / highCount;
                     break;
                 case 2:
-                    if (num == 0) { scrollBarValue = 0 / highCount; }
-                    if (num == 1) { scrollBarValue = 1.0f; }
+                    if (ruleIndex == 0) { scrollBarValue = 0 / highCount; }
+                    if (ruleIndex == 1) { scrollBarValue = 1.0f; }
                     break;
                 case 3:
-                    if (num == 0) { scrollBarValue = 0 / highCount; }
+                    if (ruleIndex == 0) { scrollBarValue = 0 / highCount; }
                     // Offset is the summed height above the line over total height, e.g. 190 / 760
                     // = 0.25.
-                    if (num == 1) { scrollBarValue = highNum01 / highCount; }
+                    if (ruleIndex == 1) { scrollBarValue = highNum01 / highCount; }
                     // The last line always pins to the bottom, whatever its height.
-                    if (num == 2) { scrollBarValue = 1.0f; }
+                    if (ruleIndex == 2) { scrollBarValue = 1.0f; }
                     break;
                 case 4:
-                    if (num == 0) { scrollBarValue = 0 / highCount; }
-                    if (num == 1) { scrollBarValue = highNum01 / highCount; }
-                    if (num == 2) { scrollBarValue = (highNum01 + highNum02) / highCount; }
-                    if (num == 3) { scrollBarValue = 1.0f; }
+                    if (ruleIndex == 0) { scrollBarValue = 0 / highCount; }
+                    if (ruleIndex == 1) { scrollBarValue = highNum01 / highCount; }
+                    if (ruleIndex == 2) { scrollBarValue = (highNum01 + highNum02) / highCount; }
+                    if (ruleIndex == 3) { scrollBarValue = 1.0f; }
                     break;
                 case 5:
-                    switch (num)
+                    switch (ruleIndex)
                     {
                         case 0:
                             scrollBarValue = 0 / highCount;

@@ -40,13 +40,13 @@ public class lordetia_WenQiti : MonoBehaviour
 
     //奏出来的是节拍数字
     [MethodImpl(MethodImplOptions.NoInlining)]
-    void ReturnNum(int num)
+    void ReturnNum(int ruleIndex)
     {
         // While reversing, beat numbers leave the highlighting unchanged.
         if (!isReturn)
             lordetia_RulesSetting.instance.OnRefushColor();
         if (!isReturn)
-        lordetia_RulesSetting.instance.OnChangeColor(num);
+        lordetia_RulesSetting.instance.OnChangeColor(ruleIndex);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

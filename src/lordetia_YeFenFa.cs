@@ -31,11 +31,11 @@ public class lordetia_YeFenFa : MonoBehaviour
         lordetia_RulesSetting.instance.OnRefushColor();
     }
 
-    void ReturnNum(int num)
+    void ReturnNum(int ruleIndex)
     {
         // Clears the previous highlight before applying the new one.
         lordetia_RulesSetting.instance.OnRefushColor();
-        lordetia_RulesSetting.instance.OnChangeColor(num);
+        lordetia_RulesSetting.instance.OnChangeColor(ruleIndex);
     }
 
     void LiuShuiOn()

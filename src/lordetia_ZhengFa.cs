@@ -109,12 +109,12 @@ public class lordetia_ZhengFa : MonoBehaviour
         shuiQi.SetActive(false);
     }
     /// <summary>
-    /// Animation event: clears every rule highlight before lighting only the step numbered num, so
+    /// Animation event: clears every rule highlight before lighting only the step numbered ruleIndex, so
     /// a single step stays highlighted.
     /// </summary>
-    private void ReturnNum(int num) {
+    private void ReturnNum(int ruleIndex) {
         lordetia_RulesSetting.instance.OnRefushColor();
-        lordetia_RulesSetting.instance.OnChangeColor(num);
+        lordetia_RulesSetting.instance.OnChangeColor(ruleIndex);
     }
     public lordetia_ZhengFa() { }
     void Start()
