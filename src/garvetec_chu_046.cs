@@ -145,18 +145,18 @@ public class garvetec_chu_046 : MonoBehaviour
 		// exactly 0 degrees on z; a slight tilt skips the loop.
 		if (gameShiGuanB.transform.localEulerAngles.z == 0f)
 		{
-			int num = 0;
-			while (num < LabShiGuanB.chemContainer.yp.Count)
+			int i = 0;
+			while (i < LabShiGuanB.chemContainer.yp.Count)
 			{
-				if (LabShiGuanB.chemContainer.yp[num].symbol == "H2O")
+				if (LabShiGuanB.chemContainer.yp[i].symbol == "H2O")
 				{
 					// Every H2O entry in B is zeroed, and the container is unsealed and refreshed
 					// for each one, so duplicate H2O entries are all cleared.
-					LabShiGuanB.chemContainer.yp_mol[num] = 0f;
+					LabShiGuanB.chemContainer.yp_mol[i] = 0f;
 					LabShiGuanB.chemContainer.isMiFeng = false;
 					LabRongQi.UpdateChemContainer(LabShiGuanB.chemContainer, 0f);
 				}
-				num++;
+				i++;
 			}
 		}
 		if (LabShiGuanB.labRongQi.isDaoZhi)
@@ -178,15 +178,15 @@ public class garvetec_chu_046 : MonoBehaviour
 		{
 			if (Lab3D.mouseState == 1)
 			{
-				float num = UnityEngine.Mathf.Abs(gameShuiCao.transform.position.x - labShiGuan.gmeObj.transform.position.x);
-				float num2 = labShiGuan.gmeObj.transform.position.y - gameShuiCao.transform.position.y;
-				print(num + "," + num2);
+				float distX = UnityEngine.Mathf.Abs(gameShuiCao.transform.position.x - labShiGuan.gmeObj.transform.position.x);
+				float height = labShiGuan.gmeObj.transform.position.y - gameShuiCao.transform.position.y;
+				print(distX + "," + height);
 				// Under water means within 0.0775 horizontally of the trough and strictly between
 				// 0.155 and 0.218 above it. For example, a height of 0.2 counts and 0.218 does
 				// not.
-				if (num < 0.0775f)
+				if (distX < 0.0775f)
 				{
-					if (num2 < 0.218f && num2 > 0.155f)
+					if (height < 0.218f && height > 0.155f)
 					{
 						labShiGuan.labRongQi.isDaoZhiAndInWater = true;
 					}
