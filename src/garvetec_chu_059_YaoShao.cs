@@ -240,18 +240,18 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
                             // Bottles and wells are only poured into while they stand upright,
                             // within 0.01 degrees of zero roll.
                             if (Mathf.Abs(hit.transform.localEulerAngles.z - 0) <= 0.01f) {
-                                Vector3 vector3 = Vector3.zero;
+                                Vector3 pourPosition = Vector3.zero;
                                 if (hit.transform.gameObject.name.StartsWith("ping")) {
                                     // The height is scaled by the bottle mesh relative to 0.513,
                                     // so a bottle at that scale puts the spoon 0.145 above its
                                     // origin.
                                     float fScale = hit.transform.Find("ping").localScale.x / 0.513f;
-                                    vector3 = new Vector3(hit.transform.position.x + 0.06F, fScale * 0.12f + 0.025f + hit.transform.position.y, 0);
+                                    pourPosition = new Vector3(hit.transform.position.x + 0.06F, fScale * 0.12f + 0.025f + hit.transform.position.y, 0);
                                 }
                                 else {
-                                    vector3 = new Vector3(hit.transform.position.x + 0.06F, hit.transform.position.y + 0.050F, 0);
+                                    pourPosition = new Vector3(hit.transform.position.x + 0.06F, hit.transform.position.y + 0.050F, 0);
                                 }
-                                gmeObjMain.transform.position = vector3;
+                                gmeObjMain.transform.position = pourPosition;
                                 gmeObjMain.transform.localEulerAngles = new Vector3(0, 0, 15);//变化成倾倒角度
                                 isDelYP = true;
                                 isFirstChangePosition = true;
@@ -317,10 +317,10 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
         // after its coroutine starts, so every snap runs its action once.
         if (Lab3D.mouseState == 0) {
             if (isAddYP) {
-                Vector3 vector3 = gmeRongQi.transform.position - gmeObjMain.transform.position;
+                Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
                 // The spoon stops 0.08 short of the well along the approach line instead of
                 // entering it.
-                iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - vector3.normalized * 0.08f, 1);
+                iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - toRongQi.normalized * 0.08f, 1);
                 StartCoroutine("GetYP");
                 isAddYP = false;
             }
@@ -331,10 +331,10 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
                     isDelYP = false;
                 }
                 else {
-                    Vector3 vector3 = gmeRongQi.transform.position - gmeObjMain.transform.position;
+                    Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
                     // The stand-off scales with the spoon's x scale, so a larger spoon stops
                     // farther from the rim.
-                    iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - vector3.normalized * 0.085f * gmeObjMain.transform.localScale.x, 1);
+                    iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - toRongQi.normalized * 0.085f * gmeObjMain.transform.localScale.x, 1);
                     StartCoroutine("DelYPToShaoBei");
                     isDelYP = false;
                 }
@@ -484,8 +484,8 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
         // Whatever was not transferred during the stream is discarded with ClearYP.
         labObj.chemContainer.ClearYP();
         YPZhiLiangInYC = 0;
-        Vector3 vector3 = gmeRongQi.transform.position - gmeObjMain.transform.position;
-        iTween.MoveTo(gmeObjMain, Lab3D.GetChildGameObjectStartsWith(gmeRongQi, "xingwaiyuan").transform.position - vector3.normalized * 0.08f * gmeObjMain.transform.localScale.x, 1);
+        Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
+        iTween.MoveTo(gmeObjMain, Lab3D.GetChildGameObjectStartsWith(gmeRongQi, "xingwaiyuan").transform.position - toRongQi.normalized * 0.08f * gmeObjMain.transform.localScale.x, 1);
         yield return new WaitForSeconds(0.8f);
         iTween.RotateTo(gmeObjMain, new Vector3(0, 0, 0), .5f);
         iTween.RotateTo(gmeChild, Vector3.zero, .5f);
