@@ -26,8 +26,8 @@ public class garvetec_chu_Smoke_S : MonoBehaviour
 	void Update()
 	{
 		ParticleSystem.Particle[] particleSystemArray;
-		int num;
-		int num3;
+		int i;
+		int j;
 		// The flame lights only when this object's Flame child is within 0.01f of the scene flame;
 		// the first frame just activates it, and play starts next frame.
 		if (Vector3.Distance(Lab3D.GetChildGameObjectStartsWith(gameObject, "Flame").transform.position, gmeFire.transform.position) < 0.01f)
@@ -53,11 +53,11 @@ public class garvetec_chu_Smoke_S : MonoBehaviour
 		// actually filled.
 		particleSystemArray = new ParticleSystem.Particle[PsCD.particleCount];
 		psReduceCount = PsCD.GetParticles(particleSystemArray);
-		for (num = 0; num < psReduceCount; num++)
+		for (i = 0; i < psReduceCount; i++)
 		{
 			// Only a particle touching this flame re-lights it, and only in state 1. YWState
 			// starts at 0, so this branch needs state 1 set elsewhere first.
-			if (Vector3.Distance(Lab3D.GetChildGameObjectStartsWith(gameObject, "Flame").transform.position, particleSystemArray[num].position) < 0.01f && !gmeFire.GetComponent<ParticleSystem>().isPlaying && YWState == 1)
+			if (Vector3.Distance(Lab3D.GetChildGameObjectStartsWith(gameObject, "Flame").transform.position, particleSystemArray[i].position) < 0.01f && !gmeFire.GetComponent<ParticleSystem>().isPlaying && YWState == 1)
 			{
 				if (gmeFire.activeSelf)
 				{
@@ -84,12 +84,12 @@ public class garvetec_chu_Smoke_S : MonoBehaviour
 			{
 				_hieght -= Time.deltaTime * 0.2f;
 			}
-			for (num3 = 0; num3 < psReduceCount; num3++)
+			for (j = 0; j < psReduceCount; j++)
 			{
-				if (particleSystemArray[num3].position.y >= _hieght)
+				if (particleSystemArray[j].position.y >= _hieght)
 				{
-					particleSystemArray[num3].position = new Vector3(0f, 0f, 10000f);
-					particleSystemArray[num3].remainingLifetime = 0f;
+					particleSystemArray[j].position = new Vector3(0f, 0f, 10000f);
+					particleSystemArray[j].remainingLifetime = 0f;
 				}
 			}
 			// Once PsCD has stopped and no live particles remain, the state returns to 1 so a later
