@@ -120,7 +120,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Update()
 	{
-		string text = labObj.parentName;
+		string oldParentName = labObj.parentName;
 		float r;
 		LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeIn.transform.position, out r);
 		bool isNewStep = false;
@@ -184,7 +184,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 					isNewStep = true;
 				}
 				labObj.chemContainer.isInParentLiquid = true;
-				bool flag = false;
+				bool isFuShi = false;
 				if (labObjectChem.chemContainer.isHydrogenion)
 				{
 					// Corrosion starts only when the parent's solution has pH below 8, taken as
@@ -192,7 +192,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 					// zero gives +infinity for the pH, so that case never counts as acidic.
 					if (0f - Mathf.Log10(labObjectChem.chemContainer.yp_zhiliang[labObjectChem.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(66550))] / labObjectChem.chemContainer.all_yeti_tiji) < 8f)
 					{
-						flag = true;
+						isFuShi = true;
 					}
 				}
 				else
@@ -204,10 +204,10 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 					// is checked before yp_mol is read.
 					if ((yPIndex != -1 && labObjectChem.chemContainer.yp_mol[yPIndex] > 0f) || (yPIndex2 != -1 && labObjectChem.chemContainer.yp_mol[yPIndex2] > 0f))
 					{
-						flag = true;
+						isFuShi = true;
 					}
 				}
-				if (flag)
+				if (isFuShi)
 				{
 					timeForFuShi += Time.deltaTime;
 					// Corrosion timeline, counted only while submerged in a reactive liquid.
@@ -328,7 +328,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 			labObj.chemContainer.isInParentLiquid = false;
 		}
 		// The reaction is recomputed only when the parent changes or the object enters the liquid.
-		if (text != labObj.parentName || isNewStep)
+		if (oldParentName != labObj.parentName || isNewStep)
 		{
 			labObj.chemContainer.isAutoFanYingNeedUpdate = true;
 		}
