@@ -91,7 +91,7 @@ public class garvetec_chu_013_S : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float field = LabShiGuan.labRongQi.liquidHeight;
+        float liquidHeight = LabShiGuan.labRongQi.liquidHeight;
 
         if (gmeShiGuanShua.layer == LayerMask.NameToLayer("Default"))
         {
@@ -135,7 +135,7 @@ public class garvetec_chu_013_S : MonoBehaviour
 
             // A layer fades only when the liquid height reaches that layer's height above the tube
             // origin.
-            if (field >= gmeWuZi1.transform.position.y - gmeShiGuan.transform.position.y)
+            if (liquidHeight >= gmeWuZi1.transform.position.y - gmeShiGuan.transform.position.y)
             {
                 if (gengMai)
                 {
@@ -144,31 +144,31 @@ public class garvetec_chu_013_S : MonoBehaviour
                     _time.Add(Time.time);
                     if (_time[_time.Count - 1] - _time[0] < 1f)
                     {
-                        float field2 = gmeWuZi1.GetComponent<MeshRenderer>().material.GetColor("_TintColor").a;
-                        if (field2 >= 0.17f)
+                        float wuZiAlpha = gmeWuZi1.GetComponent<MeshRenderer>().material.GetColor("_TintColor").a;
+                        if (wuZiAlpha >= 0.17f)
                         {
                             // At 0.0005 per frame, the "Hs" layer needs 360 frames to drop from
                             // 0.35 to 0.17. The 1 second window caps how much one shaking session
                             // can remove.
-                            field2 -= 0.0005f;
-                            gmeWuZi1.GetComponent<MeshRenderer>().material.SetColor("_TintColor", new Color(1, 1, 1, field2));
+                            wuZiAlpha -= 0.0005f;
+                            gmeWuZi1.GetComponent<MeshRenderer>().material.SetColor("_TintColor", new Color(1, 1, 1, wuZiAlpha));
                         }
                     }
                 }
             }
 
-            if (field >= gmeWuZi2.transform.position.y - gmeShiGuan.transform.position.y)
+            if (liquidHeight >= gmeWuZi2.transform.position.y - gmeShiGuan.transform.position.y)
             {
                 if (gengMai)
                 {
                     _time.Add(Time.time);
                     if (_time[_time.Count - 1] - _time[0] < 1f)
                     {
-                        float field2 = gmeWuZi2.GetComponent<MeshRenderer>().material.GetColor("_TintColor").a;
-                        if (field2 >= 0.2f)
+                        float wuZiAlpha = gmeWuZi2.GetComponent<MeshRenderer>().material.GetColor("_TintColor").a;
+                        if (wuZiAlpha >= 0.2f)
                         {
-                            field2 -= 0.0005f;
-                            gmeWuZi2.GetComponent<MeshRenderer>().material.SetColor("_TintColor", new Color(1, 1, 1, field2));
+                            wuZiAlpha -= 0.0005f;
+                            gmeWuZi2.GetComponent<MeshRenderer>().material.SetColor("_TintColor", new Color(1, 1, 1, wuZiAlpha));
                         }
                     }
                 }

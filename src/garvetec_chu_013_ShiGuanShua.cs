@@ -33,7 +33,7 @@ public class garvetec_chu_013_ShiGuanShua : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float field, field2;
+        float wuZiAlpha1, wuZiAlpha2;
         // The tilt is issued once from Update, not in the trigger callback, and then the flag is
         // cleared. This stops the tween from restarting every frame.
         if (_RotateTo)
@@ -45,21 +45,21 @@ public class garvetec_chu_013_ShiGuanShua : MonoBehaviour
         // residue alphas, clamped at 0.
         if (isScrubbing)
         {
-            field = gmeWuZi1.GetComponent<MeshRenderer>().material.GetColor("_TintColor").a;
-            field -= 0.02f;
-            if (field <= 0)
+            wuZiAlpha1 = gmeWuZi1.GetComponent<MeshRenderer>().material.GetColor("_TintColor").a;
+            wuZiAlpha1 -= 0.02f;
+            if (wuZiAlpha1 <= 0)
             {
-                field = 0;
+                wuZiAlpha1 = 0;
             }
-            gmeWuZi1.GetComponent<MeshRenderer>().material.SetColor("_TintColor", new Vector4(1, 1, 1, field));
+            gmeWuZi1.GetComponent<MeshRenderer>().material.SetColor("_TintColor", new Vector4(1, 1, 1, wuZiAlpha1));
 
-            field2 = gmeWuZi2.GetComponent<MeshRenderer>().material.GetColor("_TintColor").a;
-            field2 -= 0.02f;
-            if (field2 <= 0)
+            wuZiAlpha2 = gmeWuZi2.GetComponent<MeshRenderer>().material.GetColor("_TintColor").a;
+            wuZiAlpha2 -= 0.02f;
+            if (wuZiAlpha2 <= 0)
             {
-                field2 = 0;
+                wuZiAlpha2 = 0;
             }
-            gmeWuZi2.GetComponent<MeshRenderer>().material.SetColor("_TintColor", new Vector4(1, 1, 1, field2));
+            gmeWuZi2.GetComponent<MeshRenderer>().material.SetColor("_TintColor", new Vector4(1, 1, 1, wuZiAlpha2));
         }
 
     }
