@@ -119,7 +119,7 @@ public partial class garvetec_chu_083_S : MonoBehaviour
         SuLiaoChange();
     }
     float time;
-    int num;
+    int qiPaoNum;
     int smokeNum;
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void SuLiaoChange()
@@ -238,7 +238,7 @@ public partial class garvetec_chu_083_S : MonoBehaviour
                 {
                     psQiPaoB.Play();
                     // Each new start resets the bubble rate to its maximum of 200.
-                    num = 200;
+                    qiPaoNum = 200;
                 }
                 // temp holds the temperature sampled about every 0.04 s; if it has dropped since
                 // then, the system is cooling.
@@ -246,9 +246,9 @@ public partial class garvetec_chu_083_S : MonoBehaviour
                 {
                     // While cooling, the bubble rate falls by 2 every 0.04 s down to a floor of
                     // about 10; the smoke rate falls by 1 down to 10.
-                    if (num > 10 && time >= 0.04f)
+                    if (qiPaoNum > 10 && time >= 0.04f)
                     {
-                        num -= 2;
+                        qiPaoNum -= 2;
                         time = 0f;
                         if (smokeNum > 10)
                         {
@@ -258,12 +258,12 @@ public partial class garvetec_chu_083_S : MonoBehaviour
                 }
                 else
                 {
-                    num = 200;
+                    qiPaoNum = 200;
                     smokeNum = 30;
                 }
                 // The EmissionModule structs were taken in Start; they forward to their particle
                 // systems, so assigning here changes live emission.
-                ps.rateOverTime = num;
+                ps.rateOverTime = qiPaoNum;
                 psS.rateOverTime = smokeNum;
                 time += Time.fixedDeltaTime;
                 if (time >= 0.04f)
