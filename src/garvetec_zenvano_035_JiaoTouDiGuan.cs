@@ -227,7 +227,7 @@ public class garvetec_zenvano_035_JiaoTouDiGuan : MonoBehaviour {
                 //调整杯子旋转                    
                 if (linkedTo.linkType == "XuRong" && transform.eulerAngles == Vector3.zero)
                 {
-                    int num = 1;
+                    int matchCK = 1;
                     foreach (var d in Lab3D.Players)
                     {
                         if (d == labObj.gmeObj)
@@ -237,11 +237,11 @@ public class garvetec_zenvano_035_JiaoTouDiGuan : MonoBehaviour {
                         if (Mathf.Abs(Vector3.Distance(d.transform.position, transform.position)) < 0.01f && d.name.StartsWith("CK"))
                         {
                             labObj.gmeObj.transform.eulerAngles = d.transform.eulerAngles * -1;
-                            num = 2;
+                            matchCK = 2;
                             break;
                         }
                     }
-                    if (num == 1)
+                    if (matchCK == 1)
                     {
                         // With no such match, the object tilts 20 degrees about Z.
                         labObj.gmeObj.transform.eulerAngles = new Vector3(0, 0, 20);
