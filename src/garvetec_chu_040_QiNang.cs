@@ -19,7 +19,7 @@ public partial class garvetec_chu_040_QiNang : MonoBehaviour
 
 	private void Awake()
 	{
-		Rigidbody component = null;
+		Rigidbody rigidbody = null;
 		labObj = new LabObjectChem();
 		labObj.gmeObj = base.gameObject;
 		labObj.name = base.gameObject.name;
@@ -36,10 +36,10 @@ public partial class garvetec_chu_040_QiNang : MonoBehaviour
 		labObj.isRigidbody = false;
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
-		component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (rigidbody != null)
 		{
-			labObj.mass = component.mass;
+			labObj.mass = rigidbody.mass;
 			labObj.isRigidbody = true;
 			labObj.isUseGravity = false;
 			labObj.isKinematic = false;
