@@ -76,9 +76,9 @@ public class garvetec_chu_055_S : MonoBehaviour
 				labXiKouPing = current as LabObjectChem;
 				labXiKouPing.chemContainer.AddYP(DyyVDbaRvM1YfIq9il.KX0HrYNeb(90936), 1f);
 				// Menu entries from index 2 upward are set to 0, leaving the first two untouched.
-				for (int num = 2; num < current.labMenu.iCount; num++)
+				for (int i = 2; i < current.labMenu.iCount; i++)
 				{
-					current.labMenu.iMenuState[num] = 0;
+					current.labMenu.iMenuState[i] = 0;
 				}
 			}
 		}
@@ -102,9 +102,9 @@ public class garvetec_chu_055_S : MonoBehaviour
 		// than zero here.
 		if (gmeShiGuan.transform.eulerAngles.z > 0f)
 		{
-			for (int num3 = 0; num3 < labShiGuan.chemContainer.yp.Count; num3++)
+			for (int i = 0; i < labShiGuan.chemContainer.yp.Count; i++)
 			{
-				if (labShiGuan.chemContainer.yp[num3].wutai == DyyVDbaRvM1YfIq9il.KX0HrYNeb(27030))
+				if (labShiGuan.chemContainer.yp[i].wutai == DyyVDbaRvM1YfIq9il.KX0HrYNeb(27030))
 				{
 					// This counts the entries whose state string matches, not their volume; two or
 					// more such entries turn layering on.
