@@ -189,10 +189,10 @@ public partial class _mutiao_019_S : MonoBehaviour
 			}
 			labObj.parentName = labObjectChem.name;
 			labObj.chemContainer.parentLabObj = labObjectChem;
-			Vector3 vector3 = labObjectChem.gmeObj.transform.InverseTransformPoint(gmeFire.transform.position);
-			if (vector3.y >= labObjectChem.labRongQi.daoGuanAxisMin.y
-				&& vector3.y <= labObjectChem.labRongQi.daoGuanAxisMax.y - 0.02f
-				&& vector3.x * vector3.x + vector3.z * vector3.z <= labObjectChem.labRongQi.daoGuanAxisR * labObjectChem.labRongQi.daoGuanAxisR)
+			Vector3 localFirePos = labObjectChem.gmeObj.transform.InverseTransformPoint(gmeFire.transform.position);
+			if (localFirePos.y >= labObjectChem.labRongQi.daoGuanAxisMin.y
+				&& localFirePos.y <= labObjectChem.labRongQi.daoGuanAxisMax.y - 0.02f
+				&& localFirePos.x * localFirePos.x + localFirePos.z * localFirePos.z <= labObjectChem.labRongQi.daoGuanAxisR * labObjectChem.labRongQi.daoGuanAxisR)
 			{
 				labObj.parentName = labObjectChem.name;
 				labObj.chemContainer.parentLabObj = labObjectChem;
