@@ -305,15 +305,15 @@ public class garvetec_chu_098 : MonoBehaviour {
     /// 粒子特效调用
     /// </summary>
     /// <param name="ps"></param>
-    /// <param name="num"></param>
-    public void SmokeController(ParticleSystem ps, int num)
+    /// <param name="rate"></param>
+    public void SmokeController(ParticleSystem ps, int rate)
     {
         // EmissionModule is a struct handle, but setting a property on the copy still changes the
         // particle system.
         ParticleSystem.EmissionModule _emission = ps.emission;
         // A rate of 2 gives two particles per second. A rate of 0 only stops new emission, so
         // particles already emitted finish their lifetime.
-        _emission.rateOverTime = num;
+        _emission.rateOverTime = rate;
     }
 
     /// <summary>
