@@ -241,16 +241,16 @@ public class garvetec_chu_041_S : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     float Height(LabObjectChem Labobject)
     {
-        bool flag = false;
+        bool hasExcessGas = false;
         for (int i = 0; i < Labobject.chemContainer.yp.Count; i++)
         {
             if (Labobject.chemContainer.yp[i].symbol == "ZB01001"
                 && Labobject.chemContainer.yp_mol[i] > CO2Gas(Labobject.chemContainer))
             {
-                flag = true;
+                hasExcessGas = true;
             }
         }
-        if (!flag)
+        if (!hasExcessGas)
             return 0f;
         if (Labobject.labRongQi.liquidHeight > 0)
             return Labobject.labRongQi.liquidHeight + QiTitiji(Labobject.chemContainer, "ZB01001") * Labobject.labRongQi.HVStep[Labobject.labRongQi.HVCount - 1, 0];
