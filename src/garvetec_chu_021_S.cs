@@ -191,11 +191,11 @@ public partial class garvetec_chu_021_S : MonoBehaviour
                 labZenvanoMengSuanJia = obj as LabObjectChem;
                 labZenvanoMengSuanJia.chemContainer.AddYP_By_g("KMnO4", 80);
             }
-            else if (((UnityEngine.Object)obj.gmeObj).name.StartsWith("ShuiCao"))
+            else if (obj.gmeObj.name.StartsWith("ShuiCao"))
             {
                 labShuiCao = obj;
             }
-            else if (((UnityEngine.Object)obj.gmeObj).name.StartsWith("HuoCai"))
+            else if (obj.gmeObj.name.StartsWith("HuoCai"))
             {
                 labYaoChi = obj as LabObjectChem;
                 labYaoChi.isMenuEnable = false;
@@ -204,11 +204,11 @@ public partial class garvetec_chu_021_S : MonoBehaviour
             {
                 labMuKuai = obj;
             }
-            else if (((UnityEngine.Object)obj.gmeObj).name.StartsWith("ShiGuanS"))
+            else if (obj.gmeObj.name.StartsWith("ShiGuanS"))
             {
                 labShiGuanSai = obj;
             }
-            else if (((UnityEngine.Object)obj.gmeObj).name.StartsWith("DaoGuanH"))
+            else if (obj.gmeObj.name.StartsWith("DaoGuanH"))
             {
                 // The first DaoGuanH found becomes labDaoGuan_1 and the second becomes
                 // labDaoGuan_2, so the order follows Lab3D.labObjs.
@@ -221,7 +221,7 @@ public partial class garvetec_chu_021_S : MonoBehaviour
                     labDaoGuan_1 = obj;
                 }
             }
-            else if (((UnityEngine.Object)obj.gmeObj).name.StartsWith("DaoGuanU"))
+            else if (obj.gmeObj.name.StartsWith("DaoGuanU"))
             {
                 labDaoGuan_U = obj;
             }
@@ -1025,20 +1025,20 @@ public partial class garvetec_chu_021_S : MonoBehaviour
         }
         GmeButtonJC.SetActive(false);
 
-        Lab3D.DeleteLabObject(((UnityEngine.Object)gmeShiGuan).name);
+        Lab3D.DeleteLabObject(gmeShiGuan.name);
         labYaoChi.chemContainer.ClearYP();
-        Lab3D.DeleteLabObject(((UnityEngine.Object)GmeYaoShao).name);
-        Lab3D.DeleteLabObject(((UnityEngine.Object)GmeMianHua).name);
-        Lab3D.DeleteLabObject(((UnityEngine.Object)GmeMukuai_NO).name);
+        Lab3D.DeleteLabObject(GmeYaoShao.name);
+        Lab3D.DeleteLabObject(GmeMianHua.name);
+        Lab3D.DeleteLabObject(GmeMukuai_NO.name);
         labZenvanoMengSuanJia.chemContainer.ClearYP();
-        Lab3D.DeleteLabObject(((UnityEngine.Object)gmeZenvanoMengSuanJia).name);
-        Lab3D.DeleteLabObject(((UnityEngine.Object)gmeTieJiaTaiV).name);
-        Lab3D.DeleteLabObject(((UnityEngine.Object)gmeDaoGuanH).name);
-        Lab3D.DeleteLabObject(((UnityEngine.Object)gmeDaoGuanU).name);
-        Lab3D.DeleteLabObject(((UnityEngine.Object)gmeSGADG).name);
+        Lab3D.DeleteLabObject(gmeZenvanoMengSuanJia.name);
+        Lab3D.DeleteLabObject(gmeTieJiaTaiV.name);
+        Lab3D.DeleteLabObject(gmeDaoGuanH.name);
+        Lab3D.DeleteLabObject(gmeDaoGuanU.name);
+        Lab3D.DeleteLabObject(gmeSGADG.name);
 
         gmeShuiCao.SetActive(false);
-        Lab3D.DeleteLabObject(((UnityEngine.Object)gmeShuiCao).name);
+        Lab3D.DeleteLabObject(gmeShuiCao.name);
 
         Lab3D.RemoveLinkTos(LabJiuJinDeng, true);
         gmeJiuJingDeng.transform.position = new Vector3(0f, 0f, 0f);
