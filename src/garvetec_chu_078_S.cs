@@ -49,7 +49,7 @@ public class garvetec_chu_078_S : MonoBehaviour
 		// leaves its field null, and Update then fails on every frame.
 		foreach (LabObject current in Lab3D.labObjs)
 		{
-			if ((Object)current.gmeObj == (Object)gmeShiGuanNa2CO3)
+			if (current.gmeObj == gmeShiGuanNa2CO3)
 			{
 				LabShiGuanNa2CO3 = current as LabObjectChem;
 				LabShiGuanNa2CO3.chemContainer.AddYP_By_g(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(82228), 3f);
@@ -62,7 +62,7 @@ public class garvetec_chu_078_S : MonoBehaviour
 				// tubes keep whatever speed the container already had.
 				LabShiGuanNa2CO3.chemContainer.fanYingSpeed = 0.1f;
 			}
-			if ((Object)current.gmeObj == (Object)gmeShiGuanNaHCO3)
+			if (current.gmeObj == gmeShiGuanNaHCO3)
 			{
 				LabShiGuanNaHCO3 = current as LabObjectChem;
 				LabShiGuanNaHCO3.chemContainer.AddYP_By_g(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(93956), 3f);
@@ -71,7 +71,7 @@ public class garvetec_chu_078_S : MonoBehaviour
 				LabShiGuanNaHCO3.labMenu.iMenuState[7] = -1;
 				LabShiGuanNaHCO3.chemContainer.fanYingSpeed = 0.1f;
 			}
-			if ((Object)current.gmeObj == (Object)gmeShiGuanCaOH2)
+			if (current.gmeObj == gmeShiGuanCaOH2)
 			{
 				LabShiGuanCaOH2 = current as LabObjectChem;
 				// Both Ca(OH)2 tubes receive the same two reagents in the same amounts, 0.5 and
@@ -82,7 +82,7 @@ public class garvetec_chu_078_S : MonoBehaviour
 				LabShiGuanCaOH2.labMenu.iMenuState[6] = -1;
 				LabShiGuanCaOH2.labMenu.iMenuState[7] = -1;
 			}
-			if ((Object)current.gmeObj == (Object)gmeShiGuanCaOH2_2)
+			if (current.gmeObj == gmeShiGuanCaOH2_2)
 			{
 				LabShiGuanCaOH2_2 = current as LabObjectChem;
 				LabShiGuanCaOH2_2.chemContainer.AddYP(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32780), 0.5f);
@@ -91,7 +91,7 @@ public class garvetec_chu_078_S : MonoBehaviour
 				LabShiGuanCaOH2_2.labMenu.iMenuState[6] = -1;
 				LabShiGuanCaOH2_2.labMenu.iMenuState[7] = -1;
 			}
-			if ((Object)current.gmeObj == (Object)gmeShiJiPing)
+			if (current.gmeObj == gmeShiJiPing)
 			{
 				LabShiJiPing = current as LabObjectChem;
 				LabShiJiPing.chemContainer.AddYP(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32780), 2f);
@@ -100,7 +100,7 @@ public class garvetec_chu_078_S : MonoBehaviour
 				// sources.
 				LabShiJiPing.labRongQi.speedXiShuQD = 1f;
 			}
-			if ((Object)current.gmeObj == (Object)gmeLianTong)
+			if (current.gmeObj == gmeLianTong)
 			{
 				LabLiangTong = current as LabObjectChem;
 				LabLiangTong.labRongQi.speedXiShuQD = 1f;

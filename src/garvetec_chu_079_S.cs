@@ -30,7 +30,7 @@ public class garvetec_chu_079_S : MonoBehaviour
 		Lab3D.titleNamePY = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(94096);
 		foreach (LabObject current in Lab3D.labObjs)
 		{
-			if ((Object)current.gmeObj == (Object)gmeShiGuanNa2CO3)
+			if (current.gmeObj == gmeShiGuanNa2CO3)
 			{
 				LabShiGuan = current as LabObjectChem;
 				LabShiGuan.chemContainer.AddYP(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32780), 0.3f);
@@ -43,7 +43,7 @@ public class garvetec_chu_079_S : MonoBehaviour
 				// all_fcs.
 				LabShiGuan.chemContainer.fcs.Add(ChemCommon.all_fcs[ChemCommon.NameToIndexALLFCS(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(94128))]);
 			}
-			if ((Object)current.gmeObj == (Object)gmeShiJiPing)
+			if (current.gmeObj == gmeShiJiPing)
 			{
 				LabShiJiPing = current as LabObjectChem;
 				LabShiJiPing.chemContainer.AddYP(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(32780), 2f);

@@ -49,7 +49,7 @@ public class garvetec_zenvano_058_rschanwu : MonoBehaviour
 	private void OnCollisionEnter(Collision other)
 	{
 		// An item that already has a parent is seated, so it never snaps again.
-		if ((Object)base.transform.parent != (Object)null)
+		if (base.transform.parent != null)
 		{
 			return;
 		}
