@@ -112,7 +112,7 @@ public partial class garvetec_chu_039_NieZi : MonoBehaviour
                 shape2.transform.localEulerAngles = new Vector3(272, 270, 270);
                 // The held sample is a copy of the template, shown at 7 times its scale, so the
                 // template stays in yp for the next pickup.
-                GameObject clone = (GameObject)Instantiate(yp_Prefab);
+                GameObject clone = Instantiate(yp_Prefab);
                 clone.transform.position = yp_Prefab.transform.position;
                 clone.transform.localRotation = new Quaternion(UnityEngine.Random.Range(0, 360), UnityEngine.Random.Range(0, 360), UnityEngine.Random.Range(0, 360), UnityEngine.Random.Range(0, 360));
                 clone.transform.localScale = 7 * yp_Prefab.transform.localScale;

@@ -315,7 +315,7 @@ public class garvetec_chu_039_ShaoBei : MonoBehaviour
       // increasing height and are scaled by initMeshScale, so the mesh follows the body scale.
       // HRCount must match the 9 rows filled below.
       labObj.labRongQi.HRCount = 9;
-      labObj.labRongQi.degStep = (float)3f;
+      labObj.labRongQi.degStep = 3f;
       labObj.labRongQi.HRStep = new float[labObj.labRongQi.HRCount, 2];
       labObj.labRongQi.HRStep[i, 0] = 0.002f * initMeshScale;
       labObj.labRongQi.HRStep[i, 1] = 0.0159f * initMeshScale;

@@ -112,7 +112,7 @@ public class garvetec_chu_056_S : MonoBehaviour
         //开始搅拌：把玻璃棒从烧杯上移走并隐藏
         if (labobj.labRongQi.isJiaoBan && !isJiaoBan[index] && labobj.labRongQi.solidV > 0)
         {
-            ((Transform)labobj.gmeObj.transform.Find(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(90550))).gameObject.SetActive(true);
+            labobj.gmeObj.transform.Find(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(90550)).gameObject.SetActive(true);
             isJiaoBan[index] = true;
             for (int a = 0; a < gmeBoLiBang.Length; a++)
             {
@@ -139,7 +139,7 @@ public class garvetec_chu_056_S : MonoBehaviour
             labobj.labRongQi.isJiaoBan = true;
             if (labobj.labRongQi.solidV <= 0)
             {
-                ((Transform)labobj.gmeObj.transform.Find(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(90550))).gameObject.SetActive(false);
+                labobj.gmeObj.transform.Find(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(90550)).gameObject.SetActive(false);
                 for (int b = 0; b < gmeBoLiBang.Length; b++)
                 {
                     // Only a rod parked at this beaker's exact hiding spot, (0, 20*(index+1), 0),

@@ -162,8 +162,8 @@ public class garvetec_chu_100 : MonoBehaviour
             {
                 if (ChemCommon.logicDaoGuans[i].labObj1 != null && ChemCommon.logicDaoGuans[i].labObj2 != null)
                 {
-                    string name1 = ((GameObject)(ChemCommon.logicDaoGuans[i].labObj1.gmeObj)).name;
-                    string name2 = ((GameObject)(ChemCommon.logicDaoGuans[i].labObj2.gmeObj)).name;
+                    string name1 = ChemCommon.logicDaoGuans[i].labObj1.gmeObj.name;
+                    string name2 = ChemCommon.logicDaoGuans[i].labObj2.gmeObj.name;
                     // Link names are matched in either order, because a tube can record its two
                     // ends either way round.
                     if ((name1.StartsWith("glass_lorlarel_daoguan_02") && name2.StartsWith("glass_daoguan_target"))
