@@ -203,14 +203,14 @@ public class garvetec_chu_QinQi : MonoBehaviour
         // The click target follows the valve model, so a click always lands where the valve is
         // drawn.
         openSwich.transform.position = gmeOpen.transform.position;
-        if (Lab3D.mouseState == (int)MouseState.E_MOUSEDOWN)
+        if (Lab3D.mouseState == MouseState.E_MOUSEDOWN)
         {
-            if (openSwich.layer == (int)LayerState.E_LABEQUIPMENT)
+            if (openSwich.layer == LayerState.E_LABEQUIPMENT)
             {
                 // The layer is switched back to default right after a click, so one click toggles
                 // the valve once. mouseState is also reset, so the same press is not handled
                 // again.
-                openSwich.layer = (int)LayerState.E_DEFAULT;
+                openSwich.layer = LayerState.E_DEFAULT;
 
                 if (!isOpen)
                 {
@@ -227,7 +227,7 @@ public class garvetec_chu_QinQi : MonoBehaviour
                     labObj.isDianRaning = false;
                     iDianRanState = 0;
                 }
-                Lab3D.mouseState = (int)MouseState.E_MOUSENONE;
+                Lab3D.mouseState = MouseState.E_MOUSENONE;
             }
         }
         #endregion
