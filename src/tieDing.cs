@@ -64,9 +64,9 @@ public class tieDing: MonoBehaviour
         labObj.limitPYType = 2;
         labObj.limitPZType = 2;
 
-        labObj.limitMinPosition = new Vector3((float)Lab3D.labScene.desktopMin.x + 0f, (float)Lab3D.labScene.desktopMin.y + 0.005f, (float)Lab3D.labScene.desktopMin.z + 0f);
+        labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0f, Lab3D.labScene.desktopMin.y + 0.005f, Lab3D.labScene.desktopMin.z + 0f);
 
-        labObj.limitMaxPosition = new Vector3((float)Lab3D.labScene.desktopMax.x - 0f, (float)Lab3D.labScene.desktopMax.y, (float)Lab3D.labScene.desktopMax.z - 0f);
+        labObj.limitMaxPosition = new Vector3(Lab3D.labScene.desktopMax.x - 0f, Lab3D.labScene.desktopMax.y, Lab3D.labScene.desktopMax.z - 0f);
 
         labObj.limitEXType = 1;
 
