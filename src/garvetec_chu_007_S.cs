@@ -144,7 +144,7 @@ public class garvetec_chu_007_S : MonoBehaviour
         isFirstAdd = true;
         // The material instance belongs to this renderer, so the alpha changes affect only this
         // plate.
-        BoLiPianMat = ((MeshRenderer)Lab3D.GetChildGameObjectByName(gmeBoLiPianHC, "BoLiPian").GetComponent<MeshRenderer>()).material;
+        BoLiPianMat = Lab3D.GetChildGameObjectByName(gmeBoLiPianHC, "BoLiPian").GetComponent<MeshRenderer>().material;
         xiguanScript = gmeXiGuan.GetComponent<garvetec_chu_007_XiGuan>();
         gmeQiPao = Lab3D.GetChildGameObjectByName(gmeXiGuan, "QiPao");
         tongQiTiJi = 10f;
@@ -200,7 +200,7 @@ public class garvetec_chu_007_S : MonoBehaviour
                     if (!labJQPRT.Contains(jqp))
                     {
                         Lab3D.GetChildGameObjectByName(jqp.gmeObj, "haixuan").SetActive(true);
-                        ((MeshRenderer)Lab3D.GetChildGameObjectByName(jqp.gmeObj, "haixuan").GetComponent<MeshRenderer>()).material = biaoQianKQ;
+                        Lab3D.GetChildGameObjectByName(jqp.gmeObj, "haixuan").GetComponent<MeshRenderer>().material = biaoQianKQ;
                         labJQPKQ.Add(jqp);
                     }
                 }
@@ -262,7 +262,7 @@ public class garvetec_chu_007_S : MonoBehaviour
                     {
                         isChuiQi = false;
                         Lab3D.GetChildGameObjectByName(labJQP.gmeObj, "haixuan").SetActive(true);
-                        ((MeshRenderer)Lab3D.GetChildGameObjectByName(labJQP.gmeObj, "haixuan").GetComponent<MeshRenderer>()).material = biaoQianRT;
+                        Lab3D.GetChildGameObjectByName(labJQP.gmeObj, "haixuan").GetComponent<MeshRenderer>().material = biaoQianRT;
                         if (!labJQPRT.Contains(labJQP))
                         {
                             labJQPRT.Add(labJQP);

@@ -156,7 +156,7 @@ public partial class garvetec_chu_008_YP : MonoBehaviour
                 && Mathf.Abs(base.transform.position.x - gmeShiGuan.transform.position.x) <= 0.03f)
             {
                 base.transform.position = GT.transform.position;
-                ((BoxCollider)GetComponent<BoxCollider>()).isTrigger = true;
+                GetComponent<BoxCollider>().isTrigger = true;
                 base.GetComponent<Rigidbody>().useGravity = false;
                 base.GetComponent<Rigidbody>().isKinematic = true;
                 if (_NZstate == 2)
@@ -416,7 +416,7 @@ public partial class garvetec_chu_008_YP : MonoBehaviour
             // frames.
             if (Lab3D.mouseState == 0 && base.transform.parent != gmeShiGuan && JudgeDistanceFor_Yp(base.transform.position) < distance)
             {
-                ((BoxCollider)GetComponent<BoxCollider>()).isTrigger = false;
+                GetComponent<BoxCollider>().isTrigger = false;
                 GetComponent<Rigidbody>().useGravity = true;
                 // The lump is parented to the tube only when the tube shows its intact mesh and
                 // not the crack. Otherwise it is frozen as a kinematic trigger so it cannot fall
@@ -428,7 +428,7 @@ public partial class garvetec_chu_008_YP : MonoBehaviour
                 }
                 else
                 {
-                    ((BoxCollider)GetComponent<BoxCollider>()).isTrigger = true;
+                    GetComponent<BoxCollider>().isTrigger = true;
                     GetComponent<Rigidbody>().useGravity = false;
                     GetComponent<Rigidbody>().isKinematic = true;
                 }
@@ -442,12 +442,12 @@ public partial class garvetec_chu_008_YP : MonoBehaviour
             {
                 if (Mathf.Abs(base.transform.position.y - gmeShiGuan.transform.position.y) <= 0.01f)
                 {
-                    ((BoxCollider)GetComponent<BoxCollider>()).isTrigger = true;
+                    GetComponent<BoxCollider>().isTrigger = true;
                 }
             }
             else if (Mathf.Abs(base.transform.position.x - gmeShiGuan.transform.position.x) <= 0.01f)
             {
-                ((BoxCollider)GetComponent<BoxCollider>()).isTrigger = true;
+                GetComponent<BoxCollider>().isTrigger = true;
             }
         }
 

@@ -73,7 +73,7 @@ public class garvetec_chu_019_S : MonoBehaviour {
             // This is looked up once, here, so Update assumes the bottle has a child whose name
             // starts with "BiaoQian".
             gmeBiaoQian = Lab3D.GetChildGameObjectStartsWith(gmeXiKouPing, "BiaoQian");
-            ((CapsuleCollider)gmeShiGuan.transform.GetComponent<CapsuleCollider>()).isTrigger = true;
+            gmeShiGuan.transform.GetComponent<CapsuleCollider>().isTrigger = true;
 
             Lab3D.mouseState = 0;
 

@@ -112,7 +112,7 @@ public class garvetec_chu_029_S : MonoBehaviour
 
         DianYuanDeng = gmeXSDY.transform.Find("自动打开电源/Light1").gameObject;
 
-        ((MeshRenderer)DianYuanDeng.GetComponent<MeshRenderer>()).material.color = new Color(0, 0, 0);//开始为黑色
+        DianYuanDeng.GetComponent<MeshRenderer>().material.color = new Color(0, 0, 0);//开始为黑色
 
         KaiGuan = gmeXSDY.transform.Find("Power").gameObject;
         // Rotation z = 20 is the "off" pose of the switch; KSTD uses -20 for "on".
@@ -324,7 +324,7 @@ public class garvetec_chu_029_S : MonoBehaviour
     {
         if (isTongDian)
         {
-            ((MeshRenderer)DianYuanDeng.GetComponent<MeshRenderer>()).material.color = new Color(0, 0, 0);//电源灯变黑色
+            DianYuanDeng.GetComponent<MeshRenderer>().material.color = new Color(0, 0, 0);//电源灯变黑色
             KaiGuan.transform.eulerAngles = new Vector3(0, -90, 20);
             isTongDian = false;
             OnOrOff = false;
@@ -357,7 +357,7 @@ public class garvetec_chu_029_S : MonoBehaviour
             isTongDian = true;
             OnOrOff = true;
 
-            ((MeshRenderer)DianYuanDeng.GetComponent<MeshRenderer>()).material.color = new Color(0, 1, 0);//变绿色
+            DianYuanDeng.GetComponent<MeshRenderer>().material.color = new Color(0, 1, 0);//变绿色
 
             KaiGuan.transform.eulerAngles = new Vector3(0, -90, -20);
             gmeBtnKSTD.GetComponentInChildren<Text>().text = Lab3D.languagesDic["断开通电"];
@@ -372,7 +372,7 @@ public class garvetec_chu_029_S : MonoBehaviour
     /// </summary>
     public void JSTD()
     {
-        ((MeshRenderer)DianYuanDeng.GetComponent<MeshRenderer>()).material.color = new Color(0, 0, 0);//电源灯变黑色
+        DianYuanDeng.GetComponent<MeshRenderer>().material.color = new Color(0, 0, 0);//电源灯变黑色
         OnOrOff = false;
         KaiGuan.transform.eulerAngles = new Vector3(0, -90, 20);
         isTongDian = false;

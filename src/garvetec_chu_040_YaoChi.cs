@@ -439,11 +439,11 @@ public class garvetec_chu_040_YaoChi : MonoBehaviour
 
         if (Lab3D.isAlwaysShowShadow || gmeObjMain.layer == LayerMask.NameToLayer("VarPart"))
         {
-            ((MeshRenderer)gmeBody.GetComponent<MeshRenderer>()).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
+            gmeBody.GetComponent<MeshRenderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
         }
         else
         {
-            ((MeshRenderer)gmeBody.GetComponent<MeshRenderer>()).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
+            gmeBody.GetComponent<MeshRenderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
         }
 
         labObj.labRongQi.DrawAll(labObj,

@@ -388,9 +388,9 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
         }
 
         if (Lab3D.isAlwaysShowShadow || gmeObjMain.layer == LayerMask.NameToLayer("UI")) {
-            ((MeshRenderer)(gmeBody.GetComponent<MeshRenderer>())).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
+            gmeBody.GetComponent<MeshRenderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
         } else {
-            ((MeshRenderer)(gmeBody.GetComponent<MeshRenderer>())).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
+            gmeBody.GetComponent<MeshRenderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
         }
 
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
