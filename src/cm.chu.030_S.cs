@@ -523,8 +523,8 @@ public class garvetec_chu_030_S : MonoBehaviour
             && hit.collider.gameObject.name == "mifeng"
             && !labZhuixingPingCuSO4.chemContainer.isMiFeng)
         {
-            ((Collider)Lab3D.GetChildGameObjectByName(gmeZhuixingPingCuSO4, "mifeng").GetComponent<MeshCollider>()).isTrigger = true;
-            ((Collider)Lab3D.GetChildGameObjectByName(gmeZhuixingPingCuSO4, "mifeng").GetComponent<MeshCollider>()).isTrigger = true;
+            Lab3D.GetChildGameObjectByName(gmeZhuixingPingCuSO4, "mifeng").GetComponent<MeshCollider>().isTrigger = true;
+            Lab3D.GetChildGameObjectByName(gmeZhuixingPingCuSO4, "mifeng").GetComponent<MeshCollider>().isTrigger = true;
         }
 
         // The nail reacts only when it is submerged in a container named ZhuiXingPing... and has a

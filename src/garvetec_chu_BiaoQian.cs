@@ -150,7 +150,7 @@ public class garvetec_chu_BiaoQian : MonoBehaviour
 			if (base.gameObject.name == KX0HrYNeb(99428))
 			{
 				QuMianA.SetActive(value: true);
-				((Renderer)QuMianA.GetComponent<MeshRenderer>()).material.SetTexture(KX0HrYNeb(35930), NaCl_3);
+				QuMianA.GetComponent<MeshRenderer>().material.SetTexture(KX0HrYNeb(35930), NaCl_3);
 				// Hides this label's first child once the label has been shown on the container.
 				base.gameObject.transform.GetChild(0).gameObject.SetActive(value: false);
 			}
@@ -160,7 +160,7 @@ public class garvetec_chu_BiaoQian : MonoBehaviour
 			if (base.gameObject.name == KX0HrYNeb(99520))
 			{
 				QuMianA.SetActive(value: true);
-				((Renderer)QuMianA.GetComponent<MeshRenderer>()).material.SetTexture(KX0HrYNeb(35930), NaCl_6);
+				QuMianA.GetComponent<MeshRenderer>().material.SetTexture(KX0HrYNeb(35930), NaCl_6);
 				base.gameObject.transform.GetChild(0).gameObject.SetActive(value: false);
 			}
 		}
@@ -169,7 +169,7 @@ public class garvetec_chu_BiaoQian : MonoBehaviour
 			if (base.gameObject.name == KX0HrYNeb(99428))
 			{
 				QuMianB.SetActive(value: true);
-				((Renderer)QuMianB.GetComponent<MeshRenderer>()).material.SetTexture(KX0HrYNeb(35930), NaCl_3);
+				QuMianB.GetComponent<MeshRenderer>().material.SetTexture(KX0HrYNeb(35930), NaCl_3);
 				base.gameObject.transform.GetChild(0).gameObject.SetActive(value: false);
 			}
 		}
@@ -178,7 +178,7 @@ public class garvetec_chu_BiaoQian : MonoBehaviour
 			if (base.gameObject.name == KX0HrYNeb(99520))
 			{
 				QuMianB.SetActive(value: true);
-				((Renderer)QuMianB.GetComponent<MeshRenderer>()).material.SetTexture(KX0HrYNeb(35930), NaCl_6);
+				QuMianB.GetComponent<MeshRenderer>().material.SetTexture(KX0HrYNeb(35930), NaCl_6);
 				base.gameObject.transform.GetChild(0).gameObject.SetActive(value: false);
 			}
 		}

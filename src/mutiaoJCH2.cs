@@ -149,7 +149,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
                         labObj.isDianRaning = false;
                         gmeHuoChai.SetActive(false);
                         gmeFire.SetActive(true);
-                        ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material = Huox;
+                        gmeHuoXin.GetComponent<MeshRenderer>().material = Huox;
                         if (!gmeFire.GetComponent<ParticleSystem>().isPlaying)
                         {
                             gmeFire.GetComponent<ParticleSystem>().Play();
@@ -341,7 +341,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
                 }
                 iDianRanState = -1;
                 iHeatingType_HC = 0;
-                ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new UnityEngine.Color(0.1f, 0.1f,  0.1f);
+                gmeHuoXin.GetComponent<MeshRenderer>().material.color = new UnityEngine.Color(0.1f, 0.1f,  0.1f);
                 gmeFire.GetComponent<ParticleSystem>().Stop();
             }
 
@@ -356,7 +356,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
                 }
                 iHeatingType_HC = 0;
                 gmeFire.SetActive(false);
-                ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new UnityEngine.Color(0.1f, 0.1f,  0.1f);
+                gmeHuoXin.GetComponent<MeshRenderer>().material.color = new UnityEngine.Color(0.1f, 0.1f,  0.1f);
             }
 
             if (iHeatingType_HC == 3)
