@@ -239,7 +239,7 @@ public class garvetec_chu_035_S : MonoBehaviour
 		}
 		else
 		{
-			((Component)message).GetComponent<_Message_S>().ShowMessage(Lab3D.languagesDic["garvetec_chu_035_TS_04"], 0, 3);
+			message.GetComponent<_Message_S>().ShowMessage(Lab3D.languagesDic["garvetec_chu_035_TS_04"], 0, 3);
 		}
 
 		// Returns before the hand check if the vessel is linked onward and the hand is already

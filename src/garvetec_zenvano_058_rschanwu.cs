@@ -17,8 +17,8 @@ public class garvetec_zenvano_058_rschanwu : MonoBehaviour
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	private void Start()
 	{
-		startColor = ((Component)((Component)flare).GetComponent<ParticleSystem>()).GetComponent<Renderer>().material.GetColor(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73394));
-		mat = ((Component)((Component)flare).GetComponent<ParticleSystem>()).GetComponent<Renderer>().material;
+		startColor = flare.GetComponent<ParticleSystem>().GetComponent<Renderer>().material.GetColor(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73394));
+		mat = flare.GetComponent<ParticleSystem>().GetComponent<Renderer>().material;
 	}
 
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -30,7 +30,7 @@ public class garvetec_zenvano_058_rschanwu : MonoBehaviour
 			// The brightness factor falls linearly from 1.0 at 4 s to 0.2 at 12 s. For example, at
 			// 8 s the color is scaled by 0.6.
 			mat.SetColor(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(73394), startColor * (1.4f - timeForJiShi * 0.1f));
-			((Component)flare).transform.position += new Vector3(0f, 0.0001f, 0f) * Time.deltaTime;
+			flare.transform.position += new Vector3(0f, 0.0001f, 0f) * Time.deltaTime;
 		}
 		else if (timeForJiShi >= 9f)
 		{
@@ -64,7 +64,7 @@ public class garvetec_zenvano_058_rschanwu : MonoBehaviour
 			return;
 		}
 		base.transform.SetParent(objA.transform);
-		((Component)base.transform).GetComponent<Rigidbody>().isKinematic = true;
+		base.transform.GetComponent<Rigidbody>().isKinematic = true;
 		base.transform.localPosition = new Vector3(base.transform.localPosition.x, 0.0316f, 0f);
 	}
 

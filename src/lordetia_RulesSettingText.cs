@@ -161,12 +161,12 @@ public class lordetia_RulesSettingText : MonoBehaviour {
         // plus 60 of padding, so 200 + 250 gives 510.
         if (preferredHeights > 380f)
         {
-            ((Component)tt1.transform.parent).GetComponent<RectTransform>().sizeDelta = new Vector2(0f, preferredHeights + 60f);
-            ((Component)tt1.transform.parent.parent.parent).GetComponent<ScrollRect>().vertical = true;
+            tt1.transform.parent.GetComponent<RectTransform>().sizeDelta = new Vector2(0f, preferredHeights + 60f);
+            tt1.transform.parent.parent.parent.GetComponent<ScrollRect>().vertical = true;
         }
         else
         {
-            ((Component)tt1.transform.parent.parent.parent).GetComponent<ScrollRect>().vertical = false;
+            tt1.transform.parent.parent.parent.GetComponent<ScrollRect>().vertical = false;
         }
 
         // Centres the first paragraph so its top stays fixed: at height 66 it sits at -45, and
