@@ -367,7 +367,7 @@ public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 		labObj.labMenu.strMenu[8] = DyyVDbaRvM1YfIq9il.KX0HrYNeb(22446);
 		labObj.labMenu.iMenuState[8] = 2;
 		labObj.settingDialogName = DyyVDbaRvM1YfIq9il.KX0HrYNeb(33774);
-		Lab3D.labObjs.Add((LabObject)labObj);
+		Lab3D.labObjs.Add(labObj);
 	}
 
 	private void Start()
