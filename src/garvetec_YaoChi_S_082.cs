@@ -623,16 +623,16 @@ public class garvetec_YaoChi_S_082 : MonoBehaviour
     /// </summary>
     private bool isHaveSolid()
     {
-        bool b = false;
+        bool isHave = false;
         for (int i = 0; i < labObj.chemContainer.yp.Count; i++)
         {
             if (labObj.chemContainer.yp[i].wutai == "_guti")
             {
-                b = true;
+                isHave = true;
                 break;
             }
         }
-        return b;
+        return isHave;
     }
 
     /// <summary>
