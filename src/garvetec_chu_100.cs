@@ -297,21 +297,21 @@ public class garvetec_chu_100 : MonoBehaviour
         // frame.
         if (Rs == 1 && PsR.particleCount < 315 && PsR.particleCount > 0)
         {
-            var a = PsRuan.transform.position.y - 0.000000900f;
-            PsRuan.transform.position = new Vector3(gmeShiGuanZhengLiu.transform.position.x, a, gmeShiGuanZhengLiu.transform.position.z);
+            var newY = PsRuan.transform.position.y - 0.000000900f;
+            PsRuan.transform.position = new Vector3(gmeShiGuanZhengLiu.transform.position.x, newY, gmeShiGuanZhengLiu.transform.position.z);
         }
         // Shaking the tube restarts the effect at full speed only if the tube holds water.
         if (labShiGuanZhengLiu.labRongQi.isZhenDang)
         {
-            bool b = false;
+            bool hasWater = false;
             for (int i = 0; i < labShiGuanZhengLiu.chemContainer.yp.Count; i++)
             {
                 if (labShiGuanZhengLiu.chemContainer.yp[i].symbol == "H2O")
                 {
-                    b = true;
+                    hasWater = true;
                 }
             }
-            if (b)
+            if (hasWater)
             {
                 PsR.playbackSpeed = 1;
                 PsRuan.transform.position = new Vector3(Rposition.transform.position.x, labShiGuanZhengLiu.labRongQi.liquidHeight + gmeShiGuanZhengLiu.transform.position.y - 0.00075141f, Rposition.transform.position.z);
