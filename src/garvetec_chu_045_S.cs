@@ -234,11 +234,11 @@ public class garvetec_chu_045_S : MonoBehaviour {
             return;
 
         psFireCH4.startSize = 80 * 0.001f;
-        LabObjectChem b = LabRongQi.WorldPositionInWitchRongQiByHRStep(labJiQiPing, gmeFireCH4.transform.position/*燃烧点的位置*/, out float c);
+        LabObjectChem labFireIn = LabRongQi.WorldPositionInWitchRongQiByHRStep(labJiQiPing, gmeFireCH4.transform.position/*燃烧点的位置*/, out float c);
         // Outside any container the mist and drops freeze rather than vanish. They are cleared
         // only once collection has begun (entry 0 set to -1 further down) and the beaker is
         // shaken.
-        if (b == null) {
+        if (labFireIn == null) {
             _PsShuiWu[0].GetComponent<ParticleSystem>().playbackSpeed = 0.0f;
             _PsShuiWu[1].GetComponent<ParticleSystem>().playbackSpeed = 0.0f;
             _PsShuiWu[2].GetComponent<ParticleSystem>().playbackSpeed = 0.0f;
@@ -256,7 +256,7 @@ public class garvetec_chu_045_S : MonoBehaviour {
 
         // Outside the collecting bottle, the recorded time list holds only the current time and
         // the drops stay paused.
-        if (!b.name.StartsWith("IMG_garvetec_chu_045_S_golden_big_empty_bottle_steel_01")) {
+        if (!labFireIn.name.StartsWith("IMG_garvetec_chu_045_S_golden_big_empty_bottle_steel_01")) {
             _time.Clear();
             PsShuiDi.playbackSpeed = 0.001f;
             _time.Add(Time.time);
