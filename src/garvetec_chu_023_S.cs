@@ -232,9 +232,9 @@ public class garvetec_chu_023_S : MonoBehaviour
             // The tint progress is the square of addNum / 10, so the change starts slowly and ends
             // fast. addNum 5 gives 0.25 of the way, and addNum 10 gives the full target colour
             // (201, 60, 203, 99).
-            float b = addNum / 10f;
+            float progress = addNum / 10f;
 
-            changeTimeFirst = b * b;
+            changeTimeFirst = progress * progress;
 
             // On the first step, a starting alpha above 40 is lowered to 20 unless it already
             // equals the target alpha of 99.
@@ -262,11 +262,11 @@ public class garvetec_chu_023_S : MonoBehaviour
             {
                 if (LabShaobeiB.chemContainer.yp[i].symbol == "[OH-]")
                 {
-                    float b = LabShaobeiB.chemContainer.yp_mol[i];
+                    float ohMol = LabShaobeiB.chemContainer.yp_mol[i];
                     // NH4max records every [OH-] reading and returns the largest so far, so this
                     // passes while the current amount is at least 75% of its peak. For example, a
                     // peak of 0.4 gives a threshold of 0.3.
-                    if (b >= NH4max(b) * 0.75f)
+                    if (ohMol >= NH4max(ohMol) * 0.75f)
                     {
                         if (refush)
                         {
