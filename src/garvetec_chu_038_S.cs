@@ -171,9 +171,7 @@ public class garvetec_chu_038_S : MonoBehaviour
 
     float CO2Gas(ChemContainer chemContainer)
     {
-        float Qi1 = (chemContainer.fMaxV / (Lab3D.standardV * 0.001f)) * (Lab3D.standardT / chemContainer.wenduK) * 0.00031f;//CO2气体
-
-        return Qi1;
+        return (chemContainer.fMaxV / (Lab3D.standardV * 0.001f)) * (Lab3D.standardT / chemContainer.wenduK) * 0.00031f;//CO2气体
     }
     float QiTitiji(ChemContainer ChemContainer, string symbol)
     {

@@ -638,8 +638,7 @@ public class garvetec_chu_039_S : MonoBehaviour
 
     private float PH(ChemContainer chemContainer)
     {
-        float f = chemContainer.GetPH();
-        return f;
+        return chemContainer.GetPH();
     }
 
     /// <summary>
@@ -688,8 +687,7 @@ public class garvetec_chu_039_S : MonoBehaviour
         // standard molar volume (standardV * 1e-3), corrected by standardT / wenduK, then scaled
         // by 0.00031. Example: if the free volume over standardV*1e-3 is 1 and the temperature
         // equals standardT, the result is 0.00031 mol.
-        float vTemp = (chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji) * 1e-06f) / (Lab3D.standardV * 1e-3f) * (Lab3D.standardT / chemContainer.wenduK) * 0.00031f;
-        return vTemp;
+        return (chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji) * 1e-06f) / (Lab3D.standardV * 1e-3f) * (Lab3D.standardT / chemContainer.wenduK) * 0.00031f;
     }
     private bool isXuanZhuan;
 

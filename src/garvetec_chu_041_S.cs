@@ -233,9 +233,7 @@ public class garvetec_chu_041_S : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     float CO2Gas(ChemContainer chemContainer)
     {//在当前容器气体总体积下，二氧化碳表面气压环境
-        float pV = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK) * 0.00031f;//每升溶液水中二氧化碳0.000310
-
-        return pV;
+        return chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK) * 0.00031f;//每升溶液水中二氧化碳0.000310
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

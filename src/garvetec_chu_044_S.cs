@@ -223,9 +223,7 @@ public class garvetec_chu_044_S : MonoBehaviour
     // CO2的比体积
     private float CO2Gas(ChemContainer chemContainer)
     {
-        float md = chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK) * 0.00031f;
-
-        return md;
+        return chemContainer.fMaxV / (Lab3D.standardV * 0.001f) * (Lab3D.standardT / chemContainer.wenduK) * 0.00031f;
     }
 
     // Containername 高度
