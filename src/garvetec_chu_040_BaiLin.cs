@@ -262,8 +262,8 @@ public class garvetec_chu_040_BaiLin : MonoBehaviour
 			{
 				if (Lab3D.FindLabObjectByGuid(current.guid) != null)
 				{
-					GameObject gameObject = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+					GameObject gmeObjLink = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObjLink.transform.position.z);
 				}
 			}
 		}

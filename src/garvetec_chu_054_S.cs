@@ -190,15 +190,15 @@ public class garvetec_chu_054_S : MonoBehaviour
                 // leaves the marker as it is.
                 if (hit.collider.gameObject.transform.parent == gmeShaoBei1.transform)
                 {
-                    GameObject gameObject = hit.collider.gameObject.transform.parent.gameObject;
-                    tarQDbottom = Lab3D.GetChildGameObjectByName(gameObject, "qingdao");
+                    GameObject gmeShaoBei = hit.collider.gameObject.transform.parent.gameObject;
+                    tarQDbottom = Lab3D.GetChildGameObjectByName(gmeShaoBei, "qingdao");
                     tarQDbottom.SetActive(false);
                     isStartCount = true;
                 }
                 else if (hit.collider.gameObject.transform.parent == gmeShaoBei2.transform)
                 {
-                    GameObject gameObject = hit.collider.gameObject.transform.parent.gameObject;
-                    tarQDbottom = Lab3D.GetChildGameObjectByName(gameObject, "qingdao");
+                    GameObject gmeShaoBei = hit.collider.gameObject.transform.parent.gameObject;
+                    tarQDbottom = Lab3D.GetChildGameObjectByName(gmeShaoBei, "qingdao");
                     tarQDbottom.SetActive(false);
                     isStartCount = true;
                 }
