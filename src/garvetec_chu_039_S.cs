@@ -522,18 +522,18 @@ public class garvetec_chu_039_S : MonoBehaviour
                 if (isXuanZhuan)
                 {
                     isAddO2 = false;
-                    int temp2 = labJiQiPing.chemContainer.GetYPIndex("YP_H2O_SQ");
+                    int jiQiPingIndex = labJiQiPing.chemContainer.GetYPIndex("YP_H2O_SQ");
                     int qiTiQDIndex = labShaoBei.chemContainer.GetYPIndex("YP_H2O_SQ");
                     // Drains 0.0001 mol per frame from the bottle while it is being tipped. Below
                     // 3.8e-06 it is pinned to 3.7587e-06, just under the lower threshold in
                     // Update, so the value never goes negative or to zero.
-                    if (labJiQiPing.chemContainer.yp_mol[temp2] >= 3.8e-06f)
+                    if (labJiQiPing.chemContainer.yp_mol[jiQiPingIndex] >= 3.8e-06f)
                     {
-                        labJiQiPing.chemContainer.yp_mol[temp2] = labJiQiPing.chemContainer.yp_mol[temp2] - 0.0001f;
+                        labJiQiPing.chemContainer.yp_mol[jiQiPingIndex] = labJiQiPing.chemContainer.yp_mol[jiQiPingIndex] - 0.0001f;
                     }
                     else
                     {
-                        labJiQiPing.chemContainer.yp_mol[temp2] = 3.7587e-06f;
+                        labJiQiPing.chemContainer.yp_mol[jiQiPingIndex] = 3.7587e-06f;
                     }
                     labShaoBei.chemContainer.AddYP("YP_H2O_SQ", 0.00002f);
                     // Ends the pour once the gas's volume fraction in the beaker times the top
