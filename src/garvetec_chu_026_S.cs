@@ -169,20 +169,20 @@ public class garvetec_chu_026_S : MonoBehaviour
                 labRK.isForceDeg = true;
                 // Maps the tilt angle into a signed degree: 0..90 stays as is, 270..360 becomes
                 // negative, so 350 gives -10 and 30 gives 30.
-                int kk = 0;
+                int tiltDeg = 0;
                 if (labRK.chemScene.transform.localEulerAngles.z >= 0 && labRK.chemScene.transform.localEulerAngles.z <= 90.00001f)
-                    kk = (int)Mathf.Round(labRK.chemScene.transform.localEulerAngles.z);
+                    tiltDeg = (int)Mathf.Round(labRK.chemScene.transform.localEulerAngles.z);
 
                 if (labRK.chemScene.transform.localEulerAngles.z > 270 && labRK.chemScene.transform.localEulerAngles.z <= 360)
-                    kk = (int)Mathf.Round(labRK.chemScene.transform.localEulerAngles.z - 360);
+                    tiltDeg = (int)Mathf.Round(labRK.chemScene.transform.localEulerAngles.z - 360);
                 // A tilt just past 270, or exactly the 90.00001 upper bound, is treated as fully
                 // tipped and empties the liquid.
                 if (labRK.chemScene.transform.localEulerAngles.z < 271 && labRK.chemScene.transform.localEulerAngles.z > 270 || labRK.chemScene.transform.localEulerAngles.z == 90.00001f)
                 {
                     LabShiGuanYing.chemContainer.ClearLiquid();
                 }
-                LabShiGuanYing.intDates[0] = kk;
-                labRK.forceDeg = kk;
+                LabShiGuanYing.intDates[0] = tiltDeg;
+                labRK.forceDeg = tiltDeg;
             }
             else
             {
@@ -269,18 +269,18 @@ public class garvetec_chu_026_S : MonoBehaviour
                 {
                     // Same angle folding as above, applied to the soft-water tube once the flow
                     // has been latched.
-                    int i = 0;
-                    Vector3 a = gmeShiGuanRuanShui.transform.localEulerAngles;
-                    if (a.z >= 0 && a.z <= 90.00001f)
-                        i = (int)Mathf.Round(a.z);
+                    int tiltDeg = 0;
+                    Vector3 localAngles = gmeShiGuanRuanShui.transform.localEulerAngles;
+                    if (localAngles.z >= 0 && localAngles.z <= 90.00001f)
+                        tiltDeg = (int)Mathf.Round(localAngles.z);
 
-                    if (a.z > 270 && a.z <= 360)
-                        i = (int)Mathf.Round(a.z - 360);
-                    if (a.z < 271 && a.z > 270 || a.z == 90.00001f)
+                    if (localAngles.z > 270 && localAngles.z <= 360)
+                        tiltDeg = (int)Mathf.Round(localAngles.z - 360);
+                    if (localAngles.z < 271 && localAngles.z > 270 || localAngles.z == 90.00001f)
                     {
                         LabShiGuanRuan.chemContainer.ClearLiquid();
                     }
-                    LabShiGuanRuan.intDates[0] = i;
+                    LabShiGuanRuan.intDates[0] = tiltDeg;
 
                 }
 

@@ -459,23 +459,23 @@ public partial class garvetec_chu_SGTC : MonoBehaviour
         #region 应用文本
         // Label angle is measured from the other axis. For example, z 30 gives 60°, z 90 gives 0°,
         // and z 300 gives 150°.
-        float gg = 0;
-        Vector3 AA = transform.localEulerAngles;
-        if (AA.z >= 0 && AA.z <= 90)
+        float labelDeg = 0;
+        Vector3 localAngles = transform.localEulerAngles;
+        if (localAngles.z >= 0 && localAngles.z <= 90)
         {
-            gg = 90 - AA.z;
+            labelDeg = 90 - localAngles.z;
         }
-        if (AA.z > 90 && AA.z <= 360)
+        if (localAngles.z > 90 && localAngles.z <= 360)
         {
-            gg = 450 - AA.z;
+            labelDeg = 450 - localAngles.z;
         }
-        if (gg == 360)
+        if (labelDeg == 360)
         {
-            gg = 0;
+            labelDeg = 0;
         }
         if (GameObject.Find(transform.name + "_1") != null)
         {
-            _Text.GetComponent<Text>().text = gg.ToString("f0") + "°";
+            _Text.GetComponent<Text>().text = labelDeg.ToString("f0") + "°";
             float xPos = _hiit2d.x;
             float yPos = _hiit2d.y;
             // Placed 60 units right of the HitPoint's screen position, so the label sits beside
@@ -495,24 +495,24 @@ public partial class garvetec_chu_SGTC : MonoBehaviour
             }
         }
         LabShiGuan.labRongQi.isQingDao = false;
-        int _intDate = 0;
+        int tiltDeg = 0;
         // Tilt passed to the liquid is signed. For example, z 40 gives 40 and z 300 gives -60. Any
         // other z gives 0.
-        if (AA.z >= 0 && AA.z <= 90.00001f)
+        if (localAngles.z >= 0 && localAngles.z <= 90.00001f)
         {
-            _intDate = (int)Mathf.Round(AA.z);
+            tiltDeg = (int)Mathf.Round(localAngles.z);
         }
-        if (AA.z > 270 && AA.z <= 360)
+        if (localAngles.z > 270 && localAngles.z <= 360)
         {
-            _intDate = (int)Mathf.Round(AA.z - 360);
+            tiltDeg = (int)Mathf.Round(localAngles.z - 360);
         }
         // At horizontal, that is exactly 90.00001 or around 270, the liquid is emptied as
         // poured out.
-        if (Mathf.Abs(AA.z - 270) < 1 || AA.z == 90.00001f)
+        if (Mathf.Abs(localAngles.z - 270) < 1 || localAngles.z == 90.00001f)
         {
             LabShiGuan.chemContainer.ClearLiquid();
         }
-        LabShiGuan.intDates[0] = _intDate;
+        LabShiGuan.intDates[0] = tiltDeg;
         // Forces the container to redraw with the new tilt.
         LabShiGuan.labRongQi.isReDrawAll = true;
         #endregion
