@@ -27,11 +27,11 @@ public class garvetec_zenvano_058_ShaZhi : MonoBehaviour
 		// the isMoCa flag are applied once.
 		if (MoCaToMeiTiao && timeToMoCa == 0f)
 		{
-			Hashtable hashtable2 = new Hashtable();
-			hashtable2.Add((object)vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(75972), (object)(base.transform.position + new Vector3(0f, 0.03f, 0f)));
-			hashtable2.Add((object)vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(74534), (object)1f);
-			hashtable2.Add((object)vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(101558), (object)vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(101578));
-			iTween.MoveTo(base.gameObject, hashtable2);
+			Hashtable param = new Hashtable();
+			param.Add((object)vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(75972), (object)(base.transform.position + new Vector3(0f, 0.03f, 0f)));
+			param.Add((object)vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(74534), (object)1f);
+			param.Add((object)vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(101558), (object)vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(101578));
+			iTween.MoveTo(base.gameObject, param);
 			if ((bool)meiTiao)
 			{
 				meiTiao.GetComponent<garvetec_zenvano_058_MeiTiao>().isMoCa = true;
