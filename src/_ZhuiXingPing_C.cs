@@ -319,7 +319,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
 		// its particles along when that flask moves.
 		Lab3D.psWorlds.Add(psSmoke_P2O5);
 
-		int num = 0;
+		int iStep = 0;
 
 		labObj.labRongQi.HRCount = 9;
 
@@ -329,50 +329,50 @@ public class _ZhuiXingPing_C : MonoBehaviour
 		// initMeshScale, so the table follows the body scale.
 		labObj.labRongQi.HRStep = new float[labObj.labRongQi.HRCount, 2];
 
-		labObj.labRongQi.HRStep[num, 0] = 0.002f * initMeshScale;
+		labObj.labRongQi.HRStep[iStep, 0] = 0.002f * initMeshScale;
 
-		labObj.labRongQi.HRStep[num, 1] = 0.0241f * initMeshScale;
-		num++;
+		labObj.labRongQi.HRStep[iStep, 1] = 0.0241f * initMeshScale;
+		iStep++;
 
-		labObj.labRongQi.HRStep[num, 0] = 0.004f * initMeshScale;
+		labObj.labRongQi.HRStep[iStep, 0] = 0.004f * initMeshScale;
 
-		labObj.labRongQi.HRStep[num, 1] = 0.0272f * initMeshScale;
-		num++;
+		labObj.labRongQi.HRStep[iStep, 1] = 0.0272f * initMeshScale;
+		iStep++;
 
-		labObj.labRongQi.HRStep[num, 0] = 0.006f * initMeshScale;
+		labObj.labRongQi.HRStep[iStep, 0] = 0.006f * initMeshScale;
 
-		labObj.labRongQi.HRStep[num, 1] = 0.0286f * initMeshScale;
-		num++;
+		labObj.labRongQi.HRStep[iStep, 1] = 0.0286f * initMeshScale;
+		iStep++;
 
-		labObj.labRongQi.HRStep[num, 0] = 0.008f * initMeshScale;
+		labObj.labRongQi.HRStep[iStep, 0] = 0.008f * initMeshScale;
 
-		labObj.labRongQi.HRStep[num, 1] = 0.0298f * initMeshScale;
-		num++;
+		labObj.labRongQi.HRStep[iStep, 1] = 0.0298f * initMeshScale;
+		iStep++;
 
-		labObj.labRongQi.HRStep[num, 0] = 0.01f * initMeshScale;
+		labObj.labRongQi.HRStep[iStep, 0] = 0.01f * initMeshScale;
 
-		labObj.labRongQi.HRStep[num, 1] = 0.0305f * initMeshScale;
-		num++;
+		labObj.labRongQi.HRStep[iStep, 1] = 0.0305f * initMeshScale;
+		iStep++;
 
-		labObj.labRongQi.HRStep[num, 0] = 0.012f * initMeshScale;
+		labObj.labRongQi.HRStep[iStep, 0] = 0.012f * initMeshScale;
 
-		labObj.labRongQi.HRStep[num, 1] = 0.0308f * initMeshScale;
-		num++;
+		labObj.labRongQi.HRStep[iStep, 1] = 0.0308f * initMeshScale;
+		iStep++;
 
-		labObj.labRongQi.HRStep[num, 0] = 0.0783f * initMeshScale;
+		labObj.labRongQi.HRStep[iStep, 0] = 0.0783f * initMeshScale;
 
-		labObj.labRongQi.HRStep[num, 1] = 0.011f * initMeshScale;
-		num++;
+		labObj.labRongQi.HRStep[iStep, 1] = 0.011f * initMeshScale;
+		iStep++;
 
-		labObj.labRongQi.HRStep[num, 0] = 0.095f * initMeshScale;
+		labObj.labRongQi.HRStep[iStep, 0] = 0.095f * initMeshScale;
 
-		labObj.labRongQi.HRStep[num, 1] = 0.011f * initMeshScale;
-		num++;
+		labObj.labRongQi.HRStep[iStep, 1] = 0.011f * initMeshScale;
+		iStep++;
 
-		labObj.labRongQi.HRStep[num, 0] = 0.1005f * initMeshScale;
+		labObj.labRongQi.HRStep[iStep, 0] = 0.1005f * initMeshScale;
 
-		labObj.labRongQi.HRStep[num, 1] = 0.0125f * initMeshScale;
-		num++;
+		labObj.labRongQi.HRStep[iStep, 1] = 0.0125f * initMeshScale;
+		iStep++;
 
 		// The mesh is built from HRStep, so HRCount and HRStep must be filled before this call.
 		labObj.labRongQi.CreatInitMesh(true, true, true);
@@ -383,57 +383,57 @@ public class _ZhuiXingPing_C : MonoBehaviour
 		// mlType/500, so a 250 flask gets 50 at the second row and 290 at the last.
 		labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
 
-		num = 0;
+		iStep = 0;
 
-		labObj.labRongQi.HVStep[num, 0] = 0.002f * initMeshScale;
+		labObj.labRongQi.HVStep[iStep, 0] = 0.002f * initMeshScale;
 
-		labObj.labRongQi.HVStep[num, 1] = 0f;
-		num++;
+		labObj.labRongQi.HVStep[iStep, 1] = 0f;
+		iStep++;
 
-		labObj.labRongQi.HVStep[num, 0] = 0.0203f * initOtherScale;
+		labObj.labRongQi.HVStep[iStep, 0] = 0.0203f * initOtherScale;
 
-		labObj.labRongQi.HVStep[num, 1] = 100f * float.Parse(mlType) / 500f;
-		num++;
+		labObj.labRongQi.HVStep[iStep, 1] = 100f * float.Parse(mlType) / 500f;
+		iStep++;
 
-		labObj.labRongQi.HVStep[num, 0] = 0.0372f * initOtherScale;
+		labObj.labRongQi.HVStep[iStep, 0] = 0.0372f * initOtherScale;
 
-		labObj.labRongQi.HVStep[num, 1] = 200f * float.Parse(mlType) / 500f;
-		num++;
+		labObj.labRongQi.HVStep[iStep, 1] = 200f * float.Parse(mlType) / 500f;
+		iStep++;
 
-		labObj.labRongQi.HVStep[num, 0] = 0.0474f * initOtherScale;
+		labObj.labRongQi.HVStep[iStep, 0] = 0.0474f * initOtherScale;
 
-		labObj.labRongQi.HVStep[num, 1] = 250f * float.Parse(mlType) / 500f;
-		num++;
+		labObj.labRongQi.HVStep[iStep, 1] = 250f * float.Parse(mlType) / 500f;
+		iStep++;
 
-		labObj.labRongQi.HVStep[num, 0] = 0.0603f * initOtherScale;
+		labObj.labRongQi.HVStep[iStep, 0] = 0.0603f * initOtherScale;
 
-		labObj.labRongQi.HVStep[num, 1] = 300f * float.Parse(mlType) / 500f;
-		num++;
+		labObj.labRongQi.HVStep[iStep, 1] = 300f * float.Parse(mlType) / 500f;
+		iStep++;
 
-		labObj.labRongQi.HVStep[num, 0] = 0.0732f * initOtherScale;
+		labObj.labRongQi.HVStep[iStep, 0] = 0.0732f * initOtherScale;
 
-		labObj.labRongQi.HVStep[num, 1] = 350f * float.Parse(mlType) / 500f;
-		num++;
+		labObj.labRongQi.HVStep[iStep, 1] = 350f * float.Parse(mlType) / 500f;
+		iStep++;
 
-		labObj.labRongQi.HVStep[num, 0] = 0.0889f * initOtherScale;
+		labObj.labRongQi.HVStep[iStep, 0] = 0.0889f * initOtherScale;
 
-		labObj.labRongQi.HVStep[num, 1] = 400f * float.Parse(mlType) / 500f;
-		num++;
+		labObj.labRongQi.HVStep[iStep, 1] = 400f * float.Parse(mlType) / 500f;
+		iStep++;
 
-		labObj.labRongQi.HVStep[num, 0] = 0.1041f * initOtherScale;
+		labObj.labRongQi.HVStep[iStep, 0] = 0.1041f * initOtherScale;
 
-		labObj.labRongQi.HVStep[num, 1] = 450f * float.Parse(mlType) / 500f;
-		num++;
+		labObj.labRongQi.HVStep[iStep, 1] = 450f * float.Parse(mlType) / 500f;
+		iStep++;
 
-		labObj.labRongQi.HVStep[num, 0] = 0.1232f * initOtherScale;
+		labObj.labRongQi.HVStep[iStep, 0] = 0.1232f * initOtherScale;
 
-		labObj.labRongQi.HVStep[num, 1] = 500f * float.Parse(mlType) / 500f;
-		num++;
+		labObj.labRongQi.HVStep[iStep, 1] = 500f * float.Parse(mlType) / 500f;
+		iStep++;
 
-		labObj.labRongQi.HVStep[num, 0] = 0.172f * initOtherScale;
+		labObj.labRongQi.HVStep[iStep, 0] = 0.172f * initOtherScale;
 
-		labObj.labRongQi.HVStep[num, 1] = 580f * float.Parse(mlType) / 500f;
-		num++;
+		labObj.labRongQi.HVStep[iStep, 1] = 580f * float.Parse(mlType) / 500f;
+		iStep++;
 
 		labObj.labRongQi.QDCount = 7;
 
@@ -441,55 +441,55 @@ public class _ZhuiXingPing_C : MonoBehaviour
 		// as the volume rises, from 105 when empty to 30 at 580/500 of capacity.
 		labObj.labRongQi.QDStep = new float[labObj.labRongQi.QDCount, 3];
 
-		num = 0;
+		iStep = 0;
 
-		labObj.labRongQi.QDStep[num, 0] = 105f;
+		labObj.labRongQi.QDStep[iStep, 0] = 105f;
 
-		labObj.labRongQi.QDStep[num, 1] = 0f;
+		labObj.labRongQi.QDStep[iStep, 1] = 0f;
 
-		labObj.labRongQi.QDStep[num, 2] = 0f;
-		num++;
+		labObj.labRongQi.QDStep[iStep, 2] = 0f;
+		iStep++;
 
-		labObj.labRongQi.QDStep[num, 0] = 92f;
+		labObj.labRongQi.QDStep[iStep, 0] = 92f;
 
-		labObj.labRongQi.QDStep[num, 1] = 100f * float.Parse(mlType) / 500f;
+		labObj.labRongQi.QDStep[iStep, 1] = 100f * float.Parse(mlType) / 500f;
 
-		labObj.labRongQi.QDStep[num, 2] = 0f;
-		num++;
+		labObj.labRongQi.QDStep[iStep, 2] = 0f;
+		iStep++;
 
-		labObj.labRongQi.QDStep[num, 0] = 83.43069f;
+		labObj.labRongQi.QDStep[iStep, 0] = 83.43069f;
 
-		labObj.labRongQi.QDStep[num, 1] = 200f * float.Parse(mlType) / 500f;
+		labObj.labRongQi.QDStep[iStep, 1] = 200f * float.Parse(mlType) / 500f;
 
-		labObj.labRongQi.QDStep[num, 2] = 0f;
-		num++;
+		labObj.labRongQi.QDStep[iStep, 2] = 0f;
+		iStep++;
 
-		labObj.labRongQi.QDStep[num, 0] = 76.8317f;
+		labObj.labRongQi.QDStep[iStep, 0] = 76.8317f;
 
-		labObj.labRongQi.QDStep[num, 1] = 300f * float.Parse(mlType) / 500f;
+		labObj.labRongQi.QDStep[iStep, 1] = 300f * float.Parse(mlType) / 500f;
 
-		labObj.labRongQi.QDStep[num, 2] = 0f;
-		num++;
+		labObj.labRongQi.QDStep[iStep, 2] = 0f;
+		iStep++;
 
-		labObj.labRongQi.QDStep[num, 0] = 70.9f;
+		labObj.labRongQi.QDStep[iStep, 0] = 70.9f;
 
-		labObj.labRongQi.QDStep[num, 1] = 400f * float.Parse(mlType) / 500f;
+		labObj.labRongQi.QDStep[iStep, 1] = 400f * float.Parse(mlType) / 500f;
 
-		labObj.labRongQi.QDStep[num, 2] = 0f;
-		num++;
+		labObj.labRongQi.QDStep[iStep, 2] = 0f;
+		iStep++;
 
-		labObj.labRongQi.QDStep[num, 0] = 61f;
+		labObj.labRongQi.QDStep[iStep, 0] = 61f;
 
-		labObj.labRongQi.QDStep[num, 1] = 500f * float.Parse(mlType) / 500f;
+		labObj.labRongQi.QDStep[iStep, 1] = 500f * float.Parse(mlType) / 500f;
 
-		labObj.labRongQi.QDStep[num, 2] = 0f;
-		num++;
+		labObj.labRongQi.QDStep[iStep, 2] = 0f;
+		iStep++;
 
-		labObj.labRongQi.QDStep[num, 0] = 30f;
+		labObj.labRongQi.QDStep[iStep, 0] = 30f;
 
-		labObj.labRongQi.QDStep[num, 1] = 580f * float.Parse(mlType) / 500f;
+		labObj.labRongQi.QDStep[iStep, 1] = 580f * float.Parse(mlType) / 500f;
 
-		labObj.labRongQi.QDStep[num, 2] = 0f;
+		labObj.labRongQi.QDStep[iStep, 2] = 0f;
 
 		labObj.labRongQi.QDSolidCount = 3;
 
@@ -497,21 +497,21 @@ public class _ZhuiXingPing_C : MonoBehaviour
 		// at +105, all scaled by initOtherScale.
 		labObj.labRongQi.QDSolidStep = new float[labObj.labRongQi.QDSolidCount, 2];
 
-		num = 0;
+		iStep = 0;
 
-		labObj.labRongQi.QDSolidStep[num, 0] = -105f;
+		labObj.labRongQi.QDSolidStep[iStep, 0] = -105f;
 
-		labObj.labRongQi.QDSolidStep[num, 1] = 0.04f * initOtherScale;
-		num++;
+		labObj.labRongQi.QDSolidStep[iStep, 1] = 0.04f * initOtherScale;
+		iStep++;
 
-		labObj.labRongQi.QDSolidStep[num, 0] = 0f;
+		labObj.labRongQi.QDSolidStep[iStep, 0] = 0f;
 
-		labObj.labRongQi.QDSolidStep[num, 1] = 0f;
-		num++;
+		labObj.labRongQi.QDSolidStep[iStep, 1] = 0f;
+		iStep++;
 
-		labObj.labRongQi.QDSolidStep[num, 0] = 105f;
+		labObj.labRongQi.QDSolidStep[iStep, 0] = 105f;
 
-		labObj.labRongQi.QDSolidStep[num, 1] = -0.04f * initOtherScale;
+		labObj.labRongQi.QDSolidStep[iStep, 1] = -0.04f * initOtherScale;
 
 		labObj.labRongQi.qingDaoPoint = new Vector2(-0.0218f * initOtherScale, 0.1715f * initOtherScale);
 
@@ -612,7 +612,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
 		// turned, the particles that were inside it are carried along with it.
 		if (labObj.oldPosition != base.gameObject.transform.position || labObj.oldEulerAngles != base.gameObject.transform.eulerAngles)
 		{
-			Vector3 vector = base.gameObject.transform.position;
+			Vector3 position = base.gameObject.transform.position;
 
 			Vector3 eulerAngles = base.gameObject.transform.eulerAngles;
 
@@ -620,9 +620,9 @@ public class _ZhuiXingPing_C : MonoBehaviour
 			{
 				// The buffer is sized to the current count, and GetParticles returns how many were
 				// actually filled. Only that many are written back.
-				ParticleSystem.Particle[] array = new ParticleSystem.Particle[item.particleCount];
+				ParticleSystem.Particle[] particleBuffer = new ParticleSystem.Particle[item.particleCount];
 
-				int particles = item.GetParticles(array);
+				int particles = item.GetParticles(particleBuffer);
 
 				for (int i = 0; i < particles; i++)
 				{
@@ -632,21 +632,21 @@ public class _ZhuiXingPing_C : MonoBehaviour
 					// space. If this order changes, particles end up in the wrong place.
 					base.gameObject.transform.position = labObj.oldPosition;
 					base.gameObject.transform.eulerAngles = labObj.oldEulerAngles;
-					if (LabRongQi.WorldPositionInWitchRongQiByHRStep(null, array[i].position, out _) == labObj)
+					if (LabRongQi.WorldPositionInWitchRongQiByHRStep(null, particleBuffer[i].position, out _) == labObj)
 					{
-						Vector3 vector2 = base.transform.InverseTransformPoint(array[i].position);
-						base.gameObject.transform.position = vector;
+						Vector3 localPosition = base.transform.InverseTransformPoint(particleBuffer[i].position);
+						base.gameObject.transform.position = position;
 						base.gameObject.transform.eulerAngles = eulerAngles;
-						array[i].position = base.transform.TransformPoint(vector2);
+						particleBuffer[i].position = base.transform.TransformPoint(localPosition);
 					}
 				}
 
-				item.SetParticles(array, particles);
+				item.SetParticles(particleBuffer, particles);
 			}
 
 			// The pose is restored again because the loop may have left the old pose in place, for
 			// example when no particle matched.
-			base.gameObject.transform.position = vector;
+			base.gameObject.transform.position = position;
 
 			base.gameObject.transform.eulerAngles = eulerAngles;
 		}
@@ -782,10 +782,10 @@ public class _ZhuiXingPing_C : MonoBehaviour
 		// missing, the base is 0.
 		labObj.mass = 0f;
 
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (rigidbody != null)
 		{
-			labObj.mass = component.mass;
+			labObj.mass = rigidbody.mass;
 		}
 
 		labObj.mass += labObj.chemContainer.all_zhi_liang * 0.001f - labObj.chemContainer.all_fuli;
@@ -862,29 +862,29 @@ public class _ZhuiXingPing_C : MonoBehaviour
 			labObj.chemContainer.iHeatingType = 3;
 		}
 
-		float num = 0f;
+		float gasFraction = 0f;
 		if (labObj == null)
 		{
-			num = 0.21f;
+			gasFraction = 0.21f;
 		}
 		else
 		{
-			float num2 = 0f;
+			float gasMol = 0f;
 			int yPIndex = labObj.chemContainer.GetYPIndex("");
 			if (yPIndex != -1)
 			{
-				num2 = (float)labObj.chemContainer.yp_mol[yPIndex];
+				gasMol = labObj.chemContainer.yp_mol[yPIndex];
 			}
 
 			// The gas fraction of the tracked species. If the total gas is under 1E-10 the
 			// fraction is taken as 0, which avoids dividing by almost nothing.
 			if (labObj.chemContainer.all_qiti_mol < 1E-10)
 			{
-				num = 0f;
+				gasFraction = 0f;
 			}
 			else
 			{
-				num = num2 / labObj.chemContainer.all_qiti_mol;
+				gasFraction = gasMol / labObj.chemContainer.all_qiti_mol;
 			}
 		}
 
@@ -893,7 +893,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
 			// Above 0.22 the flame burns brightly with dense smoke. Between 0.2 and 0.22 it glows
 			// faintly with thin smoke. At 0.2 or below it goes out and the state becomes -1, so
 			// heating alone cannot light it again.
-			if (num > 0.22f)
+			if (gasFraction > 0.22f)
 			{
 				gmePointLight.GetComponent<Light>().enabled = true;
 
@@ -917,7 +917,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
 					emission.rate = new ParticleSystem.MinMaxCurve(75f);
 				}
 			}
-			else if (num > 0.2f)
+			else if (gasFraction > 0.2f)
 			{
 				gmePointLight.GetComponent<Light>().enabled = false;
 
