@@ -115,12 +115,12 @@ public partial class _RS_TieSi_S : MonoBehaviour
 	/// </summary>
 	private void LateUpdate()
 	{
-		ParticleSystem val = null;
+		ParticleSystem ps = null;
 		// Sparks are only reshaped when playing or inside a vessel; otherwise only the smoke
 		// correction runs.
 		if (psSparks.isPlaying || labObj.parentName != "")
 		{
-			val = psSparks;
+			ps = psSparks;
 		}
 		else
 		{
@@ -142,76 +142,76 @@ public partial class _RS_TieSi_S : MonoBehaviour
 			return;
 		}
 		// The emitter position in vessel-local space is the centre the particles spread out from.
-		Vector3 val2 = labObjectChem.gmeObj.transform.InverseTransformPoint(val.transform.position);
-		ParticleSystem.Particle[] array = new ParticleSystem.Particle[val.particleCount];
-		int particles = val.GetParticles(array);
+		Vector3 emitterLocalPos = labObjectChem.gmeObj.transform.InverseTransformPoint(ps.transform.position);
+		ParticleSystem.Particle[] particleBuffer = new ParticleSystem.Particle[ps.particleCount];
+		int particles = ps.GetParticles(particleBuffer);
 		for (int i = 0; i < particles; i++)
 		{
-			Vector3 val5 = labObjectChem.gmeObj.transform.InverseTransformPoint(array[i].position);
-			float y2 = val5.y;
-			float num6 = val5.x;
-			float num7 = val5.z;
-			float num10 = 0.001f;
-			float num = num6 - val2.x;
-			float num2 = num7 - val2.z;
-			float num3 = Mathf.Sqrt(num * num + num2 * num2);
-			float num4 = Math3D.XYToRad(num, num2);
+			Vector3 localPos = labObjectChem.gmeObj.transform.InverseTransformPoint(particleBuffer[i].position);
+			float localY = localPos.y;
+			float localX = localPos.x;
+			float localZ = localPos.z;
+			float margin = 0.001f;
+			float dx = localX - emitterLocalPos.x;
+			float dz = localZ - emitterLocalPos.z;
+			float radius = Mathf.Sqrt(dx * dx + dz * dz);
+			float angle = Math3D.XYToRad(dx, dz);
 			// Pushes each particle 0.01 units per second further out from the emitter in the local
 			// XZ plane, keeping its angle and height.
-			num3 += 0.01f * Time.deltaTime;
-			num6 = val2.x + num3 * Mathf.Cos(num4);
-			num7 = val2.z + num3 * Mathf.Sin(num4);
+			radius += 0.01f * Time.deltaTime;
+			localX = emitterLocalPos.x + radius * Mathf.Cos(angle);
+			localZ = emitterLocalPos.z + radius * Mathf.Sin(angle);
 			// Particles below the first profile height (plus 0.001 margin) are killed by moving
 			// them far off and zeroing their life.
-			if (y2 < labObjectChem.labRongQi.HRStep[0, 0] + num10)
+			if (localY < labObjectChem.labRongQi.HRStep[0, 0] + margin)
 			{
-				array[i].position = new Vector3(0f, 1E+30f, 0f);
-				array[i].remainingLifetime = 0f;
+				particleBuffer[i].position = new Vector3(0f, 1E+30f, 0f);
+				particleBuffer[i].remainingLifetime = 0f;
 				continue;
 			}
-			float num8 = Mathf.Sqrt(num6 * num6 + num7 * num7);
-			bool flag = false;
+			float axisDistance = Mathf.Sqrt(localX * localX + localZ * localZ);
+			bool isKilled = false;
 			for (int j = 0; j < labObjectChem.labRongQi.HRCount - 1; j++)
 			{
-				if (y2 >= labObjectChem.labRongQi.HRStep[j, 0] && y2 < labObjectChem.labRongQi.HRStep[j + 1, 0])
+				if (localY >= labObjectChem.labRongQi.HRStep[j, 0] && localY < labObjectChem.labRongQi.HRStep[j + 1, 0])
 				{
 					// Linear interpolation of the vessel radius between two profile rows; at
 					// halfway between heights the radius is the mean of the two, less the 0.001
 					// margin.
-					float num11 = 1f - (labObjectChem.labRongQi.HRStep[j + 1, 0] - y2) / (labObjectChem.labRongQi.HRStep[j + 1, 0] - labObjectChem.labRongQi.HRStep[j, 0]);
-					float num12 = labObjectChem.labRongQi.HRStep[j, 1] + num11 * (labObjectChem.labRongQi.HRStep[j + 1, 1] - labObjectChem.labRongQi.HRStep[j, 1]) - num10;
-					if (num8 > num12)
+					float heightFraction = 1f - (labObjectChem.labRongQi.HRStep[j + 1, 0] - localY) / (labObjectChem.labRongQi.HRStep[j + 1, 0] - labObjectChem.labRongQi.HRStep[j, 0]);
+					float wallRadius = labObjectChem.labRongQi.HRStep[j, 1] + heightFraction * (labObjectChem.labRongQi.HRStep[j + 1, 1] - labObjectChem.labRongQi.HRStep[j, 1]) - margin;
+					if (axisDistance > wallRadius)
 					{
-						array[i].position = new Vector3(0f, 1E+30f, 0f);
-						array[i].remainingLifetime = 0f;
-						flag = true;
+						particleBuffer[i].position = new Vector3(0f, 1E+30f, 0f);
+						particleBuffer[i].remainingLifetime = 0f;
+						isKilled = true;
 					}
 					break;
 				}
 			}
 			// Particles above the last profile row are not checked against any radius and are only
 			// moved outward.
-			if (!flag)
+			if (!isKilled)
 			{
-				array[i].position = labObjectChem.gmeObj.transform.TransformPoint(new Vector3(num6, y2, num7));
+				particleBuffer[i].position = labObjectChem.gmeObj.transform.TransformPoint(new Vector3(localX, localY, localZ));
 			}
 		}
-		val.SetParticles(array, particles);
+		ps.SetParticles(particleBuffer, particles);
 		LabRongQi.PSXiuZheng_RS_Smoke(psSmoke_FeCl3);
 	}
 
 	private void Update()
 	{
 		string parentName = labObj.parentName;
-		float num13 = 0f;
-		// num13 above zero means the sample point is outside the vessel liquid; zero or less
+		float fWaterDistance = 0f;
+		// fWaterDistance above zero means the sample point is outside the vessel liquid; zero or less
 		// counts as in the liquid.
-		LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeIn.transform.position, out num13);
+		LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeIn.transform.position, out fWaterDistance);
 		if (labObjectChem != null)
 		{
 			labObj.parentName = labObjectChem.name;
 			labObj.chemContainer.parentLabObj = labObjectChem;
-			if (num13 > 0f)
+			if (fWaterDistance > 0f)
 			{
 				labObj.chemContainer.isInParentLiquid = false;
 			}
@@ -231,83 +231,83 @@ public partial class _RS_TieSi_S : MonoBehaviour
 		{
 			labObj.chemContainer.isAutoFanYingNeedUpdate = true;
 		}
-		float num = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Fe")];
+		float feMol = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Fe")];
 		// The wire shortens with the Fe left: 0.01 mol gives 0, 0.005 mol gives 0.02, none gives
 		// 0.04 along the local axis.
-		Vector3 val = new Vector3(0f, 0.04f - 0.04f * (num / 0.01f), 0f);
-		gmePS.transform.position = base.transform.TransformPoint(val);
+		Vector3 burnPoint = new Vector3(0f, 0.04f - 0.04f * (feMol / 0.01f), 0f);
+		gmePS.transform.position = base.transform.TransformPoint(burnPoint);
 		for (int i = 0; i < mesh.vertexCount; i++)
 		{
 			// Vertices below the burn height are collapsed onto the axis at that height, so the
 			// mesh can only lose length, never regrow.
-			if (vertices[i].z < val.y)
+			if (vertices[i].z < burnPoint.y)
 			{
 				vertices[i].x = 0f;
 				vertices[i].y = 0f;
-				vertices[i].z = val.y;
+				vertices[i].z = burnPoint.y;
 			}
 		}
 		mesh.vertices = vertices;
 		if (labObj.chemContainer.wendu > 300f)
 		{
 			// The red channel rises from 0.5 at 300 degrees to 1.0 at 555 and above.
-			float num7 = (labObj.chemContainer.wendu - 300f) / 255f;
-			if (num7 > 1f)
+			float red = (labObj.chemContainer.wendu - 300f) / 255f;
+			if (red > 1f)
 			{
-				num7 = 1f;
+				red = 1f;
 			}
-			num7 /= 2f;
-			gmeShapeTieSi.GetComponent<MeshRenderer>().material.color = new Color(num7 + 0.5f, 0.5f, 0.5f);
+			red /= 2f;
+			gmeShapeTieSi.GetComponent<MeshRenderer>().material.color = new Color(red + 0.5f, 0.5f, 0.5f);
 		}
 		else
 		{
 			gmeShapeTieSi.GetComponent<MeshRenderer>().material.color = new Color(0.5f, 0.5f, 0.5f);
 		}
-		float num3 = 0f;
-		float num4 = 0f;
+		float o2Fraction = 0f;
+		float cl2Fraction = 0f;
 		if (labObjectChem == null)
 		{
 			// Outside any vessel the wire is taken to be in air, a fraction of 0.21, below the 0.3
 			// needed to burn.
-			num3 = 0.21f;
-			num4 = 0f;
+			o2Fraction = 0.21f;
+			cl2Fraction = 0f;
 		}
 		else if (LabRongQi.WorldPositionInWitchRongQiInWater(gmePS.transform.position) != null)
 		{
-			num3 = 0f;
-			num4 = 0f;
+			o2Fraction = 0f;
+			cl2Fraction = 0f;
 		}
 		else
 		{
-			float num5 = 0f;
+			float o2Mol = 0f;
 			// The O2 amount gives the oxygen fraction of the vessel gas.
 			int yPIndex = labObjectChem.chemContainer.GetYPIndex("O2");
 			if (yPIndex != -1)
 			{
-				num5 = labObjectChem.chemContainer.yp_mol[yPIndex];
+				o2Mol = labObjectChem.chemContainer.yp_mol[yPIndex];
 			}
-			float num6 = 0f;
+			float cl2Mol = 0f;
 			int yPIndex2 = labObjectChem.chemContainer.GetYPIndex("Cl2");
 			if (yPIndex2 != -1)
 			{
-				num6 = labObjectChem.chemContainer.yp_mol[yPIndex2];
+				cl2Mol = labObjectChem.chemContainer.yp_mol[yPIndex2];
 			}
 			// An almost empty gas space gives zero fractions instead of dividing by near zero.
 			if (labObjectChem.chemContainer.all_qiti_mol < 1E-10)
 			{
-				num3 = 0f;
-				num4 = 0f;
+				o2Fraction = 0f;
+				cl2Fraction = 0f;
 			}
 			else
 			{
-				num3 = num5 / labObjectChem.chemContainer.all_qiti_mol;
-				num4 = num6 / labObjectChem.chemContainer.all_qiti_mol;
+				o2Fraction = o2Mol / labObjectChem.chemContainer.all_qiti_mol;
+				cl2Fraction = cl2Mol / labObjectChem.chemContainer.all_qiti_mol;
 			}
 		}
 		if (labObj.chemContainer.isInParentLiquid)
 		{
-			num3 = 0f;
-			num4 = 0f;
+			o2Fraction = 0f;
+			cl2Fraction = 0f;
 			if (labObjectChem != null)
 			{
 				// In liquid the temperature closes a tenth of its gap to the vessel each frame,
@@ -319,11 +319,11 @@ public partial class _RS_TieSi_S : MonoBehaviour
 				labObj.chemContainer.wendu -= (labObj.chemContainer.wendu - 20f) / 10f;
 			}
 		}
-		if (num3 > 0.3f || num4 > 0.1f)
+		if (o2Fraction > 0.3f || cl2Fraction > 0.1f)
 		{
 			// The oxygen-rich case needs outside heating; chlorine alone also starts once the wire
 			// passes 200 degrees.
-			if (labObj.chemContainer.iHeatingType == 3 || (num4 > 0.1f && labObj.chemContainer.wendu > 200f))
+			if (labObj.chemContainer.iHeatingType == 3 || (cl2Fraction > 0.1f && labObj.chemContainer.wendu > 200f))
 			{
 				if (labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Fe")] > 0f)
 				{
@@ -333,12 +333,12 @@ public partial class _RS_TieSi_S : MonoBehaviour
 				{
 					psFlare.Play();
 				}
-				if (!psSparks.isPlaying && num3 > 0.3f)
+				if (!psSparks.isPlaying && o2Fraction > 0.3f)
 				{
 					gmePointLight.GetComponent<Light>().enabled = true;
 					psSparks.Play();
 				}
-				if (num4 > 0.1f && (labObj.chemContainer.wendu > 200f || labObj.chemContainer.iHeatingType == 3))
+				if (cl2Fraction > 0.1f && (labObj.chemContainer.wendu > 200f || labObj.chemContainer.iHeatingType == 3))
 				{
 					psSmoke_FeCl3.Play();
 				}
@@ -354,7 +354,7 @@ public partial class _RS_TieSi_S : MonoBehaviour
 		}
 		// Sparks and light need the oxygen fraction above 0.3, even when chlorine keeps the flare
 		// going.
-		if (num3 <= 0.3f)
+		if (o2Fraction <= 0.3f)
 		{
 			gmePointLight.GetComponent<Light>().enabled = false;
 			psSparks.Stop();
