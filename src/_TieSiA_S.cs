@@ -94,35 +94,35 @@ public partial class _TieSiA_S : MonoBehaviour
         // Sparks are moved in the parent's local space, so the jar's shape applies whatever its
         // position or rotation. This lookup assumes parentName names a LabObjectChem still in
         // labObjs; otherwise labObjectChem is null here.
-        Vector3 vector = labObjectChem.gmeObj.transform.InverseTransformPoint(par.transform.position);
-        ParticleSystem.Particle[] array = new ParticleSystem.Particle[par.particleCount];
-        int num = par.GetParticles(array);
-        for (int i = 0; i < num; i++)
+        Vector3 emitterLocalPos = labObjectChem.gmeObj.transform.InverseTransformPoint(par.transform.position);
+        ParticleSystem.Particle[] particleBuffer = new ParticleSystem.Particle[par.particleCount];
+        int particleCount = par.GetParticles(particleBuffer);
+        for (int i = 0; i < particleCount; i++)
         {
-            Vector3 vector2 = labObjectChem.gmeObj.transform.InverseTransformPoint(array[i].position);
-            float y = vector2.y;
-            float x = vector2.x;
-            float z = vector2.z;
-            float num4 = 0.001f;
-            float num7 = x - vector.x;
-            float num8 = z - vector.z;
-            float num9 = Mathf.Sqrt(num7 * num7 + num8 * num8);
-            float num10 = Math3D.XYToRad(num7, num8);
+            Vector3 localPos = labObjectChem.gmeObj.transform.InverseTransformPoint(particleBuffer[i].position);
+            float y = localPos.y;
+            float x = localPos.x;
+            float z = localPos.z;
+            float margin = 0.001f;
+            float dx = x - emitterLocalPos.x;
+            float dz = z - emitterLocalPos.z;
+            float radius = Mathf.Sqrt(dx * dx + dz * dz);
+            float angle = Math3D.XYToRad(dx, dz);
             // Each spark drifts radially outward from the emitter axis by 0.01 units per second,
             // keeping its angle. At 60 fps that is about 0.00017 per frame.
-            num9 += 0.01f * Time.deltaTime;
-            x = vector.x + num9 * Mathf.Cos(num10);
-            z = vector.z + num9 * Mathf.Sin(num10);
-            bool flag = false;
+            radius += 0.01f * Time.deltaTime;
+            x = emitterLocalPos.x + radius * Mathf.Cos(angle);
+            z = emitterLocalPos.z + radius * Mathf.Sin(angle);
+            bool isOutside = false;
             // Below the jar's lowest profile height plus the 0.001 margin counts as outside, so
             // sparks cannot fall through the floor.
-            if (y < labObjectChem.labRongQi.HRStep[0, 0] + num4)
+            if (y < labObjectChem.labRongQi.HRStep[0, 0] + margin)
             {
-                flag = true;
+                isOutside = true;
             }
             else
             {
-                float num14 = Mathf.Sqrt(x * x + z * z);
+                float axisDistance = Mathf.Sqrt(x * x + z * z);
                 // HRStep is a height/radius profile. Each row holds a height in column 0 and the
                 // wall radius at that height in column 1, with heights rising row by row. A spark
                 // above the last height matches no band and is kept.
@@ -131,37 +131,37 @@ public partial class _TieSiA_S : MonoBehaviour
                     if (y >= labObjectChem.labRongQi.HRStep[j, 0] && y < labObjectChem.labRongQi.HRStep[j + 1, 0])
                     {
                         // Linear interpolation of the wall radius between two rows, pulled in by
-                        // num4. With heights 0 and 0.1, radii 0.03 and 0.05, and y = 0.05, the
+                        // margin. With heights 0 and 0.1, radii 0.03 and 0.05, and y = 0.05, the
                         // radius is 0.04 - 0.001 = 0.039.
-                        float num13 = labObjectChem.labRongQi.HRStep[j, 1] + (1f - (labObjectChem.labRongQi.HRStep[j + 1, 0] - y) / (labObjectChem.labRongQi.HRStep[j + 1, 0] - labObjectChem.labRongQi.HRStep[j, 0])) * (labObjectChem.labRongQi.HRStep[j + 1, 1] - labObjectChem.labRongQi.HRStep[j, 1]) - num4;
-                        flag = num14 > num13;
+                        float wallRadius = labObjectChem.labRongQi.HRStep[j, 1] + (1f - (labObjectChem.labRongQi.HRStep[j + 1, 0] - y) / (labObjectChem.labRongQi.HRStep[j + 1, 0] - labObjectChem.labRongQi.HRStep[j, 0])) * (labObjectChem.labRongQi.HRStep[j + 1, 1] - labObjectChem.labRongQi.HRStep[j, 1]) - margin;
+                        isOutside = axisDistance > wallRadius;
                         break;
                     }
                 }
             }
-            if (flag)
+            if (isOutside)
             {
                 // A lifetime of zero makes the particle system drop the spark. Moving it far away
                 // keeps it from drawing for the rest of this frame.
-                array[i].position = new Vector3(0f, 1E+30f, 0f);
-                array[i].remainingLifetime = 0f;
+                particleBuffer[i].position = new Vector3(0f, 1E+30f, 0f);
+                particleBuffer[i].remainingLifetime = 0f;
             }
             else
             {
-                array[i].position = labObjectChem.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
+                particleBuffer[i].position = labObjectChem.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
             }
         }
-        // Only the first num particles are written back, matching the count GetParticles returned.
-        par.SetParticles(array, num);
+        // Only the first particleCount particles are written back, matching the count GetParticles returned.
+        par.SetParticles(particleBuffer, particleCount);
     }
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     void Update()
     {
         RotateTo();
-        float num22 = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(49876))];
+        float wireMol = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(49876))];
         // The flare moves along local z as the wire is used up. With 0.02 mol it sits at z = 0,
         // with 0.01 mol at 0.02, and near zero at 0.04.
-        gmeFlare.transform.localPosition = new Vector3(0f, 0f, 0.04f - 0.04f * (num22 / 0.02f));
+        gmeFlare.transform.localPosition = new Vector3(0f, 0f, 0.04f - 0.04f * (wireMol / 0.02f));
         for (int m = 0; m < mesh.vertexCount; m++)
         {
             // Vertices behind the flare collapse onto the axis at the flare's z, so the wire looks
@@ -178,17 +178,17 @@ public partial class _TieSiA_S : MonoBehaviour
         {
             // Above 300 the red channel rises from 0.5 to at most 1.0, reaching full at 555. For
             // example, 427.5 gives 0.25 extra red.
-            float num21 = (labObj.chemContainer.wendu - 300f) / 255f;
-            if (num21 > 1f)
+            float red = (labObj.chemContainer.wendu - 300f) / 255f;
+            if (red > 1f)
             {
-                num21 = 1f;
+                red = 1f;
             }
-            num21 /= 2f;
-            ((Renderer)base.gameObject.GetComponent<MeshRenderer>()).material.color = new Color(num21 + 0.5f, 0.5f, 0.5f);
+            red /= 2f;
+            base.gameObject.GetComponent<MeshRenderer>().material.color = new Color(red + 0.5f, 0.5f, 0.5f);
         }
         else
         {
-            ((Renderer)base.gameObject.GetComponent<MeshRenderer>()).material.color = new Color(0.5f, 0.5f, 0.5f);
+            base.gameObject.GetComponent<MeshRenderer>().material.color = new Color(0.5f, 0.5f, 0.5f);
         }
         Vector3 position = gmeFlare.transform.position;
         if (gmeMuTiaoDuan == null)
@@ -207,11 +207,11 @@ public partial class _TieSiA_S : MonoBehaviour
             {
                 continue;
             }
-            Vector3 vector9 = labObjectChem2.gmeObj.transform.InverseTransformPoint(position);
+            Vector3 flareLocalPos = labObjectChem2.gmeObj.transform.InverseTransformPoint(position);
             // The flare must lie inside the jar's mouth cylinder, up to 0.02 below its top, for
             // that jar to become the parent.
-            bool flag35 = vector9.y >= labObjectChem2.labRongQi.daoGuanAxisMin.y && vector9.y <= labObjectChem2.labRongQi.daoGuanAxisMax.y - 0.02f && vector9.x * vector9.x + vector9.z * vector9.z <= labObjectChem2.labRongQi.daoGuanAxisR * labObjectChem2.labRongQi.daoGuanAxisR;
-            if (flag35)
+            bool isInJarMouth = flareLocalPos.y >= labObjectChem2.labRongQi.daoGuanAxisMin.y && flareLocalPos.y <= labObjectChem2.labRongQi.daoGuanAxisMax.y - 0.02f && flareLocalPos.x * flareLocalPos.x + flareLocalPos.z * flareLocalPos.z <= labObjectChem2.labRongQi.daoGuanAxisR * labObjectChem2.labRongQi.daoGuanAxisR;
+            if (isInJarMouth)
             {
                 labObj.parentName = labObjectChem2.name;
                 break;
@@ -221,35 +221,33 @@ public partial class _TieSiA_S : MonoBehaviour
             labObj.parentName = string.Empty;
             labObjectChem2 = null;
         }
-        float num23 = 0f;
+        float o2Fraction = 0f;
         if (labObjectChem2 == null)
         {
             // Outside any jar the oxygen share is taken as 0.21.
-            num23 = 0.21f;
+            o2Fraction = 0.21f;
         }
         else
         {
-            float num25 = 0f;
-            int num26 = labObjectChem2.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(39506));
-            if (num26 != -1)
+            float o2Mol = 0f;
+            int o2Index = labObjectChem2.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(39506));
+            if (o2Index != -1)
             {
-                num25 = labObjectChem2.chemContainer.yp_mol[num26];
+                o2Mol = labObjectChem2.chemContainer.yp_mol[o2Index];
             }
             // An almost empty gas space counts as zero oxygen, which avoids dividing by zero.
-            bool flag20 = labObjectChem2.chemContainer.all_qiti_mol < 1E-10;
-            if (flag20)
+            if (labObjectChem2.chemContainer.all_qiti_mol < 1E-10)
             {
-                num23 = 0f;
+                o2Fraction = 0f;
             }
             else
             {
-                num23 = num25 / labObjectChem2.chemContainer.all_qiti_mol;
+                o2Fraction = o2Mol / labObjectChem2.chemContainer.all_qiti_mol;
             }
         }
         // Burning needs more than 30% oxygen, and it only starts while the linked piece is itself
         // burning (iHeatingType 3).
-        bool flag21 = num23 > 0.3;
-        if (flag21)
+        if (o2Fraction > 0.3)
         {
             if (scriptMuTiaoDuan.labObj.chemContainer.iHeatingType == 3)
             {
@@ -291,8 +289,7 @@ public partial class _TieSiA_S : MonoBehaviour
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public void UpdateTransFormForLink()
     {
-        bool flag2 = this.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1;
-        if (flag2)
+        if (this.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
         {
             return;
         }
@@ -319,13 +316,12 @@ public partial class _TieSiA_S : MonoBehaviour
     private void RotateTo()
     {
         // Below this height the rotation is left alone.
-        bool flag = base.transform.position.y < 0.08620571f;
-        if (!flag)
+        bool isBelowMinHeight = base.transform.position.y < 0.08620571f;
+        if (!isBelowMinHeight)
         {
-            bool flag2 = base.transform.localEulerAngles != new Vector3(270f, 0f, 0f);
             // The iTween rotation is started once per _IsiTween arm. Otherwise the minimum euler
             // limit is pinned to (270, 0, 0).
-            if (flag2 && _IsiTween)
+            if (base.transform.localEulerAngles != new Vector3(270f, 0f, 0f) && _IsiTween)
             {
                 _IsiTween = false;
                 iTween.RotateTo(base.gameObject, new Vector3(270f, 0f, 0f), 0.3f);
