@@ -61,13 +61,13 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		labObj.eulerAngles0 = base.transform.eulerAngles;
 		labObj.scale0 = base.transform.localScale;
 		labObj.isCastShadows = true;
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (rigidbody != null)
 		{
 			labObj.isRigidbody = true;
-			labObj.isUseGravity = component.useGravity;
-			labObj.isKinematic = component.isKinematic;
-			labObj.mass = component.mass;
+			labObj.isUseGravity = rigidbody.useGravity;
+			labObj.isKinematic = rigidbody.isKinematic;
+			labObj.mass = rigidbody.mass;
 		}
 		else
 		{
@@ -169,28 +169,28 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 			isFirstSelected = false;
 		}
 		gmePS.transform.position = base.transform.position;
-		float num = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Mg")];
+		float mgMol = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Mg")];
 		// The 0.05 divisor must match the Mg amount added in Start, so a full strip scales to 1
 		// and an empty one to 0 along Y.
-		gmeMeiTiao.transform.localScale = new Vector3(1f, num / 0.05f, 1f);
-		gmeCollider.transform.localScale = new Vector3(1f, num / 0.05f, 1f);
+		gmeMeiTiao.transform.localScale = new Vector3(1f, mgMol / 0.05f, 1f);
+		gmeCollider.transform.localScale = new Vector3(1f, mgMol / 0.05f, 1f);
 		// 0.0735 is the strip's full length; the burn point moves up by the consumed share.
 		// Example: at 0.025 mol, half gone, gmeIn sits at 0.0735 - 0.03675 = 0.03675.
-		gmeIn.transform.localPosition = new Vector3(0f, 0.0735f - 0.0735f * num / 0.05f, 0f);
+		gmeIn.transform.localPosition = new Vector3(0f, 0.0735f - 0.0735f * mgMol / 0.05f, 0f);
 		// The lower position limit drops by the same burned length, so the shortened strip can
 		// still reach the desktop instead of hovering above it.
-		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0f, Lab3D.labScene.desktopMin.y + 0.005f - (0.0735f - 0.0735f * num / 0.05f), Lab3D.labScene.desktopMin.z + 0f);
+		labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0f, Lab3D.labScene.desktopMin.y + 0.005f - (0.0735f - 0.0735f * mgMol / 0.05f), Lab3D.labScene.desktopMin.z + 0f);
 		gmePS.transform.position = gmeIn.transform.position;
 		gmeCanBeFired.transform.localPosition = gmeIn.transform.localPosition;
 		LabObjectChem labObjectChem = null;
 		string parentName = labObj.parentName;
-		float num3 = 0f;
-		labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmePS.transform.position, out num3);
+		float fWaterDistance = 0f;
+		labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmePS.transform.position, out fWaterDistance);
 		if (labObjectChem != null)
 		{
 			labObj.parentName = labObjectChem.name;
 			labObj.chemContainer.parentLabObj = labObjectChem;
-			if (num3 > 0f)
+			if (fWaterDistance > 0f)
 			{
 				labObj.chemContainer.isInParentLiquid = false;
 			}
@@ -379,10 +379,10 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		// Mass is rebuilt each frame from the rigidbody, solid contents (grams times 0.001) and
 		// linked objects, so it must not be accumulated elsewhere.
 		labObj.mass = 0f;
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (rigidbody != null)
 		{
-			labObj.mass = component.mass;
+			labObj.mass = rigidbody.mass;
 		}
 		for (int i = 0; i < labObj.chemContainer.yp.Count; i++)
 		{
@@ -406,23 +406,23 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		// kept.
 		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
 		{
-			if (component != null)
+			if (rigidbody != null)
 			{
-				component.useGravity = false;
-				component.isKinematic = false;
-				component.Sleep();
-				component.velocity = new Vector3(0f, 0f, 0f);
+				rigidbody.useGravity = false;
+				rigidbody.isKinematic = false;
+				rigidbody.Sleep();
+				rigidbody.velocity = new Vector3(0f, 0f, 0f);
 			}
 			Lab3D.GetChildGameObjectByName(base.gameObject, "BT/BT_1").SetActive(true);
 		}
 		else
 		{
-			if (component != null)
+			if (rigidbody != null)
 			{
-				component.useGravity = labObj.isUseGravity;
-				component.isKinematic = labObj.isKinematic;
-				component.WakeUp();
-				component.velocity = new Vector3(0f, component.velocity.y, 0f);
+				rigidbody.useGravity = labObj.isUseGravity;
+				rigidbody.isKinematic = labObj.isKinematic;
+				rigidbody.WakeUp();
+				rigidbody.velocity = new Vector3(0f, rigidbody.velocity.y, 0f);
 			}
 			if (labObj.gmeObj.transform.eulerAngles.x > 10f)
 			{
