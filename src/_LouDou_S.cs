@@ -356,14 +356,14 @@ public class _LouDou_S : MonoBehaviour
                 drift += 0.01f * Time.deltaTime;
                 x1 = psLocalPosition.x + drift * Mathf.Cos(driftRad);
                 z1 = psLocalPosition.z + drift * Mathf.Sin(driftRad);
-                bool flag = false;
+                bool isPlaced = false;
                 if (x1 * Mathf.Sin(rad) + height * Mathf.Cos(rad) > -offset + otherLabobj.labRongQi.cutPlanePosition.y * Mathf.Cos(rad) + otherLabobj.labRongQi.cutPlanePosition.x * Mathf.Sin(rad))
                 {
                     // Moving the particle far away as well as zeroing its lifetime hides it for
                     // the current frame, before the system culls it.
                     particleArray[index1].position = new Vector3(0.0f, 1E+30f, 0.0f);
                     particleArray[index1].remainingLifetime = 0.0f;
-                    flag = true;
+                    isPlaced = true;
                 }
                 else if (height < otherLabobj.labRongQi.HRStep[0, 0] + offset)
                 {
@@ -375,13 +375,13 @@ public class _LouDou_S : MonoBehaviour
                     else
                         localPosition = new Vector3(x1, otherLabobj.labRongQi.HRStep[0, 0] + offset, z1);
                     particleArray[index1].position = otherLabobj.gmeObj.transform.TransformPoint(localPosition);
-                    flag = true;
+                    isPlaced = true;
                     particleArray[index1].velocity = new Vector3(particleArray[index1].velocity.x, 0.0f, particleArray[index1].velocity.z);
                 }
                 else
                 {
-                    float num1 = Mathf.Sqrt(x1 * x1 + z1 * z1);
-                    float num2 = Math3D.XYToRad(x1, z1);
+                    float axisR = Mathf.Sqrt(x1 * x1 + z1 * z1);
+                    float axisRad = Math3D.XYToRad(x1, z1);
                     for (int index2 = 0; index2 < otherLabobj.labRongQi.HRCount - 1; ++index2)
                     {
                         if (height >= otherLabobj.labRongQi.HRStep[index2, 0] && height < otherLabobj.labRongQi.HRStep[index2 + 1, 0])
@@ -391,11 +391,11 @@ public class _LouDou_S : MonoBehaviour
                             // height 0.1145 lies halfway between 0.083 (r 0.002) and 0.146 (r
                             // 0.0433), giving 0.002 + 0.5 × 0.0413 − 0.0025 ≈ 0.0202.
                             radius = otherLabobj.labRongQi.HRStep[index2, 1] + (1f - (otherLabobj.labRongQi.HRStep[index2 + 1, 0] - height) / (otherLabobj.labRongQi.HRStep[index2 + 1, 0] - otherLabobj.labRongQi.HRStep[index2, 0])) * (otherLabobj.labRongQi.HRStep[index2 + 1, 1] - otherLabobj.labRongQi.HRStep[index2, 1]) - offset;
-                            if (num1 > radius)
+                            if (axisR > radius)
                             {
-                                Vector3 position = new Vector3(radius * Mathf.Cos(num2), height, radius * Mathf.Sin(num2));
+                                Vector3 position = new Vector3(radius * Mathf.Cos(axisRad), height, radius * Mathf.Sin(axisRad));
                                 particleArray[index1].position = otherLabobj.gmeObj.transform.TransformPoint(position);
-                                flag = true;
+                                isPlaced = true;
                             }
                             // Only the first ring pair that brackets the height is used. A height
                             // at or above the last ring matches none and keeps its drifted
@@ -404,7 +404,7 @@ public class _LouDou_S : MonoBehaviour
                         }
                     }
                 }
-                if (!flag)
+                if (!isPlaced)
                     particleArray[index1].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x1, height, z1));
             }
         }
@@ -425,14 +425,14 @@ public class _LouDou_S : MonoBehaviour
                 drift += 0.01f * Time.deltaTime;
                 x1 = psLocalPosition.x + drift * Mathf.Cos(driftRad);
                 z1 = psLocalPosition.z + drift * Mathf.Sin(driftRad);
-                bool flag = false;
+                bool isPlaced = false;
                 // When the vessel is inverted, the liquid lies above the cut plane, so the test is
                 // reversed to a plain height comparison.
                 if (height - offset < otherLabobj.labRongQi.cutPlanePosition.y)
                 {
                     particleArray[index1].position = new Vector3(0.0f, 1E+30f, 0.0f);
                     particleArray[index1].remainingLifetime = 0.0f;
-                    flag = true;
+                    isPlaced = true;
                 }
                 else if (height + offset > otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0])
                 {
@@ -444,29 +444,29 @@ public class _LouDou_S : MonoBehaviour
                     else
                         localPosition = new Vector3(x1, otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - offset, z1);
                     particleArray[index1].position = otherLabobj.gmeObj.transform.TransformPoint(localPosition);
-                    flag = true;
+                    isPlaced = true;
                     particleArray[index1].velocity = new Vector3(particleArray[index1].velocity.x, 0.0f, particleArray[index1].velocity.z);
                 }
                 else
                 {
-                    float num1 = Mathf.Sqrt(x1 * x1 + z1 * z1);
-                    float num2 = Math3D.XYToRad(x1, z1);
+                    float axisR = Mathf.Sqrt(x1 * x1 + z1 * z1);
+                    float axisRad = Math3D.XYToRad(x1, z1);
                     for (int index2 = 0; index2 < otherLabobj.labRongQi.HRCount - 1; ++index2)
                     {
                         if (height >= otherLabobj.labRongQi.HRStep[index2, 0] && height < otherLabobj.labRongQi.HRStep[index2 + 1, 0])
                         {
                             radius = otherLabobj.labRongQi.HRStep[index2, 1] + (1f - (otherLabobj.labRongQi.HRStep[index2 + 1, 0] - height) / (otherLabobj.labRongQi.HRStep[index2 + 1, 0] - otherLabobj.labRongQi.HRStep[index2, 0])) * (otherLabobj.labRongQi.HRStep[index2 + 1, 1] - otherLabobj.labRongQi.HRStep[index2, 1]) - offset;
-                            if (num1 > radius)
+                            if (axisR > radius)
                             {
-                                Vector3 position = new Vector3(radius * Mathf.Cos(num2), height, radius * Mathf.Sin(num2));
+                                Vector3 position = new Vector3(radius * Mathf.Cos(axisRad), height, radius * Mathf.Sin(axisRad));
                                 particleArray[index1].position = otherLabobj.gmeObj.transform.TransformPoint(position);
-                                flag = true;
+                                isPlaced = true;
                             }
                             break;
                         }
                     }
                 }
-                if (!flag)
+                if (!isPlaced)
                     particleArray[index1].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x1, height, z1));
             }
         }
@@ -511,11 +511,11 @@ public class _LouDou_S : MonoBehaviour
         // Gas held in floatDates[0] is rescaled from standard conditions to the temperature and
         // pressure of the vessel's water. Warmer water gives more volume and higher pressure gives
         // less, as in the ideal gas law.
-        float num = labObj.floatDates[0] * (otherObj.chemContainer.wenduK / standardT) / (otherObj.chemContainer.fPa / standardAP);
+        float gasVolume = labObj.floatDates[0] * (otherObj.chemContainer.wenduK / standardT) / (otherObj.chemContainer.fPa / standardAP);
         float bubbleVolume = 0.06544985f;
         // This is the number of whole bubbles the stored gas fills. For example, with
         // floatDates[0] = 0.2 at standard T and P, value ≈ 3.056, so 3 bubbles are emitted.
-        float value = num / bubbleVolume;
+        float value = gasVolume / bubbleVolume;
         int particleCount = (int)value;
         if (value > 1f)
         {
