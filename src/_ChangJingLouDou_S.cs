@@ -502,21 +502,21 @@ public class _ChangJingLouDou_S : MonoBehaviour
             ps.Clear();
             return;
         }
-        float num1 = labObj.floatDates[0] * (otherLabObjec.chemContainer.wenduK / Lab3D.standardT)
+        float gasVolume = labObj.floatDates[0] * (otherLabObjec.chemContainer.wenduK / Lab3D.standardT)
         / (otherLabObjec.chemContainer.fPa / Lab3D.standardAP); // 温度和压强修正
-        // This is the amount of gas that makes up one bubble; num3 counts bubbles.
-        float num2 = 0.06544985f;
-        float num3 = num1 / num2;
-        int iAmount = (int)num3;
-        // If num3 is 1.0 or less, nothing is emitted and nothing is subtracted, so the gas builds
+        // This is the amount of gas that makes up one bubble; bubbleCount counts bubbles.
+        float bubbleVolume = 0.06544985f;
+        float bubbleCount = gasVolume / bubbleVolume;
+        int iAmount = (int)bubbleCount;
+        // If bubbleCount is 1.0 or less, nothing is emitted and nothing is subtracted, so the gas builds
         // up over later frames.
-        if (num3 > 1.0f)
+        if (bubbleCount > 1.0f)
         {
             // Only whole bubbles are emitted, and the fraction left over stays in floatDates[0].
-            // Example: num3 = 3.4 gives iAmount = 3, and the stored gas becomes gas * 0.4 / 3.4,
+            // Example: bubbleCount = 3.4 gives iAmount = 3, and the stored gas becomes gas * 0.4 / 3.4,
             // which is 0.4 bubbles' worth. The per-frame cap of 6 below does not give the capped
             // bubbles back, so gas above 6 bubbles in one frame is dropped.
-            labObj.floatDates[0] = labObj.floatDates[0] * (num3 - iAmount) / num3; // 保留不足一个气泡的余量
+            labObj.floatDates[0] = labObj.floatDates[0] * (bubbleCount - iAmount) / bubbleCount; // 保留不足一个气泡的余量
             if (iAmount > 6) iAmount = 6;
             Math3D.intVar1 += iAmount;
             ps.Emit(iAmount);
