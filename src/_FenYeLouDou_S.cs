@@ -501,7 +501,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
     void LateUpdate()
     {
         LabObjectChem otherLabObj;
-        int num;
+        int iAmount;
         ParticleSystem ps;
         ParticleSystem.EmissionModule em;
         float r, pa, n;
@@ -553,20 +553,20 @@ public partial class _FenYeLouDou_S : MonoBehaviour
         // n counts whole bubbles. The fraction left over stays in floatDates[0]. Example: n = 3.4
         // emits 3 and keeps 0.4/3.4 of the stored amount.
         n = pa / r;
-        num = (int)n;
+        iAmount = (int)n;
         // When n is between 0 and 1, nothing is emitted and nothing is consumed, so small amounts
         // build up across frames.
         if (n > 1f)
         {
-            labObj.floatDates[0] = labObj.floatDates[0] * (n - num) / n;
+            labObj.floatDates[0] = labObj.floatDates[0] * (n - iAmount) / n;
             // Emission is capped at 6 per frame. The amount for any bubbles over the cap has
             // already been taken from the store, so it is lost.
-            if (num > 6)
+            if (iAmount > 6)
             {
-                num = 6;
+                iAmount = 6;
             }
-            Math3D.intVar1 += num;
-            ps.Emit(num);
+            Math3D.intVar1 += iAmount;
+            ps.Emit(iAmount);
         }
 
         // Automatic emission is kept at zero, so only the explicit Emit calls above create
