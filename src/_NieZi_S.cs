@@ -131,23 +131,23 @@ public partial class _NieZi_S : MonoBehaviour
                         continue;
                     }
 
-                    bool flag = false;
-                    int num = 0;
+                    bool isMatched = false;
+                    int nameIndex = 0;
 
                     // Prefix match against the allowed names; the first match wins.
-                    while (num < CanAddYPByNZ.Length)
+                    while (nameIndex < CanAddYPByNZ.Length)
                     {
-                        if (CollideByNieZi.transform.gameObject.name.StartsWith(CanAddYPByNZ[num]))      //如果碰撞试管或者晚缘
+                        if (CollideByNieZi.transform.gameObject.name.StartsWith(CanAddYPByNZ[nameIndex]))      //如果碰撞试管或者晚缘
                         {
                             labObjectChem = Lab3D.FindLabObjectByGameObject(CollideByNieZi.transform.gameObject) as LabObjectChem;
-                            flag = true;
+                            isMatched = true;
                             break;
                         }
-                        num++;
+                        nameIndex++;
                     }
                     // A touched object that matches no name, or a sealed container, cancels any
                     // pending pick-up or drop for this frame.
-                    if (!flag || labObjectChem.chemContainer.isMiFeng)
+                    if (!isMatched || labObjectChem.chemContainer.isMiFeng)
                     {
                         isAddYP = false;
                         isDelYP = false;
@@ -364,9 +364,9 @@ public partial class _NieZi_S : MonoBehaviour
             {
                 this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
                 Transform transform = this.labObj.gmeObj.transform;
-                Vector3 vector;
-                this.labObj.gmeObj.transform.position = (vector = linkedTo.linkByProperty.position + linkedTo.relativePosition);
-                transform.position = vector;
+                Vector3 linkedPosition;
+                this.labObj.gmeObj.transform.position = (linkedPosition = linkedTo.linkByProperty.position + linkedTo.relativePosition);
+                transform.position = linkedPosition;
                 continue;
             }
             // A desktop link only copies z from the desktop object, and only while on the drag
