@@ -76,21 +76,21 @@ public class ZhiHua_S : MonoBehaviour
 			LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labObj, base.transform.position, out fHit);
 			if (labObjectChem != null && (labObjectChem.name.StartsWith("烧杯") || labObjectChem.name.StartsWith("ContainerName2")))
 			{
-				float num = 0f;
+				float paperCount = 0f;
 				// Counts only direct children whose name starts with "纸", so other objects
 				// parented to the container do not raise the stack.
 				foreach (Transform child in labObjectChem.gmeObj.transform)
 				{
 					if (child.name.StartsWith("纸"))
 					{
-						num += 1f;
+						paperCount += 1f;
 					}
 				}
 				base.transform.SetParent(labObjectChem.gmeObj.transform);
 				base.transform.localEulerAngles = Vector3.zero;
 				// Stacks each paper 0.006 above the previous ones: with two papers already in the
-				// beaker, num is 2 and this one sits at local y 0.018.
-				base.transform.localPosition = new Vector3(0f, 0.006f * (num + 1f), 0f);
+				// beaker, paperCount is 2 and this one sits at local y 0.018.
+				base.transform.localPosition = new Vector3(0f, 0.006f * (paperCount + 1f), 0f);
 			}
 		}
 		// The carbonate branch is checked first, so while "MoreCaCO3(Sol)" is present the acid
@@ -175,9 +175,9 @@ public class ZhiHua_S : MonoBehaviour
 			{
 				this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				Transform transform = this.labObj.gmeObj.transform;
-				Vector3 vector;
-				this.labObj.gmeObj.transform.position = (vector = linkedTo.linkByProperty.position + linkedTo.relativePosition);
-				transform.position = vector;
+				Vector3 linkedPosition;
+				this.labObj.gmeObj.transform.position = (linkedPosition = linkedTo.linkByProperty.position + linkedTo.relativePosition);
+				transform.position = linkedPosition;
 			}
 			else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer("CanMoveObject") || this.labObj.linkedTos.Count == 1)
 			{
