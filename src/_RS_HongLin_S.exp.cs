@@ -287,16 +287,16 @@ public class _RS_HongLin_S : MonoBehaviour
 			this.labObj.chemContainer.iHeatingType = 3;
 		}
 
-		string text = this.labObj.parentName;
-		float num;
-		// num is the height of gmeIn relative to the host's liquid; a positive value means it sits
+		string oldParentName = this.labObj.parentName;
+		float fWaterDistance;
+		// fWaterDistance is the height of gmeIn relative to the host's liquid; a positive value means it sits
 		// above the liquid.
-		LabObjectChem linkTo = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labObj, this.gmeIn.transform.position, out num);
+		LabObjectChem linkTo = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labObj, this.gmeIn.transform.position, out fWaterDistance);
 		if (linkTo != null)
 		{
 			this.labObj.parentName = linkTo.name;
 			this.labObj.chemContainer.parentLabObj = linkTo;
-			if (num > 0f)
+			if (fWaterDistance > 0f)
 			{
 				this.labObj.chemContainer.isInParentLiquid = false;
 			}
@@ -313,7 +313,7 @@ public class _RS_HongLin_S : MonoBehaviour
 			linkTo = null;
 		}
 		// A change of host is flagged so the automatic reaction set is worked out again.
-		if (text != this.labObj.parentName)
+		if (oldParentName != this.labObj.parentName)
 		{
 			this.labObj.chemContainer.isAutoFanYingNeedUpdate = true;
 		}
@@ -331,7 +331,7 @@ public class _RS_HongLin_S : MonoBehaviour
 			int gasIndex = linkTo.chemContainer.GetYPIndex("GasYP");
 			if (gasIndex != -1)
 			{
-				gasMol = (float)linkTo.chemContainer.yp_mol[gasIndex];
+				gasMol = linkTo.chemContainer.yp_mol[gasIndex];
 			}
 			// An empty or near-empty host gas space would divide by almost zero; below 1E-10 mol
 			// the share is forced to 0, which later puts the burn out.
@@ -341,7 +341,7 @@ public class _RS_HongLin_S : MonoBehaviour
 			}
 			else
 			{
-				gasRatio = (float)(gasMol / linkTo.chemContainer.all_qiti_mol);
+				gasRatio = gasMol / linkTo.chemContainer.all_qiti_mol;
 			}
 		}
 
@@ -468,10 +468,10 @@ public class _RS_HongLin_S : MonoBehaviour
 	{
 		// Links to this object are anchored 0.01 to the right of its origin on x;
 		// UpdateTransFormForLink subtracts 0.02 on x when placing the object on a link.
-		Vector3 vector = new Vector3(0.01f, 0f, 0f);
+		Vector3 linkOffset = new Vector3(0.01f, 0f, 0f);
 		foreach (Lab3D.LinkToProperty linkToProperty in this.labObj.linkToPropertys)
 		{
-			linkToProperty.position = this.labObj.gmeObj.transform.position + vector;
+			linkToProperty.position = this.labObj.gmeObj.transform.position + linkOffset;
 		}
 	}
 
