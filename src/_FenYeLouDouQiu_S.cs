@@ -714,11 +714,11 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
             }
         }
 
-        foreach (Lab3D.LinkedTo obj1 in labObj.linkedTos) {
-            if (obj1.linkType != "xz") {
+        foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {
+            if (linkedTo.linkType != "xz") {
                 // Any link other than "xz" puts the funnel at the linked point plus the saved
                 // offset, with the local offset of linkToCenter taken off.
-                labObj.gmeObj.transform.position = obj1.linkByProperty.position + obj1.relativePosition - linkToCenter.transform.localPosition;
+                labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition - linkToCenter.transform.localPosition;
                 continue;
             }
 
@@ -728,7 +728,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
                 continue;
             }
 
-            GameObject linkToGme = Lab3D.FindLabObjectByGuid(obj1.guid).gmeObj;
+            GameObject linkToGme = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
             labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkToGme.transform.position.z);
         }
     }
