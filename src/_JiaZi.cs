@@ -168,14 +168,14 @@ public class _JiaZi : MonoBehaviour
             return;
         }
         ShowLine.IsResUse = true;
-        bool flag = true;
+        bool isUpright = true;
         // The grip needs the tube to be exactly upright. Any nonzero Euler angle rejects it.
         if (GmeShiGuan.transform.eulerAngles != Vector3.zero)
         {
-            flag = false;
+            isUpright = false;
         }
         // The grip also needs exactly one link on the tube.
-        if (!(LabShiGuan.linkedTos.Count == 1 & flag))
+        if (!(LabShiGuan.linkedTos.Count == 1 & isUpright))
         {
             return;
         }
