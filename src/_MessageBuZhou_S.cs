@@ -57,12 +57,12 @@ public class _MessageBuZhou_S : MonoBehaviour
 
     }
 
-    public void SendMessageBuZhou(string num, string message)
+    public void SendMessageBuZhou(string stepNum, string message)
     {
         if (message_Text != null)
         {
             message_Text.text = message;
-            num_Text.text = num;
+            num_Text.text = stepNum;
 
             if (message_Text.preferredHeight > 60)
             {
