@@ -183,10 +183,10 @@ public class _MianHua_S : MonoBehaviour
 					continue;
 				}
 				LabObject labObject = Lab3D.FindLabObjectByGuid(current.guid);
-				Vector3 vector = labObject.gmeObj.transform.position - current.linkByProperty.position;
+				Vector3 offset = labObject.gmeObj.transform.position - current.linkByProperty.position;
 				// Offset is scaled by 0.18: a linked item 1 unit away moves this item 0.18 units
 				// past linkByProperty.position + relativePosition.
-				labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition + vector * 0.18f;
+				labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition + offset * 0.18f;
 				// The int cast truncates, e.g. 37.9 degrees becomes 37.
 				labObj.intDates[0] = (int)labObject.gmeObj.transform.eulerAngles.z;
 				labObj.gmeObj.transform.rotation = Quaternion.identity;
