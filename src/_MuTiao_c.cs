@@ -77,18 +77,18 @@ public class _MuTiao_c : MonoBehaviour
 		{
 			labObj.chemContainer.isAutoFanYingNeedUpdate = true;
 		}
-		float num = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Ç")];
-		if (num == 0f)
+		float carbonMol = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Ç")];
+		if (carbonMol == 0f)
 		{
 			// Re-running Start refills the splint with 0.1 mol of carbon and stops the smoke.
 			Start();
 		}
 		// The body's height scales with the carbon left, relative to the 0.1 mol it starts with.
 		// For example, 0.05 mol gives a Y scale of 0.5.
-		gmeBodyCube.transform.localScale = new Vector3(1f, num / 0.1f, 1f);
+		gmeBodyCube.transform.localScale = new Vector3(1f, carbonMol / 0.1f, 1f);
 		// The glowing tip tracks the top of the shrinking body. At a full 0.1 mol it sits at
 		// -0.1975; at 0.05 mol it sits at -0.0975.
-		gmeHuoXin.transform.localPosition = new Vector3(0f, -0.2f * (num / 0.1f) + 0.0025f, 0f);
+		gmeHuoXin.transform.localPosition = new Vector3(0f, -0.2f * (carbonMol / 0.1f) + 0.0025f, 0f);
 		gmeFire.transform.position = gmeHuoXin.transform.position;
 		float fO2Persent = 0f;
 		if (labObjectChem != null)
