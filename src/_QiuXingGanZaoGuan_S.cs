@@ -177,18 +177,18 @@ public class _QiuXingGanZaoGuan_S : MonoBehaviour
 			if (labObj.isChanged)
 			{
 				labObj.isChanged = false;
-				bool flag = false;
+				bool hasSolid = false;
 				for (int i = 0; i < labObj.chemContainer.yp.Count; i++)
 				{
 					string symbol = labObj.chemContainer.yp[i].symbol;
 					// Any one of these solids above 0.01 mol is enough to pick the yp_01 material.
 					if ((symbol == "Zn" || symbol == "CaCO3" || symbol == "Fe" || symbol == "MnO2") && labObj.chemContainer.yp_mol[i] > 0.01f)
 					{
-						flag = true;
+						hasSolid = true;
 						break;
 					}
 				}
-				if (flag)
+				if (hasSolid)
 				{
 					MRInnerSolidMesh1.material = Resources.Load("yp_01") as Material;
 					MRInnerSolidMesh2.material = Resources.Load("yp_01") as Material;
