@@ -34,9 +34,9 @@ public class _RanShaoChi_S : MonoBehaviour
 		gmeSolidMeshFenMo = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33062));
 		// Ten granule children are looked up, with suffixes 0 to 9 appended to the same prefix.
 		gmeSolidMeshKeLi = new GameObject[10];
-		for (int num = 0; num < 10; num++)
+		for (int i = 0; i < 10; i++)
 		{
-			gmeSolidMeshKeLi[num] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33094) + num);
+			gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(33094) + i);
 		}
 		psParticleSteam = Lab3D.GetChildGameObjectStartsWith(base.gameObject, DyyVDbaRvM1YfIq9il.KX0HrYNeb(43942)).GetComponent<ParticleSystem>();
 
