@@ -175,10 +175,10 @@ public partial class _ShiGuan_L : MonoBehaviour
 		labObj.isRigidbody = false;
 		labObj.isUseGravity = false;
 		labObj.isKinematic = false;
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (rigidbody != null)
 		{
-			labObj.mass = component.mass;
+			labObj.mass = rigidbody.mass;
 		}
 		else
 		{
