@@ -471,9 +471,9 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
                         // match.
                         if (Lab3D.currentSceneName == Lab3D.Names.ShiJiScene)
                         {
-                            string str1 = labRongQi.name.Substring(0, 7);
-                            string str2 = labHit.name.Substring(0, 7);
-                            isOther = str1 != str2;
+                            string rongQiPrefix = labRongQi.name.Substring(0, 7);
+                            string hitPrefix = labHit.name.Substring(0, 7);
+                            isOther = rongQiPrefix != hitPrefix;
                         }
                         else
                         {
