@@ -166,8 +166,8 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour {
                     // This linearly interpolates between neighbouring table entries. A pH of 4.5
                     // gives a colour halfway between entries 4 and 5, while any pH from 5 to 15
                     // stays at one colour.
-                    float f2 = f - i;
-                    cc = new Color(colPHS[i].r + f2 * (colPHS[i + 1].r - colPHS[i].r), colPHS[i].g + f2 * (colPHS[i + 1].g - colPHS[i].g), colPHS[i].b + f2 * (colPHS[i+1].b - colPHS[i].b));
+                    float fraction = f - i;
+                    cc = new Color(colPHS[i].r + fraction * (colPHS[i + 1].r - colPHS[i].r), colPHS[i].g + fraction * (colPHS[i + 1].g - colPHS[i].g), colPHS[i].b + fraction * (colPHS[i+1].b - colPHS[i].b));
                     break;
                 }
             }
