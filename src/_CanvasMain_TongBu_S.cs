@@ -113,7 +113,7 @@ public class _CanvasMain_TongBu_S : MonoBehaviour {
         name = "Canvas_Main";
         // The scene must contain an object named "Camera" with CameraMain_S, or the lines that
         // follow throw.
-        gmeCameraMain = (GameObject)GameObject.Find("Camera");
+        gmeCameraMain = GameObject.Find("Camera");
         scriptCameraMain = gmeCameraMain.GetComponent<CameraMain_S>();
 
         Lab3D.is3DEnabled = false;
