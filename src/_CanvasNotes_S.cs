@@ -171,7 +171,7 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 
 				// This check compares against the label stored in strSub. It only matches when the
 				// equipment section was opened, and only then is the Panel_SYQC layout measured.
-				if (this.strSub==(string)"实验器材")
+				if (this.strSub=="实验器材")
 				{
 					float height = this.gmePanelSYQC.GetComponent<RectTransform>().rect.height;
 					float prefHeight = this.gmePanelSYQCMask.GetComponent<LayoutGroup>().preferredHeight;
@@ -261,7 +261,7 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		
 		this.isSubShowing = true;
 		this.radStep = 0;
-		this.strSub = (string)"实验器材";
+		this.strSub = "实验器材";
 		
 		this.rectTransformTextNote.anchoredPosition = new Vector3(0, -20, 0);
 		
@@ -339,7 +339,7 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		this.rectTransformCanvasNotesSub1.localScale = new Vector3(0, 0, 1);
 		this.isSubShowing = true;
 		this.radStep = 0;
-		this.strSub = (string)"实验引论";
+		this.strSub = "实验引论";
 
 		this.rectTransformTextNote.anchoredPosition = new Vector3(0, -20, 0);
 
@@ -401,7 +401,7 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 
       this.isSubShowing = true;
       this.radStep = 0;
-      this.strSub = (string)"实验步骤";
+      this.strSub = "实验步骤";
       
       this.rectTransformTextNote.anchoredPosition = new Vector3(0, -20, 0);
       
@@ -461,7 +461,7 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		this.rectTransformCanvasNotesSub1.localScale = new Vector3(0, 0, 1);
 		this.isSubShowing = true;
 		this.radStep = 0;
-		this.strSub = (string)"实验结论";
+		this.strSub = "实验结论";
 		
 		this.rectTransformTextNote.anchoredPosition = new Vector3(0, -20, 0);
 
@@ -521,7 +521,7 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		this.rectTransformCanvasNotesSub1.localScale = new Vector3(0, 0, 1);
 		this.isSubShowing = true;
 		this.radStep = 0;
-		this.strSub = (string)"实验拓展"; 
+		this.strSub = "实验拓展"; 
 		
 		this.rectTransformTextNote.anchoredPosition = new Vector3(0, -20, 0);
 		
