@@ -10,9 +10,9 @@ public class _GanGuoQian_S : MonoBehaviour
 
         labObj.prefabName = string.Empty;
         labObj.parentName = string.Empty;
-        ((Object)base.gameObject).name = "_GanGuoQian_S" + (Lab3D.ObjNameNO++);
+        base.gameObject.name = "_GanGuoQian_S" + (Lab3D.ObjNameNO++);
 
-        labObj.name = ((Object)gameObject).name;
+        labObj.name = gameObject.name;
 
         labObj.gmeObj = gameObject;
 
