@@ -240,38 +240,38 @@ public class _PlaneBlackboard_Discovery_S : MonoBehaviour
     /// </summary>
     public void RefreshSub()
     {
-        ((Renderer)gmeText1.GetComponent<MeshRenderer>()).material.color = new Color(0.45f, 0.45f, 0.45f);
-        ((Renderer)gmeText2.GetComponent<MeshRenderer>()).material.color = new Color(0.45f, 0.45f, 0.45f);
-        ((Renderer)gmeText3.GetComponent<MeshRenderer>()).material.color = new Color(0.45f, 0.45f, 0.45f);
-        ((Renderer)gmeText4.GetComponent<MeshRenderer>()).material.color = new Color(0.45f, 0.45f, 0.45f);
-        ((Renderer)gmeText5.GetComponent<MeshRenderer>()).material.color = new Color(0.45f, 0.45f, 0.45f);
-        ((Renderer)gmeText6.GetComponent<MeshRenderer>()).material.color = new Color(0.45f, 0.45f, 0.45f);
+        gmeText1.GetComponent<MeshRenderer>().material.color = new Color(0.45f, 0.45f, 0.45f);
+        gmeText2.GetComponent<MeshRenderer>().material.color = new Color(0.45f, 0.45f, 0.45f);
+        gmeText3.GetComponent<MeshRenderer>().material.color = new Color(0.45f, 0.45f, 0.45f);
+        gmeText4.GetComponent<MeshRenderer>().material.color = new Color(0.45f, 0.45f, 0.45f);
+        gmeText5.GetComponent<MeshRenderer>().material.color = new Color(0.45f, 0.45f, 0.45f);
+        gmeText6.GetComponent<MeshRenderer>().material.color = new Color(0.45f, 0.45f, 0.45f);
 
         // strCurrent is copied once so the comparisons below all see the same value.
         string current = strCurrent;
         if (current == DecryptStr.ks(9164))
         {
-            ((Renderer)gmeText1.GetComponent<MeshRenderer>()).material.color = new Color(0.85f, 0.85f, 0.85f);
+            gmeText1.GetComponent<MeshRenderer>().material.color = new Color(0.85f, 0.85f, 0.85f);
         }
         else if (current == DecryptStr.ks(9178))
         {
-            ((Renderer)gmeText2.GetComponent<MeshRenderer>()).material.color = new Color(0.85f, 0.85f, 0.85f);
+            gmeText2.GetComponent<MeshRenderer>().material.color = new Color(0.85f, 0.85f, 0.85f);
         }
         else if (current == DecryptStr.ks(9192))
         {
-            ((Renderer)gmeText3.GetComponent<MeshRenderer>()).material.color = new Color(0.85f, 0.85f, 0.85f);
+            gmeText3.GetComponent<MeshRenderer>().material.color = new Color(0.85f, 0.85f, 0.85f);
         }
         else if (current == DecryptStr.ks(9206))
         {
-            ((Renderer)gmeText4.GetComponent<MeshRenderer>()).material.color = new Color(0.85f, 0.85f, 0.85f);
+            gmeText4.GetComponent<MeshRenderer>().material.color = new Color(0.85f, 0.85f, 0.85f);
         }
         else if (current == DecryptStr.ks(9220))
         {
-            ((Renderer)gmeText5.GetComponent<MeshRenderer>()).material.color = new Color(0.85f, 0.85f, 0.85f);
+            gmeText5.GetComponent<MeshRenderer>().material.color = new Color(0.85f, 0.85f, 0.85f);
         }
         else if (current == DecryptStr.ks(9234))
         {
-            ((Renderer)gmeText6.GetComponent<MeshRenderer>()).material.color = new Color(0.85f, 0.85f, 0.85f);
+            gmeText6.GetComponent<MeshRenderer>().material.color = new Color(0.85f, 0.85f, 0.85f);
         }
 
         // Empty notes get placeholder text, so the panel is never sized to zero height.
