@@ -117,7 +117,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 
 	private void Start()
 	{
-		labObj.showName = (string)Lab3D.languagesDic["RS.Mg"] + iNameNO;
+		labObj.showName = Lab3D.languagesDic["RS.Mg"] + iNameNO;
 		// The effects root is unparented so that scaling the strip does not scale the particles;
 		// OnDestroy removes it explicitly for that reason.
 		gmePS.transform.SetParent(null);
