@@ -349,13 +349,13 @@ public partial class _RS_MuTan_S : MonoBehaviour
 			// Colour runs from dark grey (26,26,0) to orange (230,90,0) on a 0-255 scale.
 			mw = (204f * xxx + 26f) / 255f;
 			mv = (64f * xxx + 26f) / 255f;
-			((Renderer)gmeCubeMuTan1.GetComponent<MeshRenderer>()).material.color = new Color(mw, mv, 0f);
-			((Renderer)gmeCubeMuTan2.GetComponent<MeshRenderer>()).material.color = new Color(mw, mv, 0f);
+			gmeCubeMuTan1.GetComponent<MeshRenderer>().material.color = new Color(mw, mv, 0f);
+			gmeCubeMuTan2.GetComponent<MeshRenderer>().material.color = new Color(mw, mv, 0f);
 		}
 		else if (labObj.chemContainer.iHeatingType != 3)
 		{
-			((Renderer)gmeCubeMuTan1.GetComponent<MeshRenderer>()).material.color = new Color(0.102f, 0.102f, 0.102f);
-			((Renderer)gmeCubeMuTan2.GetComponent<MeshRenderer>()).material.color = new Color(0.102f, 0.102f, 0.102f);
+			gmeCubeMuTan1.GetComponent<MeshRenderer>().material.color = new Color(0.102f, 0.102f, 0.102f);
+			gmeCubeMuTan2.GetComponent<MeshRenderer>().material.color = new Color(0.102f, 0.102f, 0.102f);
 		}
 
 		// Clamps fuel used up by the reaction to zero and puts the burn out.
