@@ -791,7 +791,7 @@ public partial class _ShiGuan_S : MonoBehaviour {
 
         // While the tube is being dragged on TempLayer, physics is frozen. Otherwise the stored
         // gravity and kinematic flags are restored, and only vertical velocity is kept.
-        if (gameObject.layer == LayerMask.NameToLayer("TempLayer") && Lab3D.mouseState == (int)Lab3D.MouseState.Drag)
+        if (gameObject.layer == LayerMask.NameToLayer("TempLayer") && Lab3D.mouseState == Lab3D.MouseState.Drag)
         {
             if (tmpRigidbody != null)
             {
@@ -956,7 +956,7 @@ public partial class _ShiGuan_S : MonoBehaviour {
     {
 
         // Links do not move the tube while it is being dragged.
-        if (gameObject.layer == LayerMask.NameToLayer("TempLayer") && Lab3D.mouseState == (int)Lab3D.MouseState.Drag) return;
+        if (gameObject.layer == LayerMask.NameToLayer("TempLayer") && Lab3D.mouseState == Lab3D.MouseState.Drag) return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
