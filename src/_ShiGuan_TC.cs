@@ -76,7 +76,7 @@ public partial class _ShiGuan_TC : MonoBehaviour
         #endregion
 
         #region 单击选中
-        if (gameObject.layer == LayerMask.NameToLayer("_WrapDaoGuan") && Lab3D.mouseState == (int)MouseState.DOWN)
+        if (gameObject.layer == LayerMask.NameToLayer("_WrapDaoGuan") && Lab3D.mouseState == MouseState.DOWN)
         {
             GetComponent<CapsuleCollider>().isTrigger = false;
             if (Physics.Raycast(_camera.ScreenPointToRay(Input.mousePosition), out hit) && !_InZhiJia)
@@ -96,7 +96,7 @@ public partial class _ShiGuan_TC : MonoBehaviour
                 }
             }
         }
-        if (Lab3D.mouseState == (int)MouseState.UP)
+        if (Lab3D.mouseState == MouseState.UP)
         {
             if (!Physics.Raycast(_camera.ScreenPointToRay(Input.mousePosition), out hit))
             {
@@ -107,7 +107,7 @@ public partial class _ShiGuan_TC : MonoBehaviour
         #endregion
 
         //选中后控制管件转动
-        if (tag == "Untagged" && Lab3D.mouseState == (int)MouseState.DOWN && _CanXuanZhuan)
+        if (tag == "Untagged" && Lab3D.mouseState == MouseState.DOWN && _CanXuanZhuan)
         {
             Angle(_hit, transform.position, Input.mousePosition);
         }
