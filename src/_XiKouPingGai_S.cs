@@ -29,41 +29,41 @@ public class _XiKouPingGai_S : MonoBehaviour
 
 		// The variant is chosen by the starting name. Each branch renames the object with a prefix
 		// plus the shared counter, which is incremented so every spawned cap gets a distinct name.
-		if (((Object)gmeObjMain).name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56636)))
+		if (gmeObjMain.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56636)))
 		{
 			mlType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(38366);
 
-			((Object)gmeObjMain).name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56672) + Lab3D.ObjNameNO++;
+			gmeObjMain.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56672) + Lab3D.ObjNameNO++;
 		}
-		else if (((Object)gmeObjMain).name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56708)))
+		else if (gmeObjMain.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56708)))
 		{
 			mlType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(38456);
 
-			((Object)gmeObjMain).name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56744) + Lab3D.ObjNameNO++;
+			gmeObjMain.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56744) + Lab3D.ObjNameNO++;
 		}
-		else if (((Object)gmeObjMain).name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56780)))
+		else if (gmeObjMain.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56780)))
 		{
 			mlType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(38176);
 
-			((Object)gmeObjMain).name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56818) + Lab3D.ObjNameNO++;
+			gmeObjMain.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56818) + Lab3D.ObjNameNO++;
 		}
-		else if (((Object)gmeObjMain).name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56856)))
+		else if (gmeObjMain.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56856)))
 		{
 			mlType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(38272);
 
-			((Object)gmeObjMain).name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56894) + Lab3D.ObjNameNO++;
+			gmeObjMain.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56894) + Lab3D.ObjNameNO++;
 		}
-		else if (((Object)gmeObjMain).name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56932)))
+		else if (gmeObjMain.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56932)))
 		{
 			mlType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(37984);
 
-			((Object)gmeObjMain).name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56970) + Lab3D.ObjNameNO++;
+			gmeObjMain.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(56970) + Lab3D.ObjNameNO++;
 		}
-		else if (((Object)gmeObjMain).name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(57008)))
+		else if (gmeObjMain.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(57008)))
 		{
 			mlType = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(38080);
 
-			((Object)gmeObjMain).name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(57046) + Lab3D.ObjNameNO++;
+			gmeObjMain.name = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(57046) + Lab3D.ObjNameNO++;
 		}
 		else
 		{
@@ -74,7 +74,7 @@ public class _XiKouPingGai_S : MonoBehaviour
 
 		labObj.gmeObj = gmeObjMain;
 
-		labObj.name = ((Object)gmeObjMain).name;
+		labObj.name = gmeObjMain.name;
 
 		labObj.parentName = "";
 
