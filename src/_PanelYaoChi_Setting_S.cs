@@ -29,7 +29,7 @@ public class _PanelYaoChi_Setting_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Start()
 	{
-		labObject = (object)Lab3D.FindLabObjectByGameObject(gmeRelative) as LabObjectChem;
+		labObject = Lab3D.FindLabObjectByGameObject(gmeRelative) as LabObjectChem;
 		// The slider runs from 0 to 1, so the full scale is three times the density. For example,
 		// a density of 2.5 gives a top mass of 7.5.
 		maxZhiLing = ChemCommon.all_yp[ChemCommon.allyp_symbol_to_index(chemName)].midu * 3f;
