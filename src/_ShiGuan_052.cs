@@ -290,7 +290,7 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		labObj.labMenu.strMenu[9] = EncryptedStrings.Get(20510);
 		labObj.labMenu.iMenuState[9] = -1;
 		labObj.settingDialogName = EncryptedStrings.Get(33774);
-		Lab3D.labObjs.Add((LabObject)labObj);
+		Lab3D.labObjs.Add(labObj);
 	}
 
 	/// <summary>
