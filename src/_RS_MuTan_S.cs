@@ -416,8 +416,7 @@ public partial class _RS_MuTan_S : MonoBehaviour
 			if (linkedTo.linkType != "TuoJie")
 			{
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-				Vector3 vvvv = linkedTo.linkByProperty.position + linkedTo.relativePosition;
-				labObj.gmeObj.transform.position = vvvv;
+				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				continue;
 			}
 			// A TuoJie link copies only the target's z, and only when the object is on the
