@@ -183,10 +183,10 @@ public class ZhiHua_S : MonoBehaviour
 			{
 				if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 				{
-					GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+					GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 					// A position link copies only z from the linked object, keeping this paper's
 					// own x and y.
-					this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+					this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 				}
 			}
 		}

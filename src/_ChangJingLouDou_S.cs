@@ -625,8 +625,8 @@ public class _ChangJingLouDou_S : MonoBehaviour
             if (labObj.gmeObj.layer != LayerMask.NameToLayer("IgnoreRaycast3") && labObj.linkedTos.Count != 1) continue;
             if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
             {
-                GameObject gme1 = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gme1.transform.position.z);
+                GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
             }
         }
     }

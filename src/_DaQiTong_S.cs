@@ -237,8 +237,8 @@ public class _DaQiTong_S : MonoBehaviour
             if (labObj.gmeObj.layer != LayerMask.NameToLayer("GRAB") && labObj.linkedTos.Count != 1) continue;
             // Skips links whose target object no longer exists.
             if (Lab3D.FindLabObjectByGuid(lt.guid) == null) continue;
-            GameObject gme2 = Lab3D.FindLabObjectByGuid(lt.guid).gmeObj;
-            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gme2.transform.position.z);
+            GameObject gmeLinked = Lab3D.FindLabObjectByGuid(lt.guid).gmeObj;
+            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
         }
     }
 

@@ -238,8 +238,8 @@ public partial class _DianDiBan : MonoBehaviour
 			{
 				if (Lab3D.FindLabObjectByGuid(current.guid) != null)
 				{
-					GameObject gameObject = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+					GameObject gmeLinked = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 				}
 			}
 		}

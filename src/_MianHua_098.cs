@@ -171,8 +171,8 @@ public class _MianHua_098 : MonoBehaviour
             {
                 if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
                 {
-                    GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-                    this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+                    GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                    this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
                 }
             }
         }

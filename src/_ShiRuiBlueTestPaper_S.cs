@@ -300,8 +300,8 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour {
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer("IgnorePick") || labObj.linkedTos.Count == 1)
             {
-                GameObject labObj1 = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, labObj1.transform.position.z);
+                GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
             }
         }
     }

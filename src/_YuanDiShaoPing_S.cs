@@ -805,8 +805,8 @@ public class _YuanDiShaoPing_S : MonoBehaviour
                     continue;
                 if (Lab3D.FindLabObjectByGuid(b.guid) == null)
                     continue;
-                GameObject gameObject = Lab3D.FindLabObjectByGuid(b.guid).gmeObj;
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+                GameObject gmeLinked = Lab3D.FindLabObjectByGuid(b.guid).gmeObj;
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
             }
         }
     }
