@@ -338,11 +338,11 @@ public class _RS_LiuFen_S : MonoBehaviour
         }
         else
         {
-            float kkk = 0f;
+            float waterMol = 0f;
             int iT = curParentA.chemContainer.GetYPIndex("shui");
             if (iT != -1)
             {
-                kkk = curParentA.chemContainer.yp_mol[iT];
+                waterMol = curParentA.chemContainer.yp_mol[iT];
             }
             if (curParentA.chemContainer.all_qiti_mol < 1e-10)
             {
@@ -353,7 +353,7 @@ public class _RS_LiuFen_S : MonoBehaviour
                 // The rate is the water fraction of the parent's gas; the 1e-10 guard avoids
                 // dividing by a near-zero total. For example, 0.5 mol of water in 1 mol of gas
                 // gives a rate of 0.5, a fire size of 0.04 and a flare size of 0.02.
-                rate = kkk / curParentA.chemContainer.all_qiti_mol;
+                rate = waterMol / curParentA.chemContainer.all_qiti_mol;
             }
         }
 
