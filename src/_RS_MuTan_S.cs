@@ -199,12 +199,12 @@ public partial class _RS_MuTan_S : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		float yQingDao;
+		float o2Fraction;
 		float hMol;
 		LabObjectChem labObjectChem = null;
 		float lDeg;
 		float R, r;
-		float yyy, xxx;
+		float o2Mol, glowFraction;
 		int fm;
 		float mw, mv;
 
@@ -251,37 +251,37 @@ public partial class _RS_MuTan_S : MonoBehaviour
 
 		// With no container the oxygen share defaults to 0.21. In liquid it is 0, and the
 		// temperature moves a tenth of the way to the liquid's temperature each frame.
-		yQingDao = 0.21f;
+		o2Fraction = 0.21f;
 		if (labObjectChem != null)
 		{
 			if (labObj.chemContainer.isInParentLiquid)
 			{
-				yQingDao = 0f;
+				o2Fraction = 0f;
 				labObj.chemContainer.wendu -= (labObj.chemContainer.wendu - labObjectChem.chemContainer.wendu) / 10f;
 			}
 			else
 			{
-				yyy = 0f;
+				o2Mol = 0f;
 				fm = labObjectChem.chemContainer.GetYPIndex("GAS_YP_NAME");
 				if (fm != -1)
 				{
-					yyy = labObjectChem.chemContainer.yp_mol[fm];
+					o2Mol = labObjectChem.chemContainer.yp_mol[fm];
 				}
 				// An empty gas space counts as no oxygen, which avoids dividing by zero.
 				if (labObjectChem.chemContainer.all_qiti_mol < 0.0000000001)
 				{
-					yQingDao = 0f;
+					o2Fraction = 0f;
 				}
 				else
 				{
-					yQingDao = yyy / labObjectChem.chemContainer.all_qiti_mol;
+					o2Fraction = o2Mol / labObjectChem.chemContainer.all_qiti_mol;
 				}
 			}
 		}
 
 		// Above a 0.3 share the burn is fast and the flame starts only if it is already lit (type
 		// 3). Between 0.03 and 0.3 it smoulders without a flame. At 0.03 or below it goes out.
-		if (yQingDao > 0.3f)
+		if (o2Fraction > 0.3f)
 		{
 			labObj.chemContainer.fanYingSpeed = 2f;
 			if (labObj.chemContainer.iHeatingType == 3 && !psFlare.isPlaying)
@@ -290,7 +290,7 @@ public partial class _RS_MuTan_S : MonoBehaviour
 				psSparks.Play();
 			}
 		}
-		else if (yQingDao > 0.03f)
+		else if (o2Fraction > 0.03f)
 		{
 			labObj.chemContainer.fanYingSpeed = 0.5f;
 			if (labObj.chemContainer.iHeatingType == 3)
@@ -328,27 +328,27 @@ public partial class _RS_MuTan_S : MonoBehaviour
 
 			// The glow fraction runs from 0 at 270 degrees to 1 at 470. In plain air it is scaled
 			// by the oxygen share; for example a share of 0.21 keeps the full value.
-			xxx = (labObj.chemContainer.wendu - 270f) / 200f;
-			if (xxx > 1f)
+			glowFraction = (labObj.chemContainer.wendu - 270f) / 200f;
+			if (glowFraction > 1f)
 			{
-				xxx = 1f;
+				glowFraction = 1f;
 			}
-			if (hMol > 0f && labObj.chemContainer.iHeatingType == 3 && yQingDao > 0.3f)
+			if (hMol > 0f && labObj.chemContainer.iHeatingType == 3 && o2Fraction > 0.3f)
 			{
-				xxx = 1f;
+				glowFraction = 1f;
 			}
-			else if (hMol > 0f && labObj.chemContainer.iHeatingType == 3 && yQingDao <= 0.21f && yQingDao > 0.03f)
+			else if (hMol > 0f && labObj.chemContainer.iHeatingType == 3 && o2Fraction <= 0.21f && o2Fraction > 0.03f)
 			{
-				xxx = xxx * (yQingDao - 0.03f) / 0.17999999f;
+				glowFraction = glowFraction * (o2Fraction - 0.03f) / 0.17999999f;
 			}
-			else if (yQingDao <= 0.03 || hMol == 0f)
+			else if (o2Fraction <= 0.03 || hMol == 0f)
 			{
-				xxx = 0f;
+				glowFraction = 0f;
 			}
 
 			// Colour runs from dark grey (26,26,0) to orange (230,90,0) on a 0-255 scale.
-			mw = (204f * xxx + 26f) / 255f;
-			mv = (64f * xxx + 26f) / 255f;
+			mw = (204f * glowFraction + 26f) / 255f;
+			mv = (64f * glowFraction + 26f) / 255f;
 			gmeCubeMuTan1.GetComponent<MeshRenderer>().material.color = new Color(mw, mv, 0f);
 			gmeCubeMuTan2.GetComponent<MeshRenderer>().material.color = new Color(mw, mv, 0f);
 		}
