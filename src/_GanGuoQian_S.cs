@@ -139,10 +139,10 @@ public class _GanGuoQian_S : MonoBehaviour
     //模型驱动数据改变
     public void UpdateLinkToPropertys()
     {
-        foreach(Lab3D.LinkToProperty item0 in labObj.linkToPropertys)
+        foreach(Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
         {
             //同步数据
-            item0.position = labObj.gmeObj.transform.position;
+            linkToProperty.position = labObj.gmeObj.transform.position;
         }
     }
 
@@ -155,20 +155,20 @@ public class _GanGuoQian_S : MonoBehaviour
             return;
         }
 
-        foreach(Lab3D.LinkedTo item0 in labObj.linkedTos)
+        foreach(Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
             // Any link other than "冲压孔" makes the body kinematic and pins it to the linked
             // property's position plus the stored offset. This assumes a Rigidbody is present even
             // though isRigidbody is false.
-            if(item0.linkType                                                  != "冲压孔")
+            if(linkedTo.linkType                                                  != "冲压孔")
             {
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-                labObj.gmeObj.transform.position = item0.linkByProperty.position + item0.relativePosition;
+                labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             }
             else if(labObj.gmeObj.layer == LayerMask.NameToLayer("Outline") || labObj.linkedTos.Count == 1)
             {
-                GameObject table1 = Lab3D.FindLabObjectByGuid(item0.guid).gmeObj;
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, table1.transform.position.z);
+                GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
             }
         }
     }
