@@ -134,26 +134,26 @@ public class _JDUIHighLightMgr_S : MonoBehaviour
             if (!(highLightObj is object[])) {
                 return false;
             }
-            object[] tmp1 = (object[])obj;
-            object[] tmp2 = (object[])highLightObj;
-            if (tmp1.Length != tmp2.Length) {
+            object[] objs = (object[])obj;
+            object[] highLightObjs = (object[])highLightObj;
+            if (objs.Length != highLightObjs.Length) {
                 return false;
             }
             else {
-                for (int i = 0; i < tmp1.Length; i++) {
-                    if (tmp1[i] is MaskableGraphic) {
-                        if (!(tmp2[i] is MaskableGraphic)) {
+                for (int i = 0; i < objs.Length; i++) {
+                    if (objs[i] is MaskableGraphic) {
+                        if (!(highLightObjs[i] is MaskableGraphic)) {
                             return false;
                         }
-                        if(((MaskableGraphic)tmp1[i]).name != ((MaskableGraphic)tmp2[i]).name) {
+                        if(((MaskableGraphic)objs[i]).name != ((MaskableGraphic)highLightObjs[i]).name) {
                             return false;
                         }
                     }
-                    else if (tmp1[i] is Selectable) {
-                        if (!(tmp2[i] is Selectable)) {
+                    else if (objs[i] is Selectable) {
+                        if (!(highLightObjs[i] is Selectable)) {
                             return false;
                         }
-                        if(((Selectable)tmp1[i]).name != ((Selectable)tmp2[i]).name) {
+                        if(((Selectable)objs[i]).name != ((Selectable)highLightObjs[i]).name) {
                             return false;
                         }
                     }
