@@ -150,16 +150,16 @@ public partial class _LaZhu_S : MonoBehaviour
 			labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0, labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0);
 		}
 
-		LabObjectChem labObj5 = null;
+		LabObjectChem labParent = null;
 		string oldP = labObj.parentName;
 		float newH = 0;
 		// The container is found from the flame's position, not the candle's, so newH measures the
 		// flame against the liquid level; newH <= 0 means the flame is submerged and is put out.
-		labObj5 = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeFire.transform.position, out newH);
-		if (labObj5 != null)
+		labParent = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeFire.transform.position, out newH);
+		if (labParent != null)
 		{
-			labObj.parentName = labObj5.name;
-			labObj.chemContainer.parentLabObj = labObj5;
+			labObj.parentName = labParent.name;
+			labObj.chemContainer.parentLabObj = labParent;
 			if (newH > 0)
 			{
 				labObj.chemContainer.isInParentLiquid = false;
@@ -185,26 +185,26 @@ public partial class _LaZhu_S : MonoBehaviour
 
 		// Outside any container the candle burns in open air at 21% oxygen.
 		float fO2Percent = 0.21f;
-		if (labObj5 != null)
+		if (labParent != null)
 		{
-			int iO2 = labObj5.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb((int)39506));
+			int iO2 = labParent.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb((int)39506));
 			fO2mol = 0f;
 			if (iO2 != -1)
 			{
 				// fO2mol is a field, reset to zero and only overwritten when oxygen is listed, so a
 				// container without oxygen reads zero. Example: 0.002 mol O2 in 0.01 mol gas
 				// gives 0.2, which keeps the flame.
-				fO2mol = labObj5.chemContainer.yp_mol[iO2];
+				fO2mol = labParent.chemContainer.yp_mol[iO2];
 			}
 			// With almost no gas (below 1e-10 mol) the ratio is treated as zero oxygen instead of
 			// dividing by a near-zero total.
-			if (labObj5.chemContainer.all_qiti_mol < 1e-10)
+			if (labParent.chemContainer.all_qiti_mol < 1e-10)
 			{
 				fO2Percent = 0f;
 			}
 			else
 			{
-				fO2Percent = fO2mol / labObj5.chemContainer.all_qiti_mol;
+				fO2Percent = fO2mol / labParent.chemContainer.all_qiti_mol;
 			}
 		}
 
