@@ -533,13 +533,13 @@ public class _LabSettingDialog_S : MonoBehaviour
 
         // The picker is placed at the screen centre and given the swatch as gmeReturn. Its result
         // reaches the glass through the polling in Update, not through a callback.
-        GameObject gme1 = (GameObject)Instantiate(Resources.Load("UIColorSetting"), new Vector3(Screen.width / 2, Screen.height / 2, 0), Quaternion.identity);
-        gme1.transform.SetParent(gme.transform);
+        GameObject gmeColorSetting = (GameObject)Instantiate(Resources.Load("UIColorSetting"), new Vector3(Screen.width / 2, Screen.height / 2, 0), Quaternion.identity);
+        gmeColorSetting.transform.SetParent(gme.transform);
         // Resets scale after SetParent, which keeps world scale by default and can otherwise
         // shrink or grow the picker under a scaled canvas.
-        gme1.transform.localScale = new Vector3(1, 1, 1);
-        gme1.GetComponent<_ColorSetting_S>().color = gmeglassColor.GetComponent<Image>().color;
-        gme1.GetComponent<_ColorSetting_S>().gmeReturn = gmeglassColor;
+        gmeColorSetting.transform.localScale = new Vector3(1, 1, 1);
+        gmeColorSetting.GetComponent<_ColorSetting_S>().color = gmeglassColor.GetComponent<Image>().color;
+        gmeColorSetting.GetComponent<_ColorSetting_S>().gmeReturn = gmeglassColor;
 
     }
 
@@ -560,11 +560,11 @@ public class _LabSettingDialog_S : MonoBehaviour
             _ = gme.GetComponent<RectTransform>().rect;
         }
 
-        GameObject gme1 = (GameObject)Instantiate(Resources.Load("UIColorSetting"), new Vector3(Screen.width / 2, Screen.height / 2, 0), Quaternion.identity);
-        gme1.transform.SetParent(gme.transform);
-        gme1.transform.localScale = new Vector3(1, 1, 1);
-        gme1.GetComponent<_ColorSetting_S>().color = gmeBGColor.GetComponent<Image>().color;
-        gme1.GetComponent<_ColorSetting_S>().gmeReturn = gmeBGColor;
+        GameObject gmeColorSetting = (GameObject)Instantiate(Resources.Load("UIColorSetting"), new Vector3(Screen.width / 2, Screen.height / 2, 0), Quaternion.identity);
+        gmeColorSetting.transform.SetParent(gme.transform);
+        gmeColorSetting.transform.localScale = new Vector3(1, 1, 1);
+        gmeColorSetting.GetComponent<_ColorSetting_S>().color = gmeBGColor.GetComponent<Image>().color;
+        gmeColorSetting.GetComponent<_ColorSetting_S>().gmeReturn = gmeBGColor;
     }
 
     /// <summary>
