@@ -468,17 +468,17 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
         // offset.
         labObj.chemContainer.isMiFeng = false;
 
-        GameObject gme1 = null;
+        GameObject gmeLinked = null;
         LabObjectChem labObjTemp1 = null;
         foreach (Lab3D.LinkedBy temp in labObj.linkedBys)
         {
             if (temp.linkType != labObj.linkByPropertys[0].linkType) continue;
 
             labObjTemp1 = (LabObjectChem)Lab3D.FindLabObjectByGuid(temp.linkByGuid);
-            gme1 = labObjTemp1.gmeObj;
+            gmeLinked = labObjTemp1.gmeObj;
             // The linked piece counts as closed when it sits 0.04 * initMeshScale above this
             // vessel's origin, within 1 mm.
-            if (Vector3.Distance(gme1.transform.position - new Vector3(0, 0.04f * initMeshScale, 0), this.transform.position) < 0.001f) //连通管口打开且未开启阀门
+            if (Vector3.Distance(gmeLinked.transform.position - new Vector3(0, 0.04f * initMeshScale, 0), this.transform.position) < 0.001f) //连通管口打开且未开启阀门
             {
                 labObj.chemContainer.isMiFeng = true;
             }
@@ -516,7 +516,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 
         // Gas moves to the linked vessel only while the liquid here is below the port height and
         // the linked vessel holds almost no liquid.
-        if (gme1 != null && labObj.labRongQi.liquidHeight < 0.04f * initMeshScale && labObjTemp1.labRongQi.liquidV < 0.001)
+        if (gmeLinked != null && labObj.labRongQi.liquidHeight < 0.04f * initMeshScale && labObjTemp1.labRongQi.liquidV < 0.001)
         {
             ChemKernel.SendQTBetween2RongQi(labObj, labObjTemp1);
         }
