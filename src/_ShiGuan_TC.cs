@@ -34,14 +34,14 @@ public partial class _ShiGuan_TC : MonoBehaviour
     {
 
         #region 对支架上的吸管口做编号
-        foreach (Transform transform1 in ShiGuanZhiJia.transform)
+        foreach (Transform tranWrap in ShiGuanZhiJia.transform)
         {
             n++;
             // A child is used only when its name matches its position in the child order: the
             // first child must be "_Wrap0", the second "_Wrap1", and so on.
-            if (transform1.transform.name == "_Wrap" + (n - 1))
+            if (tranWrap.transform.name == "_Wrap" + (n - 1))
             {
-                LinkByCenter.Add(transform1.transform.position);
+                LinkByCenter.Add(tranWrap.transform.position);
             }
         }
         #endregion
@@ -129,12 +129,12 @@ public partial class _ShiGuan_TC : MonoBehaviour
             LinkByCenter.Clear();
             _my.x += _cha.x;
             int c = 0;
-            foreach (Transform transform1 in ShiGuanZhiJia.transform)
+            foreach (Transform tranWrap in ShiGuanZhiJia.transform)
             {
                 c++;
-                if (transform1.transform.name == "_Wrap" + (c - 1))
+                if (tranWrap.transform.name == "_Wrap" + (c - 1))
                 {
-                    LinkByCenter.Add(transform1.transform.position);
+                    LinkByCenter.Add(tranWrap.transform.position);
                 }
             }
         }
