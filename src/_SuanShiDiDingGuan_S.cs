@@ -391,16 +391,16 @@ public class _SuanShiDiDingGuan_S : MonoBehaviour
                     if (Physics.Raycast(ray, out hit, 0.5f, layerMask))
                     {
                         GameObject gmeObj = Lab3D.GetRootGameObjectFormChild(hit.transform.gameObject, 1);
-                        LabObjectChem labObj2 = Lab3D.FindLabObjectByGameObject(gmeObj) as LabObjectChem;
-                        float gme_y = gmeObj.transform.TransformPoint(0, labObj2.labRongQi.yBottomQD, 0).y;
+                        LabObjectChem labReceiver = Lab3D.FindLabObjectByGameObject(gmeObj) as LabObjectChem;
+                        float gme_y = gmeObj.transform.TransformPoint(0, labReceiver.labRongQi.yBottomQD, 0).y;
 
                         // A drop is made only if its start point is above the receiver's cut plane
                         // in world space.
-                        if (v.y > (labObj2.gmeObj.transform.TransformPoint(labObj2.labRongQi.cutPlanePosition)).y)
+                        if (v.y > (labReceiver.gmeObj.transform.TransformPoint(labReceiver.labRongQi.cutPlanePosition)).y)
                         {
                             // The receiver must also be close enough: the fall height above its
                             // bottom has to stay under the receiver's own maxHeightQD.
-                            if (v.y - gme_y < labObj2.labRongQi.maxHeightQD)
+                            if (v.y - gme_y < labReceiver.labRongQi.maxHeightQD)
                             {
                                 // No drop is spawned once the held liquid volume is 0.001 or less.
                                 if (labObj.chemContainer.all_yeti_tiji > 0.001f)
@@ -412,9 +412,9 @@ public class _SuanShiDiDingGuan_S : MonoBehaviour
                                     scriptShaBao.startPosition = v;
                                     // The drop ends at the hit point in x and z, but at the height
                                     // of the receiver's cut plane.
-                                    scriptShaBao.endPosition = new Vector3(hit.point.x, labObj2.gmeObj.transform.TransformPoint(labObj2.labRongQi.cutPlanePosition).y, hit.point.z);
+                                    scriptShaBao.endPosition = new Vector3(hit.point.x, labReceiver.gmeObj.transform.TransformPoint(labReceiver.labRongQi.cutPlanePosition).y, hit.point.z);
                                     scriptShaBao.from = labObj;
-                                    scriptShaBao.to = labObj2;
+                                    scriptShaBao.to = labReceiver;
                                 }
                             }
                         }
