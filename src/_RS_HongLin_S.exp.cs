@@ -375,13 +375,13 @@ public class _RS_HongLin_S : MonoBehaviour
 			{
 				this.gmePointLight.GetComponent<Light>().enabled = false;
 				this.psFlare_P.Stop();
-				ParticleSystem.EmissionModule emission2 = this.psSmoke_P2O5.emission;
-				emission2.enabled = true;
-				emission2.type = ParticleSystemEmissionType.Time;
-				emission2.rate = new ParticleSystem.MinMaxCurve(30f);
+				ParticleSystem.EmissionModule emission = this.psSmoke_P2O5.emission;
+				emission.enabled = true;
+				emission.type = ParticleSystemEmissionType.Time;
+				emission.rate = new ParticleSystem.MinMaxCurve(30f);
 				if (Lab3D.currentSceneName == "SceneIndex_RongQiRSHongLin")
 				{
-					emission2.rate = new ParticleSystem.MinMaxCurve(25f);
+					emission.rate = new ParticleSystem.MinMaxCurve(25f);
 				}
 			}
 			else

@@ -923,13 +923,13 @@ public class _ZhuiXingPing_C : MonoBehaviour
 
 				psFlare_P.Stop();
 
-				ParticleSystem.EmissionModule emission2 = psSmoke_P2O5.emission;
+				ParticleSystem.EmissionModule emission = psSmoke_P2O5.emission;
 
-				emission2.enabled = true;
+				emission.enabled = true;
 
-				emission2.type = ParticleSystemEmissionType.Time;
+				emission.type = ParticleSystemEmissionType.Time;
 
-				emission2.rate = new ParticleSystem.MinMaxCurve(30f);
+				emission.rate = new ParticleSystem.MinMaxCurve(30f);
 			}
 			else
 			{
