@@ -42,17 +42,17 @@ public class _BoLiBang_S : MonoBehaviour
         labObj.limitEZType = 1;
         labObj.limitMinEulerAngles = new Vector3 (0.0f, 0.0f, 0.0f);
 
-        Lab3D.LinkToProperty pp0 = new Lab3D.LinkToProperty ();
-        pp0.linkType = "table_ye_he";
-        pp0.linkNameSW = "玻璃棒";
-        pp0.position = gameObject.transform.position;
-        pp0.xRevType = 1;
-        pp0.yRevType = 1;
-        pp0.zRevType = 1;
-        pp0.rangeMin = new Vector3 (0.0f, 0.0f, 0.0f);
-        pp0.isCheckByColliderTrigger = false;
+        Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty ();
+        linkToProperty.linkType = "table_ye_he";
+        linkToProperty.linkNameSW = "玻璃棒";
+        linkToProperty.position = gameObject.transform.position;
+        linkToProperty.xRevType = 1;
+        linkToProperty.yRevType = 1;
+        linkToProperty.zRevType = 1;
+        linkToProperty.rangeMin = new Vector3 (0.0f, 0.0f, 0.0f);
+        linkToProperty.isCheckByColliderTrigger = false;
 
-        labObj.linkToPropertys.Add (pp0);
+        labObj.linkToPropertys.Add (linkToProperty);
 
         Lab3D.AddTCBoxA (labObj, "玻璃棒");
 
