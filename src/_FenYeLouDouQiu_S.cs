@@ -332,26 +332,26 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
         float psColorPositionInObjectChemXZDeg;
 
         // The buffer is sized to the current particle count. GetParticles may return fewer, and
-        // only count1 particles are written back.
-        ParticleSystem.Particle[] particles1 = new ParticleSystem.Particle[ps.particleCount];
-        int count1 = ps.GetParticles(particles1);
+        // only particleCount particles are written back.
+        ParticleSystem.Particle[] particleBuffer = new ParticleSystem.Particle[ps.particleCount];
+        int particleCount = ps.GetParticles(particleBuffer);
 
         float xPosition;
         float yPosition;
         float zPosition;
-        float yao1;
+        float wallRadius;
         float biHou;
         float spreadR;
         float spreadDeg;
         bool bDone;
 
         if (otherLabobj.labRongQi.isDaoZhi) {
-            for (int i = 0; i < count1; i++) {
-                psColorPositionInObjectChem = otherLabobj.gmeObj.transform.InverseTransformPoint(particles1[i].position);
+            for (int i = 0; i < particleCount; i++) {
+                psColorPositionInObjectChem = otherLabobj.gmeObj.transform.InverseTransformPoint(particleBuffer[i].position);
                 yPosition = psColorPositionInObjectChem.y;
                 xPosition = psColorPositionInObjectChem.x;
                 zPosition = psColorPositionInObjectChem.z;
-                yao1 = 0;
+                wallRadius = 0;
                 biHou = 0.0025f;
 
                 //离开气泡源向外扩散
@@ -368,23 +368,23 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
                     // A particle above the liquid surface is moved far out of view and its
                     // lifetime is set to zero, so it is removed on the next particle update
                     // instead of showing outside the liquid.
-                    particles1[i].position = new Vector3(0, 1e30f, 0);
-                    particles1[i].remainingLifetime = 0;
+                    particleBuffer[i].position = new Vector3(0, 1e30f, 0);
+                    particleBuffer[i].remainingLifetime = 0;
                     bDone = true;
                 }
                 else if (yPosition + biHou > otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0]) {
                     psColorPositionInObjectChemXZRad = Mathf.Sqrt(xPosition * xPosition + zPosition * zPosition);
                     psColorPositionInObjectChemXZDeg = Math3D.XYToRad(xPosition, zPosition);
-                    yao1 = otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 1] - biHou;
-                    if (psColorPositionInObjectChemXZRad > yao1) {
-                        psColorPositionInObjectChem = new Vector3(yao1 * Mathf.Cos(psColorPositionInObjectChemXZDeg), otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - biHou, yao1 * Mathf.Sin(psColorPositionInObjectChemXZDeg));
+                    wallRadius = otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 1] - biHou;
+                    if (psColorPositionInObjectChemXZRad > wallRadius) {
+                        psColorPositionInObjectChem = new Vector3(wallRadius * Mathf.Cos(psColorPositionInObjectChemXZDeg), otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - biHou, wallRadius * Mathf.Sin(psColorPositionInObjectChemXZDeg));
                     }
                     else {
                         psColorPositionInObjectChem = new Vector3(xPosition, otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - biHou, zPosition);
                     }
-                    particles1[i].position = otherLabobj.gmeObj.transform.TransformPoint(psColorPositionInObjectChem);
+                    particleBuffer[i].position = otherLabobj.gmeObj.transform.TransformPoint(psColorPositionInObjectChem);
                     bDone = true;
-                    particles1[i].velocity = new Vector3(particles1[i].velocity.x, 0, particles1[i].velocity.z);
+                    particleBuffer[i].velocity = new Vector3(particleBuffer[i].velocity.x, 0, particleBuffer[i].velocity.z);
                 }
                 else {
                     psColorPositionInObjectChemXZRad = Mathf.Sqrt(xPosition * xPosition + zPosition * zPosition);
@@ -398,11 +398,11 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
                             // at height y, then subtracts the wall thickness biHou. For example,
                             // halfway between radii 0.003 and 0.0043 it gives 0.00365 - 0.0025 =
                             // 0.00115.
-                            yao1 = otherLabobj.labRongQi.HRStep[j, 1] + (1 - (otherLabobj.labRongQi.HRStep[j + 1, 0] - yPosition) / (otherLabobj.labRongQi.HRStep[j + 1, 0] - otherLabobj.labRongQi.HRStep[j, 0])) * (otherLabobj.labRongQi.HRStep[j + 1, 1] - otherLabobj.labRongQi.HRStep[j, 1]) - biHou;
+                            wallRadius = otherLabobj.labRongQi.HRStep[j, 1] + (1 - (otherLabobj.labRongQi.HRStep[j + 1, 0] - yPosition) / (otherLabobj.labRongQi.HRStep[j + 1, 0] - otherLabobj.labRongQi.HRStep[j, 0])) * (otherLabobj.labRongQi.HRStep[j + 1, 1] - otherLabobj.labRongQi.HRStep[j, 1]) - biHou;
                             //在内壁之外
-                            if (psColorPositionInObjectChemXZRad > yao1) {
-                                psColorPositionInObjectChem = new Vector3(yao1 * Mathf.Cos(psColorPositionInObjectChemXZDeg), yPosition, yao1 * Mathf.Sin(psColorPositionInObjectChemXZDeg));
-                                particles1[i].position = otherLabobj.gmeObj.transform.TransformPoint(psColorPositionInObjectChem);
+                            if (psColorPositionInObjectChemXZRad > wallRadius) {
+                                psColorPositionInObjectChem = new Vector3(wallRadius * Mathf.Cos(psColorPositionInObjectChemXZDeg), yPosition, wallRadius * Mathf.Sin(psColorPositionInObjectChemXZDeg));
+                                particleBuffer[i].position = otherLabobj.gmeObj.transform.TransformPoint(psColorPositionInObjectChem);
                                 bDone = true;
                             }
                             break;
@@ -411,18 +411,18 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
                 }
 
                 if (!bDone) {
-                    particles1[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(xPosition, yPosition, zPosition));
+                    particleBuffer[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(xPosition, yPosition, zPosition));
                 }
             }
         }
         else {
             float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f;
-            for (int i = 0; i < count1; i++) {
-                psColorPositionInObjectChem = otherLabobj.gmeObj.transform.InverseTransformPoint(particles1[i].position);
+            for (int i = 0; i < particleCount; i++) {
+                psColorPositionInObjectChem = otherLabobj.gmeObj.transform.InverseTransformPoint(particleBuffer[i].position);
                 yPosition = psColorPositionInObjectChem.y;
                 xPosition = psColorPositionInObjectChem.x;
                 zPosition = psColorPositionInObjectChem.z;
-                yao1 = 0;
+                wallRadius = 0;
                 biHou = 0.0025f;
 
                 //离开气泡源向外扩散
@@ -439,34 +439,34 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
                 // thickness.
                 if (xPosition * Mathf.Sin(qingDaoRad) + yPosition * Mathf.Cos(qingDaoRad) > -biHou + otherLabobj.labRongQi.cutPlanePosition.y * Mathf.Cos(qingDaoRad) + otherLabobj.labRongQi.cutPlanePosition.x * Mathf.Sin(qingDaoRad)) {
                     //在cutplane上方
-                    particles1[i].position = new Vector3(0, 1e30f, 0);
-                    particles1[i].remainingLifetime = 0;
+                    particleBuffer[i].position = new Vector3(0, 1e30f, 0);
+                    particleBuffer[i].remainingLifetime = 0;
                     bDone = true;
                 }
                 else if (yPosition < otherLabobj.labRongQi.HRStep[0, 0] + biHou) {
                     psColorPositionInObjectChemXZRad = Mathf.Sqrt(xPosition * xPosition + zPosition * zPosition);
                     psColorPositionInObjectChemXZDeg = Math3D.XYToRad(xPosition, zPosition);
-                    yao1 = otherLabobj.labRongQi.HRStep[0, 1] - biHou;
-                    if (psColorPositionInObjectChemXZRad > yao1) {
-                        psColorPositionInObjectChem = new Vector3(yao1 * Mathf.Cos(psColorPositionInObjectChemXZDeg), otherLabobj.labRongQi.HRStep[0, 0] + biHou, yao1 * Mathf.Sin(psColorPositionInObjectChemXZDeg));
+                    wallRadius = otherLabobj.labRongQi.HRStep[0, 1] - biHou;
+                    if (psColorPositionInObjectChemXZRad > wallRadius) {
+                        psColorPositionInObjectChem = new Vector3(wallRadius * Mathf.Cos(psColorPositionInObjectChemXZDeg), otherLabobj.labRongQi.HRStep[0, 0] + biHou, wallRadius * Mathf.Sin(psColorPositionInObjectChemXZDeg));
                     }
                     else {
                         psColorPositionInObjectChem = new Vector3(xPosition, otherLabobj.labRongQi.HRStep[0, 0] + biHou, zPosition);
                     }
-                    particles1[i].position = otherLabobj.gmeObj.transform.TransformPoint(psColorPositionInObjectChem);
+                    particleBuffer[i].position = otherLabobj.gmeObj.transform.TransformPoint(psColorPositionInObjectChem);
                     bDone = true;
-                    particles1[i].velocity = new Vector3(particles1[i].velocity.x, 0, particles1[i].velocity.z);
+                    particleBuffer[i].velocity = new Vector3(particleBuffer[i].velocity.x, 0, particleBuffer[i].velocity.z);
                 }
                 else {
                     psColorPositionInObjectChemXZRad = Mathf.Sqrt(xPosition * xPosition + zPosition * zPosition);
                     psColorPositionInObjectChemXZDeg = Math3D.XYToRad(xPosition, zPosition);
                     for (int j = 0; j < otherLabobj.labRongQi.HRCount - 1; j++) {
                         if (yPosition >= otherLabobj.labRongQi.HRStep[j, 0] && yPosition < otherLabobj.labRongQi.HRStep[j + 1, 0]) {
-                            yao1 = otherLabobj.labRongQi.HRStep[j, 1] + (1 - (otherLabobj.labRongQi.HRStep[j + 1, 0] - yPosition) / (otherLabobj.labRongQi.HRStep[j + 1, 0] - otherLabobj.labRongQi.HRStep[j, 0])) * (otherLabobj.labRongQi.HRStep[j + 1, 1] - otherLabobj.labRongQi.HRStep[j, 1]) - biHou;
+                            wallRadius = otherLabobj.labRongQi.HRStep[j, 1] + (1 - (otherLabobj.labRongQi.HRStep[j + 1, 0] - yPosition) / (otherLabobj.labRongQi.HRStep[j + 1, 0] - otherLabobj.labRongQi.HRStep[j, 0])) * (otherLabobj.labRongQi.HRStep[j + 1, 1] - otherLabobj.labRongQi.HRStep[j, 1]) - biHou;
                             //在内壁之外
-                            if (psColorPositionInObjectChemXZRad > yao1) {
-                                psColorPositionInObjectChem = new Vector3(yao1 * Mathf.Cos(psColorPositionInObjectChemXZDeg), yPosition, yao1 * Mathf.Sin(psColorPositionInObjectChemXZDeg));
-                                particles1[i].position = otherLabobj.gmeObj.transform.TransformPoint(psColorPositionInObjectChem);
+                            if (psColorPositionInObjectChemXZRad > wallRadius) {
+                                psColorPositionInObjectChem = new Vector3(wallRadius * Mathf.Cos(psColorPositionInObjectChemXZDeg), yPosition, wallRadius * Mathf.Sin(psColorPositionInObjectChemXZDeg));
+                                particleBuffer[i].position = otherLabobj.gmeObj.transform.TransformPoint(psColorPositionInObjectChem);
                                 bDone = true;
                             }
                             break;
@@ -475,12 +475,12 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
                 }
 
                 if (!bDone) {
-                    particles1[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(xPosition, yPosition, zPosition));
+                    particleBuffer[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(xPosition, yPosition, zPosition));
                 }
             }
         }
         //
-        ps.SetParticles(particles1, count1);
+        ps.SetParticles(particleBuffer, particleCount);
     }
 
     void LateUpdate() {
