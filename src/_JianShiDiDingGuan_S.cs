@@ -389,20 +389,20 @@ public class _JianShiDiDingGuan_S : MonoBehaviour
         // linked objects. If the container or a linked object has no matching entry, the result is
         // wrong, because nothing checks for that.
         labObj.mass = 0;
-        Rigidbody rigidbody0 = labObj.gmeObj.GetComponent<Rigidbody>();
-        if (rigidbody0 != null)
+        Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+        if (rigidbody != null)
         {
-            labObj.mass = rigidbody0.mass;
+            labObj.mass = rigidbody.mass;
         }
         labObj.mass += labObj.chemContainer.all_zhi_liang * 0.001f - labObj.chemContainer.all_fuli;
-        foreach (Lab3D.LinkedBy tl0 in labObj.linkedBys)
+        foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
-            LabObject lo0 = Lab3D.FindLabObjectByGuid(tl0.linkByGuid);
+            LabObject labLinked = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // A linked object's mass is skipped while it is held by the mouse (Default layer and
             // mouseState 1).
-            if (Lab3D.mouseState != 1 || lo0.gmeObj.layer != LayerMask.NameToLayer("Default"))
+            if (Lab3D.mouseState != 1 || labLinked.gmeObj.layer != LayerMask.NameToLayer("Default"))
             {
-                labObj.mass += lo0.mass;
+                labObj.mass += labLinked.mass;
             }
         }
 
@@ -411,20 +411,20 @@ public class _JianShiDiDingGuan_S : MonoBehaviour
         // saved settings return and horizontal speed is cleared.
         if (isHeld || labObj.labRongQi.isQingDao)
         {
-            if (rigidbody0 != null)
+            if (rigidbody != null)
             {
-                rigidbody0.useGravity = false;
-                rigidbody0.isKinematic = false;
-                rigidbody0.Sleep();
-                rigidbody0.velocity = new Vector3(0, 0, 0);
+                rigidbody.useGravity = false;
+                rigidbody.isKinematic = false;
+                rigidbody.Sleep();
+                rigidbody.velocity = new Vector3(0, 0, 0);
             }
         }
-        else if (rigidbody0 != null)
+        else if (rigidbody != null)
         {
-            rigidbody0.useGravity = labObj.isUseGravity;
-            rigidbody0.isKinematic = labObj.isKinematic;
-            rigidbody0.WakeUp();
-            rigidbody0.velocity = new Vector3(0, rigidbody0.velocity.y, 0);
+            rigidbody.useGravity = labObj.isUseGravity;
+            rigidbody.isKinematic = labObj.isKinematic;
+            rigidbody.WakeUp();
+            rigidbody.velocity = new Vector3(0, rigidbody.velocity.y, 0);
         }
 
         // Link properties are refreshed before and after the move, so linked objects see the final
@@ -458,21 +458,21 @@ public class _JianShiDiDingGuan_S : MonoBehaviour
         {
             return;
         }
-        foreach (Lab3D.LinkedTo tl0 in (labObj.linkedTos))
+        foreach (Lab3D.LinkedTo linkedTo in (labObj.linkedTos))
         {
-            if (tl0.linkType != "0")
+            if (linkedTo.linkType != "0")
             {
                 // With a non-"0" link type, the link center is placed at the link point plus the
                 // offset. Later links override earlier ones.
-                labObj.gmeObj.transform.position = tl0.linkByProperty.position + tl0.relativePosition - gmeLinkToCenter.transform.localPosition;
+                labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition - gmeLinkToCenter.transform.localPosition;
                 continue;
             }
             // With link type "0", only z is copied from the target, and only while held or when
             // this is the only link.
             if (labObj.gmeObj.layer == LayerMask.NameToLayer("Default") || labObj.linkedTos.Count == 1)
             {
-                GameObject gmeLinkToObj0 = Lab3D.FindLabObjectByGuid(tl0.guid).gmeObj;
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinkToObj0.transform.position.z);
+                GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
             }
         }
     }
