@@ -387,22 +387,22 @@ public partial class _ShiGuan_T : MonoBehaviour           //集气管T型
 	[MethodImpl(MethodImplOptions.NoInlining)]
     void Update()
 	{
-		GameObject local1 = Lab3D.GetRootGameObjectFormChild(gameObject, 1);
-		if (local1 != null)
+		GameObject gmeParent = Lab3D.GetRootGameObjectFormChild(gameObject, 1);
+		if (gmeParent != null)
 		{
-			LabObjectChem local2 = (Lab3D.FindLabObjectByGameObject(local1) as LabObjectChem);
-			if (local2 != null)
+			LabObjectChem labParent = (Lab3D.FindLabObjectByGameObject(gmeParent) as LabObjectChem);
+			if (labParent != null)
 			{
-				labObj.labRongQi.isForceDeg = local2.labRongQi.isForceDeg;
+				labObj.labRongQi.isForceDeg = labParent.labRongQi.isForceDeg;
 				// The parent's angle mode in intDates[0] drives this tube's forced angle, so a
 				// tube held in a parent vessel tilts with it.
-				labObj.intDates[0] = local2.intDates[0];
+				labObj.intDates[0] = labParent.intDates[0];
 				labObj.labRongQi.forceDeg = labObj.intDates[0];
-				labObj.labRongQi.isReDrawAll = local2.labRongQi.isReDrawAll;
+				labObj.labRongQi.isReDrawAll = labParent.labRongQi.isReDrawAll;
 				//
-				if (local2.name.StartsWith(VirtualReality.Utils.decode(22992)) && local2.labRongQi.isQingDao && labObj.chemContainer.all_yeti_tiji > 0f)
+				if (labParent.name.StartsWith(VirtualReality.Utils.decode(22992)) && labParent.labRongQi.isQingDao && labObj.chemContainer.all_yeti_tiji > 0f)
 				{
-					LabRongQi.SendYaoPin(VirtualReality.Utils.decode(32346), labObj.chemContainer, local2.chemContainer, labObj.chemContainer.all_yeti_tiji);
+					LabRongQi.SendYaoPin(VirtualReality.Utils.decode(32346), labObj.chemContainer, labParent.chemContainer, labObj.chemContainer.all_yeti_tiji);
 				}
 			}
 		}
