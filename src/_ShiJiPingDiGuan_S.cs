@@ -632,20 +632,20 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
             return;
         }
 
-        foreach (Lab3D.LinkedTo linkto2 in labObj.linkedTos)
+        foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
-            if (linkto2.linkType != Lab3D.Names.LinkTypeFixed)
+            if (linkedTo.linkType != Lab3D.Names.LinkTypeFixed)
             {
                 // A non-fixed link places the tube at the linked object's position plus the stored
                 // offset. A fixed link only aligns z.
-                labObj.gmeObj.transform.position = linkto2.linkByProperty.position + linkto2.relativePosition;
+                labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected) || labObj.linkedTos.Count == 1)
             {
-                if (Lab3D.FindLabObjectByGuid(linkto2.guid) != null)
+                if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
                 {
-                    GameObject gmemain2 = Lab3D.FindLabObjectByGuid(linkto2.guid).gmeObj;
-                    labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmemain2.transform.position.z);
+                    GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                    labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
                 }
             }
         }
