@@ -195,34 +195,34 @@ public partial class _TieSiA_S : MonoBehaviour
         {
             return;
         }
-        LabObjectChem labObjectChem2 = null;
+        LabObjectChem labObjectChem = null;
         foreach (LabObject labObject in Lab3D.labObjs)
         {
             if (labObject.name == labObj.name)
             {
                 continue;
             }
-            labObjectChem2 = labObject as LabObjectChem;
-            if (labObjectChem2 == null)
+            labObjectChem = labObject as LabObjectChem;
+            if (labObjectChem == null)
             {
                 continue;
             }
-            Vector3 flareLocalPos = labObjectChem2.gmeObj.transform.InverseTransformPoint(position);
+            Vector3 flareLocalPos = labObjectChem.gmeObj.transform.InverseTransformPoint(position);
             // The flare must lie inside the jar's mouth cylinder, up to 0.02 below its top, for
             // that jar to become the parent.
-            bool isInJarMouth = flareLocalPos.y >= labObjectChem2.labRongQi.daoGuanAxisMin.y && flareLocalPos.y <= labObjectChem2.labRongQi.daoGuanAxisMax.y - 0.02f && flareLocalPos.x * flareLocalPos.x + flareLocalPos.z * flareLocalPos.z <= labObjectChem2.labRongQi.daoGuanAxisR * labObjectChem2.labRongQi.daoGuanAxisR;
+            bool isInJarMouth = flareLocalPos.y >= labObjectChem.labRongQi.daoGuanAxisMin.y && flareLocalPos.y <= labObjectChem.labRongQi.daoGuanAxisMax.y - 0.02f && flareLocalPos.x * flareLocalPos.x + flareLocalPos.z * flareLocalPos.z <= labObjectChem.labRongQi.daoGuanAxisR * labObjectChem.labRongQi.daoGuanAxisR;
             if (isInJarMouth)
             {
-                labObj.parentName = labObjectChem2.name;
+                labObj.parentName = labObjectChem.name;
                 break;
             }
             // If the last object checked does not contain the flare, parentName ends empty and
-            // labObjectChem2 ends null.
+            // labObjectChem ends null.
             labObj.parentName = string.Empty;
-            labObjectChem2 = null;
+            labObjectChem = null;
         }
         float o2Fraction = 0f;
-        if (labObjectChem2 == null)
+        if (labObjectChem == null)
         {
             // Outside any jar the oxygen share is taken as 0.21.
             o2Fraction = 0.21f;
@@ -230,19 +230,19 @@ public partial class _TieSiA_S : MonoBehaviour
         else
         {
             float o2Mol = 0f;
-            int o2Index = labObjectChem2.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(39506));
+            int o2Index = labObjectChem.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(39506));
             if (o2Index != -1)
             {
-                o2Mol = labObjectChem2.chemContainer.yp_mol[o2Index];
+                o2Mol = labObjectChem.chemContainer.yp_mol[o2Index];
             }
             // An almost empty gas space counts as zero oxygen, which avoids dividing by zero.
-            if (labObjectChem2.chemContainer.all_qiti_mol < 1E-10)
+            if (labObjectChem.chemContainer.all_qiti_mol < 1E-10)
             {
                 o2Fraction = 0f;
             }
             else
             {
-                o2Fraction = o2Mol / labObjectChem2.chemContainer.all_qiti_mol;
+                o2Fraction = o2Mol / labObjectChem.chemContainer.all_qiti_mol;
             }
         }
         // Burning needs more than 30% oxygen, and it only starts while the linked piece is itself
