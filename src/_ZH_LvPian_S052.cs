@@ -145,11 +145,11 @@ public class _ZH_LvPian_S052 : MonoBehaviour
         LabObjectChem otherLabObj = null;
         float v = 0;
 
-        float vh0 = 0;
+        float fWaterDistance = 0;
 
         string oldParent = labObj.parentName;
 
-        otherLabObj = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, this.gameObject.transform.position, out vh0);
+        otherLabObj = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, this.gameObject.transform.position, out fWaterDistance);
 
         if (otherLabObj != null)
         {
@@ -157,8 +157,8 @@ public class _ZH_LvPian_S052 : MonoBehaviour
             labObj.chemContainer.parentLabObj = otherLabObj;
             otherLabObj.chemContainer.sonLabObj = labObj;
 
-            // A positive vh0 means the strip is inside the container but above its liquid.
-            if (vh0 > 0)
+            // A positive fWaterDistance means the strip is inside the container but above its liquid.
+            if (fWaterDistance > 0)
             {
                 labObj.chemContainer.isInParentLiquid = false;
             }
@@ -233,7 +233,7 @@ public class _ZH_LvPian_S052 : MonoBehaviour
             labObj.chemContainer.isAutoFanYingNeedUpdate = true;
         }
 
-        if (otherLabObj != null && vh0 < 0)
+        if (otherLabObj != null && fWaterDistance < 0)
         {
             for (int i = 0; i < otherLabObj.chemContainer.yp.Count; i++)
             {
