@@ -99,8 +99,7 @@ public class _BottlePinGai_S : MonoBehaviour
 		{
 			// With a maximum angle step of 0, RotateTowards can only change the vector's length,
 			// by at most 10 per call.
-			Vector3 a = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 180f), 0f, 10f);
-			base.gameObject.transform.eulerAngles = a;
+			base.gameObject.transform.eulerAngles = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 180f), 0f, 10f);
 			if (base.gameObject.transform.eulerAngles.z < 179f)
 			{
 				base.gameObject.transform.position = new Vector3(base.gameObject.transform.position.x, 0.04f, base.gameObject.transform.position.z);
@@ -108,8 +107,7 @@ public class _BottlePinGai_S : MonoBehaviour
 		}
 		else
 		{
-			Vector3 b = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 0f), 0f, 10f);
-			base.gameObject.transform.eulerAngles = b;
+			base.gameObject.transform.eulerAngles = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 0f), 0f, 10f);
 		}
 		if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
 		{
