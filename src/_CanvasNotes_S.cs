@@ -273,19 +273,19 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		// Lab3D.currentSceneNotesName.
 		string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-		int a = mm.IndexOf("实验器材");
+		int iHead = mm.IndexOf("实验器材");
 
-		int b = mm.IndexOf("指导语");
+		int iNextHead = mm.IndexOf("指导语");
 
 		string nn;
 
-		if(a != -1 && b - a - 14 >= 0)
+		if(iHead != -1 && iNextHead - iHead - 14 >= 0)
 		{
 			// The section runs from the heading through to the next heading. The first 13
 			// characters from the heading start are skipped and 14 characters are trimmed before
-			// b. When the next heading, found with IndexOf, is missing or comes before this one,
+			// iNextHead. When the next heading, found with IndexOf, is missing or comes before this one,
 			// the section shows empty.
-			nn = "\n" + mm.Substring(a + 13, b - a - 14);
+			nn = "\n" + mm.Substring(iHead + 13, iNextHead - iHead - 14);
 
 		}
 		else
@@ -346,15 +346,15 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		UnityEngine.UI.Text text = gmeTextNote.GetComponent<Text>();
 		string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-		int a = mm.IndexOf("实验引论");
+		int iHead = mm.IndexOf("实验引论");
 
-		int b = mm.IndexOf("实验原理");
+		int iNextHead = mm.IndexOf("实验原理");
 
 		string nn;
 
-		if(a != -1 && b - a - 14 >= 0)
+		if(iHead != -1 && iNextHead - iHead - 14 >= 0)
 		{
-			nn = "\n" + mm.Substring(a + 13, b - a - 14);
+			nn = "\n" + mm.Substring(iHead + 13, iNextHead - iHead - 14);
 
 		}
 		else
@@ -408,15 +408,15 @@ public partial class _CanvasNotes_S : MonoBehaviour {
       UnityEngine.UI.Text text = gmeTextNote.GetComponent<Text>();
       string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-      int a = mm.IndexOf("实验步骤");
+      int iHead = mm.IndexOf("实验步骤");
 
-      int b = mm.IndexOf("实验操作");
+      int iNextHead = mm.IndexOf("实验操作");
 
       string nn;
 
-      if(a != -1 && b - a - 14 >= 0)
+      if(iHead != -1 && iNextHead - iHead - 14 >= 0)
       {
-        nn = "\n" + mm.Substring(a + 13, b - a - 14);
+        nn = "\n" + mm.Substring(iHead + 13, iNextHead - iHead - 14);
       }
       else
       {
@@ -468,15 +468,15 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		UnityEngine.UI.Text text = gmeTextNote.GetComponent<Text>();
 		string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-		int a = mm.IndexOf("实验结论");
+		int iHead = mm.IndexOf("实验结论");
 
-		int b = mm.IndexOf("实验总结");
+		int iNextHead = mm.IndexOf("实验总结");
 
 		string nn;
 
-		if(a != -1 && b - a - 14 >= 0)
+		if(iHead != -1 && iNextHead - iHead - 14 >= 0)
 		{
-			nn = "\n" + mm.Substring(a + 13, b - a - 14);
+			nn = "\n" + mm.Substring(iHead + 13, iNextHead - iHead - 14);
 
 		}
 		else
@@ -528,15 +528,15 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		UnityEngine.UI.Text text = gmeTextNote.GetComponent<Text>();
 		string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-		int a = mm.IndexOf("实验拓展");
+		int iHead = mm.IndexOf("实验拓展");
 
-		int b = mm.IndexOf("参考文献");
+		int iNextHead = mm.IndexOf("参考文献");
 
 		string nn;
 
-		if(a != -1 && b - a - 14 >= 0)
+		if(iHead != -1 && iNextHead - iHead - 14 >= 0)
 		{
-			nn = "\n" + mm.Substring(a + 13, b - a - 14);
+			nn = "\n" + mm.Substring(iHead + 13, iNextHead - iHead - 14);
 
 		}
 		else
@@ -633,15 +633,15 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 
 		Rect rectRt = this.gmeRawImageMask.GetComponent<RectTransform>().rect;
 		rt = rectRt.height;
-		float a = text.preferredHeight;
+		float textHeight = text.preferredHeight;
 
 		// Short text never moves, which keeps the -20 start position.
-		if (a + 20 > rt)
+		if (textHeight + 20 > rt)
 		{
 			// The text moves with the scrollbar. For example, mask 400 and preferred 780: a value
 			// of 1 gives y = 180, and a value of 0 gives y = 580, so it moves the 400 units of
 			// overflow.
-			rectTransformTextNote.localPosition = new Vector3(0, rt/2 - 20 + (1 - scrollVValue1) * (a + 20 - rt), 0);
+			rectTransformTextNote.localPosition = new Vector3(0, rt/2 - 20 + (1 - scrollVValue1) * (textHeight + 20 - rt), 0);
 		}
 	}
 
