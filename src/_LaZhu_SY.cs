@@ -247,9 +247,9 @@ public class _LaZhu_SY : MonoBehaviour
 
             if (Lab3D.FindLabObjectByGuid(bb.guid) == null)
                 continue;
-            GameObject o = Lab3D.FindLabObjectByGuid(bb.guid).gmeObj;
+            GameObject gmeLinked = Lab3D.FindLabObjectByGuid(bb.guid).gmeObj;
             // Only z is copied from the linked object; x and y stay free on the plane.
-            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, o.transform.position.z);
+            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
         }
     }
 
