@@ -154,10 +154,10 @@ public class _MianHua_098 : MonoBehaviour
                 LabObject labObject = Lab3D.FindLabObjectByGuid(linkedTo.guid);
                 if (labObject != null)
                 {
-                    Vector3 b = labObject.gmeObj.transform.position - linkedTo.linkByProperty.position;
+                    Vector3 offset = labObject.gmeObj.transform.position - linkedTo.linkByProperty.position;
                     // Pulls the piece toward its link point, leaving 18% of the partner's offset
                     // from its own link point: an offset of 0.1 along x adds 0.018.
-                    this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition + b * 0.18f;
+                    this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition + offset * 0.18f;
                     // The partner's z angle is truncated to whole degrees and kept in intDates[0];
                     // Start later feeds it into limitMinEulerAngles.z.
                     this.labObj.intDates[0] = (int)labObject.gmeObj.transform.eulerAngles.z;
