@@ -16,7 +16,7 @@ public class _PanelPopMenu_S : MonoBehaviour
             Destroy(gameObject.transform.GetChild(b).gameObject);
         }
 
-        int a = 0;
+        int buttonCount = 0;
 
         if (labObj != null)
         {
@@ -42,7 +42,7 @@ public class _PanelPopMenu_S : MonoBehaviour
                     P.transform.localScale = new Vector3(1, 1, 1);
                     // Z is reset to 0 so the buttons lie flat in the canvas plane.
                     P.transform.localPosition = new Vector3(P.transform.localPosition.x, P.transform.localPosition.y, 0);
-                    a++;
+                    buttonCount++;
                 }
             }
         }
@@ -51,19 +51,19 @@ public class _PanelPopMenu_S : MonoBehaviour
 
         // Buttons are 50 units square, four per row; more than 12 leaves the previous size
         // unchanged.
-        if (a == 0)
+        if (buttonCount == 0)
         {
             RT.sizeDelta = new Vector2(0, 0);
         }
-        else if (a <= 4)
+        else if (buttonCount <= 4)
         {
-            RT.sizeDelta = new Vector2(50 * a, 50);
+            RT.sizeDelta = new Vector2(50 * buttonCount, 50);
         }
-        else if (a <= 8)
+        else if (buttonCount <= 8)
         {
             RT.sizeDelta = new Vector2(200, 100);
         }
-        else if (a <= 12)
+        else if (buttonCount <= 12)
         {
             RT.sizeDelta = new Vector2(200, 150);
         }
