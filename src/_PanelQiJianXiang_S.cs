@@ -80,15 +80,15 @@ public class _PanelQiJianXiang_S : MonoBehaviour {
 					continue;
 				Lab3D.labQJX.left += 20;
 				//创建按钮
-				GameObject o = (GameObject)Instantiate (Resources.Load (qjx.prefabBtnName), Vector3.zero, Quaternion.identity);
+				GameObject gmeButton = (GameObject)Instantiate (Resources.Load (qjx.prefabBtnName), Vector3.zero, Quaternion.identity);
 				// A running number makes each button name unique across rebuilds.
 				qjx.gmeObjBtnName = qjx.prefabBtnName.Substring (qjx.prefabBtnName.LastIndexOf ("/") + 1) + Lab3D.QJXBtnNO++;
 				//创建按钮名称
-				o.name = qjx.gmeObjBtnName;
-				o.transform.SetParent (gmePanelQJXButtons.transform); 
-				o.transform.localScale = new Vector3 (1, 1, 1);
+				gmeButton.name = qjx.gmeObjBtnName;
+				gmeButton.transform.SetParent (gmePanelQJXButtons.transform); 
+				gmeButton.transform.localScale = new Vector3 (1, 1, 1);
 				//判断补充图标数或描述数量
-				GameObject gmeSuppIcon = Lab3D.GetChildGameObjectByName (o, "ImageSuppIcon");
+				GameObject gmeSuppIcon = Lab3D.GetChildGameObjectByName (gmeButton, "ImageSuppIcon");
 				if (gmeSuppIcon != null) {
 					if (qjx.type == -1) {	//可补充类型数量为负一
 						gmeSuppIcon.GetComponent<Image> ().enabled = true;
@@ -96,7 +96,7 @@ public class _PanelQiJianXiang_S : MonoBehaviour {
 						gmeSuppIcon.GetComponent<Image> ().enabled = false;
 					}
 				}
-				RectTransform rtButton = o.GetComponent<RectTransform> ();
+				RectTransform rtButton = gmeButton.GetComponent<RectTransform> ();
 				// Buttons sit in a row at height 53, each placed by its centre, so half its width
 				// is added to the left edge.
 				rtButton.anchoredPosition = new Vector2 (Lab3D.labQJX.left + rtButton.rect.width / 2, 53);
