@@ -38,9 +38,9 @@ public partial class _DianDiBan : MonoBehaviour
 		// Exactly ten granule meshes are looked up by prefix plus index 0 to 9; gmeSolidMeshKeLi
 		// is allocated with ten slots to hold them.
 		gmeSolidMeshKeLi = new GameObject[10];
-		for (int a = 0; a < 10; a++)
+		for (int i = 0; i < 10; i++)
 		{
-			gmeSolidMeshKeLi[a] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33094) + a);
+			gmeSolidMeshKeLi[i] = Lab3D.GetChildGameObjectStartsWith(gmeObjMain, vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(33094) + i);
 		}
 		labObj = new LabObjectChem();
 		labObj.gmeObj = gmeObjMain;
@@ -82,44 +82,44 @@ public partial class _DianDiBan : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Start()
 	{
-		int a;
+		int iStep;
 		labObj.labRongQi.HRCount = 5;
-		a = 0;
+		iStep = 0;
 		labObj.labRongQi.degStep = 6f;
 		// Each row pairs two radius-like values per height step; CreatInitMesh reads this table,
 		// so it must be filled before that call.
 		labObj.labRongQi.HRStep = new float[labObj.labRongQi.HRCount, 2];
-		labObj.labRongQi.HRStep[a, 0] = 0.0002f * initMeshScale;
-		labObj.labRongQi.HRStep[a, 1] = 0.0007f * initMeshScale;
-		a++;
-		labObj.labRongQi.HRStep[a, 0] = 0.0006f * initMeshScale;
-		labObj.labRongQi.HRStep[a, 1] = 0.004f * initMeshScale;
-		a++;
-		labObj.labRongQi.HRStep[a, 0] = 0.001f * initMeshScale;
-		labObj.labRongQi.HRStep[a, 1] = 0.009f * initMeshScale;
-		a++;
-		labObj.labRongQi.HRStep[a, 0] = 0.002f * initMeshScale;
-		labObj.labRongQi.HRStep[a, 1] = 0.011f * initMeshScale;
-		a++;
-		labObj.labRongQi.HRStep[a, 0] = 0.003f * initMeshScale;
-		labObj.labRongQi.HRStep[a, 1] = 0.016f * initMeshScale;
-		a++;
+		labObj.labRongQi.HRStep[iStep, 0] = 0.0002f * initMeshScale;
+		labObj.labRongQi.HRStep[iStep, 1] = 0.0007f * initMeshScale;
+		iStep++;
+		labObj.labRongQi.HRStep[iStep, 0] = 0.0006f * initMeshScale;
+		labObj.labRongQi.HRStep[iStep, 1] = 0.004f * initMeshScale;
+		iStep++;
+		labObj.labRongQi.HRStep[iStep, 0] = 0.001f * initMeshScale;
+		labObj.labRongQi.HRStep[iStep, 1] = 0.009f * initMeshScale;
+		iStep++;
+		labObj.labRongQi.HRStep[iStep, 0] = 0.002f * initMeshScale;
+		labObj.labRongQi.HRStep[iStep, 1] = 0.011f * initMeshScale;
+		iStep++;
+		labObj.labRongQi.HRStep[iStep, 0] = 0.003f * initMeshScale;
+		labObj.labRongQi.HRStep[iStep, 1] = 0.016f * initMeshScale;
+		iStep++;
 		labObj.labRongQi.CreatInitMesh(true, true, true);
 		labObj.labRongQi.HVCount = 4;
 		labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
-		a = 0;
-		labObj.labRongQi.HVStep[a, 0] = 0f * initMeshScale;
-		labObj.labRongQi.HVStep[a, 1] = 0f;
-		a++;
-		labObj.labRongQi.HVStep[a, 0] = 0.001f * initMeshScale;
-		labObj.labRongQi.HVStep[a, 1] = 0.049f;
-		a++;
-		labObj.labRongQi.HVStep[a, 0] = 0.002f * initMeshScale;
-		labObj.labRongQi.HVStep[a, 1] = 0.82f;
-		a++;
-		labObj.labRongQi.HVStep[a, 0] = 0.003f * initMeshScale;
-		labObj.labRongQi.HVStep[a, 1] = 3f;
-		a++;
+		iStep = 0;
+		labObj.labRongQi.HVStep[iStep, 0] = 0f * initMeshScale;
+		labObj.labRongQi.HVStep[iStep, 1] = 0f;
+		iStep++;
+		labObj.labRongQi.HVStep[iStep, 0] = 0.001f * initMeshScale;
+		labObj.labRongQi.HVStep[iStep, 1] = 0.049f;
+		iStep++;
+		labObj.labRongQi.HVStep[iStep, 0] = 0.002f * initMeshScale;
+		labObj.labRongQi.HVStep[iStep, 1] = 0.82f;
+		iStep++;
+		labObj.labRongQi.HVStep[iStep, 0] = 0.003f * initMeshScale;
+		labObj.labRongQi.HVStep[iStep, 1] = 3f;
+		iStep++;
 		// Capacity comes from the last volume step: 3 times 1E-06 gives 0.000003, so the table's
 		// final entry must be the full volume.
 		labObj.chemContainer.fMaxV = labObj.labRongQi.HVStep[labObj.labRongQi.HVCount - 1, 1] * 1E-06f;
