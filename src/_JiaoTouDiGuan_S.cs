@@ -481,15 +481,15 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 		if (!Physics.Raycast (new Ray (startPos, -Vector3.up), out hitInfo, 0.5f, layerMask))
 			return;
 		
-		GameObject obj = Lab3D.GetRootGameObjectFormChild(hitInfo.transform.gameObject,1);
-		LabObjectChem labFTObj = (Lab3D.FindLabObjectByGameObject (obj) as LabObjectChem);
+		GameObject gmeHitRoot = Lab3D.GetRootGameObjectFormChild(hitInfo.transform.gameObject,1);
+		LabObjectChem labFTObj = (Lab3D.FindLabObjectByGameObject (gmeHitRoot) as LabObjectChem);
 		
-		if (obj.name.StartsWith ("_Flask20") && labFTObj.chemContainer.isMiFeng)
+		if (gmeHitRoot.name.StartsWith ("_Flask20") && labFTObj.chemContainer.isMiFeng)
 			return;
 		if(labFTObj==null)return;
 		
-		float fBottomY = obj.transform.TransformPoint (0, labFTObj.labRongQi.yBottomQD, 0).y;
-		GmeTmpYiqi = obj;
+		float fBottomY = gmeHitRoot.transform.TransformPoint (0, labFTObj.labRongQi.yBottomQD, 0).y;
+		GmeTmpYiqi = gmeHitRoot;
 		float fInLiquid = 0;
 		LabObjectChem inObj = LabRongQi.WorldPositionInWitchRongQiByHRStep (chooseObj, startPos, out fInLiquid);
 		float fCutPlaneY = labFTObj.gmeObj.transform.TransformPoint(labFTObj.labRongQi.cutPlanePosition).y;
@@ -558,7 +558,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 				}
 			}
 			
-			if (hitName.Length > 5 && obj.name.Substring(0,6).StartsWith("_FTGlass")) {
+			if (hitName.Length > 5 && gmeHitRoot.name.Substring(0,6).StartsWith("_FTGlass")) {
 				if (Tishi != null && time_TiShi > 0) {
 					Tishi.GetComponent<_Message_S> ().ShowMessage (null, 0, 4);
 					time_TiShi = 0;
@@ -578,9 +578,9 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 						/(labFTObj.labRongQi.HRStep[labFTObj.labRongQi.HRCount - 1, 1] - labFTObj.labRongQi.HRStep[0, 1]);
 					// The drop lands at the height the profile reaches at the hit point's local x
 					// distance from the centre.
-					float _Y = Mathf.Abs((obj.transform.InverseTransformPoint(hitInfo.point).x))*fLoc;
-					Vector3 _P = new Vector3((obj.transform.InverseTransformPoint(hitInfo.point).x),_Y,obj.transform.InverseTransformPoint(hitInfo.point).z);
-					tmpYQScript.endPosition = obj.transform.TransformPoint(_P);
+					float _Y = Mathf.Abs((gmeHitRoot.transform.InverseTransformPoint(hitInfo.point).x))*fLoc;
+					Vector3 _P = new Vector3((gmeHitRoot.transform.InverseTransformPoint(hitInfo.point).x),_Y,gmeHitRoot.transform.InverseTransformPoint(hitInfo.point).z);
+					tmpYQScript.endPosition = gmeHitRoot.transform.TransformPoint(_P);
 					tmpYQScript.from = chooseObj;
 					tmpYQScript.to = labFTObj;
 				}
@@ -622,10 +622,10 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 			tmpYQScript.startPosition = startPos;
 			if (isToPoint) {
 				tmpYQScript.endPosition = hitInfo.point;
-			} else if (obj.name.StartsWith ("_Flask21")) {
+			} else if (gmeHitRoot.name.StartsWith ("_Flask21")) {
 				// For _Flask21 the landing height grows with the horizontal offset from the centre
 				// beyond 0.002.
-				float fOffset = Mathf.Abs (startPos.x - obj.transform.position.x) - 0.002f;
+				float fOffset = Mathf.Abs (startPos.x - gmeHitRoot.transform.position.x) - 0.002f;
 				if (fOffset > 0) {
 					// Offset 0 gives 0.083; offset 0.0413 gives 0.083 + 0.063 = 0.146, in the
 					// target's local space.
