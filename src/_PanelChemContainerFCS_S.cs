@@ -165,7 +165,7 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
             bool hasShown = false;
             if (chemContainer.fcs.Count != 0)
             {
-                int o = 0;
+                int iRow = 0;
                 for (int i = 0; i < chemContainer.fcs.Count; i++)
                 {
                     if (!chemContainer.fcs[i].canBeShow)
@@ -174,12 +174,12 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                     }
                     hasShown = true;
 
-                    // o counts only shown reactions, so hidden ones leave no empty row between
+                    // iRow counts only shown reactions, so hidden ones leave no empty row between
                     // entries.
-                    GameObject gme = gmeTableContent.transform.GetChild(o).gameObject;
+                    GameObject gme = gmeTableContent.transform.GetChild(iRow).gameObject;
                     gme.name = chemContainer.fcs[i].name;
                     gme.transform.localPosition = new Vector3(gme.transform.localPosition.x, gme.transform.localPosition.y, 0);
-                    o++;
+                    iRow++;
 
                     Text txt = Lab3D.GetChildGameObjectStartsWith(gme, "txtSubstance").GetComponent<Text>();
                     Text txtY = Lab3D.GetChildGameObjectStartsWith(gme, "txtSubstanceY").GetComponent<Text>();
@@ -217,7 +217,7 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                         imgJian.GetComponent<Shadow>().enabled = false;
                     }
 
-                    string t = "";
+                    string strFCS = "";
                     bool reactantHasGas = false;
                     bool reactantHasSolid = false;
                     // A product gets ↑ or ↓ only when no reactant already has that state.
@@ -234,47 +234,47 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                         // A coefficient of 1 is left out, as in "2H2 + O2".
                         if (chemContainer.fcs[i].iReactant[k] != 1)
                         {
-                            t += chemContainer.fcs[i].iReactant[k];
+                            strFCS += chemContainer.fcs[i].iReactant[k];
                         }
                         // Everything from the last "(" on is dropped, which removes state marks
                         // such as "(气体)". Every name must contain "(" or Substring gets a length
                         // of -1.
-                        t += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strReactant[k].Substring(0, chemContainer.fcs[i].strReactant[k].LastIndexOf("(")));
-                        t += " ";
+                        strFCS += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strReactant[k].Substring(0, chemContainer.fcs[i].strReactant[k].LastIndexOf("(")));
+                        strFCS += " ";
                         if (k < chemContainer.fcs[i].reactantCount - 1)
                         {
-                            t += "+";
+                            strFCS += "+";
                         }
                     }
 
-                    t += "= ";
+                    strFCS += "= ";
 
                     for (int n = 0; n < chemContainer.fcs[i].productCount; n++)
                     {
                         if (chemContainer.fcs[i].iProduct[n] != 1)
                         {
-                            t += chemContainer.fcs[i].iProduct[n];
+                            strFCS += chemContainer.fcs[i].iProduct[n];
                         }
-                        t += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strProduct[n].Substring(0, chemContainer.fcs[i].strProduct[n].LastIndexOf("(")));
+                        strFCS += ChemCommon.NormalSymbol_To_UpDownSymbol(chemContainer.fcs[i].strProduct[n].Substring(0, chemContainer.fcs[i].strProduct[n].LastIndexOf("(")));
                         if (!reactantHasGas && chemContainer.fcs[i].strProduct[n].EndsWith("(气体)"))
                         {
-                            t += "↑";
+                            strFCS += "↑";
                         }
                         if (!reactantHasSolid && (chemContainer.fcs[i].strProduct[n].EndsWith("(沉淀)") || chemContainer.fcs[i].strProduct[n].EndsWith("(固体)")))
                         {
                             // No precipitate arrow is drawn in this scene.
                             if (Lab3D.currentSceneName != "LabHandHeld_2D_S")
                             {
-                                t += "↓";
+                                strFCS += "↓";
                             }
                         }
-                        t += " ";
+                        strFCS += " ";
                         if (n < chemContainer.fcs[i].productCount - 1)
                         {
-                            t += "+";
+                            strFCS += "+";
                         }
                     }
-                    txt.text = t;
+                    txt.text = strFCS;
 
                     //条件文本放在等号上方
                     float fullWidth = txt.preferredWidth;
@@ -325,15 +325,15 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
                         else if (bw.Length <= 8)
                         {
                             txtY.fontSize = 6;
-                            t = t.Replace("=", "     ");
-                            txt.text = t;
+                            strFCS = strFCS.Replace("=", "     ");
+                            txt.text = strFCS;
                             imgJian.transform.localScale = new Vector3(1.5f, 1, 1);
                         }
                         else
                         {
                             txtY.fontSize = 5;
-                            t = t.Replace("=", "       ");
-                            txt.text = t;
+                            strFCS = strFCS.Replace("=", "       ");
+                            txt.text = strFCS;
                             imgJian.transform.localScale = new Vector3(2, 1, 1);
                         }
                         txtY.text = bw;
@@ -341,8 +341,8 @@ public class _PanelChemContainerFCS_S : MonoBehaviour
 
                     // Only short conditions, or none, still have an "=" here, because the longer
                     // branches already replaced it. The arrow image is drawn over this gap.
-                    t = t.Replace("=", "   ");
-                    txt.text = t;
+                    strFCS = strFCS.Replace("=", "   ");
+                    txt.text = strFCS;
                     // The arrow uses the same offset z as the condition label, so it sits under
                     // the text.
                     imgJian.GetComponent<RectTransform>().anchoredPosition = new Vector2(txt.GetComponent<RectTransform>().anchoredPosition.x - z, txt.GetComponent<RectTransform>().anchoredPosition.y);
