@@ -507,14 +507,14 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 			// At 0.01 or less no drop is made.
 			if (chooseObj.chemContainer.all_yeti_tiji <= 0.01f)
 				return;
-			tmpyqOBJ = (GameObject) (Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
-			                                     , startPos, Quaternion.identity) as GameObject);
+			tmpyqOBJ = Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
+			                                     , startPos, Quaternion.identity) as GameObject;
 			// The drop takes the liquid colour at half opacity.
 			tmpyqOBJ.GetComponent<MeshRenderer>().material.color = new Color( chooseObj.labRongQi.liquidColor.r
 			                                                                  , chooseObj.labRongQi.liquidColor.g
 			                                                                  , chooseObj.labRongQi.liquidColor.b
 			                                                                  ,0.5f);
-			tmpYQScript= (_ShuiDi_S) tmpyqOBJ.GetComponent<_ShuiDi_S>();
+			tmpYQScript= tmpyqOBJ.GetComponent<_ShuiDi_S>();
 			tmpYQScript.startPosition = startPos;
 			if (isToPoint)
 				tmpYQScript.endPosition = hitInfo.point;
@@ -543,13 +543,13 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 						time_TiShi = 0;
 					}
 					if (chooseObj.chemContainer.all_yeti_tiji > 0.01f) {
-						tmpyqOBJ = (GameObject) (Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
-						                                     , startPos, Quaternion.identity) as GameObject);
+						tmpyqOBJ = Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
+						                                     , startPos, Quaternion.identity) as GameObject;
 						tmpyqOBJ.GetComponent<MeshRenderer>().material.color = new Color( chooseObj.labRongQi.liquidColor.r
 						                                                                  , chooseObj.labRongQi.liquidColor.g
 						                                                                  , chooseObj.labRongQi.liquidColor.b
 						                                                                  ,0.5f);
-						tmpYQScript= (_ShuiDi_S) tmpyqOBJ.GetComponent<_ShuiDi_S>();
+						tmpYQScript= tmpyqOBJ.GetComponent<_ShuiDi_S>();
 						tmpYQScript.startPosition = startPos;
 						tmpYQScript.endPosition = new Vector3(hitInfo.point.x, fCutPlaneY, hitInfo.point.z);
 						tmpYQScript.from = chooseObj;
@@ -564,13 +564,13 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 					time_TiShi = 0;
 				}
 				if (chooseObj.chemContainer.all_yeti_tiji > 0.01f) {
-					tmpyqOBJ = (GameObject) (Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
-					                                     , startPos, Quaternion.identity) as GameObject);
+					tmpyqOBJ = Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
+					                                     , startPos, Quaternion.identity) as GameObject;
 					tmpyqOBJ.GetComponent<MeshRenderer>().material.color = new Color( chooseObj.labRongQi.liquidColor.r
 					                                                                  , chooseObj.labRongQi.liquidColor.g
 					                                                                  , chooseObj.labRongQi.liquidColor.b
 					                                                                  ,0.5f);
-					tmpYQScript= (_ShuiDi_S) tmpyqOBJ.GetComponent<_ShuiDi_S>();
+					tmpYQScript= tmpyqOBJ.GetComponent<_ShuiDi_S>();
 					tmpYQScript.startPosition = startPos;
 					// Slope of the target profile: height span over radius span; with this
 					// dropper's own rows, 0.12185 / (0.0026 - 0.0007) gives about 64.1.
@@ -612,13 +612,13 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 		} else {
 			if (chooseObj.chemContainer.all_yeti_tiji <= 0.01f)
 				return;
-			tmpyqOBJ = (GameObject) (Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
-			                                     , startPos, Quaternion.identity) as GameObject);
+			tmpyqOBJ = Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
+			                                     , startPos, Quaternion.identity) as GameObject;
 			tmpyqOBJ.GetComponent<MeshRenderer>().material.color = new Color( chooseObj.labRongQi.liquidColor.r
 			                                                                  , chooseObj.labRongQi.liquidColor.g
 			                                                                  , chooseObj.labRongQi.liquidColor.b
 			                                                                  ,0.5f);
-			tmpYQScript= (_ShuiDi_S) tmpyqOBJ.GetComponent<_ShuiDi_S>();
+			tmpYQScript= tmpyqOBJ.GetComponent<_ShuiDi_S>();
 			tmpYQScript.startPosition = startPos;
 			if (isToPoint) {
 				tmpYQScript.endPosition = hitInfo.point;
