@@ -318,15 +318,15 @@ public class _ChangJingLouDou_S : MonoBehaviour
         // compared against the trough's ring profile in that same space.
         Vector3 point = otherLabobj.gmeObj.transform.InverseTransformPoint(ps.transform.position); // 相对坐标点，返回的是相对坐标点
 
-        // The buffer is sized to the current count, and only the iMax2 particles returned are
+        // The buffer is sized to the current count, and only the particleCount particles returned are
         // processed and written back.
         ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];
-        int iMax2 = ps.GetParticles(particles); // 获取当前所有粒子，存储到粒子数组，返回出来的是粒子数
+        int particleCount = ps.GetParticles(particles); // 获取当前所有粒子，存储到粒子数组，返回出来的是粒子数
         float offset = 0.0025f;
         int topIndex = otherLabobj.labRongQi.HRCount - 1;
         if (otherLabobj.labRongQi.isDaoZhi) // 倒置时
         {
-            for (int j = 0; j < iMax2; j++)
+            for (int j = 0; j < particleCount; j++)
             {
                 Vector3 v = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[j].position);
                 float vX = v.x;
@@ -402,7 +402,7 @@ public class _ChangJingLouDou_S : MonoBehaviour
         else
         {
             float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f; // 倾倒角度，弧度
-            for (int i = 0; i < iMax2; i++)
+            for (int i = 0; i < particleCount; i++)
             {
                 Vector3 v = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[i].position);
                 float vX = v.x;
@@ -468,7 +468,7 @@ public class _ChangJingLouDou_S : MonoBehaviour
                 }
             }
         }
-        ps.SetParticles(particles, iMax2);
+        ps.SetParticles(particles, particleCount);
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void LateUpdate()
