@@ -625,7 +625,7 @@ public class _ShaoBei_50ml : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	void Update()
 	{
-		Rigidbody rb0;
+		Rigidbody rigidbody;
 
 		// isMiFeng is set to false here, before every check that reads it later in this method.
 		labObj.chemContainer.isMiFeng = false;
@@ -687,10 +687,10 @@ public class _ShaoBei_50ml : MonoBehaviour
 
 		//质量
 		labObj.mass = 0f;
-		rb0 = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (rb0 != null)
+		rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (rigidbody != null)
 		{
-			labObj.mass = rb0.mass;
+			labObj.mass = rigidbody.mass;
 		}
 		// The contents add all_zhi_liang × 0.001 and subtract all_fuli. For example, 50 of
 		// contents adds 0.05. Objects linked onto this one add their mass, except while they are
