@@ -405,10 +405,10 @@ public class _SuanShiDiDingGuan_S : MonoBehaviour
                                 // No drop is spawned once the held liquid volume is 0.001 or less.
                                 if (labObj.chemContainer.all_yeti_tiji > 0.001f)
                                 {
-                                    GameObject gmeObj3 = Instantiate(Resources.Load("Prefabs/Par3D_ShaoBeiGuan1"), v, Quaternion.identity) as GameObject;
-                                    gmeObj3.GetComponent<MeshRenderer>().material.color = new Color(
+                                    GameObject gmeShuiDi = Instantiate(Resources.Load("Prefabs/Par3D_ShaoBeiGuan1"), v, Quaternion.identity) as GameObject;
+                                    gmeShuiDi.GetComponent<MeshRenderer>().material.color = new Color(
                                        labObj.labRongQi.liquidColor.r, labObj.labRongQi.liquidColor.g, labObj.labRongQi.liquidColor.b, 0.5f);
-                                    _ShuiDi_S scriptShaBao = gmeObj3.GetComponent<_ShuiDi_S>();
+                                    _ShuiDi_S scriptShaBao = gmeShuiDi.GetComponent<_ShuiDi_S>();
                                     scriptShaBao.startPosition = v;
                                     // The drop ends at the hit point in x and z, but at the height
                                     // of the receiver's cut plane.
