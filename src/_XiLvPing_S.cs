@@ -443,31 +443,31 @@ public class _XiLvPing_S : MonoBehaviour
         labObj.chemContainer.isMiFeng = false;
         for (int i = 0; i < labObj.linkedBys.Count; i++)
         {
-            LabObject labObj1 = Lab3D.FindLabObjectByGuid(labObj.linkedBys[i].linkByGuid);
+            LabObject labLinked = Lab3D.FindLabObjectByGuid(labObj.linkedBys[i].linkByGuid);
             // A linked object is skipped if it sits 0.001 or more from the mouth and is on the
             // Desktop layer.
-            if (Vector3.Distance(labObj1.gmeObj.transform.position, linkByCenter.transform.position) >= 0.001
-                && labObj1.gmeObj.layer == LayerMask.NameToLayer("Desktop")) continue;
+            if (Vector3.Distance(labLinked.gmeObj.transform.position, linkByCenter.transform.position) >= 0.001
+                && labLinked.gmeObj.layer == LayerMask.NameToLayer("Desktop")) continue;
 
             // A stopper seals the bottle on its own.
-            if (labObj1.name.StartsWith("xiangPiSai"))
+            if (labLinked.name.StartsWith("xiangPiSai"))
             {
                 labObj.chemContainer.isMiFeng = true;
                 break;
             }
-            else if (labObj1.name.StartsWith("wenDuJi"))
+            else if (labLinked.name.StartsWith("wenDuJi"))
             {
                 // A thermometer seals the bottle only if something is linked to it. A jiaZaiLM
                 // needs more than one link, and a daoGuanHuaCao needs more than two.
                 if (Lab3D.FindLabObjectByGuid(labObj.linkedBys[i].linkByGuid).linkedBys.Count > 0) labObj.chemContainer.isMiFeng = true;
                 break;
             }
-            else if (labObj1.name.StartsWith("jiaZaiLM"))
+            else if (labLinked.name.StartsWith("jiaZaiLM"))
             {
                 if (Lab3D.FindLabObjectByGuid(labObj.linkedBys[i].linkByGuid).linkedBys.Count > 1) labObj.chemContainer.isMiFeng = true;
                 break;
             }
-            else if (labObj1.name.StartsWith("daoGuanHuaCao"))
+            else if (labLinked.name.StartsWith("daoGuanHuaCao"))
             {
                 if (Lab3D.FindLabObjectByGuid(labObj.linkedBys[i].linkByGuid).linkedBys.Count > 2) labObj.chemContainer.isMiFeng = true;
                 break;
