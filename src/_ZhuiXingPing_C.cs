@@ -792,11 +792,11 @@ public class _ZhuiXingPing_C : MonoBehaviour
 
 		foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
 		{
-			LabObject labObject2 = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
+			LabObject labLinked = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// An attached object that is currently being dragged is left out of the mass.
-			if (Lab3D.mouseState != 1 || labObject2.gmeObj.layer != LayerMask.NameToLayer("guiTypeInvisibleLab3D"))
+			if (Lab3D.mouseState != 1 || labLinked.gmeObj.layer != LayerMask.NameToLayer("guiTypeInvisibleLab3D"))
 			{
-				labObj.mass += labObject2.mass;
+				labObj.mass += labLinked.mass;
 			}
 		}
 
