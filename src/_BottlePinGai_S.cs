@@ -168,22 +168,22 @@ public class _BottlePinGai_S : MonoBehaviour
 		{
 			return;
 		}
-		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			if (current.linkType != DyyVDbaRvM1YfIq9il.KX0HrYNeb(716))
+			if (linkedTo.linkType != DyyVDbaRvM1YfIq9il.KX0HrYNeb(716))
 			{
 				// Links of other types pin the stopper kinematically at the linked object's
 				// position plus the stored offset.
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-				labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
+				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				continue;
 			}
 			// Only z is copied from the linked object; x and y stay unchanged.
 			if (labObj.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) || labObj.linkedTos.Count == 1)
 			{
-				if (Lab3D.FindLabObjectByGuid(current.guid) != null)
+				if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 				{
-					GameObject gmeObj = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+					GameObject gmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObj.transform.position.z);
 				}
 			}

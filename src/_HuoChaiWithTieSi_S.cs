@@ -95,13 +95,13 @@ public class _HuoChaiWithTieSi_S : MonoBehaviour
 		gmeFire.transform.position = gmeHuoXin.transform.position;
 		Vector3 firePosition = gmeFire.transform.position;
 		LabObjectChem container = null;
-		foreach (LabObject current in Lab3D.labObjs)
+		foreach (LabObject labObject in Lab3D.labObjs)
 		{
-			if (current.name == labObj.name)
+			if (labObject.name == labObj.name)
 			{
 				continue;
 			}
-			container = current as LabObjectChem;
+			container = labObject as LabObjectChem;
 			if (container == null)
 			{
 				continue;

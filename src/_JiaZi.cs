@@ -33,11 +33,11 @@ public class _JiaZi : MonoBehaviour
         _hit = Lab3D.GetChildGameObjectStartsWith(GmeShiGuan, "HitPoint");
         CanBeFired = Lab3D.GetChildGameObjectStartsWith(GmeShiGuan, "试管火源检查");
         Ray = Lab3D.GetChildGameObjectStartsWith(GmeShiGuan, "Ray");
-        foreach (var current in Lab3D.labObjs)
+        foreach (var labObject in Lab3D.labObjs)
         {
-            if (current.gmeObj == GmeShiGuan)
+            if (labObject.gmeObj == GmeShiGuan)
             {
-                LabShiGuan = (current as LabObjectChem);
+                LabShiGuan = (labObject as LabObjectChem);
             }
         }
         isChose = true;

@@ -160,15 +160,15 @@ public class _LvZhi_S : MonoBehaviour
 		{
 			return;
 		}
-		foreach (Lab3D.LinkedTo current in this.labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in this.labObj.linkedTos)
 		{
-			if (current.linkType != DyyVDbaRvM1YfIq9il.KX0HrYNeb(716u))
+			if (linkedTo.linkType != DyyVDbaRvM1YfIq9il.KX0HrYNeb(716u))
 			{
-				this.labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
+				this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588u)) || this.labObj.linkedTos.Count == 1)
 			{
-				GameObject gmeLinked = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+				GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 			}
 		}

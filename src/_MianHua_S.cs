@@ -161,32 +161,32 @@ public class _MianHua_S : MonoBehaviour
 			timeJiShi = 0f;
 			return;
 		}
-		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			if (current.linkType == "link_CY")
+			if (linkedTo.linkType == "link_CY")
 			{
 				if (labObj.gmeObj.layer != LayerMask.NameToLayer("FallingOui") && labObj.linkedTos.Count != 1)
 				{
 					continue;
 				}
-				if (Lab3D.FindLabObjectByGuid(current.guid) == null)
+				if (Lab3D.FindLabObjectByGuid(linkedTo.guid) == null)
 				{
 					continue;
 				}
-				GameObject gmeLinked = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+				GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 			}
 			else
 			{
-				if (Lab3D.FindLabObjectByGuid(current.guid) == null)
+				if (Lab3D.FindLabObjectByGuid(linkedTo.guid) == null)
 				{
 					continue;
 				}
-				LabObject labObject = Lab3D.FindLabObjectByGuid(current.guid);
-				Vector3 offset = labObject.gmeObj.transform.position - current.linkByProperty.position;
+				LabObject labObject = Lab3D.FindLabObjectByGuid(linkedTo.guid);
+				Vector3 offset = labObject.gmeObj.transform.position - linkedTo.linkByProperty.position;
 				// Offset is scaled by 0.18: a linked item 1 unit away moves this item 0.18 units
 				// past linkByProperty.position + relativePosition.
-				labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition + offset * 0.18f;
+				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition + offset * 0.18f;
 				// The int cast truncates, e.g. 37.9 degrees becomes 37.
 				labObj.intDates[0] = (int)labObject.gmeObj.transform.eulerAngles.z;
 				labObj.gmeObj.transform.rotation = Quaternion.identity;
