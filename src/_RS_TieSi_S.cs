@@ -281,16 +281,16 @@ public partial class _RS_TieSi_S : MonoBehaviour
 		{
 			float o2Mol = 0f;
 			// The O2 amount gives the oxygen fraction of the vessel gas.
-			int yPIndex = labObjectChem.chemContainer.GetYPIndex("O2");
-			if (yPIndex != -1)
+			int o2Index = labObjectChem.chemContainer.GetYPIndex("O2");
+			if (o2Index != -1)
 			{
-				o2Mol = labObjectChem.chemContainer.yp_mol[yPIndex];
+				o2Mol = labObjectChem.chemContainer.yp_mol[o2Index];
 			}
 			float cl2Mol = 0f;
-			int yPIndex2 = labObjectChem.chemContainer.GetYPIndex("Cl2");
-			if (yPIndex2 != -1)
+			int cl2Index = labObjectChem.chemContainer.GetYPIndex("Cl2");
+			if (cl2Index != -1)
 			{
-				cl2Mol = labObjectChem.chemContainer.yp_mol[yPIndex2];
+				cl2Mol = labObjectChem.chemContainer.yp_mol[cl2Index];
 			}
 			// An almost empty gas space gives zero fractions instead of dividing by near zero.
 			if (labObjectChem.chemContainer.all_qiti_mol < 1E-10)
