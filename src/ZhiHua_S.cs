@@ -174,10 +174,10 @@ public class ZhiHua_S : MonoBehaviour
 			if (linkedTo.linkType != "Position")
 			{
 				this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-				Transform transform = this.labObj.gmeObj.transform;
+				Transform tranLabObj = this.labObj.gmeObj.transform;
 				Vector3 linkedPosition;
 				this.labObj.gmeObj.transform.position = (linkedPosition = linkedTo.linkByProperty.position + linkedTo.relativePosition);
-				transform.position = linkedPosition;
+				tranLabObj.position = linkedPosition;
 			}
 			else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer("CanMoveObject") || this.labObj.linkedTos.Count == 1)
 			{

@@ -363,10 +363,10 @@ public partial class _NieZi_S : MonoBehaviour
             if (linkedTo.linkType != "Desktop")
             {
                 this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-                Transform transform = this.labObj.gmeObj.transform;
+                Transform tranLabObj = this.labObj.gmeObj.transform;
                 Vector3 linkedPosition;
                 this.labObj.gmeObj.transform.position = (linkedPosition = linkedTo.linkByProperty.position + linkedTo.relativePosition);
-                transform.position = linkedPosition;
+                tranLabObj.position = linkedPosition;
                 continue;
             }
             // A desktop link only copies z from the desktop object, and only while on the drag
