@@ -88,10 +88,10 @@ public class _MuTan_S : MonoBehaviour
         List<LabObject>.Enumerator eLabObj;
         LabObjectChem labObjTemp;
         int i;
-        float x, y, z, temp, gamma, l, ll, dx, dz;
-        ParticleSystem psSth; Vector3 position, position1;
-        ParticleSystem.Particle[] ps; int numPs, last;
-        bool yes;
+        float x, y, z, axisDistance, gamma, l, wallRadius, dx, dz;
+        ParticleSystem psSth; Vector3 emitterLocalPos, localPos;
+        ParticleSystem.Particle[] ps; int numPs, iParticle;
+        bool isCulled;
         //-----
         if (!psSparks.isPlaying) return;
         if (labObj.parentName == "") return;
@@ -108,33 +108,33 @@ public class _MuTan_S : MonoBehaviour
         }
         // All geometry is done in the container's local frame so its wall profile can be compared
         // directly.
-        position = labObjTemp.gmeObj.transform.InverseTransformPoint(psSth.transform.position);
+        emitterLocalPos = labObjTemp.gmeObj.transform.InverseTransformPoint(psSth.transform.position);
         ps = new ParticleSystem.Particle[psSth.particleCount];
         numPs = psSth.GetParticles(ps);
         //--------
-        for (last = 0; last < numPs; last++)
+        for (iParticle = 0; iParticle < numPs; iParticle++)
         {
-            position1 = labObjTemp.gmeObj.transform.InverseTransformPoint(ps[last].position);
-            y = position1.y; x = position1.x; z = position1.z;
-            dx = x - position.x;
-            dz = z - position.z;
+            localPos = labObjTemp.gmeObj.transform.InverseTransformPoint(ps[iParticle].position);
+            y = localPos.y; x = localPos.x; z = localPos.z;
+            dx = x - emitterLocalPos.x;
+            dz = z - emitterLocalPos.z;
             l = Mathf.Sqrt(dx * dx + dz * dz);
             gamma = Math3D.XYToRad(dx, dz);
             // Each spark drifts outward radially by 0.01 units per second from the emitter's axis,
             // keeping its angle.
             l += 0.01f * Time.deltaTime;
-            x = position.x + l * Mathf.Cos(gamma);
-            z = position.z + l * Mathf.Sin(gamma);
-            yes = false;
+            x = emitterLocalPos.x + l * Mathf.Cos(gamma);
+            z = emitterLocalPos.z + l * Mathf.Sin(gamma);
+            isCulled = false;
             // A particle below the first profile step is under the container's floor and is
             // culled.
             if (y < labObjTemp.labRongQi.HRStep[0, 0] + 0.001f)
             {
-                yes = true;
+                isCulled = true;
             }
             else
             {
-                temp = Mathf.Sqrt(x * x + z * z);
+                axisDistance = Mathf.Sqrt(x * x + z * z);
                 //--------
                 for (i = 0; i < labObjTemp.labRongQi.HRCount - 1; i++)
                 {
@@ -143,28 +143,28 @@ public class _MuTan_S : MonoBehaviour
                         // Linear interpolation of the wall radius between two profile steps,
                         // pulled in by 0.001. For steps (0, 0.02) and (0.1, 0.03) at y = 0.05 this
                         // gives 0.025 - 0.001 = 0.024.
-                        ll = labObjTemp.labRongQi.HRStep[i, 1] +
+                        wallRadius = labObjTemp.labRongQi.HRStep[i, 1] +
                             (1f - (labObjTemp.labRongQi.HRStep[i + 1, 0] - y) / (labObjTemp.labRongQi.HRStep[i + 1, 0] - labObjTemp.labRongQi.HRStep[i, 0])) *
                             (labObjTemp.labRongQi.HRStep[i + 1, 1] - labObjTemp.labRongQi.HRStep[i, 1]) - 0.001f;
-                        if (temp > ll)
+                        if (axisDistance > wallRadius)
                         {
-                            yes = true;
+                            isCulled = true;
                         }
                         // A y at or above the last step matches no band and the particle is kept.
                         break;
                     }
                 }
             }
-            if (yes)
+            if (isCulled)
             {
                 // Moving the particle far away as well as zeroing its lifetime makes sure it is
                 // not seen for the rest of this frame.
-                ps[last].position = new Vector3(0f, 1e+30f, 0f);
-                ps[last].remainingLifetime = 0f;
+                ps[iParticle].position = new Vector3(0f, 1e+30f, 0f);
+                ps[iParticle].remainingLifetime = 0f;
             }
             else
             {
-                ps[last].position = labObjTemp.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
+                ps[iParticle].position = labObjTemp.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
             }
         }
         //-----
