@@ -271,13 +271,13 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		UnityEngine.UI.Text text = gmeTextNote.GetComponent<Text>();
 		// The notes text is loaded again from Resources on every call. It reads the file named by
 		// Lab3D.currentSceneNotesName.
-		string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+		string strNotes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-		int iHead = mm.IndexOf("实验器材");
+		int iHead = strNotes.IndexOf("实验器材");
 
-		int iNextHead = mm.IndexOf("指导语");
+		int iNextHead = strNotes.IndexOf("指导语");
 
-		string nn;
+		string strSection;
 
 		if(iHead != -1 && iNextHead - iHead - 14 >= 0)
 		{
@@ -285,17 +285,17 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 			// characters from the heading start are skipped and 14 characters are trimmed before
 			// iNextHead. When the next heading, found with IndexOf, is missing or comes before this one,
 			// the section shows empty.
-			nn = "\n" + mm.Substring(iHead + 13, iNextHead - iHead - 14);
+			strSection = "\n" + strNotes.Substring(iHead + 13, iNextHead - iHead - 14);
 
 		}
 		else
 		{
 			// If the heading is not found, the text box gets only a newline, so the section opens
 			// empty.
-			nn = "\n";
+			strSection = "\n";
 		}
 
-		text.text = nn;
+		text.text = strSection;
 		Rect rt = this.gmeRawImageMask.GetComponent<RectTransform>().rect;
 		height = rt.height;
 		preferHeight = text.preferredHeight;
@@ -344,25 +344,25 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		this.rectTransformTextNote.anchoredPosition = new Vector3(0, -20, 0);
 
 		UnityEngine.UI.Text text = gmeTextNote.GetComponent<Text>();
-		string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+		string strNotes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-		int iHead = mm.IndexOf("实验引论");
+		int iHead = strNotes.IndexOf("实验引论");
 
-		int iNextHead = mm.IndexOf("实验原理");
+		int iNextHead = strNotes.IndexOf("实验原理");
 
-		string nn;
+		string strSection;
 
 		if(iHead != -1 && iNextHead - iHead - 14 >= 0)
 		{
-			nn = "\n" + mm.Substring(iHead + 13, iNextHead - iHead - 14);
+			strSection = "\n" + strNotes.Substring(iHead + 13, iNextHead - iHead - 14);
 
 		}
 		else
 		{
-			nn = "\n";
+			strSection = "\n";
 		}
 
-		text.text = nn;
+		text.text = strSection;
 		Rect rt = this.gmeRawImageMask.GetComponent<RectTransform>().rect;
 		height = rt.height;
 		prefHeight = text.preferredHeight;
@@ -406,24 +406,24 @@ public partial class _CanvasNotes_S : MonoBehaviour {
       this.rectTransformTextNote.anchoredPosition = new Vector3(0, -20, 0);
       
       UnityEngine.UI.Text text = gmeTextNote.GetComponent<Text>();
-      string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+      string strNotes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-      int iHead = mm.IndexOf("实验步骤");
+      int iHead = strNotes.IndexOf("实验步骤");
 
-      int iNextHead = mm.IndexOf("实验操作");
+      int iNextHead = strNotes.IndexOf("实验操作");
 
-      string nn;
+      string strSection;
 
       if(iHead != -1 && iNextHead - iHead - 14 >= 0)
       {
-        nn = "\n" + mm.Substring(iHead + 13, iNextHead - iHead - 14);
+        strSection = "\n" + strNotes.Substring(iHead + 13, iNextHead - iHead - 14);
       }
       else
       {
-        nn = "\n";
+        strSection = "\n";
       }
 
-      text.text = nn;
+      text.text = strSection;
       Rect rt = this.gmeRawImageMask.GetComponent<RectTransform>().rect;
       height = rt.height;
       prefHeight = text.preferredHeight;
@@ -466,25 +466,25 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		this.rectTransformTextNote.anchoredPosition = new Vector3(0, -20, 0);
 
 		UnityEngine.UI.Text text = gmeTextNote.GetComponent<Text>();
-		string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+		string strNotes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-		int iHead = mm.IndexOf("实验结论");
+		int iHead = strNotes.IndexOf("实验结论");
 
-		int iNextHead = mm.IndexOf("实验总结");
+		int iNextHead = strNotes.IndexOf("实验总结");
 
-		string nn;
+		string strSection;
 
 		if(iHead != -1 && iNextHead - iHead - 14 >= 0)
 		{
-			nn = "\n" + mm.Substring(iHead + 13, iNextHead - iHead - 14);
+			strSection = "\n" + strNotes.Substring(iHead + 13, iNextHead - iHead - 14);
 
 		}
 		else
 		{
-			nn = "\n";
+			strSection = "\n";
 		}
 
-		text.text = nn;
+		text.text = strSection;
 		Rect rt = this.gmeRawImageMask.GetComponent<RectTransform>().rect;
 		height = rt.height;
 		prefHeight = text.preferredHeight;
@@ -526,26 +526,26 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		this.rectTransformTextNote.anchoredPosition = new Vector3(0, -20, 0);
 		
 		UnityEngine.UI.Text text = gmeTextNote.GetComponent<Text>();
-		string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+		string strNotes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-		int iHead = mm.IndexOf("实验拓展");
+		int iHead = strNotes.IndexOf("实验拓展");
 
-		int iNextHead = mm.IndexOf("参考文献");
+		int iNextHead = strNotes.IndexOf("参考文献");
 
-		string nn;
+		string strSection;
 
 		if(iHead != -1 && iNextHead - iHead - 14 >= 0)
 		{
-			nn = "\n" + mm.Substring(iHead + 13, iNextHead - iHead - 14);
+			strSection = "\n" + strNotes.Substring(iHead + 13, iNextHead - iHead - 14);
 
 		}
 		else
 		{
-			nn = "\n";
+			strSection = "\n";
 		}
 		
 
-		text.text = nn;
+		text.text = strSection;
 		Rect rt = this.gmeRawImageMask.GetComponent<RectTransform>().rect;
 		height = rt.height;
 		prefHeight = text.preferredHeight;
