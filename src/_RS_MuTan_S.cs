@@ -135,10 +135,10 @@ public partial class _RS_MuTan_S : MonoBehaviour
 		int count = ps.GetParticles(particles);
 		for (int pi = 0; pi < count; pi++)
 		{
-			Vector3 vv = labObjectChem.gmeObj.transform.InverseTransformPoint(particles[pi].position);
-			y = vv.y;
-			x = vv.x;
-			z = vv.z;
+			Vector3 localPos = labObjectChem.gmeObj.transform.InverseTransformPoint(particles[pi].position);
+			y = localPos.y;
+			x = localPos.x;
+			z = localPos.z;
 			Vn = 0f;
 			yYN = 0.001f;
 
