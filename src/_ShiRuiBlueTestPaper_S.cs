@@ -212,11 +212,11 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour {
             if (col_aTop > 1)
                 col_aTop = 1;
             // The V scale is 8 times the U scale, and the offset keeps the texture centred. At a
-            // scale of 0.25, bb is 2 and the offset is (0.375, -0.5).
-            float bb = baseScaleTop * 8;
+            // scale of 0.25, scaleV is 2 and the offset is (0.375, -0.5).
+            float scaleV = baseScaleTop * 8;
             dotMaterialTop.color = new Color(cc.r * 0.9f, cc.g * .9f, cc.b * .9f, col_aTop);
-            dotMaterialTop.SetTextureScale("_MainTex", new Vector2(baseScaleTop, bb));
-            dotMaterialTop.SetTextureOffset("_MainTex", new Vector2(-baseScaleTop / 2 + 0.5f, -bb / 2 + 0.5f));
+            dotMaterialTop.SetTextureScale("_MainTex", new Vector2(baseScaleTop, scaleV));
+            dotMaterialTop.SetTextureOffset("_MainTex", new Vector2(-baseScaleTop / 2 + 0.5f, -scaleV / 2 + 0.5f));
             // Exact equality holds only after the clamp above. Setting the scale to 0 stops the
             // top animation until the next dip.
             if (baseScaleTop == 0.25f)
@@ -231,13 +231,13 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour {
             col_aBottom += 1 * Time.deltaTime;
             if (col_aBottom > 1)
                 col_aBottom = 1;
-            float bb = baseScaleBottom * 8;
+            float scaleV = baseScaleBottom * 8;
             // The bottom colour moves towards the current colour by half the remaining difference
             // per second, so it lags behind the top colour.
             colorBottom = new Color(colorBottom.r + (cc.r - colorBottom.r) / 2 * Time.deltaTime, colorBottom.g + (cc.g - colorBottom.g) / 2 * Time.deltaTime, colorBottom.b + (cc.b - colorBottom.b) / 2 * Time.deltaTime);
             dotMaterialBottom.color = new Color(colorBottom.r * 0.9f, colorBottom.g * .9f, colorBottom.b * .9f, col_aBottom);
-            dotMaterialBottom.SetTextureScale("_MainTex", new Vector2(baseScaleBottom, bb));
-            dotMaterialBottom.SetTextureOffset("_MainTex", new Vector2(-baseScaleBottom / 2 + 0.5f, -bb / 2 + 0.5f));
+            dotMaterialBottom.SetTextureScale("_MainTex", new Vector2(baseScaleBottom, scaleV));
+            dotMaterialBottom.SetTextureOffset("_MainTex", new Vector2(-baseScaleBottom / 2 + 0.5f, -scaleV / 2 + 0.5f));
         }
 
         // While the object is being dragged, the Rigidbody is put to sleep with zero velocity.
