@@ -171,7 +171,7 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 
 				// This check compares against the label stored in strSub. It only matches when the
 				// equipment section was opened, and only then is the Panel_SYQC layout measured.
-				if (this.strSub==(string)"实验器材")
+				if (this.strSub=="实验器材")
 				{
 					float height = this.gmePanelSYQC.GetComponent<RectTransform>().rect.height;
 					float prefHeight = this.gmePanelSYQCMask.GetComponent<LayoutGroup>().preferredHeight;
@@ -261,7 +261,7 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		
 		this.isSubShowing = true;
 		this.radStep = 0;
-		this.strSub = (string)"实验器材";
+		this.strSub = "实验器材";
 		
 		this.rectTransformTextNote.anchoredPosition = new Vector3(0, -20, 0);
 		
@@ -271,31 +271,31 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		UnityEngine.UI.Text text = gmeTextNote.GetComponent<Text>();
 		// The notes text is loaded again from Resources on every call. It reads the file named by
 		// Lab3D.currentSceneNotesName.
-		string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+		string strNotes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-		int a = mm.IndexOf("实验器材");
+		int iHead = strNotes.IndexOf("实验器材");
 
-		int b = mm.IndexOf("指导语");
+		int iNextHead = strNotes.IndexOf("指导语");
 
-		string nn;
+		string strSection;
 
-		if(a != -1 && b - a - 14 >= 0)
+		if(iHead != -1 && iNextHead - iHead - 14 >= 0)
 		{
 			// The section runs from the heading through to the next heading. The first 13
 			// characters from the heading start are skipped and 14 characters are trimmed before
-			// b. When the next heading, found with IndexOf, is missing or comes before this one,
+			// iNextHead. When the next heading, found with IndexOf, is missing or comes before this one,
 			// the section shows empty.
-			nn = "\n" + mm.Substring(a + 13, b - a - 14);
+			strSection = "\n" + strNotes.Substring(iHead + 13, iNextHead - iHead - 14);
 
 		}
 		else
 		{
 			// If the heading is not found, the text box gets only a newline, so the section opens
 			// empty.
-			nn = "\n";
+			strSection = "\n";
 		}
 
-		text.text = nn;
+		text.text = strSection;
 		Rect rt = this.gmeRawImageMask.GetComponent<RectTransform>().rect;
 		height = rt.height;
 		preferHeight = text.preferredHeight;
@@ -339,30 +339,30 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		this.rectTransformCanvasNotesSub1.localScale = new Vector3(0, 0, 1);
 		this.isSubShowing = true;
 		this.radStep = 0;
-		this.strSub = (string)"实验引论";
+		this.strSub = "实验引论";
 
 		this.rectTransformTextNote.anchoredPosition = new Vector3(0, -20, 0);
 
 		UnityEngine.UI.Text text = gmeTextNote.GetComponent<Text>();
-		string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+		string strNotes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-		int a = mm.IndexOf("实验引论");
+		int iHead = strNotes.IndexOf("实验引论");
 
-		int b = mm.IndexOf("实验原理");
+		int iNextHead = strNotes.IndexOf("实验原理");
 
-		string nn;
+		string strSection;
 
-		if(a != -1 && b - a - 14 >= 0)
+		if(iHead != -1 && iNextHead - iHead - 14 >= 0)
 		{
-			nn = "\n" + mm.Substring(a + 13, b - a - 14);
+			strSection = "\n" + strNotes.Substring(iHead + 13, iNextHead - iHead - 14);
 
 		}
 		else
 		{
-			nn = "\n";
+			strSection = "\n";
 		}
 
-		text.text = nn;
+		text.text = strSection;
 		Rect rt = this.gmeRawImageMask.GetComponent<RectTransform>().rect;
 		height = rt.height;
 		prefHeight = text.preferredHeight;
@@ -401,29 +401,29 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 
       this.isSubShowing = true;
       this.radStep = 0;
-      this.strSub = (string)"实验步骤";
+      this.strSub = "实验步骤";
       
       this.rectTransformTextNote.anchoredPosition = new Vector3(0, -20, 0);
       
       UnityEngine.UI.Text text = gmeTextNote.GetComponent<Text>();
-      string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+      string strNotes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-      int a = mm.IndexOf("实验步骤");
+      int iHead = strNotes.IndexOf("实验步骤");
 
-      int b = mm.IndexOf("实验操作");
+      int iNextHead = strNotes.IndexOf("实验操作");
 
-      string nn;
+      string strSection;
 
-      if(a != -1 && b - a - 14 >= 0)
+      if(iHead != -1 && iNextHead - iHead - 14 >= 0)
       {
-        nn = "\n" + mm.Substring(a + 13, b - a - 14);
+        strSection = "\n" + strNotes.Substring(iHead + 13, iNextHead - iHead - 14);
       }
       else
       {
-        nn = "\n";
+        strSection = "\n";
       }
 
-      text.text = nn;
+      text.text = strSection;
       Rect rt = this.gmeRawImageMask.GetComponent<RectTransform>().rect;
       height = rt.height;
       prefHeight = text.preferredHeight;
@@ -461,30 +461,30 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		this.rectTransformCanvasNotesSub1.localScale = new Vector3(0, 0, 1);
 		this.isSubShowing = true;
 		this.radStep = 0;
-		this.strSub = (string)"实验结论";
+		this.strSub = "实验结论";
 		
 		this.rectTransformTextNote.anchoredPosition = new Vector3(0, -20, 0);
 
 		UnityEngine.UI.Text text = gmeTextNote.GetComponent<Text>();
-		string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+		string strNotes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-		int a = mm.IndexOf("实验结论");
+		int iHead = strNotes.IndexOf("实验结论");
 
-		int b = mm.IndexOf("实验总结");
+		int iNextHead = strNotes.IndexOf("实验总结");
 
-		string nn;
+		string strSection;
 
-		if(a != -1 && b - a - 14 >= 0)
+		if(iHead != -1 && iNextHead - iHead - 14 >= 0)
 		{
-			nn = "\n" + mm.Substring(a + 13, b - a - 14);
+			strSection = "\n" + strNotes.Substring(iHead + 13, iNextHead - iHead - 14);
 
 		}
 		else
 		{
-			nn = "\n";
+			strSection = "\n";
 		}
 
-		text.text = nn;
+		text.text = strSection;
 		Rect rt = this.gmeRawImageMask.GetComponent<RectTransform>().rect;
 		height = rt.height;
 		prefHeight = text.preferredHeight;
@@ -521,31 +521,31 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 		this.rectTransformCanvasNotesSub1.localScale = new Vector3(0, 0, 1);
 		this.isSubShowing = true;
 		this.radStep = 0;
-		this.strSub = (string)"实验拓展"; 
+		this.strSub = "实验拓展"; 
 		
 		this.rectTransformTextNote.anchoredPosition = new Vector3(0, -20, 0);
 		
 		UnityEngine.UI.Text text = gmeTextNote.GetComponent<Text>();
-		string mm = Resources.Load(Lab3D.currentSceneNotesName).ToString();
+		string strNotes = Resources.Load(Lab3D.currentSceneNotesName).ToString();
 
-		int a = mm.IndexOf("实验拓展");
+		int iHead = strNotes.IndexOf("实验拓展");
 
-		int b = mm.IndexOf("参考文献");
+		int iNextHead = strNotes.IndexOf("参考文献");
 
-		string nn;
+		string strSection;
 
-		if(a != -1 && b - a - 14 >= 0)
+		if(iHead != -1 && iNextHead - iHead - 14 >= 0)
 		{
-			nn = "\n" + mm.Substring(a + 13, b - a - 14);
+			strSection = "\n" + strNotes.Substring(iHead + 13, iNextHead - iHead - 14);
 
 		}
 		else
 		{
-			nn = "\n";
+			strSection = "\n";
 		}
 		
 
-		text.text = nn;
+		text.text = strSection;
 		Rect rt = this.gmeRawImageMask.GetComponent<RectTransform>().rect;
 		height = rt.height;
 		prefHeight = text.preferredHeight;
@@ -633,15 +633,15 @@ public partial class _CanvasNotes_S : MonoBehaviour {
 
 		Rect rectRt = this.gmeRawImageMask.GetComponent<RectTransform>().rect;
 		rt = rectRt.height;
-		float a = text.preferredHeight;
+		float textHeight = text.preferredHeight;
 
 		// Short text never moves, which keeps the -20 start position.
-		if (a + 20 > rt)
+		if (textHeight + 20 > rt)
 		{
 			// The text moves with the scrollbar. For example, mask 400 and preferred 780: a value
 			// of 1 gives y = 180, and a value of 0 gives y = 580, so it moves the 400 units of
 			// overflow.
-			rectTransformTextNote.localPosition = new Vector3(0, rt/2 - 20 + (1 - scrollVValue1) * (a + 20 - rt), 0);
+			rectTransformTextNote.localPosition = new Vector3(0, rt/2 - 20 + (1 - scrollVValue1) * (textHeight + 20 - rt), 0);
 		}
 	}
 

@@ -318,15 +318,15 @@ public class _ChangJingLouDou_S : MonoBehaviour
         // compared against the trough's ring profile in that same space.
         Vector3 point = otherLabobj.gmeObj.transform.InverseTransformPoint(ps.transform.position); // 相对坐标点，返回的是相对坐标点
 
-        // The buffer is sized to the current count, and only the iMax2 particles returned are
+        // The buffer is sized to the current count, and only the particleCount particles returned are
         // processed and written back.
         ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];
-        int iMax2 = ps.GetParticles(particles); // 获取当前所有粒子，存储到粒子数组，返回出来的是粒子数
+        int particleCount = ps.GetParticles(particles); // 获取当前所有粒子，存储到粒子数组，返回出来的是粒子数
         float offset = 0.0025f;
         int topIndex = otherLabobj.labRongQi.HRCount - 1;
         if (otherLabobj.labRongQi.isDaoZhi) // 倒置时
         {
-            for (int j = 0; j < iMax2; j++)
+            for (int j = 0; j < particleCount; j++)
             {
                 Vector3 v = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[j].position);
                 float vX = v.x;
@@ -402,7 +402,7 @@ public class _ChangJingLouDou_S : MonoBehaviour
         else
         {
             float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f; // 倾倒角度，弧度
-            for (int i = 0; i < iMax2; i++)
+            for (int i = 0; i < particleCount; i++)
             {
                 Vector3 v = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[i].position);
                 float vX = v.x;
@@ -468,7 +468,7 @@ public class _ChangJingLouDou_S : MonoBehaviour
                 }
             }
         }
-        ps.SetParticles(particles, iMax2);
+        ps.SetParticles(particles, particleCount);
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void LateUpdate()
@@ -502,21 +502,21 @@ public class _ChangJingLouDou_S : MonoBehaviour
             ps.Clear();
             return;
         }
-        float num1 = labObj.floatDates[0] * (otherLabObjec.chemContainer.wenduK / Lab3D.standardT)
+        float gasVolume = labObj.floatDates[0] * (otherLabObjec.chemContainer.wenduK / Lab3D.standardT)
         / (otherLabObjec.chemContainer.fPa / Lab3D.standardAP); // 温度和压强修正
-        // This is the amount of gas that makes up one bubble; num3 counts bubbles.
-        float num2 = 0.06544985f;
-        float num3 = num1 / num2;
-        int iAmount = (int)num3;
-        // If num3 is 1.0 or less, nothing is emitted and nothing is subtracted, so the gas builds
+        // This is the amount of gas that makes up one bubble; bubbleCount counts bubbles.
+        float bubbleVolume = 0.06544985f;
+        float bubbleCount = gasVolume / bubbleVolume;
+        int iAmount = (int)bubbleCount;
+        // If bubbleCount is 1.0 or less, nothing is emitted and nothing is subtracted, so the gas builds
         // up over later frames.
-        if (num3 > 1.0f)
+        if (bubbleCount > 1.0f)
         {
             // Only whole bubbles are emitted, and the fraction left over stays in floatDates[0].
-            // Example: num3 = 3.4 gives iAmount = 3, and the stored gas becomes gas * 0.4 / 3.4,
+            // Example: bubbleCount = 3.4 gives iAmount = 3, and the stored gas becomes gas * 0.4 / 3.4,
             // which is 0.4 bubbles' worth. The per-frame cap of 6 below does not give the capped
             // bubbles back, so gas above 6 bubbles in one frame is dropped.
-            labObj.floatDates[0] = labObj.floatDates[0] * (num3 - iAmount) / num3; // 保留不足一个气泡的余量
+            labObj.floatDates[0] = labObj.floatDates[0] * (bubbleCount - iAmount) / bubbleCount; // 保留不足一个气泡的余量
             if (iAmount > 6) iAmount = 6;
             Math3D.intVar1 += iAmount;
             ps.Emit(iAmount);
@@ -625,8 +625,8 @@ public class _ChangJingLouDou_S : MonoBehaviour
             if (labObj.gmeObj.layer != LayerMask.NameToLayer("IgnoreRaycast3") && labObj.linkedTos.Count != 1) continue;
             if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
             {
-                GameObject gme1 = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gme1.transform.position.z);
+                GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
             }
         }
     }

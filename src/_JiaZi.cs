@@ -33,11 +33,11 @@ public class _JiaZi : MonoBehaviour
         _hit = Lab3D.GetChildGameObjectStartsWith(GmeShiGuan, "HitPoint");
         CanBeFired = Lab3D.GetChildGameObjectStartsWith(GmeShiGuan, "试管火源检查");
         Ray = Lab3D.GetChildGameObjectStartsWith(GmeShiGuan, "Ray");
-        foreach (var current in Lab3D.labObjs)
+        foreach (var labObject in Lab3D.labObjs)
         {
-            if (current.gmeObj == GmeShiGuan)
+            if (labObject.gmeObj == GmeShiGuan)
             {
-                LabShiGuan = (current as LabObjectChem);
+                LabShiGuan = (labObject as LabObjectChem);
             }
         }
         isChose = true;
@@ -168,14 +168,14 @@ public class _JiaZi : MonoBehaviour
             return;
         }
         ShowLine.IsResUse = true;
-        bool flag = true;
+        bool isUpright = true;
         // The grip needs the tube to be exactly upright. Any nonzero Euler angle rejects it.
         if (GmeShiGuan.transform.eulerAngles != Vector3.zero)
         {
-            flag = false;
+            isUpright = false;
         }
         // The grip also needs exactly one link on the tube.
-        if (!(LabShiGuan.linkedTos.Count == 1 & flag))
+        if (!(LabShiGuan.linkedTos.Count == 1 & isUpright))
         {
             return;
         }

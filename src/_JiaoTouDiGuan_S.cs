@@ -481,15 +481,15 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 		if (!Physics.Raycast (new Ray (startPos, -Vector3.up), out hitInfo, 0.5f, layerMask))
 			return;
 		
-		GameObject obj = Lab3D.GetRootGameObjectFormChild(hitInfo.transform.gameObject,1);
-		LabObjectChem labFTObj = (Lab3D.FindLabObjectByGameObject (obj) as LabObjectChem);
+		GameObject gmeHitRoot = Lab3D.GetRootGameObjectFormChild(hitInfo.transform.gameObject,1);
+		LabObjectChem labFTObj = (Lab3D.FindLabObjectByGameObject (gmeHitRoot) as LabObjectChem);
 		
-		if (obj.name.StartsWith ("_Flask20") && labFTObj.chemContainer.isMiFeng)
+		if (gmeHitRoot.name.StartsWith ("_Flask20") && labFTObj.chemContainer.isMiFeng)
 			return;
 		if(labFTObj==null)return;
 		
-		float fBottomY = obj.transform.TransformPoint (0, labFTObj.labRongQi.yBottomQD, 0).y;
-		GmeTmpYiqi = obj;
+		float fBottomY = gmeHitRoot.transform.TransformPoint (0, labFTObj.labRongQi.yBottomQD, 0).y;
+		GmeTmpYiqi = gmeHitRoot;
 		float fInLiquid = 0;
 		LabObjectChem inObj = LabRongQi.WorldPositionInWitchRongQiByHRStep (chooseObj, startPos, out fInLiquid);
 		float fCutPlaneY = labFTObj.gmeObj.transform.TransformPoint(labFTObj.labRongQi.cutPlanePosition).y;
@@ -507,14 +507,14 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 			// At 0.01 or less no drop is made.
 			if (chooseObj.chemContainer.all_yeti_tiji <= 0.01f)
 				return;
-			tmpyqOBJ = (GameObject) (Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
-			                                     , startPos, Quaternion.identity) as GameObject);
+			tmpyqOBJ = Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
+			                                     , startPos, Quaternion.identity) as GameObject;
 			// The drop takes the liquid colour at half opacity.
 			tmpyqOBJ.GetComponent<MeshRenderer>().material.color = new Color( chooseObj.labRongQi.liquidColor.r
 			                                                                  , chooseObj.labRongQi.liquidColor.g
 			                                                                  , chooseObj.labRongQi.liquidColor.b
 			                                                                  ,0.5f);
-			tmpYQScript= (_ShuiDi_S) tmpyqOBJ.GetComponent<_ShuiDi_S>();
+			tmpYQScript= tmpyqOBJ.GetComponent<_ShuiDi_S>();
 			tmpYQScript.startPosition = startPos;
 			if (isToPoint)
 				tmpYQScript.endPosition = hitInfo.point;
@@ -543,13 +543,13 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 						time_TiShi = 0;
 					}
 					if (chooseObj.chemContainer.all_yeti_tiji > 0.01f) {
-						tmpyqOBJ = (GameObject) (Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
-						                                     , startPos, Quaternion.identity) as GameObject);
+						tmpyqOBJ = Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
+						                                     , startPos, Quaternion.identity) as GameObject;
 						tmpyqOBJ.GetComponent<MeshRenderer>().material.color = new Color( chooseObj.labRongQi.liquidColor.r
 						                                                                  , chooseObj.labRongQi.liquidColor.g
 						                                                                  , chooseObj.labRongQi.liquidColor.b
 						                                                                  ,0.5f);
-						tmpYQScript= (_ShuiDi_S) tmpyqOBJ.GetComponent<_ShuiDi_S>();
+						tmpYQScript= tmpyqOBJ.GetComponent<_ShuiDi_S>();
 						tmpYQScript.startPosition = startPos;
 						tmpYQScript.endPosition = new Vector3(hitInfo.point.x, fCutPlaneY, hitInfo.point.z);
 						tmpYQScript.from = chooseObj;
@@ -558,19 +558,19 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 				}
 			}
 			
-			if (hitName.Length > 5 && obj.name.Substring(0,6).StartsWith("_FTGlass")) {
+			if (hitName.Length > 5 && gmeHitRoot.name.Substring(0,6).StartsWith("_FTGlass")) {
 				if (Tishi != null && time_TiShi > 0) {
 					Tishi.GetComponent<_Message_S> ().ShowMessage (null, 0, 4);
 					time_TiShi = 0;
 				}
 				if (chooseObj.chemContainer.all_yeti_tiji > 0.01f) {
-					tmpyqOBJ = (GameObject) (Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
-					                                     , startPos, Quaternion.identity) as GameObject);
+					tmpyqOBJ = Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
+					                                     , startPos, Quaternion.identity) as GameObject;
 					tmpyqOBJ.GetComponent<MeshRenderer>().material.color = new Color( chooseObj.labRongQi.liquidColor.r
 					                                                                  , chooseObj.labRongQi.liquidColor.g
 					                                                                  , chooseObj.labRongQi.liquidColor.b
 					                                                                  ,0.5f);
-					tmpYQScript= (_ShuiDi_S) tmpyqOBJ.GetComponent<_ShuiDi_S>();
+					tmpYQScript= tmpyqOBJ.GetComponent<_ShuiDi_S>();
 					tmpYQScript.startPosition = startPos;
 					// Slope of the target profile: height span over radius span; with this
 					// dropper's own rows, 0.12185 / (0.0026 - 0.0007) gives about 64.1.
@@ -578,9 +578,9 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 						/(labFTObj.labRongQi.HRStep[labFTObj.labRongQi.HRCount - 1, 1] - labFTObj.labRongQi.HRStep[0, 1]);
 					// The drop lands at the height the profile reaches at the hit point's local x
 					// distance from the centre.
-					float _Y = Mathf.Abs((obj.transform.InverseTransformPoint(hitInfo.point).x))*fLoc;
-					Vector3 _P = new Vector3((obj.transform.InverseTransformPoint(hitInfo.point).x),_Y,obj.transform.InverseTransformPoint(hitInfo.point).z);
-					tmpYQScript.endPosition = obj.transform.TransformPoint(_P);
+					float _Y = Mathf.Abs((gmeHitRoot.transform.InverseTransformPoint(hitInfo.point).x))*fLoc;
+					Vector3 _P = new Vector3((gmeHitRoot.transform.InverseTransformPoint(hitInfo.point).x),_Y,gmeHitRoot.transform.InverseTransformPoint(hitInfo.point).z);
+					tmpYQScript.endPosition = gmeHitRoot.transform.TransformPoint(_P);
 					tmpYQScript.from = chooseObj;
 					tmpYQScript.to = labFTObj;
 				}
@@ -612,20 +612,20 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 		} else {
 			if (chooseObj.chemContainer.all_yeti_tiji <= 0.01f)
 				return;
-			tmpyqOBJ = (GameObject) (Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
-			                                     , startPos, Quaternion.identity) as GameObject);
+			tmpyqOBJ = Instantiate (Resources.Load ("Prefabs/Linshi/ShuiDi")
+			                                     , startPos, Quaternion.identity) as GameObject;
 			tmpyqOBJ.GetComponent<MeshRenderer>().material.color = new Color( chooseObj.labRongQi.liquidColor.r
 			                                                                  , chooseObj.labRongQi.liquidColor.g
 			                                                                  , chooseObj.labRongQi.liquidColor.b
 			                                                                  ,0.5f);
-			tmpYQScript= (_ShuiDi_S) tmpyqOBJ.GetComponent<_ShuiDi_S>();
+			tmpYQScript= tmpyqOBJ.GetComponent<_ShuiDi_S>();
 			tmpYQScript.startPosition = startPos;
 			if (isToPoint) {
 				tmpYQScript.endPosition = hitInfo.point;
-			} else if (obj.name.StartsWith ("_Flask21")) {
+			} else if (gmeHitRoot.name.StartsWith ("_Flask21")) {
 				// For _Flask21 the landing height grows with the horizontal offset from the centre
 				// beyond 0.002.
-				float fOffset = Mathf.Abs (startPos.x - obj.transform.position.x) - 0.002f;
+				float fOffset = Mathf.Abs (startPos.x - gmeHitRoot.transform.position.x) - 0.002f;
 				if (fOffset > 0) {
 					// Offset 0 gives 0.083; offset 0.0413 gives 0.083 + 0.063 = 0.146, in the
 					// target's local space.
