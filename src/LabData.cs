@@ -10,24 +10,24 @@ public static class LabData
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void PasswordLock(byte[] _data, int _len)
     {
-        byte[] array = new byte[9];
-        array[0] = 0;
-        array[1] = 0;
-        array[2] = 0;
-        array[3] = 0;
-        array[4] = 0;
-        array[5] = 0;
-        array[6] = 0;
-        array[7] = 0;
-        array[8] = 0;
-        int num = 0;
+        byte[] pw = new byte[9];
+        pw[0] = 0;
+        pw[1] = 0;
+        pw[2] = 0;
+        pw[3] = 0;
+        pw[4] = 0;
+        pw[5] = 0;
+        pw[6] = 0;
+        pw[7] = 0;
+        pw[8] = 0;
+        int pwIndex = 0;
         byte b = 0;
         for (int i = 0; i < _len; i++)
         {
-            _data[i] ^= array[num++];
-            if (num >= 9)
+            _data[i] ^= pw[pwIndex++];
+            if (pwIndex >= 9)
             {
-                num = 0;
+                pwIndex = 0;
             }
         }
         for (int j = 0; j < _len - 1; j += 2)
@@ -40,16 +40,16 @@ public static class LabData
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void PasswordUNLock(byte[] _data, int _len)
     {
-        byte[] array = new byte[9];
-        array[0] = 0;
-        array[1] = 0;
-        array[2] = 0;
-        array[3] = 0;
-        array[4] = 0;
-        array[5] = 0;
-        array[6] = 0;
-        array[7] = 0;
-        array[8] = 0;
+        byte[] pw = new byte[9];
+        pw[0] = 0;
+        pw[1] = 0;
+        pw[2] = 0;
+        pw[3] = 0;
+        pw[4] = 0;
+        pw[5] = 0;
+        pw[6] = 0;
+        pw[7] = 0;
+        pw[8] = 0;
         byte b = 0;
         for (int i = 0; i < _len - 1; i += 2)
         {
@@ -57,27 +57,27 @@ public static class LabData
             _data[i] = _data[i + 1];
             _data[i + 1] = b;
         }
-        int num = 0;
+        int pwIndex = 0;
         for (int k = 0; k < _len; k++)
         {
-            _data[k] ^= array[num++];
-            if (num >= 9)
+            _data[k] ^= pw[pwIndex++];
+            if (pwIndex >= 9)
             {
-                num = 0;
+                pwIndex = 0;
             }
         }
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void BytesLock(byte[] _data, int _len, byte[] _pw, int _pwLen)
     {
-        int num = 0;
+        int pwIndex = 0;
         byte b = 0;
         for (int j = 0; j < _len; j++)
         {
-            _data[j] ^= _pw[num++];
-            if (num >= _pwLen)
+            _data[j] ^= _pw[pwIndex++];
+            if (pwIndex >= _pwLen)
             {
-                num = 0;
+                pwIndex = 0;
             }
         }
         for (int k = 0; k < _len - 2; k += 3)
@@ -97,31 +97,31 @@ public static class LabData
             _data[i] = _data[i + 2];
             _data[i + 2] = b;
         }
-        int num = 0;
+        int pwIndex = 0;
         for (int j = 0; j < _len; j++)
         {
-            _data[j] ^= _pw[num++];
-            if (num >= _pwLen)
+            _data[j] ^= _pw[pwIndex++];
+            if (pwIndex >= _pwLen)
             {
-                num = 0;
+                pwIndex = 0;
             }
         }
     }
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static void BytesLockAssets(byte[] _data, int _len, byte[] _pw, int _pwLen)
     {
-        int num = 0;
-        int num2 = 100;
-        int num3 = 3;
+        int pwIndex = 0;
+        int lockStep = 100;
+        int lockOffset = 3;
         for (int j = 0; j < _len; j++)
         {
-            if (num >= _pwLen)
+            if (pwIndex >= _pwLen)
             {
-                num = 0;
+                pwIndex = 0;
             }
-            if (j % num2 == num3)
+            if (j % lockStep == lockOffset)
             {
-                _data[j] ^= _pw[num++];
+                _data[j] ^= _pw[pwIndex++];
             }
         }
         byte b = 0;
@@ -142,19 +142,19 @@ public static class LabData
             _data[i] =_data[i + 2];
             _data[i + 2] = b;
         }
-        int num = 0;
-        int num2 = 100;
-        int num3 = 3;
+        int pwIndex = 0;
+        int lockStep = 100;
+        int lockOffset = 3;
         int j = 0;
         while (j < _len)
         {
-            if (num >= _pwLen)
+            if (pwIndex >= _pwLen)
             {
-                num = 0;
+                pwIndex = 0;
             }
-            if (j % num2 == num3)
+            if (j % lockStep == lockOffset)
             {
-                _data[j] ^= _pw[num++];
+                _data[j] ^= _pw[pwIndex++];
             }
             j ++;
         }
