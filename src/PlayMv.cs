@@ -60,23 +60,23 @@ public class PlayMv : MonoBehaviour
 
         // Content内容读取
         string content = Resources.Load("Content").ToString();
-        int num = ButtonMovies.num + 1;
+        int filmNum = ButtonMovies.num + 1;
 
         // The film's block runs from "N##" up to "*N". Both markers must exist, with "*N" after
         // "N##", or Substring throws.
-        int indexob21 = content.IndexOf(num.ToString() + "##");
-        int indexob22 = content.IndexOf("*" + num.ToString());
-        content = content.Substring(indexob21, indexob22 - indexob21);
+        int blockStart = content.IndexOf(filmNum.ToString() + "##");
+        int blockEnd = content.IndexOf("*" + filmNum.ToString());
+        content = content.Substring(blockStart, blockEnd - blockStart);
 
         // Each group of film numbers has a fixed count of text entries (four, two, three, one or
         // five). The content file must give at least that many lines after the title line, or the
         // array index throws.
-        if (num == 1 || num == 2 || num == 6 || num == 11 || num == 12 || num == 15)
+        if (filmNum == 1 || filmNum == 2 || filmNum == 6 || filmNum == 11 || filmNum == 12 || filmNum == 15)
         {
             string[] strT = content.Split('\n');// 题目数组初始化
             // The title line begins with the number and "##". Two-digit numbers skip three
             // characters, so "12##Title" gives "Title", while one-digit numbers skip two.
-            if (num >= 10)
+            if (filmNum >= 10)
             {
                 Ttitle.GetComponent<Text>().text = strT[0].Substring(3, strT[0].Length - 3);
             }
@@ -90,10 +90,10 @@ public class PlayMv : MonoBehaviour
             tt4.GetComponent<Text>().text = strT[4];
             tt5.SetActive(false);
         }
-        else if (num == 9 || num == 10 || num == 13 || num == 14)
+        else if (filmNum == 9 || filmNum == 10 || filmNum == 13 || filmNum == 14)
         {
             string[] strD = content.Split('\n');// 题目数组初始化
-            if (num >= 10)
+            if (filmNum >= 10)
             {
                 Ttitle.GetComponent<Text>().text = strD[0].Substring(3, strD[0].Length - 3);
             }
@@ -107,7 +107,7 @@ public class PlayMv : MonoBehaviour
             tt4.SetActive(false);
             tt5.SetActive(false);
         }
-        else if (num == 4 || num == 7 || num == 8)
+        else if (filmNum == 4 || filmNum == 7 || filmNum == 8)
         {
             string[] strC = content.Split('\n');// 题目数组初始化
             // Every number in this group is a single digit, so skipping two characters is enough.
@@ -118,7 +118,7 @@ public class PlayMv : MonoBehaviour
             tt4.SetActive(false);
             tt5.SetActive(false);
         }
-        else if (num == 3)
+        else if (filmNum == 3)
         {
             string[] strP = content.Split('\n');// 题目数组初始化
             Ttitle.GetComponent<Text>().text = strP[0].Substring(2, strP[0].Length - 2);
@@ -128,7 +128,7 @@ public class PlayMv : MonoBehaviour
             tt4.SetActive(false);
             tt5.SetActive(false);
         }
-        else if (num == 5)
+        else if (filmNum == 5)
         {
             string[] strE = content.Split('\n');// 题目数组初始化
             Ttitle.GetComponent<Text>().text = strE[0].Substring(2, strE[0].Length - 2);
