@@ -175,10 +175,10 @@ public partial class MuTiao_S : MonoBehaviour
 		if (iDianRanState == 2)
 		{
 			iHeatingType_HC = 3f;
-			float num = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("O??")];
+			float bodyMol = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("O??")];
 			// The body height tracks the remaining amount against its starting 0.1, so 0.1 gives
 			// scale 1 and 0.05 gives 0.5.
-			gmeBodyCube.transform.localScale = new Vector3(1f, num / 0.1f, 1f);
+			gmeBodyCube.transform.localScale = new Vector3(1f, bodyMol / 0.1f, 1f);
 			// The splint removes itself once it is burnt to 3% of its length, which is an amount
 			// of 0.003 or less. The return skips everything after this for the frame.
 			if (gmeBodyCube.transform.localScale.y <= 0.03f)
@@ -186,29 +186,29 @@ public partial class MuTiao_S : MonoBehaviour
 				Lab3D.DeleteLabObject(labObj.name);
 				return;
 			}
-			if (num * 10f <= 0.95f)
+			if (bodyMol * 10f <= 0.95f)
 			{
-				gmeCubeXin.transform.localScale = new Vector3(1f, num / 0.1f + 0.05f, 1f);
+				gmeCubeXin.transform.localScale = new Vector3(1f, bodyMol / 0.1f + 0.05f, 1f);
 				// The lowest allowed height follows the remaining length. For 0.05 it is desk +
 				// 0.11.
-				labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0f, Lab3D.labScene.desktopMin.y + num * 2f + 0.01f, Lab3D.labScene.desktopMin.z + 0f);
+				labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0f, Lab3D.labScene.desktopMin.y + bodyMol * 2f + 0.01f, Lab3D.labScene.desktopMin.z + 0f);
 			}
 			// The flame point follows the burnt-down tip. At the full 0.1 it sits at -0.1975, and
 			// at 0.05 it sits at -0.0975.
-			gmeHuoXin.transform.localPosition = new Vector3(0f, -0.2f * (num / 0.1f) + 0.0025f, 0f);
+			gmeHuoXin.transform.localPosition = new Vector3(0f, -0.2f * (bodyMol / 0.1f) + 0.0025f, 0f);
 			// The particle flame is moved after the tip, so the container lookup below tests the
 			// current tip position.
 			gmeFire.transform.position = gmeHuoXin.transform.position;
 			string parentName = labObj.parentName;
-			float num2 = 0f;
-			LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeFire.transform.position, out num2);
+			float fWaterDistance = 0f;
+			LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeFire.transform.position, out fWaterDistance);
 			if (labObjectChem != null)
 			{
 				labObj.parentName = labObjectChem.name;
 				labObj.chemContainer.parentLabObj = labObjectChem;
-				// The tip counts as in the liquid only when num2 is zero or less and the container
+				// The tip counts as in the liquid only when fWaterDistance is zero or less and the container
 				// holds some liquid. When both hold, the flame is put out as when it is dipped.
-				if (num2 > 0f || labObjectChem.chemContainer.liquidV <= 0f)
+				if (fWaterDistance > 0f || labObjectChem.chemContainer.liquidV <= 0f)
 				{
 					labObj.chemContainer.isInParentLiquid = false;
 				}
@@ -232,11 +232,11 @@ public partial class MuTiao_S : MonoBehaviour
 			{
 				labObj.chemContainer.isAutoFanYingNeedUpdate = true;
 			}
-			float num3 = 0f;
+			float gasRatio = 0f;
 			if (labObjectChem == null)
 			{
 				fKongQiConstant = 0f;
-				num3 = 0.21f;
+				gasRatio = 0.21f;
 				if (gmeFire.GetComponent<ParticleSystem>().startSize == 0f || !gmeFire.GetComponent<ParticleSystem>().isPlaying)
 				{
 					iHeatingType_HC = 0f;
@@ -266,11 +266,11 @@ public partial class MuTiao_S : MonoBehaviour
 					// falls to zero and the flame dies.
 					if (fKongQiConstant < 5f)
 					{
-						num3 = 0.21f;
+						gasRatio = 0.21f;
 					}
 					else
 					{
-						num3 = 0f;
+						gasRatio = 0f;
 					}
 				}
 				else
@@ -284,30 +284,30 @@ public partial class MuTiao_S : MonoBehaviour
 					// An empty gas space gives a ratio of 0 instead of a division by zero.
 					if (labObjectChem.chemContainer.all_qiti_mol < 1E-10)
 					{
-						num3 = 0f;
+						gasRatio = 0f;
 					}
 					else
 					{
-						num3 = mol / labObjectChem.chemContainer.all_qiti_mol;
+						gasRatio = mol / labObjectChem.chemContainer.all_qiti_mol;
 					}
 				}
 			}
-			if (num3 > 0.22)
+			if (gasRatio > 0.22)
 			{
 				// Above 0.22 the flame grows with the ratio. At 0.5 the size is 0.05 * 0.29 + 0.03
 				// = 0.0445. This branch also restores the base size to 0.03 and re-seats the shake
 				// reference position.
-				gmeFire.GetComponent<ParticleSystem>().startSize = 0.05f * (num3 - 0.21f) + 0.03f;
+				gmeFire.GetComponent<ParticleSystem>().startSize = 0.05f * (gasRatio - 0.21f) + 0.03f;
 				iHeatingType_HC = 3f;
 				_KongQiStartSize = 0.03f;
 				OldPos = gmeFire.transform.position;
 			}
-			else if (num3 > 0.03)
+			else if (gasRatio > 0.03)
 			{
 				// Between 0.03 and 0.22 the flame shrinks in proportion to the base size. At 0.105
 				// it is half of _KongQiStartSize, and it is zero once a shake has cleared that
 				// base.
-				gmeFire.GetComponent<ParticleSystem>().startSize = _KongQiStartSize * num3 / 0.21f;
+				gmeFire.GetComponent<ParticleSystem>().startSize = _KongQiStartSize * gasRatio / 0.21f;
 				ZhengDangXiMie();
 			}
 			else
@@ -382,19 +382,19 @@ public partial class MuTiao_S : MonoBehaviour
 	private void ZhengDangXiMie()
 	{
 		Vector3 position = gmeFire.transform.position;
-		float num = 0f;
+		float moveDistance = 0f;
 		if (gmeFire.GetComponent<ParticleSystem>().startSize == 0.03f)
 		{
 			// A zero OldPos counts as no previous sample, so the first call never measures a jump.
 			if (OldPos != Vector3.zero)
 			{
-				num = Vector3.Distance(position, OldPos);
+				moveDistance = Vector3.Distance(position, OldPos);
 			}
 			OldPos = position;
 			// Moving the flame faster than 5 units per second clears the base size, and later
 			// frames then shrink the flame to nothing. This runs only while startSize equals 0.03
 			// exactly, so a flame sized by the richer-air branch is not affected.
-			if (num / Time.deltaTime > 5f)
+			if (moveDistance / Time.deltaTime > 5f)
 			{
 				_KongQiStartSize = 0f;
 			}
