@@ -142,21 +142,21 @@ public partial class FeiZhi_S : MonoBehaviour
 		if (iDianRanState == 2)
 		{
 			iHeatingType_HC = 3f;
-			float num = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Air")];
+			float airMol = labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex("Air")];
 			// Size follows the Air left in the body's own container as a fraction of the starting
 			// 0.1 mol. At 0.05 mol the body is 0.5 wide and 0.5 × 0.35521 tall.
-			gmeBodyCube.transform.localScale = new Vector3(num / 0.1f, num / 0.1f * 0.35521f, num / 0.1f);
+			gmeBodyCube.transform.localScale = new Vector3(airMol / 0.1f, airMol / 0.1f * 0.35521f, airMol / 0.1f);
 			// Color fades from (246, 242, 242)/255 at 0.1 mol down to (36, 31, 31)/255 at 0 mol,
 			// so the body darkens as it burns.
-			mat_Body.color = new Color((36f + 210f * num / 0.1f) / 255f, (31f + 211f * num / 0.1f) / 255f, (31f + 211f * num / 0.1f) / 255f);
-			string b = labObj.parentName;
-			float num2 = 0f;
-			LabObjectChem labRongQi = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, base.transform.position, out num2);
+			mat_Body.color = new Color((36f + 210f * airMol / 0.1f) / 255f, (31f + 211f * airMol / 0.1f) / 255f, (31f + 211f * airMol / 0.1f) / 255f);
+			string parentName = labObj.parentName;
+			float fWaterDistance = 0f;
+			LabObjectChem labRongQi = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, base.transform.position, out fWaterDistance);
 			if (labRongQi != null)
 			{
 				labObj.parentName = labRongQi.name;
 				labObj.chemContainer.parentLabObj = labRongQi;
-				if (num2 > 0f)
+				if (fWaterDistance > 0f)
 				{
 					labObj.chemContainer.isInParentLiquid = false;
 				}
@@ -179,22 +179,22 @@ public partial class FeiZhi_S : MonoBehaviour
 			}
 			// A change of container changes which reactions apply, so the container is flagged to
 			// recompute them.
-			if (b != labObj.parentName)
+			if (parentName != labObj.parentName)
 			{
 				labObj.chemContainer.isAutoFanYingNeedUpdate = true;
 			}
-			float num3 = 0f;
+			float o2Ratio = 0f;
 			if (labRongQi != null)
 			{
-				float num4 = 0f;
+				float o2Mol = 0f;
 				int yPIndex = labRongQi.chemContainer.GetYPIndex("O2");
 				if (yPIndex != -1)
 				{
-					num4 = labRongQi.chemContainer.yp_mol[yPIndex];
+					o2Mol = labRongQi.chemContainer.yp_mol[yPIndex];
 				}
 				if (labRongQi.name.StartsWith("OpenRongQi"))
 				{
-					num3 = 0.21f;
+					o2Ratio = 0.21f;
 					if (iHeatingType_HC == 3f)
 					{
 						int yPIndex2 = labObj.chemContainer.GetYPIndex("Air");
@@ -208,23 +208,23 @@ public partial class FeiZhi_S : MonoBehaviour
 					// Any CO2 entry in an open container puts the flame out, whatever its amount.
 					if (labRongQi.chemContainer.GetYPIndex("CO2") != -1)
 					{
-						num3 = 0f;
+						o2Ratio = 0f;
 					}
 				}
 				else if (labRongQi.chemContainer.all_qiti_mol < 1E-10)
 				{
-					num3 = 0f;
+					o2Ratio = 0f;
 				}
 				else
 				{
 					// Oxygen share of all gas in a closed container. A container with no O2 entry
 					// gives 0 and the flame goes out.
-					num3 = num4 / labRongQi.chemContainer.all_qiti_mol;
+					o2Ratio = o2Mol / labRongQi.chemContainer.all_qiti_mol;
 				}
 			}
 			else
 			{
-				num3 = 0.21f;
+				o2Ratio = 0.21f;
 				// Air is used up only while a visible flame is playing. Otherwise heating stops
 				// even though the air share is 0.21.
 				if (gmeFire.GetComponent<ParticleSystem>().startSize != 0f && gmeFire.GetComponent<ParticleSystem>().isPlaying)
@@ -246,11 +246,11 @@ public partial class FeiZhi_S : MonoBehaviour
 			// Open air and open containers give 0.21, which is not above 0.22. The flame then
 			// keeps the value set at the top of this block, and only a shake, or running out of
 			// Air, puts it out. Closed containers burn above 22% O2 and go out at or below 3%.
-			if (num3 > 0.22)
+			if (o2Ratio > 0.22)
 			{
 				iHeatingType_HC = 3f;
 			}
-			else if (num3 > 0.03)
+			else if (o2Ratio > 0.03)
 			{
 				ZhengDangXiMie();
 			}
@@ -369,14 +369,14 @@ public partial class FeiZhi_S : MonoBehaviour
 			return;
 		}
 		Vector3 position = gmeFire.transform.position;
-		float num = 0f;
+		float moveDistance = 0f;
 		// The first call has no previous position and counts as no movement. A zero position is
 		// treated the same way.
-		num = ((!(OldPos != Vector3.zero)) ? 0f : Vector3.Distance(position, OldPos));
+		moveDistance = ((!(OldPos != Vector3.zero)) ? 0f : Vector3.Distance(position, OldPos));
 		OldPos = position;
 		// Moving faster than 5 units per second puts the flame out. For example, 0.1 units in a
 		// 0.016 s frame is 6.25 units per second.
-		if (num / Time.deltaTime > 5f)
+		if (moveDistance / Time.deltaTime > 5f)
 		{
 			_KongQiStartSize = 0f;
 		}
