@@ -100,15 +100,15 @@ public class MianHua_047 : MonoBehaviour
 			isFirstXiShou = true;
 			fStateTime = 0f;
 		}
-		float num;
-		LabObjectChem labObject = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeFire.transform.position, out num);
+		float fWaterDistance;
+		LabObjectChem labObject = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeFire.transform.position, out fWaterDistance);
 		if (labObject != null)
 		{
 			labObj.parentName = labObject.name;
 			labObj.chemContainer.parentLabObj = labObject;
-			// A positive num means the fire point is above the parent's liquid; zero or less means
+			// A positive fWaterDistance means the fire point is above the parent's liquid; zero or less means
 			// it is submerged, which puts the flame out.
-			if (num > 0f)
+			if (fWaterDistance > 0f)
 			{
 				labObj.chemContainer.isInParentLiquid = false;
 				fStateTime += Time.deltaTime;
@@ -133,29 +133,29 @@ public class MianHua_047 : MonoBehaviour
 			labObj.chemContainer.isInParentLiquid = false;
 			fStateTime += Time.deltaTime;
 		}
-		float num3 = 0f;
+		float o2Ratio = 0f;
 		if (labObject == null)
 		{
 			// Outside any vessel the item burns in open air at a fixed 21% oxygen.
-			num3 = 0.21f;
+			o2Ratio = 0.21f;
 		}
 		else
 		{
-			float num2 = 0f;
+			float o2Mol = 0f;
 			int yPIndex = labObject.chemContainer.GetYPIndex(DyyVDbaRvM1YfIq9il.KX0HrYNeb(39506));
 			if (yPIndex != -1)
 			{
-				num2 = labObject.chemContainer.yp_mol[yPIndex];
+				o2Mol = labObject.chemContainer.yp_mol[yPIndex];
 			}
 			// With almost no gas in the vessel the oxygen share is treated as 0, which avoids
 			// dividing by zero and forces the smoke branch.
 			if (labObject.chemContainer.all_qiti_mol < 1e-10)
 			{
-				num3 = 0f;
+				o2Ratio = 0f;
 			}
 			else
 			{
-				num3 = num2 / labObject.chemContainer.all_qiti_mol;
+				o2Ratio = o2Mol / labObject.chemContainer.all_qiti_mol;
 			}
 		}
 		// Heating type 3 is set only by OnTriggerStay; every other branch resets it to 0, which
@@ -165,11 +165,11 @@ public class MianHua_047 : MonoBehaviour
 			// Above 22% oxygen only the flame size grows; fHaveC does not fall and the body does
 			// not darken in this branch. At 1.0 oxygen the size is (0.05 * 0.79 + 0.1) = 0.1395
 			// times the remaining share.
-			if (num3 > 0.22)
+			if (o2Ratio > 0.22)
 			{
-				gmeFire.GetComponent<ParticleSystem>().startSize = (0.05f * (num3 - 0.21f) + 0.1f) * (fHaveC / 0.05f);
+				gmeFire.GetComponent<ParticleSystem>().startSize = (0.05f * (o2Ratio - 0.21f) + 0.1f) * (fHaveC / 0.05f);
 			}
-			else if (num3 > 0.03)
+			else if (o2Ratio > 0.03)
 			{
 				// ifireState 0 burns the cotton itself. State 1 is a separate flame that lasts 5
 				// seconds, then shrinks by 1 per second and falls back to state 0 below 0.05.
