@@ -52,42 +52,42 @@ public class TextSub : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public static string NormalSymbol_To_UpDownSymbol(string strSymbol)
     {
-        for (int num = 0; num < strSymbol.Length; num++)
+        for (int i = 0; i < strSymbol.Length; i++)
         {
-            string current = strSymbol.Substring(num, 1);
+            string current = strSymbol.Substring(i, 1);
 
             int signIndex = IndexOfSymbol(current, SignSymbols);
             if (signIndex >= 0)
             {
                 // A sign at the start or just after a separator is left as written, for example a
                 // leading minus.
-                if (num == 0 || strSymbol.Substring(num - 1, 1) == Symbol(SeparatorSymbol))
+                if (i == 0 || strSymbol.Substring(i - 1, 1) == Symbol(SeparatorSymbol))
                 {
                     continue;
                 }
-                if (num == strSymbol.Length - 1)
+                if (i == strSymbol.Length - 1)
                 {
-                    strSymbol = ReplaceAt(strSymbol, num, Symbol(UpSignSymbols[signIndex]));
+                    strSymbol = ReplaceAt(strSymbol, i, Symbol(UpSignSymbols[signIndex]));
                     continue;
                 }
-                string following = strSymbol.Substring(num + 1, 1);
+                string following = strSymbol.Substring(i + 1, 1);
                 // A sign is raised only at the end, before a separator or before another sign, so
                 // two signs in a row are both raised.
                 if (following == Symbol(SeparatorSymbol) || IndexOfSymbol(following, SignSymbols) >= 0)
                 {
-                    strSymbol = ReplaceAt(strSymbol, num, Symbol(UpSignSymbols[signIndex]));
+                    strSymbol = ReplaceAt(strSymbol, i, Symbol(UpSignSymbols[signIndex]));
                 }
                 continue;
             }
 
             int normalIndex = IndexOfSymbol(current, NormalSymbols);
             // A digit at the start has no preceding character, so it always stays normal.
-            if (normalIndex < 0 || num == 0)
+            if (normalIndex < 0 || i == 0)
             {
                 continue;
             }
 
-            string previous = strSymbol.Substring(num - 1, 1);
+            string previous = strSymbol.Substring(i - 1, 1);
             if (previous == Symbol(SeparatorSymbol))
             {
                 continue;
@@ -95,11 +95,11 @@ public class TextSub : MonoBehaviour
 
             if (IndexOfSymbol(previous, PrecedingSymbols) >= 0)
             {
-                strSymbol = ReplaceAt(strSymbol, num, Symbol(DownSymbols[normalIndex]));
+                strSymbol = ReplaceAt(strSymbol, i, Symbol(DownSymbols[normalIndex]));
             }
-            else if (num != strSymbol.Length - 1 && IndexOfSymbol(strSymbol.Substring(num + 1, 1), SignSymbols) >= 0)
+            else if (i != strSymbol.Length - 1 && IndexOfSymbol(strSymbol.Substring(i + 1, 1), SignSymbols) >= 0)
             {
-                strSymbol = ReplaceAt(strSymbol, num, Symbol(UpSymbols[normalIndex]));
+                strSymbol = ReplaceAt(strSymbol, i, Symbol(UpSymbols[normalIndex]));
             }
         }
         return strSymbol;
