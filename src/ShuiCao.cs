@@ -124,26 +124,26 @@ public partial class ShuiCao : MonoBehaviour
 	{
 		if (this._ShaoBeiA.x < this._ShaoBeiB.x)
 		{
-			float num = Mathf.Abs(this._ShaoBeiA.x - this._ShaoBeiB.x);
-			base.transform.position = new Vector3(this._ShaoBeiB.x - num / 2f, base.transform.position.y, base.transform.position.z);
+			float gapX = Mathf.Abs(this._ShaoBeiA.x - this._ShaoBeiB.x);
+			base.transform.position = new Vector3(this._ShaoBeiB.x - gapX / 2f, base.transform.position.y, base.transform.position.z);
 		}
 		else if (this._ShaoBeiA.x > this._ShaoBeiB.x)
 		{
-			float num2 = Mathf.Abs(this._ShaoBeiA.x - this._ShaoBeiB.x);
-			base.transform.position = new Vector3(this._ShaoBeiA.x - num2 / 2f, base.transform.position.y, base.transform.position.z);
+			float gapX = Mathf.Abs(this._ShaoBeiA.x - this._ShaoBeiB.x);
+			base.transform.position = new Vector3(this._ShaoBeiA.x - gapX / 2f, base.transform.position.y, base.transform.position.z);
 		}
 		// If the beakers are within 0.0571 on x, the trough instead snaps to the x of the nearer
 		// live beaker, preferring A on a tie.
 		if (Mathf.Abs(this._ShaoBeiA.x - this._ShaoBeiB.x) <= 0.0571f)
 		{
-			float num3 = Vector3.Distance(base.transform.position, this.ShaoBeiA.transform.position);
-			float num4 = Vector3.Distance(base.transform.position, this.ShaoBeiB.transform.position);
-			if (num3 <= num4)
+			float distanceA = Vector3.Distance(base.transform.position, this.ShaoBeiA.transform.position);
+			float distanceB = Vector3.Distance(base.transform.position, this.ShaoBeiB.transform.position);
+			if (distanceA <= distanceB)
 			{
 				base.transform.position = new Vector3(this.ShaoBeiA.transform.position.x, base.transform.position.y, base.transform.position.z);
 				return;
 			}
-			if (num3 > num4)
+			if (distanceA > distanceB)
 			{
 				base.transform.position = new Vector3(this.ShaoBeiB.transform.position.x, base.transform.position.y, base.transform.position.z);
 			}
