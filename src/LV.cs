@@ -416,15 +416,15 @@ public partial class LV : MonoBehaviour
     void UpdateParticleSystem(ParticleSystem Ps1, LabObjectChem lab)
     {
         ParticleSystem.Particle[] particles1;
-        int num = 0;
+        int count = 0;
         int i;
 
         // Sized from particleCount at call time; GetParticles returns how many it actually filled,
-        // so only the first num entries are read or written back.
+        // so only the first count entries are read or written back.
         particles1 = new ParticleSystem.Particle[PsCD.particleCount];
-        num = PsCD.GetParticles(particles1);
+        count = PsCD.GetParticles(particles1);
 
-        for (i = 0; i < num; i++)
+        for (i = 0; i < count; i++)
         {
             // A particle sitting at x = 0 and z = 0 is moved far off along z and given zero
             // lifetime, so it is dropped on the next update instead of being drawn.
@@ -435,6 +435,6 @@ public partial class LV : MonoBehaviour
             }
         }
 
-        PsCD.SetParticles(particles1, num);
+        PsCD.SetParticles(particles1, count);
     }
 }
