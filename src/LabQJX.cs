@@ -139,23 +139,23 @@ public class LabQJX
             btn.Count = br.ReadInt32();
             btn.isCreating= br.ReadBoolean();
 
-            int num = br.ReadInt32();
-            for (int j = 0; j < num; j++)
+            int count = br.ReadInt32();
+            for (int j = 0; j < count; j++)
             {
                 btn.intDates.Add(br.ReadInt32());
             }
-            num = br.ReadInt32();
-            for (int j = 0; j < num; j++)
+            count = br.ReadInt32();
+            for (int j = 0; j < count; j++)
             {
                 btn.floatDates.Add(br.ReadSingle());
             }
-            num = br.ReadInt32();
-            for (int j = 0; j < num; j++)
+            count = br.ReadInt32();
+            for (int j = 0; j < count; j++)
             {
                 btn.strDates.Add(br.ReadString());
             }
-            num = br.ReadInt32();
-            for (int j = 0; j < num; j++)
+            count = br.ReadInt32();
+            for (int j = 0; j < count; j++)
             {
                 float x = br.ReadSingle();
                 float y = br.ReadSingle();
