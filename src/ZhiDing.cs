@@ -45,11 +45,11 @@ public class ZhiDing : MonoBehaviour
 		IntPtr processWnd = ZhiDing.GetProcessWnd();
 		// If no window is found, the handle is zero and the rectangle stays all zeros.
 		ZhiDing.GetWindowRect(processWnd, ref rect);
-		float num = (float)(rect.right - rect.left);
-		float num2 = (float)(rect.bottom - rect.top);
+		float width = (float)(rect.right - rect.left);
+		float height = (float)(rect.bottom - rect.top);
 		// Insert-after 0 is HWND_TOP and flag 64 is SWP_SHOWWINDOW. Position and size are passed
 		// back unchanged, so only the Z-order and visibility change.
-		ZhiDing.SetWindowPos(processWnd, 0, rect.left, rect.top, (int)num, (int)num2, 64U);
+		ZhiDing.SetWindowPos(processWnd, 0, rect.left, rect.top, (int)width, (int)height, 64U);
 		ZhiDing.StarNum = 1;
 	}
 
@@ -103,12 +103,12 @@ public class ZhiDing : MonoBehaviour
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal bool re(IntPtr hwnd, uint lParam)
 		{
-			uint num = 0U;
+			uint windowProcessId = 0U;
 			// Only parentless windows count, so child windows of this process are never picked.
 			if (ZhiDing.GetParent(hwnd) == IntPtr.Zero)
 			{
-				ZhiDing.GetWindowThreadProcessId(hwnd, ref num);
-				if (num == lParam)
+				ZhiDing.GetWindowThreadProcessId(hwnd, ref windowProcessId);
+				if (windowProcessId == lParam)
 				{
 					this.ptrWnd = hwnd;
 					ZhiDing.SetLastError(0U);
