@@ -298,7 +298,7 @@ public partial class FeiZhi_S : MonoBehaviour
 		if (base.gameObject.layer == LayerMask.NameToLayer("Hand") && Lab3D.mouseState == 1)
 		{
 			// While held in the hand, physics is frozen so the object follows the cursor only.
-			if ((UnityEngine.Object)labObj.gmeObj.GetComponent<Rigidbody>() != (UnityEngine.Object)null)
+			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
 				labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
@@ -306,7 +306,7 @@ public partial class FeiZhi_S : MonoBehaviour
 				labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0f, 0f, 0f);
 			}
 		}
-		else if ((UnityEngine.Object)labObj.gmeObj.GetComponent<Rigidbody>() != (UnityEngine.Object)null)
+		else if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 		{
 			labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
 			labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;

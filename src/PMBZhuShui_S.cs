@@ -27,7 +27,7 @@ public class PMBZhuShui_S : MonoBehaviour
         labObj1.chemContainer.ClearYP();
         ChemYP C = ChemCommon.all_yp[0];
         // Volume is taken from the last HVStep row's second column, so HVCount must be at least 1.
-        float mL = (float)labObj1.labRongQi.HVStep[labObj1.labRongQi.HVCount - 1, 1] - 0.1f;//减去0.1毫升，以便确认是否注水超过标定最大值。
+        float mL = labObj1.labRongQi.HVStep[labObj1.labRongQi.HVCount - 1, 1] - 0.1f;//减去0.1毫升，以便确认是否注水超过标定最大值。
         // Amount is volume divided by fenziliang of the first reagent in all_yp, used as the
         // water.
         labObj1.chemContainer.AddYP(C.fenzi1name, mL / C.fenziliang);

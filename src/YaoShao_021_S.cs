@@ -297,10 +297,10 @@ public class YaoShao_021_S : MonoBehaviour
         float ye;
         if (labObj.labRongQi.isForceDeg)
         {
-            ye = (float)(labObj.labRongQi.forceDeg * (UnityEngine.Mathf.PI / 180));
+            ye = labObj.labRongQi.forceDeg * (UnityEngine.Mathf.PI / 180);
         }
         else
-            ye = (float)(labObj.labRongQi.oldQingDaoDeg * (UnityEngine.Mathf.PI / 180));
+            ye = labObj.labRongQi.oldQingDaoDeg * (UnityEngine.Mathf.PI / 180);
 
 
         var ph = labObj.labRongQi.cutPlanePosition;
