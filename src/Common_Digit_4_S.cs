@@ -40,11 +40,11 @@ public class Common_Digit_4_S : MonoBehaviour {
 
     private GameObject GetChild(String childName)
     {
-        foreach (Transform component in gameObject.transform)
+        foreach (Transform child in gameObject.transform)
         {
-            if (component.gameObject.name == childName)
+            if (child.gameObject.name == childName)
             {
-                return component.gameObject;
+                return child.gameObject;
             }
         }
         // Only direct children are searched, and the first match by name wins.

@@ -294,8 +294,8 @@ public partial class JD_VR_Ctr : MonoBehaviour
             case 2:
                 // Placement type 2 puts the object where the hand ray meets the plane through the
                 // origin with normal +z.
-                Vector3 vector3 = ShowLine.Plane_Line_Point(new Vector3(0, 0, 1), Vector3.zero, ShowLine.VRcontroller_dir, ShowLine.VRcontroller_pos);
-                ShowLine.isCreatingObj.transform.position = vector3;
+                Vector3 hitPoint = ShowLine.Plane_Line_Point(new Vector3(0, 0, 1), Vector3.zero, ShowLine.VRcontroller_dir, ShowLine.VRcontroller_pos);
+                ShowLine.isCreatingObj.transform.position = hitPoint;
                 if (ShowLine.TriggerReleasedThisFrame || ShowLine.AxisReleasedThisFrame)
                 {
                     Destroy(ShowLine.isCreatingObj.GetComponent<VRGameObject>());

@@ -20,7 +20,7 @@ public class PsXiuZhengCu1 : MonoBehaviour
 
         ParticleSystem.Particle[] particles = null;
         LabObjectChem labChem = null;
-        int num = 0;
+        int count = 0;
 
         if (!ps.isPlaying)
         {
@@ -34,9 +34,9 @@ public class PsXiuZhengCu1 : MonoBehaviour
         }
 
         particles = new ParticleSystem.Particle[ps.particleCount];
-        num = ps.GetParticles(particles);
+        count = ps.GetParticles(particles);
 
-        for (int j = 0; j < num; j++)
+        for (int j = 0; j < count; j++)
         {
             // Particles nearing death get their life reset to 1, and ones smaller than 0.005
             // slowly grow.
@@ -62,6 +62,6 @@ public class PsXiuZhengCu1 : MonoBehaviour
             }
         }
 
-        ps.SetParticles(particles, num);
+        ps.SetParticles(particles, count);
     }
 }
