@@ -197,8 +197,8 @@ public class GabGuoQian_047 : MonoBehaviour
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer("Gem") || labObj.linkedTos.Count == 1)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject gmeLink = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLink.transform.position.z);
 			}
 		}
 	}

@@ -84,9 +84,9 @@ public class LvZhi_SY : MonoBehaviour
             }
             if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
             {
-                GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                GameObject gmeLink = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
                 // Only z is taken from the linked object; x and y stay where they are.
-                this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+                this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gmeLink.transform.position.z);
             }
         }
     }
