@@ -254,12 +254,12 @@ public partial class MuTiao_S : MonoBehaviour
 			}
 			else
 			{
-				GameObject childGameObjectByName = null;
+				GameObject gmeBodymesh = null;
 				if (Lab3D.currentSceneName == "SceneC" && labObjectChem.name.StartsWith("hr_jiaobang"))
 				{
-					childGameObjectByName = Lab3D.GetChildGameObjectByName(labObjectChem.gmeObj, "Bodymesh");
+					gmeBodymesh = Lab3D.GetChildGameObjectByName(labObjectChem.gmeObj, "Bodymesh");
 				}
-				if (childGameObjectByName != null && !childGameObjectByName.GetComponent<MeshRenderer>().material.name.StartsWith("jiaoban_lv_point8_data_0 (Instance)"))
+				if (gmeBodymesh != null && !gmeBodymesh.GetComponent<MeshRenderer>().material.name.StartsWith("jiaoban_lv_point8_data_0 (Instance)"))
 				{
 					fKongQiConstant += Time.deltaTime;
 					// In this case the flame keeps air-level supply for 5 seconds, then the ratio
@@ -373,8 +373,8 @@ public partial class MuTiao_S : MonoBehaviour
 			}
 			else if ((labObj.gmeObj.layer == LayerMask.NameToLayer("Default") || labObj.linkedTos.Count == 1) && Lab3D.FindLabObjectByGuid(current.guid) != null)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject gmeLink = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLink.transform.position.z);
 			}
 		}
 	}
