@@ -157,7 +157,7 @@ public class LvZhiSP_047_1 : MonoBehaviour {
     [MethodImpl(MethodImplOptions.NoInlining)]
     void FixedUpdate()
     {
-        bool b = false;
+        bool isTouchingIgniter = false;
 
         // With more than one linked object the piece is heated by its neighbours only, and the
         // return below skips the direct-ignition logic entirely.
@@ -274,7 +274,7 @@ public class LvZhiSP_047_1 : MonoBehaviour {
             }
             else
             {
-                b = false;
+                isTouchingIgniter = false;
                 // During the first two seconds the igniter must still touch the flame point,
                 // otherwise ignition is cancelled and the timer reset.
                 Collider[] cols = Physics.OverlapSphere(gmeFire.transform.position, 0.0001f);
@@ -282,12 +282,12 @@ public class LvZhiSP_047_1 : MonoBehaviour {
                 {
                     if (cols[i].name == "Object.LXDJ")
                     {
-                        b = true;
+                        isTouchingIgniter = true;
                         break;
                     }
                 }
 
-                if (b == false)
+                if (isTouchingIgniter == false)
                 {
                     fRanShaoTime = 0;
                     labObj.chemContainer.iHeatingType = 0;

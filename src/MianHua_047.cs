@@ -330,15 +330,15 @@ public class MianHua_047 : MonoBehaviour
 		}
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			Vector3 vector;
+			Vector3 linkPosition;
 			if (linkedTo.linkType != DyyVDbaRvM1YfIq9il.KX0HrYNeb(716))
 			{
 				if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 				{
 					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
 				}
-				labObj.gmeObj.transform.position = vector = linkedTo.linkByProperty.position + linkedTo.relativePosition;
-				labObj.gmeObj.transform.position = vector;
+				labObj.gmeObj.transform.position = linkPosition = linkedTo.linkByProperty.position + linkedTo.relativePosition;
+				labObj.gmeObj.transform.position = linkPosition;
 			}
 			else
 			{

@@ -24,14 +24,14 @@ public class NVIDIAMouse : MonoBehaviour
     {
 
         RaycastHit hit = new RaycastHit();
-        Vector3 vector;
+        Vector3 hitScreenPoint;
 
         if (Physics.Raycast(gameObject.GetComponent<Camera>().ScreenPointToRay(Input.mousePosition), out hit))
         {
             // Takes the hit's screen depth so the marker sits under the cursor at the surface
             // distance.
-            vector = gameObject.GetComponent<Camera>().WorldToScreenPoint(hit.point);
-            biaojil.transform.position = gameObject.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, vector.z));
+            hitScreenPoint = gameObject.GetComponent<Camera>().WorldToScreenPoint(hit.point);
+            biaojil.transform.position = gameObject.GetComponent<Camera>().ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, hitScreenPoint.z));
             d1 = Vector3.Distance(gameObject.transform.position, biaojil.transform.position);
             // Skips scaling when the reference distance is zero to avoid dividing by zero.
             if (d0 != 0)

@@ -40,12 +40,12 @@ public partial class QiGuanKou : MonoBehaviour
         // one frame.
         fireDirection = gmeQiGuanDuan.transform.position - gmeQiGuanDuanBefore.transform.position;
         float angle = 0;
-        Vector3 vector = fireDirection.normalized;
+        Vector3 direction = fireDirection.normalized;
         Vector3 normal = new Vector3(1, 0, 0);
         // Acos of the dot with +X gives the unsigned angle in degrees, 0 to 180, between the
         // outlet direction and world X. If the two outlet markers coincide, the normalized
         // direction is zero, so the angle is 90.
-        angle = Mathf.Acos(Vector3.Dot(vector, normal.normalized)) * Mathf.Rad2Deg;
+        angle = Mathf.Acos(Vector3.Dot(direction, normal.normalized)) * Mathf.Rad2Deg;
 
         // The angle has no sign, so the outlet height decides the tilt direction. Below a local y
         // of 3.65 the tilt is negated.

@@ -318,7 +318,7 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 
 	private float Juli(Vector3 start, Vector3 end)
 	{
-		Vector3 vector = start - end;
-		return Mathf.Sqrt(Mathf.Pow(vector.x, 2f) + Mathf.Pow(vector.y, 2f) + Mathf.Pow(vector.z, 2f));
+		Vector3 delta = start - end;
+		return Mathf.Sqrt(Mathf.Pow(delta.x, 2f) + Mathf.Pow(delta.y, 2f) + Mathf.Pow(delta.z, 2f));
 	}
 }

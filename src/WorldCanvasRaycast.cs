@@ -67,12 +67,12 @@ public partial class WorldCanvasRaycast : BaseRaycaster
 
         for (int index = 0; index < m_RaycastResults.Count; index++)
         {
-            GameObject gameObject = m_RaycastResults[index].graphic.gameObject;
+            GameObject hitGameObject = m_RaycastResults[index].graphic.gameObject;
 
             // The index is this result's place in the combined list of all raycasters.
             RaycastResult rResult = new RaycastResult
             {
-                gameObject = gameObject,
+                gameObject = hitGameObject,
                 module = this,
                 distance = m_RaycastResults[index].distance,
                 screenPosition = m_RaycastResults[index].pointerPosition,
