@@ -1223,14 +1223,14 @@ public static partial class Lab3D
             LinkedTo linkedTo_tmp = labObj.linkedTos[i];
             if (linkedTo_tmp.linkToProperty == linkToProperty)
             {
-                LabObject labObj2 = FindLabObjectByGuid(linkedTo_tmp.guid);
-                if (labObj2 != null)
+                LabObject linkedLabObj = FindLabObjectByGuid(linkedTo_tmp.guid);
+                if (linkedLabObj != null)
                 {
-                    foreach (LinkedBy linkedBy in labObj2.linkedBys)
+                    foreach (LinkedBy linkedBy in linkedLabObj.linkedBys)
                     {
                         if (linkedBy.linkByNameSW == linkedTo_tmp.linkToProperty.linkNameSW && linkedBy.linkByGuid == labObj.guid)
                         {
-                            labObj2.linkedBys.Remove(linkedBy);
+                            linkedLabObj.linkedBys.Remove(linkedBy);
                             break;
                         }
                     }
@@ -1257,18 +1257,18 @@ public static partial class Lab3D
             // list must already have its linkToProperty set.
             if (isClearStrong || !linkedTo_tmp.linkToProperty.isStrong)
             {
-                LabObject labObj2 = FindLabObjectByGuid(linkedTo_tmp.guid);
-                if (labObj2 != null)
+                LabObject linkedLabObj = FindLabObjectByGuid(linkedTo_tmp.guid);
+                if (linkedLabObj != null)
                 {
                     // The first LinkedBy on the target that matches this link's name and this
                     // object's guid is removed, then the loop stops at once. Stopping right after
                     // Remove also keeps the foreach from running over a list that has just
                     // changed.
-                    foreach (LinkedBy linkedBy in labObj2.linkedBys)
+                    foreach (LinkedBy linkedBy in linkedLabObj.linkedBys)
                     {
                         if (linkedBy.linkByNameSW == linkedTo_tmp.linkToProperty.linkNameSW && linkedBy.linkByGuid == labObj.guid)
                         {
-                            labObj2.linkedBys.Remove(linkedBy);
+                            linkedLabObj.linkedBys.Remove(linkedBy);
                             break;
                         }
                     }
