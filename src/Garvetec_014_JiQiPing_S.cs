@@ -342,20 +342,20 @@ public class Garvetec_014_JiQiPing_S : MonoBehaviour
 
             foreach (ParticleSystem ps in Lab3D.psWorlds)
             {
-                ParticleSystem.Particle[] ps_arr2 = new ParticleSystem.Particle[ps.particleCount];
-                int count = ps.GetParticles(ps_arr2);
+                ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];
+                int count = ps.GetParticles(particles);
                 for (int i = 0; i < count; i++)
                 {
                     this.gameObject.transform.position = labObj.oldPosition;
                     this.gameObject.transform.eulerAngles = labObj.oldEulerAngles;
-                    LabObject lo = LabRongQi.WorldPositionInWitchRongQiByHRStep(null, ps_arr2[i].position, out float orgHR);
+                    LabObject lo = LabRongQi.WorldPositionInWitchRongQiByHRStep(null, particles[i].position, out float orgHR);
                     if (lo != labObj) continue;
-                    Vector3 localPosition = this.transform.InverseTransformPoint(ps_arr2[i].position);
+                    Vector3 localPosition = this.transform.InverseTransformPoint(particles[i].position);
                     this.gameObject.transform.position = position;
                     this.gameObject.transform.eulerAngles = eulerAngles;
-                    ps_arr2[i].position = this.transform.TransformPoint(localPosition);
+                    particles[i].position = this.transform.TransformPoint(localPosition);
                 }
-                ps.SetParticles(ps_arr2, count);
+                ps.SetParticles(particles, count);
             }
             // Restores the current pose even when no world particle system holds any particles.
             this.gameObject.transform.position = position;
@@ -525,9 +525,9 @@ public class Garvetec_014_JiQiPing_S : MonoBehaviour
 
             // While inverted only qiMengWu links stay active; all links are re-enabled once
             // upright again.
-            foreach (Lab3D.LinkToProperty c4 in labObj.linkToPropertys)
+            foreach (Lab3D.LinkToProperty ltp in labObj.linkToPropertys)
             {
-                if (c4.linkType != Lab3D.qiMengWu) c4.isEnable = false;
+                if (ltp.linkType != Lab3D.qiMengWu) ltp.isEnable = false;
             }
         }
         else
@@ -560,10 +560,10 @@ public class Garvetec_014_JiQiPing_S : MonoBehaviour
         labObj.mass += labObj.chemContainer.all_zhi_liang * 0.001f - labObj.chemContainer.all_fuli;
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
-            LabObject lo_232 = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (lo_232 == null) continue;
-            if (Lab3D.mouseState == 1 && lo_232.gmeObj.layer == LayerMask.NameToLayer(Lab3D.DEFAULT)) continue;
-            labObj.mass += lo_232.mass;
+            LabObject loLinkedBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
+            if (loLinkedBy == null) continue;
+            if (Lab3D.mouseState == 1 && loLinkedBy.gmeObj.layer == LayerMask.NameToLayer(Lab3D.DEFAULT)) continue;
+            labObj.mass += loLinkedBy.mass;
         }
 
         // While dragged, pouring or inverted the body floats: no gravity, asleep and stopped, so
