@@ -441,7 +441,7 @@ public class RunChemLab_S : MonoBehaviour
                     }
                     else
                     {
-                        Lab3D.labObjs.Add((LabObject)chemObject);
+                        Lab3D.labObjs.Add(chemObject);
                     }
                 }
             }
