@@ -339,21 +339,21 @@ public partial class FeiZhi_S : MonoBehaviour
 		{
 			while (enumerator.MoveNext())
 			{
-				Lab3D.LinkedTo current = enumerator.Current;
-				if (current.linkType != "MOVE")
+				Lab3D.LinkedTo linkedTo = enumerator.Current;
+				if (linkedTo.linkType != "MOVE")
 				{
 					// Any link other than MOVE pins the object at a fixed offset from the object
 					// it is linked to.
 					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-					labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
+					labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				}
 				else if (labObj.gmeObj.layer == LayerMask.NameToLayer("Hand") || labObj.linkedTos.Count == 1)
 				{
-					if (Lab3D.FindLabObjectByGuid(current.guid) == null)
+					if (Lab3D.FindLabObjectByGuid(linkedTo.guid) == null)
 					{
 						continue;
 					}
-					GameObject linkedObj = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+					GameObject linkedObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, linkedObj.transform.position.z);
 				}
 			}
@@ -465,10 +465,10 @@ public partial class FeiZhi_S : MonoBehaviour
 			{
 				while (enumerator2.MoveNext())
 				{
-					Lab3D.LinkToProperty current = enumerator2.Current;
-					if (current.linkType != "MOVE")
+					Lab3D.LinkToProperty ltp = enumerator2.Current;
+					if (ltp.linkType != "MOVE")
 					{
-						current.isEnable = false;
+						ltp.isEnable = false;
 					}
 				}
 			}

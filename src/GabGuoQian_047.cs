@@ -186,18 +186,18 @@ public class GabGuoQian_047 : MonoBehaviour
 		{
 			return;
 		}
-		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			if (current.linkType != "光")
+			if (linkedTo.linkType != "光")
 			{
 				// Any non-light link forces the body kinematic and pins the position to the linked
 				// point plus its offset.
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-				labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
+				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer("Gem") || labObj.linkedTos.Count == 1)
 			{
-				GameObject gmeLink = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+				GameObject gmeLink = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLink.transform.position.z);
 			}
 		}

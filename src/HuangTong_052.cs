@@ -117,10 +117,10 @@ public partial class HuangTong_052 : MonoBehaviour
 		// Mass is rebuilt each frame as own mass plus every linked object, except linked objects
 		// currently held in PartMar.
 		labObj.mass = 0f;
-		Rigidbody component = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (component != null)
+		Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (rigidbody != null)
 		{
-			labObj.mass = component.mass;
+			labObj.mass = rigidbody.mass;
 		}
 		foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
 		{
