@@ -187,22 +187,22 @@ public partial class FeiZhi_S : MonoBehaviour
 			if (labRongQi != null)
 			{
 				float o2Mol = 0f;
-				int yPIndex = labRongQi.chemContainer.GetYPIndex("O2");
-				if (yPIndex != -1)
+				int o2Index = labRongQi.chemContainer.GetYPIndex("O2");
+				if (o2Index != -1)
 				{
-					o2Mol = labRongQi.chemContainer.yp_mol[yPIndex];
+					o2Mol = labRongQi.chemContainer.yp_mol[o2Index];
 				}
 				if (labRongQi.name.StartsWith("OpenRongQi"))
 				{
 					o2Ratio = 0.21f;
 					if (iHeatingType_HC == 3f)
 					{
-						int yPIndex2 = labObj.chemContainer.GetYPIndex("Air");
-						if (labObj.chemContainer.yp_mol[yPIndex2] > 0f)
+						int airIndex = labObj.chemContainer.GetYPIndex("Air");
+						if (labObj.chemContainer.yp_mol[airIndex] > 0f)
 						{
 							// Burn rate of 0.005 mol per second: the starting 0.1 mol lasts 20
 							// seconds of steady burning.
-							labObj.chemContainer.yp_mol[yPIndex2] -= 0.005f * Time.deltaTime;
+							labObj.chemContainer.yp_mol[airIndex] -= 0.005f * Time.deltaTime;
 						}
 					}
 					// Any CO2 entry in an open container puts the flame out, whatever its amount.
@@ -231,10 +231,10 @@ public partial class FeiZhi_S : MonoBehaviour
 				{
 					if (iHeatingType_HC == 3f)
 					{
-						int yPIndex3 = labObj.chemContainer.GetYPIndex("Air");
-						if (labObj.chemContainer.yp_mol[yPIndex3] > 0f)
+						int airIndex = labObj.chemContainer.GetYPIndex("Air");
+						if (labObj.chemContainer.yp_mol[airIndex] > 0f)
 						{
-							labObj.chemContainer.yp_mol[yPIndex3] -= 0.005f * Time.deltaTime;
+							labObj.chemContainer.yp_mol[airIndex] -= 0.005f * Time.deltaTime;
 						}
 					}
 				}
