@@ -272,10 +272,10 @@ public class PingPangQiu_047_1 : MonoBehaviour
 			bool isNearFire = false;
 			// Within the first second, the tiny sphere tests whether a "HuoYan" collider still
 			// overlaps the smoke position.
-			Collider[] array = Physics.OverlapSphere(this.gmeSmokePingPang.transform.position, 0.0001f);
-			for (int i = 0; i < array.Length; i++)
+			Collider[] colliders = Physics.OverlapSphere(this.gmeSmokePingPang.transform.position, 0.0001f);
+			for (int i = 0; i < colliders.Length; i++)
 			{
-				if (array[i].name == "HuoYan")
+				if (colliders[i].name == "HuoYan")
 				{
 					isNearFire = true;
 					break;
