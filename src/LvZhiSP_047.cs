@@ -109,7 +109,7 @@ public class LvZhiSP_047 : MonoBehaviour
 		gmeBodyCube.transform.localScale = new Vector3(fCmol / 0.05f * 0.02f, fCmol / 0.05f * 0.0001f , fCmol / 0.05f * 0.02f);
 
 		if (labObj.gmeObj.layer == 8) {
-			if (Lab3D.mouseState == (int)Lab3D.MouseState.Down ) { 	//当鼠标按下的时候
+			if (Lab3D.mouseState == Lab3D.MouseState.Down ) { 	//当鼠标按下的时候
 				if( labObj.gmeObj.transform.parent != null) {
 					labObj.gmeObj.transform.parent = null;
 
@@ -280,7 +280,7 @@ public class LvZhiSP_047 : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the object is being dragged, links do not move it.
-		if (labObj.gmeObj.layer == LayerMask.NameToLayer ("Ignore Raycast") && Lab3D.mouseState == (int)Lab3D.MouseState.Down)	//拖动中不更新
+		if (labObj.gmeObj.layer == LayerMask.NameToLayer ("Ignore Raycast") && Lab3D.mouseState == Lab3D.MouseState.Down)	//拖动中不更新
 			return ;
 
 		GameObject ganguoqian = null;
