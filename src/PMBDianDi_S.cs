@@ -113,8 +113,8 @@ public class PMBDianDi_S : MonoBehaviour
         // World height of the target's bottom, used to measure how far above it the source sits.
         float to_HR = _go.transform.TransformPoint(0, to_labObjChem.labRongQi.yBottomQD, 0).y;
 
-        float a;
-        LabObjectChem b = LabRongQi.WorldPositionInWitchRongQiByHRStep(last_labObjChem, currentPointIn_WORLD, out a);
+        float fWaterDistance;
+        LabObjectChem inRongQi = LabRongQi.WorldPositionInWitchRongQiByHRStep(last_labObjChem, currentPointIn_WORLD, out fWaterDistance);
 
         // Moving over a different container than the last dripped one clears any hint still
         // showing.
@@ -139,7 +139,7 @@ public class PMBDianDi_S : MonoBehaviour
 
         // Nothing more to check when the source position already lies inside the target itself, or
         // when the source holds at most 0.01 of liquid.
-        if (b == to_labObjChem) return;
+        if (inRongQi == to_labObjChem) return;
         if (last_labObjChem.chemContainer.all_yeti_tiji <= 0.01f) return;
 
         if (Tishi != null && time_TiShi > 0)
@@ -201,8 +201,8 @@ public class PMBDianDi_S : MonoBehaviour
         GmeTmpYiqi = _go;
 
         Vector3 currentPointIn_WORLD = startPosition;
-        float a;
-        LabObjectChem b = LabRongQi.WorldPositionInWitchRongQiByHRStep(last_labObjChem, currentPointIn_WORLD, out a);
+        float fWaterDistance;
+        LabObjectChem inRongQi = LabRongQi.WorldPositionInWitchRongQiByHRStep(last_labObjChem, currentPointIn_WORLD, out fWaterDistance);
 
         float cutPlaneY = to_labObjChem.gmeObj.transform.TransformPoint(to_labObjChem.labRongQi.cutPlanePosition).y;
         // Tilted targets whose name starts with "PrefixA", and any target starting with "PfxC_",
@@ -243,7 +243,7 @@ public class PMBDianDi_S : MonoBehaviour
             return;
         }
 
-        if (b != to_labObjChem && Lab3D.currentSceneName != "实验二")
+        if (inRongQi != to_labObjChem && Lab3D.currentSceneName != "实验二")
         {
             if (last_labObjChem.chemContainer.all_yeti_tiji <= 0.01f) return;
 
