@@ -11,16 +11,16 @@ public class ChangeBiaoPian : MonoBehaviour {
 		// Accessing material gives this renderer its own instance, so other objects keep their
 		// texture.
 		Material material = transform.GetComponent<MeshRenderer>().material;
-        string str;
+        string strPath;
 		if(material.name.IndexOf("_") != -1)
 		{
-			str = "LabMaterials/" + material.name.Substring(0, material.name.IndexOf("_"));
+			strPath = "LabMaterials/" + material.name.Substring(0, material.name.IndexOf("_"));
 		}
 		else
 		{
-			str = "LabMaterials/" + material.name;
+			strPath = "LabMaterials/" + material.name;
 		}
 		// Loads from a Resources folder. A missing asset yields null.
-		material.mainTexture = Resources.Load(str) as Texture;
+		material.mainTexture = Resources.Load(strPath) as Texture;
     }
 }

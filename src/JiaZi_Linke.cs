@@ -84,13 +84,13 @@ public class JiaZi_Linke : MonoBehaviour {
             if (Lab3D.FindLabObjectByGuid(labObj.linkedBys[ii].linkByGuid) == null)
                 continue;
 
-            string str = Lab3D.FindLabObjectByGuid(labObj.linkedBys[ii].linkByGuid).name;
+            string strName = Lab3D.FindLabObjectByGuid(labObj.linkedBys[ii].linkByGuid).name;
 
-            if (str.StartsWith("Shui"))
+            if (strName.StartsWith("Shui"))
             {
                 continue;
             }
-            if (str.StartsWith("SYao"))
+            if (strName.StartsWith("SYao"))
             {
                 continue;
             }
