@@ -194,8 +194,8 @@ public class XiangPiSai_S : MonoBehaviour
         // target is 0.
         if (base.gameObject.transform.position.y < 45f / 1000f)
         {
-            Vector3 a = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 180f), 0f, 10f);
-            base.gameObject.transform.eulerAngles = a;
+            Vector3 newEulerAngles = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 180f), 0f, 10f);
+            base.gameObject.transform.eulerAngles = newEulerAngles;
             // While z is still short of 179, the height is pinned at 0.04, inside the low band.
             if (base.gameObject.transform.eulerAngles.z < 179f)
             {
@@ -204,8 +204,8 @@ public class XiangPiSai_S : MonoBehaviour
         }
         else
         {
-            Vector3 b = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 0f), 0f, 10f);
-            base.gameObject.transform.eulerAngles = b;
+            Vector3 newEulerAngles = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 0f), 0f, 10f);
+            base.gameObject.transform.eulerAngles = newEulerAngles;
         }
         // While the object is on this layer and mouseState is 1, its body is left without gravity,
         // put to sleep and given zero velocity.
