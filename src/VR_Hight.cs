@@ -106,17 +106,17 @@ public class VR_Hight : MonoBehaviour
             return;
         }
         AddOrRemove = 1;
-        Renderer[] componentsInChildren = GetComponentsInChildren<Renderer>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        Renderer[] renderers = GetComponentsInChildren<Renderer>();
+        for (int i = 0; i < renderers.Length; i++)
         {
-            Renderer renderer = componentsInChildren[i];
+            Renderer renderer = renderers[i];
             if (renderer)
             {
                 // Editing sharedMaterials changes the material array that is shared, so every
                 // object using the same renderer setup sees the change.
-                List<Material> list = new List<Material>(renderer.sharedMaterials);
-                list.Add(highlightMat);
-                renderer.sharedMaterials = list.ToArray();
+                List<Material> materials = new List<Material>(renderer.sharedMaterials);
+                materials.Add(highlightMat);
+                renderer.sharedMaterials = materials.ToArray();
             }
         }
     }
@@ -129,19 +129,19 @@ public class VR_Hight : MonoBehaviour
             return;
         }
         AddOrRemove = 0;
-        Renderer[] componentsInChildren = GetComponentsInChildren<Renderer>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        Renderer[] renderers = GetComponentsInChildren<Renderer>();
+        for (int i = 0; i < renderers.Length; i++)
         {
-            Renderer renderer = componentsInChildren[i];
+            Renderer renderer = renderers[i];
             if (renderer)
             {
-                List<Material> list = new List<Material>(renderer.sharedMaterials);
+                List<Material> materials = new List<Material>(renderer.sharedMaterials);
                 // Removes only the last slot, which assumes nothing else was appended after the
                 // highlight; a renderer with one material keeps it.
-                if (list.Count > 1)
+                if (materials.Count > 1)
                 {
-                    list.RemoveAt(list.Count - 1);
-                    renderer.sharedMaterials = list.ToArray();
+                    materials.RemoveAt(materials.Count - 1);
+                    renderer.sharedMaterials = materials.ToArray();
                 }
             }
         }
