@@ -16,11 +16,11 @@ public partial class Gmeformove : MonoBehaviour
 
     public static List<Transform> ChildTransform = new List<Transform>();
 
-    public static bool s = false;
+    public static bool isAssembled = false;
 
     private static float k = 2f;
 
-    public static GameObject g;
+    public static GameObject gmeApparatus;
 
     private static int BeiShu = 4;
 
@@ -37,20 +37,20 @@ public partial class Gmeformove : MonoBehaviour
     }
 
     /// <summary>
-    /// Records the assembled layout that ChaiFen and Cf later return to. s = true marks the
-    /// apparatus as assembled, and g holds the last Gmeformove to start, so the static methods act
+    /// Records the assembled layout that ChaiFen and Cf later return to. isAssembled = true marks the
+    /// apparatus as assembled, and gmeApparatus holds the last Gmeformove to start, so the static methods act
     /// on that one object only.
     /// </summary>
     private void Start()
     {
-        s = true;
-        g = base.gameObject;
+        isAssembled = true;
+        gmeApparatus = base.gameObject;
         // bujianpos is static and shared; it is cleared so a second Start does not append to stale
         // positions.
         bujianpos.Clear();
-        for (int i = 0; i < g.transform.childCount; i++)
+        for (int i = 0; i < gmeApparatus.transform.childCount; i++)
         {
-            bujianpos.Add(g.transform.GetChild(i).transform.position);
+            bujianpos.Add(gmeApparatus.transform.GetChild(i).transform.position);
         }
 
         // Each table setup caches the world positions of its named parts; every object looked up
@@ -113,13 +113,13 @@ public partial class Gmeformove : MonoBehaviour
 
     /// <summary>
     /// Toggles between split and assembled for the table named by _CanvasHomeTongBu_S.prefabname;
-    /// for any other name it does nothing and s is left unchanged.
+    /// for any other name it does nothing and isAssembled is left unchanged.
     /// </summary>
     public static void ChaiFen()
     {
         if (_CanvasHomeTongBu_S.prefabname == "方桌")
         {
-            if (s)
+            if (isAssembled)
             {
                 GameObject dt = GameObject.Find("jiajiandt");
                 GameObject gai = GameObject.Find("jjgai_control");
@@ -142,7 +142,7 @@ public partial class Gmeformove : MonoBehaviour
                 // The split button colour shows the current state: tinted while split, white while
                 // assembled.
                 GameObject.Find(SplitButtonName).GetComponent<Image>().color = new Color(0.5019608f, 1f, 1f, 1f);
-                s = false;
+                isAssembled = false;
             }
             else
             {
@@ -159,12 +159,12 @@ public partial class Gmeformove : MonoBehaviour
                 iTween.MoveTo(gai, iTween.Hash("position", jjgai, "time", 0.5f, "easetype", iTween.EaseType.easeInOutCubic));
                 iTween.MoveTo(xin, iTween.Hash("position", jjxin, "time", 0.5f, "easetype", iTween.EaseType.easeInOutCubic));
                 GameObject.Find(SplitButtonName).GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
-                s = true;
+                isAssembled = true;
             }
         }
         else if (_CanvasHomeTongBu_S.prefabname == "圆桌")
         {
-            if (s)
+            if (isAssembled)
             {
                 GameObject biaochi = GameObject.Find("biaochi");
                 GameObject youma = GameObject.Find("yuanmacaidan");
@@ -206,7 +206,7 @@ public partial class Gmeformove : MonoBehaviour
                 iTween.MoveTo(zhizhen, iTween.Hash("position", new Vector3(0f, 1f, 0f), "time", 0.5f, "easetype", iTween.EaseType.easeInOutCubic));
                 iTween.MoveTo(luomuLeft, iTween.Hash("position", new Vector3(-0.5f, 0.9f, 0f), "time", 0.5f, "easetype", iTween.EaseType.easeInOutCubic));
                 iTween.MoveTo(luomuRight, iTween.Hash("position", new Vector3(0.5f, 0.9f, 0f), "time", 0.5f, "easetype", iTween.EaseType.easeInOutCubic));
-                s = false;
+                isAssembled = false;
             }
             else
             {
@@ -250,65 +250,65 @@ public partial class Gmeformove : MonoBehaviour
                 iTween.MoveTo(dizuo, iTween.Hash("position", dizuopos, "time", 0.5f, "easetype", iTween.EaseType.easeInOutCubic));
                 iTween.MoveTo(luomuLeft, iTween.Hash("position", luomuleftpos, "time", 0.5f, "easetype", iTween.EaseType.easeInOutCubic));
                 iTween.MoveTo(luomuRight, iTween.Hash("position", luomurightpos, "time", 0.5f, "easetype", iTween.EaseType.easeInOutCubic));
-                s = true;
+                isAssembled = true;
             }
         }
     }
 
     public static void Cf()
     {
-        // Toggles the generic apparatus: when s is true every child except the one named
-        // FixedPartName moves out to k times its recorded position, otherwise back to it; s flips
+        // Toggles the generic apparatus: when isAssembled is true every child except the one named
+        // FixedPartName moves out to k times its recorded position, otherwise back to it; isAssembled flips
         // only after the loop.
-        if (s)
+        if (isAssembled)
         {
             // bujianpos[i] pairs with child i only while the child order and count match those
             // seen in Start; a child added or moved since then takes another part's position, and
             // a child index past the list end throws.
-            for (int i = 0; i < g.transform.childCount; i++)
+            for (int i = 0; i < gmeApparatus.transform.childCount; i++)
             {
-                if (g.transform.GetChild(i).name != FixedPartName)
+                if (gmeApparatus.transform.GetChild(i).name != FixedPartName)
                 {
-                    g.transform.GetChild(i).tag = SplitTag;
+                    gmeApparatus.transform.GetChild(i).tag = SplitTag;
                     // Runs once for each moved child, after that child's tag changes, so the
                     // player controls are refreshed per tag change.
                     Lab3D.UpdatePlayerAndPlayerControl();
-                    iTween.MoveTo(g, iTween.Hash("position", Vector3.zero, "time", 0.2f, "easetype", iTween.EaseType.easeInOutCubic));
+                    iTween.MoveTo(gmeApparatus, iTween.Hash("position", Vector3.zero, "time", 0.2f, "easetype", iTween.EaseType.easeInOutCubic));
                     // With k = 2, a part recorded at (0.1, 0.3, 0) goes to (0.2, 0.6, 0). The
-                    // scaling is about the world origin, which is why g is first tweened to
+                    // scaling is about the world origin, which is why gmeApparatus is first tweened to
                     // Vector3.zero.
-                    iTween.MoveTo(g.transform.GetChild(i).gameObject, iTween.Hash("position", k * bujianpos[i], "time", 0.5f, "easetype", iTween.EaseType.easeInOutCubic));
+                    iTween.MoveTo(gmeApparatus.transform.GetChild(i).gameObject, iTween.Hash("position", k * bujianpos[i], "time", 0.5f, "easetype", iTween.EaseType.easeInOutCubic));
                 }
             }
 
-            s = false;
+            isAssembled = false;
         }
         else
         {
-            for (int i = 0; i < g.transform.childCount; i++)
+            for (int i = 0; i < gmeApparatus.transform.childCount; i++)
             {
-                if (g.transform.GetChild(i).name != FixedPartName)
+                if (gmeApparatus.transform.GetChild(i).name != FixedPartName)
                 {
-                    g.transform.GetChild(i).tag = AssembledTag;
+                    gmeApparatus.transform.GetChild(i).tag = AssembledTag;
                     Lab3D.UpdatePlayerAndPlayerControl();
-                    iTween.MoveTo(g, iTween.Hash("position", Vector3.zero, "time", 0.2f, "easetype", iTween.EaseType.easeInOutCubic));
-                    iTween.MoveTo(g.transform.GetChild(i).gameObject, iTween.Hash("position", bujianpos[i], "time", 0.5f, "easetype", iTween.EaseType.easeInOutCubic));
+                    iTween.MoveTo(gmeApparatus, iTween.Hash("position", Vector3.zero, "time", 0.2f, "easetype", iTween.EaseType.easeInOutCubic));
+                    iTween.MoveTo(gmeApparatus.transform.GetChild(i).gameObject, iTween.Hash("position", bujianpos[i], "time", 0.5f, "easetype", iTween.EaseType.easeInOutCubic));
                 }
             }
 
-            s = true;
+            isAssembled = true;
         }
     }
 
     /// <summary>
-    /// Sets g's rotation to zero while its children keep their world poses: each child is detached,
+    /// Sets gmeApparatus's rotation to zero while its children keep their world poses: each child is detached,
     /// the parent is rotated, then the child is reattached.
     /// </summary>
     public static void DealParent()
     {
         ChildTransform.Clear();
         List<Transform> children = new List<Transform>();
-        foreach (Transform child in g.transform)
+        foreach (Transform child in gmeApparatus.transform)
         {
             children.Add(child);
         }
@@ -321,10 +321,10 @@ public partial class Gmeformove : MonoBehaviour
             ChildTransform.Add(child);
         }
 
-        g.transform.eulerAngles = Vector3.zero;
+        gmeApparatus.transform.eulerAngles = Vector3.zero;
         foreach (Transform child in ChildTransform)
         {
-            child.SetParent(g.transform);
+            child.SetParent(gmeApparatus.transform);
         }
     }
 
