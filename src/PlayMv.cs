@@ -25,7 +25,7 @@ public class PlayMv : MonoBehaviour
 
     float k;
 
-    bool s;
+    bool isFullScreen;
 
     float mpw;
     float mph;
@@ -186,10 +186,10 @@ public class PlayMv : MonoBehaviour
     //全屏不用滑动的技术
     public void FullScreen()
     {
-        // s is true while full screen is on. Sizes and positions are saved only on entering, and
+        // isFullScreen is true while full screen is on. Sizes and positions are saved only on entering, and
         // leaving restores them. mp returns to a fixed x of -111.47, not to a saved value.
-        s = !s;
-        if (s)
+        isFullScreen = !isFullScreen;
+        if (isFullScreen)
         {
             BigBackg.GetComponent<RawImage>().color = new Color(255f / 255f, 255f / 255f, 255f / 255f, 30f / 255f);
             bbw = BigBackg.GetComponent<RectTransform>().sizeDelta.x;
