@@ -272,10 +272,10 @@ public class PingPangQiu_047_1 : MonoBehaviour
 			bool isNearFire = false;
 			// Within the first second, the tiny sphere tests whether a "HuoYan" collider still
 			// overlaps the smoke position.
-			Collider[] array = Physics.OverlapSphere(this.gmeSmokePingPang.transform.position, 0.0001f);
-			for (int i = 0; i < array.Length; i++)
+			Collider[] colliders = Physics.OverlapSphere(this.gmeSmokePingPang.transform.position, 0.0001f);
+			for (int i = 0; i < colliders.Length; i++)
 			{
-				if (array[i].name == "HuoYan")
+				if (colliders[i].name == "HuoYan")
 				{
 					isNearFire = true;
 					break;
@@ -347,8 +347,8 @@ public class PingPangQiu_047_1 : MonoBehaviour
 			{
 				if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 				{
-					GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-					this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+					GameObject gmeLink = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+					this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gmeLink.transform.position.z);
 				}
 			}
 		}
