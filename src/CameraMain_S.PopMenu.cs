@@ -93,7 +93,7 @@ public partial class CameraMain_S : MonoBehaviour
                 // The offset from the player's pivot to the clicked point is stored on a press, so
                 // the 3D menu later opens where the user clicked instead of at the pivot. It
                 // persists across frames and is shared by all three opening branches.
-                if (Lab3D.mouseState == 1 || Lab3D.mouseState == 2)
+                if (Lab3D.mouseState == MouseState.DOWN || Lab3D.mouseState == 2)
                 {
                     if (Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1))
                     {
@@ -130,7 +130,7 @@ public partial class CameraMain_S : MonoBehaviour
 
         // On mouse state 1 or 2, every menu outside the selected layer is marked hidden.
         // keepMenuOpen keeps only the value from the last selected object in labObjs.
-        if (Lab3D.mouseState == 1 || Lab3D.mouseState == 2)
+        if (Lab3D.mouseState == MouseState.DOWN || Lab3D.mouseState == 2)
         {
             foreach (LabObject labObject in Lab3D.labObjs)
             {

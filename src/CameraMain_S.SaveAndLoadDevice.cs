@@ -79,7 +79,7 @@ public partial class CameraMain_S : MonoBehaviour
         }
         ChangeLEDShow("Canvas_Warning");
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
         isFirstMouseDown = false;
     }
 

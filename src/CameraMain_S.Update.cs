@@ -339,7 +339,7 @@ public partial class CameraMain_S : MonoBehaviour
             step_ALP = 0f;
             step_AUP = 0f;
             Lab3D.isMouseCtrlButton = false;
-            Lab3D.mouseState = 0;
+            Lab3D.mouseState = MouseState.UP;
             return;
         }
         if (Lab3D.isCameraInit)
@@ -385,7 +385,7 @@ public partial class CameraMain_S : MonoBehaviour
                 && Mathf.Abs(lookAtX) < 0.001 && Mathf.Abs(lookAtY) < 0.001 && Mathf.Abs(lookAtZ) < 0.001)
             {
                 Lab3D.labScene.initCamrea(GetComponent<Camera>(), 1);
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.UP;
                 step_SP = 0f;
                 step_FY = 0f;
                 step_SF = 0f;
@@ -413,7 +413,7 @@ public partial class CameraMain_S : MonoBehaviour
         step_SF = 0f;
         if (Input.GetMouseButtonDown(0))
         {
-            Lab3D.mouseState = 1;
+            Lab3D.mouseState = MouseState.DOWN;
             isFirstMouseDown = true;
             Lab3D.mouseX = tmpMouseX;
             Lab3D.mouseY = tmpMouseY;
@@ -439,7 +439,7 @@ public partial class CameraMain_S : MonoBehaviour
         }
         else if (Input.GetMouseButtonUp(0))
         {
-            Lab3D.mouseState = 0;
+            Lab3D.mouseState = MouseState.UP;
             step_SP = 0f;
             step_FY = 0f;
             step_SF = 0f;
@@ -721,7 +721,7 @@ public partial class CameraMain_S : MonoBehaviour
                 // With no key held, the speed shrinks by 35% per frame. Below 0.0001 it is set to
                 // zero in the pan code.
                 speedLeftArrow *= 0.65f;
-                if (Lab3D.mouseState == 0 || Lab3D.mouseState == 3)
+                if (Lab3D.mouseState == MouseState.UP || Lab3D.mouseState == 3)
                 {
                     step_SP = 0f;
                     step_FY = 0f;
@@ -734,7 +734,7 @@ public partial class CameraMain_S : MonoBehaviour
                 {
                     speedFrontArrow = -0.0002f * cameraMain.fieldOfView;
                 }
-                if (Lab3D.mouseState == 0 || Lab3D.mouseState == 3)
+                if (Lab3D.mouseState == MouseState.UP || Lab3D.mouseState == 3)
                 {
                     // While S or W is held and no button is down, the cursor steers the orbit. At
                     // a screen edge the step is fixed; otherwise it follows the cursor's movement
@@ -776,7 +776,7 @@ public partial class CameraMain_S : MonoBehaviour
                 {
                     speedFrontArrow = 0.0002f * cameraMain.fieldOfView;
                 }
-                if (Lab3D.mouseState == 0 || Lab3D.mouseState == 3)
+                if (Lab3D.mouseState == MouseState.UP || Lab3D.mouseState == 3)
                 {
                     if (tmpMouseX <= 1f)
                     {
@@ -809,7 +809,7 @@ public partial class CameraMain_S : MonoBehaviour
             else
             {
                 speedFrontArrow *= 0.65f;
-                if (Lab3D.mouseState == 0 || Lab3D.mouseState == 3)
+                if (Lab3D.mouseState == MouseState.UP || Lab3D.mouseState == 3)
                 {
                     step_SP = 0f;
                     step_FY = 0f;
@@ -823,7 +823,7 @@ public partial class CameraMain_S : MonoBehaviour
         // Hover highlighting runs only when no button is held and no modal is open. Controllers
         // are checked before players. For a player, the highlight goes on its root object, two
         // levels up.
-        if ((Lab3D.mouseState == 0 || Lab3D.mouseState == 3) && !Lab3D.isMouseCtrlButton && Lab3D.iShowModalLevel == 0)
+        if ((Lab3D.mouseState == MouseState.UP || Lab3D.mouseState == 3) && !Lab3D.isMouseCtrlButton && Lab3D.iShowModalLevel == 0)
         {
             GameObject highlightedObject = null;
             Ray highlightRay = Camera.main.ScreenPointToRay(Input.mousePosition);
@@ -966,7 +966,7 @@ public partial class CameraMain_S : MonoBehaviour
                 fTouchDistanceALL_Now = 0f;
             }
         }
-        if ((Lab3D.mouseState == 1 || Lab3D.mouseState == 2) && !Lab3D.isMouseCtrlButton)
+        if ((Lab3D.mouseState == MouseState.DOWN || Lab3D.mouseState == 2) && !Lab3D.isMouseCtrlButton)
         {
             // A multi-touch press never selects anything. It resets all selection layers and flags
             // so that two fingers only move the camera.
@@ -1226,7 +1226,7 @@ public partial class CameraMain_S : MonoBehaviour
             // Movement of 1 pixel or less does not count as a drag. Selected root players (no
             // parent) and selected controllers follow the mouse; if nothing is selected, the drag
             // orbits the camera instead.
-            if (Lab3D.mouseState == 1 && (Mathf.Abs(tmpMouseX - Lab3D.mouseX) > 1f || Mathf.Abs(tmpMouseY - Lab3D.mouseY) > 1f))
+            if (Lab3D.mouseState == MouseState.DOWN && (Mathf.Abs(tmpMouseX - Lab3D.mouseX) > 1f || Mathf.Abs(tmpMouseY - Lab3D.mouseY) > 1f))
             {
                 bool isMoved = false;
                 if (Lab3D.iShowModalLevel == 0 && Input.touchCount <= 1)
@@ -1259,7 +1259,7 @@ public partial class CameraMain_S : MonoBehaviour
         }
         // After the button is released, the physics settings saved for a dragged plain object are
         // restored, and it is woken so it falls or settles again.
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.UP)
         {
             if (Lab3D.FindLabObjectByGameObject(selectedRootGameObject) == null && selectedRootGameObject != null)
             {
@@ -1471,7 +1471,7 @@ public partial class CameraMain_S : MonoBehaviour
         }
         if (!Lab3D.isMouseCtrlButton && !isRaycastObject && Lab3D.iShowModalLevel == 0 && Lab3D.labScene.isCanTranslate1)
         {
-            if (Lab3D.mouseState == 0 || Lab3D.mouseState == 3)
+            if (Lab3D.mouseState == MouseState.UP || Lab3D.mouseState == 3)
             {
                 // Keyboard panning slides along the camera's own axes but keeps its height. The
                 // look-at point moves by the same offset, so later orbits turn around the new
@@ -1652,7 +1652,7 @@ public partial class CameraMain_S : MonoBehaviour
         Lab3D.SeparateGmeObjXZ();
         // The previous mouse position is kept only while a button is held; otherwise it is reset
         // to 0.
-        if (Lab3D.mouseState == 1 || Lab3D.mouseState == 2)
+        if (Lab3D.mouseState == MouseState.DOWN || Lab3D.mouseState == 2)
         {
             tmpOldMouseX = tmpMouseX;
             tmpOldMouseY = tmpMouseY;

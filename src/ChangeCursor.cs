@@ -35,7 +35,7 @@ public class ChangeCursor : MonoBehaviour
 		_myray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		// While mouseState is 1 the cursor is left as it is and the blackboard layer switch below
 		// is skipped too.
-		if (Lab3D.mouseState == 1)
+		if (Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

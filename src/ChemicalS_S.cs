@@ -141,7 +141,7 @@ public class ChemicalS_S : MonoBehaviour {
 
 	public void UpdateTransFormForLink() {
 		// While the object is grabbed and the mouse is held, the drag takes priority over links.
-		if (gameObject.layer == LayerMask.NameToLayer("Grabbable") && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer("Grabbable") && Lab3D.mouseState == MouseState.DOWN) {
 			return;
 		}
 

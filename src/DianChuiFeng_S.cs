@@ -195,7 +195,7 @@ public class DianChuiFeng_S : MonoBehaviour
         }
 
         //点击开关，切换吹风状态
-        if (canBeUse && kaiguan.layer == 8 && Lab3D.mouseState == 1)
+        if (canBeUse && kaiguan.layer == 8 && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.isChuiFeng)
             {
@@ -216,7 +216,7 @@ public class DianChuiFeng_S : MonoBehaviour
             canBeUse = false;
         }
 
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.UP)
         {
             canBeUse = true;
         }
@@ -294,7 +294,7 @@ public class DianChuiFeng_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         //如果我刚被抓起来
-        if (gameObject.layer == LayerMask.NameToLayer("CanNotFuWei") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("CanNotFuWei") && Lab3D.mouseState == MouseState.DOWN)
         {
             // Links are not applied while the dryer is being held, so it can be pulled away.
             return;

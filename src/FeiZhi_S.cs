@@ -295,7 +295,7 @@ public partial class FeiZhi_S : MonoBehaviour
 		{
 			base.gameObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 		}
-		if (base.gameObject.layer == LayerMask.NameToLayer("Hand") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Hand") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			// While held in the hand, physics is frozen so the object follows the cursor only.
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -331,7 +331,7 @@ public partial class FeiZhi_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("Hand") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Hand") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -97,7 +97,7 @@ public class GabGuoQian_047 : MonoBehaviour
 		// While this object is on the Gem layer and the mouse state is 1, the body is held still.
 		// Otherwise the stored gravity and kinematic flags are restored and only vertical velocity
 		// is kept.
-		if (base.gameObject.layer == LayerMask.NameToLayer("Gem") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Gem") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -116,7 +116,7 @@ public class GabGuoQian_047 : MonoBehaviour
 		}
 		// A grab is only tried when nothing is linked to this object, it holds nothing, it is on
 		// layer 8 and the mouse state is 0.
-		if (labObj.linkedBys.Count == 0 && !isHaveGme && labObj.gmeObj.layer == 8 && Lab3D.mouseState == 0)
+		if (labObj.linkedBys.Count == 0 && !isHaveGme && labObj.gmeObj.layer == 8 && Lab3D.mouseState == MouseState.UP)
 		{
 			RaycastHit hitInfo;
 			// The 0.01 ray length means only an item almost touching the underside can be grabbed.
@@ -182,7 +182,7 @@ public class GabGuoQian_047 : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("Gem") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Gem") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -562,13 +562,13 @@ public class Garvetec_014_JiQiPing_S : MonoBehaviour
         {
             LabObject loLinkedBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             if (loLinkedBy == null) continue;
-            if (Lab3D.mouseState == 1 && loLinkedBy.gmeObj.layer == LayerMask.NameToLayer(Lab3D.DEFAULT)) continue;
+            if (Lab3D.mouseState == MouseState.DOWN && loLinkedBy.gmeObj.layer == LayerMask.NameToLayer(Lab3D.DEFAULT)) continue;
             labObj.mass += loLinkedBy.mass;
         }
 
         // While dragged, pouring or inverted the body floats: no gravity, asleep and stopped, so
         // physics does not fight the scripted pose.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.DEFAULT) && Lab3D.mouseState == 1)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.DEFAULT) && Lab3D.mouseState == MouseState.DOWN)
             || labObj.labRongQi.isQingDao || labObj.labRongQi.isDaoZhi)
         {
             if (this.tmpRigidbody != null)
@@ -637,7 +637,7 @@ public class Garvetec_014_JiQiPing_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.DEFAULT)
-            && Lab3D.mouseState == 1)
+            && Lab3D.mouseState == MouseState.DOWN)
             return;
 
         foreach (Lab3D.LinkedTo linkTo in labObj.linkedTos)

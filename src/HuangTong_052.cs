@@ -80,7 +80,7 @@ public partial class HuangTong_052 : MonoBehaviour
 	{
 		// While held in the PartMar layer the tube is tilted to a fixed carving pose, its body
 		// becomes a trigger, and physics is paused so it follows the hand.
-		if (base.gameObject.layer == LayerMask.NameToLayer("PartMar") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("PartMar") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			labObj.gmeObj.transform.rotation = Quaternion.Euler(45f, 90f, 90f);
 			gmeBodyCube.GetComponent<Collider>().isTrigger = true;
@@ -125,7 +125,7 @@ public partial class HuangTong_052 : MonoBehaviour
 		foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
 		{
 			LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-			if (Lab3D.mouseState != 1 || labObject.gmeObj.layer != LayerMask.NameToLayer("PartMar"))
+			if (Lab3D.mouseState != MouseState.DOWN || labObject.gmeObj.layer != LayerMask.NameToLayer("PartMar"))
 			{
 				labObj.mass += labObject.mass;
 			}
@@ -162,7 +162,7 @@ public partial class HuangTong_052 : MonoBehaviour
 		}
 		// While held in the PartMar layer, reset the last position so the first stay call compares
 		// against the entry point.
-		if (base.gameObject.layer == LayerMask.NameToLayer("PartMar") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("PartMar") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			lastNewPos = oldPos;
 		}
@@ -248,7 +248,7 @@ public partial class HuangTong_052 : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("PartMar") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("PartMar") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

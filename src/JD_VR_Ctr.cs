@@ -547,7 +547,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
 
         if (ShowLine.UseObj == null)
         {
-            if (!ShowLine.IsVRUI && ShowLine.lastUseObj != null && Lab3D.mouseState == 1)
+            if (!ShowLine.IsVRUI && ShowLine.lastUseObj != null && Lab3D.mouseState == MouseState.DOWN)
             {
                 ShowLine.CheckChild(ShowLine.lastUseObj, 1);
             }
@@ -1099,7 +1099,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
             // event does not regrab.
             if (!ShowLine.isTriggerPressed) ShowLine.TriggerPressedThisFrame = true;
             ShowLine.isTriggerPressed = true;
-            Lab3D.mouseState = 1;
+            Lab3D.mouseState = MouseState.DOWN;
             if (!CameraMain_S.IsChange)
             {
                 CameraMain_S.IsChange = true;
@@ -1110,7 +1110,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
         {
             if (ShowLine.isTriggerPressed) ShowLine.TriggerReleasedThisFrame = true;
             ShowLine.isTriggerPressed = false;
-            Lab3D.mouseState = 0;
+            Lab3D.mouseState = MouseState.UP;
         }
 
         //判断是否有触摸

@@ -391,7 +391,7 @@ public partial class LV : MonoBehaviour
     {
         // No link-driven repositioning happens while the object is on the show-inside layer and
         // the mouse state is 1.
-        if (gameObject.layer == LayerMask.NameToLayer("Layer_ShowInside") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("Layer_ShowInside") && Lab3D.mouseState == MouseState.DOWN) return;
 
         foreach (Lab3D.LinkedTo lt in labObj.linkedTos)
         {

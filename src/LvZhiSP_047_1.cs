@@ -134,7 +134,7 @@ public class LvZhiSP_047_1 : MonoBehaviour {
         // Body size scales linearly with remaining fuel: fCmol starts at 0.05, so at 0.025 the
         // cube is half size (0.01 x 0.00005 x 0.01), and at 0 it collapses to zero.
         gmeBodyCube.transform.localScale = new Vector3(fCmol / 0.05f * 0.02f, fCmol / 0.05f * 0.0001f, fCmol / 0.05f * 0.02f);
-        if (labObj.gmeObj.layer == 8 && Lab3D.mouseState == 1)
+        if (labObj.gmeObj.layer == 8 && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.transform.parent != null)
             {
@@ -331,7 +331,7 @@ public class LvZhiSP_047_1 : MonoBehaviour {
         // While the object is held with the mouse down, links must not move it, or it would fight
         // the drag.
         if (gameObject.layer == LayerMask.NameToLayer("RB-Held")
-            && Lab3D.mouseState == 1)
+            && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

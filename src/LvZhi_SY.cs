@@ -60,7 +60,7 @@ public class LvZhi_SY : MonoBehaviour
     {
         // While the object sits on the link layer and the mouse state is 1 (dragging), linking is
         // skipped so the drag is not pulled back to its anchor.
-        if (base.gameObject.layer == LayerMask.NameToLayer(LinkLayerName) && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer(LinkLayerName) && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

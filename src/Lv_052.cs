@@ -98,7 +98,7 @@ public class Lv_052 : MonoBehaviour
     {
         // While the object is on this layer and mouseState is 1, it is held in a fixed pose with
         // gravity off and zero velocity, and its body becomes a trigger.
-        if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
         {
             labObj.gmeObj.transform.rotation = Quaternion.Euler(45, 90, 90);
             gmeBodyCube.GetComponent<Collider>().isTrigger = true;
@@ -156,7 +156,7 @@ public class Lv_052 : MonoBehaviour
         {
             linkLabObj = Lab3D.FindLabObjectByGuid(linkBy.linkByGuid);
             // Linked objects in the held state are left out of the total.
-            if (Lab3D.mouseState == 1 && linkLabObj.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
+            if (Lab3D.mouseState == MouseState.DOWN && linkLabObj.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
             {
                 continue;
             }
@@ -190,7 +190,7 @@ public class Lv_052 : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -130,7 +130,7 @@ public class MaoJin_S : MonoBehaviour
 
 	public void UpdateTransFormForLink() {
 		// Skips following while the item is on this layer and the mouse state is 1.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D_Utils.XgS) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D_Utils.XgS) && Lab3D.mouseState == MouseState.DOWN)
 			return;
 		GameObject linkByObj = null;
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {

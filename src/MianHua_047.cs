@@ -324,7 +324,7 @@ public class MianHua_047 : MonoBehaviour
 	{
 		// While this object is on that layer and the mouse state is 1, it is not pulled back to
 		// the objects it is linked to.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

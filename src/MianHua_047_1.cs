@@ -373,7 +373,7 @@ public class MianHua_047_1 : MonoBehaviour
 	{
 		// While this item is on that layer and the mouse is in state 1, linked following is
 		// skipped so the item does not fight the mouse drag.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

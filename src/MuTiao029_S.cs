@@ -327,7 +327,7 @@ public partial class MuTiao029_S : MonoBehaviour
 	}
 
 	public void UpdateTransFormForLink() {
-		if (base.gameObject.layer == LayerMask.NameToLayer("DesktopAppLayer") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("DesktopAppLayer") && Lab3D.mouseState == MouseState.DOWN)
 			return;
 
 		foreach (var linked in labObj.linkedTos) {

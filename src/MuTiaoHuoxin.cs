@@ -349,7 +349,7 @@ public class MuTiaoHuoxin : MonoBehaviour
         // While held with the mouse and highlighted, linking does not move the object, so dragging
         // is not overridden.
         if ((gameObject.layer == LayerMask.NameToLayer("MYOutLineLayer"))
-            && (Lab3D.mouseState == 1))
+            && (Lab3D.mouseState == MouseState.DOWN))
         {
             return;
         }

@@ -360,7 +360,7 @@ public partial class MuTiao_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the splint is on the Default layer and mouseState is 1, links do not move it.
-		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

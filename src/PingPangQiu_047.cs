@@ -117,7 +117,7 @@ public class PingPangQiu_047 : MonoBehaviour
 
         // When the ball is on layer 8 and the mouse state is 1, it is detached from any parent and
         // its rotation reset so it moves on its own.
-        if (labObj.gmeObj.layer == 8 && Lab3D.mouseState == 1)
+        if (labObj.gmeObj.layer == 8 && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.transform.parent != null)
             {
@@ -351,7 +351,7 @@ public class PingPangQiu_047 : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the ball is on the lab layer and the mouse state is 1, links do not move it.
-        if (base.gameObject.layer == LayerMask.NameToLayer("LabObjectLayer") && Lab3D.mouseState == 1) return;
+        if (base.gameObject.layer == LayerMask.NameToLayer("LabObjectLayer") && Lab3D.mouseState == MouseState.DOWN) return;
         foreach (Lab3D.LinkedTo lt in labObj.linkedTos)
         {
             // A link other than "TCBoxA" pins the ball to the linked point plus its stored offset

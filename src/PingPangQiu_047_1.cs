@@ -109,7 +109,7 @@ public class PingPangQiu_047_1 : MonoBehaviour
 		// Scale is proportional to fCmol over its start value 0.05: at 0.025 the cube is 0.01 x
 		// 0.00005 x 0.01, half its full size.
 		this.gmeBodyCube.transform.localScale = new Vector3(this.fCmol / 0.05f * 0.02f, this.fCmol / 0.05f * 0.0001f, this.fCmol / 0.05f * 0.02f);
-		if (this.labObj.gmeObj.layer == 8 && Lab3D.mouseState == 1 && this.labObj.gmeObj.transform.parent != null)
+		if (this.labObj.gmeObj.layer == 8 && Lab3D.mouseState == MouseState.DOWN && this.labObj.gmeObj.transform.parent != null)
 		{
 			this.labObj.gmeObj.transform.parent = null;
 			this.labObj.gmeObj.transform.localEulerAngles = Vector3.zero;
@@ -327,7 +327,7 @@ public class PingPangQiu_047_1 : MonoBehaviour
 	{
 		// Linked positions are not applied while the mouse is held and the object is on the
 		// Default layer.
-		if (Lab3D.mouseState == 1 && base.gameObject.layer == LayerMask.NameToLayer("Default"))
+		if (Lab3D.mouseState == MouseState.DOWN && base.gameObject.layer == LayerMask.NameToLayer("Default"))
 		{
 			return;
 		}

@@ -260,7 +260,7 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 		{
 			// A mouseState of 0 is taken as the grab being released, letting the pellet fall under
 			// gravity.
-			if (Lab3D.mouseState == 0)
+			if (Lab3D.mouseState == MouseState.UP)
 			{
 				GetComponent<BoxCollider>().isTrigger = false;
 				GetComponent<Rigidbody>().useGravity = true;
@@ -298,7 +298,7 @@ public partial class QuGTKLYaoPin : MonoBehaviour
 		}
 		if (type == "zhuiZiTou")
 		{
-			if (other.name == gmeShiGuan.name && _NZstate == 2 && NZyp.transform.Find("nz_yp") != null && Juli(gmeShiGuan.transform.position, NZyp.transform.position) < 0.12547f && Lab3D.mouseState == 0)
+			if (other.name == gmeShiGuan.name && _NZstate == 2 && NZyp.transform.Find("nz_yp") != null && Juli(gmeShiGuan.transform.position, NZyp.transform.position) < 0.12547f && Lab3D.mouseState == MouseState.UP)
 			{
 				NZyp.transform.Find("nz_yp").GetComponent<BoxCollider>().isTrigger = false;
 				if (!Shiguan_LieWen.GetComponent<MeshRenderer>().enabled && Lab3D.GetChildGameObjectStartsWith(gmeShiGuan, "Shiguan_OpenState").gameObject.GetComponent<MeshRenderer>().enabled)

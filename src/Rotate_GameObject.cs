@@ -191,7 +191,7 @@ public partial class Rotate_GameObject : MonoBehaviour
             // This has to run after snapping and before the rotation is applied, because it can
             // replace deg with a limit angle.
             IsXuanZhuan(minRotation, maxRotation, IsLianXu);
-            if (linkToCenter1.gameObject.layer == LayerMask.NameToLayer("3Object") && Lab3D.mouseState == 1)
+            if (linkToCenter1.gameObject.layer == LayerMask.NameToLayer("3Object") && Lab3D.mouseState == MouseState.DOWN)
             {
                 radius = deg / 180 * Mathf.PI;
                 shapesH.transform.rotation = Quaternion.identity;
@@ -215,7 +215,7 @@ public partial class Rotate_GameObject : MonoBehaviour
                         linkToCenter2.transform.position.y + distance * Mathf.Sin(radius), linkToCenter1.transform.position.z);
                 }
             }
-            else if (Lab3D.mouseState == 0)
+            else if (Lab3D.mouseState == MouseState.UP)
             {
                 // When the mouse is released, the handle goes back to the Dot marker on the tube.
                 linkToCenter1.transform.position = Dot.transform.position;
@@ -336,20 +336,20 @@ public partial class Rotate_GameObject : MonoBehaviour
                 if (z > (_min + _max) / 2)
                 {
                     deg = _max + 90;
-                    if (linkToCenter1.gameObject.layer == LayerMask.NameToLayer("3Object") && Lab3D.mouseState == 1)
+                    if (linkToCenter1.gameObject.layer == LayerMask.NameToLayer("3Object") && Lab3D.mouseState == MouseState.DOWN)
                     {
                         // The angle is put one degree outside the gap, and the drag is ended by
                         // setting mouseState to 0, so the tube cannot be dragged across the gap.
                         shapesH.transform.localEulerAngles = new Vector3(shapesH.transform.localEulerAngles.x, shapesH.transform.localEulerAngles.y, _max + 1);
-                        Lab3D.mouseState = 0;
+                        Lab3D.mouseState = MouseState.UP;
                     }
                 }
                 else
                 {
                     deg = _min + 90;
-                    if (linkToCenter1.gameObject.layer == LayerMask.NameToLayer("3Object") && Lab3D.mouseState == 1)
+                    if (linkToCenter1.gameObject.layer == LayerMask.NameToLayer("3Object") && Lab3D.mouseState == MouseState.DOWN)
                     {
-                        Lab3D.mouseState = 0;
+                        Lab3D.mouseState = MouseState.UP;
                         shapesH.transform.localEulerAngles = new Vector3(shapesH.transform.localEulerAngles.x, shapesH.transform.localEulerAngles.y, _min - 1);
                     }
                 }

@@ -982,7 +982,7 @@ public class RuanGuan_ : MonoBehaviour
     {
         //---------------------------------
         //拖动时冻结刚体
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -1025,16 +1025,16 @@ public class RuanGuan_ : MonoBehaviour
             }
 
             //端部不能低于桌面
-            if (linkToCenter1.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == 1 && linkToCenter1.transform.position.y < 0.005f)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == MouseState.DOWN && linkToCenter1.transform.position.y < 0.005f)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter1.transform.position.x, 0.005f, linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == 1 && linkToCenter2.transform.position.y < 0.005f)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == MouseState.DOWN && linkToCenter2.transform.position.y < 0.005f)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter2.transform.position.x, 0.005f, linkToCenter2.transform.position.z);
             }
             else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f)
-                && gmeObjMain.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == 1)
+                && gmeObjMain.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == MouseState.DOWN)
             {
                 if (linkToCenter1.transform.position.y < linkToCenter2.transform.position.y)
                 {
@@ -1094,7 +1094,7 @@ public class RuanGuan_ : MonoBehaviour
             // The dragged end is re-placed at the snapped angle and clamped length from the other
             // end. The "左侧联动" and "右侧联动" link names are only read here, and they disable this
             // step.
-            if (linkToCenter1.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == 1
+            if (linkToCenter1.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == MouseState.DOWN
                 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "左侧联动") == null)
             {
                 linkToCenter1.transform.position = new Vector3(
@@ -1102,7 +1102,7 @@ public class RuanGuan_ : MonoBehaviour
                     linkToCenter2.transform.position.y + n * Mathf.Sin(m), linkToCenter1.transform.position.z
                     );
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == 1
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == MouseState.DOWN
                 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "右侧联动") == null)
             {
                 linkToCenter2.transform.position = new Vector3(
@@ -1218,7 +1218,7 @@ public class RuanGuan_ : MonoBehaviour
             Vector3 fPos1 = linkToCenter1.transform.position;
             Vector3 fPos2 = linkToCenter2.transform.position;
 
-            if (linkToCenter1.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == 1)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == MouseState.DOWN)
             {
                 g = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 h = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -1262,7 +1262,7 @@ public class RuanGuan_ : MonoBehaviour
                     }
                 }
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == 1)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == MouseState.DOWN)
             {
                 g = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 h = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -1551,7 +1551,7 @@ public class RuanGuan_ : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         //拖动自身时不跟随联动
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Runtime") && Lab3D.mouseState == MouseState.DOWN)
             return;
 
         linkToCenter1.GetComponent<Collider>().enabled = true;

@@ -674,7 +674,7 @@ public partial class ShiGuang_Link : MonoBehaviour
 
         // While the object is hovered or grabbed (Duang_Over layer with mouse state 1), the body
         // is put to sleep and stopped, so physics does not fight the drag.
-        if (gameObject.layer == LayerMask.NameToLayer("Duang_Over") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Duang_Over") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -867,7 +867,7 @@ public partial class ShiGuang_Link : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the vessel is being dragged, links do not move it.
-        if (gameObject.layer == LayerMask.NameToLayer("Duang_Over") && Lab3D.mouseState == 1) { return; }
+        if (gameObject.layer == LayerMask.NameToLayer("Duang_Over") && Lab3D.mouseState == MouseState.DOWN) { return; }
         foreach (Lab3D.LinkedTo tempLinkedTo in labObj.linkedTos)
         {
             if (tempLinkedTo.linkType != "Quaternion")

@@ -65,7 +65,7 @@ public partial class ShuiCao : MonoBehaviour
 		this.UpdateTransFormForLink();
 		if (base.gameObject.layer == LayerMask.NameToLayer("OnGround"))
 		{
-			if (Lab3D.mouseState == 1)
+			if (Lab3D.mouseState == MouseState.DOWN)
 			{
 				base.transform.localEulerAngles = new Vector3(0f, 0f, 180f);
 				return;

@@ -93,7 +93,7 @@ public class TieChem_052 : MonoBehaviour
     {
         // While the player drags this sample, gravity is off and velocity is cleared so it stays
         // where the hand puts it.
-        if (this.gameObject.layer == LayerMask.NameToLayer("Player") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("Player") && Lab3D.mouseState == MouseState.DOWN)
         {
             gmeGanGuoQian.SetActive(true);
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -132,7 +132,7 @@ public class TieChem_052 : MonoBehaviour
         {
             LabObject gmeObjLinkBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 
-            if (Lab3D.mouseState == 1 && gmeObjLinkBy.gmeObj.layer == LayerMask.NameToLayer("Player"))
+            if (Lab3D.mouseState == MouseState.DOWN && gmeObjLinkBy.gmeObj.layer == LayerMask.NameToLayer("Player"))
             {
                 continue;
             }
@@ -184,7 +184,7 @@ public class TieChem_052 : MonoBehaviour
     /// </summary>
     public void UpdateTransFormForLink() // TieChem
     {
-        if (this.gameObject.layer == LayerMask.NameToLayer("Player") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("Player") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

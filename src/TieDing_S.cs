@@ -153,7 +153,7 @@ public class TieDing_S : MonoBehaviour
 
         // isFirstSelect limits this to the first frame that meets the condition, so the rotation
         // limits are switched only once.
-        if (gameObject.layer == LayerMask.NameToLayer("PropertyLiquid") && Lab3D.mouseState == 1 && isFirstSelect)
+        if (gameObject.layer == LayerMask.NameToLayer("PropertyLiquid") && Lab3D.mouseState == MouseState.DOWN && isFirstSelect)
         {
             labObj.limitEXType = 1;
             labObj.limitEYType = 1;
@@ -175,7 +175,7 @@ public class TieDing_S : MonoBehaviour
         // Content mass is scaled by 0.001. A container total of 300 adds 0.3 to the mass.
         labObj.mass += labObj.chemContainer.all_zhi_liang * 0.001f;
 
-        if ((gameObject.layer == LayerMask.NameToLayer("PropertyLiquid") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gameObject.layer == LayerMask.NameToLayer("PropertyLiquid") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -225,7 +225,7 @@ public class TieDing_S : MonoBehaviour
 
         // While the object is being dragged, snapping is skipped so it follows the pointer instead
         // of jumping back to its link.
-        if (gameObject.layer == LayerMask.NameToLayer("PropertyLiquid") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("PropertyLiquid") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -341,14 +341,14 @@ public class TiePian_047 : MonoBehaviour
 			LabObject linkedObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// A linked object that is being dragged is left out, so its mass does not pull on this
 			// one while it is held.
-			if (Lab3D.mouseState == 1 && linkedObj.gmeObj.layer == dragLayer)
+			if (Lab3D.mouseState == MouseState.DOWN && linkedObj.gmeObj.layer == dragLayer)
 			{
 				continue;
 			}
 			labObj.mass += linkedObj.mass;
 		}
 
-		bool isDragged = gmeObjMain.layer == dragLayer && Lab3D.mouseState == 1;
+		bool isDragged = gmeObjMain.layer == dragLayer && Lab3D.mouseState == MouseState.DOWN;
 		// While dragged or pouring, gravity is off and velocity is cleared so the piece follows
 		// the hand without drifting.
 		if (isDragged || labObj.labRongQi.isQingDao)
@@ -426,7 +426,7 @@ public class TiePian_047 : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While dragged, links do not move this object, so the hand keeps control.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -81,7 +81,7 @@ public class TongChem_052 : MonoBehaviour
 	{
 		// While the object is on the named layer and mouseState is 1, it is treated as being
 		// dragged: the marker shows and physics is held still.
-		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			this.gmeGanGuoQian.SetActive(true);
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -117,7 +117,7 @@ public class TongChem_052 : MonoBehaviour
 			// The result is used without a null check, so each linkByGuid must resolve to a
 			// registered object.
 			LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-			if (Lab3D.mouseState == 1 && labObject.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
+			if (Lab3D.mouseState == MouseState.DOWN && labObject.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
 			{
 				continue;
 			}
@@ -168,7 +168,7 @@ public class TongChem_052 : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -87,7 +87,7 @@ public partial class Tong_052 : MonoBehaviour {
         // While dragged, the piece is held at a fixed tilt, its body becomes a trigger so it can
         // pass into the plate, and gravity is turned off. The floor is raised by 0.0742 so the
         // tilted piece stays above the desktop.
-        if (gameObject.layer == LayerMask.NameToLayer(SteamLink4D.controllayer) && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer(SteamLink4D.controllayer) && Lab3D.mouseState == MouseState.DOWN) {
             labObj.gmeObj.transform.rotation = Quaternion.Euler(45, 90, 90);
             gmeBody.GetComponent<Collider>().isTrigger = true;
             if (labObj.limitMinPosition.y < 0.0742f) {
@@ -126,7 +126,7 @@ public partial class Tong_052 : MonoBehaviour {
         foreach (Lab3D.LinkedBy item in labObj.linkedBys) {
             LabObject tmpLabObj = Lab3D.FindLabObjectByGuid(item.linkByGuid);
             if (tmpLabObj.gmeObj.layer == LayerMask.NameToLayer(SteamLink4D.controllayer)) {
-                if (Lab3D.mouseState != 1) {
+                if (Lab3D.mouseState != MouseState.DOWN) {
                     labObj.mass += tmpLabObj.mass;
                 }
             } else {
@@ -156,7 +156,7 @@ public partial class Tong_052 : MonoBehaviour {
                 oldPos.x = 0.1f;
             }
             if (gameObject.layer == LayerMask.NameToLayer(SteamLink4D.controllayer)) {
-                if (Lab3D.mouseState == 1) {
+                if (Lab3D.mouseState == MouseState.DOWN) {
                     // While the object is dragged, the entry point also becomes the last sample,
                     // so the first stay frame sees no movement since the previous sample.
                     lastNewPos = oldPos;
@@ -240,7 +240,7 @@ public partial class Tong_052 : MonoBehaviour {
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void UpdateTransFormForLink() {
         // A dragged piece follows the pointer, not its links.
-        if (gameObject.layer == LayerMask.NameToLayer(SteamLink4D.controllayer) && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer(SteamLink4D.controllayer) && Lab3D.mouseState == MouseState.DOWN) {
             return;
         }
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {

@@ -225,7 +225,7 @@ public class WanGuan_S : MonoBehaviour
     {
         // While the object is held in the "Telekinsis" layer with mouseState 1, the hand controls
         // it and link snapping is skipped.
-        if (Lab3D.mouseState == 1 && gmeObjMain.layer == LayerMask.NameToLayer("Telekinsis"))
+        if (Lab3D.mouseState == MouseState.DOWN && gmeObjMain.layer == LayerMask.NameToLayer("Telekinsis"))
         {
             return;
         }

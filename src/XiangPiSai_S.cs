@@ -209,7 +209,7 @@ public class XiangPiSai_S : MonoBehaviour
         }
         // While the object is on this layer and mouseState is 1, its body is left without gravity,
         // put to sleep and given zero velocity.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("物体保持静止") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("物体保持静止") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -275,7 +275,7 @@ public class XiangPiSai_S : MonoBehaviour
     {
         // Link following is skipped under the same layer and mouse condition that freezes the body
         // in Update.
-        if (this.gmeObjMain.layer == LayerMask.NameToLayer("物体保持静止") && Lab3D.mouseState == 1)
+        if (this.gmeObjMain.layer == LayerMask.NameToLayer("物体保持静止") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -55,7 +55,7 @@ public class YaoShao_021_S : MonoBehaviour
 
     private void Update()
     {
-        if (transform.gameObject.layer == LayerMask.NameToLayer("zuoye") && Lab3D.mouseState == 1)
+        if (transform.gameObject.layer == LayerMask.NameToLayer("zuoye") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (_gmeYan.activeSelf == false)
             {
@@ -137,7 +137,7 @@ public class YaoShao_021_S : MonoBehaviour
             {
                 _gmeYan.transform.localScale = new Vector3(1, 1, 1);
                 iTween.MoveTo(this.gameObject, _LinkByCenter2.transform.position, 1.5f);
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.UP;
             }
         }
         if (other.transform.name == ("XiKouPingGai"))
@@ -258,7 +258,7 @@ public class YaoShao_021_S : MonoBehaviour
                 else
                 {
                     iTween.MoveTo(this.gameObject, YsMovepos.transform.position, 1.5f);
-                    Lab3D.mouseState = 0;
+                    Lab3D.mouseState = MouseState.UP;
                     _time.Clear();
                 }
             }

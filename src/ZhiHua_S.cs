@@ -165,7 +165,7 @@ public class ZhiHua_S : MonoBehaviour
 	{
 		// While the mouse is in state 1 on a movable object, links are ignored so the linked
 		// objects do not fight the drag.
-		if (base.gameObject.layer == LayerMask.NameToLayer("CanMoveObject") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("CanMoveObject") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

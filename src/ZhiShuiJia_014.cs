@@ -141,7 +141,7 @@ public class ZhiShuiJia_014 : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Skipped while the clamp is on the Default layer and the mouse state is 1.
-		if (gameObject.layer == (LayerMask.NameToLayer("Default")) && Lab3D.mouseState == 1)
+		if (gameObject.layer == (LayerMask.NameToLayer("Default")) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

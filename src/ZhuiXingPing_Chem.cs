@@ -638,7 +638,7 @@ public class ZhuiXingPing_Chem : MonoBehaviour {
 
             // While the mouse is in state 1, linked objects on the Default layer are left out of
             // the total mass.
-            if (Lab3D.mouseState == 1 && theLabObject.gmeObj.layer == LayerMask.NameToLayer("Default"))
+            if (Lab3D.mouseState == MouseState.DOWN && theLabObject.gmeObj.layer == LayerMask.NameToLayer("Default"))
                 continue;
 
             labObj.mass += theLabObject.mass;
@@ -653,7 +653,7 @@ public class ZhuiXingPing_Chem : MonoBehaviour {
         // off and the velocity is zeroed so physics does not fight the hand. Otherwise the flags
         // saved in labObj are restored, and only vertical velocity is kept, which stops sliding
         // across the desk.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -723,7 +723,7 @@ public class ZhuiXingPing_Chem : MonoBehaviour {
 	public void UpdateTransFormForLink()
 	{
 		// While the flask is held on the Default layer, links do not move it.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -439,14 +439,14 @@ public class _BiaoMianMin_S : MonoBehaviour
             var to = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // While the mouse is in state 1, objects on the Default layer are skipped, so their
             // mass is not counted while they are being held.
-            if (Lab3D.mouseState == 1 && to.gmeObj.layer == LayerMask.NameToLayer("Default")) continue;
+            if (Lab3D.mouseState == MouseState.DOWN && to.gmeObj.layer == LayerMask.NameToLayer("Default")) continue;
             labObj.mass += to.mass;
         }
 
         // While held in mouse state 1 on the Default layer, or while isQingDao is set, gravity is
         // switched off and the body is put to sleep with zero velocity, so it stays where it is
         // placed.
-        if ((gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (rb != null)
             {
@@ -504,7 +504,7 @@ public class _BiaoMianMin_S : MonoBehaviour
     {
         // While the object is held on the Default layer in mouse state 1, links do not move it, so
         // the mouse keeps control.
-        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN) return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
             if (linkedTo.linkType != "水平面")

@@ -114,13 +114,13 @@ public partial class _BoLiBangC_S : MonoBehaviour
     {
         // Only on the first drag frame in the held layer is the rotation zeroed, so the rod starts
         // upright however it was spawned.
-        if (isFirstMove && gameObject.layer == LayerMask.NameToLayer("VRIgnoreObsWP") && Lab3D.mouseState == 1)
+        if (isFirstMove && gameObject.layer == LayerMask.NameToLayer("VRIgnoreObsWP") && Lab3D.mouseState == MouseState.DOWN)
         {
             transform.localEulerAngles = new Vector3(0f, 0f, 0f);
             isFirstMove = false;
         }
 
-        if (gameObject.layer == LayerMask.NameToLayer("VRIgnoreObsWP") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("VRIgnoreObsWP") && Lab3D.mouseState == MouseState.DOWN)
         {
             // A move of more than 0.002 on x or y since the last frame counts as stirring; holding
             // the rod still in a container never sets isJiaoBan.
@@ -219,7 +219,7 @@ public partial class _BoLiBangC_S : MonoBehaviour
 
         // While held, physics is put to sleep with zero velocity so the drag position alone
         // decides where the rod is.
-        if (gameObject.layer == LayerMask.NameToLayer("VRIgnoreObsWP") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("VRIgnoreObsWP") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -320,7 +320,7 @@ public partial class _BoLiBangC_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While held, the drag decides the position, and links are not applied.
-        if (Lab3D.mouseState == 1 && gameObject.layer == LayerMask.NameToLayer("VRIgnoreObsWP"))
+        if (Lab3D.mouseState == MouseState.DOWN && gameObject.layer == LayerMask.NameToLayer("VRIgnoreObsWP"))
         {
             return;
         }

@@ -87,7 +87,7 @@ public class _BoLiBangYL_S : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (this.gameObject.layer==LayerMask.NameToLayer(FloatLayout.C_MouseDrag3) && Lab3D.mouseState == 1) {
+		if (this.gameObject.layer==LayerMask.NameToLayer(FloatLayout.C_MouseDrag3) && Lab3D.mouseState == MouseState.DOWN) {
 			// Stirring is flagged only when the pointer moved more than 0.1 on either axis since
 			// the last frame, so holding the rod still inside liquid does not count as stirring.
 			if (Mathf.Abs (oldMouseX - Lab3D.mouseX) > 0.1f || Mathf.Abs (oldMouseY - Lab3D.mouseY) > 0.1f) {
@@ -120,7 +120,7 @@ public class _BoLiBangYL_S : MonoBehaviour {
 				LabRongQi.SendYaoPin(FloatLayout.C_xiPenTi,d.chemContainer,labObj.chemContainer,0.05f);
 		}
 
-		if (this.gameObject.layer==LayerMask.NameToLayer(FloatLayout.C_MouseDrag3) && Lab3D.mouseState == 1) {
+		if (this.gameObject.layer==LayerMask.NameToLayer(FloatLayout.C_MouseDrag3) && Lab3D.mouseState == MouseState.DOWN) {
 			if (labObj.gmeObj.GetComponent<Rigidbody>()!=null) {
 				labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -174,7 +174,7 @@ public class _BoLiBangYL_S : MonoBehaviour {
 	}
 	public void UpdateTransFormForLink() {
 		// While the rod is being dragged, links do not move it, so the pointer keeps control.
-		if (this.gameObject.layer==LayerMask.NameToLayer(FloatLayout.C_MouseDrag3) && Lab3D.mouseState == 1) 
+		if (this.gameObject.layer==LayerMask.NameToLayer(FloatLayout.C_MouseDrag3) && Lab3D.mouseState == MouseState.DOWN) 
 			return;
 		foreach (Lab3D.LinkedTo l in labObj.linkedTos) {
 			switch ( l.linkType)

@@ -103,7 +103,7 @@ public class _BoLiBang_S : MonoBehaviour
         if (CameraMain_S.IsVR) {
             // While held (Default layer, mouseState 1) the rod is kept upright and stirs when it
             // moves between frames.
-            if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == 1) {
+            if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == MouseState.DOWN) {
                 if (transform.eulerAngles != Vector3.zero) {
                     transform.eulerAngles = Vector3.zero;
                 }
@@ -124,7 +124,7 @@ public class _BoLiBang_S : MonoBehaviour
             oldMouseX = transform.position.x;
             oldMouseY = transform.position.y;
         } else {
-            if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == 1) {
+            if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == MouseState.DOWN) {
                 if (transform.eulerAngles != Vector3.zero) {
                     transform.eulerAngles = Vector3.zero;
                 }
@@ -196,7 +196,7 @@ public class _BoLiBang_S : MonoBehaviour
 
         // A held rod must not fall or drift, so gravity is off and velocity is cleared each frame;
         // released, it returns to the stored physics flags with horizontal motion removed.
-        if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == MouseState.DOWN) {
             if (tmpRigidbody != null) {
                 tmpRigidbody.useGravity = false;
                 tmpRigidbody.isKinematic = false;
@@ -266,7 +266,7 @@ public class _BoLiBang_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While held, links do not move the rod; the user's hand or mouse has priority.
-        if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == MouseState.DOWN) {
             return;
         }
 

@@ -336,7 +336,7 @@ public partial class _Bottle_S : MonoBehaviour
             if (Lab3D.FindLabObjectByGuid(t.linkByGuid) == null) continue;
             LabObject tLo = Lab3D.FindLabObjectByGuid(t.linkByGuid);
             // A linked object that is being dragged adds no mass while the mouse is held.
-            if (Lab3D.mouseState == 1 && tLo.gmeObj.layer == LayerMask.NameToLayer("Lab3D_Can_Swap")) continue;
+            if (Lab3D.mouseState == MouseState.DOWN && tLo.gmeObj.layer == LayerMask.NameToLayer("Lab3D_Can_Swap")) continue;
             labObj.mass += tLo.mass;
         }
         if (gmeTextNoraml != null)
@@ -347,7 +347,7 @@ public partial class _Bottle_S : MonoBehaviour
         // While the bottle is dragged or pouring, gravity is switched off and the rigidbody is put
         // to sleep with zero velocity. This keeps physics from fighting the motion set by the
         // code.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Lab3D_Can_Swap") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Lab3D_Can_Swap") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (tRb != null)
             {
@@ -526,7 +526,7 @@ public partial class _Bottle_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the bottle is being dragged, links do not move it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Lab3D_Can_Swap") && Lab3D.mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Lab3D_Can_Swap") && Lab3D.mouseState == MouseState.DOWN) return;
         foreach (Lab3D.LinkedTo t in labObj.linkedTos)
         {
             if (t.linkType != "_LinkBtxZ")

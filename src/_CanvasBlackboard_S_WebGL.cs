@@ -298,7 +298,7 @@ public class _CanvasBlackboard_S_WebGL:MonoBehaviour
     {
         print("UnLockScreen");
         // Setting the mouse state to 0 is what this handler uses to unlock the screen.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     public void OnClick_CloseButton()

@@ -25,7 +25,7 @@ public class _CanvasHomeItemPanelVRMove : MonoBehaviour, IBeginDragHandler, IEve
 
 	private void Update()
 	{
-		if (Lab3D.mouseState == 0)
+		if (Lab3D.mouseState == MouseState.UP)
 		{
 			isVRUp = true;
 		}

@@ -203,7 +203,7 @@ public class _CanvasMain_TongBu_S : MonoBehaviour {
 
         // Mouse state 1 closes the display-mode panel unless the click came from its own settings
         // button, which set isSettingShowModelDown.
-        if (Lab3D.mouseState == 1 && isSettingShowModelDown == false)
+        if (Lab3D.mouseState == MouseState.DOWN && isSettingShowModelDown == false)
         {
             gmePanelShowModels.SetActive(false);
         }

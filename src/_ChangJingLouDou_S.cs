@@ -555,11 +555,11 @@ public class _ChangJingLouDou_S : MonoBehaviour
             LabObject otherLabObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // While the mouse is dragging, a linked object that is being dragged adds no mass.
             // Lookup results are used without a null check.
-            if (Lab3D.mouseState == 1 && otherLabObj.gmeObj.layer == LayerMask.NameToLayer("IgnoreRaycast3")) continue;
+            if (Lab3D.mouseState == MouseState.DOWN && otherLabObj.gmeObj.layer == LayerMask.NameToLayer("IgnoreRaycast3")) continue;
             labObj.mass += otherLabObj.mass;
         }
 
-        if (gmeObjMain.layer == LayerMask.NameToLayer("IgnoreRaycast3") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("IgnoreRaycast3") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -610,7 +610,7 @@ public class _ChangJingLouDou_S : MonoBehaviour
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("IgnoreRaycast3") && Lab3D.mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer("IgnoreRaycast3") && Lab3D.mouseState == MouseState.DOWN) return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
             // Links of types other than "position" move the funnel to the linking property plus

@@ -160,7 +160,7 @@ public class _DaQiTong_S : MonoBehaviour
 
         // While held, gravity is off and velocity is zeroed so the pump stays where the hand puts
         // it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("GRAB") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("GRAB") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -220,7 +220,7 @@ public class _DaQiTong_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A held pump is not moved by its links, so the hand keeps control.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("GRAB") && Lab3D.mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer("GRAB") && Lab3D.mouseState == MouseState.DOWN) return;
         foreach (Lab3D.LinkedTo lt in labObj.linkedTos)
         {
             if (lt.linkType != "infinite")

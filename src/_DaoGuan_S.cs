@@ -1024,15 +1024,15 @@ public class _DaoGuan_S : MonoBehaviour
             }
 
             //高度修正
-            if (linkToCenter1.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == 1 && linkToCenter1.transform.position.y < MinHeight_1)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == MouseState.DOWN && linkToCenter1.transform.position.y < MinHeight_1)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter1.transform.position.x, MinHeight_1, linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == 1 && linkToCenter2.transform.position.y < MinHeight_2)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == MouseState.DOWN && linkToCenter2.transform.position.y < MinHeight_2)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter2.transform.position.x, MinHeight_2, linkToCenter2.transform.position.z);
             }
-            else if ((linkToCenter1.transform.position.y <= MinHeight_1 || linkToCenter2.transform.position.y <= MinHeight_2) && gmeObjMain.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == 1)
+            else if ((linkToCenter1.transform.position.y <= MinHeight_1 || linkToCenter2.transform.position.y <= MinHeight_2) && gmeObjMain.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == MouseState.DOWN)
             {
                 // The whole object is lifted by the lower end's shortfall, so the tube's shape
                 // stays the same.
@@ -1103,11 +1103,11 @@ public class _DaoGuan_S : MonoBehaviour
             shapesH.transform.Rotate(0f, 0f, linkDeg);
 
             //拖动端点时另一端跟随
-            if (linkToCenter1.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "GuDing1") == null)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == MouseState.DOWN && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "GuDing1") == null)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter2.transform.position.x + linkLen * Mathf.Cos(linkRad), linkToCenter2.transform.position.y + linkLen * Mathf.Sin(linkRad), linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "GuDing2") == null)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == MouseState.DOWN && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "GuDing2") == null)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter1.transform.position.x - linkLen * Mathf.Cos(linkRad), linkToCenter1.transform.position.y - linkLen * Mathf.Sin(linkRad), linkToCenter2.transform.position.z);
             }
@@ -1212,7 +1212,7 @@ public class _DaoGuan_S : MonoBehaviour
             // below.
             Vector3 pos1 = linkToCenter1.transform.position;
             Vector3 pos2 = linkToCenter2.transform.position;
-            if (linkToCenter1.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == 1)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == MouseState.DOWN)
             {
                 //拖动接线点1
                 disX = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
@@ -1253,7 +1253,7 @@ public class _DaoGuan_S : MonoBehaviour
                     }
                 }
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == 1)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == MouseState.DOWN)
             {
                 //拖动接线点2
                 disX = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
@@ -1584,7 +1584,7 @@ public class _DaoGuan_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         //隐藏状态下拖动时不修正
-        if (gmeObjMain.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }
@@ -1607,11 +1607,11 @@ public class _DaoGuan_S : MonoBehaviour
                     labObj.gmeObj.transform.position = lt.linkByProperty.position + lt.relativePosition;
 
                     //高度约束
-                    if (linkToCenter1.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == 1 && linkToCenter1.transform.position.y < MinHeight_1)
+                    if (linkToCenter1.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == MouseState.DOWN && linkToCenter1.transform.position.y < MinHeight_1)
                     {
                         linkToCenter1.transform.position = new Vector3(linkToCenter1.transform.position.x, MinHeight_1, linkToCenter1.transform.position.z);
                     }
-                    else if (linkToCenter2.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == 1 && linkToCenter2.transform.position.y < MinHeight_2)
+                    else if (linkToCenter2.layer == LayerMask.NameToLayer("NoShowObj") && Lab3D.mouseState == MouseState.DOWN && linkToCenter2.transform.position.y < MinHeight_2)
                     {
                         linkToCenter2.transform.position = new Vector3(linkToCenter2.transform.position.x, MinHeight_2, linkToCenter2.transform.position.z);
                     }

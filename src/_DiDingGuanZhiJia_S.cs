@@ -144,7 +144,7 @@ public class _DiDingGuanZhiJia_S : MonoBehaviour
 
         // During a drag, gravity is turned off and velocity zeroed so physics does not fight the
         // hand; otherwise the saved gravity setting returns and only vertical velocity is kept.
-        if (gameObject.layer == LayerMask.NameToLayer("ExternAnim") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("ExternAnim") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -204,7 +204,7 @@ public class _DiDingGuanZhiJia_S : MonoBehaviour
     {
         // While the stand is being dragged (ExternAnim layer and mouseState 1), the drag sets its
         // position and links do not override it.
-        if (gameObject.layer == LayerMask.NameToLayer("ExternAnim") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("ExternAnim") && Lab3D.mouseState == MouseState.DOWN) return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

@@ -163,7 +163,7 @@ public partial class _DianDiBan : MonoBehaviour
 		foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
 		{
 			LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-			if (Lab3D.mouseState == 1 && labObject.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
+			if (Lab3D.mouseState == MouseState.DOWN && labObject.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
 			{
 				continue;
 			}
@@ -171,7 +171,7 @@ public partial class _DianDiBan : MonoBehaviour
 		}
 		// While this plate itself is held, gravity is switched off and the body is put to sleep
 		// with zero velocity so it stays under the pointer.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -220,7 +220,7 @@ public partial class _DianDiBan : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// No attachment snapping while this plate is being dragged.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

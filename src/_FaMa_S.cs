@@ -318,7 +318,7 @@ public class _FaMa_S : MonoBehaviour
 
 		//判断当前物体是否正被鼠标拖动
 		if (this.gameObject.layer==LayerMask.NameToLayer("Player") &&
-			Lab3D.mouseState==1) {
+			Lab3D.mouseState==MouseState.DOWN) {
 
 			if (labObj.gmeObj.GetComponent<Rigidbody>()!=null) {
 				//拖动时不受重力影响，并让刚体休眠
@@ -419,7 +419,7 @@ public class _FaMa_S : MonoBehaviour
 	{
 		//自己正被拖动时不执行程序
 		if (this.gameObject.layer==LayerMask.NameToLayer("Player") &&
-			Lab3D.mouseState==1) {
+			Lab3D.mouseState==MouseState.DOWN) {
 			// While dragged, the block follows the mouse, not its links; following here would snap
 			// it back under the cursor.
 			return;

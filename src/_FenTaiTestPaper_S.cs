@@ -317,7 +317,7 @@ public class _FenTaiTestPaper_S : MonoBehaviour
         // While the object is on this layer with mouseState 1, the rigidbody is frozen and
         // stilled. Otherwise it gets back its stored gravity and kinematic flags, and any
         // horizontal velocity is dropped.
-        if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -363,7 +363,7 @@ public class _FenTaiTestPaper_S : MonoBehaviour
     {
         // No link-driven movement while the same layer and mouse condition that freezes the
         // rigidbody holds.
-        if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN) return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
             // For any other link type the object is made kinematic and placed at the holder's

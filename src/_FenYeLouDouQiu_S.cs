@@ -493,7 +493,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
         gmeGaiZi.transform.localPosition = new Vector3(gmeGaiZi.transform.localPosition.x, gmeGaiZi.transform.localPosition.y, 0);
         // When the mouse is not in state 1 (the stopper is not being dragged) and the stopper is
         // within 0.03 of its rest spot, it snaps back to its seat.
-        if (Lab3D.mouseState != 1) {
+        if (Lab3D.mouseState != MouseState.DOWN) {
             if (Vector3.Distance(gmeGaiZi.transform.localPosition, v3GaiZiInitLocalPosition) < 0.03f) {
                 gmeGaiZi.transform.localPosition = v3GaiZiInitLocalPosition;
             }
@@ -648,7 +648,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
             LabObject linkByObj = Lab3D.FindLabObjectByGuid(linkedBy1.linkByGuid);
             // An object linked to this funnel and being dragged on layer "I" does not add to its
             // weight.
-            if (Lab3D.mouseState == 1 && linkByObj.gmeObj.layer == LayerMask.NameToLayer("I")) {
+            if (Lab3D.mouseState == MouseState.DOWN && linkByObj.gmeObj.layer == LayerMask.NameToLayer("I")) {
                 continue;
             }
             labObj.mass += linkByObj.mass;
@@ -663,7 +663,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
         }
 
         //Rigidbody
-        if (gmeObjMain.layer == LayerMask.NameToLayer("I") && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == LayerMask.NameToLayer("I") && Lab3D.mouseState == MouseState.DOWN) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
@@ -709,7 +709,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
     {
         // While the funnel is dragged, it is not moved by its links.
         if (gmeObjMain.layer == LayerMask.NameToLayer("I")) {
-            if (Lab3D.mouseState == 1) {
+            if (Lab3D.mouseState == MouseState.DOWN) {
                 return;
             }
         }

@@ -513,7 +513,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
         // The stopper is held on the funnel's local z = 0 plane. When released within 0.03 of its
         // seated position, it snaps back into place. Its position is then saved for reloading.
         gmeGaiZi.transform.localPosition = new Vector3(gmeGaiZi.transform.localPosition.x, gmeGaiZi.transform.localPosition.y, 0f);
-        if (Lab3D.mouseState != 1 && Vector3.Distance(gmeGaiZi.transform.localPosition, v3GaiZiInitLocalPosition) < 0.03f)
+        if (Lab3D.mouseState != MouseState.DOWN && Vector3.Distance(gmeGaiZi.transform.localPosition, v3GaiZiInitLocalPosition) < 0.03f)
         {
             gmeGaiZi.transform.localPosition = v3GaiZiInitLocalPosition;
         }
@@ -678,7 +678,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject linkByLabObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (Lab3D.mouseState != 1 || linkByLabObj.gmeObj.layer != LayerMask.NameToLayer("BeforeSettingLayer"))
+            if (Lab3D.mouseState != MouseState.DOWN || linkByLabObj.gmeObj.layer != LayerMask.NameToLayer("BeforeSettingLayer"))
             {
                 labObj.mass += linkByLabObj.mass;
             }
@@ -695,7 +695,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
 
         // While the funnel is being dragged in the setting layer, gravity and motion are
         // suppressed. Otherwise only vertical velocity is kept, so it cannot slide sideways.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("BeforeSettingLayer") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("BeforeSettingLayer") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -773,7 +773,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While being dragged, the funnel follows the mouse and ignores its links.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("BeforeSettingLayer") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("BeforeSettingLayer") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -92,7 +92,7 @@ public class _GanGuoQian_S : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(gameObject.layer == LayerMask.NameToLayer("Outline") && Lab3D.mouseState == 1)
+        if(gameObject.layer == LayerMask.NameToLayer("Outline") && Lab3D.mouseState == MouseState.DOWN)
         {
             //拖住物体
             if(labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -150,7 +150,7 @@ public class _GanGuoQian_S : MonoBehaviour
     {
         // Leaves link alignment to the drag while the object is dragged (on the "Outline" layer
         // with mouseState 1), so linked targets do not pull it back each frame.
-        if(gameObject.layer == LayerMask.NameToLayer("Outline") && Lab3D.mouseState == 1)
+        if(gameObject.layer == LayerMask.NameToLayer("Outline") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

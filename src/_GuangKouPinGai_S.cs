@@ -236,7 +236,7 @@ public class _GuangKouPinGai_S : MonoBehaviour
 		// While held in the left hand with mouseState 1, gravity is off and the body sleeps with
 		// zero velocity. Otherwise the settings from Awake come back and only vertical speed is
 		// kept.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("HoldingLeft") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("HoldingLeft") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -302,7 +302,7 @@ public class _GuangKouPinGai_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// A held lid is not moved by its links.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("HoldingLeft") && Lab3D.mouseState == 1) return;
+		if (gmeObjMain.layer == LayerMask.NameToLayer("HoldingLeft") && Lab3D.mouseState == MouseState.DOWN) return;
 
 		foreach (Lab3D.LinkedTo link in labObj.linkedTos)
 		{

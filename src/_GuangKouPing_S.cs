@@ -521,7 +521,7 @@ public class _GuangKouPing_S : MonoBehaviour
             }
             // Attached objects that are currently being dragged with the mouse are left out of the
             // mass.
-            if (Lab3D.mouseState == 1 && linkedLo.gmeObj.layer == LayerMask.NameToLayer(Lab3D.LAB_LAYER_NAME))
+            if (Lab3D.mouseState == MouseState.DOWN && linkedLo.gmeObj.layer == LayerMask.NameToLayer(Lab3D.LAB_LAYER_NAME))
             {
                 continue;
             }
@@ -535,7 +535,7 @@ public class _GuangKouPing_S : MonoBehaviour
 
         // While this object is being dragged, or while pouring, gravity is turned off and the body
         // is put to sleep with zero velocity so the motion does not fight the controlling code.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.LAB_LAYER_NAME) && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.LAB_LAYER_NAME) && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (tmpRigidbody)
             {
@@ -618,7 +618,7 @@ public class _GuangKouPing_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While this object is being dragged, links do not move it.
-        if (Lab3D.mouseState == 1 && gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.LAB_LAYER_NAME))
+        if (Lab3D.mouseState == MouseState.DOWN && gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.LAB_LAYER_NAME))
         {
             return;
         }

@@ -115,7 +115,7 @@ public class _HuoChaiHe_S : MonoBehaviour
         {
             if (labObj.gmeObj.layer == LayerMask.NameToLayer("DragObj"))
             {
-                if (Lab3D.mouseState == 1)
+                if (Lab3D.mouseState == MouseState.DOWN)
                 {
                     // While the mouse state is 1, horizontal velocity is cleared and vertical
                     // velocity is kept. The frame then ends early.
@@ -156,7 +156,7 @@ public class _HuoChaiHe_S : MonoBehaviour
     //作为LinkedTo链接对象后更新道具位置
     public void UpdateTransFormForLink()
     {
-        if (Lab3D.mouseState == 1)
+        if (Lab3D.mouseState == MouseState.DOWN)
         {
             return; //自己静止时不受贴贴对象的影响
         }

@@ -96,7 +96,7 @@ public partial class _JDUIWorldCanvas : MonoBehaviour
 
         // A press on an object outside layer 8 closes an open panel. A press on layer 8 opens it
         // at once in headset mode; in desktop mode it is only marked as clicked.
-        if (Lab3D.mouseState==1)
+        if (Lab3D.mouseState==MouseState.DOWN)
         {
             if (transform.parent.gameObject.layer!=8)
             {
@@ -116,7 +116,7 @@ public partial class _JDUIWorldCanvas : MonoBehaviour
                 isClicked = true;
             }
         }
-        else if (Lab3D.mouseState==0)
+        else if (Lab3D.mouseState==MouseState.UP)
         {
             // In desktop mode the panel opens only if the parent has not moved since the last idle
             // frame, so dragging an object does not pop its panel open.

@@ -885,7 +885,7 @@ public partial class _JiQiPing_S : MonoBehaviour {
 		foreach (Lab3D.LinkedBy tmpLinkedBy in labObj.linkedBys) {
 			LabObject linkByObj=Lab3D.FindLabObjectByGuid (tmpLinkedBy.linkByGuid);
 
-			if(Lab3D.mouseState == 1
+			if(Lab3D.mouseState == MouseState.DOWN
 				&& linkByObj.gmeObj.layer == LayerMask.NameToLayer("Scene"))
 			{
 				continue;
@@ -894,7 +894,7 @@ public partial class _JiQiPing_S : MonoBehaviour {
 			labObj.mass += linkByObj.mass;
 		}
 
-		if (!(gmeObjMain.layer == LayerMask.NameToLayer ("Scene") && Lab3D.mouseState == 1)
+		if (!(gmeObjMain.layer == LayerMask.NameToLayer ("Scene") && Lab3D.mouseState == MouseState.DOWN)
 			&& !labObj.labRongQi.isQingDao
 			&& !labObj.labRongQi.isDaoZhi) {
 
@@ -1078,7 +1078,7 @@ public partial class _JiQiPing_S : MonoBehaviour {
 	public void UpdateTransFormForLink ()
 	{
 		if(gmeObjMain.layer == LayerMask.NameToLayer("Scene")) {
-			if(Lab3D.mouseState == 1) {
+			if(Lab3D.mouseState == MouseState.DOWN) {
 				return;
 			}
 		}

@@ -85,7 +85,7 @@ MonoBehaviour {
 			gameObject.layer = 0;
 		}
 
-		if (gameObject.layer == LayerMask.NameToLayer("Element") && Lab3D.mouseState == 0 && isFirst) {
+		if (gameObject.layer == LayerMask.NameToLayer("Element") && Lab3D.mouseState == MouseState.UP && isFirst) {
 			for (int i = 0; i < lvZhi.Count; i++) {
 				if (lvZhi[i] == null) continue;
 				float dy = CaiJianPos.transform.position.y - lvZhi[i].transform.position.y;
@@ -143,7 +143,7 @@ MonoBehaviour {
 			}
 		}
 
-		if (gameObject.layer == LayerMask.NameToLayer("Element") && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer("Element") && Lab3D.mouseState == MouseState.DOWN) {
 			isFirst = true;
 			transform.localRotation = Quaternion.identity;
 		}
@@ -204,7 +204,7 @@ MonoBehaviour {
 
 	public void UpdateTransFormForLink() {
 		if (gameObject.layer == LayerMask.NameToLayer("Element") &&
-				Lab3D.mouseState == 1)
+				Lab3D.mouseState == MouseState.DOWN)
 			return;
 		foreach (Lab3D.LinkedTo lt in labObj.linkedTos) {
 			if (lt.linkType != LabK.linkedType1) {

@@ -400,13 +400,13 @@ public class _JianShiDiDingGuan_S : MonoBehaviour
             LabObject labLinked = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // A linked object's mass is skipped while it is held by the mouse (Default layer and
             // mouseState 1).
-            if (Lab3D.mouseState != 1 || labLinked.gmeObj.layer != LayerMask.NameToLayer("Default"))
+            if (Lab3D.mouseState != MouseState.DOWN || labLinked.gmeObj.layer != LayerMask.NameToLayer("Default"))
             {
                 labObj.mass += labLinked.mass;
             }
         }
 
-        bool isHeld = gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1;
+        bool isHeld = gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN;
         // While held or pouring, physics is frozen so the burette does not fall. Otherwise the
         // saved settings return and horizontal speed is cleared.
         if (isHeld || labObj.labRongQi.isQingDao)
@@ -454,7 +454,7 @@ public class _JianShiDiDingGuan_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A burette held by the mouse is left where the mouse puts it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -212,7 +212,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 	void Update () {
 		// Draws only with the mouse released and more than 0.05 of room left; fMaxV * 1000000
 		// turns capacity back into the 3 units of HVStep.
-		if (labObj.chemContainer.fMaxV * 1000000f - labObj.labRongQi.liquidV > 0.05f && Lab3D.mouseState == 0) {
+		if (labObj.chemContainer.fMaxV * 1000000f - labObj.labRongQi.liquidV > 0.05f && Lab3D.mouseState == MouseState.UP) {
 			parentLab = LabRongQi.WorldPositionInWitchRongQiByHRStep (labObj, this.transform.position, out fWater);
 			if (parentLab != null && !parentLab.chemContainer.isMiFeng) {
 				// Skips filling from a RongQi container that holds FenMoRong.
@@ -237,9 +237,9 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 		if (jiaoTou.layer == LayerMask.NameToLayer ("JiaoTou_Tui")) {
 			// Compares with last frame's mouse state so press and release each fire once, not
 			// every frame.
-			if (lastMouseState != 1 && Lab3D.mouseState == 1) {
+			if (lastMouseState != 1 && Lab3D.mouseState == MouseState.DOWN) {
 				OnPointDown ();
-			} else if (lastMouseState != 0 && Lab3D.mouseState == 0) {
+			} else if (lastMouseState != 0 && Lab3D.mouseState == MouseState.UP) {
 				OnPointUp ();
 			}
 		}
@@ -344,7 +344,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 		
 		// While the bulb is pressed the body is held still; otherwise gravity settings are
 		// restored and horizontal velocity is dropped.
-		if (gmeObjMain.layer == LayerMask.NameToLayer ("JiaoTou_Tui") && Lab3D.mouseState == 1) {
+		if (gmeObjMain.layer == LayerMask.NameToLayer ("JiaoTou_Tui") && Lab3D.mouseState == MouseState.DOWN) {
 			if (labObj.gmeObj.GetComponent<Rigidbody> () != null) {
 				labObj.gmeObj.GetComponent<Rigidbody> ().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = false;
@@ -386,7 +386,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 	public void UpdateTransFormForLink()
 	{
 		// While the bulb is pressed the dropper is not moved by its links.
-		if (gmeObjMain.layer == LayerMask.NameToLayer ("JiaoTou_Tui") && Lab3D.mouseState == 1 ) {
+		if (gmeObjMain.layer == LayerMask.NameToLayer ("JiaoTou_Tui") && Lab3D.mouseState == MouseState.DOWN ) {
 			return;
 		}
 		foreach(var linkto in this.labObj.linkedTos) {
@@ -654,7 +654,7 @@ public class _JiaoTouDiGuan_S : MonoBehaviour {
 	/// than _Flask22) or a _Flask06 snaps to that object's x; only the first match counts.
 	/// </summary>
 	void LateUpdate(){
-		if (this.gameObject.layer != 8 || Lab3D.mouseState != 0)
+		if (this.gameObject.layer != 8 || Lab3D.mouseState != MouseState.UP)
 			return;
 		for (int i = 0; i < Lab3D.labObjs.Count; i++) {
 			string labName = Lab3D.labObjs [i].name;

@@ -150,7 +150,7 @@ public class _JiuJingDengGai_S : MonoBehaviour
         // While the cap is on the interaction layer and mouseState is 1, it is held: gravity is
         // off, it is put to sleep and its velocity is cleared, so it does not fall while being
         // dragged.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("交互层") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("交互层") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -211,7 +211,7 @@ public class _JiuJingDengGai_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A held cap is never moved by its links.
-        if(gmeObjMain.layer == LayerMask.NameToLayer("交互层") && Lab3D.mouseState == 1)
+        if(gmeObjMain.layer == LayerMask.NameToLayer("交互层") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

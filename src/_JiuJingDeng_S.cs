@@ -559,7 +559,7 @@ public class _JiuJingDeng_S : MonoBehaviour
         // While the lamp is held by the mouse, gravity is off and the body is put to sleep with
         // zero velocity, so it follows the cursor without falling.
         if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) &&
-            Lab3D.mouseState == 1)
+            Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -650,7 +650,7 @@ public class _JiuJingDeng_S : MonoBehaviour
         // While the lamp is held by the mouse, links do not move it, so the drag controls the
         // position.
         if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588))
-            && Lab3D.mouseState == 1)
+            && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -197,7 +197,7 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 		// While this object sits on the drag layer and the mouse state is 1, physics is frozen so
 		// the held object does not fall or drift. Otherwise horizontal velocity is zeroed each
 		// frame and only vertical motion is kept.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(" 不清理碰撞池") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(" 不清理碰撞池") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -246,7 +246,7 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink()
 	{
-		if (gmeObjMain.layer == LayerMask.NameToLayer(" 不清理碰撞池") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(" 不清理碰撞池") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

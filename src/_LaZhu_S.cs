@@ -133,7 +133,7 @@ public partial class _LaZhu_S : MonoBehaviour
 	{
 		// While this object is being dragged (named layer with mouse state 1) physics is frozen;
 		// otherwise gravity resumes and only vertical velocity is kept.
-		if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb((int)588)) && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb((int)588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -296,7 +296,7 @@ public partial class _LaZhu_S : MonoBehaviour
 	{
 		// Link following is skipped while dragging so the pointer, not the link, sets the
 		// position.
-		if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb((int)588)) && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb((int)588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -64,7 +64,7 @@ public class _LaZhu_SY : MonoBehaviour
     {
         if (transform.parent == null)
         {
-            if (gameObject.layer == LayerMask.NameToLayer("PeacefulObject") && Lab3D.mouseState == 1)
+            if (gameObject.layer == LayerMask.NameToLayer("PeacefulObject") && Lab3D.mouseState == MouseState.DOWN)
             {
                 base.GetComponent<Rigidbody>().isKinematic = true;
             }
@@ -185,7 +185,7 @@ public class _LaZhu_SY : MonoBehaviour
 
         // While held by the mouse the body floats with no velocity; otherwise gravity is on and
         // only vertical speed is kept, so it cannot slide on the desk.
-        if (gameObject.layer == LayerMask.NameToLayer("PeacefulObject") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("PeacefulObject") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (tmpRigidbody != null)
             {
@@ -228,7 +228,7 @@ public class _LaZhu_SY : MonoBehaviour
     }
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("PeacefulObject") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("PeacefulObject") && Lab3D.mouseState == MouseState.DOWN)
             return;
         foreach (Lab3D.LinkedTo bb in labObj.linkedTos)
         {

@@ -201,7 +201,7 @@ public class _LengNingGuan_S : MonoBehaviour
         Lab3D.UpdateLinkTos(labObj);
 
 
-        if (Lab3D.mouseState != 1)
+        if (Lab3D.mouseState != MouseState.DOWN)
         {
             if (gameObject.GetComponent<Rigidbody>() != null)
             {
@@ -288,7 +288,7 @@ public class _LengNingGuan_S : MonoBehaviour
     {
         // No snapping while the mouse is dragging, which keeps the follow logic from fighting the
         // user.
-        if (Lab3D.mouseState == 1)
+        if (Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -387,11 +387,11 @@ public class _LiangTong_S : MonoBehaviour
         {
             LabObject labObject = Lab3D.FindLabObjectByGuid(v.linkByGuid);
             // A linked object being dragged adds no mass while it is held.
-            if (Lab3D.mouseState == 1 && labObject.gmeObj.layer == LayerMask.NameToLayer("OBJ"))
+            if (Lab3D.mouseState == MouseState.DOWN && labObject.gmeObj.layer == LayerMask.NameToLayer("OBJ"))
                 continue;
             labObj.mass += labObject.mass;
         }
-        bool isHold = base.gameObject.layer == LayerMask.NameToLayer("OBJ") && Lab3D.mouseState == 1;
+        bool isHold = base.gameObject.layer == LayerMask.NameToLayer("OBJ") && Lab3D.mouseState == MouseState.DOWN;
         // While held or pouring, gravity is off and motion is stopped so the cylinder does not
         // drop or drift.
         if (isHold || labObj.labRongQi.isQingDao)
@@ -488,7 +488,7 @@ public class _LiangTong_S : MonoBehaviour
         if (base.gameObject.layer == LayerMask.NameToLayer("OBJ"))
         {
             //x,z不受空格控制
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
                 return;
         }
         foreach (LinkedTo v in labObj.linkedTos)

@@ -562,12 +562,12 @@ public class _LouDou_S : MonoBehaviour
         foreach (LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject linkedObj = FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (mouseState != 1 || linkedObj.gmeObj.layer != LayerMask.NameToLayer("Ignore Raycast"))
+            if (mouseState != MouseState.DOWN || linkedObj.gmeObj.layer != LayerMask.NameToLayer("Ignore Raycast"))
                 labObj.mass += linkedObj.mass;
         }
         // While this object is being dragged, physics is put to sleep and velocity zeroed so the
         // rigidbody does not fight the hand.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -641,7 +641,7 @@ public class _LouDou_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While this object is held by the mouse, it follows the hand and not its links.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && mouseState == MouseState.DOWN)
             return;
         foreach (LinkedTo linkedTo in labObj.linkedTos)
         {

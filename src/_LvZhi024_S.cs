@@ -524,11 +524,11 @@ public class _LvZhi024_S : MonoBehaviour
 		{
 			labObjLinkBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// Linked objects on layerState1 are left out of the mass while mouseState is 1.
-			if (Lab3D.mouseState == 1 && labObjLinkBy.gmeObj.layer == LayerMask.NameToLayer(Lab3D.layerState1)) continue;
+			if (Lab3D.mouseState == MouseState.DOWN && labObjLinkBy.gmeObj.layer == LayerMask.NameToLayer(Lab3D.layerState1)) continue;
 			labObj.mass += labObjLinkBy.mass;
 		}
 		//
-		if (base.gameObject.layer == LayerMask.NameToLayer(Lab3D.layerState1) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(Lab3D.layerState1) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -586,7 +586,7 @@ public class _LvZhi024_S : MonoBehaviour
 	{
 		// No link positioning is done while this object itself is on layerState1 and mouseState is
 		// 1.
-		if (gameObject.layer == LayerMask.NameToLayer(Lab3D.layerState1) && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer(Lab3D.layerState1) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -533,14 +533,14 @@ public class _LvZhi024_S1 : MonoBehaviour
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject linkedObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (Lab3D.mouseState != 1 || linkedObj.gmeObj.layer != LayerMask.NameToLayer(StringXor.Decode(588)))
+            if (Lab3D.mouseState != MouseState.DOWN || linkedObj.gmeObj.layer != LayerMask.NameToLayer(StringXor.Decode(588)))
                 labObj.mass += linkedObj.mass;
         }
 
         // While this object is on the named layer and the mouse is held, physics is put to sleep;
         // otherwise gravity and kinematic settings are restored and only vertical velocity is
         // kept.
-        if (gameObject.layer == LayerMask.NameToLayer(StringXor.Decode(588)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(StringXor.Decode(588)) && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -595,7 +595,7 @@ public class _LvZhi024_S1 : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Links do not move the object while it is on the named layer and the mouse is held.
-        if (gameObject.layer == LayerMask.NameToLayer(StringXor.Decode(588)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(StringXor.Decode(588)) && Lab3D.mouseState == MouseState.DOWN)
             return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)

@@ -497,7 +497,7 @@ public class _LvZhiPian_S : MonoBehaviour {
 			labObjTmp = Lab3D.FindLabObjectByGuid (t.linkByGuid);
 			// Objects linked to this one add their mass, except ones on the UI layer while
 			// mouseState is 1.
-			if (Lab3D.mouseState == 1 && labObjTmp.gmeObj.layer == LayerMask.NameToLayer ("UI")) {
+			if (Lab3D.mouseState == MouseState.DOWN && labObjTmp.gmeObj.layer == LayerMask.NameToLayer ("UI")) {
 				continue;
 			}
 			labObj.mass += labObjTmp.mass;
@@ -505,7 +505,7 @@ public class _LvZhiPian_S : MonoBehaviour {
 
 		// While dragged on the UI layer or while tilting, physics is paused: gravity off, body
 		// asleep, velocity zero.
-		if ((gameObject.layer == LayerMask.NameToLayer ("UI") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao) {
+		if ((gameObject.layer == LayerMask.NameToLayer ("UI") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao) {
 			if (labObj.gmeObj.GetComponent<Rigidbody> () != null) {
 				labObj.gmeObj.GetComponent<Rigidbody> ().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody> ().isKinematic = false;
@@ -561,7 +561,7 @@ public class _LvZhiPian_S : MonoBehaviour {
 	{
 		GameObject gmeObjTmp;
 		//在放入瓶子里面时，不移动了，由瓶子那边丢过来。
-		if(gameObject.layer==LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1){
+		if(gameObject.layer==LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.DOWN){
 			return;
 		}
 		foreach (Lab3D.LinkedTo t in labObj.linkedTos) {

@@ -100,7 +100,7 @@ public class _LvZhi_S : MonoBehaviour
 	{
 		// While the object is on that layer and the mouse state is 1 (dragged), gravity is off and
 		// velocity is zeroed, so the held object neither falls nor drifts.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588u)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588u)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -156,7 +156,7 @@ public class _LvZhi_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While dragged, links are not followed, so the drag alone decides the position.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588u)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588u)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

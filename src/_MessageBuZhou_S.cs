@@ -92,6 +92,6 @@ public class _MessageBuZhou_S : MonoBehaviour
     //UI解除屏蔽
     public void UnFree()
     {
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 }

@@ -141,7 +141,7 @@ public class _MianHua_098 : MonoBehaviour
     {
         // While the piece is being dragged, skip following links so the drag position wins, and
         // reset the rack timer state.
-        if (base.gameObject.layer == LayerMask.NameToLayer("DropObj") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("DropObj") && Lab3D.mouseState == MouseState.DOWN)
         {
             this.isFirstShiGuanJia = true;
             this.timeJiShi = 0f;

@@ -155,7 +155,7 @@ public class _MianHua_S : MonoBehaviour
 	{
 		// While dragged on this layer with mouse state 1 nothing follows, and the follow state is
 		// reset.
-		if (base.gameObject.layer == LayerMask.NameToLayer("FallingOui") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("FallingOui") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			isFirstShiGuanJia = true;
 			timeJiShi = 0f;

@@ -108,7 +108,7 @@ public class _MuKuai_S : MonoBehaviour
     {
         // While this object is on the "Beyond" layer and mouseState is 1, gravity is off, the body
         // sleeps and its velocity is zeroed, so physics does not fight the drag.
-        if ( gmeObjMain.layer == LayerMask.NameToLayer( "Beyond" ) && Lab3D.mouseState == 1 )
+        if ( gmeObjMain.layer == LayerMask.NameToLayer( "Beyond" ) && Lab3D.mouseState == MouseState.DOWN )
         {
             if ( tmpRigidbody )
             {
@@ -169,7 +169,7 @@ public class _MuKuai_S : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-        if ( gmeObjMain.layer == LayerMask.NameToLayer( "Beyond" ) && Lab3D.mouseState == 1 )
+        if ( gmeObjMain.layer == LayerMask.NameToLayer( "Beyond" ) && Lab3D.mouseState == MouseState.DOWN )
         {
 			return;
 		}

@@ -309,7 +309,7 @@ public class _MuTan_S : MonoBehaviour
 
         // While the mouse state is 1 and the object is on the physics layer, the links are not
         // followed.
-        if (Lab3D.mouseState == 1 &&
+        if (Lab3D.mouseState == MouseState.DOWN &&
             this.gameObject.layer == LayerMask.NameToLayer("PhysicsLayer"))
         {
             return;

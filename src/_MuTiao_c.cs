@@ -172,7 +172,7 @@ public class _MuTiao_c : MonoBehaviour
 	{
 		// No linked positioning is applied while this object is on the ShiNeiWu layer and
 		// mouseState is 1.
-		if (gameObject.layer == LayerMask.NameToLayer(GameVersionManage.GetLayer_ShiNeiWu()) && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer(GameVersionManage.GetLayer_ShiNeiWu()) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -106,7 +106,7 @@ public partial class _NieZi_S : MonoBehaviour
 
     void Update()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState == MouseState.DOWN)
         {
             // In this scene a turned pair is laid on its side and raised 0.08, and the lower limit
             // is raised by the same 0.08 to keep it there.
@@ -209,7 +209,7 @@ public partial class _NieZi_S : MonoBehaviour
         }
         // On release, the real tweezers jump to the preview pose, then tween toward the container
         // and stop 0.08 short of its centre along the line between them.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState == 0)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState == MouseState.UP)
         {
             if (isAddYP)
             {
@@ -234,7 +234,7 @@ public partial class _NieZi_S : MonoBehaviour
         }
         // While dragging, physics is held still so the body does not fall or drift; after release
         // the stored settings return and only vertical velocity is kept.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -352,7 +352,7 @@ public partial class _NieZi_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While dragging, links must not pull the tweezers away from the mouse.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState==1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState==MouseState.DOWN)
         {
             return;
         }

@@ -83,7 +83,7 @@ public class _PHBiSeKa_S : MonoBehaviour
 	{
 		// Drag layer with mouseState 1 counts as being dragged; the Rigidbody is frozen and put to
 		// sleep so it follows the pointer without drifting or falling.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -135,7 +135,7 @@ public class _PHBiSeKa_S : MonoBehaviour
 	{
 		// While being dragged with the mouse, link snapping is skipped so the drag alone moves the
 		// item.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

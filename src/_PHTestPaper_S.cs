@@ -286,7 +286,7 @@ public class _PHTestPaper_S : MonoBehaviour
         // While the strip is being dragged (Default layer, mouse state 1) the body is held still
         // with gravity off; otherwise the configured physics returns and horizontal drift is
         // cancelled.
-        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -335,7 +335,7 @@ public class _PHTestPaper_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A dragged strip is not pulled back to its links.
-        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

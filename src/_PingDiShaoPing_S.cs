@@ -638,7 +638,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
 			LabObject linkedObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// A linked item is left out while it is on the layer named here and the mouse state is
 			// 1, so an item being moved does not weigh on the flask.
-			if (Lab3D.mouseState != 1 || linkedObject.gmeObj.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
+			if (Lab3D.mouseState != MouseState.DOWN || linkedObject.gmeObj.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
 			{
 				this.labObj.mass += linkedObject.mass;
 			}
@@ -652,7 +652,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
 		// While the flask is held under the same layer and mouse condition, or while it is being
 		// poured, physics is paused so it follows the drag. Otherwise the stored gravity and
 		// kinematic settings come back and horizontal velocity is zeroed, keeping only the fall.
-		if ((this.gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1) || this.labObj.labRongQi.isQingDao)
+		if ((this.gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN) || this.labObj.labRongQi.isQingDao)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -725,7 +725,7 @@ public class _PingDiShaoPing_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the flask is being held, links do not move it. The mouse drag wins.
-		if (this.gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (this.gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -281,7 +281,7 @@ public class _PlaneBlackboard_C : MonoBehaviour {
 
 				noteText.text = strClear_JL;
 			}
-		} else if( gmeBack.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == 1 )//返回
+		} else if( gmeBack.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == MouseState.DOWN )//返回
 		{
 			AudioListener.pause = true;
 
@@ -474,7 +474,7 @@ public class _PlaneBlackboard_C : MonoBehaviour {
 	/// </summary>
 	public void unfree()
 	{
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.UP;
 	}
 
 }//public class _PlaneBlackboard_C : MonoBehaviour {

@@ -57,7 +57,7 @@ public class _PlaneBlackboard_Discovery_S : MonoBehaviour
             {
                 // Only lines 1 to 3 clear Lab3D.mouseState when chosen; lines 4 to 6 leave it as
                 // it was.
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.UP;
                 strCurrent = DecryptStr.ks(9164);
                 noteText.text = ChemCommon.chemDiscoveryNotes.strText1_Notes;
                 RefreshSub();
@@ -67,7 +67,7 @@ public class _PlaneBlackboard_Discovery_S : MonoBehaviour
         {
             if (strCurrent != DecryptStr.ks(9178))
             {
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.UP;
                 strCurrent = DecryptStr.ks(9178);
                 noteText.text = ChemCommon.chemDiscoveryNotes.strText2_Notes;
                 RefreshSub();
@@ -77,7 +77,7 @@ public class _PlaneBlackboard_Discovery_S : MonoBehaviour
         {
             if (strCurrent != DecryptStr.ks(9192))
             {
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.UP;
                 strCurrent = DecryptStr.ks(9192);
                 noteText.text = ChemCommon.chemDiscoveryNotes.strText3_Notes;
                 RefreshSub();

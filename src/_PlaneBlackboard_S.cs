@@ -339,7 +339,7 @@ public class _PlaneBlackboard_S : MonoBehaviour
             }
         }
         #endregion
-        else if (gmeBack.layer == LayerMask.NameToLayer(ConstData.layer) && Lab3D.mouseState == 1)
+        else if (gmeBack.layer == LayerMask.NameToLayer(ConstData.layer) && Lab3D.mouseState == MouseState.DOWN)
         {
             AudioListener.pause = true;
             Lab3D.psWorlds.Clear();
@@ -363,7 +363,7 @@ public class _PlaneBlackboard_S : MonoBehaviour
                 SceneManager.LoadScene(ConstData.sceneMain, LoadSceneMode.Single);
             }
         }
-        else if (gmeQuit.layer == LayerMask.NameToLayer(ConstData.layer) && Lab3D.mouseState == 1)
+        else if (gmeQuit.layer == LayerMask.NameToLayer(ConstData.layer) && Lab3D.mouseState == MouseState.DOWN)
         {
             // Acts only on the frame the trigger goes down, so holding the trigger does not go
             // straight from opening the panel to quitting.
@@ -480,7 +480,7 @@ public class _PlaneBlackboard_S : MonoBehaviour
     {
         // Resets the mouse state so the back and quit branches, which need a value of 1, stop
         // firing.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

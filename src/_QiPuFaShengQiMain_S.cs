@@ -523,7 +523,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
 
         // While the user is dragging it or it is being poured, gravity is turned off and motion
         // stopped so the vessel does not fall.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -604,7 +604,7 @@ public class _QiPuFaShengQiMain_S : MonoBehaviour
         GameObject gmeObjTemp;
 
         //Lab3D.mouseState鼠标在操作3D物体且能进行连结物体时的状态
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
             return;
 
         foreach (Lab3D.LinkedTo temp in labObj.linkedTos)

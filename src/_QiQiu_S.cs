@@ -250,7 +250,7 @@ public class _QiQiu_S : MonoBehaviour
             // An attached object counts toward the mass unless the mouse is dragging and that
             // object is on the PhysicsItem layer. tObj is dereferenced without a null check, so
             // every linkedBys guid must resolve.
-            if ((Lab3D.mouseState != 1) || (tObj.gmeObj.layer != LayerMask.NameToLayer("PhysicsItem")))
+            if ((Lab3D.mouseState != MouseState.DOWN) || (tObj.gmeObj.layer != LayerMask.NameToLayer("PhysicsItem")))
             {
                 labObj.mass += tObj.mass;
             }
@@ -264,7 +264,7 @@ public class _QiQiu_S : MonoBehaviour
         // While the object is being dragged on the PhysicsItem layer, or while it is tipped,
         // physics is paused. Gravity is turned off, the body sleeps, and velocity is zeroed so it
         // does not drift.
-        if (((gmeObjMain.layer == LayerMask.NameToLayer("PhysicsItem")) && (Lab3D.mouseState == 1)) || labObj.labRongQi.isQingDao)
+        if (((gmeObjMain.layer == LayerMask.NameToLayer("PhysicsItem")) && (Lab3D.mouseState == MouseState.DOWN)) || labObj.labRongQi.isQingDao)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -317,7 +317,7 @@ public class _QiQiu_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the object is dragged, link positioning is skipped so the mouse keeps control.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("PhysicsItem")) && (Lab3D.mouseState == 1))
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("PhysicsItem")) && (Lab3D.mouseState == MouseState.DOWN))
         {
             return;
         }

@@ -93,7 +93,7 @@ public class _QiZui_S : MonoBehaviour
 		// While this object is dragged (layer "InCartWhenDrag" with mouseState 1) the body is made
 		// non-kinematic with no gravity and zero velocity so it follows the cursor without
 		// falling; otherwise the flags from labObj come back.
-		if (this.gmeObjMain.layer == LayerMask.NameToLayer("InCartWhenDrag") && Lab3D.mouseState == 1)
+		if (this.gmeObjMain.layer == LayerMask.NameToLayer("InCartWhenDrag") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -144,7 +144,7 @@ public class _QiZui_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While dragged the object is never snapped to its links; the cursor takes precedence.
-		if (this.gmeObjMain.layer == LayerMask.NameToLayer("InCartWhenDrag") && Lab3D.mouseState == 1)
+		if (this.gmeObjMain.layer == LayerMask.NameToLayer("InCartWhenDrag") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -215,7 +215,7 @@ public class _QiuXingGanZaoGuan_S : MonoBehaviour
 		}
 		// While the tube is held with mouseState 1, gravity is off and velocity is zeroed each
 		// frame, so it does not drift in the hand.
-		if (base.gameObject.layer == LayerMask.NameToLayer("InHand") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("InHand") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -279,7 +279,7 @@ public class _QiuXingGanZaoGuan_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// A held tube is not pulled back to the item it is linked to.
-		if (base.gameObject.layer == LayerMask.NameToLayer("InHand") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("InHand") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -269,7 +269,7 @@ public class _RS_HongLin_S : MonoBehaviour
 			LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// A linked object that is being held by the mouse on the UnHaptic/UnGrasHand layer
 			// does not add its weight.
-			if (Lab3D.mouseState == 1 && labObject.gmeObj.layer == LayerMask.NameToLayer("UnHaptic/UnGrasHand"))
+			if (Lab3D.mouseState == MouseState.DOWN && labObject.gmeObj.layer == LayerMask.NameToLayer("UnHaptic/UnGrasHand"))
 			{
 				continue;
 			}
@@ -428,7 +428,7 @@ public class _RS_HongLin_S : MonoBehaviour
 		// While held with the mouse, the body is put to sleep with zero velocity so physics does
 		// not fight the drag. Otherwise horizontal velocity is cleared and only the fall along y
 		// is kept.
-		if (base.gameObject.layer == LayerMask.NameToLayer("UnHaptic/UnGrasHand") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("UnHaptic/UnGrasHand") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -478,7 +478,7 @@ public class _RS_HongLin_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("UnHaptic/UnGrasHand") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("UnHaptic/UnGrasHand") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

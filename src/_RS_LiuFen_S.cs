@@ -280,7 +280,7 @@ public class _RS_LiuFen_S : MonoBehaviour
             LabObject linkByObj = Lab3D.FindLabObjectByGuid(lb.linkByGuid);
             // While dragging (mouseState 1), linked objects on the GuanChonggeShuChu layer are
             // left out of the mass.
-            if (Lab3D.mouseState == 1 && linkByObj.gmeObj.layer == LayerMask.NameToLayer("GuanChonggeShuChu"))
+            if (Lab3D.mouseState == MouseState.DOWN && linkByObj.gmeObj.layer == LayerMask.NameToLayer("GuanChonggeShuChu"))
                 continue;
             labObj.mass += linkByObj.mass;
         }
@@ -425,7 +425,7 @@ public class _RS_LiuFen_S : MonoBehaviour
         // While this object is on the GuanChonggeShuChu layer and being dragged, the body is put
         // to sleep with zero velocity. Otherwise its stored settings come back and horizontal
         // velocity is removed, while vertical velocity is kept so it can still fall.
-        if (gameObject.layer == LayerMask.NameToLayer("GuanChonggeShuChu") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("GuanChonggeShuChu") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (rb != null)
             {
@@ -487,7 +487,7 @@ public class _RS_LiuFen_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink()
 	{
-        if (gameObject.layer == LayerMask.NameToLayer("GuanChonggeShuChu") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("GuanChonggeShuChu") && Lab3D.mouseState == MouseState.DOWN)
             return;
 
         //

@@ -372,7 +372,7 @@ public class _RS_LvTiao_S : MonoBehaviour
 	{
 		// While this object is being dragged on that layer, link constraints are skipped so the
 		// user's drag wins.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -398,7 +398,7 @@ public class _RS_MeiTiao_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Linking is skipped while this object is on layer "1" and the mouse state is 1.
-        if (base.gameObject.layer == LayerMask.NameToLayer("1") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("1") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

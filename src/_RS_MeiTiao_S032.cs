@@ -162,7 +162,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 	private void Update()
 	{
 		// On the first drag the rotation is reset and the angle limit updated to it.
-		if (isFirstSelected && base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+		if (isFirstSelected && base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			base.gameObject.transform.eulerAngles = Vector3.zero;
 			labObj.limitMinEulerAngles = base.transform.localEulerAngles;
@@ -396,7 +396,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		{
 			LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// A linked object being dragged with the mouse is left out of this strip's mass.
-			if (Lab3D.mouseState != 1 || labObject.gmeObj.layer != LayerMask.NameToLayer("Default"))
+			if (Lab3D.mouseState != MouseState.DOWN || labObject.gmeObj.layer != LayerMask.NameToLayer("Default"))
 			{
 				labObj.mass += labObject.mass;
 			}
@@ -404,7 +404,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		// While held with the mouse, physics is paused and velocity cleared so the strip follows
 		// the cursor; on release gravity and kinematic state return and only vertical velocity is
 		// kept.
-		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (rigidbody != null)
 			{
@@ -455,7 +455,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 		UpdateTransFormForLink();
 		// Hanging from two or more links while not dragged, the strip is forced into its
 		// horizontal pose.
-		if (labObj.linkedTos.Count >= 2 && base.gameObject.layer == LayerMask.NameToLayer("Default") && (Lab3D.mouseState == 0 || Lab3D.isMouseCtrlButton))
+		if (labObj.linkedTos.Count >= 2 && base.gameObject.layer == LayerMask.NameToLayer("Default") && (Lab3D.mouseState == MouseState.UP || Lab3D.isMouseCtrlButton))
 		{
 			labObj.gmeObj.transform.localEulerAngles = new Vector3(90f, 0f, 90f);
 			Lab3D.GetChildGameObjectByName(base.gameObject, "BT/BT_1").SetActive(false);
@@ -476,7 +476,7 @@ public class _RS_MeiTiao_S032 : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -404,7 +404,7 @@ public partial class _RS_MuTan_S : MonoBehaviour
 
 		// Following is skipped while the object is on the Lab3DNoCollider layer with mouse state
 		// 1.
-		if (transform.gameObject.layer == LayerMask.NameToLayer("Lab3DNoCollider") && Lab3D.mouseState == 1)
+		if (transform.gameObject.layer == LayerMask.NameToLayer("Lab3DNoCollider") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

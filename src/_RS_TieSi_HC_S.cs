@@ -565,7 +565,7 @@ public partial class _RS_TieSi_HC_S : MonoBehaviour
 	{
 		// Skipped while the object is on that layer and the mouse state is 1, so links do not
 		// fight a drag.
-		if (base.gameObject.layer == LayerMask.NameToLayer(KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -409,7 +409,7 @@ public partial class _RS_TieSi_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// No link follow while the object is being dragged in the link layer.
-		if (base.gameObject.layer == LayerMask.NameToLayer("LinkLab") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("LinkLab") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -330,7 +330,7 @@ public partial class _RS_TongSi_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A frozen wire is not moved by links while the mouse state is 1.
-        if (this.gameObject.layer == LayerMask.NameToLayer("ET_Freeze") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("ET_Freeze") && Lab3D.mouseState == MouseState.DOWN)
             return;
         foreach (Lab3D.LinkedTo lt in labObj.linkedTos)
         {

@@ -237,7 +237,7 @@ public class _RanShaoChi_S : MonoBehaviour
 			LabObject labObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// A linked object's mass is skipped while mouseState is 1 and that object is on the
 			// named layer.
-			if (Lab3D.mouseState != 1 || labObject.gmeObj.layer != LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
+			if (Lab3D.mouseState != MouseState.DOWN || labObject.gmeObj.layer != LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
 			{
 				labObj.mass += labObject.mass;
 			}
@@ -246,7 +246,7 @@ public class _RanShaoChi_S : MonoBehaviour
 		Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
 		// While mouseState is 1 and this object is on the named layer, gravity is off and the body
 		// is put to sleep with zero velocity.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (rigidbody != null)
 			{
@@ -298,7 +298,7 @@ public class _RanShaoChi_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Link following is skipped while this object is on the named layer and mouseState is 1.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

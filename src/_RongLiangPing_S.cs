@@ -472,7 +472,7 @@ public partial class _RongLiangPing_S : MonoBehaviour
         gmeGaiZi.transform.localPosition = new Vector3(gmeGaiZi.transform.localPosition.x, gmeGaiZi.transform.localPosition.y, 0);
         // Snapping is skipped while mouseState is 1, so a lid being dragged is not pulled back to
         // the flask; once released within 0.03 it snaps to its seated position.
-        if (Lab3D.mouseState != 1)
+        if (Lab3D.mouseState != MouseState.DOWN)
         {
             if (Vector3.Distance(gmeGaiZi.transform.localPosition, v3GaiZiInitLocalPosition) < 0.03f)
             {
@@ -628,7 +628,7 @@ public partial class _RongLiangPing_S : MonoBehaviour
             LabObject go = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // Linked objects on the Floor layer are left out of the mass while the mouse is held,
             // as they are being moved together.
-            if (Lab3D.mouseState == 1 && go.gmeObj.layer == LayerMask.NameToLayer("Floor"))
+            if (Lab3D.mouseState == MouseState.DOWN && go.gmeObj.layer == LayerMask.NameToLayer("Floor"))
             {
                 continue;
             }
@@ -639,7 +639,7 @@ public partial class _RongLiangPing_S : MonoBehaviour
         // While dragged on the Floor layer, pouring or inverted, gravity is off and the body is
         // put to sleep with zero velocity so physics does not fight the scripted motion; otherwise
         // the saved flags return and horizontal velocity is dropped, keeping only the fall speed.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Floor") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao || labObj.labRongQi.isDaoZhi)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Floor") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao || labObj.labRongQi.isDaoZhi)
         {
             if (rigidbody != null)
             {
@@ -701,7 +701,7 @@ public partial class _RongLiangPing_S : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Floor") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Floor") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

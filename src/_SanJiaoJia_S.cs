@@ -104,7 +104,7 @@ public class _SanJiaoJia_S : MonoBehaviour {
 	private void Update () {
 		// While dragged, gravity is off and motion is zeroed so the stand follows the pointer
 		// instead of falling.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(KX0HrYNeb(588)) && Lab3D.mouseState == 1) {
+		if (gmeObjMain.layer == LayerMask.NameToLayer(KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN) {
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
 				labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -172,7 +172,7 @@ public class _SanJiaoJia_S : MonoBehaviour {
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink () {
 		// Skipped while dragged so the pointer, not the linked object, sets the position.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(KX0HrYNeb(588)) && Lab3D.mouseState == 1) {
+		if (gmeObjMain.layer == LayerMask.NameToLayer(KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN) {
 			return;
 		}
 

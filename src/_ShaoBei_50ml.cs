@@ -356,7 +356,7 @@ public class _ShaoBei_50ml : MonoBehaviour
 			// While the object is in the Default layer and mouseState is 1, the link-driven
 			// repositioning is skipped entirely, including the menu center update at the end of
 			// this method.
-			if (Lab3D.mouseState == 1)
+			if (Lab3D.mouseState == MouseState.DOWN)
 			{
 				return;
 			}
@@ -701,7 +701,7 @@ public class _ShaoBei_50ml : MonoBehaviour
 			// The result is dereferenced without a check, so every linkedBy GUID must resolve to a
 			// registered object.
 			LabObject lo = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-			if (Lab3D.mouseState == 1 && lo.gmeObj.layer == LayerMask.NameToLayer("Default"))
+			if (Lab3D.mouseState == MouseState.DOWN && lo.gmeObj.layer == LayerMask.NameToLayer("Default"))
 			{
 				continue;
 			}
@@ -714,7 +714,7 @@ public class _ShaoBei_50ml : MonoBehaviour
 		}
 
 		//物理检查抓取对象
-		if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{

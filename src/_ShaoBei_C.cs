@@ -516,7 +516,7 @@ public class _ShaoBei_C : MonoBehaviour
         foreach (Lab3D.LinkedBy lbBy in labObj.linkedBys)
         {
             LabObject _lb = Lab3D.FindLabObjectByGuid(lbBy.linkByGuid);
-            if (Lab3D.mouseState == 1 && _lb.gmeObj.layer == LayerMask.NameToLayer("rongqi"))
+            if (Lab3D.mouseState == MouseState.DOWN && _lb.gmeObj.layer == LayerMask.NameToLayer("rongqi"))
                 continue;
             labObj.mass += _lb.mass;
         }
@@ -524,7 +524,7 @@ public class _ShaoBei_C : MonoBehaviour
         if (gmeTextNoraml != null)
             gmeTextNoraml.transform.position = Camera.main.WorldToScreenPoint(gmePointText.transform.position);
 
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("rongqi") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("rongqi") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             Rigidbody rb = labObj.gmeObj.GetComponent<Rigidbody>();
             if (rb != null)
@@ -581,7 +581,7 @@ public class _ShaoBei_C : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("rongqi") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("rongqi") && Lab3D.mouseState == MouseState.DOWN)
             return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)

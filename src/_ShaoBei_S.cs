@@ -632,7 +632,7 @@ public partial class _ShaoBei_S : MonoBehaviour
                 // This assumes every linkedBy guid resolves to an object; a null result would
                 // throw when labObjT is used.
                 LabObject labObjT = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-                if (Lab3D.mouseState == 1 && labObjT.gmeObj.layer == LayerMask.NameToLayer("LabSelected"))
+                if (Lab3D.mouseState == MouseState.DOWN && labObjT.gmeObj.layer == LayerMask.NameToLayer("LabSelected"))
                 {
                     continue;
                 }
@@ -648,7 +648,7 @@ public partial class _ShaoBei_S : MonoBehaviour
         // While the beaker is being dragged or tilted, the body is frozen: gravity is off, it is
         // put to sleep, and its velocity is zeroed, so physics does not fight the mouse or the
         // tilt animation.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("LabSelected") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("LabSelected") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -833,7 +833,7 @@ public partial class _ShaoBei_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the user is dragging the beaker, links do not override its position.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("LabSelected") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("LabSelected") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

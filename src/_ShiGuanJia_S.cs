@@ -130,7 +130,7 @@ public class _ShiGuanJia_S : MonoBehaviour
             LabObject _labObj = Lab3D.FindLabObjectByGuid(labObj.linkedBys[0].linkByGuid);
             // While the holder itself is selected and the mouse state is 1, the slide is held back
             // so the clamp does not chase a holder that is being dragged.
-            if (_labObj.gmeObj.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == 1)
+            if (_labObj.gmeObj.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == MouseState.DOWN)
             {
                 return;
             }
@@ -203,7 +203,7 @@ public class _ShiGuanJia_S : MonoBehaviour
             Shape.transform.localEulerAngles = new Vector3(0f, -90f, 0);
             isFirstMove = true;
         }
-        else if (base.gameObject.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == 1)
+        else if (base.gameObject.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == MouseState.DOWN)
         {
             base.transform.position += new Vector3(0f, 0.08f, 0f);
             base.transform.eulerAngles = Vector3.zero;
@@ -237,7 +237,7 @@ public class _ShiGuanJia_S : MonoBehaviour
     {
         // Linked positions are applied only when this clamp is not being dragged, so the user can
         // pull it off its link.
-        if (base.gameObject.layer != LayerMask.NameToLayer("Selected") || Lab3D.mouseState != 1)
+        if (base.gameObject.layer != LayerMask.NameToLayer("Selected") || Lab3D.mouseState != MouseState.DOWN)
         {
             foreach (Lab3D.LinkedTo linkedTo in this.labObj.linkedTos)
             {

@@ -175,7 +175,7 @@ public class _ShiGuanSai0K_S : MonoBehaviour
 
         // Mouse state 1 on the Default layer means dragging. Any Rigidbody is put to sleep with
         // zero velocity so it holds still under the cursor.
-        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -244,7 +244,7 @@ public class _ShiGuanSai0K_S : MonoBehaviour
 
         // While dragged on the Default layer, link following is skipped so the link cannot pull
         // the stopper away from the cursor.
-        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -204,7 +204,7 @@ public class _ShiGuanSaiAndDaoGuan_S : MonoBehaviour
         }
 
 
-        if ((gameObject.layer == LayerMask.NameToLayer("Ground")) && (Lab3D.mouseState == 1))
+        if ((gameObject.layer == LayerMask.NameToLayer("Ground")) && (Lab3D.mouseState == MouseState.DOWN))
         {
             // On Ground with mouseState 1, physics is paused: no gravity, body asleep, zero
             // velocity.
@@ -299,7 +299,7 @@ public class _ShiGuanSaiAndDaoGuan_S : MonoBehaviour
     {
         // While the object is on the Ground layer and mouseState is 1, it does not follow its
         // links.
-        if ((gameObject.layer == LayerMask.NameToLayer("Ground")) && (Lab3D.mouseState == 1))
+        if ((gameObject.layer == LayerMask.NameToLayer("Ground")) && (Lab3D.mouseState == MouseState.DOWN))
         {
             return;
         }

@@ -168,7 +168,7 @@ public class _ShiGuanZhiJia_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void LateUpdate()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("cT") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("cT") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			//相对联接
 			Lab3D.LinkedTo linkedTo = Lab3D.FindLinkedToByType(labObj, "vt");
@@ -246,7 +246,7 @@ public class _ShiGuanZhiJia_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink()
 	{
-		if (gmeObjMain.layer == LayerMask.NameToLayer("cT") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("cT") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			// While this object is being dragged it sets its own position, so it does not follow
 			// the objects it is linked to.

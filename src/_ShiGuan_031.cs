@@ -640,7 +640,7 @@ public partial class _ShiGuan_031 : MonoBehaviour
 
         // While the user drags it on the bench, physics is frozen so the body follows the pointer
         // without drifting.
-        if (base.gameObject.layer == LayerMask.NameToLayer("ONGround") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("ONGround") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -811,7 +811,7 @@ public partial class _ShiGuan_031 : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the user drags the vessel, the drag wins over any link.
-        if (base.gameObject.layer == LayerMask.NameToLayer("ONGround") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("ONGround") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -634,7 +634,7 @@ public partial class _ShiGuan_052 : MonoBehaviour
 		// While the tube is being dragged on that layer, physics is held still. Otherwise the
 		// saved gravity and kinematic settings come back and sideways velocity is zeroed, so only
 		// falling remains.
-		if (base.gameObject.layer == LayerMask.NameToLayer(EncryptedStrings.Get(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(EncryptedStrings.Get(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (body != null)
 			{
@@ -827,7 +827,7 @@ public partial class _ShiGuan_052 : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer(EncryptedStrings.Get(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(EncryptedStrings.Get(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

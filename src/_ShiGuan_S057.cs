@@ -722,7 +722,7 @@ public partial class _ShiGuan_S057 : MonoBehaviour {
         // While the tube is being dragged, physics is paused and velocity is cleared. When
         // released, the stored gravity and kinematic flags return, and horizontal velocity is
         // dropped so the tube only falls.
-        if (gameObject.layer == LayerMask.NameToLayer("DesktopMouseFilter") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer("DesktopMouseFilter") && Lab3D.mouseState == MouseState.DOWN) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -865,7 +865,7 @@ public partial class _ShiGuan_S057 : MonoBehaviour {
     public void UpdateTransFormForLink() {
 
         // While the tube is being dragged, links do not move it.
-        if (gameObject.layer == LayerMask.NameToLayer("DesktopMouseFilter") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer("DesktopMouseFilter") && Lab3D.mouseState == MouseState.DOWN) {
             return;
         }
 

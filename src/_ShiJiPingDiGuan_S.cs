@@ -345,7 +345,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
         // Draw liquid only while the mouse is released and the tube has room left. fMaxV is stored
         // ×1e-6, so multiplying by 1000000 puts it back in the same unit as liquidV. With a top
         // HVStep of 3.0, drawing continues until liquidV passes 2.95.
-        if (labObj.chemContainer.fMaxV * 1000000 - labObj.labRongQi.liquidV > 0.05f && Lab3D.mouseState == 0)
+        if (labObj.chemContainer.fMaxV * 1000000 - labObj.labRongQi.liquidV > 0.05f && Lab3D.mouseState == MouseState.UP)
         {
             for (int i = 0; i < labObj.linkedTos.Count; i++)
             {
@@ -380,11 +380,11 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
         // tip is selected and the tube is linked to exactly one object.
         if (jiaoTou.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected) && labObj.linkedTos.Count == 1)
         {
-            if (lastMouseState != 1 && Lab3D.mouseState == 1)
+            if (lastMouseState != 1 && Lab3D.mouseState == MouseState.DOWN)
             {
                 OnPointDown();
             }
-            else if (lastMouseState != 0 && Lab3D.mouseState == 0)
+            else if (lastMouseState != 0 && Lab3D.mouseState == MouseState.UP)
             {
                 OnPointUp();
             }
@@ -534,7 +534,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
         {
             LabObject labLinkBy = Lab3D.FindLabObjectByGuid(linkBy.linkByGuid);
             // An object linked to this one that is currently being dragged adds no weight.
-            if (Lab3D.mouseState == 1 && labLinkBy.gmeObj.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected))
+            if (Lab3D.mouseState == MouseState.DOWN && labLinkBy.gmeObj.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected))
             {
                 continue;
             }
@@ -543,7 +543,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
 
         // While dragged, the body keeps no gravity and no velocity, so physics cannot pull it away
         // from the pointer.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected) && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -590,7 +590,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
     {
         // Once the mouse is released, x snaps to the first matching object within 0.015. Any later
         // matches are not checked.
-        if (gameObject.layer == 8 && Lab3D.mouseState == 0)
+        if (gameObject.layer == 8 && Lab3D.mouseState == MouseState.UP)
         {
             for (int i = 0; i < Lab3D.labObjs.Count; i++)
             {
@@ -627,7 +627,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
     public void UpdateTransFormForLink()
     {
         // While the tube is being dragged it is not pulled back onto its link.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected) && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -637,7 +637,7 @@ public class _ShiJiPing_S : MonoBehaviour
 
             // An attached object currently held by the haptic device is not counted, so the hand
             // does not carry its weight twice.
-            if (Lab3D.mouseState == 1 && initLinkByLab.gmeObj.layer == LayerMask.NameToLayer("Haptic")) continue;
+            if (Lab3D.mouseState == MouseState.DOWN && initLinkByLab.gmeObj.layer == LayerMask.NameToLayer("Haptic")) continue;
 
             labObj.mass += initLinkByLab.mass;
         }
@@ -650,7 +650,7 @@ public class _ShiJiPing_S : MonoBehaviour
         // While the bottle is held by the haptic device or pouring, physics is frozen: no gravity,
         // asleep, and no velocity. Otherwise gravity and kinematic state are restored, and only
         // vertical velocity is kept so the bottle cannot slide sideways.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Haptic") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Haptic") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -760,7 +760,7 @@ public class _ShiJiPing_S : MonoBehaviour
     {
 
         // While held by the haptic device, the hand controls the position, not the links.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Haptic") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Haptic") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

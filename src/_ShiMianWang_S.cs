@@ -180,7 +180,7 @@ public class _ShiMianWang_S : MonoBehaviour
 	{
         // While this object is on the Desktop layer and mouseState is 1, gravity is switched off
         // and the body is put to sleep with zero velocity, so it stays where it is placed.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == MouseState.DOWN)
         {
             if(labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -229,7 +229,7 @@ public class _ShiMianWang_S : MonoBehaviour
             LabObject linkedObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // While the mouse is held and a linked object is on the Desktop layer, its mass is
             // left out of the total.
-            if (Lab3D.mouseState == 1 && linkedObj.gmeObj.layer == LayerMask.NameToLayer("Desktop"))
+            if (Lab3D.mouseState == MouseState.DOWN && linkedObj.gmeObj.layer == LayerMask.NameToLayer("Desktop"))
             {
                 continue;
             }
@@ -269,7 +269,7 @@ public class _ShiMianWang_S : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if(gmeObjMain.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == 1)
+        if(gmeObjMain.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

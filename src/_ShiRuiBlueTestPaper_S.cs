@@ -242,7 +242,7 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour {
 
         // While the object is being dragged, the Rigidbody is put to sleep with zero velocity.
         // Otherwise it is woken with its horizontal velocity cleared.
-        if (base.gameObject.layer == LayerMask.NameToLayer("IgnorePick") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("IgnorePick") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -287,7 +287,7 @@ public class _ShiRuiBlueTestPaper_S : MonoBehaviour {
     public void UpdateTransFormForLink()
     {
         // While the object is being dragged, its position is not taken over by links.
-        if (base.gameObject.layer == LayerMask.NameToLayer("IgnorePick") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("IgnorePick") && Lab3D.mouseState == MouseState.DOWN)
             return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

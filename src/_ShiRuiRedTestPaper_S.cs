@@ -302,7 +302,7 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
 		// While the paper is on the HandTouch layer and mouseState is 1, gravity is turned off and
 		// the body is put to sleep and stopped. Otherwise the stored physics flags are restored
 		// and only vertical velocity is kept, so the paper can fall but not slide.
-		if (gameObject.layer == LayerMask.NameToLayer("HandTouch") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("HandTouch") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -348,7 +348,7 @@ public class _ShiRuiRedTestPaper_S : MonoBehaviour
 	{
 		if (gameObject.layer == LayerMask.NameToLayer("HandTouch"))
 		{
-			if (Lab3D.mouseState == 1)
+			if (Lab3D.mouseState == MouseState.DOWN)
 			{
 				return;
 			}

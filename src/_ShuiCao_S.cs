@@ -77,7 +77,7 @@ public class _ShuiCao_S : MonoBehaviour
 	{
 		// While the trough is on the Default layer and mouseState is 1, physics is frozen so it
 		// does not fall or drift.
-		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if ((bool)tmpRigidbody)
 			{
@@ -129,7 +129,7 @@ public class _ShuiCao_S : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

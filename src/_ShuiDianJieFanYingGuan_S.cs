@@ -245,7 +245,7 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour
         {
             // The hose models are swapped only while mouseState is 0, so the model does not change
             // while an object is being dragged.
-            if (gmeRuanGuan.activeSelf && Lab3D.mouseState == 0)
+            if (gmeRuanGuan.activeSelf && Lab3D.mouseState == MouseState.UP)
             {
                 gmeRuanGuan_Bie.SetActive(true);
                 gmeRuanGuan.SetActive(false);
@@ -253,7 +253,7 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour
         }
         else
         {
-            if (gmeRuanGuan_Bie.activeSelf && Lab3D.mouseState == 0)
+            if (gmeRuanGuan_Bie.activeSelf && Lab3D.mouseState == MouseState.UP)
             {
                 gmeRuanGuan_Bie.SetActive(false);
                 gmeRuanGuan.SetActive(true);
@@ -373,7 +373,7 @@ public class _ShuiDianJieFanYingGuan_S : MonoBehaviour
     {
         // While on this layer and mouseState is 1, the object is left where it is and links do not
         // move it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("SFX_bizonghuaxue") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("SFX_bizonghuaxue") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

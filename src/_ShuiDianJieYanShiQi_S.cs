@@ -386,14 +386,14 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
             LabObject labObjTemp = Lab3D.FindLabObjectByGuid(item.linkByGuid);
             // A linked object adds its mass unless the mouse is in state 1 and that object is on
             // the drag layer. This keeps an object being carried from weighing on this one.
-            if (Lab3D.mouseState != 1 || labObjTemp.gmeObj.layer != LayerMask.NameToLayer("MouseDragAble"))
+            if (Lab3D.mouseState != MouseState.DOWN || labObjTemp.gmeObj.layer != LayerMask.NameToLayer("MouseDragAble"))
             {
                 labObj.mass += labObjTemp.mass;
             }
         }
 
         //物体刚体的连接
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("MouseDragAble") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)//下拉单管架
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("MouseDragAble") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)//下拉单管架
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -492,7 +492,7 @@ public class _ShuiDianJieYanShiQi_S : MonoBehaviour
     {
         // Link placement is skipped while the user drags this object, so the drag controls the
         // position.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("MouseDragAble") && Lab3D.mouseState == 1)//下拉单管架
+        if (gmeObjMain.layer == LayerMask.NameToLayer("MouseDragAble") && Lab3D.mouseState == MouseState.DOWN)//下拉单管架
         {
             return;
         }

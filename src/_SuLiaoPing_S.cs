@@ -321,7 +321,7 @@ public class _SuLiaoPing_S : MonoBehaviour
 
 			// While the mouse is held (state 1), attached objects that are being dragged are left
 			// out of the mass, so they do not weigh down this object.
-			if (Lab3D.mouseState == 1 && labObjX.gmeObj.layer == LayerMask.NameToLayer("MoveObj")) continue;
+			if (Lab3D.mouseState == MouseState.DOWN && labObjX.gmeObj.layer == LayerMask.NameToLayer("MoveObj")) continue;
 			labObj.mass += labObjX.mass;
 		}
 
@@ -332,7 +332,7 @@ public class _SuLiaoPing_S : MonoBehaviour
 
 		// When dragged or while pouring, gravity is turned off and the body is put to sleep with
 		// zero velocity, so it follows the hand and does not fall.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer("MoveObj") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer("MoveObj") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -394,7 +394,7 @@ public class _SuLiaoPing_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While this object is being dragged, the links do not override its position.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("MoveObj") && Lab3D.mouseState == 1) return;
+		if (gmeObjMain.layer == LayerMask.NameToLayer("MoveObj") && Lab3D.mouseState == MouseState.DOWN) return;
 
 		foreach (LinkedTo linkedTo in labObj.linkedTos)
 		{

@@ -71,7 +71,7 @@ public class _SuanJianShiDiDingGuan_S : MonoBehaviour
 
 	private void Update()
 	{
-		if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{

@@ -145,7 +145,7 @@ public class _TCBoxA_S : MonoBehaviour
 	{
 		// While dragged on this layer, physics is calmed: no gravity, asleep, zero velocity, so
 		// the body does not fight the drag.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("ProObj_TableArm_S") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("ProObj_TableArm_S") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{

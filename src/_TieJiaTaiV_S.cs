@@ -240,7 +240,7 @@ public class _TieJiaTaiV_S : MonoBehaviour {
 
 	void LateUpdate()
 	{
-		if (gameObject.layer == LayerMask.NameToLayer("Touched") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("Touched") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			// While the stand is being dragged, a LinkByLead link pins its z to the leading
 			// object's z and raises the z minimum to that value. Without such a link, the z limit
@@ -657,7 +657,7 @@ public class _TieJiaTaiV_S : MonoBehaviour {
 	{
 		// No object follows links while the user is dragging the stand, so the drag is not pulled
 		// back.
-		if (gameObject.layer == LayerMask.NameToLayer("Touched") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("Touched") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

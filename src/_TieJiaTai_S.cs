@@ -244,7 +244,7 @@ public class _TieJiaTai_S : MonoBehaviour
     private void LateUpdate()
     {
         // Layer "pickup" together with mouseState 1 is treated as the stand being dragged.
-        if (base.gameObject.layer == LayerMask.NameToLayer("pickup") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("pickup") && Lab3D.mouseState == MouseState.DOWN)
         {
             Lab3D.LinkedTo linkedTo = Lab3D.FindLinkedToByType(labObj, "SingleObj");
             if (linkedTo != null)
@@ -603,7 +603,7 @@ public class _TieJiaTai_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the stand is being dragged, links do not move it; the drag has priority.
-        if (base.gameObject.layer == LayerMask.NameToLayer("pickup") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("pickup") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -339,7 +339,7 @@ public class _TiePian_S : MonoBehaviour {
             // line.
             LabObject linkedByObj = FindLabObjectByGuid(linkedBy.linkByGuid);
             // Items being dragged by the mouse are left out so they do not add weight while held.
-            if (mouseState == 1 && linkedByObj.gmeObj.layer == LayerMask.NameToLayer("GrabLayer")) {
+            if (mouseState == MouseState.DOWN && linkedByObj.gmeObj.layer == LayerMask.NameToLayer("GrabLayer")) {
                 continue;
             }
             labObj.mass += linkedByObj.mass;
@@ -347,7 +347,7 @@ public class _TiePian_S : MonoBehaviour {
 
         // While held or pouring, physics is frozen in place; otherwise gravity returns and
         // horizontal velocity is cleared so only falling motion remains.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("GrabLayer") && mouseState == 1) || labObj.labRongQi.isQingDao) {
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("GrabLayer") && mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -404,7 +404,7 @@ public class _TiePian_S : MonoBehaviour {
     }
     public void UpdateTransFormForLink() {
         // Links do not move an object that is being dragged.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("GrabLayer") && mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer("GrabLayer") && mouseState == MouseState.DOWN) return;
 
         foreach (LinkedTo lTS in labObj.linkedTos) {
             if (lTS.linkType != "LinkObj") {

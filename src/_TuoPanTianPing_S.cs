@@ -219,7 +219,7 @@ public class _TuoPanTianPing_S : MonoBehaviour
         Lab3D.LinkedTo linkedTo = null, linkedTo2 = null;
         // While the balance is being dragged and it is linked to a TransForm object, it is locked
         // to that object's Z position. Otherwise the usual desk Z limit applies.
-        if (gameObject.layer == LayerMask.NameToLayer("Temporary") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Temporary") && Lab3D.mouseState == MouseState.DOWN)
         {
             linkedTo = Lab3D.FindLinkedToByType(labObj, "TransForm");
             LabObject linkedLab = linkedTo != null ? Lab3D.FindLabObjectByGuid(linkedTo.guid) : null;
@@ -302,7 +302,7 @@ public class _TuoPanTianPing_S : MonoBehaviour
                     item.rotate = new Vector3(0, 0, 0);
             }
         }
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Temporary") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Temporary") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -345,7 +345,7 @@ public class _TuoPanTianPing_S : MonoBehaviour
         // adds 0.002 to the right side.
         massRight += (labObj.floatDates[0] - -0.115f) / 0.007f * 0.002f;
         massRight += (labObj.floatDates[1] - 0.115f) / 0.007f * 0.002f;
-        if (youMa.layer == LayerMask.NameToLayer("Temporary") && Lab3D.mouseState == 1)
+        if (youMa.layer == LayerMask.NameToLayer("Temporary") && Lab3D.mouseState == MouseState.DOWN)
         {
             gmeNieZi.SetActive(true);
             gmeNieZi.transform.localScale = new Vector3(0.3030303f, 0.3030303f, 0.3030303f);
@@ -418,7 +418,7 @@ public class _TuoPanTianPing_S : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Temporary") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Temporary") && Lab3D.mouseState == MouseState.DOWN)
             return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

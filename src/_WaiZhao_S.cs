@@ -429,7 +429,7 @@ public class _WaiZhao_S : MonoBehaviour
 				continue;
 			}
 			// A linked object being dragged by the mouse is left out of the sum.
-			if (Lab3D.mouseState != 1 || linkedObj.gmeObj.layer != LayerMask.NameToLayer("grabIgnore"))
+			if (Lab3D.mouseState != MouseState.DOWN || linkedObj.gmeObj.layer != LayerMask.NameToLayer("grabIgnore"))
 			{
 				labObj.mass += linkedObj.mass;
 			}
@@ -443,7 +443,7 @@ public class _WaiZhao_S : MonoBehaviour
 		// While dragged or being tilted the body is made weightless and stopped so physics does
 		// not fight the hand or the tilt; otherwise the saved gravity and kinematic flags are
 		// restored and only vertical speed is kept.
-		bool isGrabbed = gmeObjMain.layer == LayerMask.NameToLayer("grabIgnore") && Lab3D.mouseState == 1;
+		bool isGrabbed = gmeObjMain.layer == LayerMask.NameToLayer("grabIgnore") && Lab3D.mouseState == MouseState.DOWN;
 		if (isGrabbed || labObj.labRongQi.isQingDao)
 		{
 			Rigidbody body = labObj.gmeObj.GetComponent<Rigidbody>();
@@ -517,7 +517,7 @@ public class _WaiZhao_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Nothing is snapped to links while this vessel is held by the mouse.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("grabIgnore") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("grabIgnore") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -506,7 +506,7 @@ public class _XiKouPingZ_019 : MonoBehaviour
 			if (linkedObj == null) { continue; }
 			// Objects being dragged with the mouse held are skipped, so their mass is not added to
 			// the bottle.
-			if (Lab3D.mouseState == 1 && linkedObj.gmeObj.layer == LayerMask.NameToLayer("MouseGrab")) { continue; }
+			if (Lab3D.mouseState == MouseState.DOWN && linkedObj.gmeObj.layer == LayerMask.NameToLayer("MouseGrab")) { continue; }
 			labObj.mass += linkedObj.mass;
 		}
 
@@ -517,7 +517,7 @@ public class _XiKouPingZ_019 : MonoBehaviour
 
 		// While grabbed or while pouring, gravity is off and velocity is zeroed, so the bottle
 		// stays where it is held.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer("MouseGrab") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer("MouseGrab") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
 		{
 			if (rb != null)
 			{
@@ -617,7 +617,7 @@ public class _XiKouPingZ_019 : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// A grabbed bottle is not moved by its links while the mouse is held.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("MouseGrab") && Lab3D.mouseState == 1) { return; }
+		if (gmeObjMain.layer == LayerMask.NameToLayer("MouseGrab") && Lab3D.mouseState == MouseState.DOWN) { return; }
 		foreach (Lab3D.LinkedTo link in labObj.linkedTos)
 		{
 			if (link.linkType != "V")

@@ -546,7 +546,7 @@ public class _XiLvPing_S : MonoBehaviour
             LabObject labObjLinked = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // While the mouse is held, linked objects on the Desktop layer are left out of the
             // total.
-            if (Lab3D.mouseState == 1 && labObjLinked.gmeObj.layer == LayerMask.NameToLayer("Desktop")) continue;
+            if (Lab3D.mouseState == MouseState.DOWN && labObjLinked.gmeObj.layer == LayerMask.NameToLayer("Desktop")) continue;
             labObj.mass += labObjLinked.mass;
         }
 
@@ -557,7 +557,7 @@ public class _XiLvPing_S : MonoBehaviour
 
         // While dragged on the desktop or while pouring, the body floats with gravity off and zero
         // velocity, so the drag or pour fully controls its position.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao == true)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao == true)
         {
             if (body != null)
             {
@@ -661,7 +661,7 @@ public class _XiLvPing_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the bottle is dragged on the desktop, links do not reposition it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Desktop") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

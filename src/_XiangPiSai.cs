@@ -217,7 +217,7 @@ public class _XiangPiSai : MonoBehaviour
         // Default layer with mouseState 1 is treated as being dragged. Gravity is switched off,
         // the body is put to sleep and its velocity is zeroed, so physics does not fight the
         // pointer.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -276,7 +276,7 @@ public class _XiangPiSai : MonoBehaviour
     {
         // Links are not applied while dragging, so they do not pull the object away from the
         // pointer.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

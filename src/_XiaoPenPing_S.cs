@@ -317,7 +317,7 @@ public class _XiaoPenPing_S : MonoBehaviour
             LabObject labObjTmp = Lab3D.FindLabObjectByGuid(linkedByTmp.linkByGuid);
             // While dragging (mouseState 1 on the Wall layer) linked objects are left out of the
             // mass; FindLabObjectByGuid returning null would throw here.
-            if (Lab3D.mouseState == 1 && labObjTmp.gmeObj.layer == LayerMask.NameToLayer("Wall")) continue;
+            if (Lab3D.mouseState == MouseState.DOWN && labObjTmp.gmeObj.layer == LayerMask.NameToLayer("Wall")) continue;
             labObj.mass += labObjTmp.mass;
         }
 
@@ -328,7 +328,7 @@ public class _XiaoPenPing_S : MonoBehaviour
 
         // While dragged or pouring, physics is frozen in place; otherwise gravity and kinematic
         // settings from labObj are restored.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Wall") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Wall") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -395,7 +395,7 @@ public class _XiaoPenPing_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         GameObject gmeLinkByObj;
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Wall") && Lab3D.mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Wall") && Lab3D.mouseState == MouseState.DOWN) return;
         foreach (Lab3D.LinkedTo linkedToTmp in labObj.linkedTos)
         {
             if (linkedToTmp.linkType != LinkButton.TYPE_SOLUTION)

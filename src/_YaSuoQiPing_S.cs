@@ -139,7 +139,7 @@ public class _YaSuoQiPing_S : MonoBehaviour {
 	void Update () {
 
 		//用户拖放物品
-		if (this.gameObject.layer == LayerMask.NameToLayer (ApplicationModel.LayerName_HandObject) && Lab3D.mouseState == 1) {
+		if (this.gameObject.layer == LayerMask.NameToLayer (ApplicationModel.LayerName_HandObject) && Lab3D.mouseState == MouseState.DOWN) {
 			if (labObj.gmeObj.GetComponent<Rigidbody> () != null) {
 				labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -185,7 +185,7 @@ public class _YaSuoQiPing_S : MonoBehaviour {
 	//根据link to 更新被连接体
 	public void UpdateTransFormForLink() {
 		//object itself is being dragged by the user
-		if(this.gameObject.layer == LayerMask.NameToLayer (ApplicationModel.LayerName_HandObject) && Lab3D.mouseState == 1) {
+		if(this.gameObject.layer == LayerMask.NameToLayer (ApplicationModel.LayerName_HandObject) && Lab3D.mouseState == MouseState.DOWN) {
 			return;
 		}
 		foreach(Lab3D.LinkedTo lt in labObj.linkedTos) {

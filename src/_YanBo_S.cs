@@ -380,7 +380,7 @@ public class _YanBo_S : MonoBehaviour
         labObj.labRongQi.DealYiChu(labObj);
         //
         if (
-            (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1) ||
+            (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN) ||
             labObj.labRongQi.isQingDao
            )
         {
@@ -444,7 +444,7 @@ public class _YanBo_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Links do not move the object while it is on the named layer with mouse state 1.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

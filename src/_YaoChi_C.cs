@@ -202,7 +202,7 @@ public class _YaoChi_C : MonoBehaviour {
 
         // Applies only while this spoon is the dragged object and the mouse button is held
         // (mouseState 1).
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Player") && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Player") && Lab3D.mouseState == MouseState.DOWN) {
             var ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             LayerMask layerMask = 0;
             layerMask |= 1 << LayerMask.NameToLayer("RongQi");//射线碰撞图层RongQi,
@@ -266,7 +266,7 @@ public class _YaoChi_C : MonoBehaviour {
                         else {
                             // Setting mouseState to 0 forces a release, so the pour block below
                             // starts in this same frame.
-                            Lab3D.mouseState = 0;
+                            Lab3D.mouseState = MouseState.UP;
                             gmeObjMain.transform.position = Lab3D.GetChildGameObjectStartsWith(gmeHit, "_20").transform.position;
                             gmeRongQi = gmeHit;
                             labAddYPByYC = Lab3D.FindLabObjectByGameObject(gmeRongQi) as LabObjectChem;
@@ -323,7 +323,7 @@ public class _YaoChi_C : MonoBehaviour {
 
         // Runs when the button is released over a snapped vessel. Each flag is cleared after one
         // use so the coroutine starts only once.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Player") && Lab3D.mouseState == 0) {
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Player") && Lab3D.mouseState == MouseState.UP) {
             if (isAddYP) {
                 Vector3 r = gmeRongQi.transform.position - gmeObjMain.transform.position;
                 iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - r.normalized * 0.08f, 1);
@@ -408,7 +408,7 @@ public class _YaoChi_C : MonoBehaviour {
             LabObject labLinkBy = Lab3D.FindLabObjectByGuid(lb.linkByGuid);
             // Linked objects being dragged are not counted, so carried items do not add their
             // weight while held.
-            if (Lab3D.mouseState == 1 && labLinkBy.gmeObj.layer == LayerMask.NameToLayer("Player")) { continue; }
+            if (Lab3D.mouseState == MouseState.DOWN && labLinkBy.gmeObj.layer == LayerMask.NameToLayer("Player")) { continue; }
             labObj.mass += labLinkBy.mass;
         }
 
@@ -595,7 +595,7 @@ public class _YaoChi_C : MonoBehaviour {
 
     public void UpdateTransFormForLink() {
         // Links are not allowed to move the spoon while it is being dragged.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Player") && Lab3D.mouseState == 1) { return; }
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Player") && Lab3D.mouseState == MouseState.DOWN) { return; }
         foreach (Lab3D.LinkedTo ltd in labObj.linkedTos) {
             // Ordinary links copy the linked position plus the stored offset; "pressureZyeya"
             // links align only z, and only when this object is on the "Player" layer or this is

@@ -77,7 +77,7 @@ public class _YaoShaoToShaoBei_S : MonoBehaviour
     {
         if (gameObject.layer == LayerMask.NameToLayer("Obj"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
             {
                 // When held with no heap, the spoon tilts to -80 around z while its JuDi child is
                 // kept level.
@@ -92,7 +92,7 @@ public class _YaoShaoToShaoBei_S : MonoBehaviour
 
         if (gameObject.layer == LayerMask.NameToLayer("Obj"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
             {
                 if (_gmeYan.activeSelf)
                 {
@@ -124,14 +124,14 @@ public class _YaoShaoToShaoBei_S : MonoBehaviour
             {
                 if (Uphit.transform.name == _ShaoBei.name)
                 {
-                    if (Lab3D.mouseState == 0)
+                    if (Lab3D.mouseState == MouseState.UP)
                     {
                         // YaoShaoState runs 0 idle, 1 moving to Dot, 2 tipping, 3 pouring; it
                         // returns to 0 only once the heap is hidden.
                         if (YaoShaoState == 0)
                         {
                             YaoShaoState = 1;
-                            Lab3D.mouseState = 0;
+                            Lab3D.mouseState = MouseState.UP;
                             iTween.MoveTo(gameObject, Dot.transform.position, 2);
                         }
                     }
@@ -246,7 +246,7 @@ public class _YaoShaoToShaoBei_S : MonoBehaviour
                     {
                         _gmeYan.transform.localScale = new Vector3(1, 1, 1);
                         iTween.MoveTo(gameObject, _LinkByCenter2.transform.position, 1.5f);
-                        Lab3D.mouseState = 0;
+                        Lab3D.mouseState = MouseState.UP;
                     }
                 }
             }

@@ -55,7 +55,7 @@ public class _YaoShao_S : MonoBehaviour
     {
         if (this.gameObject.layer == LayerMask.NameToLayer("Move"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
             {
                 if (!_gmeYan.activeSelf)
                 {
@@ -151,7 +151,7 @@ public class _YaoShao_S : MonoBehaviour
             {
                 _gmeYan.transform.localScale = new Vector3(1, 1, 1);
                 iTween.MoveTo(this.gameObject, _LinkByCenter2.transform.position, 1.5f);
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.UP;
             }
         }
         if (other.transform.name == "plane")
@@ -285,7 +285,7 @@ public class _YaoShao_S : MonoBehaviour
                     // With the load gone, the spoon is sent to its rest point and mouse input is
                     // reset to 0 so the drag does not keep moving it.
                     iTween.MoveTo(this.gameObject, YsMovepos.transform.position, 1.5f);
-                    Lab3D.mouseState = 0;
+                    Lab3D.mouseState = MouseState.UP;
                     _time.Clear();
                 }
             }

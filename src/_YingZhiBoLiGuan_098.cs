@@ -246,7 +246,7 @@ public class _YingZhiBoLiGuan_098 : MonoBehaviour {
 
 		// While the object is on that layer and the mouse is in state 1, physics is frozen so it
 		// follows the pointer instead of drifting or falling.
-		if (this.gameObject.layer == LayerMask.NameToLayer(strUtil.KX0HrYNeb(588)) && Lab3D.mouseState == 1) {
+		if (this.gameObject.layer == LayerMask.NameToLayer(strUtil.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN) {
 			if (this.GetComponent<Rigidbody>() != null) {
 				this.GetComponent<Rigidbody>().useGravity = false;
 				this.GetComponent<Rigidbody>().isKinematic = false;
@@ -304,7 +304,7 @@ public class _YingZhiBoLiGuan_098 : MonoBehaviour {
 
 		// Snapping to a linked parent is skipped while the object is being held on that layer, so
 		// the pointer position wins.
-		if (Lab3D.mouseState != 1 || this.gameObject.layer != LayerMask.NameToLayer(strUtil.KX0HrYNeb(588))) {
+		if (Lab3D.mouseState != MouseState.DOWN || this.gameObject.layer != LayerMask.NameToLayer(strUtil.KX0HrYNeb(588))) {
 			foreach (var lapi in labObj.linkedTos) {
 				if (lapi.linkType != strUtil.KX0HrYNeb(716)) {
 					labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;

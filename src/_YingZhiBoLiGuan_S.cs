@@ -239,7 +239,7 @@ public class _YingZhiBoLiGuan_S : MonoBehaviour
 
         // On the UI layer with mouseState 1, gravity is turned off and the body is put to sleep
         // with zero velocity; any other state restores the flags stored in labObj.
-        if (gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1) // layer
+        if (gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.DOWN) // layer
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -339,7 +339,7 @@ public class _YingZhiBoLiGuan_S : MonoBehaviour
     {
         // Skipped while the object sits on the UI layer with mouseState 1, the same condition
         // under which Update freezes the rigidbody.
-        if (gameObject.layer != LayerMask.NameToLayer("UI") || Lab3D.mouseState != 1)
+        if (gameObject.layer != LayerMask.NameToLayer("UI") || Lab3D.mouseState != MouseState.DOWN)
         {
             Lab3D.LinkedTo linkedTo;
             IEnumerator<Lab3D.LinkedTo> enumerator = labObj.linkedTos.GetEnumerator();

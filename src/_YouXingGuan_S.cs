@@ -326,7 +326,7 @@ public class _YouXingGuan_S : MonoBehaviour
         // While dragged on the Dynamics layer, the body is held still with gravity off. Otherwise
         // its stored physics settings are restored, and only vertical velocity is kept so it
         // cannot slide across the bench.
-        if (gameObject.layer == LayerMask.NameToLayer("Dynamics") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Dynamics") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (gameObject.GetComponent<Rigidbody>() != null)
             {
@@ -406,7 +406,7 @@ public class _YouXingGuan_S : MonoBehaviour
         int i;
         GameObject gameObjectLinked;
         // While the tube is being dragged, it is not pulled back to what it is joined to.
-        if (gameObject.layer == LayerMask.NameToLayer("Dynamics") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("Dynamics") && Lab3D.mouseState == MouseState.DOWN) return;
         for (i = 0; i < labObj.linkedTos.Count; i++)
         {
             if (labObj.linkedTos[i].linkType == "刚性")

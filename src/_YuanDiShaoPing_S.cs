@@ -676,7 +676,7 @@ public class _YuanDiShaoPing_S : MonoBehaviour
             if (temObject == null)
                 continue;
             // A linked object being dragged is left out so its mass does not weigh on the flask.
-            if (Lab3D.mouseState == 1 && temObject.gmeObj.layer == LayerMask.NameToLayer("MouseOn"))
+            if (Lab3D.mouseState == MouseState.DOWN && temObject.gmeObj.layer == LayerMask.NameToLayer("MouseOn"))
                 continue;
             labObj.mass += temObject.mass;
         }
@@ -688,7 +688,7 @@ public class _YuanDiShaoPing_S : MonoBehaviour
         #region 挪动处理
         // While the flask is dragged or being tilted, gravity is suspended and motion stopped so
         // it follows the cursor steadily.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("MouseOn") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("MouseOn") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (rigid != null)
             {
@@ -769,7 +769,7 @@ public class _YuanDiShaoPing_S : MonoBehaviour
     {
         if (gmeObjMain.layer == LayerMask.NameToLayer("MouseOn"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
             {
                 // While the flask is held with the left mouse button, the drag owns its position
                 // and links must not snap it back.

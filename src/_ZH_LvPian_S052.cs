@@ -297,7 +297,7 @@ public class _ZH_LvPian_S052 : MonoBehaviour
         {
             LabObject srcLabObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // While the mouse state is 1, linked objects on the Dish layer add no mass.
-            if (Lab3D.mouseState != 1)
+            if (Lab3D.mouseState != MouseState.DOWN)
             {
                 labObj.mass += srcLabObj.mass;
             }
@@ -312,7 +312,7 @@ public class _ZH_LvPian_S052 : MonoBehaviour
 
         // While a Dish-layer object is held with mouse state 1, the body is put to sleep with no
         // gravity or velocity, so physics does not fight the drag.
-        if (gameObject.layer == LayerMask.NameToLayer("Dish") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Dish") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -363,7 +363,7 @@ public class _ZH_LvPian_S052 : MonoBehaviour
 
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("Dish") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Dish") && Lab3D.mouseState == MouseState.DOWN)
             return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

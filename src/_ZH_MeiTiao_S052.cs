@@ -216,7 +216,7 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour {
             LabObject linkByObj = Lab3D.FindLabObjectByGuid(curLinkedBy.linkByGuid);
             // An object being dragged with the mouse is left out of the total, so it adds no
             // weight while it is moving.
-            if (Lab3D.mouseState == 1 && linkByObj.gmeObj.layer == LayerMask.NameToLayer("moveobject")) {
+            if (Lab3D.mouseState == MouseState.DOWN && linkByObj.gmeObj.layer == LayerMask.NameToLayer("moveobject")) {
                 continue;
             }
             labObj.mass += linkByObj.mass;
@@ -225,7 +225,7 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour {
         // While the rod is dragged, the physics is frozen and its velocity is cleared. Otherwise
         // the stored settings come back and only vertical velocity is kept, so the rod can fall
         // but not slide.
-        if (base.gameObject.layer == LayerMask.NameToLayer("moveobject") && Lab3D.mouseState == 1) {
+        if (base.gameObject.layer == LayerMask.NameToLayer("moveobject") && Lab3D.mouseState == MouseState.DOWN) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -263,7 +263,7 @@ public class _ZH_MeiTiao_S052 : MonoBehaviour {
 
     public void UpdateTransFormForLink() {
         // While the rod is being dragged, links do not move it.
-        if (base.gameObject.layer == LayerMask.NameToLayer("moveobject") && Lab3D.mouseState == 1) {
+        if (base.gameObject.layer == LayerMask.NameToLayer("moveobject") && Lab3D.mouseState == MouseState.DOWN) {
             return;
         }
         foreach (Lab3D.LinkedTo curLinkedTo in labObj.linkedTos) {

@@ -295,7 +295,7 @@ public class _ZH_TiePian_S052: MonoBehaviour
 
             // Linked objects on layer obj_8 are left out while mouseState is 1, so an object being
             // dragged does not add to this piece's mass.
-            if (Lab3D.mouseState == 1 && linkByLabObj.gmeObj.layer == LayerMask.NameToLayer("obj_8")) {
+            if (Lab3D.mouseState == MouseState.DOWN && linkByLabObj.gmeObj.layer == LayerMask.NameToLayer("obj_8")) {
                 continue;
             }
 
@@ -305,7 +305,7 @@ public class _ZH_TiePian_S052: MonoBehaviour
         // While this piece is on obj_8 with mouseState 1, gravity is switched off and it is put to
         // sleep with zero velocity. Otherwise the flags saved in Awake are restored, and only
         // vertical velocity is kept so it can fall but not slide.
-        if (gameObject.layer == LayerMask.NameToLayer("obj_8") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer("obj_8") && Lab3D.mouseState == MouseState.DOWN) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -358,7 +358,7 @@ public class _ZH_TiePian_S052: MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // No link is applied while this piece is itself being dragged on obj_8.
-        if (gameObject.layer == LayerMask.NameToLayer("obj_8") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer("obj_8") && Lab3D.mouseState == MouseState.DOWN) {
             return;
         }
 

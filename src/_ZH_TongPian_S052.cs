@@ -255,7 +255,7 @@ public class _ZH_TongPian_S052 : MonoBehaviour
 		{
 			LabObject linkedObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// 
-			if (Lab3D.mouseState == 1 && linkedObj.gmeObj.layer == LayerMask.NameToLayer(Lab3D.EnLayerMaskNameSelect))
+			if (Lab3D.mouseState == MouseState.DOWN && linkedObj.gmeObj.layer == LayerMask.NameToLayer(Lab3D.EnLayerMaskNameSelect))
 			{
 				continue;
 			}
@@ -265,7 +265,7 @@ public class _ZH_TongPian_S052 : MonoBehaviour
 		// While the strip is being dragged, gravity is off and its velocity is zeroed. Once
 		// released, its stored physics settings return and horizontal velocity is cleared, keeping
 		// only the fall.
-		if (gameObject.layer == LayerMask.NameToLayer(Lab3D.EnLayerMaskNameSelect) && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer(Lab3D.EnLayerMaskNameSelect) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -316,7 +316,7 @@ public class _ZH_TongPian_S052 : MonoBehaviour
 	public void UpdateTransFormForLink()
     {
 		// ------------------------ 子对象
-		if (gameObject.layer == LayerMask.NameToLayer(Lab3D.EnLayerMaskNameSelect) && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer(Lab3D.EnLayerMaskNameSelect) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -435,13 +435,13 @@ public class _ZhengFaMin_S : MonoBehaviour
         {
             LabObject iFLO = Lab3D.FindLabObjectByGuid(iLB.linkByGuid);
 
-            if (Lab3D.mouseState == 1 && iFLO.gmeObj.layer == LayerMask.NameToLayer("test_HideInvisable"))
+            if (Lab3D.mouseState == MouseState.DOWN && iFLO.gmeObj.layer == LayerMask.NameToLayer("test_HideInvisable"))
                 continue;
 
             labObj.mass += iFLO.mass;
         }
 
-        if (gmeObjMain.layer == LayerMask.NameToLayer("test_HideInvisable") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("test_HideInvisable") && Lab3D.mouseState == MouseState.DOWN)
         {
             gmeJiaChi.SetActive(true);
         }
@@ -453,7 +453,7 @@ public class _ZhengFaMin_S : MonoBehaviour
         // While pouring or held in the hidden state, gravity is off and the body sleeps with zero
         // velocity, so the pour pose is not disturbed. Otherwise horizontal velocity is cleared
         // each frame and only vertical motion is kept.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("test_HideInvisable") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("test_HideInvisable") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -526,7 +526,7 @@ public class _ZhengFaMin_S : MonoBehaviour
     {
         // While this object is on the hidden layer and mouseState is 1, link following is skipped,
         // so the object is not pulled back to its link during that state.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("test_HideInvisable") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("test_HideInvisable") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -193,7 +193,7 @@ public class _ZhengLiuShaoPing_S : MonoBehaviour
         
         innerMeshFilter.mesh = LabMesh.CreatCutMesh(1, torsionAngle, normal, initMesh, innerMeshFilter.mesh);
        
-        if (gmeObjMain.layer == LayerMask.NameToLayer("player1") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("player1") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -258,7 +258,7 @@ public class _ZhengLiuShaoPing_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While being dragged, links must not pull the object back.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("player1") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("player1") && Lab3D.mouseState == MouseState.DOWN)
             return;
         
         foreach (var variable in labObj.linkedTos)

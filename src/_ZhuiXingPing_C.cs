@@ -794,7 +794,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
 		{
 			LabObject labLinked = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// An attached object that is currently being dragged is left out of the mass.
-			if (Lab3D.mouseState != 1 || labLinked.gmeObj.layer != LayerMask.NameToLayer("guiTypeInvisibleLab3D"))
+			if (Lab3D.mouseState != MouseState.DOWN || labLinked.gmeObj.layer != LayerMask.NameToLayer("guiTypeInvisibleLab3D"))
 			{
 				labObj.mass += labLinked.mass;
 			}
@@ -807,7 +807,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
 
 		// While the flask is being dragged or poured, physics is held still: gravity is off, the
 		// body sleeps and the velocity is zero.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer("guiTypeInvisibleLab3D") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer("guiTypeInvisibleLab3D") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -1013,7 +1013,7 @@ public class _ZhuiXingPing_C : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the flask is being dragged, links do not move it.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("guiTypeInvisibleLab3D") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("guiTypeInvisibleLab3D") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

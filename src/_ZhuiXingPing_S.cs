@@ -724,7 +724,7 @@ public class _ZhuiXingPing_S : MonoBehaviour
 
             // While the mouse is dragging (mouseState 1), a linked object on the Ignore Raycast
             // layer is left out of the mass total.
-            if (Lab3D.mouseState == 1 && linkedByObj.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast"))
+            if (Lab3D.mouseState == MouseState.DOWN && linkedByObj.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast"))
             {
                 continue;
             }
@@ -742,7 +742,7 @@ public class _ZhuiXingPing_S : MonoBehaviour
 
 
         //Rigidbody 处理
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -832,7 +832,7 @@ public class _ZhuiXingPing_S : MonoBehaviour
         LabObject linkedToObj;
 
         // While dragged, the flask leads and is not pulled back to the objects it is linked to.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

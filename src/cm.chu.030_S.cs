@@ -256,7 +256,7 @@ public class garvetec_chu_030_S : MonoBehaviour
         restartText.text = Lab3D.languagesDic["restart"];
         strTiShi01 = Lab3D.languagesDic["cm.chu.030_tishi01"];
         strTiShi02 = Lab3D.languagesDic["cm.chu.030_tishi02"];
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     // Update is called once per frame
@@ -503,7 +503,7 @@ public class garvetec_chu_030_S : MonoBehaviour
                 }
             }
         }
-        else if (gmeQiQiu.layer == LayerMask.NameToLayer("Grab") && Lab3D.mouseState == 1)
+        else if (gmeQiQiu.layer == LayerMask.NameToLayer("Grab") && Lab3D.mouseState == MouseState.DOWN)
         {
             gmeQiQiu.transform.eulerAngles = new Vector3(-90, 90, -90);
         }

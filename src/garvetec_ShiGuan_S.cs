@@ -668,7 +668,7 @@ public partial class garvetec_ShiGuan_S : MonoBehaviour
         // While the tube is held by the mouse on the Drag3D layer, the body is held still: gravity
         // is off, it is put to sleep and its velocity is zeroed. Otherwise it returns to its
         // configured physics, keeping only vertical velocity so it cannot slide sideways.
-        if (this.gameObject.layer == LayerMask.NameToLayer("Drag3D") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("Drag3D") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -878,7 +878,7 @@ public partial class garvetec_ShiGuan_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A tube held by the mouse is not snapped to its links.
-        if (this.gameObject.layer == LayerMask.NameToLayer("Drag3D") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("Drag3D") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

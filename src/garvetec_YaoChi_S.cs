@@ -218,7 +218,7 @@ public class garvetec_YaoChi_S : MonoBehaviour
 
         // The "Hide" layer together with mouseState 1 is used as "being dragged". Previews are
         // built only then, and the drop is handled below when mouseState returns to 0.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Hide") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Hide") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (gmeObjMain.transform.eulerAngles.y != 0)
             {
@@ -411,7 +411,7 @@ public class garvetec_YaoChi_S : MonoBehaviour
             YaoChiInChild.SetActive(false);
         }
 
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.UP)
         {
             if (isAddYP)
             {
@@ -633,7 +633,7 @@ public class garvetec_YaoChi_S : MonoBehaviour
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject labLinkedBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (Lab3D.mouseState == 1 && labLinkedBy.gmeObj.layer == LayerMask.NameToLayer("Hide"))
+            if (Lab3D.mouseState == MouseState.DOWN && labLinkedBy.gmeObj.layer == LayerMask.NameToLayer("Hide"))
             {
                 continue;
             }
@@ -907,7 +907,7 @@ public class garvetec_YaoChi_S : MonoBehaviour
     }
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Hide") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Hide") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

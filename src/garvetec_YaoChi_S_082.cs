@@ -210,7 +210,7 @@ public class garvetec_YaoChi_S_082 : MonoBehaviour
             #region Collide
             // The preview pose is shown only while the spoon is being dragged, which means it is
             // on the Ignore Raycast layer and mouseState is 1.
-            if (gmeObjMain.layer != LayerMask.NameToLayer("Ignore Raycast") || Lab3D.mouseState != 1)
+            if (gmeObjMain.layer != LayerMask.NameToLayer("Ignore Raycast") || Lab3D.mouseState != MouseState.DOWN)
             {
                 YaoChiInChild.SetActive(false);
             }
@@ -363,7 +363,7 @@ public class garvetec_YaoChi_S_082 : MonoBehaviour
 
             // mouseState 0 marks the release. Each flag is cleared right after it fires, so the
             // action runs only once per release.
-            if (Lab3D.mouseState == 0)
+            if (Lab3D.mouseState == MouseState.UP)
             {
                 if (isAddYP)
                 {
@@ -533,7 +533,7 @@ public class garvetec_YaoChi_S_082 : MonoBehaviour
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject linkedByLabObject = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (Lab3D.mouseState == 1 && linkedByLabObject.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast")) continue;
+            if (Lab3D.mouseState == MouseState.DOWN && linkedByLabObject.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast")) continue;
             labObj.mass += linkedByLabObject.mass;
         }
 
@@ -691,7 +691,7 @@ public class garvetec_YaoChi_S_082 : MonoBehaviour
     /// </summary>
     public void UpdateTransFormForLink()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1) return;
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.DOWN) return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

@@ -28,7 +28,7 @@ public class garvetec_chu_002_YanBoBang_S : MonoBehaviour
 	{
 		// While the mouse is in state 1 and the rod is on that layer, its rotation is cleared to
 		// upright.
-		if (Lab3D.mouseState == 1 && base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
+		if (Lab3D.mouseState == MouseState.DOWN && base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
 		{
 			base.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
 		}

@@ -351,7 +351,7 @@ public class garvetec_chu_006_LvZhiPian : MonoBehaviour {
 		// mouseState is 1.
 		foreach(var label in labObj.linkedBys) {
 			LabObject otherObj = Lab3D.FindLabObjectByGuid(label.linkByGuid);
-			if(Lab3D.mouseState != 1 || otherObj.gmeObj.layer != LayerMask.NameToLayer("support")) {
+			if(Lab3D.mouseState != MouseState.DOWN || otherObj.gmeObj.layer != LayerMask.NameToLayer("support")) {
 				labObj.mass += otherObj.mass;
 			}
 		}
@@ -359,7 +359,7 @@ public class garvetec_chu_006_LvZhiPian : MonoBehaviour {
 		// While the item sits on the "support" layer with mouseState 1, or while pouring, gravity
 		// is switched off and the body is put to sleep with zero velocity so the physics step does
 		// not move it.
-		if((gameObject.layer == LayerMask.NameToLayer("support") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao) {
+		if((gameObject.layer == LayerMask.NameToLayer("support") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao) {
 			if(labObj.gmeObj.GetComponent<Rigidbody>() != null) {
 				labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -405,7 +405,7 @@ public class garvetec_chu_006_LvZhiPian : MonoBehaviour {
 	public void UpdateTransFormForLink(){
 		// With the "support" layer and mouseState 1 the item stays where it is and is not pulled
 		// to the items it links to.
-		if(this.gameObject.layer == LayerMask.NameToLayer("support") && Lab3D.mouseState == 1) {
+		if(this.gameObject.layer == LayerMask.NameToLayer("support") && Lab3D.mouseState == MouseState.DOWN) {
 			return;
 		}
 		foreach (Lab3D.LinkedTo onLinkedTo in labObj.linkedTos) {

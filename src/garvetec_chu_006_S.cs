@@ -74,7 +74,7 @@ public class garvetec_chu_006_S : MonoBehaviour
         }
         // Only while the beaker is inverted, on layer 8, held with mouse state 1, the flame lit,
         // and within 0.018 horizontally of the candle.
-        if (LabShaoBei.labRongQi.isDaoZhi && gmeShaoBei.layer == 8 && Lab3D.mouseState == 1 && gmeFire.activeSelf
+        if (LabShaoBei.labRongQi.isDaoZhi && gmeShaoBei.layer == 8 && Lab3D.mouseState == MouseState.DOWN && gmeFire.activeSelf
 				&& Mathf.Abs(gmeLaZhu.transform.position.x - gmeShaoBei.transform.position.x) <= 0.018f)
         {
             gmeLiquid.SetActive(false);

@@ -594,7 +594,7 @@ public class garvetec_chu_006_ShaoBei : MonoBehaviour
 		foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
 		{
 			LabObject linkedObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-			if (Lab3D.mouseState != 1 || linkedObj.gmeObj.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
+			if (Lab3D.mouseState != MouseState.DOWN || linkedObj.gmeObj.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
 			{
 				labObj.mass += linkedObj.mass;
 			}
@@ -606,7 +606,7 @@ public class garvetec_chu_006_ShaoBei : MonoBehaviour
 		// While dragged or pouring, physics is paused and the velocity is zeroed so the object
 		// follows the pointer. Otherwise the stored gravity and kinematic settings are restored
 		// and only vertical motion is kept.
-		bool isDragged = gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1;
+		bool isDragged = gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN;
 		if (isDragged || labObj.labRongQi.isQingDao)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -673,7 +673,7 @@ public class garvetec_chu_006_ShaoBei : MonoBehaviour
 	{
 		// A dragged object is left where the pointer puts it rather than being snapped to what it
 		// is linked to.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -79,7 +79,7 @@ public class garvetec_chu_007_BoLiPian : MonoBehaviour {
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys) {
             LabObject labObjA = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // While the mouse drags a linked item, that item's mass is left out of the total.
-            if (Lab3D.mouseState != 1 || labObjA.gmeObj.layer != selectedLayer) {
+            if (Lab3D.mouseState != MouseState.DOWN || labObjA.gmeObj.layer != selectedLayer) {
                 labObj.mass += labObjA.mass;
             }
         }
@@ -87,7 +87,7 @@ public class garvetec_chu_007_BoLiPian : MonoBehaviour {
         Rigidbody rigid = labObj.gmeObj.GetComponent<Rigidbody>();
         // While the slide itself is dragged, gravity is off and velocity is zeroed so it follows
         // the pointer without falling.
-        if (gmeObjMain.layer == selectedLayer && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == selectedLayer && Lab3D.mouseState == MouseState.DOWN) {
             if (rigid != null) {
                 rigid.useGravity = false;
                 rigid.isKinematic = false;
@@ -119,7 +119,7 @@ public class garvetec_chu_007_BoLiPian : MonoBehaviour {
     public void UpdateTransFormForLink() {
         int selectedLayer = LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588));
         // A dragged slide keeps the pointer position instead of following its links.
-        if (gmeObjMain.layer == selectedLayer && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == selectedLayer && Lab3D.mouseState == MouseState.DOWN) {
             return;
         }
 

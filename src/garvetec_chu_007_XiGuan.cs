@@ -223,7 +223,7 @@ public class garvetec_chu_007_XiGuan : MonoBehaviour
     {
         if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
             {
                 // While the tube is on this layer and the mouse state is 1, its rotation is reset
                 // every frame so it stays upright.

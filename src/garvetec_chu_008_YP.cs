@@ -248,7 +248,7 @@ public partial class garvetec_chu_008_YP : MonoBehaviour
                 // Layer 8 together with mouseState 1 means the tool is being dragged. isMove
                 // re-arms the insert tween once the drag ends, so the tween fires only once per
                 // drag.
-                if (base.gameObject.layer != 8 || Lab3D.mouseState != 1)
+                if (base.gameObject.layer != 8 || Lab3D.mouseState != MouseState.DOWN)
                 {
                     isMove = true;
                 }
@@ -320,7 +320,7 @@ public partial class garvetec_chu_008_YP : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While this object is being dragged on the named layer, links must not pull it back.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }
@@ -414,7 +414,7 @@ public partial class garvetec_chu_008_YP : MonoBehaviour
             // The first call inside this condition rewrites distance before the comparison runs.
             // The field is reset to 0 only in Start, so its stored value never leaks between
             // frames.
-            if (Lab3D.mouseState == 0 && base.transform.parent != gmeShiGuan && JudgeDistanceFor_Yp(base.transform.position) < distance)
+            if (Lab3D.mouseState == MouseState.UP && base.transform.parent != gmeShiGuan && JudgeDistanceFor_Yp(base.transform.position) < distance)
             {
                 GetComponent<BoxCollider>().isTrigger = false;
                 GetComponent<Rigidbody>().useGravity = true;

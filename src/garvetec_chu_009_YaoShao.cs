@@ -58,7 +58,7 @@ public class garvetec_chu_009_YaoShao : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (transform.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (transform.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (!_gmeYan.activeSelf)
             {
@@ -143,7 +143,7 @@ public class garvetec_chu_009_YaoShao : MonoBehaviour
                 iTween.MoveTo(gameObject, _LinkByCenter2.transform.position, 1.5f);
                 // Setting mouseState to 0 stops the user from dragging the spoon during the
                 // automatic move.
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.UP;
             }
         }
         if (other.transform.name == "garvetec_chech_011_Blade" && !_gmeYan.activeSelf && labZenvanoMengSuanJia.linkedBys.Count == 0)
@@ -249,7 +249,7 @@ public class garvetec_chu_009_YaoShao : MonoBehaviour
                 else
                 {
                     iTween.MoveTo(gameObject, YsMovepos.transform.position, 1.5f);
-                    Lab3D.mouseState = 0;
+                    Lab3D.mouseState = MouseState.UP;
                     _time.Clear();
                 }
             }

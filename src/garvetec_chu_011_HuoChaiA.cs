@@ -134,7 +134,7 @@ public class garvetec_chu_011_HuoChaiA : MonoBehaviour {
 
         // While the mouse is dragging this object, which is on the N_TCBox layer, its position is
         // not overwritten by its links.
-        if (Lab3D.mouseState == 1 && gameObject.layer == LayerMask.NameToLayer("N_TCBox"))
+        if (Lab3D.mouseState == MouseState.DOWN && gameObject.layer == LayerMask.NameToLayer("N_TCBox"))
         {
 
             return;

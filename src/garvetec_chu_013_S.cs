@@ -95,7 +95,7 @@ public class garvetec_chu_013_S : MonoBehaviour
 
         if (gmeShiGuanShua.layer == LayerMask.NameToLayer("Default"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
             {
                 if (gmeShiGuanShua.transform.localEulerAngles.x != 0)
                 {

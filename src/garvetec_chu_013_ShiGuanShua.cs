@@ -71,7 +71,7 @@ public class garvetec_chu_013_ShiGuanShua : MonoBehaviour
             {
                 // When the tube is on the Default layer and the mouse state is 1, brushing is
                 // ignored.
-                if (Lab3D.mouseState == 1)
+                if (Lab3D.mouseState == MouseState.DOWN)
                 {
                     return;
                 }
@@ -87,7 +87,7 @@ public class garvetec_chu_013_ShiGuanShua : MonoBehaviour
         {
             if (gmeShiGuan.layer == LayerMask.NameToLayer("Default"))
             {
-                if (Lab3D.mouseState == 1)
+                if (Lab3D.mouseState == MouseState.DOWN)
                 {
                     return;
                 }

@@ -104,7 +104,7 @@ public class garvetec_chu_016_S : MonoBehaviour
     }
     void Update()
     {
-        if (Lab3D.mouseState == 1)
+        if (Lab3D.mouseState == MouseState.DOWN)
         {
             foreach (LabObject iEM_LABOBJS in Lab3D.labObjs)
             {

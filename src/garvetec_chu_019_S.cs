@@ -75,7 +75,7 @@ public class garvetec_chu_019_S : MonoBehaviour {
             gmeBiaoQian = Lab3D.GetChildGameObjectStartsWith(gmeXiKouPing, "BiaoQian");
             gmeShiGuan.transform.GetComponent<CapsuleCollider>().isTrigger = true;
 
-            Lab3D.mouseState = 0;
+            Lab3D.mouseState = MouseState.UP;
 
         	buttonText.text = Lab3D.languagesDic["ButtonText_CS"];
         }

@@ -350,13 +350,13 @@ public class garvetec_chu_023_S : MonoBehaviour
         }
 
         //拿起玻璃棒
-        if (gmeBoLiBang.layer == 8 && Lab3D.mouseState == 1 && !isBoLiBang)
+        if (gmeBoLiBang.layer == 8 && Lab3D.mouseState == MouseState.DOWN && !isBoLiBang)
         {
             isBoLiBang = true;
         }
 
         //放下玻璃棒时判断是否在烧杯中
-        if (Lab3D.mouseState == 0 && isBoLiBang)
+        if (Lab3D.mouseState == MouseState.UP && isBoLiBang)
         {
             // OnDistance changes the flag only when the beaker holds liquid. An empty beaker keeps
             // its previous flag value.

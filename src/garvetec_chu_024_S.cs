@@ -302,12 +302,12 @@ public class garvetec_chu_024_S : MonoBehaviour
     private void Update()
     {
         //判断玻璃棒是否托空
-        if (gmeBoLiBangFree.layer == 8 && Lab3D.mouseState == 1 && !isBoLiBnag)
+        if (gmeBoLiBangFree.layer == 8 && Lab3D.mouseState == MouseState.DOWN && !isBoLiBnag)
         {
             isBoLiBnag = true;
         }
         // The drop position is checked on mouse release, not while dragging.
-        if (Lab3D.mouseState == 0 && isBoLiBnag)
+        if (Lab3D.mouseState == MouseState.UP && isBoLiBnag)
         {
             OnDistance(LabShaoBei100T, gmeShaoBei100T, ref isJiaoBanT);
             OnDistance(LabShaoBei100F, gmeShaoBei100F, ref isJiaoBanF);

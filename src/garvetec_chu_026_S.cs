@@ -187,7 +187,7 @@ public class garvetec_chu_026_S : MonoBehaviour
             else
             {
                 PsRuan.layer = LayerMask.NameToLayer("Pipeline");
-                if (Lab3D.mouseState == 1)
+                if (Lab3D.mouseState == MouseState.DOWN)
                 {
                     PsR.playbackSpeed = 1f;
                     ShowLine.IsResUse = true;

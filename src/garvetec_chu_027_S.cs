@@ -93,7 +93,7 @@ public class garvetec_chu_027_S : MonoBehaviour
 
     public void LateUpdate()
     {
-        if (Lab3D.mouseState == 1)
+        if (Lab3D.mouseState == MouseState.DOWN)
         {
             if (gmeShiGuan.layer == LayerMask.NameToLayer("garvetec_hitSG"))
             {

@@ -44,7 +44,7 @@ public class garvetec_chu_028_S : MonoBehaviour
 
     private void LateUpdate()
     {
-        if (Lab3D.mouseState == 1)
+        if (Lab3D.mouseState == MouseState.DOWN)
         {
             if (gmeShaoBei.layer == LayerMask.NameToLayer("garvetec_hitSG"))
             {

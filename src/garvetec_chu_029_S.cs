@@ -154,14 +154,14 @@ public class garvetec_chu_029_S : MonoBehaviour
 
         // The switch fires once per press: CanbeUse is cleared after KSTD and only set again when
         // the mouse state returns to 0, which also resets the switch's layer to 0.
-        if (CanbeUse && KaiGuan.layer == LayerMask.NameToLayer("DefaultCamp") && Lab3D.mouseState == 1)
+        if (CanbeUse && KaiGuan.layer == LayerMask.NameToLayer("DefaultCamp") && Lab3D.mouseState == MouseState.DOWN)
         {
             KSTD();
             CanbeUse = false;
         }
         // Resetting the layer to 0 on every idle frame means the switch must be hit again on the
         // next press before KSTD can run.
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.UP)
         {
             KaiGuan.layer = 0;
             CanbeUse = true;

@@ -119,7 +119,7 @@ public partial class garvetec_chu_033_S : MonoBehaviour
             _XifuXin = false;
         }
 
-        if (gmeLvZhi.layer == LayerMask.NameToLayer("LayerName") && Lab3D.mouseState == 1)
+        if (gmeLvZhi.layer == LayerMask.NameToLayer("LayerName") && Lab3D.mouseState == MouseState.DOWN)
         {
             gmelvz.GetComponent<MeshRenderer>().enabled = false;
             gmeWanqu.GetComponent<MeshRenderer>().enabled = true;

@@ -210,7 +210,7 @@ public partial class garvetec_chu_038_NieZi : MonoBehaviour {
     public void UpdateTransFormForLink() {
         // While on this desk layer with mouseState 1, links are ignored so the tweezers stay where
         // they are being moved.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("TPM_Desk_Down_Part_1_Horizontal_1") && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == LayerMask.NameToLayer("TPM_Desk_Down_Part_1_Horizontal_1") && Lab3D.mouseState == MouseState.DOWN) {
             return;
         }
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {
@@ -242,7 +242,7 @@ public partial class garvetec_chu_038_NieZi : MonoBehaviour {
             if (base.gameObject.layer != 8) {
                 return;
             }
-            if (Lab3D.mouseState != 1) {
+            if (Lab3D.mouseState != MouseState.DOWN) {
                 return;
             }
             if (lao.chemContainer.isMiFeng) {

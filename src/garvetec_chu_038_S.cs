@@ -113,7 +113,7 @@ public class garvetec_chu_038_S : MonoBehaviour
         // 1.
         if (!Lab3D.isMouseSelected)
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
             {
                 Ray myRay = Camera.main.ScreenPointToRay(Input.mousePosition);
                 RaycastHit hitInfo;

@@ -178,7 +178,7 @@ public partial class garvetec_chu_039_LaZhu_S : MonoBehaviour {
 
 
         // While the player drags the candle, physics is frozen so that only the drag moves it.
-        if (this.gameObject.layer == LayerMask.NameToLayer("TCMove") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("TCMove") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -387,7 +387,7 @@ public partial class garvetec_chu_039_LaZhu_S : MonoBehaviour {
         // While the candle is being dragged, links must not pull it back.
         if (this.gameObject.layer == LayerMask.NameToLayer("TCMove"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
             {
                 return;
             }

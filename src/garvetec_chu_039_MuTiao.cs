@@ -61,7 +61,7 @@ public class garvetec_chu_039_MuTiao : MonoBehaviour
     {
         // While held in the TCShuiJi layer with mouse state 1, the splint is set upright and
         // placed at a fixed height and z.
-        if (base.gameObject.layer == LayerMask.NameToLayer("TCShuiJi") && Lab3D.mouseState == 1 && base.gameObject.transform.localEulerAngles.x != 0f)
+        if (base.gameObject.layer == LayerMask.NameToLayer("TCShuiJi") && Lab3D.mouseState == MouseState.DOWN && base.gameObject.transform.localEulerAngles.x != 0f)
         {
             base.gameObject.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
             base.transform.position = new Vector3(base.transform.position.x + 0.02f, 0.218878f, 0f);
@@ -233,7 +233,7 @@ public class garvetec_chu_039_MuTiao : MonoBehaviour
     {
         // Link following is skipped while the splint is held in the TCShuiJi layer, so it is not
         // pulled back during that drag.
-        if (base.gameObject.layer == LayerMask.NameToLayer("TCShuiJi") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("TCShuiJi") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

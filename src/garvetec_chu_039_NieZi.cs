@@ -37,7 +37,7 @@ public partial class garvetec_chu_039_NieZi : MonoBehaviour
     {
         if (gameObject.layer == LayerMask.NameToLayer("Shuiniu"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
             {
                 if (transform.localEulerAngles.y != 0)
                 {
@@ -153,7 +153,7 @@ public partial class garvetec_chu_039_NieZi : MonoBehaviour
         {
             if (yp.transform.childCount != 1)
             {
-                if (Lab3D.mouseState == 0)
+                if (Lab3D.mouseState == MouseState.UP)
                 {
                     float height = 0;
                     // GetChild(1) is the held sample. It is released only on mouse state 0, with

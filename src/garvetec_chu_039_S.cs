@@ -112,7 +112,7 @@ public class garvetec_chu_039_S : MonoBehaviour
         textBuZhou.transform.parent.GetComponent<_MessageBuZhou_S>().SendMessageBuZhou(Lab3D.languagesDic["步骤提示"], Lab3D.languagesDic["步骤提示内容1"]);
         isAddO2 = false;
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
 
@@ -253,7 +253,7 @@ public class garvetec_chu_039_S : MonoBehaviour
         // While the first setup is active and an object is being dragged (layer 8, mouseState 1),
         // the outlet is kept at least 0.005 above the trough within 0.096 of its centre on x, so
         // it cannot sink through the trough.
-        if (posDG.layer == 8 && Lab3D.mouseState == 1 && !isNextStep)
+        if (posDG.layer == 8 && Lab3D.mouseState == MouseState.DOWN && !isNextStep)
         {
             if (posDG.transform.position.x < gmeShuiCao.transform.position.x + 0.096f
                 && posDG.transform.position.x > gmeShuiCao.transform.position.x - 0.096f
@@ -326,7 +326,7 @@ public class garvetec_chu_039_S : MonoBehaviour
         // click during the wait still passes the State check.
         State = 1;
         isCheckQMX = true;
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     /// <summary>
@@ -473,7 +473,7 @@ public class garvetec_chu_039_S : MonoBehaviour
         // because that logic uses labShiGuan1-3, labShiGuanJia and labShaoBei, which are assigned
         // only in the loop above.
         isNextStep = true;
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
         Lab3D.UpdatePlayerAndPlayerControl();
     }
 

@@ -659,7 +659,7 @@ public class garvetec_chu_039_ShaoBei : MonoBehaviour
       foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
       {
         LabObject linkedLabObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-        if (Lab3D.mouseState != 1 || linkedLabObj.gmeObj.layer != LayerMask.NameToLayer("UI"))
+        if (Lab3D.mouseState != MouseState.DOWN || linkedLabObj.gmeObj.layer != LayerMask.NameToLayer("UI"))
         {
           labObj.mass += linkedLabObj.mass;
         }
@@ -671,7 +671,7 @@ public class garvetec_chu_039_ShaoBei : MonoBehaviour
       }
 
       //刚体
-      if ((gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao == true)
+      if ((gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao == true)
       {
         if (rbdUpdate != null)
         {
@@ -744,7 +744,7 @@ public class garvetec_chu_039_ShaoBei : MonoBehaviour
       GameObject tgmeObj;
 
       // While the beaker is being dragged on the UI layer, links do not move it.
-      if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1)
+      if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.DOWN)
       {
         return;
       }

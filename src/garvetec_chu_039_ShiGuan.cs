@@ -736,7 +736,7 @@ public partial class garvetec_chu_039_ShiGuan : MonoBehaviour
 		// dropped, keeping only the vertical part.
 		if (gameObject.layer ==
 			LayerMask.NameToLayer(Lab3D.NAME_LAYER_ZHENDANGIGNORCOLLIDER) &&
-			Lab3D.mouseState == 1)
+			Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -945,7 +945,7 @@ public partial class garvetec_chu_039_ShiGuan : MonoBehaviour
 	{
 		if (gameObject.layer ==
 			LayerMask.NameToLayer(Lab3D.NAME_LAYER_ZHENDANGIGNORCOLLIDER) &&
-			Lab3D.mouseState == 1)
+			Lab3D.mouseState == MouseState.DOWN)
 		{
 			isFirstShiGuanJia = true;
 			timeJiShi = 0;

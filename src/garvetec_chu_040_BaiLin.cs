@@ -176,7 +176,7 @@ public class garvetec_chu_040_BaiLin : MonoBehaviour
 		}
 		// While dragged with the mouse, or while the container is tipped, physics is frozen so it
 		// does not fall.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
 		{
 			if (tmpRigidbody != null)
 			{
@@ -245,7 +245,7 @@ public class garvetec_chu_040_BaiLin : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Skip following links while this object is being dragged.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

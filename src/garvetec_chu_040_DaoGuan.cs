@@ -1062,7 +1062,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
             // Each keeps at least 0.03 in size while keeping its sign (0 counts as negative). A
             // scale of value * 100 sets the segment length in hundredths, e.g. d = 0.05 gives
             // scale 5.
-            if (linkToCenter1.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == 1)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == MouseState.DOWN)
             {
                 d = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 e = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -1122,7 +1122,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                     }
                 }
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == 1)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == MouseState.DOWN)
             {
                 d = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 e = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -1484,7 +1484,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the body is being dragged, no links move it, so the user's drag takes priority.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }
@@ -1506,7 +1506,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                     // applies the same height limits as Update, one step per link.
                     labObj.gmeObj.transform.position = item.linkByProperty.position + item.relativePosition;
 
-                    if (linkToCenter1.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == 1
+                    if (linkToCenter1.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == MouseState.DOWN
                         && linkToCenter1.transform.position.y < MinHeight_1)
                     {
                         linkToCenter1.transform.position = new Vector3(linkToCenter1.transform.position.x, MinHeight_1,
@@ -1514,7 +1514,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                         continue;
                     }
 
-                    if (linkToCenter2.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == 1
+                    if (linkToCenter2.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == MouseState.DOWN
                         && linkToCenter2.transform.position.y < MinHeight_2)
                     {
                         linkToCenter2.transform.position = new Vector3(linkToCenter2.transform.position.x, MinHeight_2,

@@ -592,7 +592,7 @@ public partial class garvetec_chu_040_NeiDan : MonoBehaviour
         labObj.labRongQi.DealYiChu(labObj);
 
         // 刚体状态
-        if (gameObject.layer == LayerMask.NameToLayer("xxxGrabTuoZhua") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("xxxGrabTuoZhua") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -800,7 +800,7 @@ public partial class garvetec_chu_040_NeiDan : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         //抓取状态下鼠标按下时不能变化
-        if (gameObject.layer == LayerMask.NameToLayer("xxxGrabTuoZhua") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("xxxGrabTuoZhua") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

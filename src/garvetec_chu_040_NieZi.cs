@@ -147,7 +147,7 @@ public class garvetec_chu_040_NieZi : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the tweezers are on the Wrap layer and mouseState is 1, links do not move them.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Wrap") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Wrap") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }
@@ -233,7 +233,7 @@ public class garvetec_chu_040_NieZi : MonoBehaviour
             if (HaveGTSolide(labobj))
             {
                 // Pickup only happens with an open bottle while mouseState is 0.
-                if (labobj.chemContainer.isMiFeng == false && Lab3D.mouseState == 0)
+                if (labobj.chemContainer.isMiFeng == false && Lab3D.mouseState == MouseState.UP)
                 {
                     if (gmeYPKL == null)
                     {
@@ -287,7 +287,7 @@ public class garvetec_chu_040_NieZi : MonoBehaviour
         else if (other.name.StartsWith("YPKL"))
         {
             // Touching a granule while mouseState is 0 releases the attached bottle.
-            if (childBaiLin != null && Lab3D.mouseState == 0)
+            if (childBaiLin != null && Lab3D.mouseState == MouseState.UP)
             {
                 childBaiLin.SetParent(null);
                 childBaiLin = null;

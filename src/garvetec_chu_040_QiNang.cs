@@ -104,7 +104,7 @@ public partial class garvetec_chu_040_QiNang : MonoBehaviour
 		// The switch is pinned to its captured local position every frame, so a drag can only
 		// rotate it.
 		this.GmeSwitch.transform.localPosition = this.SwitchPos;
-		if (this.GmeSwitch.layer == LayerMask.NameToLayer("LDrag") && Lab3D.mouseState == 1)
+		if (this.GmeSwitch.layer == LayerMask.NameToLayer("LDrag") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			// The switch has two rest angles, y≈0 and y≈90, each with a 1° tolerance. A click
 			// moves it to the other angle, and y=0 means gas is on.
@@ -113,14 +113,14 @@ public partial class garvetec_chu_040_QiNang : MonoBehaviour
 				this.GmeSwitch.transform.localEulerAngles = new Vector3(this.GmeSwitch.transform.localEulerAngles.x, 90f, this.GmeSwitch.transform.localEulerAngles.z);
 				// Resetting mouseState stops the same click from toggling the switch back on the
 				// next frame.
-				Lab3D.mouseState = 0;
+				Lab3D.mouseState = MouseState.UP;
 				this._switchbool = false;
 				this.Text.GetComponent<TextMesh>().text = "QiNang";
 			}
 			else if (Mathf.Abs(this.GmeSwitch.transform.localEulerAngles.y - 90f) < 1f)
 			{
 				this.GmeSwitch.transform.localEulerAngles = new Vector3(this.GmeSwitch.transform.localEulerAngles.x, 0f, this.GmeSwitch.transform.localEulerAngles.z);
-				Lab3D.mouseState = 0;
+				Lab3D.mouseState = MouseState.UP;
 				this._switchbool = true;
 				this.Text.GetComponent<TextMesh>().text = "QiNang_off";
 			}
@@ -128,7 +128,7 @@ public partial class garvetec_chu_040_QiNang : MonoBehaviour
 			ShowLine.IsResUse = true;
 		}
 
-		if (Lab3D.mouseState == 0)
+		if (Lab3D.mouseState == MouseState.UP)
 		{
 			this.GmeSwitch.layer = LayerMask.NameToLayer("LLight");
 		}
@@ -172,7 +172,7 @@ public partial class garvetec_chu_040_QiNang : MonoBehaviour
 
 		// While the model is being dragged, or isQingDao is set, the body floats with zero
 		// velocity.
-		if ((base.gameObject.layer == LayerMask.NameToLayer("LDrag") && Lab3D.mouseState == 1) || this.labObj.labRongQi.isQingDao)
+		if ((base.gameObject.layer == LayerMask.NameToLayer("LDrag") && Lab3D.mouseState == MouseState.DOWN) || this.labObj.labRongQi.isQingDao)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -220,7 +220,7 @@ public partial class garvetec_chu_040_QiNang : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// A drag in progress takes priority over following links.
-		if (base.gameObject.layer == LayerMask.NameToLayer("LDrag") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("LDrag") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -109,7 +109,7 @@ public class garvetec_chu_040_S : MonoBehaviour
         strTiShi = Lab3D.languagesDic["Vtop3"];
 
         // Starts with no drag state so the hint and bounds stay inactive until a pickup.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
 
         ShuiZhengQi.Play();
     }
@@ -118,7 +118,7 @@ public class garvetec_chu_040_S : MonoBehaviour
     {
         // Runs only once: the clamp is hidden and moved to layer 0, so this layer 8 test fails on
         // later frames. Needs mouseState 1 at the moment it is on layer 8.
-        if (gmeTieQuan.layer == 8 && Lab3D.mouseState == 1)
+        if (gmeTieQuan.layer == 8 && Lab3D.mouseState == MouseState.DOWN)
         {
             Tishi.SetActive(true);
             messageTiShi.text = strTiShi;
@@ -144,7 +144,7 @@ public class garvetec_chu_040_S : MonoBehaviour
 
         // The bench bounds below apply only while mouseState is 1; other states leave positions
         // untouched.
-        if (Lab3D.mouseState != 1)
+        if (Lab3D.mouseState != MouseState.DOWN)
             return;
 
         foreach (LabObject lb in Lab3D.labObjs)

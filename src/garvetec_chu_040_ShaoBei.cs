@@ -662,7 +662,7 @@ public class garvetec_chu_040_ShaoBei : MonoBehaviour
 			LabObject linkedLocked = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// Objects resting on this beaker add their mass, except one being dragged on the
 			// mouseCtrl layer, so a lifted item stops loading the beaker.
-			if (Lab3D.mouseState == 1 && linkedLocked.gmeObj.layer == LayerMask.NameToLayer("mouseCtrl"))
+			if (Lab3D.mouseState == MouseState.DOWN && linkedLocked.gmeObj.layer == LayerMask.NameToLayer("mouseCtrl"))
 				continue;
 			labObj.mass += linkedLocked.mass;
 		}
@@ -673,7 +673,7 @@ public class garvetec_chu_040_ShaoBei : MonoBehaviour
 
 		// While dragged with the mouse or while pouring, the body is held: gravity off, asleep and
 		// zero velocity, so physics does not pull it out of the user's hand.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer("mouseCtrl") && Lab3D.mouseState == 1)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer("mouseCtrl") && Lab3D.mouseState == MouseState.DOWN)
 			|| labObj.labRongQi.isQingDao)
 		{
 			//拖动或倾倒时固定刚体
@@ -814,7 +814,7 @@ public class garvetec_chu_040_ShaoBei : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// No link snapping while the beaker is being dragged, so the drag is not fought.
-		if (gmeObjMain.layer == LayerMask.NameToLayer("mouseCtrl") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("mouseCtrl") && Lab3D.mouseState == MouseState.DOWN)
 			return;
 
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)

@@ -81,7 +81,7 @@ public class garvetec_chu_040_Ton : MonoBehaviour {
 		Update ();
 	}
 	void Update () {
-		if (gameObject.layer == LayerMask.NameToLayer ("Lab刚体") && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer ("Lab刚体") && Lab3D.mouseState == MouseState.DOWN) {
 			// While held (layer "Lab刚体" with mouseState 1) both parts are parented here so they
 			// move with it; otherwise they are unparented again.
 			gmeObj_1.transform.SetParent (transform);
@@ -111,7 +111,7 @@ public class garvetec_chu_040_Ton : MonoBehaviour {
 	}
 	public void UpdateTransFormForLink () {
 		// While held the object is driven by the hand, so link-following is skipped.
-		if (gameObject.layer == LayerMask.NameToLayer ("Lab刚体") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer ("Lab刚体") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

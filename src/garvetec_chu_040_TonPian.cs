@@ -153,7 +153,7 @@ public partial class garvetec_chu_040_TonPian : MonoBehaviour
     {
         // While the object is on the UI layer and mouseState is 1, links are ignored so the drag
         // is not pulled back.
-        if (this.gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1)  //被移动后不受link作用
+        if (this.gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.DOWN)  //被移动后不受link作用
             return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
@@ -524,7 +524,7 @@ public partial class garvetec_chu_040_TonPian : MonoBehaviour
 
             // Objects linked to this one add their mass, except one being dragged on the UI layer
             // while mouseState is 1.
-            if (Lab3D.mouseState != 1 || labObjB.gmeObj.layer != LayerMask.NameToLayer("UI"))
+            if (Lab3D.mouseState != MouseState.DOWN || labObjB.gmeObj.layer != LayerMask.NameToLayer("UI"))
             {
                 labObj.mass += labObjB.mass;
             }
@@ -533,7 +533,7 @@ public partial class garvetec_chu_040_TonPian : MonoBehaviour
         // While dragged or pouring, gravity is off and the body sleeps with zero velocity;
         // otherwise the stored gravity and kinematic flags return and only the vertical speed is
         // kept.
-        if ((this.gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((this.gameObject.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {

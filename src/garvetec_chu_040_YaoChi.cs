@@ -239,7 +239,7 @@ public class garvetec_chu_040_YaoChi : MonoBehaviour
             gmeObjMain.layer = 0;
         }
 
-        if (gmeObjMain.layer == LayerMask.NameToLayer("VarPart") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("VarPart") && Lab3D.mouseState == MouseState.DOWN)
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             // In VR the right controller's pointing ray replaces the mouse ray, but only while
@@ -317,7 +317,7 @@ public class garvetec_chu_040_YaoChi : MonoBehaviour
                         {
                             // Setting mouseState to 0 ends the drag, so the pour branch below
                             // starts in this same frame.
-                            Lab3D.mouseState = 0;
+                            Lab3D.mouseState = MouseState.UP;
                             gmeObjMain.transform.position = Lab3D.GetChildGameObjectStartsWith(hit.transform.gameObject, "Dummy_garvetec_RongQi_6").transform.position;
                             gmeRongQi = hit.transform.gameObject;
                             labAddYPByYC = (Lab3D.FindLabObjectByGameObject(gmeRongQi) as LabObjectChem);
@@ -366,7 +366,7 @@ public class garvetec_chu_040_YaoChi : MonoBehaviour
             }
         }
 
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.UP)
         {
             if (isAddYP == true)
             {
@@ -466,7 +466,7 @@ public class garvetec_chu_040_YaoChi : MonoBehaviour
         {
             LabObject lab = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             //当该容器物体是VarPart时不累加
-            if (Lab3D.mouseState != 1 || lab.gmeObj.layer != LayerMask.NameToLayer("VarPart"))
+            if (Lab3D.mouseState != MouseState.DOWN || lab.gmeObj.layer != LayerMask.NameToLayer("VarPart"))
             {
                 this.labObj.mass += lab.mass;
             }
@@ -632,7 +632,7 @@ public class garvetec_chu_040_YaoChi : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the spoon is being dragged, links do not move it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("VarPart") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("VarPart") && Lab3D.mouseState == MouseState.DOWN)
             return;
 
         foreach (Lab3D.LinkedTo linkTo in labObj.linkedTos)//遍历每一个连管

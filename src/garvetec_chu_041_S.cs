@@ -175,7 +175,7 @@ public class garvetec_chu_041_S : MonoBehaviour
                     }
                     // A candle at or above the jar's height is pushed down to it when the mouse
                     // state is 0, and its rigidbody is made non-kinematic so physics settles it.
-                    if (_LaZhu[i].transform.position.y >= gmeShaoBeiA.transform.position.y && Lab3D.mouseState == 0)
+                    if (_LaZhu[i].transform.position.y >= gmeShaoBeiA.transform.position.y && Lab3D.mouseState == MouseState.UP)
                     {
                         _LaZhu[i].transform.position = new Vector3(_LaZhu[i].transform.position.x, gmeShaoBeiA.transform.position.y, _LaZhu[i].transform.position.z);
                         if (_LaZhu[i].transform.position.y == gmeShaoBeiA.transform.position.y)

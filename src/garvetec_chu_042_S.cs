@@ -124,7 +124,7 @@ public class garvetec_chu_042_S : MonoBehaviour
                 gmeShiGuan.transform.SetParent(gmeXiLvPing.transform);
                 labShiGuan.isKinematic = true;
                 gmeShiGuan.transform.localPosition = new Vector3(0.0093f, 0.0098f, 0);
-                if (Lab3D.mouseState == 0 && gmeShiGuan.layer == 8)
+                if (Lab3D.mouseState == MouseState.UP && gmeShiGuan.layer == 8)
                 {
                     gmeShiGuan.tag = "Untagged";
                     gmeShiGuan.layer = 0;

@@ -135,16 +135,16 @@ public class garvetec_chu_045_S : MonoBehaviour {
         // One click flips the switch between 0 and 90 degrees, with 1 degree of tolerance.
         // Resetting mouseState to 0 stops the same click from flipping it back in a later frame.
         // At 90 degrees fSwitch2 is 0, and at 0 degrees it is 1.
-        if (GmeSwitch.layer == LayerMask.NameToLayer("Drag") && Lab3D.mouseState == 1) {
+        if (GmeSwitch.layer == LayerMask.NameToLayer("Drag") && Lab3D.mouseState == MouseState.DOWN) {
             if (Mathf.Abs(this.GmeSwitch.transform.localEulerAngles.z - 0.0f) < 1.0f) { 
                 this.GmeSwitch.transform.localEulerAngles = new Vector3(this.GmeSwitch.transform.localEulerAngles.x, this.GmeSwitch.transform.localEulerAngles.y,  90.0f);
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.UP;
                 kaiGuan.text = Lab3D.languagesDic["ClosePZContainer"];
                 labYaSuoQiPing.fSwitch2 = 0f;
             }
             else if (Mathf.Abs(this.GmeSwitch.transform.localEulerAngles.z - 90.0f) < 1.0f) {
                 this.GmeSwitch.transform.localEulerAngles = new Vector3(this.GmeSwitch.transform.localEulerAngles.x, this.GmeSwitch.transform.localEulerAngles.y, 0.0f);
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.UP;
                 kaiGuan.text = Lab3D.languagesDic["OpenPZContainer"];
                 labYaSuoQiPing.fSwitch2 = 1f;
             }
@@ -213,7 +213,7 @@ public class garvetec_chu_045_S : MonoBehaviour {
 
         // Layer 8 is checked by number. While dragged below 0.08 the bottle is held at y = 0.08,
         // and its z is forced to 0.
-        if (gmeJiQiPing.layer == 8 && Lab3D.mouseState == 1 && gmeJiQiPing.transform.position.y < 0.08f) {
+        if (gmeJiQiPing.layer == 8 && Lab3D.mouseState == MouseState.DOWN && gmeJiQiPing.transform.position.y < 0.08f) {
             gmeJiQiPing.transform.position = new Vector3(gmeJiQiPing.transform.position.x, 0.08f, 0f);
         }
     }

@@ -719,7 +719,7 @@ public partial class garvetec_chu_045_ShaoBei : MonoBehaviour {
 		{
 			LabObject labObjTmp = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// An object being dragged in the menu layer is left out of the mass sum.
-			if((Lab3D.mouseState == 1) && (labObjTmp.gmeObj.layer == LayerMask.NameToLayer("UIMenu")))
+			if((Lab3D.mouseState == MouseState.DOWN) && (labObjTmp.gmeObj.layer == LayerMask.NameToLayer("UIMenu")))
 			{
 				continue;
 			}
@@ -735,7 +735,7 @@ public partial class garvetec_chu_045_ShaoBei : MonoBehaviour {
 		// While dragged, pouring or inverted, physics is held still with gravity off and velocity
 		// zeroed. Otherwise the values saved in Awake are restored and only the vertical speed is
 		// kept.
-		if(((gmeObjMain.layer == LayerMask.NameToLayer("UIMenu")) && (Lab3D.mouseState == 1)) || (labObj.labRongQi.isQingDao == true) || (labObj.labRongQi.isDaoZhi == true))
+		if(((gmeObjMain.layer == LayerMask.NameToLayer("UIMenu")) && (Lab3D.mouseState == MouseState.DOWN)) || (labObj.labRongQi.isQingDao == true) || (labObj.labRongQi.isDaoZhi == true))
 		{
 			if(labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -927,7 +927,7 @@ public partial class garvetec_chu_045_ShaoBei : MonoBehaviour {
 		GameObject otherGme;
 
 		// While being dragged in the menu layer, the links do not move the beaker.
-		if((Lab3D.mouseState == 1) && (gmeObjMain.layer == LayerMask.NameToLayer("UIMenu")))
+		if((Lab3D.mouseState == MouseState.DOWN) && (gmeObjMain.layer == LayerMask.NameToLayer("UIMenu")))
 		{
 			return;
 		}

@@ -176,7 +176,7 @@ public class garvetec_chu_046 : MonoBehaviour
 		// is 1; otherwise the in-water flag keeps its last value.
 		if (labShiGuan.gmeObj.layer == 8 || gameShuiCao.layer == 8)
 		{
-			if (Lab3D.mouseState == 1)
+			if (Lab3D.mouseState == MouseState.DOWN)
 			{
 				float distX = UnityEngine.Mathf.Abs(gameShuiCao.transform.position.x - labShiGuan.gmeObj.transform.position.x);
 				float height = labShiGuan.gmeObj.transform.position.y - gameShuiCao.transform.position.y;

@@ -645,7 +645,7 @@ public partial class garvetec_chu_046_ShiGuan : MonoBehaviour
         // While the tube is being dragged on this named layer, gravity is suppressed and the tube
         // is held still. Otherwise the stored physics flags come back, and horizontal velocity is
         // zeroed while vertical is kept.
-        if (gameObject.layer == LayerMask.NameToLayer(DecodeText(588)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(DecodeText(588)) && Lab3D.mouseState == MouseState.DOWN)
         {
             if (rigidbody != null)
             {
@@ -830,7 +830,7 @@ public partial class garvetec_chu_046_ShiGuan : MonoBehaviour
     /// </summary>
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer(DecodeText(588)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(DecodeText(588)) && Lab3D.mouseState == MouseState.DOWN)
             return;
         foreach (Lab3D.LinkedTo link in labObj.linkedTos)
         {

@@ -85,7 +85,7 @@ public partial class garvetec_chu_048_JinShu : MonoBehaviour
 
     void Update()
     {
-        if (Lab3D.mouseState == 1 && gameObject.layer == LayerMask.NameToLayer("Object"))
+        if (Lab3D.mouseState == MouseState.DOWN && gameObject.layer == LayerMask.NameToLayer("Object"))
         {
             // While held, the sample is forced into the scratching tilt and kept at least 0.14
             // above the desk, so the tip hovers over a block instead of sinking into it.
@@ -333,7 +333,7 @@ public partial class garvetec_chu_048_JinShu : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the sample is held, links do not move it, so the mouse drag is not overridden.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Object") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Object") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -336,7 +336,7 @@ public partial class garvetec_chu_050_Al_S : MonoBehaviour
 
                         // The coating is reset to its transparent start state only while the mouse
                         // is not held.
-                        if (surfaceMat.GetFloat("_Height") < 0.23f && Lab3D.mouseState == 0)
+                        if (surfaceMat.GetFloat("_Height") < 0.23f && Lab3D.mouseState == MouseState.UP)
                         {
                             surfaceMat.SetColor("_Color", new Color(0.34509805f, 0.13333334f, 0.019607844f, 0f));
                             surfaceMat.SetFloat("_Height", 0.23f);
@@ -592,7 +592,7 @@ public partial class garvetec_chu_050_Al_S : MonoBehaviour
     {
         // Links are not applied while the object is in the Rigidbody2D layer and the mouse is
         // held, so dragging wins over the link.
-        if (gameObject.layer == LayerMask.NameToLayer("Rigidbody2D") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Rigidbody2D") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -345,7 +345,7 @@ public partial class garvetec_chu_050_Cu_S : MonoBehaviour
     {
         // While the object is being dragged on this layer with mouseState 1, links do not override
         // its position.
-        if (gameObject.layer == LayerMask.NameToLayer(Str(588)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(Str(588)) && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -663,7 +663,7 @@ public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 		labObj.labRongQi.DealYiChu(labObj);
 		// While this object is being dragged, the body is kept weightless and still. Otherwise it
 		// keeps its configured physics and only vertical velocity, so it cannot drift sideways.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -829,7 +829,7 @@ public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Skipped while dragging, so links do not fight the mouse.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -120,7 +120,7 @@ public class garvetec_chu_051_DingZi : MonoBehaviour
             transform.localPosition = Vector3.Lerp(new Vector3(0, 0.12f, 0), new Vector3(0, 0.0025f, 0), (timer / 0.5f));
         }
 
-        if (this.gameObject.layer == LayerMask.NameToLayer("Ghost") && Lab3D.mouseState == 1 && this.gameObject.transform.parent == null)
+        if (this.gameObject.layer == LayerMask.NameToLayer("Ghost") && Lab3D.mouseState == MouseState.DOWN && this.gameObject.transform.parent == null)
         {
             labObj.gmeObj.transform.eulerAngles = new Vector3(0, 0, 0);
         }
@@ -362,7 +362,7 @@ public class garvetec_chu_051_DingZi : MonoBehaviour
     {
         // Links are not applied while the object is being dragged as a ghost, so that it follows
         // the mouse.
-        if (this.gameObject.layer == LayerMask.NameToLayer("Ghost") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("Ghost") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }
@@ -412,7 +412,7 @@ public class garvetec_chu_051_DingZi : MonoBehaviour
 
         if (gameObject.layer != LayerMask.NameToLayer("Ghost")) return;
 
-        if (Lab3D.mouseState != 0) return;
+        if (Lab3D.mouseState != MouseState.UP) return;
 
         gameObject.transform.localEulerAngles = other.transform.localEulerAngles;
         gameObject.transform.position = Lab3D.GetChildGameObjectByName(other.gameObject, "MidPos").transform.position;

@@ -60,7 +60,7 @@ public class garvetec_chu_051_MianHua : MonoBehaviour {
 	private void Update() {
 		// The tweezers show only while this object sits on the layer from GetText(588) and
 		// mouseState is 1; any other case hides them every frame.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(GetText(588)) && Lab3D.mouseState == 1) {
+		if (gmeObjMain.layer == LayerMask.NameToLayer(GetText(588)) && Lab3D.mouseState == MouseState.DOWN) {
 			gmeNiezi.SetActive(true);
 		}
 		else {
@@ -91,7 +91,7 @@ public class garvetec_chu_051_MianHua : MonoBehaviour {
 	public void UpdateTransFormForLink() {
 		// While held under the same condition that shows the tweezers, linked objects do not move
 		// this piece.
-		if (gameObject.layer == LayerMask.NameToLayer(GetText(588)) && Lab3D.mouseState == 1) {
+		if (gameObject.layer == LayerMask.NameToLayer(GetText(588)) && Lab3D.mouseState == MouseState.DOWN) {
 			return;
 		}
 

@@ -67,7 +67,7 @@ public class garvetec_chu_051_S : MonoBehaviour {
 		this.buttonNextWeek.GetComponentInChildren<Text>().text = Lab3D.languagesDic[GetText(98364)];
 		// Resetting the mouse state keeps a click from the previous scene from being read as
 		// holding an object.
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.UP;
 	}
 
 	// Update is called once per frame

@@ -581,7 +581,7 @@ public class garvetec_chu_051_ShaoBei : MonoBehaviour
             LabObject labObjLinkBy = Lab3D.FindLabObjectByGuid(lkb.linkByGuid);
             // While the mouse is dragging, an attached object on the Pip layer is left out of the
             // total, so an item being moved does not add weight.
-            if (Lab3D.mouseState == 1 && labObjLinkBy.gmeObj.layer == LayerMask.NameToLayer("Pip"))
+            if (Lab3D.mouseState == MouseState.DOWN && labObjLinkBy.gmeObj.layer == LayerMask.NameToLayer("Pip"))
             {
                 continue;
             }
@@ -596,7 +596,7 @@ public class garvetec_chu_051_ShaoBei : MonoBehaviour
         // While the beaker is being dragged or is pouring, physics is paused and any motion is
         // cleared, so the hand or the pour alone places it. Otherwise the stored physics flags are
         // restored and only the vertical velocity is kept.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Pip") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Pip") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (rigidbodyObj != null)
             {
@@ -670,7 +670,7 @@ public class garvetec_chu_051_ShaoBei : MonoBehaviour
     {
         // Links are skipped while the beaker is held on the Pip layer during a mouse drag, so the
         // hand keeps control.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Pip") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Pip") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

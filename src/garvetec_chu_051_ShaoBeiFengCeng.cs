@@ -545,7 +545,7 @@ public class garvetec_chu_051_ShaoBeiFengCeng : MonoBehaviour
         foreach (Lab3D.LinkedBy linkedByTemp in labObj.linkedBys)
         {
             LabObject labObjTemp = Lab3D.FindLabObjectByGuid(linkedByTemp.linkByGuid);
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
             {
                 if (labObjTemp.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast"))
                     continue;
@@ -559,7 +559,7 @@ public class garvetec_chu_051_ShaoBeiFengCeng : MonoBehaviour
             gmeTextNoraml.transform.position = Camera.main.WorldToScreenPoint(gmePointText.transform.position);
 
         // While dragged or pouring, physics is frozen so the hand controls the pose.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -634,7 +634,7 @@ public class garvetec_chu_051_ShaoBeiFengCeng : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While being dragged, the hand sets the position and links are not applied.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.DOWN)
             return;
 
         foreach (Lab3D.LinkedTo linkTemp in labObj.linkedTos)

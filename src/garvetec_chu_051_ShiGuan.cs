@@ -608,7 +608,7 @@ public partial class garvetec_chu_051_ShiGuan : MonoBehaviour
 
         // Layer LinkBoxA with mouseState 1 is treated as being dragged; the split-layer object is
         // then parented so it follows, and released otherwise.
-        if (base.gameObject.layer == LayerMask.NameToLayer("LinkBoxA") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("LinkBoxA") && Lab3D.mouseState == MouseState.DOWN)
         {
             gmeFenCeng.transform.parent = transform;
             gmeFenCeng.transform.localPosition = new Vector3(0, gmeFenCeng.transform.localPosition.y, 0);
@@ -767,7 +767,7 @@ public partial class garvetec_chu_051_ShiGuan : MonoBehaviour
         labObj.labRongQi.DealQingDao(labObj, 0);
         labObj.labRongQi.DealYiChu(labObj);
 
-        if (base.gameObject.layer == LayerMask.NameToLayer("LinkBoxA") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("LinkBoxA") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -961,7 +961,7 @@ public partial class garvetec_chu_051_ShiGuan : MonoBehaviour
     {
         // While dragged, the stand timer resets so the next attachment waits again before
         // snapping.
-        if (base.gameObject.layer == LayerMask.NameToLayer("LinkBoxA") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("LinkBoxA") && Lab3D.mouseState == MouseState.DOWN)
         {
             isFirstShiGuanJia = true;
             timeJiShi = 0;

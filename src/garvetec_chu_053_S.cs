@@ -56,7 +56,7 @@ public class garvetec_chu_053_S : MonoBehaviour
         {
             // A rod held on layer 8 while the mouse is in state 1 is dropped back to layer 0
             // before it is hidden.
-            if (gmeBoLiBang.layer == 8 && Lab3D.mouseState == 1)
+            if (gmeBoLiBang.layer == 8 && Lab3D.mouseState == MouseState.DOWN)
             {
                 gmeBoLiBang.layer = 0;
                 ShowLine.IsResUse = true;

@@ -93,7 +93,7 @@ public class garvetec_chu_056_S : MonoBehaviour
         }
         restartText.text = Lab3D.languagesDic[vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(80612)];
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
     void Update()
     {
@@ -121,7 +121,7 @@ public class garvetec_chu_056_S : MonoBehaviour
                 if (gmeBoLiBang[a].layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
                 {
                     gmeBoLiBang[a].layer = LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(646));
-                    Lab3D.mouseState = 0;
+                    Lab3D.mouseState = MouseState.UP;
                     ShowLine.IsResUse = true;
                     // Each beaker parks its rod at a different height (index 0 at y=20, 1 at y=40,
                     // 2 at y=60); the return step finds the rod again by this exact position.

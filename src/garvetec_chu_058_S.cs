@@ -83,7 +83,7 @@ private void Start () {
 
             BoLiBangJB = gmeShaoBei.transform.Find("JBBoLiBang").gameObject;
 
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.UP;
     }
 	
 	// Update is called once per frame
@@ -100,7 +100,7 @@ private void Update ()
 					// layer 0 before being hidden.
 					if (gmeBoLiBang.layer == 8)
 					{
-						if (Lab3D.mouseState == 1)
+						if (Lab3D.mouseState == MouseState.DOWN)
 						{
 							gmeBoLiBang.layer = 0;
 

@@ -72,7 +72,7 @@ public class garvetec_chu_059_S : MonoBehaviour {
         // Start a stir cycle only once, the first frame isJiaoBan is set while the bar is still
         // hidden.
         if (LabShaoBei.labRongQi.isJiaoBan && !BoLiBangJB.activeSelf) {
-            if (gmeBoLiBang.layer == 8 && Lab3D.mouseState == 1) {
+            if (gmeBoLiBang.layer == 8 && Lab3D.mouseState == MouseState.DOWN) {
                 gmeBoLiBang.layer = 0;  // 0==玻璃棒不用来交互
                 ShowLine.IsResUse = true;
             }

@@ -201,7 +201,7 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
 
         // Snapping only happens while the spoon is dragged (UI layer, mouseState 1); the ray only
         // hits the container layer.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.DOWN) {
             RaycastHit hit;
             Ray mRay = Camera.main.ScreenPointToRay(Input.mousePosition);//创建射线
             LayerMask mask = 0;//创建LayerMask变量
@@ -265,7 +265,7 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
                         else {
                             // Setting mouseState to 0 here ends the drag at once, so the pour
                             // below starts on this same frame.
-                            Lab3D.mouseState = 0;
+                            Lab3D.mouseState = MouseState.UP;
                             gmeObjMain.transform.position = Lab3D.GetChildGameObjectStartsWith(hit.transform.gameObject, "xingwaiyuan").transform.position;
                             gmeRongQi = hit.transform.gameObject;
                             labAddYPByYC = Lab3D.FindLabObjectByGameObject(gmeRongQi) as LabObjectChem;
@@ -315,7 +315,7 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
 
         // Pending actions start only after the drag is released, and each flag is cleared right
         // after its coroutine starts, so every snap runs its action once.
-        if (Lab3D.mouseState == 0) {
+        if (Lab3D.mouseState == MouseState.UP) {
             if (isAddYP) {
                 Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
                 // The spoon stops 0.08 short of the well along the approach line instead of
@@ -411,7 +411,7 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
             LabObject labObj_b = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // Objects still being dragged on the UI layer are left out, so a held object does not
             // weigh down what it hovers over.
-            if (Lab3D.mouseState == 1 && labObj_b.gmeObj.layer == LayerMask.NameToLayer("UI")) continue;//拖拽时处于UI状态的物体不计入质量
+            if (Lab3D.mouseState == MouseState.DOWN && labObj_b.gmeObj.layer == LayerMask.NameToLayer("UI")) continue;//拖拽时处于UI状态的物体不计入质量
             labObj.mass += labObj_b.mass;
         }
 
@@ -560,7 +560,7 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
     public void UpdateTransFormForLink() {
         // While the spoon is dragged and snapped, link following is skipped, so links do not pull
         // it away from the container it is held over.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1) //手机在此物体处于没有成功抓取状态，烧杯还在试剂瓶上方。不加此逻辑，漂移杯杯口会直接到达试剂瓶内部
+        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.DOWN) //手机在此物体处于没有成功抓取状态，烧杯还在试剂瓶上方。不加此逻辑，漂移杯杯口会直接到达试剂瓶内部
         {
             return;
         }

@@ -38,7 +38,7 @@ public partial class garvetec_chu_059_YouMa_S : MonoBehaviour
             imag.SetActive(false);
             _m = false;
         }
-        else if (Lab3D.mouseState == 1)
+        else if (Lab3D.mouseState == MouseState.DOWN)
         {
             imag.SetActive(true);
             _m = true;

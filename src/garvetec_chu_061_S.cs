@@ -113,7 +113,7 @@ public class garvetec_chu_061_S : MonoBehaviour {
 		if (lab.labRongQi.isJiaoBan && !isJiaoBan) {
 			gme.SetActive(true);
 			isJiaoBan = true;
-			if (gmeBoLiBang.layer == 8 && Lab3D.mouseState == 1) {
+			if (gmeBoLiBang.layer == 8 && Lab3D.mouseState == MouseState.DOWN) {
 				gmeBoLiBang.layer = 0;
 				ShowLine.IsResUse = true;
 			}

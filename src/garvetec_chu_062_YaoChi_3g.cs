@@ -160,7 +160,7 @@ public class garvetec_chu_062_YaoChi_3g : MonoBehaviour
         // Only while the spoon is held by the mouse (layer "nouse", mouseState 1) does it look for
         // a container under the pointer; everything below reacts to the first hit on the "rongqi"
         // layer within 100 units.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("nouse") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("nouse") && Lab3D.mouseState == MouseState.DOWN)
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
             // In VR the ray comes from the right controller instead of the mouse, but only when
@@ -214,7 +214,7 @@ public class garvetec_chu_062_YaoChi_3g : MonoBehaviour
                         {
                             // Setting mouseState to 0 releases the spoon from the mouse, which
                             // lets the animation branch further down run in the same frame.
-                            Lab3D.mouseState = 0;
+                            Lab3D.mouseState = MouseState.UP;
                             gmeObjMain.transform.position = Lab3D.GetChildGameObjectStartsWith(gmeHit, "zonghe_cailiao").transform.position;
                             gmeRongQi = gmeHit;
                             labAddYPByYC = Lab3D.FindLabObjectByGameObject(gmeRongQi) as LabObjectChem;
@@ -282,7 +282,7 @@ public class garvetec_chu_062_YaoChi_3g : MonoBehaviour
             }
         }
 
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.UP)
         {
             if (isAddYP)
             {
@@ -395,7 +395,7 @@ public class garvetec_chu_062_YaoChi_3g : MonoBehaviour
         {
             LabObject otherObj = Lab3D.FindLabObjectByGuid(dthis.linkByGuid);
             // A linked object still held by the mouse is not counted.
-            if (Lab3D.mouseState == 1 && otherObj.gmeObj.layer == LayerMask.NameToLayer("nouse"))
+            if (Lab3D.mouseState == MouseState.DOWN && otherObj.gmeObj.layer == LayerMask.NameToLayer("nouse"))
                 continue;
             labObj.mass += otherObj.mass;
         }
@@ -554,7 +554,7 @@ public class garvetec_chu_062_YaoChi_3g : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While being dragged by the mouse the spoon ignores its links.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("nouse") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("nouse") && Lab3D.mouseState == MouseState.DOWN)
             return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)

@@ -138,7 +138,7 @@ public class garvetec_chu_063_S : MonoBehaviour
         }
         buttonText.text = Lab3D.languagesDic["780"];
         // Resets the shared mouse state that a previous scene may have left set.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     // Update is called once per frame

@@ -156,7 +156,7 @@ public class garvetec_chu_064_S : MonoBehaviour
         gmeTiShi.SetActive(false);
         buttonText.text = Lab3D.languagesDic["S_RESET"];
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     // Update is called once per frame

@@ -73,7 +73,7 @@ public class garvetec_chu_064_YanMo : MonoBehaviour
 
 		bool moving = false;
 
-		if (base.gameObject.layer == LayerMask.NameToLayer("unreadable_layer") && Lab3D.mouseState == 1 && isYanMo != 0f)
+		if (base.gameObject.layer == LayerMask.NameToLayer("unreadable_layer") && Lab3D.mouseState == MouseState.DOWN && isYanMo != 0f)
 		{
 			// The previous frame's position is compared to the current one; more than 0.002 on x
 			// or y counts as grinding motion.

@@ -59,7 +59,7 @@ public partial class garvetec_chu_065_S : MonoBehaviour
         // drifting away.
         main.startSpeed = new ParticleSystem.MinMaxCurve(0.0001f, 0.0001f);
         smoke_HCl.Stop();
-        Lab3D.mouseState                      = 0;
+        Lab3D.mouseState                      = MouseState.UP;
         shou.SetActive(false);
         Message.SetActive(false);
         // This offset puts the hand at the same spot relative to either container. It is measured

@@ -125,7 +125,7 @@ public class garvetec_chu_066_BoLiBang : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        if (gameObject.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == MouseState.DOWN)
         {
             // While dragged with no liquid on it, the rod is forced upright, undoing the tilt that
             // OnTriggerStay sets.
@@ -161,7 +161,7 @@ public class garvetec_chu_066_BoLiBang : MonoBehaviour {
             }
         }
 
-        if (gameObject.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -243,7 +243,7 @@ public class garvetec_chu_066_BoLiBang : MonoBehaviour {
     public void UpdateTransFormForLink()
     {
         // While being dragged, the mouse controls position, so links do not move the rod.
-        if (gameObject.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == MouseState.DOWN) return;
 
         foreach (Lab3D.LinkedTo lt in labObj.linkedTos)
         {

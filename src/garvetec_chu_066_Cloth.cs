@@ -226,7 +226,7 @@ public class garvetec_chu_066_Cloth : MonoBehaviour
         // While the object is selected and mouseState is 1, physics is frozen so it follows the
         // pointer. Otherwise the stored gravity and kinematic settings come back, and horizontal
         // velocity is cleared so it only falls.
-        if (gameObject.layer == LayerMask.NameToLayer("LabObjectChoice") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("LabObjectChoice") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -273,7 +273,7 @@ public class garvetec_chu_066_Cloth : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Linked positions are not applied while the user is dragging the object.
-        if (gameObject.layer == LayerMask.NameToLayer("LabObjectChoice") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("LabObjectChoice") && Lab3D.mouseState == MouseState.DOWN) return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

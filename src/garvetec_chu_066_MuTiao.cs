@@ -19,7 +19,7 @@ public class garvetec_chu_066_MuTiao : MonoBehaviour {
     [MethodImpl(MethodImplOptions.NoInlining)]
     void Update () {
         // While the stick is held, rotation is reset to zero each frame, so it stays upright.
-        if (this.gameObject.layer == LayerMask.NameToLayer("ActiveObject") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("ActiveObject") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (transform.eulerAngles != Vector3.zero)
             {

@@ -113,7 +113,7 @@ public class garvetec_chu_066_Paper : MonoBehaviour
     }
     void Update()
     {
-        if (getBLB && mouseState == 1 && gmeBoLiBang.layer == LayerMask.NameToLayer("Hand"))
+        if (getBLB && mouseState == MouseState.DOWN && gmeBoLiBang.layer == LayerMask.NameToLayer("Hand"))
         {
             // Any drop signal is cleared while the rod is drawing, so a dropper drop and a rod
             // stroke never count in the same frame.
@@ -263,7 +263,7 @@ public class garvetec_chu_066_Paper : MonoBehaviour
 
         // While the paper is held its Rigidbody is stilled; once it is let go the stored gravity
         // and kinematic flags are restored, keeping only vertical velocity.
-        if (base.gameObject.layer == LayerMask.NameToLayer("Hand") && mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("Hand") && mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -308,7 +308,7 @@ public class garvetec_chu_066_Paper : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A paper held in the hand is not moved by its links.
-        if (base.gameObject.layer == LayerMask.NameToLayer("Hand") && mouseState == 1) return;
+        if (base.gameObject.layer == LayerMask.NameToLayer("Hand") && mouseState == MouseState.DOWN) return;
 
         foreach (LinkedTo item in labObj.linkedTos)
         {

@@ -52,7 +52,7 @@ public class garvetec_chu_066_S : MonoBehaviour
         buttonText.text = Lab3D.languagesDic["garvetec60612"];
 
         // Reset to 0 so no mouse mode carries over from a previous scene.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     // Update is called once per frame

@@ -607,7 +607,7 @@ public class garvetec_chu_067_FenCeng: MonoBehaviour
 			// A linked object on the Chemical layer is skipped while mouseState is 1, so its mass
 			// is left out while it is being dragged. labObj1 must not be null, or this line
 			// throws.
-			if(Lab3D.mouseState == 1 && labObj1.gmeObj.layer == LayerMask.NameToLayer("Chemical")) 
+			if(Lab3D.mouseState == MouseState.DOWN && labObj1.gmeObj.layer == LayerMask.NameToLayer("Chemical")) 
 				continue;
 			labObj.mass += labObj1.mass;
 		}
@@ -620,7 +620,7 @@ public class garvetec_chu_067_FenCeng: MonoBehaviour
 		// While the vessel is dragged or pouring, physics is frozen and velocity is zeroed.
 		// Otherwise the saved gravity and kinematic flags are restored, and only the y velocity is
 		// kept.
-		if((gmeObjMain.layer == LayerMask.NameToLayer("Chemical") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+		if((gmeObjMain.layer == LayerMask.NameToLayer("Chemical") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
 		{
 			if(labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -691,7 +691,7 @@ public class garvetec_chu_067_FenCeng: MonoBehaviour
 	{
 		// While this vessel is being dragged, it is not snapped to its links, so the drag position
 		// wins.
-		if(gmeObjMain.layer == LayerMask.NameToLayer("Chemical") && Lab3D.mouseState == 1)
+		if(gmeObjMain.layer == LayerMask.NameToLayer("Chemical") && Lab3D.mouseState == MouseState.DOWN)
 			return;
 
 		foreach(LinkedTo linkedTo in labObj.linkedTos)

@@ -49,7 +49,7 @@ public class garvetec_chu_067_S : MonoBehaviour
         Lab3D.labScene.initfieldOfView1 = 60;
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f,0.3137255f,0.3137255f,1);
         Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
         foreach (LabObject labObj in Lab3D.labObjs)
         {
             if (labObj.gmeObj == gmeShaoBei_1)

@@ -246,7 +246,7 @@ public class garvetec_chu_068_MeiTiao : MonoBehaviour
 		
 		// While the object is on this layer and the mouse state is 1, link following is skipped so
 		// the object is not moved here.
-		if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1) return;
+		if (gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN) return;
 		foreach (Lab3D.LinkedTo lt in labObj.linkedTos)
 		{
 			if (lt.linkType != DyyVDbaRvM1YfIq9il.KX0HrYNeb(716))

@@ -174,7 +174,7 @@ public class garvetec_chu_068_S : MonoBehaviour
             }
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
 
         // If both droppers start at the same position and rotation, the second is turned to the
         // negated angles so the two do not overlap exactly.

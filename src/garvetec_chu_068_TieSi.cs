@@ -222,7 +222,7 @@ public partial class garvetec_chu_068_TieSi : MonoBehaviour
         if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
         {
             // 已在编辑状态，直接返回
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
                 return;
         }
 

@@ -35,7 +35,7 @@ public class garvetec_chu_069_S : MonoBehaviour
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1);
 
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
         buttonText.text = Lab3D.languagesDic[KX0HrYNeb(80612)];
         foreach (LabObject item in Lab3D.labObjs)
         {

@@ -440,7 +440,7 @@ public class garvetec_chu_070_NeiDan : MonoBehaviour
         labObj.labRongQi.DealYiChu(labObj);
         // While the vessel is on the CanNotLink layer and mouseState is 1, physics is held still:
         // no gravity, asleep, zero velocity.
-        if (base.gameObject.layer == LayerMask.NameToLayer("CanNotLink") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("CanNotLink") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -488,7 +488,7 @@ public class garvetec_chu_070_NeiDan : MonoBehaviour
     /// </summary>
     public void UpdateTransFormForLink()
     {
-        if (base.gameObject.layer == LayerMask.NameToLayer("CanNotLink") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("CanNotLink") && Lab3D.mouseState == MouseState.DOWN)
             return;
         foreach (Lab3D.LinkedTo l in labObj.linkedTos)
         {

@@ -105,7 +105,7 @@ public partial class garvetec_chu_070_QiNang : MonoBehaviour
         // A click on the switch toggles its y angle between 0 and 90 degrees. The one-degree
         // tolerance absorbs float drift in the stored Euler angle. Any other angle matches neither
         // branch and leaves the valve state unchanged.
-        if (GmeSwitch.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1)
+        if (GmeSwitch.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (Mathf.Abs(GmeSwitch.transform.localEulerAngles.y - 0) < 1)
             {
@@ -121,11 +121,11 @@ public partial class garvetec_chu_070_QiNang : MonoBehaviour
             }
             // Resets mouseState to 0 so one click toggles the valve only once. This also lets the
             // next block restore the switch to the Default layer.
-            Lab3D.mouseState = 0;
+            Lab3D.mouseState = MouseState.UP;
             ShowLine.IsResUse = true;
         }
 
-        if (Lab3D.mouseState == 0)
+        if (Lab3D.mouseState == MouseState.UP)
         {
             GmeSwitch.layer = LayerMask.NameToLayer("Default");
         }
@@ -160,7 +160,7 @@ public partial class garvetec_chu_070_QiNang : MonoBehaviour
         Rigidbody rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
         // While the bag is held by the mouse or labRongQi.isQingDao is set, the body is put to
         // sleep with zero velocity so physics does not fight the move.
-        if ((this.gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((this.gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (rigidbody != null)
             {
@@ -202,7 +202,7 @@ public partial class garvetec_chu_070_QiNang : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Links are not applied while the bag is being dragged, so the pointer keeps control.
-        if (this.gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

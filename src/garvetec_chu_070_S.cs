@@ -137,7 +137,7 @@ public class garvetec_chu_070_S : MonoBehaviour
 
         // Input starts in mouse state 0. JiaoBan only moves the glass plate to layer 0 when the
         // state is 1.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     // Update is called once per frame
@@ -433,7 +433,7 @@ public class garvetec_chu_070_S : MonoBehaviour
         if (GmeBoliBan.transform.position != new Vector3(1, 1, 0))
         {
             // The plate's layer is reset from 8 to 0 only while the mouse state is 1.
-            if (GmeBoliBan.layer == 8 && Lab3D.mouseState == 1)
+            if (GmeBoliBan.layer == 8 && Lab3D.mouseState == MouseState.DOWN)
             {
                 GmeBoliBan.layer = 0;
                 ShowLine.IsResUse = true;

@@ -31,7 +31,7 @@ public class garvetec_chu_071_S : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		Lab3D.mouseState = 0;
+		Lab3D.mouseState = MouseState.UP;
 		pointLight_1 = Lab3D.GetChildGameObjectByName(qiCai_1, "pointLight").GetComponent<Light>();
 		// Both lights are looked up under qiCai_1; qiCai_2 is not searched.
 		pointLight_2 = Lab3D.GetChildGameObjectByName(qiCai_1, "pointLight (1)").GetComponent<Light>();

@@ -67,7 +67,7 @@ public class garvetec_chu_071_daoXian : MonoBehaviour
                 twoFoot.GetComponent<BoxCollider>().enabled = true;
                 // A mouse state of 1 releases the wire to fall under physics, with both contact
                 // ends live.
-                if (Lab3D.mouseState == 1)
+                if (Lab3D.mouseState == MouseState.DOWN)
                 {
                     transform.position = new Vector3(transform.position.x, 0, 0);
                     GetComponent<Rigidbody>().isKinematic = false;
@@ -79,7 +79,7 @@ public class garvetec_chu_071_daoXian : MonoBehaviour
             else if (gameObject.layer == LayerMask.NameToLayer("Block"))
             {
                 GetComponent<Rigidbody>().isKinematic = false;
-                if (Lab3D.mouseState == 1)
+                if (Lab3D.mouseState == MouseState.DOWN)
                 {
                     oneFoot.GetComponent<BoxCollider>().enabled = true;
                     GetComponent<Rigidbody>().useGravity = true;

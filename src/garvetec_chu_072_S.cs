@@ -105,7 +105,7 @@ public class garvetec_chu_072_S : MonoBehaviour
 
         buttonText.text = Lab3D.languagesDic["视图"];
         Lab3D.environmentQiTi = "G20";
-		Lab3D.mouseState = 0;//0自由视角，1绕物体旋转
+		Lab3D.mouseState = MouseState.UP;//0自由视角，1绕物体旋转
     }
 
     void Update()

@@ -93,7 +93,7 @@ public class garvetec_chu_075_S : MonoBehaviour {
 		buttonQC.text = Lab3D.languagesDic ["142725"];
 		buttonLC.text = Lab3D.languagesDic ["62899"];
 
-		Lab3D.mouseState = 0;// 取消全局鼠标悬停放大
+		Lab3D.mouseState = MouseState.UP;// 取消全局鼠标悬停放大
 
 		xfj = Lab3D.GetChildGameObjectByName (gmeXFJ, "XSHLZ").GetComponent<MeshRenderer> ();  
 		hfs = Lab3D.GetChildGameObjectByName (gmeHFS, "XSHLZ").GetComponent<MeshRenderer> ();  

@@ -137,7 +137,7 @@ public class garvetec_chu_076_S : MonoBehaviour
 
         message.text = Lab3D.languagesDic["mubiao_002"];
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     void Update()

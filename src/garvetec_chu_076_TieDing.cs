@@ -150,7 +150,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 		}
 		// Parenting is skipped only while the object is on the dragged layer and the mouse is held
 		// (mouseState 1).
-		if (labObjectChem != null && (Lab3D.mouseState != 1 || base.gameObject.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588))))
+		if (labObjectChem != null && (Lab3D.mouseState != MouseState.DOWN || base.gameObject.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588))))
 		{
 			if (labObjectChem.gmeObj.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(22992)))
 			{
@@ -362,7 +362,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// No link following happens while the object is being dragged.
-		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -163,7 +163,7 @@ public class garvetec_chu_077_S : MonoBehaviour
 
         buttonText.text = Lab3D.languagesDic["重做"];
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     private void Update()
@@ -202,7 +202,7 @@ public class garvetec_chu_077_S : MonoBehaviour
             isJiaoBan = true;
             // The rod is released from the mouse only while it is on layer 8 and mouseState is 1,
             // so a rod that is not being held keeps its layer.
-            if (gmeBoLiBang.layer == 8 && Lab3D.mouseState == 1)
+            if (gmeBoLiBang.layer == 8 && Lab3D.mouseState == MouseState.DOWN)
             {
                 gmeBoLiBang.layer = LayerMask.NameToLayer("CantInteract");
                 ShowLine.IsResUse = true;

@@ -236,7 +236,7 @@ public class garvetec_chu_081_S : MonoBehaviour
                 {
                     // Layer 8 together with mouse state 1 is treated as the rod being held; the
                     // rod is put back on layer 0 before the warning hides it.
-                    if (gmeBoLiBang.layer == 8 && Lab3D.mouseState == 1)
+                    if (gmeBoLiBang.layer == 8 && Lab3D.mouseState == MouseState.DOWN)
                     {
                         gmeBoLiBang.layer = 0;
                         ShowLine.IsResUse = true;

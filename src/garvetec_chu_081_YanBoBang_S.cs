@@ -67,7 +67,7 @@ public partial class garvetec_chu_081_YanBoBang_S : MonoBehaviour
         {
             // The body offset and 180-degree turn are applied once, on the first frame the object
             // is picked up with the mouse.
-            if (this.gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1)
+            if (this.gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.DOWN)
             {
                 gmeBody.transform.localPosition = new Vector3(0.00816f, 0.04f, 0);
                 gmeBody.transform.localEulerAngles = new Vector3(0, 180, 0);
@@ -155,7 +155,7 @@ public partial class garvetec_chu_081_YanBoBang_S : MonoBehaviour
     public void UpdateTransFormForLink()  
     {
         // While being dragged the object follows the mouse, so links are not allowed to move it.
-        if (this.gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1) return;
+        if (this.gameObject.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.DOWN) return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {

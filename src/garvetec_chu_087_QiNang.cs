@@ -155,7 +155,7 @@ public class garvetec_chu_087_QiNang : MonoBehaviour
 				// While the object is grabbed (mouseState 1 on that layer), physics is frozen in
 				// place. After release, gravity and kinematic settings are restored and horizontal
 				// drift is cleared while the vertical velocity is kept.
-				if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+				if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 				{
 						if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 						{
@@ -195,11 +195,11 @@ public class garvetec_chu_087_QiNang : MonoBehaviour
 		{
 				// The toggle runs only on a click over the valve's layer. Clearing mouseState and
 				// moving the valve to another layer consumes the click so it toggles only once.
-				if (this.KaiGuan.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) || Lab3D.mouseState != 1)
+				if (this.KaiGuan.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) || Lab3D.mouseState != MouseState.DOWN)
 				{
 						return;
 				}
-				Lab3D.mouseState = 0;
+				Lab3D.mouseState = MouseState.UP;
 				this.KaiGuan.layer = LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(646));
 				ShowLine.IsResUse = true;
 				if (this.labObj.fSwitch2 != 1f)
@@ -228,7 +228,7 @@ public class garvetec_chu_087_QiNang : MonoBehaviour
 		public void UpdateTransFormForLink()
 		{
 				// No snapping while the bag is being dragged.
-				if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+				if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 				{
 						return;
 				}

@@ -82,7 +82,7 @@ public class garvetec_chu_087_S : MonoBehaviour {
     }
     // Use this for initialization
     void Start() {
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
         //更改视角
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.02f, 0.31f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0.02f, 0.25f, 0f);
@@ -233,7 +233,7 @@ public class garvetec_chu_087_S : MonoBehaviour {
                 Lab3D.RemoveAllLinkeds();
                 Lab3D.DeleteLabObject(gmeBoLiGuan.name);
                 gmeBoLiGuan = null;
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.UP;
             } else {
                 foreach (ChemCommon.LogicDaoGuan daoGuan in ChemCommon.logicDaoGuans) {
                     if (daoGuan.labObj1 == labQiNang) {

@@ -119,7 +119,7 @@ public class garvetec_chu_088_S : MonoBehaviour
 
         buttonText.text = Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(80612)];
         buZhou.SendMessageBuZhou(Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(85292)], Lab3D.languagesDic[DyyVDbaRvM1YfIq9il.KX0HrYNeb(85352)]);
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     // Update is called once per frame  
@@ -219,7 +219,7 @@ public class garvetec_chu_088_S : MonoBehaviour
                 Lab3D.RemoveAllLinkeds();
                 Lab3D.DeleteLabObject(gmeBoLiGuan.name);
                 gmeBoLiGuan = null;
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.UP;
             }
             else
             {

@@ -104,7 +104,7 @@ public class garvetec_chu_098 : MonoBehaviour {
         }
 
         // 设置鼠标状态
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     #endregion

@@ -44,7 +44,7 @@ public class garvetec_chu_100 : MonoBehaviour
     void Start()
     {
         // Reset here since shared state persists across scene reloads.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
 
         PsYin = Lab3D.GetChildGameObjectStartsWith(gmeShiGuanWeiZhengLiu, "baoheyanPs");
         PsRuan = Lab3D.GetChildGameObjectStartsWith(gmeShiGuanZhengLiu, "RuanPs （2）");

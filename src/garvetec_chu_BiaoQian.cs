@@ -189,7 +189,7 @@ public class garvetec_chu_BiaoQian : MonoBehaviour
 	{
 		// While this object is on the given layer and the mouse state is 1, following links is
 		// skipped and the rotation limit is reset to zero.
-		if (base.gameObject.layer == LayerMask.NameToLayer(KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			labObj.limitMinEulerAngles = new Vector3(0f, 0f, 0f);
 			return;

@@ -81,7 +81,7 @@ public class garvetec_chu_BoLiBang : MonoBehaviour {
     private void Update() {
         // The rod stays upright while it is dragged. x-rotation is forced to 0, the same as
         // limitEXType 0 with a minimum of 0.
-        if (gameObject.layer == LayerMask.NameToLayer(TCShare.RAYUSED) && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer(TCShare.RAYUSED) && Lab3D.mouseState == MouseState.DOWN) {
             if (transform.eulerAngles.x != 0) {
                 transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, transform.eulerAngles.z);
             }
@@ -103,7 +103,7 @@ public class garvetec_chu_BoLiBang : MonoBehaviour {
         // While dragged, the rod's body is stopped and put to sleep so physics does not fight the
         // drag. When it is released, the configured gravity and kinematic settings come back, and
         // only vertical velocity is kept.
-        if (gameObject.layer == LayerMask.NameToLayer(TCShare.RAYUSED) && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer(TCShare.RAYUSED) && Lab3D.mouseState == MouseState.DOWN) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -166,7 +166,7 @@ public class garvetec_chu_BoLiBang : MonoBehaviour {
 
     public void UpdateTransFormForLink() {
         // A dragged rod ignores its links, so the user's drag always wins.
-        if (gameObject.layer == LayerMask.NameToLayer(TCShare.RAYUSED) && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer(TCShare.RAYUSED) && Lab3D.mouseState == MouseState.DOWN) {
             return;
         }
         foreach (Lab3D.LinkedTo tmpLinkedTo in labObj.linkedTos) {

@@ -140,7 +140,7 @@ public class garvetec_chu_HuoChai : MonoBehaviour {
        // 如果是丢弃状态  判断是否有连接物体
        if ( 
           gameObject.layer != LayerMask.NameToLayer("TCP") ||
-          Lab3D.mouseState != 1
+          Lab3D.mouseState != MouseState.DOWN
         )
        {
           foreach( Lab3D.LinkedTo linkedTo in labObj.linkedTos )

@@ -287,7 +287,7 @@ public partial class garvetec_chu_MuTiao : MonoBehaviour {
     /// </summary>
     public void UpdateTransFormForLink()
     {
-        if (this.gameObject.layer == LayerMask.NameToLayer("LabClone") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("LabClone") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

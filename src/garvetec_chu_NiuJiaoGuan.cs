@@ -109,7 +109,7 @@ public class garvetec_chu_NiuJiaoGuan : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A part on this layer is not moved by its links while mouseState is 1.
-        if (this.gmeObjMain.layer == LayerMask.NameToLayer("内部零件") && Lab3D.mouseState == 1)
+        if (this.gmeObjMain.layer == LayerMask.NameToLayer("内部零件") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -79,7 +79,7 @@ public partial class garvetec_chu_SGTC : MonoBehaviour
             _oldMousePosition = mouse;
 
             #region       判断鼠标是否在范围内，再进行改变夹具角度
-            if (gameObject.layer == LayerMask.NameToLayer("LAYER_NAME") && Lab3D.mouseState == 1)
+            if (gameObject.layer == LayerMask.NameToLayer("LAYER_NAME") && Lab3D.mouseState == MouseState.DOWN)
             {
                 if (Physics.Raycast(_camera.ScreenPointToRay(Input.mousePosition), out hit) && !_InZhiJia)
                 {
@@ -100,12 +100,12 @@ public partial class garvetec_chu_SGTC : MonoBehaviour
             }
             // Restores the tag once the button is released over empty space, which ends a rotation
             // drag.
-            if (Lab3D.mouseState == 0 && !Physics.Raycast(_camera.ScreenPointToRay(Input.mousePosition), out hit))
+            if (Lab3D.mouseState == MouseState.UP && !Physics.Raycast(_camera.ScreenPointToRay(Input.mousePosition), out hit))
             {
                 transform.tag = "XiuZhengLunKuoChuangJian";
                 Lab3D.UpdatePlayerAndPlayerControl();
             }
-            if (transform.tag == "Untagged" && Lab3D.mouseState == 1)
+            if (transform.tag == "Untagged" && Lab3D.mouseState == MouseState.DOWN)
             {
                 // Angle replaces its hit argument with the HitPoint child's position, so the value
                 // passed here has no effect on the result.

@@ -171,7 +171,7 @@ public class garvetec_chu_SaiZi : MonoBehaviour
         }
 
         //在鼠标下一个操作是否起作用
-        if (gameObject.layer == LayerMask.NameToLayer("Player") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Player") && Lab3D.mouseState == MouseState.DOWN)
         {
             // Physics is paused while dragging: gravity off, body asleep and velocity zeroed.
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
@@ -246,7 +246,7 @@ public class garvetec_chu_SaiZi : MonoBehaviour
     {
         // While the player is dragging this object (Player layer with mouseState 1), links must
         // not pull it back, or it would fight the mouse.
-        if (gameObject.layer == LayerMask.NameToLayer("Player") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Player") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

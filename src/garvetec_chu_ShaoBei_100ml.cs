@@ -606,7 +606,7 @@ foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
 if(Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid)==null) continue;
 LabObject linkedLabObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 // An attached object that is being dragged adds no weight.
-if(Lab3D.mouseState==1 && linkedLabObj.gmeObj.layer == LayerMask.NameToLayer("Default")) continue;
+if(Lab3D.mouseState==MouseState.DOWN && linkedLabObj.gmeObj.layer == LayerMask.NameToLayer("Default")) continue;
 labObj.mass+=linkedLabObj.mass;
 }
 
@@ -618,7 +618,7 @@ if (gmeTextNoraml != null)
 
 // While the beaker is dragged (Default layer with mouseState 1) or pouring, gravity is off and the
 // body is stopped, so it follows the hand without falling or drifting.
-if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
 {
 if(labObj.gmeObj.GetComponent<Rigidbody>()!=null){
 labObj.gmeObj.GetComponent<Rigidbody>().useGravity=false;
@@ -686,7 +686,7 @@ linkToProperty.position = labObj.gmeObj.transform.position;
 public void UpdateTransFormForLink()
 {
 // A beaker being dragged ignores its links, so the hand wins over attachments.
-if(gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState==1) return;
+if(gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState==MouseState.DOWN) return;
 
 foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 {

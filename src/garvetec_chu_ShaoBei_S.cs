@@ -625,7 +625,7 @@ public class garvetec_chu_ShaoBei_S : MonoBehaviour
 
             // While dragging, a linked object on the Ignore Raycast layer is the one being
             // carried, so its mass is left out.
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
             {
                 if (labObjOther.gmeObj.layer == LayerMask.NameToLayer("Ignore Raycast"))
                     continue;
@@ -643,7 +643,7 @@ public class garvetec_chu_ShaoBei_S : MonoBehaviour
         // pouring, physics is frozen: gravity off, not kinematic, asleep, zero velocity. Otherwise
         // the rigidbody gets back the gravity and kinematic flags captured in Awake, and only its
         // vertical velocity is kept.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -728,7 +728,7 @@ public class garvetec_chu_ShaoBei_S : MonoBehaviour
     {
         if (gmeObjMain.layer == LayerMask.NameToLayer("Ignore Raycast"))
         {
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
             {
                 return;
             }

@@ -706,7 +706,7 @@ public partial class garvetec_chu_ShiGuan_S : MonoBehaviour
 		// While the mouse is holding the tube, gravity is off and the tube is put to sleep with
 		// zero velocity. Otherwise the stored settings come back, and only the vertical velocity
 		// is kept.
-		if (gameObject.layer == LayerMask.NameToLayer("ColliderRigidbody") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("ColliderRigidbody") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -907,7 +907,7 @@ public partial class garvetec_chu_ShiGuan_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A tube held by the mouse is not moved by its links.
-        if (gameObject.layer == LayerMask.NameToLayer("ColliderRigidbody") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("ColliderRigidbody") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -71,7 +71,7 @@ public partial class garvetec_chu_ShiLa : MonoBehaviour
 	{
 		// While the cup is held (interaction layer and mouseState 1), physics is frozen and the
 		// trough state is reset, so a drop always starts a fresh bob from state 0.
-		if (base.gameObject.layer == LayerMask.NameToLayer("交互对象层") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("交互对象层") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			base.gameObject.GetComponent<Rigidbody>().isKinematic = true;
 			base.gameObject.GetComponent<Rigidbody>().useGravity = false;
@@ -200,7 +200,7 @@ public partial class garvetec_chu_ShiLa : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Held objects are not moved by links, so dragging wins over bindings.
-		if (gameObject.layer == LayerMask.NameToLayer("交互对象层") && Lab3D.mouseState == 1)
+		if (gameObject.layer == LayerMask.NameToLayer("交互对象层") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

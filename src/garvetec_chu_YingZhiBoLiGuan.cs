@@ -264,7 +264,7 @@ public class garvetec_chu_YingZhiBoLiGuan : MonoBehaviour
 
         // While dragged, gravity is off and the body is put to sleep with zero velocity, so
         // physics does not fight the mouse.
-        if (gameObject.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -328,7 +328,7 @@ public class garvetec_chu_YingZhiBoLiGuan : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the tube is being dragged, it is not pulled back to the apparatus it is linked to.
-        if (gameObject.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == 1) return;
+        if (gameObject.layer == LayerMask.NameToLayer("Selected") && Lab3D.mouseState == MouseState.DOWN) return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
             // For any link type other than bymiqiu2, the tube becomes kinematic and is placed at

@@ -524,7 +524,7 @@ public partial class garvetec_chu_fengCeng : MonoBehaviour {
 		Rigidbody rb = labObj.gmeObj.GetComponent<Rigidbody> ();
 		// While this object is on the checked layer and the mouse state is 1, physics is held
 		// still. Otherwise the saved flags come back and horizontal drift is removed.
-		if(gameObject.layer == LayerMask.NameToLayer (vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb (588)) && Lab3D.mouseState == 1){
+		if(gameObject.layer == LayerMask.NameToLayer (vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb (588)) && Lab3D.mouseState == MouseState.DOWN){
 			if(rb != null){
 				rb.useGravity = false;
 				rb.isKinematic = false;

@@ -196,7 +196,7 @@ public class garvetec_chu_lazhu_006 : MonoBehaviour
         // held kinematic. Otherwise physics is allowed to act on it.
         if (base.transform.parent == null)
         {
-            if (gameObject.layer == LayerMask.NameToLayer("handle") && Lab3D.mouseState == 1)
+            if (gameObject.layer == LayerMask.NameToLayer("handle") && Lab3D.mouseState == MouseState.DOWN)
             {
                 base.GetComponent<Rigidbody>().isKinematic = true;
             }
@@ -298,7 +298,7 @@ public class garvetec_chu_lazhu_006 : MonoBehaviour
         // While dragged, gravity is off and the body is put to sleep with zero velocity. On
         // release, the gravity and kinematic flags from the lab object come back, and only
         // vertical velocity is kept, so the candle drops straight down.
-        if (gameObject.layer == LayerMask.NameToLayer("handle") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("handle") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -353,7 +353,7 @@ public class garvetec_chu_lazhu_006 : MonoBehaviour
     {
         // No link positioning happens while the candle is being dragged, so the drag is not pulled
         // back.
-        if (gameObject.layer == LayerMask.NameToLayer("handle") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("handle") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -138,7 +138,7 @@ public class garvetec_zenvano_003_S : MonoBehaviour
             }
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
 
         PsYin = Lab3D.GetChildGameObjectStartsWith(gmeShiGuanWeiZhengLiu, "yin");
         PsRuan = Lab3D.GetChildGameObjectStartsWith(gmeShiGuanZhengLiu, "Ruan");

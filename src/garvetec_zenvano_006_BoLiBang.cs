@@ -106,7 +106,7 @@ public class garvetec_zenvano_006_BoLiBang : MonoBehaviour
 												// prop layer with the mouse down and the pointer
 												// moved more than 0.1 in either axis since the last
 												// frame.
-												if (this.gameObject.layer == LayerMask.NameToLayer (Lab3D.LayerDaoJu) && Lab3D.mouseState == 1) {
+												if (this.gameObject.layer == LayerMask.NameToLayer (Lab3D.LayerDaoJu) && Lab3D.mouseState == MouseState.DOWN) {
 																if (Mathf.Abs (oldMouseX - Lab3D.mouseX) > 0.1f || Mathf.Abs (oldMouseY - Lab3D.mouseY) > 0.1f) {
 																				LabObjectChem jiaoBanObj = LabRongQi.WorldPositionInWitchRongQiInWater (this.gameObject.transform.position);
 																				if (jiaoBanObj != null) {
@@ -146,7 +146,7 @@ public class garvetec_zenvano_006_BoLiBang : MonoBehaviour
 																}
 												}
 
-												if (this.gameObject.layer == LayerMask.NameToLayer (Lab3D.LayerDaoJu) && Lab3D.mouseState == 1) {
+												if (this.gameObject.layer == LayerMask.NameToLayer (Lab3D.LayerDaoJu) && Lab3D.mouseState == MouseState.DOWN) {
 																//道具层
 																if (labObj.gmeObj.GetComponent<Rigidbody> () != null) {
 																				labObj.gmeObj.GetComponent<Rigidbody> ().useGravity = false;
@@ -227,7 +227,7 @@ public class garvetec_zenvano_006_BoLiBang : MonoBehaviour
 												if (other.gameObject.name.StartsWith ("S_garvetec_10_01_boliguan1")) {
 																// While the user is dragging, the rod is not pinned
 																// to the tube so it can be pulled out.
-																if (Lab3D.mouseState == 1 && this.gameObject.layer == LayerMask.NameToLayer (Lab3D.LayerDaoJu)) {
+																if (Lab3D.mouseState == MouseState.DOWN && this.gameObject.layer == LayerMask.NameToLayer (Lab3D.LayerDaoJu)) {
 																				return;
 																}
 																// Otherwise the rod rests at a fixed offset from the
@@ -264,7 +264,7 @@ public class garvetec_zenvano_006_BoLiBang : MonoBehaviour
 	public void UpdateTransFormForLink ()
 	{
 		// A rod being dragged ignores its links and follows the pointer.
-		if (this.gameObject.layer == LayerMask.NameToLayer (Lab3D.LayerDaoJu) && Lab3D.mouseState == 1) {
+		if (this.gameObject.layer == LayerMask.NameToLayer (Lab3D.LayerDaoJu) && Lab3D.mouseState == MouseState.DOWN) {
 			return;
 		}
 

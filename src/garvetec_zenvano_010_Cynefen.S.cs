@@ -96,7 +96,7 @@ public class garvetec_zenvano_010_S : MonoBehaviour
         // Set again after the loop, so the air is "haoranqi" when Start ends.
         Lab3D.environmentQiTi = "haoranqi";
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     // Update is called once per frame

@@ -156,7 +156,7 @@ public class garvetec_zenvano_018_S : MonoBehaviour
         // The hint panel starts hidden and only Update shows it.
         tiShi.transform.parent.parent.gameObject.SetActive(false);
         // The mouse state is reset to the middle state when the scene starts.
-        Lab3D.mouseState = 0;                                                                                                                       //鼠标状态(中)
+        Lab3D.mouseState = MouseState.UP;                                                                                                                       //鼠标状态(中)
     }
     private void Update()
     {

@@ -77,7 +77,7 @@ public class garvetec_zenvano_023_S : MonoBehaviour
             }
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
     // Update is called once per frame
     void Update()

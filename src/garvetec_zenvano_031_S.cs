@@ -88,7 +88,7 @@ public class garvetec_zenvano_031_S : MonoBehaviour
         }
 
         // The mouse state is reset only after every container has been filled.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
     // Update is called once per frame
     void Update()

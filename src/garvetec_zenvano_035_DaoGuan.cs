@@ -757,7 +757,7 @@ void Update(){
         // While it is dragged the rigidbody is put to sleep and stopped so physics does not fight
         // the mouse; after release, gravity and kinematic come back from labObj and only vertical
         // velocity is kept.
-        if (gmeObjMain.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == 1){
+        if (gmeObjMain.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == MouseState.DOWN){
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null){
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -785,11 +785,11 @@ void Update(){
             }
 
             //管口不低于桌面
-            if (linkToCenter1.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == 1 && linkToCenter1.transform.position.y < 0.005f){
+            if (linkToCenter1.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == MouseState.DOWN && linkToCenter1.transform.position.y < 0.005f){
                 linkToCenter1.transform.position = new Vector3(linkToCenter1.transform.position.x, 0.005f, linkToCenter1.transform.position.z);
-            }else if (linkToCenter2.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == 1 && linkToCenter2.transform.position.y < 0.005f){
+            }else if (linkToCenter2.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == MouseState.DOWN && linkToCenter2.transform.position.y < 0.005f){
                 linkToCenter2.transform.position = new Vector3(linkToCenter2.transform.position.x, 0.005f, linkToCenter2.transform.position.z);
-            }else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f) && gmeObjMain.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == 1){
+            }else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f) && gmeObjMain.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == MouseState.DOWN){
                 if (linkToCenter1.transform.position.y < linkToCenter2.transform.position.y){
                     gmeObjMain.transform.position += new Vector3(0, -linkToCenter1.transform.position.y + 0.005f, 0);
                 }else{
@@ -833,9 +833,9 @@ void Update(){
 
             // The dragged end is moved back onto the snapped angle at the clamped length around
             // the other end; z is left unchanged.
-            if (linkToCenter1.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "DaoGuanKou1") == null){
+            if (linkToCenter1.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == MouseState.DOWN && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "DaoGuanKou1") == null){
                 linkToCenter1.transform.position = new Vector3(linkToCenter2.transform.position.x + length * Mathf.Cos(rad8), linkToCenter2.transform.position.y + length * Mathf.Sin(rad8), linkToCenter1.transform.position.z);
-            }else if (linkToCenter2.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "DaoGuanKou2") == null){
+            }else if (linkToCenter2.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == MouseState.DOWN && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "DaoGuanKou2") == null){
                 linkToCenter2.transform.position = new Vector3(linkToCenter1.transform.position.x - length * Mathf.Cos(rad8), linkToCenter1.transform.position.y - length * Mathf.Sin(rad8), linkToCenter2.transform.position.z);
             }
 
@@ -911,7 +911,7 @@ void Update(){
             // Type D is an L shape: end 1 sits at local (dw, 0, 0) on the horizontal arm and end 2
             // at (0, dh, 0) on the vertical arm, with the root at the elbow. Each arm is kept at
             // least 0.03 long, keeping its sign.
-            if (linkToCenter1.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == 1){
+            if (linkToCenter1.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == MouseState.DOWN){
                 //计算宽度
                 dw = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 dh = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -951,7 +951,7 @@ void Update(){
                         }
                     }
                 }
-            }else if (linkToCenter2.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == 1){
+            }else if (linkToCenter2.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == MouseState.DOWN){
                 dw = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 dh = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
                 //限制高度范围
@@ -1163,7 +1163,7 @@ public void UpdateLinkByPropertys()
 public void UpdateTransFormForLink()
     {
         // While the whole part is dragged the links do not move it; the mouse sets the position.
-        if (gmeObjMain.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == 1){
+        if (gmeObjMain.layer == UnityEngine.LayerMask.NameToLayer("ZhengTrigger") && Lab3D.mouseState == MouseState.DOWN){
             return;
         }
         linkToCenter1.GetComponent<Collider>().enabled = true;

@@ -245,7 +245,7 @@ public class garvetec_zenvano_035_DiGuan : MonoBehaviour
 	public void UpdateTransFormForLink() {
 		// Nothing is moved while mouseState is 1 and the object is on that named layer, so the
 		// link does not override it at that point.
-		if (Lab3D.mouseState == 1 && gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588))) {
+		if (Lab3D.mouseState == MouseState.DOWN && gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588))) {
 			return; 
 		} 
 		foreach(Lab3D.LinkedTo labLinkTo in labObj.linkedTos) {

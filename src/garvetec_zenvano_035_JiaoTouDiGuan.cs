@@ -178,7 +178,7 @@ public class garvetec_zenvano_035_JiaoTouDiGuan : MonoBehaviour {
         // While the object is on the ARMolecule layer and mouseState is 1, the body is put to
         // sleep with zero velocity. Otherwise the stored gravity and kinematic flags are restored,
         // and only the vertical velocity is kept.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.ARMolecule) && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.ARMolecule) && Lab3D.mouseState == MouseState.DOWN) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -216,7 +216,7 @@ public class garvetec_zenvano_035_JiaoTouDiGuan : MonoBehaviour {
 
     public void UpdateTransFormForLink() {
         // Under the same condition as in Update, link-driven placement is skipped entirely.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.ARMolecule) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.ARMolecule) && Lab3D.mouseState == MouseState.DOWN)
             return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {
             if (linkedTo.linkType != "LiXin")

@@ -212,7 +212,7 @@ public class garvetec_zenvano_035_MaoJin : MonoBehaviour
 	{
 		// While the object is in the InsGrpb layer and the mouse state is 1, link positioning is
 		// skipped so dragging is not overridden.
-		if (base.gameObject.layer == LayerMask.NameToLayer("InsGrpb") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("InsGrpb") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -888,7 +888,7 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
         // While the whole tube is being dragged with the mouse held down, gravity is cut and the
         // body is stopped. On release the saved settings come back and only vertical velocity is
         // kept.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -931,15 +931,15 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
 
             // An end being dragged is held at 0.005 or higher. If the whole tube is dragged down,
             // it is lifted by the depth of its lowest end.
-            if (linkToCenter1.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == 1 && linkToCenter1.transform.position.y < 0.005f)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == MouseState.DOWN && linkToCenter1.transform.position.y < 0.005f)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter1.transform.position.x, 0.005f, linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == 1 && linkToCenter2.transform.position.y < 0.005f)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == MouseState.DOWN && linkToCenter2.transform.position.y < 0.005f)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter2.transform.position.x, 0.005f, linkToCenter2.transform.position.z);
             }
-            else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f) && gmeObjMain.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == 1)
+            else if ((linkToCenter1.transform.position.y <= 0.005f || linkToCenter2.transform.position.y <= 0.005f) && gmeObjMain.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == MouseState.DOWN)
             {
                 if (linkToCenter1.transform.position.y < linkToCenter2.transform.position.y)
                 {
@@ -996,11 +996,11 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
 
             // The dragged end is placed back at the clamped length and snapped angle, measured
             // from the other end, unless that end is tied to the named link.
-            if (linkToCenter1.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LINKNRBQDCX") == null)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == MouseState.DOWN && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LINKNRBQDCX") == null)
             {
                 linkToCenter1.transform.position = new Vector3(linkToCenter2.transform.position.x + distTemp * Mathf.Cos(radTemp), linkToCenter2.transform.position.y + distTemp * Mathf.Sin(radTemp), linkToCenter1.transform.position.z);
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == 1 && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LINKNSBQDCX") == null)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == MouseState.DOWN && Lab3D.FindLinkedToByLinkToPropertyLinkNameSW(labObj, "LINKNSBQDCX") == null)
             {
                 linkToCenter2.transform.position = new Vector3(linkToCenter1.transform.position.x - distTemp * Mathf.Cos(radTemp), linkToCenter1.transform.position.y - distTemp * Mathf.Sin(radTemp), linkToCenter2.transform.position.z);
             }
@@ -1102,7 +1102,7 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
             pTemp1 = linkToCenter1.transform.position;
             pTemp2 = linkToCenter2.transform.position;
 
-            if (linkToCenter1.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == 1)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == MouseState.DOWN)
             {
                 width = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 height = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -1157,7 +1157,7 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
                     }
                 }
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == 1)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == MouseState.DOWN)
             {
                 width = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 height = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -1461,7 +1461,7 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
         float width, height;
 
         // While the whole tube is being dragged, links do not move it.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("LAYERXXYZ") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -145,7 +145,7 @@ public partial class garvetec_zenvano_035_S : MonoBehaviour
         message = GameObject.Find("Canvas/UI_BuZhou").transform.Find("bg-2/Text").GetComponent<Text>();
         buzhou.text = "根据显示情况，左侧操作进行热胀冷缩的实验：（仅供参考，可自由操作）。";
         message.text = "本实验进行的是N02与N2O4可逆的化学反应，体系进行热胀冷缩后，气体红棕色加深则化学平衡正向移动，红棕色变浅则逆向移动。\n";
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     void LateUpdate()

@@ -655,7 +655,7 @@ public class garvetec_zenvano_035_ShaoPing : MonoBehaviour
         foreach (LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject linkBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (Lab3D.mouseState == 1 && linkBy.gmeObj.layer == LayerMask.NameToLayer("default"))
+            if (Lab3D.mouseState == MouseState.DOWN && linkBy.gmeObj.layer == LayerMask.NameToLayer("default"))
             {
                 continue;
             }
@@ -669,7 +669,7 @@ public class garvetec_zenvano_035_ShaoPing : MonoBehaviour
         // While it is dragged on the default layer, or while isQingDao or isDaoZhi is set, gravity
         // is off and the body is put to sleep with zero velocity, so physics cannot fight the
         // forced pose.
-        if ((gmeObjMain.layer == LayerMask.NameToLayer("default") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao || labObj.labRongQi.isDaoZhi)
+        if ((gmeObjMain.layer == LayerMask.NameToLayer("default") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao || labObj.labRongQi.isDaoZhi)
         {
             if (body != null)
             {
@@ -757,7 +757,7 @@ public class garvetec_zenvano_035_ShaoPing : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // Does nothing while the flask is dragged, so the mouse keeps control.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("default") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("default") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

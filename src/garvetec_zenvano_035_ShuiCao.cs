@@ -74,7 +74,7 @@ public class garvetec_zenvano_035_ShuiCao : MonoBehaviour {
    private void Update() {
       // While held (layer match and mouseState 1), physics is neutralised each frame; on release
       // the recorded gravity and kinematic flags come back and only vertical velocity survives.
-      if (gameObject.layer == LayerMask.NameToLayer(vjiDFD3Y1169fG0G7imq2.viZh86dQr3("瞚^擪𐄳䛋䄆")) && Lab3D.mouseState == 1) {
+      if (gameObject.layer == LayerMask.NameToLayer(vjiDFD3Y1169fG0G7imq2.viZh86dQr3("瞚^擪𐄳䛋䄆")) && Lab3D.mouseState == MouseState.DOWN) {
          // 正在被点击
          if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
             labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
@@ -116,7 +116,7 @@ public class garvetec_zenvano_035_ShuiCao : MonoBehaviour {
 
    public void UpdateTransFormForLink() {
       // A held object is not pulled back by its links, so the hand keeps control.
-      if (gameObject.layer == LayerMask.NameToLayer(vjiDFD3Y1169fG0G7imq2.viZh86dQr3("瞚^擪𐄳䛋䄆")) && Lab3D.mouseState == 1) return;
+      if (gameObject.layer == LayerMask.NameToLayer(vjiDFD3Y1169fG0G7imq2.viZh86dQr3("瞚^擪𐄳䛋䄆")) && Lab3D.mouseState == MouseState.DOWN) return;
 
       foreach (var linkedTo in labObj.linkedTos) {
          // Any link other than this type copies the source position plus a fixed offset and turns

@@ -72,7 +72,7 @@ public class garvetec_zenvano_046_S : MonoBehaviour
             }
         }
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
 
     }
 
@@ -83,7 +83,7 @@ public class garvetec_zenvano_046_S : MonoBehaviour
     private void Update()
     {
         //试管1
-        if (labShiGuan_1.gmeObj.layer != LayerMask.NameToLayer("Ignore Raycast") || Lab3D.mouseState != 1)
+        if (labShiGuan_1.gmeObj.layer != LayerMask.NameToLayer("Ignore Raycast") || Lab3D.mouseState != MouseState.DOWN)
         {
             // The sample point sits 0.003 above the tube's position, so the tube counts as in a
             // bath only once its base is below that container's surface.
@@ -143,7 +143,7 @@ public class garvetec_zenvano_046_S : MonoBehaviour
         }
 
         //试管2
-        if (labShiGuan_2.gmeObj.layer != LayerMask.NameToLayer("Ignore Raycast") || Lab3D.mouseState != 1)
+        if (labShiGuan_2.gmeObj.layer != LayerMask.NameToLayer("Ignore Raycast") || Lab3D.mouseState != MouseState.DOWN)
         {
             Vector3 iPos = labShiGuan_2.gmeObj.transform.position + new Vector3(0f, 0.003f, 0f);
             float iDis = 0f;

@@ -118,7 +118,7 @@ public class garvetec_zenvano_047_S : MonoBehaviour {
         }
 
         // 禁止晃动
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     // Update is called once per frame

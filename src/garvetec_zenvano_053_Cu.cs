@@ -235,7 +235,7 @@ public class garvetec_zenvano_053_Cu : MonoBehaviour
 	{
 		// While the object is selected and dragged with mouse state 1, links do not move it, so
 		// the drag wins.
-		if (base.gameObject.layer == LayerMask.NameToLayer("objFreeSelected") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("objFreeSelected") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -39,7 +39,7 @@ public class garvetec_zenvano_053_S : MonoBehaviour
         Lab3D.titleNamePY = "400430041000170010001C0019001500850025001B008F002C007D";
         // The reaction effect stays off until the wire is both immersed and above 100 degrees.
         ps_Cu.Stop();
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
     void Update()
     {

@@ -89,7 +89,7 @@ public class garvetec_zenvano_055_S : MonoBehaviour
             }
         }
         // The mouse state goes back to 0 so a reload does not carry over an earlier interaction.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     void Update()

@@ -426,7 +426,7 @@ public class garvetec_zenvano_058_GKP : MonoBehaviour
 			LabObject labObj_ = Lab3D.FindLabObjectByGuid(labObj.linkedBys[i].linkByGuid);
 			// Linked pieces still being dragged in creation mode are left out, so a piece in hand
 			// adds no weight.
-			if(Lab3D.mouseState == 1 && labObj_.gmeObj.layer == LayerMask.NameToLayer("mCreate")) continue;
+			if(Lab3D.mouseState == MouseState.DOWN && labObj_.gmeObj.layer == LayerMask.NameToLayer("mCreate")) continue;
 			labObj.mass += labObj_.mass;
 		}
 
@@ -437,7 +437,7 @@ public class garvetec_zenvano_058_GKP : MonoBehaviour
 		// While the piece is being dragged or is pouring, gravity is turned off and it is put to
 		// sleep at rest. Otherwise physics resumes with horizontal velocity cleared, so it can
 		// only fall.
-		if((gmeObjMain.layer == LayerMask.NameToLayer("mCreate") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao) {
+		if((gmeObjMain.layer == LayerMask.NameToLayer("mCreate") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao) {
 			if(labObj.gmeObj.GetComponent<Rigidbody>() != null) {
 				labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -492,7 +492,7 @@ public class garvetec_zenvano_058_GKP : MonoBehaviour
 
 	public void UpdateTransFormForLink() {
 		// A piece held in creation mode is not pulled by its links.
-		if(gmeObjMain.layer == LayerMask.NameToLayer("mCreate") && Lab3D.mouseState == 1)
+		if(gmeObjMain.layer == LayerMask.NameToLayer("mCreate") && Lab3D.mouseState == MouseState.DOWN)
 			return;
 
 		foreach(var linkedTo in labObj.linkedTos) {

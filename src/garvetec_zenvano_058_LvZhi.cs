@@ -618,7 +618,7 @@ Lab3D.labObjs.Add(labObj);
     {
         GameObject LvZhi_2LinkOBJ;
         // No link-driven repositioning is done on the default layer while mouseState is 1.
-        if (gameObject.layer == LayerMask.NameToLayer("default") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("default") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

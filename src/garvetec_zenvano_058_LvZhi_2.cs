@@ -380,7 +380,7 @@ public class garvetec_zenvano_058_LvZhi_2 : MonoBehaviour
 
         // The transfer runs once per attachment: isFirstLinkBy is set only while nothing is linked
         // and cleared after the first frame linked with the mouse idle.
-        if (labObj.linkedBys.Count != 0 && isFirstLinkBy && Lab3D.mouseState == 0)
+        if (labObj.linkedBys.Count != 0 && isFirstLinkBy && Lab3D.mouseState == MouseState.UP)
         {
 
             // The cut state and the two meshes are swapped between this object and LvZhi_1, so
@@ -685,7 +685,7 @@ public class garvetec_zenvano_058_LvZhi_2 : MonoBehaviour
 
         // While the object is on the Default layer and the mouse is dragging, links do not move
         // it, so the drag is left alone.
-        if (this.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+        if (this.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -435,7 +435,7 @@ public class garvetec_zenvano_058_MeiTiao : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the strip is being dragged on the hot layer, links do not move it.
-        if (gameObject.layer == LayerMask.NameToLayer("HotLayer") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("HotLayer") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }
@@ -470,7 +470,7 @@ public class garvetec_zenvano_058_MeiTiao : MonoBehaviour
 
         // While held in a parent, the strip is released onto the vessel once its solid volume is
         // above 3 and the mouse is up.
-        if (other.gameObject.name.StartsWith("m_zenvano_zhaoming_40_qlz") && Lab3D.mouseState == 0 && transform.parent != null)
+        if (other.gameObject.name.StartsWith("m_zenvano_zhaoming_40_qlz") && Lab3D.mouseState == MouseState.UP && transform.parent != null)
         {
             if ((Lab3D.FindLabObjectByGameObject(other.transform.parent.gameObject) as LabObjectChem).labRongQi.solidV > 3f)
             {
@@ -490,7 +490,7 @@ public class garvetec_zenvano_058_MeiTiao : MonoBehaviour
         {
             return;
         }
-        if (gameObject.layer == LayerMask.NameToLayer("HotLayer") && Lab3D.mouseState != 0)
+        if (gameObject.layer == LayerMask.NameToLayer("HotLayer") && Lab3D.mouseState != MouseState.UP)
         {
             return;
         }

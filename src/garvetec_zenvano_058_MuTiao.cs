@@ -322,7 +322,7 @@ public partial class garvetec_zenvano_058_MuTiao : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the splint is held in the hand and dragged, it does not snap to its links.
-        if (gameObject.layer == LayerMask.NameToLayer("DragObjectInHandObject") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("DragObjectInHandObject") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -114,7 +114,7 @@ public class garvetec_zenvano_058_QianZi : MonoBehaviour
         }
 
         // While being dragged, physics is frozen so the rigidbody does not fight the mouse.
-        if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -166,7 +166,7 @@ public class garvetec_zenvano_058_QianZi : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // A dragged object leads its links instead of following them.
-        if (gameObject.layer == LayerMask.NameToLayer("Map_Items") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("Map_Items") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -75,7 +75,7 @@ public class garvetec_zenvano_058_S : MonoBehaviour
 
         // Each apparatus is matched by its GameObject, loaded with its chemicals, and has its menu
         // limited.
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
         foreach(LabObject child in Lab3D.labObjs)
         {
             if(child.gmeObj == gmeGuangKouPing_1){

@@ -187,7 +187,7 @@ public class garvetec_zenvano_058_YaoChi : MonoBehaviour
 		}
 
 		//1.更新碰撞
-		if (gmeObjMain.layer == LayerMask.NameToLayer("wu_hidden") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("wu_hidden") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			// A drag that starts with the spoon at y = 90 degrees snaps it to the standard
 			// 70-degree tilt.
@@ -314,7 +314,7 @@ public class garvetec_zenvano_058_YaoChi : MonoBehaviour
 		}
 
 		//2.松开鼠标后启动取药/倒药动作
-		if (Lab3D.mouseState == 0)
+		if (Lab3D.mouseState == MouseState.UP)
 		{
 			if (isAddYP)
 			{
@@ -457,7 +457,7 @@ public class garvetec_zenvano_058_YaoChi : MonoBehaviour
 		foreach (Lab3D.LinkedBy linkedBy in this.labObj.linkedBys)
 		{
 			LabObject labLinkBy = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-			if (Lab3D.mouseState == 1 && labLinkBy.gmeObj.layer == LayerMask.NameToLayer("wu_hidden"))
+			if (Lab3D.mouseState == MouseState.DOWN && labLinkBy.gmeObj.layer == LayerMask.NameToLayer("wu_hidden"))
 			{
 				continue;
 			}
@@ -630,7 +630,7 @@ public class garvetec_zenvano_058_YaoChi : MonoBehaviour
 	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink()
 	{
-		if (gmeObjMain.layer == LayerMask.NameToLayer("wu_hidden") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer("wu_hidden") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

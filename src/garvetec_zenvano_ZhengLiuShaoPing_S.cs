@@ -571,7 +571,7 @@ public class garvetec_zenvano_ZhengLiuShaoPing_S : MonoBehaviour
 			LabObject linkedObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
 			// While the mouse is dragging, a linked object on that layer is left out of the
 			// combined mass.
-			if (Lab3D.mouseState == 1 && linkedObj.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
+			if (Lab3D.mouseState == MouseState.DOWN && linkedObj.gmeObj.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
 				continue;
 			labObj.mass += linkedObj.mass;
 		}
@@ -581,7 +581,7 @@ public class garvetec_zenvano_ZhengLiuShaoPing_S : MonoBehaviour
 
 		// While the flask is being dragged or isQingDao is true, gravity is turned off and the
 		// body is stopped so physics does not fight the hand or the pour.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -658,7 +658,7 @@ public class garvetec_zenvano_ZhengLiuShaoPing_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the mouse is dragging the flask, links do not move it, so the hand position wins.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 			return;
 
 		foreach (Lab3D.LinkedTo k in labObj.linkedTos)

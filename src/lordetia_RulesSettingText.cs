@@ -204,7 +204,7 @@ public class lordetia_RulesSettingText : MonoBehaviour {
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]  
     public void UnFree() {
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
 }

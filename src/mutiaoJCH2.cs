@@ -391,7 +391,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
     {
         // While the splint is on the touch UI layer and mouseState is 1, linked positions are not
         // applied.
-        if (gameObject.layer == LayerMask.NameToLayer("ZD1_UITouchLab") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("ZD1_UITouchLab") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

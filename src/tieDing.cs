@@ -161,7 +161,7 @@ public class tieDing: MonoBehaviour
     {
         // While a grabbable object is being dragged (mouseState 1), links do not move it.
         if (gameObject.layer == LayerMask.NameToLayer(LabConfig.LAYER_GRABABLE))
-            if (Lab3D.mouseState == 1)
+            if (Lab3D.mouseState == MouseState.DOWN)
                 return;
 
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
