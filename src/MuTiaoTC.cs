@@ -131,7 +131,7 @@ public partial class MuTiaoTC : MonoBehaviour {
                         && Fire.transform.position.y <= GmeJiQiPing.transform.position.y + 0.0793f)
                     {
                         gmeFire.SetActive(false);
-                        ((MeshRenderer)this.GmeHuoXin.GetComponent<MeshRenderer>()).material.color = new Color(0.1f, 0.1f, 0.1f);
+                        this.GmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
 
                         gmeSmoke.GetComponent<ParticleSystem>().Play();
 

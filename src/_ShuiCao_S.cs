@@ -30,7 +30,7 @@ public class _ShuiCao_S : MonoBehaviour
 		// Physics settings are copied from the Rigidbody if one exists, otherwise fixed defaults
 		// are recorded.
 		tmpRigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
-		if ((bool)tmpRigidbody)
+		if (tmpRigidbody)
 		{
 			labObj.isRigidbody = true;
 			labObj.isKinematic = tmpRigidbody.isKinematic;
@@ -79,7 +79,7 @@ public class _ShuiCao_S : MonoBehaviour
 		// does not fall or drift.
 		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
 		{
-			if ((bool)tmpRigidbody)
+			if (tmpRigidbody)
 			{
 				tmpRigidbody.useGravity = false;
 				tmpRigidbody.isKinematic = false;
@@ -87,7 +87,7 @@ public class _ShuiCao_S : MonoBehaviour
 				tmpRigidbody.velocity = new Vector3(0f, 0f, 0f);
 			}
 		}
-		else if ((bool)tmpRigidbody)
+		else if (tmpRigidbody)
 		{
 			tmpRigidbody.useGravity = labObj.isUseGravity;
 			// Beyond z 0.2 the body is forced kinematic whatever the recorded setting is.

@@ -400,7 +400,7 @@ public class garvetec_chu_014_S : MonoBehaviour
                 isBeJCOver = false;
             }
         }
-        else if ((bool)gmeWater)
+        else if (gmeWater)
         {
             gmeWater.transform.localScale = new Vector3(1f, 0f, 1);
         }

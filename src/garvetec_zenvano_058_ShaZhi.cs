@@ -32,7 +32,7 @@ public class garvetec_zenvano_058_ShaZhi : MonoBehaviour
 			param.Add((object)vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(74534), (object)1f);
 			param.Add((object)vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(101558), (object)vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(101578));
 			iTween.MoveTo(base.gameObject, param);
-			if ((bool)meiTiao)
+			if (meiTiao)
 			{
 				meiTiao.GetComponent<garvetec_zenvano_058_MeiTiao>().isMoCa = true;
 			}
