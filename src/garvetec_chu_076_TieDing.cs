@@ -34,7 +34,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 
 	private float timeForCiShu;
 
-	private GameObject isInShiGuan;
+	private GameObject gmeInShiGuan;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()
@@ -128,25 +128,25 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 		{
 			base.gameObject.transform.eulerAngles = Vector3.zero;
 		}
-		if ((bool)isInShiGuan && base.gameObject.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
+		if (gmeInShiGuan && base.gameObject.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
 		{
-			if (isInShiGuan.transform.eulerAngles.z > 180f)
+			if (gmeInShiGuan.transform.eulerAngles.z > 180f)
 			{
 				// Follows the tube it was last placed in, offset 0.005 along the tube's tilt and
 				// leaned 7 degrees to the side it tips toward. Note that rotation.z is a
 				// quaternion component, not an angle.
-				base.gameObject.transform.position = isInShiGuan.transform.position + new Vector3(Mathf.Sin(isInShiGuan.transform.rotation.z), Mathf.Cos(isInShiGuan.transform.rotation.z), 0f) * 0.005f;
-				base.gameObject.transform.eulerAngles = new Vector3(0f, 0f, -7f) + isInShiGuan.transform.eulerAngles;
+				base.gameObject.transform.position = gmeInShiGuan.transform.position + new Vector3(Mathf.Sin(gmeInShiGuan.transform.rotation.z), Mathf.Cos(gmeInShiGuan.transform.rotation.z), 0f) * 0.005f;
+				base.gameObject.transform.eulerAngles = new Vector3(0f, 0f, -7f) + gmeInShiGuan.transform.eulerAngles;
 			}
 			else
 			{
-				base.gameObject.transform.position = isInShiGuan.transform.position + new Vector3(0f - Mathf.Sin(isInShiGuan.transform.rotation.z), Mathf.Cos(isInShiGuan.transform.rotation.z), 0f) * 0.005f;
-				base.gameObject.transform.eulerAngles = new Vector3(0f, 0f, 7f) + isInShiGuan.transform.eulerAngles;
+				base.gameObject.transform.position = gmeInShiGuan.transform.position + new Vector3(0f - Mathf.Sin(gmeInShiGuan.transform.rotation.z), Mathf.Cos(gmeInShiGuan.transform.rotation.z), 0f) * 0.005f;
+				base.gameObject.transform.eulerAngles = new Vector3(0f, 0f, 7f) + gmeInShiGuan.transform.eulerAngles;
 			}
 		}
 		if (labObjectChem == null && base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
 		{
-			isInShiGuan = null;
+			gmeInShiGuan = null;
 		}
 		// Parenting is skipped only while the object is on the dragged layer and the mouse is held
 		// (mouseState 1).
@@ -167,7 +167,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 				// This axis, from gmeIn toward Dot_1, is set only when the parent's name matches
 				// the prefix. The shrink stage depends on that having happened.
 				direct = (Dot_1.transform.position - gmeIn.transform.position).normalized;
-				isInShiGuan = labObjectChem.gmeObj;
+				gmeInShiGuan = labObjectChem.gmeObj;
 			}
 			labObj.parentName = labObjectChem.name;
 			labObj.chemContainer.parentLabObj = labObjectChem;
