@@ -97,7 +97,7 @@ public class GabGuoQian_047 : MonoBehaviour
 		// While this object is on the Gem layer and the mouse state is 1, the body is held still.
 		// Otherwise the stored gravity and kinematic flags are restored and only vertical velocity
 		// is kept.
-		if (base.gameObject.layer == LayerMask.NameToLayer("Gem") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Gem") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -116,7 +116,7 @@ public class GabGuoQian_047 : MonoBehaviour
 		}
 		// A grab is only tried when nothing is linked to this object, it holds nothing, it is on
 		// layer 8 and the mouse state is 0.
-		if (labObj.linkedBys.Count == 0 && !isHaveGme && labObj.gmeObj.layer == 8 && Lab3D.mouseState == 0)
+		if (labObj.linkedBys.Count == 0 && !isHaveGme && labObj.gmeObj.layer == 8 && Lab3D.mouseState == MouseState.UP)
 		{
 			RaycastHit hitInfo;
 			// The 0.01 ray length means only an item almost touching the underside can be grabbed.
@@ -182,23 +182,23 @@ public class GabGuoQian_047 : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("Gem") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Gem") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}
-		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			if (current.linkType != "光")
+			if (linkedTo.linkType != "光")
 			{
 				// Any non-light link forces the body kinematic and pins the position to the linked
 				// point plus its offset.
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-				labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
+				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if (labObj.gmeObj.layer == LayerMask.NameToLayer("Gem") || labObj.linkedTos.Count == 1)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject gmeLink = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLink.transform.position.z);
 			}
 		}
 	}

@@ -134,7 +134,7 @@ public class LvZhiSP_047_1 : MonoBehaviour {
         // Body size scales linearly with remaining fuel: fCmol starts at 0.05, so at 0.025 the
         // cube is half size (0.01 x 0.00005 x 0.01), and at 0 it collapses to zero.
         gmeBodyCube.transform.localScale = new Vector3(fCmol / 0.05f * 0.02f, fCmol / 0.05f * 0.0001f, fCmol / 0.05f * 0.02f);
-        if (labObj.gmeObj.layer == 8 && Lab3D.mouseState == 1)
+        if (labObj.gmeObj.layer == 8 && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.transform.parent != null)
             {
@@ -157,7 +157,7 @@ public class LvZhiSP_047_1 : MonoBehaviour {
     [MethodImpl(MethodImplOptions.NoInlining)]
     void FixedUpdate()
     {
-        bool b = false;
+        bool isTouchingIgniter = false;
 
         // With more than one linked object the piece is heated by its neighbours only, and the
         // return below skips the direct-ignition logic entirely.
@@ -274,7 +274,7 @@ public class LvZhiSP_047_1 : MonoBehaviour {
             }
             else
             {
-                b = false;
+                isTouchingIgniter = false;
                 // During the first two seconds the igniter must still touch the flame point,
                 // otherwise ignition is cancelled and the timer reset.
                 Collider[] cols = Physics.OverlapSphere(gmeFire.transform.position, 0.0001f);
@@ -282,12 +282,12 @@ public class LvZhiSP_047_1 : MonoBehaviour {
                 {
                     if (cols[i].name == "Object.LXDJ")
                     {
-                        b = true;
+                        isTouchingIgniter = true;
                         break;
                     }
                 }
 
-                if (b == false)
+                if (isTouchingIgniter == false)
                 {
                     fRanShaoTime = 0;
                     labObj.chemContainer.iHeatingType = 0;
@@ -331,7 +331,7 @@ public class LvZhiSP_047_1 : MonoBehaviour {
         // While the object is held with the mouse down, links must not move it, or it would fight
         // the drag.
         if (gameObject.layer == LayerMask.NameToLayer("RB-Held")
-            && Lab3D.mouseState == 1)
+            && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

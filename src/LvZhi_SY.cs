@@ -60,7 +60,7 @@ public class LvZhi_SY : MonoBehaviour
     {
         // While the object sits on the link layer and the mouse state is 1 (dragging), linking is
         // skipped so the drag is not pulled back to its anchor.
-        if (base.gameObject.layer == LayerMask.NameToLayer(LinkLayerName) && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer(LinkLayerName) && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }
@@ -84,9 +84,9 @@ public class LvZhi_SY : MonoBehaviour
             }
             if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
             {
-                GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                GameObject gmeLink = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
                 // Only z is taken from the linked object; x and y stay where they are.
-                this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+                this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gmeLink.transform.position.z);
             }
         }
     }

@@ -194,8 +194,8 @@ public class XiangPiSai_S : MonoBehaviour
         // target is 0.
         if (base.gameObject.transform.position.y < 45f / 1000f)
         {
-            Vector3 a = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 180f), 0f, 10f);
-            base.gameObject.transform.eulerAngles = a;
+            Vector3 newEulerAngles = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 180f), 0f, 10f);
+            base.gameObject.transform.eulerAngles = newEulerAngles;
             // While z is still short of 179, the height is pinned at 0.04, inside the low band.
             if (base.gameObject.transform.eulerAngles.z < 179f)
             {
@@ -204,12 +204,12 @@ public class XiangPiSai_S : MonoBehaviour
         }
         else
         {
-            Vector3 b = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 0f), 0f, 10f);
-            base.gameObject.transform.eulerAngles = b;
+            Vector3 newEulerAngles = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 0f), 0f, 10f);
+            base.gameObject.transform.eulerAngles = newEulerAngles;
         }
         // While the object is on this layer and mouseState is 1, its body is left without gravity,
         // put to sleep and given zero velocity.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("物体保持静止") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("物体保持静止") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -275,7 +275,7 @@ public class XiangPiSai_S : MonoBehaviour
     {
         // Link following is skipped under the same layer and mouse condition that freezes the body
         // in Update.
-        if (this.gmeObjMain.layer == LayerMask.NameToLayer("物体保持静止") && Lab3D.mouseState == 1)
+        if (this.gmeObjMain.layer == LayerMask.NameToLayer("物体保持静止") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -76,21 +76,21 @@ public class ZhiHua_S : MonoBehaviour
 			LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(this.labObj, base.transform.position, out fHit);
 			if (labObjectChem != null && (labObjectChem.name.StartsWith("烧杯") || labObjectChem.name.StartsWith("ContainerName2")))
 			{
-				float num = 0f;
+				float paperCount = 0f;
 				// Counts only direct children whose name starts with "纸", so other objects
 				// parented to the container do not raise the stack.
 				foreach (Transform child in labObjectChem.gmeObj.transform)
 				{
 					if (child.name.StartsWith("纸"))
 					{
-						num += 1f;
+						paperCount += 1f;
 					}
 				}
 				base.transform.SetParent(labObjectChem.gmeObj.transform);
 				base.transform.localEulerAngles = Vector3.zero;
 				// Stacks each paper 0.006 above the previous ones: with two papers already in the
-				// beaker, num is 2 and this one sits at local y 0.018.
-				base.transform.localPosition = new Vector3(0f, 0.006f * (num + 1f), 0f);
+				// beaker, paperCount is 2 and this one sits at local y 0.018.
+				base.transform.localPosition = new Vector3(0f, 0.006f * (paperCount + 1f), 0f);
 			}
 		}
 		// The carbonate branch is checked first, so while "MoreCaCO3(Sol)" is present the acid
@@ -165,7 +165,7 @@ public class ZhiHua_S : MonoBehaviour
 	{
 		// While the mouse is in state 1 on a movable object, links are ignored so the linked
 		// objects do not fight the drag.
-		if (base.gameObject.layer == LayerMask.NameToLayer("CanMoveObject") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("CanMoveObject") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}
@@ -174,19 +174,19 @@ public class ZhiHua_S : MonoBehaviour
 			if (linkedTo.linkType != "Position")
 			{
 				this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-				Transform transform = this.labObj.gmeObj.transform;
-				Vector3 vector;
-				this.labObj.gmeObj.transform.position = (vector = linkedTo.linkByProperty.position + linkedTo.relativePosition);
-				transform.position = vector;
+				Transform tranLabObj = this.labObj.gmeObj.transform;
+				Vector3 linkedPosition;
+				this.labObj.gmeObj.transform.position = (linkedPosition = linkedTo.linkByProperty.position + linkedTo.relativePosition);
+				tranLabObj.position = linkedPosition;
 			}
 			else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer("CanMoveObject") || this.labObj.linkedTos.Count == 1)
 			{
 				if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 				{
-					GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+					GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 					// A position link copies only z from the linked object, keeping this paper's
 					// own x and y.
-					this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+					this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 				}
 			}
 		}

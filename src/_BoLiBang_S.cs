@@ -42,17 +42,17 @@ public class _BoLiBang_S : MonoBehaviour
         labObj.limitEZType = 1;
         labObj.limitMinEulerAngles = new Vector3 (0.0f, 0.0f, 0.0f);
 
-        Lab3D.LinkToProperty pp0 = new Lab3D.LinkToProperty ();
-        pp0.linkType = "table_ye_he";
-        pp0.linkNameSW = "玻璃棒";
-        pp0.position = gameObject.transform.position;
-        pp0.xRevType = 1;
-        pp0.yRevType = 1;
-        pp0.zRevType = 1;
-        pp0.rangeMin = new Vector3 (0.0f, 0.0f, 0.0f);
-        pp0.isCheckByColliderTrigger = false;
+        Lab3D.LinkToProperty linkToProperty = new Lab3D.LinkToProperty ();
+        linkToProperty.linkType = "table_ye_he";
+        linkToProperty.linkNameSW = "玻璃棒";
+        linkToProperty.position = gameObject.transform.position;
+        linkToProperty.xRevType = 1;
+        linkToProperty.yRevType = 1;
+        linkToProperty.zRevType = 1;
+        linkToProperty.rangeMin = new Vector3 (0.0f, 0.0f, 0.0f);
+        linkToProperty.isCheckByColliderTrigger = false;
 
-        labObj.linkToPropertys.Add (pp0);
+        labObj.linkToPropertys.Add (linkToProperty);
 
         Lab3D.AddTCBoxA (labObj, "玻璃棒");
 
@@ -103,7 +103,7 @@ public class _BoLiBang_S : MonoBehaviour
         if (CameraMain_S.IsVR) {
             // While held (Default layer, mouseState 1) the rod is kept upright and stirs when it
             // moves between frames.
-            if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == 1) {
+            if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == MouseState.DOWN) {
                 if (transform.eulerAngles != Vector3.zero) {
                     transform.eulerAngles = Vector3.zero;
                 }
@@ -124,7 +124,7 @@ public class _BoLiBang_S : MonoBehaviour
             oldMouseX = transform.position.x;
             oldMouseY = transform.position.y;
         } else {
-            if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == 1) {
+            if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == MouseState.DOWN) {
                 if (transform.eulerAngles != Vector3.zero) {
                     transform.eulerAngles = Vector3.zero;
                 }
@@ -196,7 +196,7 @@ public class _BoLiBang_S : MonoBehaviour
 
         // A held rod must not fall or drift, so gravity is off and velocity is cleared each frame;
         // released, it returns to the stored physics flags with horizontal motion removed.
-        if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == MouseState.DOWN) {
             if (tmpRigidbody != null) {
                 tmpRigidbody.useGravity = false;
                 tmpRigidbody.isKinematic = false;
@@ -266,7 +266,7 @@ public class _BoLiBang_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While held, links do not move the rod; the user's hand or mouse has priority.
-        if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == 1) {
+        if (gameObject.layer == LayerMask.NameToLayer ("Default") && Lab3D.mouseState == MouseState.DOWN) {
             return;
         }
 

@@ -99,8 +99,7 @@ public class _BottlePinGai_S : MonoBehaviour
 		{
 			// With a maximum angle step of 0, RotateTowards can only change the vector's length,
 			// by at most 10 per call.
-			Vector3 a = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 180f), 0f, 10f);
-			base.gameObject.transform.eulerAngles = a;
+			base.gameObject.transform.eulerAngles = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 180f), 0f, 10f);
 			if (base.gameObject.transform.eulerAngles.z < 179f)
 			{
 				base.gameObject.transform.position = new Vector3(base.gameObject.transform.position.x, 0.04f, base.gameObject.transform.position.z);
@@ -108,10 +107,9 @@ public class _BottlePinGai_S : MonoBehaviour
 		}
 		else
 		{
-			Vector3 b = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 0f), 0f, 10f);
-			base.gameObject.transform.eulerAngles = b;
+			base.gameObject.transform.eulerAngles = Vector3.RotateTowards(base.gameObject.transform.eulerAngles, new Vector3(0f, 0f, 0f), 0f, 10f);
 		}
-		if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -166,26 +164,26 @@ public class _BottlePinGai_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While the stopper is being dragged, the drag sets its position and links do not move it.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}
-		foreach (Lab3D.LinkedTo current in labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			if (current.linkType != DyyVDbaRvM1YfIq9il.KX0HrYNeb(716))
+			if (linkedTo.linkType != DyyVDbaRvM1YfIq9il.KX0HrYNeb(716))
 			{
 				// Links of other types pin the stopper kinematically at the linked object's
 				// position plus the stored offset.
 				labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-				labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
+				labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 				continue;
 			}
 			// Only z is copied from the linked object; x and y stay unchanged.
 			if (labObj.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) || labObj.linkedTos.Count == 1)
 			{
-				if (Lab3D.FindLabObjectByGuid(current.guid) != null)
+				if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 				{
-					GameObject gmeObj = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+					GameObject gmeObj = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
 					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObj.transform.position.z);
 				}
 			}

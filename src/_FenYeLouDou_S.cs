@@ -501,7 +501,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
     void LateUpdate()
     {
         LabObjectChem otherLabObj;
-        int num;
+        int iAmount;
         ParticleSystem ps;
         ParticleSystem.EmissionModule em;
         float r, pa, n;
@@ -513,7 +513,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
         // The stopper is held on the funnel's local z = 0 plane. When released within 0.03 of its
         // seated position, it snaps back into place. Its position is then saved for reloading.
         gmeGaiZi.transform.localPosition = new Vector3(gmeGaiZi.transform.localPosition.x, gmeGaiZi.transform.localPosition.y, 0f);
-        if (Lab3D.mouseState != 1 && Vector3.Distance(gmeGaiZi.transform.localPosition, v3GaiZiInitLocalPosition) < 0.03f)
+        if (Lab3D.mouseState != MouseState.DOWN && Vector3.Distance(gmeGaiZi.transform.localPosition, v3GaiZiInitLocalPosition) < 0.03f)
         {
             gmeGaiZi.transform.localPosition = v3GaiZiInitLocalPosition;
         }
@@ -553,20 +553,20 @@ public partial class _FenYeLouDou_S : MonoBehaviour
         // n counts whole bubbles. The fraction left over stays in floatDates[0]. Example: n = 3.4
         // emits 3 and keeps 0.4/3.4 of the stored amount.
         n = pa / r;
-        num = (int)n;
+        iAmount = (int)n;
         // When n is between 0 and 1, nothing is emitted and nothing is consumed, so small amounts
         // build up across frames.
         if (n > 1f)
         {
-            labObj.floatDates[0] = labObj.floatDates[0] * (n - num) / n;
+            labObj.floatDates[0] = labObj.floatDates[0] * (n - iAmount) / n;
             // Emission is capped at 6 per frame. The amount for any bubbles over the cap has
             // already been taken from the store, so it is lost.
-            if (num > 6)
+            if (iAmount > 6)
             {
-                num = 6;
+                iAmount = 6;
             }
-            Math3D.intVar1 += num;
-            ps.Emit(num);
+            Math3D.intVar1 += iAmount;
+            ps.Emit(iAmount);
         }
 
         // Automatic emission is kept at zero, so only the explicit Emit calls above create
@@ -678,7 +678,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
         foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
         {
             LabObject linkByLabObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-            if (Lab3D.mouseState != 1 || linkByLabObj.gmeObj.layer != LayerMask.NameToLayer("BeforeSettingLayer"))
+            if (Lab3D.mouseState != MouseState.DOWN || linkByLabObj.gmeObj.layer != LayerMask.NameToLayer("BeforeSettingLayer"))
             {
                 labObj.mass += linkByLabObj.mass;
             }
@@ -695,7 +695,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
 
         // While the funnel is being dragged in the setting layer, gravity and motion are
         // suppressed. Otherwise only vertical velocity is kept, so it cannot slide sideways.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("BeforeSettingLayer") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("BeforeSettingLayer") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -773,7 +773,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While being dragged, the funnel follows the mouse and ignores its links.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("BeforeSettingLayer") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("BeforeSettingLayer") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

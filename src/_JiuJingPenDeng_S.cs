@@ -197,7 +197,7 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 		// While this object sits on the drag layer and the mouse state is 1, physics is frozen so
 		// the held object does not fall or drift. Otherwise horizontal velocity is zeroed each
 		// frame and only vertical motion is kept.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(" 不清理碰撞池") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(" 不清理碰撞池") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -246,7 +246,7 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	public void UpdateTransFormForLink()
 	{
-		if (gmeObjMain.layer == LayerMask.NameToLayer(" 不清理碰撞池") && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(" 不清理碰撞池") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}
@@ -267,8 +267,8 @@ public class _JiuJingPenDeng_S : MonoBehaviour
 				// case the link is skipped.
 				if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 				{
-					GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+					GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 				}
 			}
 		}

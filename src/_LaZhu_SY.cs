@@ -64,7 +64,7 @@ public class _LaZhu_SY : MonoBehaviour
     {
         if (transform.parent == null)
         {
-            if (gameObject.layer == LayerMask.NameToLayer("PeacefulObject") && Lab3D.mouseState == 1)
+            if (gameObject.layer == LayerMask.NameToLayer("PeacefulObject") && Lab3D.mouseState == MouseState.DOWN)
             {
                 base.GetComponent<Rigidbody>().isKinematic = true;
             }
@@ -185,7 +185,7 @@ public class _LaZhu_SY : MonoBehaviour
 
         // While held by the mouse the body floats with no velocity; otherwise gravity is on and
         // only vertical speed is kept, so it cannot slide on the desk.
-        if (gameObject.layer == LayerMask.NameToLayer("PeacefulObject") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("PeacefulObject") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (tmpRigidbody != null)
             {
@@ -228,7 +228,7 @@ public class _LaZhu_SY : MonoBehaviour
     }
     public void UpdateTransFormForLink()
     {
-        if (gameObject.layer == LayerMask.NameToLayer("PeacefulObject") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("PeacefulObject") && Lab3D.mouseState == MouseState.DOWN)
             return;
         foreach (Lab3D.LinkedTo bb in labObj.linkedTos)
         {
@@ -247,9 +247,9 @@ public class _LaZhu_SY : MonoBehaviour
 
             if (Lab3D.FindLabObjectByGuid(bb.guid) == null)
                 continue;
-            GameObject o = Lab3D.FindLabObjectByGuid(bb.guid).gmeObj;
+            GameObject gmeLinked = Lab3D.FindLabObjectByGuid(bb.guid).gmeObj;
             // Only z is copied from the linked object; x and y stay free on the plane.
-            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, o.transform.position.z);
+            labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
         }
     }
 

@@ -100,7 +100,7 @@ public class _LvZhi_S : MonoBehaviour
 	{
 		// While the object is on that layer and the mouse state is 1 (dragged), gravity is off and
 		// velocity is zeroed, so the held object neither falls nor drifts.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588u)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588u)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -156,20 +156,20 @@ public class _LvZhi_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While dragged, links are not followed, so the drag alone decides the position.
-		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588u)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588u)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}
-		foreach (Lab3D.LinkedTo current in this.labObj.linkedTos)
+		foreach (Lab3D.LinkedTo linkedTo in this.labObj.linkedTos)
 		{
-			if (current.linkType != DyyVDbaRvM1YfIq9il.KX0HrYNeb(716u))
+			if (linkedTo.linkType != DyyVDbaRvM1YfIq9il.KX0HrYNeb(716u))
 			{
-				this.labObj.gmeObj.transform.position = current.linkByProperty.position + current.relativePosition;
+				this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
 			else if (this.labObj.gmeObj.layer == LayerMask.NameToLayer(DyyVDbaRvM1YfIq9il.KX0HrYNeb(588u)) || this.labObj.linkedTos.Count == 1)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 			}
 		}
 	}

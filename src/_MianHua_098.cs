@@ -141,7 +141,7 @@ public class _MianHua_098 : MonoBehaviour
     {
         // While the piece is being dragged, skip following links so the drag position wins, and
         // reset the rack timer state.
-        if (base.gameObject.layer == LayerMask.NameToLayer("DropObj") && Lab3D.mouseState == 1)
+        if (base.gameObject.layer == LayerMask.NameToLayer("DropObj") && Lab3D.mouseState == MouseState.DOWN)
         {
             this.isFirstShiGuanJia = true;
             this.timeJiShi = 0f;
@@ -154,10 +154,10 @@ public class _MianHua_098 : MonoBehaviour
                 LabObject labObject = Lab3D.FindLabObjectByGuid(linkedTo.guid);
                 if (labObject != null)
                 {
-                    Vector3 b = labObject.gmeObj.transform.position - linkedTo.linkByProperty.position;
+                    Vector3 offset = labObject.gmeObj.transform.position - linkedTo.linkByProperty.position;
                     // Pulls the piece toward its link point, leaving 18% of the partner's offset
                     // from its own link point: an offset of 0.1 along x adds 0.018.
-                    this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition + b * 0.18f;
+                    this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition + offset * 0.18f;
                     // The partner's z angle is truncated to whole degrees and kept in intDates[0];
                     // Start later feeds it into limitMinEulerAngles.z.
                     this.labObj.intDates[0] = (int)labObject.gmeObj.transform.eulerAngles.z;
@@ -171,8 +171,8 @@ public class _MianHua_098 : MonoBehaviour
             {
                 if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
                 {
-                    GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-                    this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+                    GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                    this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
                 }
             }
         }

@@ -106,7 +106,7 @@ public partial class _NieZi_S : MonoBehaviour
 
     void Update()
     {
-        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState == MouseState.DOWN)
         {
             // In this scene a turned pair is laid on its side and raised 0.08, and the lower limit
             // is raised by the same 0.08 to keep it there.
@@ -131,23 +131,23 @@ public partial class _NieZi_S : MonoBehaviour
                         continue;
                     }
 
-                    bool flag = false;
-                    int num = 0;
+                    bool isMatched = false;
+                    int nameIndex = 0;
 
                     // Prefix match against the allowed names; the first match wins.
-                    while (num < CanAddYPByNZ.Length)
+                    while (nameIndex < CanAddYPByNZ.Length)
                     {
-                        if (CollideByNieZi.transform.gameObject.name.StartsWith(CanAddYPByNZ[num]))      //如果碰撞试管或者晚缘
+                        if (CollideByNieZi.transform.gameObject.name.StartsWith(CanAddYPByNZ[nameIndex]))      //如果碰撞试管或者晚缘
                         {
                             labObjectChem = Lab3D.FindLabObjectByGameObject(CollideByNieZi.transform.gameObject) as LabObjectChem;
-                            flag = true;
+                            isMatched = true;
                             break;
                         }
-                        num++;
+                        nameIndex++;
                     }
                     // A touched object that matches no name, or a sealed container, cancels any
                     // pending pick-up or drop for this frame.
-                    if (!flag || labObjectChem.chemContainer.isMiFeng)
+                    if (!isMatched || labObjectChem.chemContainer.isMiFeng)
                     {
                         isAddYP = false;
                         isDelYP = false;
@@ -209,7 +209,7 @@ public partial class _NieZi_S : MonoBehaviour
         }
         // On release, the real tweezers jump to the preview pose, then tween toward the container
         // and stop 0.08 short of its centre along the line between them.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState == 0)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState == MouseState.UP)
         {
             if (isAddYP)
             {
@@ -234,7 +234,7 @@ public partial class _NieZi_S : MonoBehaviour
         }
         // While dragging, physics is held still so the body does not fall or drift; after release
         // the stored settings return and only vertical velocity is kept.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -352,7 +352,7 @@ public partial class _NieZi_S : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While dragging, links must not pull the tweezers away from the mouse.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState==1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("LabObj_Drag") && Lab3D.mouseState==MouseState.DOWN)
         {
             return;
         }
@@ -363,10 +363,10 @@ public partial class _NieZi_S : MonoBehaviour
             if (linkedTo.linkType != "Desktop")
             {
                 this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
-                Transform transform = this.labObj.gmeObj.transform;
-                Vector3 vector;
-                this.labObj.gmeObj.transform.position = (vector = linkedTo.linkByProperty.position + linkedTo.relativePosition);
-                transform.position = vector;
+                Transform tranLabObj = this.labObj.gmeObj.transform;
+                Vector3 linkedPosition;
+                this.labObj.gmeObj.transform.position = (linkedPosition = linkedTo.linkByProperty.position + linkedTo.relativePosition);
+                tranLabObj.position = linkedPosition;
                 continue;
             }
             // A desktop link only copies z from the desktop object, and only while on the drag

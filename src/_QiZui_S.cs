@@ -93,7 +93,7 @@ public class _QiZui_S : MonoBehaviour
 		// While this object is dragged (layer "InCartWhenDrag" with mouseState 1) the body is made
 		// non-kinematic with no gravity and zero velocity so it follows the cursor without
 		// falling; otherwise the flags from labObj come back.
-		if (this.gmeObjMain.layer == LayerMask.NameToLayer("InCartWhenDrag") && Lab3D.mouseState == 1)
+		if (this.gmeObjMain.layer == LayerMask.NameToLayer("InCartWhenDrag") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{
@@ -144,7 +144,7 @@ public class _QiZui_S : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// While dragged the object is never snapped to its links; the cursor takes precedence.
-		if (this.gmeObjMain.layer == LayerMask.NameToLayer("InCartWhenDrag") && Lab3D.mouseState == 1)
+		if (this.gmeObjMain.layer == LayerMask.NameToLayer("InCartWhenDrag") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}
@@ -165,8 +165,8 @@ public class _QiZui_S : MonoBehaviour
 				{
 					continue;
 				}
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				this.labObj.gmeObj.transform.position = new Vector3(this.labObj.gmeObj.transform.position.x, this.labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 			}
 		}
 	}

@@ -356,7 +356,7 @@ public class _ShaoBei_50ml : MonoBehaviour
 			// While the object is in the Default layer and mouseState is 1, the link-driven
 			// repositioning is skipped entirely, including the menu center update at the end of
 			// this method.
-			if (Lab3D.mouseState == 1)
+			if (Lab3D.mouseState == MouseState.DOWN)
 			{
 				return;
 			}
@@ -625,7 +625,7 @@ public class _ShaoBei_50ml : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	void Update()
 	{
-		Rigidbody rb0;
+		Rigidbody rigidbody;
 
 		// isMiFeng is set to false here, before every check that reads it later in this method.
 		labObj.chemContainer.isMiFeng = false;
@@ -687,10 +687,10 @@ public class _ShaoBei_50ml : MonoBehaviour
 
 		//质量
 		labObj.mass = 0f;
-		rb0 = labObj.gmeObj.GetComponent<Rigidbody>();
-		if (rb0 != null)
+		rigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
+		if (rigidbody != null)
 		{
-			labObj.mass = rb0.mass;
+			labObj.mass = rigidbody.mass;
 		}
 		// The contents add all_zhi_liang × 0.001 and subtract all_fuli. For example, 50 of
 		// contents adds 0.05. Objects linked onto this one add their mass, except while they are
@@ -701,7 +701,7 @@ public class _ShaoBei_50ml : MonoBehaviour
 			// The result is dereferenced without a check, so every linkedBy GUID must resolve to a
 			// registered object.
 			LabObject lo = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-			if (Lab3D.mouseState == 1 && lo.gmeObj.layer == LayerMask.NameToLayer("Default"))
+			if (Lab3D.mouseState == MouseState.DOWN && lo.gmeObj.layer == LayerMask.NameToLayer("Default"))
 			{
 				continue;
 			}
@@ -714,7 +714,7 @@ public class _ShaoBei_50ml : MonoBehaviour
 		}
 
 		//物理检查抓取对象
-		if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
 		{
 			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
 			{

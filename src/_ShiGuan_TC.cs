@@ -34,14 +34,14 @@ public partial class _ShiGuan_TC : MonoBehaviour
     {
 
         #region 对支架上的吸管口做编号
-        foreach (Transform transform1 in ShiGuanZhiJia.transform)
+        foreach (Transform tranWrap in ShiGuanZhiJia.transform)
         {
             n++;
             // A child is used only when its name matches its position in the child order: the
             // first child must be "_Wrap0", the second "_Wrap1", and so on.
-            if (transform1.transform.name == "_Wrap" + (n - 1))
+            if (tranWrap.transform.name == "_Wrap" + (n - 1))
             {
-                LinkByCenter.Add(transform1.transform.position);
+                LinkByCenter.Add(tranWrap.transform.position);
             }
         }
         #endregion
@@ -76,7 +76,7 @@ public partial class _ShiGuan_TC : MonoBehaviour
         #endregion
 
         #region 单击选中
-        if (gameObject.layer == LayerMask.NameToLayer("_WrapDaoGuan") && Lab3D.mouseState == (int)MouseState.DOWN)
+        if (gameObject.layer == LayerMask.NameToLayer("_WrapDaoGuan") && Lab3D.mouseState == MouseState.DOWN)
         {
             GetComponent<CapsuleCollider>().isTrigger = false;
             if (Physics.Raycast(_camera.ScreenPointToRay(Input.mousePosition), out hit) && !_InZhiJia)
@@ -96,7 +96,7 @@ public partial class _ShiGuan_TC : MonoBehaviour
                 }
             }
         }
-        if (Lab3D.mouseState == (int)MouseState.UP)
+        if (Lab3D.mouseState == MouseState.UP)
         {
             if (!Physics.Raycast(_camera.ScreenPointToRay(Input.mousePosition), out hit))
             {
@@ -107,7 +107,7 @@ public partial class _ShiGuan_TC : MonoBehaviour
         #endregion
 
         //选中后控制管件转动
-        if (tag == "Untagged" && Lab3D.mouseState == (int)MouseState.DOWN && _CanXuanZhuan)
+        if (tag == "Untagged" && Lab3D.mouseState == MouseState.DOWN && _CanXuanZhuan)
         {
             Angle(_hit, transform.position, Input.mousePosition);
         }
@@ -129,12 +129,12 @@ public partial class _ShiGuan_TC : MonoBehaviour
             LinkByCenter.Clear();
             _my.x += _cha.x;
             int c = 0;
-            foreach (Transform transform1 in ShiGuanZhiJia.transform)
+            foreach (Transform tranWrap in ShiGuanZhiJia.transform)
             {
                 c++;
-                if (transform1.transform.name == "_Wrap" + (c - 1))
+                if (tranWrap.transform.name == "_Wrap" + (c - 1))
                 {
-                    LinkByCenter.Add(transform1.transform.position);
+                    LinkByCenter.Add(tranWrap.transform.position);
                 }
             }
         }

@@ -345,7 +345,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
         // Draw liquid only while the mouse is released and the tube has room left. fMaxV is stored
         // ×1e-6, so multiplying by 1000000 puts it back in the same unit as liquidV. With a top
         // HVStep of 3.0, drawing continues until liquidV passes 2.95.
-        if (labObj.chemContainer.fMaxV * 1000000 - labObj.labRongQi.liquidV > 0.05f && Lab3D.mouseState == 0)
+        if (labObj.chemContainer.fMaxV * 1000000 - labObj.labRongQi.liquidV > 0.05f && Lab3D.mouseState == MouseState.UP)
         {
             for (int i = 0; i < labObj.linkedTos.Count; i++)
             {
@@ -380,11 +380,11 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
         // tip is selected and the tube is linked to exactly one object.
         if (jiaoTou.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected) && labObj.linkedTos.Count == 1)
         {
-            if (lastMouseState != 1 && Lab3D.mouseState == 1)
+            if (lastMouseState != 1 && Lab3D.mouseState == MouseState.DOWN)
             {
                 OnPointDown();
             }
-            else if (lastMouseState != 0 && Lab3D.mouseState == 0)
+            else if (lastMouseState != 0 && Lab3D.mouseState == MouseState.UP)
             {
                 OnPointUp();
             }
@@ -471,9 +471,9 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
                         // match.
                         if (Lab3D.currentSceneName == Lab3D.Names.ShiJiScene)
                         {
-                            string str1 = labRongQi.name.Substring(0, 7);
-                            string str2 = labHit.name.Substring(0, 7);
-                            isOther = str1 != str2;
+                            string rongQiPrefix = labRongQi.name.Substring(0, 7);
+                            string hitPrefix = labHit.name.Substring(0, 7);
+                            isOther = rongQiPrefix != hitPrefix;
                         }
                         else
                         {
@@ -534,7 +534,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
         {
             LabObject labLinkBy = Lab3D.FindLabObjectByGuid(linkBy.linkByGuid);
             // An object linked to this one that is currently being dragged adds no weight.
-            if (Lab3D.mouseState == 1 && labLinkBy.gmeObj.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected))
+            if (Lab3D.mouseState == MouseState.DOWN && labLinkBy.gmeObj.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected))
             {
                 continue;
             }
@@ -543,7 +543,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
 
         // While dragged, the body keeps no gravity and no velocity, so physics cannot pull it away
         // from the pointer.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected) && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -590,7 +590,7 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
     {
         // Once the mouse is released, x snaps to the first matching object within 0.015. Any later
         // matches are not checked.
-        if (gameObject.layer == 8 && Lab3D.mouseState == 0)
+        if (gameObject.layer == 8 && Lab3D.mouseState == MouseState.UP)
         {
             for (int i = 0; i < Lab3D.labObjs.Count; i++)
             {
@@ -627,25 +627,25 @@ public class _ShiJiPingDiGuan_S : MonoBehaviour {
     public void UpdateTransFormForLink()
     {
         // While the tube is being dragged it is not pulled back onto its link.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected) && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }
 
-        foreach (Lab3D.LinkedTo linkto2 in labObj.linkedTos)
+        foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
         {
-            if (linkto2.linkType != Lab3D.Names.LinkTypeFixed)
+            if (linkedTo.linkType != Lab3D.Names.LinkTypeFixed)
             {
                 // A non-fixed link places the tube at the linked object's position plus the stored
                 // offset. A fixed link only aligns z.
-                labObj.gmeObj.transform.position = linkto2.linkByProperty.position + linkto2.relativePosition;
+                labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             }
             else if (labObj.gmeObj.layer == LayerMask.NameToLayer(Lab3D.Names.LayerSelected) || labObj.linkedTos.Count == 1)
             {
-                if (Lab3D.FindLabObjectByGuid(linkto2.guid) != null)
+                if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
                 {
-                    GameObject gmemain2 = Lab3D.FindLabObjectByGuid(linkto2.guid).gmeObj;
-                    labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmemain2.transform.position.z);
+                    GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+                    labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
                 }
             }
         }

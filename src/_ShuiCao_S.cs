@@ -30,7 +30,7 @@ public class _ShuiCao_S : MonoBehaviour
 		// Physics settings are copied from the Rigidbody if one exists, otherwise fixed defaults
 		// are recorded.
 		tmpRigidbody = labObj.gmeObj.GetComponent<Rigidbody>();
-		if ((bool)tmpRigidbody)
+		if (tmpRigidbody)
 		{
 			labObj.isRigidbody = true;
 			labObj.isKinematic = tmpRigidbody.isKinematic;
@@ -77,9 +77,9 @@ public class _ShuiCao_S : MonoBehaviour
 	{
 		// While the trough is on the Default layer and mouseState is 1, physics is frozen so it
 		// does not fall or drift.
-		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
 		{
-			if ((bool)tmpRigidbody)
+			if (tmpRigidbody)
 			{
 				tmpRigidbody.useGravity = false;
 				tmpRigidbody.isKinematic = false;
@@ -87,7 +87,7 @@ public class _ShuiCao_S : MonoBehaviour
 				tmpRigidbody.velocity = new Vector3(0f, 0f, 0f);
 			}
 		}
-		else if ((bool)tmpRigidbody)
+		else if (tmpRigidbody)
 		{
 			tmpRigidbody.useGravity = labObj.isUseGravity;
 			// Beyond z 0.2 the body is forced kinematic whatever the recorded setting is.
@@ -129,7 +129,7 @@ public class _ShuiCao_S : MonoBehaviour
 
 	public void UpdateTransFormForLink()
 	{
-		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer("Default") && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}
@@ -151,8 +151,8 @@ public class _ShuiCao_S : MonoBehaviour
 			}
 			if (Lab3D.FindLabObjectByGuid(linkedTo.guid) != null)
 			{
-				GameObject gameObject = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
-				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+				GameObject gmeLinked = Lab3D.FindLabObjectByGuid(linkedTo.guid).gmeObj;
+				labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeLinked.transform.position.z);
 			}
 		}
 	}

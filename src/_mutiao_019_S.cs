@@ -189,10 +189,10 @@ public partial class _mutiao_019_S : MonoBehaviour
 			}
 			labObj.parentName = labObjectChem.name;
 			labObj.chemContainer.parentLabObj = labObjectChem;
-			Vector3 vector3 = labObjectChem.gmeObj.transform.InverseTransformPoint(gmeFire.transform.position);
-			if (vector3.y >= labObjectChem.labRongQi.daoGuanAxisMin.y
-				&& vector3.y <= labObjectChem.labRongQi.daoGuanAxisMax.y - 0.02f
-				&& vector3.x * vector3.x + vector3.z * vector3.z <= labObjectChem.labRongQi.daoGuanAxisR * labObjectChem.labRongQi.daoGuanAxisR)
+			Vector3 localFirePos = labObjectChem.gmeObj.transform.InverseTransformPoint(gmeFire.transform.position);
+			if (localFirePos.y >= labObjectChem.labRongQi.daoGuanAxisMin.y
+				&& localFirePos.y <= labObjectChem.labRongQi.daoGuanAxisMax.y - 0.02f
+				&& localFirePos.x * localFirePos.x + localFirePos.z * localFirePos.z <= labObjectChem.labRongQi.daoGuanAxisR * labObjectChem.labRongQi.daoGuanAxisR)
 			{
 				labObj.parentName = labObjectChem.name;
 				labObj.chemContainer.parentLabObj = labObjectChem;
@@ -317,7 +317,7 @@ public partial class _mutiao_019_S : MonoBehaviour
 	{
 		// While this object is on the named layer and the mouse state is 1, links do not
 		// reposition it.
-		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

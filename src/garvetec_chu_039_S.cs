@@ -112,7 +112,7 @@ public class garvetec_chu_039_S : MonoBehaviour
         textBuZhou.transform.parent.GetComponent<_MessageBuZhou_S>().SendMessageBuZhou(Lab3D.languagesDic["步骤提示"], Lab3D.languagesDic["步骤提示内容1"]);
         isAddO2 = false;
 
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
 
@@ -253,7 +253,7 @@ public class garvetec_chu_039_S : MonoBehaviour
         // While the first setup is active and an object is being dragged (layer 8, mouseState 1),
         // the outlet is kept at least 0.005 above the trough within 0.096 of its centre on x, so
         // it cannot sink through the trough.
-        if (posDG.layer == 8 && Lab3D.mouseState == 1 && !isNextStep)
+        if (posDG.layer == 8 && Lab3D.mouseState == MouseState.DOWN && !isNextStep)
         {
             if (posDG.transform.position.x < gmeShuiCao.transform.position.x + 0.096f
                 && posDG.transform.position.x > gmeShuiCao.transform.position.x - 0.096f
@@ -326,7 +326,7 @@ public class garvetec_chu_039_S : MonoBehaviour
         // click during the wait still passes the State check.
         State = 1;
         isCheckQMX = true;
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
     }
 
     /// <summary>
@@ -473,7 +473,7 @@ public class garvetec_chu_039_S : MonoBehaviour
         // because that logic uses labShiGuan1-3, labShiGuanJia and labShaoBei, which are assigned
         // only in the loop above.
         isNextStep = true;
-        Lab3D.mouseState = 0;
+        Lab3D.mouseState = MouseState.UP;
         Lab3D.UpdatePlayerAndPlayerControl();
     }
 
@@ -522,18 +522,18 @@ public class garvetec_chu_039_S : MonoBehaviour
                 if (isXuanZhuan)
                 {
                     isAddO2 = false;
-                    int temp2 = labJiQiPing.chemContainer.GetYPIndex("YP_H2O_SQ");
+                    int jiQiPingIndex = labJiQiPing.chemContainer.GetYPIndex("YP_H2O_SQ");
                     int qiTiQDIndex = labShaoBei.chemContainer.GetYPIndex("YP_H2O_SQ");
                     // Drains 0.0001 mol per frame from the bottle while it is being tipped. Below
                     // 3.8e-06 it is pinned to 3.7587e-06, just under the lower threshold in
                     // Update, so the value never goes negative or to zero.
-                    if (labJiQiPing.chemContainer.yp_mol[temp2] >= 3.8e-06f)
+                    if (labJiQiPing.chemContainer.yp_mol[jiQiPingIndex] >= 3.8e-06f)
                     {
-                        labJiQiPing.chemContainer.yp_mol[temp2] = labJiQiPing.chemContainer.yp_mol[temp2] - 0.0001f;
+                        labJiQiPing.chemContainer.yp_mol[jiQiPingIndex] = labJiQiPing.chemContainer.yp_mol[jiQiPingIndex] - 0.0001f;
                     }
                     else
                     {
-                        labJiQiPing.chemContainer.yp_mol[temp2] = 3.7587e-06f;
+                        labJiQiPing.chemContainer.yp_mol[jiQiPingIndex] = 3.7587e-06f;
                     }
                     labShaoBei.chemContainer.AddYP("YP_H2O_SQ", 0.00002f);
                     // Ends the pour once the gas's volume fraction in the beaker times the top
@@ -638,8 +638,7 @@ public class garvetec_chu_039_S : MonoBehaviour
 
     private float PH(ChemContainer chemContainer)
     {
-        float f = chemContainer.GetPH();
-        return f;
+        return chemContainer.GetPH();
     }
 
     /// <summary>
@@ -688,8 +687,7 @@ public class garvetec_chu_039_S : MonoBehaviour
         // standard molar volume (standardV * 1e-3), corrected by standardT / wenduK, then scaled
         // by 0.00031. Example: if the free volume over standardV*1e-3 is 1 and the temperature
         // equals standardT, the result is 0.00031 mol.
-        float vTemp = (chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji) * 1e-06f) / (Lab3D.standardV * 1e-3f) * (Lab3D.standardT / chemContainer.wenduK) * 0.00031f;
-        return vTemp;
+        return (chemContainer.fMaxV - (chemContainer.all_guti_tiji + chemContainer.all_yeti_tiji) * 1e-06f) / (Lab3D.standardV * 1e-3f) * (Lab3D.standardT / chemContainer.wenduK) * 0.00031f;
     }
     private bool isXuanZhuan;
 

@@ -315,7 +315,7 @@ public class garvetec_chu_039_ShaoBei : MonoBehaviour
       // increasing height and are scaled by initMeshScale, so the mesh follows the body scale.
       // HRCount must match the 9 rows filled below.
       labObj.labRongQi.HRCount = 9;
-      labObj.labRongQi.degStep = (float)3f;
+      labObj.labRongQi.degStep = 3f;
       labObj.labRongQi.HRStep = new float[labObj.labRongQi.HRCount, 2];
       labObj.labRongQi.HRStep[i, 0] = 0.002f * initMeshScale;
       labObj.labRongQi.HRStep[i, 1] = 0.0159f * initMeshScale;
@@ -659,7 +659,7 @@ public class garvetec_chu_039_ShaoBei : MonoBehaviour
       foreach (Lab3D.LinkedBy linkedBy in labObj.linkedBys)
       {
         LabObject linkedLabObj = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
-        if (Lab3D.mouseState != 1 || linkedLabObj.gmeObj.layer != LayerMask.NameToLayer("UI"))
+        if (Lab3D.mouseState != MouseState.DOWN || linkedLabObj.gmeObj.layer != LayerMask.NameToLayer("UI"))
         {
           labObj.mass += linkedLabObj.mass;
         }
@@ -671,7 +671,7 @@ public class garvetec_chu_039_ShaoBei : MonoBehaviour
       }
 
       //刚体
-      if ((gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao == true)
+      if ((gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao == true)
       {
         if (rbdUpdate != null)
         {
@@ -744,7 +744,7 @@ public class garvetec_chu_039_ShaoBei : MonoBehaviour
       GameObject tgmeObj;
 
       // While the beaker is being dragged on the UI layer, links do not move it.
-      if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1)
+      if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.DOWN)
       {
         return;
       }

@@ -176,7 +176,7 @@ public class garvetec_chu_040_BaiLin : MonoBehaviour
 		}
 		// While dragged with the mouse, or while the container is tipped, physics is frozen so it
 		// does not fall.
-		if ((gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1) || labObj.labRongQi.isQingDao)
+		if ((gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN) || labObj.labRongQi.isQingDao)
 		{
 			if (tmpRigidbody != null)
 			{
@@ -245,7 +245,7 @@ public class garvetec_chu_040_BaiLin : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// Skip following links while this object is being dragged.
-		if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (gmeObjMain.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}
@@ -262,8 +262,8 @@ public class garvetec_chu_040_BaiLin : MonoBehaviour
 			{
 				if (Lab3D.FindLabObjectByGuid(current.guid) != null)
 				{
-					GameObject gameObject = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
-					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gameObject.transform.position.z);
+					GameObject gmeObjLink = Lab3D.FindLabObjectByGuid(current.guid).gmeObj;
+					labObj.gmeObj.transform.position = new Vector3(labObj.gmeObj.transform.position.x, labObj.gmeObj.transform.position.y, gmeObjLink.transform.position.z);
 				}
 			}
 		}

@@ -378,9 +378,9 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
             deg = rq.oldQingDaoDeg * Mathf.Deg2Rad;
         }
 
-        for (int num = 0; num < count; num++)
+        for (int i = 0; i < count; i++)
         {
-            Vector3 pos = otherLabobj.gmeObj.transform.InverseTransformPoint(p[num].position);
+            Vector3 pos = otherLabobj.gmeObj.transform.InverseTransformPoint(p[i].position);
             float y = pos.y;
             float x = pos.x;
             float z = pos.z;
@@ -411,8 +411,8 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                 // zero lifetime, which removes it on the next particle update.
                 if (y - k < rq.cutPlanePosition.y)
                 {
-                    p[num].position = new Vector3(0, 1000, 0);
-                    p[num].remainingLifetime = 0;
+                    p[i].position = new Vector3(0, 1000, 0);
+                    p[i].remainingLifetime = 0;
                     isFixed = true;
                 }
                 else if (y + k > rq.HRStep[rq.HRCount - 1, 0])
@@ -428,9 +428,9 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                     {
                         pos = new Vector3(x, rq.HRStep[rq.HRCount - 1, 0] - k, z);
                     }
-                    p[num].position = otherLabobj.gmeObj.transform.TransformPoint(pos);
+                    p[i].position = otherLabobj.gmeObj.transform.TransformPoint(pos);
                     isFixed = true;
-                    p[num].velocity = new Vector3(p[num].velocity.x, 0, p[num].velocity.z);
+                    p[i].velocity = new Vector3(p[i].velocity.x, 0, p[i].velocity.z);
                 }
                 else
                 {
@@ -454,7 +454,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                             // written below.
                             if (lr > radPP)
                             {
-                                p[num].position = otherLabobj.gmeObj.transform.TransformPoint(
+                                p[i].position = otherLabobj.gmeObj.transform.TransformPoint(
                                     new Vector3(radPP * Mathf.Cos(hrRad), y, radPP * Mathf.Sin(hrRad)));
                                 isFixed = true;
                             }
@@ -472,8 +472,8 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                 if (x * Mathf.Sin(deg) + y * Mathf.Cos(deg) >
                     -k + rq.cutPlanePosition.y * Mathf.Cos(deg) + rq.cutPlanePosition.x * Mathf.Sin(deg))
                 {
-                    p[num].position = new Vector3(0, 1000, 0);
-                    p[num].remainingLifetime = 0;
+                    p[i].position = new Vector3(0, 1000, 0);
+                    p[i].remainingLifetime = 0;
                     isFixed = true;
                 }
                 else if (y < rq.HRStep[0, 0] + k)
@@ -489,9 +489,9 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                     {
                         pos = new Vector3(x, rq.HRStep[0, 0] + k, z);
                     }
-                    p[num].position = otherLabobj.gmeObj.transform.TransformPoint(pos);
+                    p[i].position = otherLabobj.gmeObj.transform.TransformPoint(pos);
                     isFixed = true;
-                    p[num].velocity = new Vector3(p[num].velocity.x, 0, p[num].velocity.z);
+                    p[i].velocity = new Vector3(p[i].velocity.x, 0, p[i].velocity.z);
                 }
                 else
                 {
@@ -506,7 +506,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                                         (rq.HRStep[n + 1, 1] - rq.HRStep[n, 1]) - k;
                             if (lr > radPP)
                             {
-                                p[num].position = otherLabobj.gmeObj.transform.TransformPoint(
+                                p[i].position = otherLabobj.gmeObj.transform.TransformPoint(
                                     new Vector3(radPP * Mathf.Cos(hrRad), y, radPP * Mathf.Sin(hrRad)));
                                 isFixed = true;
                             }
@@ -520,7 +520,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
             // keeps the position its case chose.
             if (!isFixed)
             {
-                p[num].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
+                p[i].position = otherLabobj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
             }
         }
 
@@ -538,9 +538,9 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
         var p = new ParticleSystem.Particle[ps.particleCount];
         var count = ps.GetParticles(p);
 
-        for (int num = 0; num < count; num++)
+        for (int i = 0; i < count; i++)
         {
-            Vector3 pos = otherLabObj.gmeObj.transform.InverseTransformPoint(p[num].position);
+            Vector3 pos = otherLabObj.gmeObj.transform.InverseTransformPoint(p[i].position);
             float y = pos.y;
             float x = pos.x;
             float z = pos.z;
@@ -558,8 +558,8 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
             // same way as in a vessel.
             if (y > 0.056f)
             {
-                p[num].position = new Vector3(0, 1000, 0);
-                p[num].remainingLifetime = 0;
+                p[i].position = new Vector3(0, 1000, 0);
+                p[i].remainingLifetime = 0;
                 continue;
             }
 
@@ -593,10 +593,10 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
             // so it marks bubbles resting on the floor and stops their vertical motion.
             if (y == 0.005f + k)
             {
-                p[num].velocity = new Vector3(p[num].velocity.x, 0, p[num].velocity.z);
+                p[i].velocity = new Vector3(p[i].velocity.x, 0, p[i].velocity.z);
             }
 
-            p[num].position = otherLabObj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
+            p[i].position = otherLabObj.gmeObj.transform.TransformPoint(new Vector3(x, y, z));
         }
 
         ps.SetParticles(p, count);
@@ -1062,7 +1062,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
             // Each keeps at least 0.03 in size while keeping its sign (0 counts as negative). A
             // scale of value * 100 sets the segment length in hundredths, e.g. d = 0.05 gives
             // scale 5.
-            if (linkToCenter1.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == 1)
+            if (linkToCenter1.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == MouseState.DOWN)
             {
                 d = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 e = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -1122,7 +1122,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                     }
                 }
             }
-            else if (linkToCenter2.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == 1)
+            else if (linkToCenter2.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == MouseState.DOWN)
             {
                 d = linkToCenter1.transform.position.x - linkToCenter2.transform.position.x;
                 e = linkToCenter2.transform.position.y - linkToCenter1.transform.position.y;
@@ -1484,7 +1484,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
     public void UpdateTransFormForLink()
     {
         // While the body is being dragged, no links move it, so the user's drag takes priority.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }
@@ -1506,7 +1506,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                     // applies the same height limits as Update, one step per link.
                     labObj.gmeObj.transform.position = item.linkByProperty.position + item.relativePosition;
 
-                    if (linkToCenter1.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == 1
+                    if (linkToCenter1.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == MouseState.DOWN
                         && linkToCenter1.transform.position.y < MinHeight_1)
                     {
                         linkToCenter1.transform.position = new Vector3(linkToCenter1.transform.position.x, MinHeight_1,
@@ -1514,7 +1514,7 @@ public class garvetec_chu_040_DaoGuan : MonoBehaviour
                         continue;
                     }
 
-                    if (linkToCenter2.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == 1
+                    if (linkToCenter2.layer == LayerMask.NameToLayer("lab_node") && Lab3D.mouseState == MouseState.DOWN
                         && linkToCenter2.transform.position.y < MinHeight_2)
                     {
                         linkToCenter2.transform.position = new Vector3(linkToCenter2.transform.position.x, MinHeight_2,

@@ -135,16 +135,16 @@ public class garvetec_chu_045_S : MonoBehaviour {
         // One click flips the switch between 0 and 90 degrees, with 1 degree of tolerance.
         // Resetting mouseState to 0 stops the same click from flipping it back in a later frame.
         // At 90 degrees fSwitch2 is 0, and at 0 degrees it is 1.
-        if (GmeSwitch.layer == LayerMask.NameToLayer("Drag") && Lab3D.mouseState == 1) {
+        if (GmeSwitch.layer == LayerMask.NameToLayer("Drag") && Lab3D.mouseState == MouseState.DOWN) {
             if (Mathf.Abs(this.GmeSwitch.transform.localEulerAngles.z - 0.0f) < 1.0f) { 
                 this.GmeSwitch.transform.localEulerAngles = new Vector3(this.GmeSwitch.transform.localEulerAngles.x, this.GmeSwitch.transform.localEulerAngles.y,  90.0f);
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.UP;
                 kaiGuan.text = Lab3D.languagesDic["ClosePZContainer"];
                 labYaSuoQiPing.fSwitch2 = 0f;
             }
             else if (Mathf.Abs(this.GmeSwitch.transform.localEulerAngles.z - 90.0f) < 1.0f) {
                 this.GmeSwitch.transform.localEulerAngles = new Vector3(this.GmeSwitch.transform.localEulerAngles.x, this.GmeSwitch.transform.localEulerAngles.y, 0.0f);
-                Lab3D.mouseState = 0;
+                Lab3D.mouseState = MouseState.UP;
                 kaiGuan.text = Lab3D.languagesDic["OpenPZContainer"];
                 labYaSuoQiPing.fSwitch2 = 1f;
             }
@@ -213,7 +213,7 @@ public class garvetec_chu_045_S : MonoBehaviour {
 
         // Layer 8 is checked by number. While dragged below 0.08 the bottle is held at y = 0.08,
         // and its z is forced to 0.
-        if (gmeJiQiPing.layer == 8 && Lab3D.mouseState == 1 && gmeJiQiPing.transform.position.y < 0.08f) {
+        if (gmeJiQiPing.layer == 8 && Lab3D.mouseState == MouseState.DOWN && gmeJiQiPing.transform.position.y < 0.08f) {
             gmeJiQiPing.transform.position = new Vector3(gmeJiQiPing.transform.position.x, 0.08f, 0f);
         }
     }
@@ -234,11 +234,11 @@ public class garvetec_chu_045_S : MonoBehaviour {
             return;
 
         psFireCH4.startSize = 80 * 0.001f;
-        LabObjectChem b = LabRongQi.WorldPositionInWitchRongQiByHRStep(labJiQiPing, gmeFireCH4.transform.position/*燃烧点的位置*/, out float c);
+        LabObjectChem labFireIn = LabRongQi.WorldPositionInWitchRongQiByHRStep(labJiQiPing, gmeFireCH4.transform.position/*燃烧点的位置*/, out float c);
         // Outside any container the mist and drops freeze rather than vanish. They are cleared
         // only once collection has begun (entry 0 set to -1 further down) and the beaker is
         // shaken.
-        if (b == null) {
+        if (labFireIn == null) {
             _PsShuiWu[0].GetComponent<ParticleSystem>().playbackSpeed = 0.0f;
             _PsShuiWu[1].GetComponent<ParticleSystem>().playbackSpeed = 0.0f;
             _PsShuiWu[2].GetComponent<ParticleSystem>().playbackSpeed = 0.0f;
@@ -256,7 +256,7 @@ public class garvetec_chu_045_S : MonoBehaviour {
 
         // Outside the collecting bottle, the recorded time list holds only the current time and
         // the drops stay paused.
-        if (!b.name.StartsWith("IMG_garvetec_chu_045_S_golden_big_empty_bottle_steel_01")) {
+        if (!labFireIn.name.StartsWith("IMG_garvetec_chu_045_S_golden_big_empty_bottle_steel_01")) {
             _time.Clear();
             PsShuiDi.playbackSpeed = 0.001f;
             _time.Add(Time.time);

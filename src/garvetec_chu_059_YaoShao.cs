@@ -201,7 +201,7 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
 
         // Snapping only happens while the spoon is dragged (UI layer, mouseState 1); the ray only
         // hits the container layer.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.DOWN) {
             RaycastHit hit;
             Ray mRay = Camera.main.ScreenPointToRay(Input.mousePosition);//创建射线
             LayerMask mask = 0;//创建LayerMask变量
@@ -240,18 +240,18 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
                             // Bottles and wells are only poured into while they stand upright,
                             // within 0.01 degrees of zero roll.
                             if (Mathf.Abs(hit.transform.localEulerAngles.z - 0) <= 0.01f) {
-                                Vector3 vector3 = Vector3.zero;
+                                Vector3 pourPosition = Vector3.zero;
                                 if (hit.transform.gameObject.name.StartsWith("ping")) {
                                     // The height is scaled by the bottle mesh relative to 0.513,
                                     // so a bottle at that scale puts the spoon 0.145 above its
                                     // origin.
                                     float fScale = hit.transform.Find("ping").localScale.x / 0.513f;
-                                    vector3 = new Vector3(hit.transform.position.x + 0.06F, fScale * 0.12f + 0.025f + hit.transform.position.y, 0);
+                                    pourPosition = new Vector3(hit.transform.position.x + 0.06F, fScale * 0.12f + 0.025f + hit.transform.position.y, 0);
                                 }
                                 else {
-                                    vector3 = new Vector3(hit.transform.position.x + 0.06F, hit.transform.position.y + 0.050F, 0);
+                                    pourPosition = new Vector3(hit.transform.position.x + 0.06F, hit.transform.position.y + 0.050F, 0);
                                 }
-                                gmeObjMain.transform.position = vector3;
+                                gmeObjMain.transform.position = pourPosition;
                                 gmeObjMain.transform.localEulerAngles = new Vector3(0, 0, 15);//变化成倾倒角度
                                 isDelYP = true;
                                 isFirstChangePosition = true;
@@ -265,7 +265,7 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
                         else {
                             // Setting mouseState to 0 here ends the drag at once, so the pour
                             // below starts on this same frame.
-                            Lab3D.mouseState = 0;
+                            Lab3D.mouseState = MouseState.UP;
                             gmeObjMain.transform.position = Lab3D.GetChildGameObjectStartsWith(hit.transform.gameObject, "xingwaiyuan").transform.position;
                             gmeRongQi = hit.transform.gameObject;
                             labAddYPByYC = Lab3D.FindLabObjectByGameObject(gmeRongQi) as LabObjectChem;
@@ -315,12 +315,12 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
 
         // Pending actions start only after the drag is released, and each flag is cleared right
         // after its coroutine starts, so every snap runs its action once.
-        if (Lab3D.mouseState == 0) {
+        if (Lab3D.mouseState == MouseState.UP) {
             if (isAddYP) {
-                Vector3 vector3 = gmeRongQi.transform.position - gmeObjMain.transform.position;
+                Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
                 // The spoon stops 0.08 short of the well along the approach line instead of
                 // entering it.
-                iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - vector3.normalized * 0.08f, 1);
+                iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - toRongQi.normalized * 0.08f, 1);
                 StartCoroutine("GetYP");
                 isAddYP = false;
             }
@@ -331,10 +331,10 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
                     isDelYP = false;
                 }
                 else {
-                    Vector3 vector3 = gmeRongQi.transform.position - gmeObjMain.transform.position;
+                    Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
                     // The stand-off scales with the spoon's x scale, so a larger spoon stops
                     // farther from the rim.
-                    iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - vector3.normalized * 0.085f * gmeObjMain.transform.localScale.x, 1);
+                    iTween.MoveTo(gmeObjMain, gmeRongQi.transform.position - toRongQi.normalized * 0.085f * gmeObjMain.transform.localScale.x, 1);
                     StartCoroutine("DelYPToShaoBei");
                     isDelYP = false;
                 }
@@ -388,9 +388,9 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
         }
 
         if (Lab3D.isAlwaysShowShadow || gmeObjMain.layer == LayerMask.NameToLayer("UI")) {
-            ((MeshRenderer)(gmeBody.GetComponent<MeshRenderer>())).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
+            gmeBody.GetComponent<MeshRenderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
         } else {
-            ((MeshRenderer)(gmeBody.GetComponent<MeshRenderer>())).shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
+            gmeBody.GetComponent<MeshRenderer>().shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.Off;
         }
 
         labObj.labRongQi.DrawAll(labObj, ref gmeLiquidMesh, ref gmeGasMesh, ref gmeSolidMeshFenMo, ref gmeSolidMeshKeLi);
@@ -411,7 +411,7 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
             LabObject labObj_b = Lab3D.FindLabObjectByGuid(linkedBy.linkByGuid);
             // Objects still being dragged on the UI layer are left out, so a held object does not
             // weigh down what it hovers over.
-            if (Lab3D.mouseState == 1 && labObj_b.gmeObj.layer == LayerMask.NameToLayer("UI")) continue;//拖拽时处于UI状态的物体不计入质量
+            if (Lab3D.mouseState == MouseState.DOWN && labObj_b.gmeObj.layer == LayerMask.NameToLayer("UI")) continue;//拖拽时处于UI状态的物体不计入质量
             labObj.mass += labObj_b.mass;
         }
 
@@ -484,8 +484,8 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
         // Whatever was not transferred during the stream is discarded with ClearYP.
         labObj.chemContainer.ClearYP();
         YPZhiLiangInYC = 0;
-        Vector3 vector3 = gmeRongQi.transform.position - gmeObjMain.transform.position;
-        iTween.MoveTo(gmeObjMain, Lab3D.GetChildGameObjectStartsWith(gmeRongQi, "xingwaiyuan").transform.position - vector3.normalized * 0.08f * gmeObjMain.transform.localScale.x, 1);
+        Vector3 toRongQi = gmeRongQi.transform.position - gmeObjMain.transform.position;
+        iTween.MoveTo(gmeObjMain, Lab3D.GetChildGameObjectStartsWith(gmeRongQi, "xingwaiyuan").transform.position - toRongQi.normalized * 0.08f * gmeObjMain.transform.localScale.x, 1);
         yield return new WaitForSeconds(0.8f);
         iTween.RotateTo(gmeObjMain, new Vector3(0, 0, 0), .5f);
         iTween.RotateTo(gmeChild, Vector3.zero, .5f);
@@ -560,7 +560,7 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
     public void UpdateTransFormForLink() {
         // While the spoon is dragged and snapped, link following is skipped, so links do not pull
         // it away from the container it is held over.
-        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == 1) //手机在此物体处于没有成功抓取状态，烧杯还在试剂瓶上方。不加此逻辑，漂移杯杯口会直接到达试剂瓶内部
+        if (gmeObjMain.layer == LayerMask.NameToLayer("UI") && Lab3D.mouseState == MouseState.DOWN) //手机在此物体处于没有成功抓取状态，烧杯还在试剂瓶上方。不加此逻辑，漂移杯杯口会直接到达试剂瓶内部
         {
             return;
         }

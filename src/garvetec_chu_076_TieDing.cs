@@ -34,7 +34,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 
 	private float timeForCiShu;
 
-	private GameObject isInShiGuan;
+	private GameObject gmeInShiGuan;
 
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Awake()
@@ -120,7 +120,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 	[MethodImpl(MethodImplOptions.NoInlining)]
 	private void Update()
 	{
-		string text = labObj.parentName;
+		string oldParentName = labObj.parentName;
 		float r;
 		LabObjectChem labObjectChem = LabRongQi.WorldPositionInWitchRongQiByHRStep(labObj, gmeIn.transform.position, out r);
 		bool isNewStep = false;
@@ -128,29 +128,29 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 		{
 			base.gameObject.transform.eulerAngles = Vector3.zero;
 		}
-		if ((bool)isInShiGuan && base.gameObject.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
+		if (gmeInShiGuan && base.gameObject.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
 		{
-			if (isInShiGuan.transform.eulerAngles.z > 180f)
+			if (gmeInShiGuan.transform.eulerAngles.z > 180f)
 			{
 				// Follows the tube it was last placed in, offset 0.005 along the tube's tilt and
 				// leaned 7 degrees to the side it tips toward. Note that rotation.z is a
 				// quaternion component, not an angle.
-				base.gameObject.transform.position = isInShiGuan.transform.position + new Vector3(Mathf.Sin(isInShiGuan.transform.rotation.z), Mathf.Cos(isInShiGuan.transform.rotation.z), 0f) * 0.005f;
-				base.gameObject.transform.eulerAngles = new Vector3(0f, 0f, -7f) + isInShiGuan.transform.eulerAngles;
+				base.gameObject.transform.position = gmeInShiGuan.transform.position + new Vector3(Mathf.Sin(gmeInShiGuan.transform.rotation.z), Mathf.Cos(gmeInShiGuan.transform.rotation.z), 0f) * 0.005f;
+				base.gameObject.transform.eulerAngles = new Vector3(0f, 0f, -7f) + gmeInShiGuan.transform.eulerAngles;
 			}
 			else
 			{
-				base.gameObject.transform.position = isInShiGuan.transform.position + new Vector3(0f - Mathf.Sin(isInShiGuan.transform.rotation.z), Mathf.Cos(isInShiGuan.transform.rotation.z), 0f) * 0.005f;
-				base.gameObject.transform.eulerAngles = new Vector3(0f, 0f, 7f) + isInShiGuan.transform.eulerAngles;
+				base.gameObject.transform.position = gmeInShiGuan.transform.position + new Vector3(0f - Mathf.Sin(gmeInShiGuan.transform.rotation.z), Mathf.Cos(gmeInShiGuan.transform.rotation.z), 0f) * 0.005f;
+				base.gameObject.transform.eulerAngles = new Vector3(0f, 0f, 7f) + gmeInShiGuan.transform.eulerAngles;
 			}
 		}
 		if (labObjectChem == null && base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)))
 		{
-			isInShiGuan = null;
+			gmeInShiGuan = null;
 		}
 		// Parenting is skipped only while the object is on the dragged layer and the mouse is held
 		// (mouseState 1).
-		if (labObjectChem != null && (Lab3D.mouseState != 1 || base.gameObject.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588))))
+		if (labObjectChem != null && (Lab3D.mouseState != MouseState.DOWN || base.gameObject.layer != LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588))))
 		{
 			if (labObjectChem.gmeObj.name.StartsWith(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(22992)))
 			{
@@ -167,7 +167,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 				// This axis, from gmeIn toward Dot_1, is set only when the parent's name matches
 				// the prefix. The shrink stage depends on that having happened.
 				direct = (Dot_1.transform.position - gmeIn.transform.position).normalized;
-				isInShiGuan = labObjectChem.gmeObj;
+				gmeInShiGuan = labObjectChem.gmeObj;
 			}
 			labObj.parentName = labObjectChem.name;
 			labObj.chemContainer.parentLabObj = labObjectChem;
@@ -184,7 +184,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 					isNewStep = true;
 				}
 				labObj.chemContainer.isInParentLiquid = true;
-				bool flag = false;
+				bool isFuShi = false;
 				if (labObjectChem.chemContainer.isHydrogenion)
 				{
 					// Corrosion starts only when the parent's solution has pH below 8, taken as
@@ -192,7 +192,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 					// zero gives +infinity for the pH, so that case never counts as acidic.
 					if (0f - Mathf.Log10(labObjectChem.chemContainer.yp_zhiliang[labObjectChem.chemContainer.GetYPIndex(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(66550))] / labObjectChem.chemContainer.all_yeti_tiji) < 8f)
 					{
-						flag = true;
+						isFuShi = true;
 					}
 				}
 				else
@@ -204,10 +204,10 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 					// is checked before yp_mol is read.
 					if ((yPIndex != -1 && labObjectChem.chemContainer.yp_mol[yPIndex] > 0f) || (yPIndex2 != -1 && labObjectChem.chemContainer.yp_mol[yPIndex2] > 0f))
 					{
-						flag = true;
+						isFuShi = true;
 					}
 				}
-				if (flag)
+				if (isFuShi)
 				{
 					timeForFuShi += Time.deltaTime;
 					// Corrosion timeline, counted only while submerged in a reactive liquid.
@@ -328,7 +328,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 			labObj.chemContainer.isInParentLiquid = false;
 		}
 		// The reaction is recomputed only when the parent changes or the object enters the liquid.
-		if (text != labObj.parentName || isNewStep)
+		if (oldParentName != labObj.parentName || isNewStep)
 		{
 			labObj.chemContainer.isAutoFanYingNeedUpdate = true;
 		}
@@ -362,7 +362,7 @@ public partial class garvetec_chu_076_TieDing : MonoBehaviour
 	public void UpdateTransFormForLink()
 	{
 		// No link following happens while the object is being dragged.
-		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == 1)
+		if (base.gameObject.layer == LayerMask.NameToLayer(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(588)) && Lab3D.mouseState == MouseState.DOWN)
 		{
 			return;
 		}

@@ -178,7 +178,7 @@ public class garvetec_zenvano_035_JiaoTouDiGuan : MonoBehaviour {
         // While the object is on the ARMolecule layer and mouseState is 1, the body is put to
         // sleep with zero velocity. Otherwise the stored gravity and kinematic flags are restored,
         // and only the vertical velocity is kept.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.ARMolecule) && Lab3D.mouseState == 1) {
+        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.ARMolecule) && Lab3D.mouseState == MouseState.DOWN) {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null) {
                 labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
                 labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
@@ -216,7 +216,7 @@ public class garvetec_zenvano_035_JiaoTouDiGuan : MonoBehaviour {
 
     public void UpdateTransFormForLink() {
         // Under the same condition as in Update, link-driven placement is skipped entirely.
-        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.ARMolecule) && Lab3D.mouseState == 1)
+        if (gmeObjMain.layer == LayerMask.NameToLayer(Lab3D.ARMolecule) && Lab3D.mouseState == MouseState.DOWN)
             return;
         foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos) {
             if (linkedTo.linkType != "LiXin")
@@ -227,7 +227,7 @@ public class garvetec_zenvano_035_JiaoTouDiGuan : MonoBehaviour {
                 //调整杯子旋转                    
                 if (linkedTo.linkType == "XuRong" && transform.eulerAngles == Vector3.zero)
                 {
-                    int num = 1;
+                    int matchCK = 1;
                     foreach (var d in Lab3D.Players)
                     {
                         if (d == labObj.gmeObj)
@@ -237,11 +237,11 @@ public class garvetec_zenvano_035_JiaoTouDiGuan : MonoBehaviour {
                         if (Mathf.Abs(Vector3.Distance(d.transform.position, transform.position)) < 0.01f && d.name.StartsWith("CK"))
                         {
                             labObj.gmeObj.transform.eulerAngles = d.transform.eulerAngles * -1;
-                            num = 2;
+                            matchCK = 2;
                             break;
                         }
                     }
-                    if (num == 1)
+                    if (matchCK == 1)
                     {
                         // With no such match, the object tilts 20 degrees about Z.
                         labObj.gmeObj.transform.eulerAngles = new Vector3(0, 0, 20);

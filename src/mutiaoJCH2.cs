@@ -149,7 +149,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
                         labObj.isDianRaning = false;
                         gmeHuoChai.SetActive(false);
                         gmeFire.SetActive(true);
-                        ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material = Huox;
+                        gmeHuoXin.GetComponent<MeshRenderer>().material = Huox;
                         if (!gmeFire.GetComponent<ParticleSystem>().isPlaying)
                         {
                             gmeFire.GetComponent<ParticleSystem>().Play();
@@ -341,7 +341,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
                 }
                 iDianRanState = -1;
                 iHeatingType_HC = 0;
-                ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new UnityEngine.Color(0.1f, 0.1f,  0.1f);
+                gmeHuoXin.GetComponent<MeshRenderer>().material.color = new UnityEngine.Color(0.1f, 0.1f,  0.1f);
                 gmeFire.GetComponent<ParticleSystem>().Stop();
             }
 
@@ -356,7 +356,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
                 }
                 iHeatingType_HC = 0;
                 gmeFire.SetActive(false);
-                ((Renderer)gmeHuoXin.GetComponent<MeshRenderer>()).material.color = new UnityEngine.Color(0.1f, 0.1f,  0.1f);
+                gmeHuoXin.GetComponent<MeshRenderer>().material.color = new UnityEngine.Color(0.1f, 0.1f,  0.1f);
             }
 
             if (iHeatingType_HC == 3)
@@ -391,7 +391,7 @@ public partial class mutiaoJCH2 : MonoBehaviour
     {
         // While the splint is on the touch UI layer and mouseState is 1, linked positions are not
         // applied.
-        if (gameObject.layer == LayerMask.NameToLayer("ZD1_UITouchLab") && Lab3D.mouseState == 1)
+        if (gameObject.layer == LayerMask.NameToLayer("ZD1_UITouchLab") && Lab3D.mouseState == MouseState.DOWN)
         {
             return;
         }

@@ -16,9 +16,9 @@ namespace OBRORIO.User {
             if (!TimerEvent) {
                 TimerEvent = GetComponent<OBRORIO_TimerEvent>();
             }
-            GameObject modem = GameObject.FindGameObjectWithTag(OBRORIO_ID.Tag_IEM);
-            if (modem) {
-                eye = modem.GetComponent<OBRORIO_Effect_GLEye>();
+            GameObject iem = GameObject.FindGameObjectWithTag(OBRORIO_ID.Tag_IEM);
+            if (iem) {
+                eye = iem.GetComponent<OBRORIO_Effect_GLEye>();
             }
             if (TimerEvent) {
                 // The timer duration and its end action are set here, in Start, so they apply to
@@ -26,8 +26,7 @@ namespace OBRORIO.User {
                 TimerEvent.time = OBRORIO_Utility.L_MarketingDuration;
                 TimerEvent.OnEndTime.AddListener(OBRORIO_Load_TobeContinue);
             }
-            OBRORIO_Utility.UserType _type = OBRORIO_Utility.L_UseType;
-            switch (_type) {
+            switch (OBRORIO_Utility.L_UseType) {
                 case OBRORIO_Utility.UserType.Client:
                     StartSceneName = OBRORIO_Client.ClientInfo.StartScene;
                     break;
