@@ -54,7 +54,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 				float length = Vector2.Distance(from, to);
 				float rad = Math3D.XYToRad(to.x - from.x, to.y - from.y);
 				// 57.29578 converts radians to degrees for eulerAngles.
-				float angle = rad * 57.29578f;
+				float angle = rad * Mathf.Rad2Deg;
 				if (drawObj.strLineType == DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
 				{
 					GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
@@ -183,7 +183,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 				Vector2 from = drawObj.penDots[i - 1];
 				Vector2 to = drawObj.penDots[i];
 				float length = Vector2.Distance(from, to);
-				float angle = Math3D.XYToRad(to.x - from.x, to.y - from.y) * 57.29578f;
+				float angle = Math3D.XYToRad(to.x - from.x, to.y - from.y) * Mathf.Rad2Deg;
 				if (drawObj.strLineType == DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
 				{
 					GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
@@ -239,7 +239,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 				// The shaft end is recomputed along the same direction, so the angle below still
 				// points at the tip.
 				Vector2 to = from + (tip - from).normalized * length;
-				float angle = Math3D.XYToRad(to.x - from.x, to.y - from.y) * 57.29578f;
+				float angle = Math3D.XYToRad(to.x - from.x, to.y - from.y) * Mathf.Rad2Deg;
 				if (drawObj.strLineType == DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
 				{
 					GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
@@ -296,7 +296,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 				Vector2 from = drawObj.penDots[i];
 				Vector2 to = (i == 3) ? drawObj.penDots[0] : drawObj.penDots[i + 1];
 				float length = Vector2.Distance(from, to);
-				float angle = Math3D.XYToRad(to.x - from.x, to.y - from.y) * 57.29578f;
+				float angle = Math3D.XYToRad(to.x - from.x, to.y - from.y) * Mathf.Rad2Deg;
 				if (drawObj.strLineType == DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
 				{
 					GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);
@@ -353,7 +353,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
 				Vector2 to = (i == drawObj.penDots.Count - 1) ? drawObj.penDots[0] : drawObj.penDots[i + 1];
 				float length = Vector2.Distance(from, to);
 				float rad = Math3D.XYToRad(to.x - from.x, to.y - from.y);
-				float angle = rad * 57.29578f;
+				float angle = rad * Mathf.Rad2Deg;
 				if (drawObj.strLineType == DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
 				{
 					GameObject gmeSegment = UnityEngine.Object.Instantiate<GameObject>(gmeImageBaseFull, Vector3.zero, Quaternion.identity);

@@ -156,7 +156,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 float length = Vector2.Distance(from, to);
                 float rad = Math3D.XYToRad(to.x - from.x, to.y - from.y);
                 // Converts radians to degrees for eulerAngles.
-                float angle = rad * 57.29578f;
+                float angle = rad * Mathf.Rad2Deg;
                 paintScale = gmePanelForDrawingBoard_Paint.transform.lossyScale.x;
 
                 if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
@@ -296,7 +296,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 Vector2 start = drawObj.penDots[drawObj.penDots.Count - 2];
                 Vector2 end = drawObj.penDots[drawObj.penDots.Count - 1];
                 float length = Vector2.Distance(start, end);
-                float angle = Math3D.XYToRad(end.x - start.x, end.y - start.y) * 57.29578f;
+                float angle = Math3D.XYToRad(end.x - start.x, end.y - start.y) * Mathf.Rad2Deg;
                 paintScale = gmePanelForDrawingBoard_Paint.transform.lossyScale.x;
 
                 if (!isCreated)
@@ -382,7 +382,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 if (length <= 0f)
                     length = 1f;
                 end = start + (tip - start).normalized * length;
-                float angle = Math3D.XYToRad(end.x - start.x, end.y - start.y) * 57.29578f;
+                float angle = Math3D.XYToRad(end.x - start.x, end.y - start.y) * Mathf.Rad2Deg;
                 paintScale = gmePanelForDrawingBoard_Paint.transform.lossyScale.x;
 
                 if (!isCreated)
@@ -487,7 +487,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     // origin, is not used as a side start.
                     Vector2 end = side == 3 ? drawObj.penDots[0] : drawObj.penDots[side + 1];
                     float length = Vector2.Distance(start, end);
-                    float angle = Math3D.XYToRad(end.x - start.x, end.y - start.y) * 57.29578f;
+                    float angle = Math3D.XYToRad(end.x - start.x, end.y - start.y) * Mathf.Rad2Deg;
 
                     if (!isCreated)
                         drawObj.penLengths.Add(length);
@@ -582,7 +582,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     Vector2 end = index == drawObj.penDots.Count - 1 ? drawObj.penDots[0] : drawObj.penDots[index + 1];
                     float length = Vector2.Distance(start, end);
                     float rad = Math3D.XYToRad(end.x - start.x, end.y - start.y);
-                    float angle = rad * 57.29578f;
+                    float angle = rad * Mathf.Rad2Deg;
 
                     if (strLineType == vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(14608))
                     {

@@ -384,7 +384,7 @@ public class RuanGuan_ : MonoBehaviour
         {
             // Converts degrees to radians (π/180). It is used only when the container is not
             // upright.
-            qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f;
+            qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
         }
 
         // Margin kept between bubbles and the walls, end face and surface, in local units.

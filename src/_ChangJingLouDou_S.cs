@@ -401,7 +401,7 @@ public class _ChangJingLouDou_S : MonoBehaviour
         }
         else
         {
-            float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f; // 倾倒角度，弧度
+            float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad; // 倾倒角度，弧度
             for (int i = 0; i < particleCount; i++)
             {
                 Vector3 v = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[i].position);

@@ -417,7 +417,7 @@ public class _DaoGuan_S : MonoBehaviour
         if (!isDaoZhi)
         {
             // Converts degrees to radians (π / 180).
-            cutRad = rongQi.oldQingDaoDeg * 0.017453292f;
+            cutRad = rongQi.oldQingDaoDeg * Mathf.Deg2Rad;
         }
 
         for (int i = 0; i < count; i++)

@@ -416,7 +416,7 @@ public partial class _FenYeLouDouQiu_S : MonoBehaviour {
             }
         }
         else {
-            float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f;
+            float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
             for (int i = 0; i < particleCount; i++) {
                 psColorPositionInObjectChem = otherLabobj.gmeObj.transform.InverseTransformPoint(particleBuffer[i].position);
                 yPosition = psColorPositionInObjectChem.y;

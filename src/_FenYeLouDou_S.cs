@@ -341,7 +341,7 @@ public partial class _FenYeLouDou_S : MonoBehaviour
 
         if (!rongQi.isDaoZhi)
         {
-            qingDaoRad = rongQi.oldQingDaoDeg * 0.017453292f;
+            qingDaoRad = rongQi.oldQingDaoDeg * Mathf.Deg2Rad;
             for (j = 0; j < aliveCount; j++)
             {
                 v3B = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[j].position);

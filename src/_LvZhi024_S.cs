@@ -313,7 +313,7 @@ public class _LvZhi024_S : MonoBehaviour
 		else
 		{
 			// The conversion factor turns degrees into radians.
-			dRadians = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f;
+			dRadians = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
 			for (i = 0; i < numParticlesAlive; i++)
 			{
 				pLocal = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[i].position);

@@ -254,7 +254,7 @@ public class _LvZhi024_S1 : MonoBehaviour
 
         if (!rongQi.isDaoZhi)
         {
-            float d = rongQi.oldQingDaoDeg * 0.017453292f;
+            float d = rongQi.oldQingDaoDeg * Mathf.Deg2Rad;
             for (int i = 0; i < n; i++)
             {
                 Vector3 pLocal = tfOther.InverseTransformPoint(pp[i].position);

@@ -416,7 +416,7 @@ public class _QiPuFaShengQiTop_S : MonoBehaviour
         {
             // The pour angle is converted from degrees to radians. It stays 0 while the vessel is
             // upright.
-            rad = rongQi.oldQingDaoDeg * 0.017453292f;
+            rad = rongQi.oldQingDaoDeg * Mathf.Deg2Rad;
         }
 
         for (int i = 0; i < iNum; i++)

@@ -175,10 +175,10 @@ public class _TuoPanTianPing_S : MonoBehaviour
         angleS = labObj.floatDates[3];
         // The pan positions are derived from the restored beam angle, using the same geometry as
         // Update.
-        tuoPanLeft.transform.localPosition = hengLiang.transform.localPosition + new Vector3(-0.0943f * Mathf.Cos(0.017453292f * hengLiang.transform.localEulerAngles.z), -0.0943f * Mathf.Sin(0.017453292f * hengLiang.transform.localEulerAngles.z), 0);
+        tuoPanLeft.transform.localPosition = hengLiang.transform.localPosition + new Vector3(-0.0943f * Mathf.Cos(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), -0.0943f * Mathf.Sin(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), 0);
         tuoPanLeft.transform.localRotation = Quaternion.identity;
         panXinLeft.transform.position = tuoPanLeft.transform.position + new Vector3(0f, 0.023f, 0f);
-        tuoPanRight.transform.localPosition = hengLiang.transform.localPosition + new Vector3(0.0943f * Mathf.Cos(0.017453292f * hengLiang.transform.localEulerAngles.z), 0.0943f * Mathf.Sin(0.017453292f * hengLiang.transform.localEulerAngles.z), 0);
+        tuoPanRight.transform.localPosition = hengLiang.transform.localPosition + new Vector3(0.0943f * Mathf.Cos(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), 0.0943f * Mathf.Sin(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), 0);
         tuoPanRight.transform.localRotation = Quaternion.identity;
         panXinRight.transform.position = tuoPanRight.transform.position + new Vector3(-0.002f, 0.023f, 0f);
         UpdateLinkByPropertys();
@@ -391,10 +391,10 @@ public class _TuoPanTianPing_S : MonoBehaviour
         hengLiang.transform.localPosition = new Vector3(0f, 0.1035f, 0f);
         hengLiang.transform.localRotation = Quaternion.identity;
         hengLiang.transform.Rotate(0f, 0f, angleS);
-        tuoPanLeft.transform.localPosition = hengLiang.transform.localPosition + new Vector3(-0.0943f * Mathf.Cos(0.017453292f * hengLiang.transform.localEulerAngles.z), -0.0943f * Mathf.Sin(0.017453292f * hengLiang.transform.localEulerAngles.z), 0);
+        tuoPanLeft.transform.localPosition = hengLiang.transform.localPosition + new Vector3(-0.0943f * Mathf.Cos(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), -0.0943f * Mathf.Sin(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), 0);
         tuoPanLeft.transform.localRotation = Quaternion.identity;
         panXinLeft.transform.position = tuoPanLeft.transform.position + new Vector3(0f, 0.021f, 0f);
-        tuoPanRight.transform.localPosition = hengLiang.transform.localPosition + new Vector3(0.0943f * Mathf.Cos(0.017453292f * hengLiang.transform.localEulerAngles.z), 0.0943f * Mathf.Sin(0.017453292f * hengLiang.transform.localEulerAngles.z), 0);
+        tuoPanRight.transform.localPosition = hengLiang.transform.localPosition + new Vector3(0.0943f * Mathf.Cos(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), 0.0943f * Mathf.Sin(Mathf.Deg2Rad * hengLiang.transform.localEulerAngles.z), 0);
         tuoPanRight.transform.localRotation = Quaternion.identity;
         panXinRight.transform.position = tuoPanRight.transform.position + new Vector3(-0.002f, 0.021f, 0f);
         // The pointer turns red only when the left pan's height is within this narrow band around

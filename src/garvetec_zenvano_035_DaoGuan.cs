@@ -344,7 +344,7 @@ void QiPaoXiuZhengDG(ParticleSystem ps, LabObjectChem otherLabobj){
         }
     } else {
         // Converts the tilt angle from degrees to radians (π/180 ≈ 0.017453292).
-        float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * 0.017453292f;
+        float qingDaoRad = otherLabobj.labRongQi.oldQingDaoDeg * Mathf.Deg2Rad;
         for (int t = 0; t < cnt; t++){
             Vector3 localPos = otherLabobj.gmeObj.transform.InverseTransformPoint(particles[t].position);
             float py = localPos.y;
