@@ -122,7 +122,7 @@ public static class Math3D
 		{
 			res = Mathf.Atan(y / x);
 			// Atan only covers -π/2..π/2, so left-half vectors shift by π.
-			if (x < 0) res += 3.1415927f;
+			if (x < 0) res += Mathf.PI;
 		}
 		// Wraps into 0..2π; e.g. (1,-1) gives -π/4 + 2π ≈ 5.4978.
 		if (res < 0) res += 6.2831855f;

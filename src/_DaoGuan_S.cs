@@ -1094,7 +1094,7 @@ public class _DaoGuan_S : MonoBehaviour
                     linkDeg = 0f;
                 }
             }
-            linkRad = linkDeg / 180f * 3.1415927f;
+            linkRad = linkDeg / 180f * Mathf.PI;
 
             // Tube length uses 100 scale units per world unit. Example: ends 0.2 apart give scale
             // x 20.

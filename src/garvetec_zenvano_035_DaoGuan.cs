@@ -823,7 +823,7 @@ void Update(){
                     deg = 0f;
                 }
             }
-            rad8 = deg / 180f * 3.1415927f;
+            rad8 = deg / 180f * Mathf.PI;
 
             // The horizontal shape's unit length is 0.01, hence scale = length × 100. Example:
             // length 0.05 → scale 5.

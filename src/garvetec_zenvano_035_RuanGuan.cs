@@ -988,7 +988,7 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
                 }
             }
 
-            radTemp = deg / 180f * 3.1415927f;
+            radTemp = deg / 180f * Mathf.PI;
 
             shapesH.transform.localScale = new Vector3(distTemp * 100, 1, 1);
             shapesH.transform.rotation = Quaternion.identity;
