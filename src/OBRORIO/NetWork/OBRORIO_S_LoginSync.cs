@@ -12,8 +12,6 @@ namespace OBRORIO.NetWork
     {
         private bool IsLoginSync = false;
 
-        private float timer = 0;
-        private float time = 0;
         /// <summary>
         /// 经过时间
         /// </summary>
