@@ -21,7 +21,7 @@ public class BiaoQian : MonoBehaviour
     {
         if (gmeObjMain == null)
         {
-            gmeObjMain = gameObject;
+            gmeObjMain = GameObject.Find(name);
         }
 
         if (gmeObjMain != null)
