@@ -32,7 +32,7 @@ namespace OBRORIO {
             try {
                 // The old file is deleted first, so the new text replaces its content instead of
                 // being appended to it.
-                File.Delete(path + OBRORIO_ID.N_112530 + name);
+                OBRORIO_DeleteFileConfig(path, name, true);
                 FileInfo file = new FileInfo(path + OBRORIO_ID.N_112530 + name);
                 if (!file.Exists) {
                     txt = file.CreateText();
