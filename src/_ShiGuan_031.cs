@@ -528,13 +528,6 @@ public partial class _ShiGuan_031 : MonoBehaviour
             }
         }
 
-        // Any tilt other than upright or inverted turns off the first capture link, so nothing can
-        // be attached to a tilted vessel.
-        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
-        {
-            labObj.linkToPropertys[0].isEnable = false;
-        }
-
         // Lift is blocked while the vessel is sealed, pouring, inverted, holding something, or
         // attached by any link except a single "one" link.
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
@@ -777,7 +770,13 @@ public partial class _ShiGuan_031 : MonoBehaviour
             {
                 property.isEnable = true;
             }
-            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
+        }
+
+        // Any tilt other than upright or inverted turns off the first capture link, so nothing can
+        // be attached to a tilted vessel.
+        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+        {
+            labObj.linkToPropertys[0].isEnable = false;
         }
 
         // Positions are refreshed before resolving links, then again after position limits may

@@ -503,13 +503,6 @@ public partial class _ShiGuan_052 : MonoBehaviour
 			}
 		}
 
-		// Any tilt other than 0 or 180 turns off the first link-to point, and the enable loop
-		// further down keeps it off.
-		if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
-		{
-			labObj.linkToPropertys[0].isEnable = false;
-		}
-
 		if (labObj.isMenuEnable && labObj.isMenuAutoControl)
 		{
 			// Menu entry 0 is available only while the tube is unsealed, upright, has nothing
@@ -767,7 +760,13 @@ public partial class _ShiGuan_052 : MonoBehaviour
 			{
 				linkToProperty.isEnable = true;
 			}
-			labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
+		}
+
+		// Any tilt other than 0 or 180 turns off the first link-to point. This comes after the
+		// enable loop above, so the loop cannot turn it back on.
+		if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+		{
+			labObj.linkToPropertys[0].isEnable = false;
 		}
 
 		// Link points are refreshed, links are applied, position is clamped, and then points are

@@ -645,12 +645,6 @@ public partial class _ShiGuan_S : MonoBehaviour {
             }
         }
 
-        // Any tilt other than 0 or 180 disables the first link-to entry, the press entry.
-        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
-        {
-            labObj.linkToPropertys[0].isEnable = false;
-        }
-
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
             if (labObj.labMenu.iMenuState[0] != -1)
@@ -933,7 +927,12 @@ public partial class _ShiGuan_S : MonoBehaviour {
             {
                 linkToProperty.isEnable = true;
             }
-            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
+        }
+
+        // Any tilt other than 0 or 180 disables the first link-to entry, the press entry.
+        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+        {
+            labObj.linkToPropertys[0].isEnable = false;
         }
 
         // The link positions are refreshed before and after the link update and position fix, so

@@ -533,11 +533,6 @@ public partial class _ShiGuan_S057 : MonoBehaviour {
             }
         }
 
-        // The first "In" link is allowed only while the stored angle is 0 or 180.
-        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180) {
-            labObj.linkToPropertys[0].isEnable = false;
-        }
-
         if (labObj.isMenuEnable && labObj.isMenuAutoControl) {
             // A menu state of -1 means the item is hidden and is never changed here. Otherwise it
             // is 1, enabled, unless a rule below sets it to 0.
@@ -847,7 +842,11 @@ public partial class _ShiGuan_S057 : MonoBehaviour {
             foreach (Lab3D.LinkToProperty link in labObj.linkToPropertys) {
                 link.isEnable = true;
             }
-            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
+        }
+
+        // The first "In" link is allowed only while the stored angle is 0 or 180.
+        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180) {
+            labObj.linkToPropertys[0].isEnable = false;
         }
 
         // Link points are refreshed before links are resolved and again after the tube has been

@@ -549,13 +549,6 @@ public partial class garvetec_ShiGuan_S : MonoBehaviour
             }
         }
 
-        // Any mode other than upright (0) or 180 disables the first link target, so the tube
-        // cannot be seated by its LinkPosition while tilted.
-        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
-        {
-            labObj.linkToPropertys[0].isEnable = false;
-        }
-
         // Menu states are rebuilt each frame. An entry set to -1 is never changed here. The others
         // start at 1 and drop to 0 when any blocking condition holds.
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
@@ -790,8 +783,8 @@ public partial class garvetec_ShiGuan_S : MonoBehaviour
         }
 
         // While pouring or shaking, all incoming links and every outgoing link except
-        // "LinkShowHide" are disabled. Otherwise everything is re-enabled, which also overrides
-        // the earlier disable of the first link target.
+        // "LinkShowHide" are disabled. Otherwise everything is re-enabled, and the tilt check
+        // below turns the first link target off again.
         if (labObj.labRongQi.isQingDao || labObj.labRongQi.isZhenDang)
         {
             foreach (var linkByProperty in labObj.linkByPropertys)
@@ -816,7 +809,13 @@ public partial class garvetec_ShiGuan_S : MonoBehaviour
             {
                 linkToProperty.isEnable = true;
             }
-            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
+        }
+
+        // Any mode other than upright (0) or 180 disables the first link target, so the tube
+        // cannot be seated by its LinkPosition while tilted.
+        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+        {
+            labObj.linkToPropertys[0].isEnable = false;
         }
 
         // Link positions are refreshed before the links are resolved, and again after the position

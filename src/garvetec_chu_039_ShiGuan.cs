@@ -606,10 +606,6 @@ public partial class garvetec_chu_039_ShiGuan : MonoBehaviour
 			break;
 		}
 
-		// Any stored angle other than 0 or 180 switches off the first link-to property.
-		if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
-			labObj.linkToPropertys[0].isEnable = false;
-
 		// Menu states are rebuilt each frame unless an entry is -1, which keeps it fixed. Pouring
 		// is allowed only when the tube is unsealed, upright, not inverted, has nothing linked to
 		// it and is either free or held only by a center-to-center link.
@@ -880,8 +876,11 @@ public partial class garvetec_chu_039_ShiGuan : MonoBehaviour
 				post.isEnable = true;
 			foreach (var post in labObj.linkToPropertys)
 				post.isEnable = true;
-			labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
 		}
+
+		// Any stored angle other than 0 or 180 switches off the first link-to property.
+		if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+			labObj.linkToPropertys[0].isEnable = false;
 
 		// Anchor positions are refreshed before and after links and limits are applied, so the
 		// stored positions match the final pose of this frame.

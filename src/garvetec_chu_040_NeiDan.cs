@@ -457,13 +457,6 @@ public partial class garvetec_chu_040_NeiDan : MonoBehaviour
             }
         }
 
-        // The receive link stays usable only at state 0 or 180; the enable loop near the end of
-        // Update keeps it off otherwise.
-        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
-        {
-            labObj.linkToPropertys[0].isEnable = false;
-        }
-
         // 自动控制菜单栏
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
@@ -756,7 +749,13 @@ public partial class garvetec_chu_040_NeiDan : MonoBehaviour
             {
                 tempLinkToProperty2.isEnable = true;
             }
-            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
+        }
+
+        // The receive link stays usable only at state 0 or 180. This comes after the enable loop
+        // above, so the loop cannot turn it back on.
+        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+        {
+            labObj.linkToPropertys[0].isEnable = false;
         }
 
         // Link points are refreshed before UpdateLinkTos so that it sees this frame's transform.

@@ -539,11 +539,6 @@ public partial class garvetec_chu_046_ShiGuan : MonoBehaviour
             }
         }
 
-        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
-        {
-            labObj.linkToPropertys[0].isEnable = false;
-        }
-
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
             if (labObj.labMenu.iMenuState[1] != -1)
@@ -617,7 +612,6 @@ public partial class garvetec_chu_046_ShiGuan : MonoBehaviour
             {
                 linkTo.isEnable = true;
             }
-            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
         }
 
         // Liquid is cleared when forceDeg is -95, the tube is not pouring and nothing is linked to
@@ -774,8 +768,12 @@ public partial class garvetec_chu_046_ShiGuan : MonoBehaviour
                 {
                     linkTo.isEnable = true;
                 }
-                labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
             }
+        }
+
+        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+        {
+            labObj.linkToPropertys[0].isEnable = false;
         }
 
         // Link positions are refreshed before and after the position clamp, so that later readers

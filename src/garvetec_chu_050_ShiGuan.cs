@@ -557,11 +557,6 @@ public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 				LabRongQi.PSXiuZheng(labObj.labRongQi.psChenDianTypeA, labObj, linkedByObj.gmeObj.GetComponent<garvetec_chu_050_Cu_S>().gmeParticleSystem.transform.localPosition, 1);
 			}
 		}
-		// Any tilt other than upright or 180 turns off the first link-to point.
-		if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
-		{
-			labObj.linkToPropertys[0].isEnable = false;
-		}
 		// Menu states: -1 leaves an entry alone, 1 enables it and 0 disables it. Entry 0 is
 		// available only when the tube is unsealed, not pouring or inverted, has nothing attached,
 		// and at most one link of the one allowed type.
@@ -793,7 +788,11 @@ public partial class garvetec_chu_050_ShiGuan : MonoBehaviour
 			{
 				linkTo.isEnable = true;
 			}
-			labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
+		}
+		// Any tilt other than upright or 180 turns off the first link-to point.
+		if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+		{
+			labObj.linkToPropertys[0].isEnable = false;
 		}
 		// Link points are refreshed before the linked transforms are applied and again after the
 		// position clamp, so other objects read final positions.

@@ -655,12 +655,6 @@ public partial class garvetec_chu_051_ShiGuan : MonoBehaviour
             }
         }
 
-        // Any tilt other than upright (0) or inverted (180) disables the first link-to slot.
-        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
-        {
-            labObj.linkToPropertys[0].isEnable = false;
-        }
-
         //菜单状态
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
@@ -905,7 +899,12 @@ public partial class garvetec_chu_051_ShiGuan : MonoBehaviour
             {
                 lbp.isEnable = true;
             }
-            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
+        }
+
+        // Any tilt other than upright (0) or inverted (180) disables the first link-to slot.
+        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+        {
+            labObj.linkToPropertys[0].isEnable = false;
         }
 
         // Properties are refreshed both before and after links move the transform and the position

@@ -608,12 +608,6 @@ public partial class garvetec_chu_ShiGuan_S : MonoBehaviour
 			break;
 		}
 
-		// Any tilt other than upright or inverted turns off the Link2 follow link at index 0.
-		if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
-		{
-			labObj.linkToPropertys[0].isEnable = false;
-		}
-
 		// A menu entry is set to 0 when any condition blocks it. Entry 0 stays available only when
 		// the tube is free, or hangs on a single Link1.
 		if (labObj.isMenuEnable && labObj.isMenuAutoControl)
@@ -862,7 +856,12 @@ public partial class garvetec_chu_ShiGuan_S : MonoBehaviour
 			{
 				lP.isEnable = true;
 			}
-			labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
+		}
+
+		// Any tilt other than upright or inverted turns off the Link2 follow link at index 0.
+		if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+		{
+			labObj.linkToPropertys[0].isEnable = false;
 		}
 
 		// Link points are refreshed before linking, and again after FixPosition, so that other

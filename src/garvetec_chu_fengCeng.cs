@@ -443,12 +443,6 @@ public partial class garvetec_chu_fengCeng : MonoBehaviour {
 			}
 		}
 		
-		// Stored angles other than 0 and 180 disable the first link-to point, so the layer cannot
-		// be attached while tilted.
-		if(labObj.intDates [0] != 0 && labObj.intDates [0] != 180){
-			labObj.linkToPropertys [0].isEnable = false;
-		}
-		
 		//******************菜单******************************
 		if(labObj.isMenuEnable && labObj.isMenuAutoControl){
 			if(labObj.labMenu.iMenuState [0] != -1){
@@ -621,9 +615,12 @@ public partial class garvetec_chu_fengCeng : MonoBehaviour {
 			foreach(Lab3D.LinkToProperty linkTo in labObj.linkToPropertys){
 				linkTo.isEnable = true;
 			}
-			if(labObj.intDates [0] != 0 && labObj.intDates [0] != 180){
-				labObj.linkToPropertys [0].isEnable = false;
-			}
+		}
+		
+		// Stored angles other than 0 and 180 disable the first link-to point, so the layer cannot
+		// be attached while tilted.
+		if(labObj.intDates [0] != 0 && labObj.intDates [0] != 180){
+			labObj.linkToPropertys [0].isEnable = false;
 		}
 	}
 	/// <summary>
