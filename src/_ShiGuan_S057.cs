@@ -640,8 +640,11 @@ public partial class _ShiGuan_S057 : MonoBehaviour {
                 // main tube and starts the droplet effect. Layering then stays off until the
                 // droplets stop.
                 if (labObj.labRongQi.isZhenDang && labObj.chemContainer.all_yeti_tiji > 2) {
-                    if (tarYP != null && labObjSQ.chemContainer.GetYPIndex(tarYP.symbol) != -1) {
-                        LabRongQi.SendYPBySymbol(tarYP.symbol, labObjSQ.chemContainer, labObj.chemContainer, labObjSQ.chemContainer.yp_mol[labObjSQ.chemContainer.GetYPIndex(tarYP.symbol)], true);
+                    if (tarYP != null) {
+                        int ypIndex = labObjSQ.chemContainer.GetYPIndex(tarYP.symbol);
+                        if (ypIndex != -1) {
+                            LabRongQi.SendYPBySymbol(tarYP.symbol, labObjSQ.chemContainer, labObj.chemContainer, labObjSQ.chemContainer.yp_mol[ypIndex], true);
+                        }
                     }
                     if (gmeYouDi != null) {
                         psYouDi.Play();
