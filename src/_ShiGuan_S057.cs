@@ -901,15 +901,11 @@ public partial class _ShiGuan_S057 : MonoBehaviour {
     }
 
     public void UpdateLinkToPropertys() {
-        // Indexes follow the order links were added in Awake: the "In" link, then "InSide" (all
-        // sizes but S057), then "On", which uses the tube origin.
-        int k = (mlType == "01n6Hw") ? 0 : 1;
-        labObj.linkToPropertys[0].position = linkToCenter.transform.position;
-        if (k == 1) {
-            labObj.linkToPropertys[1].position = linkToCenter.transform.position;
+        // Only the "On" link uses the tube origin; "In", "InSide" (all sizes but S057) and the
+        // AddTCBoxA link follow linkToCenter.
+        foreach (Lab3D.LinkToProperty link in labObj.linkToPropertys) {
+            link.position = link.linkType == "On" ? gameObject.transform.position : linkToCenter.transform.position;
         }
-        labObj.linkToPropertys[1 + k].position = gameObject.transform.position;
-        labObj.linkToPropertys[2 + k].position = linkToCenter.transform.position;
     }
 
     void OnTriggerEnter(Collider other) {
