@@ -15,7 +15,8 @@ public class PMBDianDi_S : MonoBehaviour
     void Start()
     {
         Canvas = GameObject.Find("Canvas");
-        lastSelectGmeObj = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) != null ? Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName).gmeObj : null;
+        LabObject lastSelectLabObj = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName);
+        lastSelectGmeObj = lastSelectLabObj != null ? lastSelectLabObj.gmeObj : null;
         if (lastSelectGmeObj != null) ani = lastSelectGmeObj.GetComponentInChildren<Animator>();
         if (Canvas.transform.Find("Tishi") != null)
         {
