@@ -28,7 +28,8 @@ public class PMBDouDong_S : MonoBehaviour
             return;
         }
 
-        LabObjectChem labObj = (Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName)) as LabObjectChem;
+        LabObject selected = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName);
+        LabObjectChem labObj = selected as LabObjectChem;
         // The null check guards only the shake flag; the menu flag below is cleared for any selection.
         if (labObj != null)
         {
@@ -47,7 +48,7 @@ public class PMBDouDong_S : MonoBehaviour
         }
 
         // Reset the menu and selection state so the next mouse click picks again.
-        Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName).labMenu.isShowing = false;
+        selected.labMenu.isShowing = false;
         Lab3D.isMouseSelected = false;
         CameraMain_S.hitObjByMouse = null;
         Lab3D.isMouseCtrlButton = true;
