@@ -405,9 +405,13 @@ public class garvetec_chu_040_YaoChi : MonoBehaviour
             // The rate is sampled once per pour from the spoon's own stock and held until a
             // coroutine resets it to zero, so the transfer speed stays fixed while the spoon's
             // content changes.
-            if (YPZhiLiangInYC == 0 && labObj.chemContainer.GetYPIndex(YPname) != -1)
+            if (YPZhiLiangInYC == 0)
             {
-                YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex(YPname)];
+                int ypIndex = labObj.chemContainer.GetYPIndex(YPname);
+                if (ypIndex != -1)
+                {
+                    YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[ypIndex];
+                }
             }
 
             if (gmeRongQi.name.StartsWith("GasRongQi_YC") ||

@@ -348,11 +348,12 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
             // The loaded mass is cached on the first playing frame and reused as the rate base, so
             // the per-frame amounts stay constant as the spoon's moles fall; the coroutines reset
             // it to zero when the pour ends.
-            if (YPZhiLiangInYC == 0 && labObj.chemContainer.GetYPIndex(YPname) != -1) {
-                YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex(YPname)];
+            int ypIndex = labObj.chemContainer.GetYPIndex(YPname);
+            if (YPZhiLiangInYC == 0 && ypIndex != -1) {
+                YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[ypIndex];
             }
-            if (labObj.chemContainer.GetYPIndex(YPname) != -1) {
-                labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex(YPname)] -= Time.deltaTime * 0.01f * YPZhiLiangInYC / labObj.chemContainer.yp[labObj.chemContainer.GetYPIndex(YPname)].midu;
+            if (ypIndex != -1) {
+                labObj.chemContainer.yp_mol[ypIndex] -= Time.deltaTime * 0.01f * YPZhiLiangInYC / labObj.chemContainer.yp[ypIndex].midu;
                 LabRongQi.UpdateChemContainer(labObj.chemContainer, 0f); //只改变颜色，ChemContainer作为静态实例传过去的
             }
             if (gmeRongQi.name.StartsWith("ping") || gmeRongQi.name.StartsWith("test3yaoquan")) {

@@ -323,14 +323,15 @@ public class garvetec_chu_062_YaoChi_3g : MonoBehaviour
             // YPZhiLiangInYC is the spoon's mass of the reagent cached at the first pouring frame
             // and reset to 0 by both pour coroutines, so the drain rate stays constant during one
             // pour.
-            if (YPZhiLiangInYC == 0 && labObj.chemContainer.GetYPIndex(YPname) != -1)
+            int ypIndex = labObj.chemContainer.GetYPIndex(YPname);
+            if (YPZhiLiangInYC == 0 && ypIndex != -1)
             {
-                YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex(YPname)];
+                YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[ypIndex];
             }
-            if (labObj.chemContainer.GetYPIndex(YPname) != -1)
+            if (ypIndex != -1)
             {
                 // Moles removed per second = 0.01 * cached mass / density of the reagent's entry.
-                labObj.chemContainer.yp_mol[labObj.chemContainer.GetYPIndex(YPname)] -= Time.deltaTime * 0.01f * YPZhiLiangInYC / labObj.chemContainer.yp[labObj.chemContainer.GetYPIndex(YPname)].midu;
+                labObj.chemContainer.yp_mol[ypIndex] -= Time.deltaTime * 0.01f * YPZhiLiangInYC / labObj.chemContainer.yp[ypIndex].midu;
                 LabRongQi.UpdateChemContainer(labObj.chemContainer, 0.0f);
             }
             if (gmeRongQi.name.StartsWith(CanAddYPByYC[0]) || gmeRongQi.name.StartsWith(CanAddYPByYC[6]))
