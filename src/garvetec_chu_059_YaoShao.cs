@@ -258,7 +258,6 @@ public class garvetec_chu_059_YaoShao : MonoBehaviour {
                                 Lab3D.isMouseCtrlButton = true;
                                 gmeRongQi = hit.transform.gameObject;
                                 labAddYPByYC = Lab3D.FindLabObjectByGameObject(gmeRongQi) as LabObjectChem;
-                                break;
                             }
                             break;
                         }
