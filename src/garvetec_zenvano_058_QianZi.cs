@@ -177,9 +177,10 @@ public class garvetec_zenvano_058_QianZi : MonoBehaviour
             {
                 // Any other link type pins the tongs at a fixed offset from the linked object, and
                 // the rigidbody is made kinematic so physics cannot pull them away.
-                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                Rigidbody rb = labObj.gmeObj.GetComponent<Rigidbody>();
+                if (rb != null)
                 {
-                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                    rb.isKinematic = true;
                 }
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
             }
