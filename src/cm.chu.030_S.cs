@@ -587,8 +587,9 @@ public class garvetec_chu_030_S : MonoBehaviour
         {
             // "zhuang" present (non-zero) means the flask counts as after-reaction. When it is
             // zero, the reading and the total mass are captured as before-reaction values.
-            if (labZhuixingPingP4.chemContainer.GetYPIndex("cm.object.garvetec.yaoPin.zhuang") != -1
-                && labZhuixingPingP4.chemContainer.yp_mol[labZhuixingPingP4.chemContainer.GetYPIndex("cm.object.garvetec.yaoPin.zhuang")] != 0f)
+            int zhuangIndex = labZhuixingPingP4.chemContainer.GetYPIndex("cm.object.garvetec.yaoPin.zhuang");
+            if (zhuangIndex != -1
+                && labZhuixingPingP4.chemContainer.yp_mol[zhuangIndex] != 0f)
             {
                 // When phosphorus is almost used up (below 0.001), any mass lost to the reaction
                 // is added back as "zhuang", so the after weight matches the before weight.

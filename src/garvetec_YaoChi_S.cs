@@ -476,9 +476,13 @@ public class garvetec_YaoChi_S : MonoBehaviour
             // YPZhiLiangInYC is zero between pours, because both pour coroutines zero it after
             // stopping the particles. It is sampled once here, at the start of a pour, from the
             // mass the spoon holds.
-            if (YPZhiLiangInYC == 0 && labObj.chemContainer.GetYPIndex(YPname) != -1)
+            if (YPZhiLiangInYC == 0)
             {
-                YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[labObj.chemContainer.GetYPIndex(YPname)];
+                int ypIndex = labObj.chemContainer.GetYPIndex(YPname);
+                if (ypIndex != -1)
+                {
+                    YPZhiLiangInYC = labObj.chemContainer.yp_zhiliang[ypIndex];
+                }
             }
 
             LabRongQi.SendYaoPin("BingShuang", labObj.chemContainer, null, 1.5f * Time.deltaTime);
