@@ -108,9 +108,10 @@ public class _SuanJianShiDiDingGuan_S : MonoBehaviour
 		// Each link overwrites the position, so with several links the last one wins.
 		foreach (Lab3D.LinkedTo linkedTo in labObj.linkedTos)
 		{
-			if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+			Rigidbody rb = labObj.gmeObj.GetComponent<Rigidbody>();
+			if (rb != null)
 			{
-				labObj.gmeObj.GetComponent<Rigidbody>().Sleep();
+				rb.Sleep();
 			}
 			labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 		}

@@ -231,9 +231,10 @@ public partial class garvetec_chu_040_QiNang : MonoBehaviour
 			// make it kinematic.
 			if (linkedTo.linkType != "滑动夹")
 			{
-				if (this.labObj.gmeObj.GetComponent<Rigidbody>() != null)
+				Rigidbody rb = this.labObj.gmeObj.GetComponent<Rigidbody>();
+				if (rb != null)
 				{
-					this.labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+					rb.isKinematic = true;
 				}
 				this.labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
 			}
