@@ -302,22 +302,23 @@ public class _TuoPanTianPing_S : MonoBehaviour
                     item.rotate = new Vector3(0, 0, 0);
             }
         }
+        Rigidbody rb = labObj.gmeObj.GetComponent<Rigidbody>();
         if (gmeObjMain.layer == LayerMask.NameToLayer("Temporary") && Lab3D.mouseState == MouseState.DOWN)
         {
-            if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+            if (rb != null)
             {
-                labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
-                labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = false;
-                labObj.gmeObj.GetComponent<Rigidbody>().Sleep();
-                labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 0);
+                rb.useGravity = false;
+                rb.isKinematic = false;
+                rb.Sleep();
+                rb.velocity = new Vector3(0, 0, 0);
             }
         }
-        else if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+        else if (rb != null)
         {
-            labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
-            labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = labObj.isKinematic;
-            labObj.gmeObj.GetComponent<Rigidbody>().WakeUp();
-            labObj.gmeObj.GetComponent<Rigidbody>().velocity = new Vector3(0, labObj.gmeObj.GetComponent<Rigidbody>().velocity.y, 0);
+            rb.useGravity = labObj.isUseGravity;
+            rb.isKinematic = labObj.isKinematic;
+            rb.WakeUp();
+            rb.velocity = new Vector3(0, rb.velocity.y, 0);
         }
         // The masses are rebuilt from zero every frame from the current pan links. Links whose
         // object no longer exists are skipped.
