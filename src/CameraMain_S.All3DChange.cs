@@ -200,7 +200,7 @@ public partial class CameraMain_S : MonoBehaviour
                                         // to L_Cam, so it copies only the name and transform at
                                         // this point.
                                         L_Mouse = Instantiate(L_Cam);
-                                        L_Mouse.AddComponent<Camera>();
+                                        Camera L_MouseCam = L_Mouse.AddComponent<Camera>();
                                         L_Cam.AddComponent<Camera>();
                                         L_E = L_Cam.GetComponent<Camera>();
                                         // A depth of 1 draws after a camera at the default depth
@@ -227,17 +227,17 @@ public partial class CameraMain_S : MonoBehaviour
                                         L_Mouse.transform.localRotation = Quaternion.identity;
                                         L_Mouse.transform.localPosition = new Vector3(-Lab3D.EyeDis * Lab3D.ChangeLR, 0, 0);
                                         L_Mouse.transform.parent = gmeCameraMain.transform;
-                                        L_Mouse.GetComponent<Camera>().cullingMask = 1 << LayerMask.NameToLayer("RenderL_Card");
+                                        L_MouseCam.cullingMask = 1 << LayerMask.NameToLayer("RenderL_Card");
                                         // ClearFlags.Nothing lets this overlay draw on top of the
                                         // frame already rendered, without wiping it.
-                                        L_Mouse.GetComponent<Camera>().clearFlags = CameraClearFlags.Nothing;
-                                        L_Mouse.GetComponent<Camera>().depth = 3;
+                                        L_MouseCam.clearFlags = CameraClearFlags.Nothing;
+                                        L_MouseCam.depth = 3;
 
                                         R_Cam = new GameObject();
                                         R_Cam.name = "New R_Camera";
                                         R_Cam.transform.localPosition = new Vector3(Lab3D.EyeDis * Lab3D.ChangeLR, 0, 0);
                                         R_Mouse = Instantiate(R_Cam);
-                                        R_Mouse.AddComponent<Camera>();
+                                        Camera R_MouseCam = R_Mouse.AddComponent<Camera>();
                                         R_Cam.AddComponent<Camera>();
                                         R_E = R_Cam.GetComponent<Camera>();
                                         R_E.depth = 1;
@@ -250,9 +250,9 @@ public partial class CameraMain_S : MonoBehaviour
                                         R_Mouse.transform.localRotation = Quaternion.identity;
                                         R_Mouse.transform.localPosition = new Vector3(Lab3D.EyeDis * Lab3D.ChangeLR, 0, 0);
                                         R_Mouse.transform.parent = gmeCameraMain.transform;
-                                        R_Mouse.GetComponent<Camera>().cullingMask = 1 << LayerMask.NameToLayer("RenderR_Card");
-                                        R_Mouse.GetComponent<Camera>().clearFlags = CameraClearFlags.Nothing;
-                                        R_Mouse.GetComponent<Camera>().depth = 3;
+                                        R_MouseCam.cullingMask = 1 << LayerMask.NameToLayer("RenderR_Card");
+                                        R_MouseCam.clearFlags = CameraClearFlags.Nothing;
+                                        R_MouseCam.depth = 3;
 
                                         foreach (Transform t in Cl_UICamera.transform)
                                         {
