@@ -414,13 +414,7 @@ public partial class MuTiao029_S : MonoBehaviour
 			labObj.labRongQi.isZhenDang = false;
 			_KongQiStartSize = 0;
 
-			foreach (var linkBy in labObj.linkByPropertys) {
-				linkBy.isEnable = true;
-			}
-
-			foreach (var linkTo in labObj.linkToPropertys) {
-				linkTo.isEnable = true;
-			}
+			EnableAllLinks();
 			return;
 		}
 
@@ -462,13 +456,7 @@ public partial class MuTiao029_S : MonoBehaviour
 					linkTo.isEnable = false;
 			}
 		} else {
-			foreach (var linkBy in labObj.linkByPropertys) {
-				linkBy.isEnable = true;
-			}
-
-			foreach (var linkTo in labObj.linkToPropertys) {
-				linkTo.isEnable = true;
-			}
+			EnableAllLinks();
 		}
 
 		// During a shake the air size drops by 0.015 per second, so a 0.03 flame reaches 0 after
@@ -477,6 +465,16 @@ public partial class MuTiao029_S : MonoBehaviour
 			this._KongQiStartSize -= 0.015f * Time.deltaTime;
 		} else {
 			this._KongQiStartSize = 0;
+		}
+	}
+
+	private void EnableAllLinks() {
+		foreach (var linkBy in labObj.linkByPropertys) {
+			linkBy.isEnable = true;
+		}
+
+		foreach (var linkTo in labObj.linkToPropertys) {
+			linkTo.isEnable = true;
 		}
 	}
 

@@ -435,14 +435,7 @@ public partial class MuTiao_S : MonoBehaviour
 			base.gameObject.transform.eulerAngles = backupeulerAngles;
 			labObj.labRongQi.isZhenDang = false;
 			_KongQiStartSize = 0f;
-			foreach (Lab3D.LinkByProperty linkByProperty3 in labObj.linkByPropertys)
-			{
-				linkByProperty3.isEnable = true;
-			}
-			foreach (Lab3D.LinkToProperty linkToProperty3 in labObj.linkToPropertys)
-			{
-				linkToProperty3.isEnable = true;
-			}
+			EnableAllLinks();
 			return;
 		}
 		if (labObj.labRongQi.boolZD)
@@ -493,14 +486,7 @@ public partial class MuTiao_S : MonoBehaviour
 		}
 		else
 		{
-			foreach (Lab3D.LinkByProperty linkByProperty2 in labObj.linkByPropertys)
-			{
-				linkByProperty2.isEnable = true;
-			}
-			foreach (Lab3D.LinkToProperty linkToProperty2 in labObj.linkToPropertys)
-			{
-				linkToProperty2.isEnable = true;
-			}
+			EnableAllLinks();
 		}
 		// During a shake the base size drops by 0.015 per second, and it is clamped at zero once
 		// it goes below.
@@ -511,6 +497,18 @@ public partial class MuTiao_S : MonoBehaviour
 		else
 		{
 			_KongQiStartSize = 0f;
+		}
+	}
+
+	private void EnableAllLinks()
+	{
+		foreach (Lab3D.LinkByProperty linkByProperty in labObj.linkByPropertys)
+		{
+			linkByProperty.isEnable = true;
+		}
+		foreach (Lab3D.LinkToProperty linkToProperty in labObj.linkToPropertys)
+		{
+			linkToProperty.isEnable = true;
 		}
 	}
 
