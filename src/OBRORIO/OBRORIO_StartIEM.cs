@@ -32,14 +32,14 @@ namespace OBRORIO
             }
 
             GameObject[] iemObjects = GameObject.FindGameObjectsWithTag(OBRORIO_ID.Tag_IEM);
-            if (IsInit && iemObjects.Length > 1)
-            {
-                // An initialised instance already persists, so this later copy is the one removed.
-                Destroy(this.gameObject);
-                return;
-            }
             if (iemObjects.Length > 1)
             {
+                if (IsInit)
+                {
+                    // An initialised instance already persists, so this later copy is the one removed.
+                    Destroy(this.gameObject);
+                    return;
+                }
                 // Index 0 is kept and the rest are destroyed. Which one survives depends on the
                 // order FindGameObjectsWithTag returns them.
                 for (int index = 1; index < iemObjects.Length; index++)
