@@ -78,11 +78,6 @@ namespace OBRORIO
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void OnDestroy()
         {
-            Destroy();
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void Destroy()
-        {
             // Mirrors Start. The mode must match the one at subscription, or the ray handlers stay
             // attached.
             if ( OBRORIO_Utility.L_UseType == OBRORIO_Utility.LiberyUseType.OnCanvasClick )
