@@ -33,10 +33,7 @@ namespace OBRORIO
                 if (_inl == null)
                 {
                     _inl = new GameObject("OBRORIO_AnimatorCol").AddComponent<OBRORIO_AnimatorCol>();
-                    if (_inl.ClipEvents == null)
-                    {
-                        _inl.ClipEvents = new OBRORIO_ClipBase[0];
-                    }
+                    _inl.ClipEvents = new OBRORIO_ClipBase[0];
                 }
                 return _inl;
             }
