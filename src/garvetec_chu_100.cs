@@ -177,22 +177,13 @@ public class garvetec_chu_100 : MonoBehaviour
                         {
                             timeForToLink = 5.0f;
                         }
-                        continue;
                     }
                 }
             }
-            // When no tube entry is the flask-to-target link, the counter counts down; it
-            // never goes below 0.
-            if (!isLinkedTo)
-            {
-                timeForToLink--;
-                if (timeForToLink <= 0)
-                {
-                    timeForToLink = 0;
-                }
-            }
         }
-        else
+        // When the checks above fail or no tube entry is the flask-to-target link, the counter
+        // counts down; it never goes below 0.
+        if (!isLinkedTo)
         {
             timeForToLink--;
             if (timeForToLink <= 0)
