@@ -153,9 +153,9 @@ public class garvetec_chu_054_S : MonoBehaviour
         {
             UITiShi(labShaoBei2);
         }
-        else if (tarQDbottom != null && !tarQDbottom.activeSelf)
+        else
         {
-            tarQDbottom.SetActive(true);
+            ShowMarker();
         }
     }
 
@@ -207,24 +207,12 @@ public class garvetec_chu_054_S : MonoBehaviour
             {
                 // On a miss the last hidden marker is shown again, so it stays hidden only while
                 // the pour point is over the target.
-                if (tarQDbottom != null)
-                {
-                    if (!tarQDbottom.activeInHierarchy)
-                    {
-                        tarQDbottom.SetActive(true);
-                    }
-                }
+                ShowMarker();
             }
         }
         else
         {
-            if (tarQDbottom != null)
-            {
-                if (!tarQDbottom.activeInHierarchy)
-                {
-                    tarQDbottom.SetActive(true);
-                }
-            }
+            ShowMarker();
         }
 
         // The counter only restarts itself after 2 seconds; isStartCount is set again on every
@@ -237,6 +225,14 @@ public class garvetec_chu_054_S : MonoBehaviour
                 isStartCount = false;
                 fAppearTime = 0;
             }
+        }
+    }
+
+    private void ShowMarker()
+    {
+        if (tarQDbottom != null && !tarQDbottom.activeInHierarchy)
+        {
+            tarQDbottom.SetActive(true);
         }
     }
 

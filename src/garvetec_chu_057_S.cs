@@ -140,10 +140,7 @@ public class garvetec_chu_057_S : MonoBehaviour
         // Everything below only runs while beaker 3 is pouring.
         if (!labShaoBei3.labRongQi.isQingDao)
         {
-            if (tarQDbottom != null && !tarQDbottom.activeSelf)
-            {
-                tarQDbottom.SetActive(true);
-            }
+            ShowHiddenSurface();
             return;
         }
         // The pour point is stored in beaker 3's local space, so it is moved to world space before
@@ -170,12 +167,13 @@ public class garvetec_chu_057_S : MonoBehaviour
             }
         }
         // Once the ray no longer hits a surface, the hidden surface is shown again.
-        if (tarQDbottom != null)
+        ShowHiddenSurface();
+    }
+
+    private void ShowHiddenSurface()
+    {
+        if (tarQDbottom != null && !tarQDbottom.activeInHierarchy)
         {
-            if (tarQDbottom.activeInHierarchy)
-            {
-                return;
-            }
             tarQDbottom.SetActive(true);
         }
     }
