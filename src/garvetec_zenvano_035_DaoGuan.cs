@@ -585,32 +585,34 @@ void LateUpdate(){
             }else if (lgcDaoGuan.labObj1 == null){
                 psQiPao.Stop();
                 psQiPao.Clear();
-            }else if (lgcDaoGuan.labObj1.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1){
-                psQiPao.Pause();
             }else if (lgcDaoGuan.labObj1.name.StartsWith("ShuiCao")){
-                if (lgcDaoGuan.daoGuan1LinkNO == 1){
-                    fQiTi = labObj.floatDates[0];
+                if (Lab3D.iEditStation != 1){
+                    psQiPao.Pause();
                 }else{
-                    fQiTi = labObj.floatDates[1];
-                }
-                fQiTi *= Lab3D.environmentT / Lab3D.standardT;
-                fRate = fQiTi / 0.06544985f;
-                cnt = (int)fRate;
-                if (fRate > 1f){
                     if (lgcDaoGuan.daoGuan1LinkNO == 1){
-                        labObj.floatDates[0] = labObj.floatDates[0] * (fRate - cnt) / fRate;
+                        fQiTi = labObj.floatDates[0];
                     }else{
-                        labObj.floatDates[1] = labObj.floatDates[1] * (fRate - cnt) / fRate;
+                        fQiTi = labObj.floatDates[1];
                     }
-                    if (cnt > 6){
-                        cnt = 6;
+                    fQiTi *= Lab3D.environmentT / Lab3D.standardT;
+                    fRate = fQiTi / 0.06544985f;
+                    cnt = (int)fRate;
+                    if (fRate > 1f){
+                        if (lgcDaoGuan.daoGuan1LinkNO == 1){
+                            labObj.floatDates[0] = labObj.floatDates[0] * (fRate - cnt) / fRate;
+                        }else{
+                            labObj.floatDates[1] = labObj.floatDates[1] * (fRate - cnt) / fRate;
+                        }
+                        if (cnt > 6){
+                            cnt = 6;
+                        }
+                        Math3D.intVar1 += cnt;
+                        psQiPao.Emit(cnt);
                     }
-                    Math3D.intVar1 += cnt;
-                    psQiPao.Emit(cnt);
+                    emQiPao.rate = new ParticleSystem.MinMaxCurve(0f);
+                    psQiPao.Play();
+                    QiPaoXiuZhengDGInShuiCao(psQiPao, lgcDaoGuan.labObj1);
                 }
-                emQiPao.rate = new ParticleSystem.MinMaxCurve(0f);
-                psQiPao.Play();
-                QiPaoXiuZhengDGInShuiCao(psQiPao, lgcDaoGuan.labObj1);
             }
         }
 
@@ -667,31 +669,33 @@ void LateUpdate(){
             }else if (lgcDaoGuan.labObj2 == null){
                 psQiPao.Stop();
                 psQiPao.Clear();
-            }else if (lgcDaoGuan.labObj2.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1){
-                psQiPao.Pause();
             }else if (lgcDaoGuan.labObj2.name.StartsWith("ShuiCao")){
-                if (lgcDaoGuan.daoGuan2LinkNO == 1){
-                    fQiTi = labObj.floatDates[0];
+                if (Lab3D.iEditStation != 1){
+                    psQiPao.Pause();
                 }else{
-                    fQiTi = labObj.floatDates[1];
-                }
-                fQiTi *= Lab3D.environmentT / Lab3D.standardT;
-                fRate = fQiTi / 0.06544985f;
-                cnt = (int)fRate;
-                if (fRate > 1f){
                     if (lgcDaoGuan.daoGuan2LinkNO == 1){
-                        labObj.floatDates[0] = labObj.floatDates[0] * (fRate - cnt) / fRate;
+                        fQiTi = labObj.floatDates[0];
                     }else{
-                        labObj.floatDates[1] = labObj.floatDates[1] * (fRate - cnt) / fRate;
+                        fQiTi = labObj.floatDates[1];
                     }
-                    if (cnt > 6){
-                        cnt = 6;
+                    fQiTi *= Lab3D.environmentT / Lab3D.standardT;
+                    fRate = fQiTi / 0.06544985f;
+                    cnt = (int)fRate;
+                    if (fRate > 1f){
+                        if (lgcDaoGuan.daoGuan2LinkNO == 1){
+                            labObj.floatDates[0] = labObj.floatDates[0] * (fRate - cnt) / fRate;
+                        }else{
+                            labObj.floatDates[1] = labObj.floatDates[1] * (fRate - cnt) / fRate;
+                        }
+                        if (cnt > 6){
+                            cnt = 6;
+                        }
+                        psQiPao.Emit(cnt);
                     }
-                    psQiPao.Emit(cnt);
+                    emQiPao.rate = new ParticleSystem.MinMaxCurve(0f);
+                    psQiPao.Play();
+                    QiPaoXiuZhengDGInShuiCao(psQiPao, lgcDaoGuan.labObj2);
                 }
-                emQiPao.rate = new ParticleSystem.MinMaxCurve(0f);
-                psQiPao.Play();
-                QiPaoXiuZhengDGInShuiCao(psQiPao, lgcDaoGuan.labObj2);
             }
         }
     }

@@ -694,31 +694,34 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
                 }
                 else if (logicDaoGuan.labObj1 != null)
                 {
-                    if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1)
+                    if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao"))
                     {
-                        psTemp.Pause();
-                    }
-                    else if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao"))
-                    {
-                        tijiTemp = labObj.floatDates[datesIndex];
-                        // The water trough uses the environment temperature over the standard
-                        // temperature, with no pressure term.
-                        tijiTemp *= Lab3D.environmentT / Lab3D.standardT;
-                        countTemp = tijiTemp / 0.06544985f;
-                        emitNum = (int)countTemp;
-                        if (countTemp > 1f)
+                        if (Lab3D.iEditStation != 1)
                         {
-                            labObj.floatDates[datesIndex] = labObj.floatDates[datesIndex] * (countTemp - emitNum) / countTemp;
-                            if (emitNum > 6)
-                            {
-                                emitNum = 6;
-                            }
-                            Math3D.intVar1 += emitNum;
-                            psTemp.Emit(emitNum);
+                            psTemp.Pause();
                         }
-                        emTemp.rate = new ParticleSystem.MinMaxCurve(0f);
-                        psTemp.Play();
-                        QiPaoXiuZhengDGInShuiCao(psTemp, logicDaoGuan.labObj1);
+                        else
+                        {
+                            tijiTemp = labObj.floatDates[datesIndex];
+                            // The water trough uses the environment temperature over the standard
+                            // temperature, with no pressure term.
+                            tijiTemp *= Lab3D.environmentT / Lab3D.standardT;
+                            countTemp = tijiTemp / 0.06544985f;
+                            emitNum = (int)countTemp;
+                            if (countTemp > 1f)
+                            {
+                                labObj.floatDates[datesIndex] = labObj.floatDates[datesIndex] * (countTemp - emitNum) / countTemp;
+                                if (emitNum > 6)
+                                {
+                                    emitNum = 6;
+                                }
+                                Math3D.intVar1 += emitNum;
+                                psTemp.Emit(emitNum);
+                            }
+                            emTemp.rate = new ParticleSystem.MinMaxCurve(0f);
+                            psTemp.Play();
+                            QiPaoXiuZhengDGInShuiCao(psTemp, logicDaoGuan.labObj1);
+                        }
                     }
                 }
                 else
@@ -788,28 +791,31 @@ public class garvetec_zenvano_035_RuanGuan : MonoBehaviour
                 }
                 else if (logicDaoGuan.labObj2 != null)
                 {
-                    if (logicDaoGuan.labObj2.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1)
+                    if (logicDaoGuan.labObj2.name.StartsWith("ShuiCao"))
                     {
-                        psTemp.Pause();
-                    }
-                    else if (logicDaoGuan.labObj2.name.StartsWith("ShuiCao"))
-                    {
-                        tijiTemp = labObj.floatDates[datesIndex];
-                        tijiTemp *= Lab3D.environmentT / Lab3D.standardT;
-                        countTemp = tijiTemp / 0.06544985f;
-                        emitNum = (int)countTemp;
-                        if (countTemp > 1f)
+                        if (Lab3D.iEditStation != 1)
                         {
-                            labObj.floatDates[datesIndex] = labObj.floatDates[datesIndex] * (countTemp - emitNum) / countTemp;
-                            if (emitNum > 6)
-                            {
-                                emitNum = 6;
-                            }
-                            psTemp.Emit(emitNum);
+                            psTemp.Pause();
                         }
-                        emTemp.rate = new ParticleSystem.MinMaxCurve(0f);
-                        psTemp.Play();
-                        QiPaoXiuZhengDGInShuiCao(psTemp, logicDaoGuan.labObj2);
+                        else
+                        {
+                            tijiTemp = labObj.floatDates[datesIndex];
+                            tijiTemp *= Lab3D.environmentT / Lab3D.standardT;
+                            countTemp = tijiTemp / 0.06544985f;
+                            emitNum = (int)countTemp;
+                            if (countTemp > 1f)
+                            {
+                                labObj.floatDates[datesIndex] = labObj.floatDates[datesIndex] * (countTemp - emitNum) / countTemp;
+                                if (emitNum > 6)
+                                {
+                                    emitNum = 6;
+                                }
+                                psTemp.Emit(emitNum);
+                            }
+                            emTemp.rate = new ParticleSystem.MinMaxCurve(0f);
+                            psTemp.Play();
+                            QiPaoXiuZhengDGInShuiCao(psTemp, logicDaoGuan.labObj2);
+                        }
                     }
                 }
                 else
