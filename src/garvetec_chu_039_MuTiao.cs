@@ -153,10 +153,6 @@ public class garvetec_chu_039_MuTiao : MonoBehaviour
                     this.iDianRanState = 3;
                     break;
                 }
-                // A container whose height band holds the flame but does not claim it clears the
-                // parent, and the search goes on to the next object.
-                this.labObj.parentName = "";
-                container = null;
             }
             else if (container.gmeObj == this.gmeJiQiPing)
             {
@@ -167,14 +163,11 @@ public class garvetec_chu_039_MuTiao : MonoBehaviour
                     this.labObj.parentName = container.name;
                     break;
                 }
-                this.labObj.parentName = "";
-                container = null;
             }
-            else
-            {
-                this.labObj.parentName = "";
-                container = null;
-            }
+            // A container that does not claim the flame clears the parent, and the search goes on
+            // to the next object.
+            this.labObj.parentName = "";
+            container = null;
         }
         // With no container found the flame sees open air at 0.21. A sealed container with under
         // 1E-10 mol of gas counts as 0 so the division never runs on an empty gas total.
