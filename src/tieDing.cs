@@ -217,11 +217,12 @@ public class tieDing: MonoBehaviour
 
         // The vertex array is rebuilt from the original vertices on every frame, scaled by the
         // fraction left, so the shrink follows fV and does not compound.
+        float fLeft = fV / 0.01f;
         for (int i = 0; i < mesh.vertexCount; i++)
         {
-            vertices[i].x = baseVertices[i].x * (fV / 0.01f);
+            vertices[i].x = baseVertices[i].x * fLeft;
 
-            vertices[i].y = baseVertices[i].y * (fV / 0.01f);
+            vertices[i].y = baseVertices[i].y * fLeft;
         }
 
         mesh.vertices = vertices;
