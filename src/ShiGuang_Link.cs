@@ -550,13 +550,6 @@ public partial class ShiGuang_Link : MonoBehaviour
             }
         }
 
-        // Only the upright settings (0 and 180) keep the first receiving link point enabled. Any
-        // other tilt in intDates[0] switches it off.
-        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
-        {
-            labObj.linkToPropertys[0].isEnable = false;
-        }
-
         if (labObj.isMenuEnable && labObj.isMenuAutoControl)
         {
             // A state of -1 marks an item that is switched off for good, so it is left alone.
@@ -825,7 +818,13 @@ public partial class ShiGuang_Link : MonoBehaviour
             {
                 temp.isEnable = true;
             }
-            labObj.linkToPropertys[0].isEnable = labObj.intDates[0] == 0 || labObj.intDates[0] == 180;
+        }
+
+        // Only the upright settings (0 and 180) keep the first receiving link point enabled. Any
+        // other tilt in intDates[0] switches it off.
+        if (labObj.intDates[0] != 0 && labObj.intDates[0] != 180)
+        {
+            labObj.linkToPropertys[0].isEnable = false;
         }
 
         // Link positions are refreshed before the links are resolved and again after the vessel
