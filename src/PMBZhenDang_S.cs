@@ -23,7 +23,8 @@ public class PMBZhenDang_S : MonoBehaviour
     {
         if (Lab3D.isShowingDialog) return;
         // Shakes the selected vessel if it is a LabObjectChem.
-        LabObjectChem labObj1 = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName) as LabObjectChem;
+        LabObject labObjSelected = Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName);
+        LabObjectChem labObj1 = labObjSelected as LabObjectChem;
         if (labObj1 != null)
         {
             labObj1.labRongQi.isZhenDang = true;
@@ -38,7 +39,7 @@ public class PMBZhenDang_S : MonoBehaviour
             GameObject.Find("GmePanelPopMenuRight").SetActive(false);
         }
         // The menu flag is cleared for any selection, a LabObjectChem or not.
-        Lab3D.FindLabObjectByName(Lab3D.lastSelectedGmeObjName).labMenu.isShowing = false;
+        labObjSelected.labMenu.isShowing = false;
         Lab3D.isMouseSelected = false;
         CameraMain_S.hitObjByMouse = null;
         Lab3D.isMouseCtrlButton = true;
