@@ -71,13 +71,14 @@ public class TextTongBuShiYanName_S : MonoBehaviour, IBeginDragHandler, IEventSy
                         return;
                     }
 
-                    Image iconImage = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "图标").GetComponent<Image>();
+                    GameObject gmeIcon = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "图标");
+                    Image iconImage = gmeIcon.GetComponent<Image>();
                     if (iconImage != null)
                     {
                         iconImage.overrideSprite = Resources.Load("3D实验室/图标/off_闪电_06", typeof(Sprite)) as Sprite;
                         iconImage.color = new Color(1f, 1f, 1f, 1f);
                     }
-                    RawImage iconRawImage = Lab3D.GetChildGameObjectStartsWith(base.gameObject, "图标").GetComponent<RawImage>();
+                    RawImage iconRawImage = gmeIcon.GetComponent<RawImage>();
                     if (iconRawImage != null)
                     {
                         iconRawImage.color = new Color(0.6f, 0.6f, 0.6f);
