@@ -432,16 +432,15 @@ public class RuanGuan_ : MonoBehaviour
                 : (y < otherLabobj.labRongQi.HRStep[0, 0] + tJiao))
             {
                 //容器端面
+                int faceRow = isDaoZhi ? otherLabobj.labRongQi.HRCount - 1 : 0;
                 capY = isDaoZhi
-                    ? otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 0] - tJiao
-                    : otherLabobj.labRongQi.HRStep[0, 0] + tJiao;
+                    ? otherLabobj.labRongQi.HRStep[faceRow, 0] - tJiao
+                    : otherLabobj.labRongQi.HRStep[faceRow, 0] + tJiao;
 
                 r = Mathf.Sqrt(x * x + z * z);
                 rad = Math3D.XYToRad(x, z);
                 // At the end face, the radius limit comes from the same row as the face.
-                sw = (isDaoZhi
-                    ? otherLabobj.labRongQi.HRStep[otherLabobj.labRongQi.HRCount - 1, 1]
-                    : otherLabobj.labRongQi.HRStep[0, 1]) - tJiao;
+                sw = otherLabobj.labRongQi.HRStep[faceRow, 1] - tJiao;
 
                 if (r > sw)
                 {
