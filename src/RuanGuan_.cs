@@ -737,49 +737,52 @@ public class RuanGuan_ : MonoBehaviour
                     ps.Stop();
                     ps.Clear();
                 }
-                else if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao") && Lab3D.iEditStation != 1)
-                {
-                    ps.Pause();
-                }
                 else if (logicDaoGuan.labObj1.name.StartsWith("ShuiCao"))
                 {
-                    if (logicDaoGuan.daoGuan1LinkNO == 1)
+                    if (Lab3D.iEditStation != 1)
                     {
-                        pt = labObj.floatDates[0];
+                        ps.Pause();
                     }
                     else
                     {
-                        pt = labObj.floatDates[1];
-                    }
-
-                    pt *= Lab3D.environmentT / Lab3D.standardT;
-                    s = 0.06544985f;
-                    st = pt / s;
-                    h = (int)st;
-
-                    if (st > 1)
-                    {
                         if (logicDaoGuan.daoGuan1LinkNO == 1)
                         {
-                            labObj.floatDates[0] = labObj.floatDates[0] * (st - h) / st;
+                            pt = labObj.floatDates[0];
                         }
                         else
                         {
-                            labObj.floatDates[1] = labObj.floatDates[1] * (st - h) / st;
+                            pt = labObj.floatDates[1];
                         }
 
-                        if (h > 6)
+                        pt *= Lab3D.environmentT / Lab3D.standardT;
+                        s = 0.06544985f;
+                        st = pt / s;
+                        h = (int)st;
+
+                        if (st > 1)
                         {
-                            h = 6;
+                            if (logicDaoGuan.daoGuan1LinkNO == 1)
+                            {
+                                labObj.floatDates[0] = labObj.floatDates[0] * (st - h) / st;
+                            }
+                            else
+                            {
+                                labObj.floatDates[1] = labObj.floatDates[1] * (st - h) / st;
+                            }
+
+                            if (h > 6)
+                            {
+                                h = 6;
+                            }
+
+                            Math3D.intVar1 += h;
+                            ps.Emit(h);
                         }
 
-                        Math3D.intVar1 += h;
-                        ps.Emit(h);
+                        em.rate = new ParticleSystem.MinMaxCurve(0);
+                        ps.Play();
+                        QiPaoXiuZhengDGInShuiCao(ps, logicDaoGuan.labObj1);
                     }
-
-                    em.rate = new ParticleSystem.MinMaxCurve(0);
-                    ps.Play();
-                    QiPaoXiuZhengDGInShuiCao(ps, logicDaoGuan.labObj1);
                 }
             }
             #endregion
