@@ -197,26 +197,29 @@ public class _FaMaXiang_S : MonoBehaviour
 
    void LateUpdate()
    {
+      Lab3D.LinkedTo linkTo = Lab3D.FindLinkedToByType(labObj, "linkTo");
+      if (linkTo != null)
+      {
+         labObj.limitPZType = 1;
+         // The minimum Z is pinned to the linked object's Z and this box is snapped to that Z, so
+         // it stays in line with what it is linked to. The guid lookup may return null, for
+         // example after the linked object is deleted. In that case limitPZType is still set to 1,
+         // but the Z minimum and position keep their last values.
+         LabObject linkToObj = Lab3D.FindLabObjectByGuid(linkTo.guid);
+         if (linkToObj != null)
+         {
+            labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, linkToObj.gmeObj.transform.position.z);
+            this.gameObject.transform.position = new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y, linkToObj.gmeObj.transform.position.z);
+         }
+      }
+      else
+      {
+         labObj.limitPZType = 2;
+         labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.055f);
+      }
+
       if (this.gameObject.layer == LayerMask.NameToLayer("GarbageBin") && Lab3D.mouseState == Lab3D.MouseState.Drag)
       {
-         Lab3D.LinkedTo linkTo = Lab3D.FindLinkedToByType(labObj, "linkTo");
-         if (linkTo != null)
-         {
-            labObj.limitPZType = 1;
-            // While dragged over the garbage bin, the minimum Z is pinned to the linked object's Z
-            // and this box is snapped to that Z, so it stays in line with what it is linked to.
-            if (Lab3D.FindLabObjectByGuid(linkTo.guid) != null)
-            {
-               labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj.transform.position.z);
-               this.gameObject.transform.position = new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y, Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj.transform.position.z);
-            }
-         }
-         else
-         {
-            labObj.limitPZType = 2;
-            labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.055f);
-         }
-
          if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
          {
             labObj.gmeObj.GetComponent<Rigidbody>().useGravity = false;
@@ -227,25 +230,6 @@ public class _FaMaXiang_S : MonoBehaviour
       }
       else
       {
-         Lab3D.LinkedTo linkTo = Lab3D.FindLinkedToByType(labObj, "linkTo");
-         if (linkTo != null)
-         {
-            labObj.limitPZType = 1;
-            // The guid lookup may return null, for example after the linked object is deleted. In
-            // that case limitPZType is still set to 1, but the Z minimum and position keep their
-            // last values.
-            if (Lab3D.FindLabObjectByGuid(linkTo.guid) != null)
-            {
-               labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj.transform.position.z);
-               this.gameObject.transform.position = new Vector3(this.gameObject.transform.position.x, this.gameObject.transform.position.y, Lab3D.FindLabObjectByGuid(linkTo.guid).gmeObj.transform.position.z);
-            }
-         }
-         else
-         {
-            labObj.limitPZType = 2;
-            labObj.limitMinPosition = new Vector3(Lab3D.labScene.desktopMin.x + 0.058f, Lab3D.labScene.desktopMin.y, Lab3D.labScene.desktopMin.z + 0.055f);
-         }
-
          if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
          {
             labObj.gmeObj.GetComponent<Rigidbody>().useGravity = labObj.isUseGravity;
