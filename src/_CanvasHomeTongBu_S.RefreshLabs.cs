@@ -204,13 +204,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
             }
 
             int _picCount = gmeContentItems_Pic.transform.childCount;
-            // col changes only when more than four cards fit: with a width of 1000, (1000 - 145 -
-            // 144.5) / 159.5 is about 4.45, so col becomes 5; at four or fewer, col keeps whatever
-            // value it already had, or is set from the width, at least 1, while it is still zero.
-            if ((GetComponent<RectTransform>().sizeDelta.x - 145f - 144.5f) / 159.5f > 4f || col == 0)
-            {
-                col = Mathf.Max(1, (int)((GetComponent<RectTransform>().sizeDelta.x - 145f - 144.5f) / 159.5f) + 1);
-            }
+            UpdateCol();
             // A partial last row costs a full card height: with 7 cards and col 5, 7 / 5 is 1 in
             // integer division, giving 149 + 124 = 273; with 10 cards the rows are full, giving 25
             // + 124 * 2 = 273.

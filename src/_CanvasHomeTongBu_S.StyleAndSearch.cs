@@ -190,12 +190,7 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
                 }
                 a++;
             }
-            // Columns are derived from the panel width only when more than four extra fit, or while
-            // col is still zero (then at least 1); otherwise col keeps its previous value.
-            if ((GetComponent<RectTransform>().sizeDelta.x - 145f - 144.5f) / 159.5f > 4f || col == 0)
-            {
-                col = Mathf.Max(1, (Int32)((GetComponent<RectTransform>().sizeDelta.x - 145f - 144.5f) / 159.5f) + 1);
-            }
+            UpdateCol();
             if (shown % col == 0)
             {
                 // Each grid row is 124 tall; a partial last row adds a full row height, giving 149

@@ -352,17 +352,10 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
                     }
                 }
 
-                // Once the panel width, less 145 and 144.5 of margins, holds more than 4 cells of
-                // 159.5, col is one more than that cell count. At width 1000 that is (1000 -
-                // 289.5) / 159.5 ≈ 4.45, so col = 5. At or below 4 cells col keeps its earlier
-                // value, or is set from the width, at least 1, while it is still unset.
-                if ((gameObject.GetComponent<RectTransform>().sizeDelta.x - 145f - 144.5f) / 159.5f > 4 || col == 0)
-                {
-                    col = Mathf.Max(1, (int)((gameObject.GetComponent<RectTransform>().sizeDelta.x - 145f - 144.5f) / 159.5f) + 1);
-                }
+                UpdateCol();
 
-                // This divides by col, so col must already be above zero. The width test above
-                // sets it before this point.
+                // This divides by col, so col must already be above zero. UpdateCol above sets it
+                // before this point.
                 if (count % col == 0)
                 {
                     // Each row of pictures adds 124 units. A full last row needs only a 25 unit
@@ -380,6 +373,19 @@ public partial class _CanvasHomeTongBu_S : MonoBehaviour
                 // a vertical scrollbar is the top.
                 gmeScrollbarVertical_Pic.GetComponent<Scrollbar>().value = 1;
             }
+        }
+    }
+
+    // Once the panel width, less 145 and 144.5 of margins, holds more than 4 cells of 159.5, col is
+    // one more than that cell count. At width 1000 that is (1000 - 289.5) / 159.5 ≈ 4.45, so
+    // col = 5. At or below 4 cells col keeps its earlier value, or is set from the width, at least
+    // 1, while it is still unset.
+    private void UpdateCol()
+    {
+        float width = GetComponent<RectTransform>().sizeDelta.x;
+        if ((width - 145f - 144.5f) / 159.5f > 4f || col == 0)
+        {
+            col = Mathf.Max(1, (int)((width - 145f - 144.5f) / 159.5f) + 1);
         }
     }
 
