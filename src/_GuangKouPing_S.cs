@@ -600,9 +600,9 @@ public class _GuangKouPing_S : MonoBehaviour
         int idx = objName.IndexOf("(");
         if (idx == -1)
         {
-            idx = objName.LastIndexOf("-");
+            return _RongQiSetting_S.SymbolBefore(objName, "-");
         }
-        return idx == -1 ? objName : objName.Substring(0, idx);
+        return objName.Substring(0, idx);
     }
     public void UpdateLinkByPropertys()
     {
