@@ -115,24 +115,25 @@ public class _MuTiao_c : MonoBehaviour
 			// Outside any vessel the splint is in open air, taken as 21% oxygen.
 			fO2Persent = 0.21f;
 		}
+		ParticleSystem psFire = gmeFire.GetComponent<ParticleSystem>();
 		// Above 22% oxygen the flame grows with the excess and the splint counts as burning. At
 		// 0.5 oxygen the start size is 0.05*0.29+0.03 = 0.0445.
 		if (fO2Persent > 0.22f)
 		{
-			gmeFire.GetComponent<ParticleSystem>().startSize = 0.05f * (fO2Persent - 0.21f) + 0.03f;
+			psFire.startSize = 0.05f * (fO2Persent - 0.21f) + 0.03f;
 			if (iHeatingType_HC != 3f)
 			{
 				gmeHuoXin.GetComponent<MeshRenderer>().material.color = colorHuoXin;
 			}
-			if (!gmeFire.GetComponent<ParticleSystem>().isPlaying)
+			if (!psFire.isPlaying)
 			{
-				gmeFire.GetComponent<ParticleSystem>().Play();
+				psFire.Play();
 			}
 			iHeatingType_HC = 3f;
 		}
 		else if (fO2Persent > 0.03f)
 		{
-			gmeFire.GetComponent<ParticleSystem>().startSize = 0.008f;
+			psFire.startSize = 0.008f;
 		}
 		else
 		{
@@ -144,7 +145,7 @@ public class _MuTiao_c : MonoBehaviour
 			}
 			iHeatingType_HC = 0f;
 			gmeHuoXin.GetComponent<MeshRenderer>().material.color = new Color(0.1f, 0.1f, 0.1f);
-			gmeFire.GetComponent<ParticleSystem>().Stop();
+			psFire.Stop();
 		}
 		// The carbon amount is clamped at 0.0001 instead of zero, so the reset above it never
 		// fires on later frames. The splint stays a burnt-out stub.

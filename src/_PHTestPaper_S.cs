@@ -345,9 +345,10 @@ public class _PHTestPaper_S : MonoBehaviour
             // the stored offset; a Rigidbody on the object, if present, is made kinematic.
             if (linkedTo.linkType != "x")
             {
-                if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
+                Rigidbody rb = labObj.gmeObj.GetComponent<Rigidbody>();
+                if (rb != null)
                 {
-                    labObj.gmeObj.GetComponent<Rigidbody>().isKinematic = true;
+                    rb.isKinematic = true;
                 }
                 labObj.gmeObj.transform.position = linkedTo.linkByProperty.position + linkedTo.relativePosition;
                 continue;
