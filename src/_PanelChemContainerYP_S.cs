@@ -185,42 +185,29 @@ public class _PanelChemContainerYP_S : MonoBehaviour
             #endregion
 
             int yPCount = 0;
-            double ypMinMol = 1e-30;
             // These two scenes count a chemical only above 1e-08 mol; other scenes use 1e-30.
-            if (Lab3D.currentSceneName == "zzz_TelvaNixPrimaryPharmacologyExp" || Lab3D.currentSceneName == "SCENE_NAME_2")
+            bool isMinMolScene = Lab3D.currentSceneName == "zzz_TelvaNixPrimaryPharmacologyExp" || Lab3D.currentSceneName == "SCENE_NAME_2";
+            double ypMinMol = isMinMolScene ? 1e-08 : 1e-30;
+            for (int i = 0; i < chemContainer.yp.Count; i++)
             {
-                ypMinMol = 1e-08;
-                for (int i = 0; i < chemContainer.yp.Count; i++)
+                if (chemContainer.yp_mol[i] > ypMinMol)
                 {
-                    if (chemContainer.yp_mol[i] > 1e-08)
-                    {
-                        yPCount++;
-                    }
-                }
-
-                // Only when fcs[0].fLastMol is above zero, the SYMBOL_A and SYMBOL_B entries swap
-                // places in yp when A holds more, putting the smaller one first. Their amount
-                // lists are not swapped.
-                if (labObj.name.StartsWith("LAB_OBJECT_PREFIX") && chemContainer.fcs[0].fLastMol > 0)
-                {
-                    int indexFirst = chemContainer.GetYPIndex("SYMBOL_A");
-                    int indexSecond = chemContainer.GetYPIndex("SYMBOL_B");
-                    if (chemContainer.yp_mol[indexFirst] > chemContainer.yp_mol[indexSecond])
-                    {
-                        ChemYP chemYptmp = chemContainer.yp[indexSecond];
-                        chemContainer.yp[indexSecond] = chemContainer.yp[indexFirst];
-                        chemContainer.yp[indexFirst] = chemYptmp;
-                    }
+                    yPCount++;
                 }
             }
-            else
+
+            // Only in those two scenes and only when fcs[0].fLastMol is above zero, the SYMBOL_A
+            // and SYMBOL_B entries swap places in yp when A holds more, putting the smaller one
+            // first. Their amount lists are not swapped.
+            if (isMinMolScene && labObj.name.StartsWith("LAB_OBJECT_PREFIX") && chemContainer.fcs[0].fLastMol > 0)
             {
-                for (int i = 0; i < chemContainer.yp.Count; i++)
+                int indexFirst = chemContainer.GetYPIndex("SYMBOL_A");
+                int indexSecond = chemContainer.GetYPIndex("SYMBOL_B");
+                if (chemContainer.yp_mol[indexFirst] > chemContainer.yp_mol[indexSecond])
                 {
-                    if (chemContainer.yp_mol[i] > 1e-30)
-                    {
-                        yPCount++;
-                    }
+                    ChemYP chemYptmp = chemContainer.yp[indexSecond];
+                    chemContainer.yp[indexSecond] = chemContainer.yp[indexFirst];
+                    chemContainer.yp[indexFirst] = chemYptmp;
                 }
             }
 
