@@ -327,17 +327,9 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     segment.SetActive(true);
                     segment.transform.localScale = new Vector3(length / paintScale, fWidthNow, 1f);
                     segment.transform.eulerAngles = new Vector3(0f, 0f, angle);
-                    Material oldMaterial = segment.GetComponent<Image>().material;
-                    Material material = new Material(oldMaterial);
-                    material.mainTextureScale = new Vector2(length / fBrokenWithWidth, 1f);
                     // fLengthAll is not advanced for a line, so the dash pattern always starts at
                     // phase 0 from the start point.
-                    int wholeDashes = (int)(drawObj.fLengthAll / fBrokenWithWidth);
-                    float dashOffset = drawObj.fLengthAll / fBrokenWithWidth - wholeDashes;
-                    material.mainTextureOffset = new Vector2(dashOffset, 1f);
-                    segment.GetComponent<Image>().material = material;
-                    if (oldMaterial != gmeImageBaseHalf.GetComponent<Image>().material)
-                        Destroy(oldMaterial);
+                    SetDashMaterial(segment, length, drawObj.fLengthAll, false);
                 }
 
                 isCreated = true;
@@ -411,15 +403,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                     shaft.SetActive(true);
                     shaft.transform.localScale = new Vector3(length / paintScale, fWidthNow, 1f);
                     shaft.transform.eulerAngles = new Vector3(0f, 0f, angle);
-                    Material oldMaterial = shaft.GetComponent<Image>().material;
-                    Material material = new Material(oldMaterial);
-                    material.mainTextureScale = new Vector2(length / fBrokenWithWidth, 1f);
-                    int wholeDashes = (int)(drawObj.fLengthAll / fBrokenWithWidth);
-                    float dashOffset = drawObj.fLengthAll / fBrokenWithWidth - wholeDashes;
-                    material.mainTextureOffset = new Vector2(dashOffset, 1f);
-                    shaft.GetComponent<Image>().material = material;
-                    if (oldMaterial != gmeImageBaseHalf.GetComponent<Image>().material)
-                        Destroy(oldMaterial);
+                    SetDashMaterial(shaft, length, drawObj.fLengthAll, false);
                 }
 
                 // The head is always child 1, created right after the shaft (child 0), and both
@@ -519,15 +503,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                         edge.SetActive(true);
                         edge.transform.localScale = new Vector3((length + fWidthNow) / paintScale, fWidthNow, 1f);
                         edge.transform.eulerAngles = new Vector3(0f, 0f, angle);
-                        Material oldMaterial = edge.GetComponent<Image>().material;
-                        Material material = new Material(oldMaterial);
-                        material.mainTextureScale = new Vector2(length / fBrokenWithWidth, 1f);
-                        int wholeDashes = (int)(drawObj.fLengthAll / fBrokenWithWidth);
-                        float dashOffset = drawObj.fLengthAll / fBrokenWithWidth - wholeDashes;
-                        material.mainTextureOffset = new Vector2(dashOffset, 1f);
-                        edge.GetComponent<Image>().material = material;
-                        if (oldMaterial != gmeImageBaseHalf.GetComponent<Image>().material)
-                            Destroy(oldMaterial);
+                        SetDashMaterial(edge, length, drawObj.fLengthAll, false);
                     }
                 }
 
@@ -661,15 +637,7 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                             segment.SetActive(true);
                             segment.transform.localScale = new Vector3(length / paintScale, fWidthNow, 1f);
                             segment.transform.eulerAngles = new Vector3(0f, 0f, angle);
-                            Material oldMaterial = segment.GetComponent<Image>().material;
-                            Material material = new Material(oldMaterial);
-                            material.mainTextureScale = new Vector2(length / fBrokenWithWidth, 1f);
-                            int wholeDashes = (int)(drawObj.fLengthAll / fBrokenWithWidth);
-                            float dashOffset = drawObj.fLengthAll / fBrokenWithWidth - wholeDashes;
-                            material.mainTextureOffset = new Vector2(dashOffset, 1f);
-                            segment.GetComponent<Image>().material = material;
-                            if (oldMaterial != gmeImageBaseHalf.GetComponent<Image>().material && oldMaterial != gmeImageBaseFull.GetComponent<Image>().material)
-                                Destroy(oldMaterial);
+                            SetDashMaterial(segment, length, drawObj.fLengthAll, true);
                         }
                     }
 
@@ -693,5 +661,19 @@ public partial class PanelForDrawingBoard_S : MonoBehaviour
                 break;
             }
         }
+    }
+
+    private void SetDashMaterial(GameObject gmeSegment, float length, float fLengthAll, bool isFullBaseKept)
+    {
+        Image image = gmeSegment.GetComponent<Image>();
+        Material oldMaterial = image.material;
+        Material material = new Material(oldMaterial);
+        material.mainTextureScale = new Vector2(length / fBrokenWithWidth, 1f);
+        int wholeDashes = (int)(fLengthAll / fBrokenWithWidth);
+        float dashOffset = fLengthAll / fBrokenWithWidth - wholeDashes;
+        material.mainTextureOffset = new Vector2(dashOffset, 1f);
+        image.material = material;
+        if (oldMaterial != gmeImageBaseHalf.GetComponent<Image>().material && (!isFullBaseKept || oldMaterial != gmeImageBaseFull.GetComponent<Image>().material))
+            Destroy(oldMaterial);
     }
 }
