@@ -45,8 +45,6 @@ public class Garvetec_chu_022_S : MonoBehaviour
 		// Assumes a child named with this prefix exists on the beaker and holds a ParticleSystem;
 		// otherwise this throws.
 		PinHon = Lab3D.GetChildGameObjectStartsWith(gmeShaoBei, "ChuNieBTN01").GetComponent<ParticleSystem>();
-		//初始化摄像机
-		Lab3D.labScene.initCamrea(GameObject.Find("eyes").GetComponent<Camera>());
 		//设置摄像机位置
 		Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.31f, -0.65f);
 		//相机视角参考位置
@@ -61,6 +59,8 @@ public class Garvetec_chu_022_S : MonoBehaviour
 		Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f, 1f);
 		//视角
 		Lab3D.labScene.initfieldOfView1 = 60f;
+		//初始化摄像机
+		Lab3D.labScene.initCamrea(GameObject.Find("eyes").GetComponent<Camera>());
 		//用于中文翻译
 		buttonText.text = Lab3D.languagesDic["chongxinshiyan"];
 	}

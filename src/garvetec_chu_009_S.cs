@@ -52,12 +52,12 @@ public class garvetec_chu_009_S : MonoBehaviour
 
         #region 相机属性初始化
         GameObject cameraGmeObj = GameObject.Find("Main Camera");
-        Lab3D.labScene.initCamrea(cameraGmeObj.GetComponent<Camera>(), 1);
         Lab3D.labScene.initfieldOfView1 = 60f;                                                  //实验室相机视口角度宽度（横向）
         Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.31f, -0.65f);                    //实验室相机初始位置
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0f, 0.25f, 0f);                       //实验室相机初始朝向
         //背景颜色
         Lab3D.labScene.backGroundColor1 = new Color(80f / 255f, 80f / 255f, 80f / 255f, 255f / 255f);   //实验室场景背景
+        Lab3D.labScene.initCamrea(cameraGmeObj.GetComponent<Camera>(), 1);
         #endregion
 
         #region 提示信息初始化

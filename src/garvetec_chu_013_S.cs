@@ -36,7 +36,6 @@ public class garvetec_chu_013_S : MonoBehaviour
     {
 
 
-        Lab3D.labScene.initCamrea(GameObject.Find("Camera").GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.3f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0f, 0.25f, 0f);
         Lab3D.labScene.initfieldOfView1 = 60;
@@ -56,6 +55,7 @@ public class garvetec_chu_013_S : MonoBehaviour
         gmeShiGuanShua.transform.localEulerAngles = new Vector3(-90, 0, 0);
 
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1f);
+        Lab3D.labScene.initCamrea(GameObject.Find("Camera").GetComponent<Camera>(), 1);
 
         Lab3D.titleNamePY = "铁与硫酸铜";
 

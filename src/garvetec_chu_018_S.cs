@@ -51,11 +51,11 @@ public class garvetec_chu_018_S : MonoBehaviour
         hand = Lab3D.GetChildGameObjectStartsWith(gmeShiGuan, "Scantron_X").gameObject;
         gmeShiGuan_LieWen = gmeShiGuan.transform.Find("XY/step1/step1").gameObject;
         gmeShiGuan_WanHao = gmeShiGuan.transform.Find("Scantron_XY").gameObject;
-        Lab3D.labScene.initCamrea(GameObject.Find("centerPoint").GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.34f, -0.8f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.25f, 0);
         Lab3D.labScene.initfieldOfView1 = Lab3D.labScene.initFieldOfView1Value;
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1.0f);
+        Lab3D.labScene.initCamrea(GameObject.Find("centerPoint").GetComponent<Camera>(), 1);
 
         foreach (var i in Lab3D.labObjs)
         {

@@ -130,11 +130,11 @@ public class garvetec_chu_029_S : MonoBehaviour
         Lab3D.currentSceneName = "garvetec_chu_029_S";                         //当前场景(即实验名)
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1);//设置背景颜色
 
-        Lab3D.labScene.initCamrea(GameObject.Find("MainCamera").GetComponent<Camera>(), 1);
         #endregion
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.25f, 0);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.31f, -0.65f);
         Lab3D.labScene.initfieldOfView1 = 60;
+        Lab3D.labScene.initCamrea(GameObject.Find("MainCamera").GetComponent<Camera>(), 1);
     }
     #endregion Start
 

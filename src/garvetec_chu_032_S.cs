@@ -21,8 +21,6 @@ public class garvetec_chu_032_S : MonoBehaviour {
     void Start()
     {
         Lab3D.currentSceneName = vx76WFlk9eR5PmcMm90.tXIHIjsAnEoD3p7LEuD(2).none();//实验名
-        // The camera has to be set up before the view settings below are assigned.
-        Lab3D.labScene.initCamrea(GameObject.Find(vx76WFlk9eR5PmcMm90.tXIHIjsAnEoD3p7LEuD(1).none()).GetComponent<Camera> (), 1);
         foreach (LabObject labObj in Lab3D.labObjs)
         {
 
@@ -47,6 +45,8 @@ public class garvetec_chu_032_S : MonoBehaviour {
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.25f, 0);//镜头朝向的位置
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1);
         Lab3D.labScene.initfieldOfView1 = 60;
+        // The camera is set up once the view settings above are assigned.
+        Lab3D.labScene.initCamrea(GameObject.Find(vx76WFlk9eR5PmcMm90.tXIHIjsAnEoD3p7LEuD(1).none()).GetComponent<Camera> (), 1);
         Lab3D.titleNamePY = vx76WFlk9eR5PmcMm90.tXIHIjsAnEoD3p7LEuD(9).none();//化学方程式
 
         Lab3D.currentSceneTitleName = vx76WFlk9eR5PmcMm90.tXIHIjsAnEoD3p7LEuD(12).none();

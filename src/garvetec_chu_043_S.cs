@@ -53,10 +53,6 @@ public class garvetec_chu_043_S : MonoBehaviour
         Lab3D.currentSceneNotesName = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(89738);
         //实验仪器名称标题
         Lab3D.titleNamePY = vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(89824);
-        //初始化相机
-        Lab3D.labScene.initCamrea(
-                GameObject.Find(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(272)).GetComponent<Camera>(), 1
-                );
         //相机初始位置
         Lab3D.labScene.initCameraPosition1 = new Vector3(-0.03f, 0.38f, -0.89f);
         //相机初始开始位置
@@ -67,6 +63,10 @@ public class garvetec_chu_043_S : MonoBehaviour
 
         //实验桌的背景渐变颜色
         Lab3D.labScene.backGroundColor1 = new Color(80 / 255f, 80 / 255f, 80 / 255f, 1);
+        //初始化相机
+        Lab3D.labScene.initCamrea(
+                GameObject.Find(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(272)).GetComponent<Camera>(), 1
+                );
 
         //初始所有仪器位置
         foreach (LabObject l in Lab3D.labObjs)

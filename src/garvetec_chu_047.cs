@@ -32,10 +32,10 @@ public class garvetec_chu_047 : MonoBehaviour
 
         Lab3D.currentSceneTitleName = "garvetec_chu_047_title";
         Lab3D.labScene.backGroundColor1 = new Color32(80, 80, 80, 255);
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>());
         Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.31f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0f, 0.25f, 0f);
         Lab3D.labScene.initfieldOfView1 = 60f;
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>());
 
         Lab3D.titleNamePY = "garvetecChu_047Title";
         foreach (LabObject labObj1 in Lab3D.labObjs)

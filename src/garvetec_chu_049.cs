@@ -21,11 +21,11 @@ public class garvetec_chu_049 : MonoBehaviour
         Lab3D.currentSceneTitleName = "单质的化学性质";Lab3D.currentSceneNotesName = "Notes: ";
         Lab3D.currentSceneName = "garvetec_chu_049";
         Lab3D.labScene.backGroundColor1=new Color(80f / 255, 80f / 255, 80f / 255, 1);
-        Lab3D.labScene.initCamrea(GameObject.Find("Camera (eye)").GetComponent<Camera>(), 1);
         ps_Rs = GameObject.Find("ps_Rs").GetComponent<ParticleSystem>();
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.00f, 0.310f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0.00f, 0.25f, 0f);
         Lab3D.labScene.initfieldOfView1=60;
+        Lab3D.labScene.initCamrea(GameObject.Find("Camera (eye)").GetComponent<Camera>(), 1);
         //创建的试管
         Lab3D.titleNamePY = "xxx";
        // Each scene object is matched to its lab object by GameObject reference; any public field

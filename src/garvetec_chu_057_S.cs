@@ -39,11 +39,11 @@ public class garvetec_chu_057_S : MonoBehaviour
         Tishi.SetActive(false);
         //-------------
         //----------设置实验相关UI界面参数
-        Lab3D.labScene.initCamrea(GameObject.Find("CameraRig").GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.0f, 0.31f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.25f, 0);
         Lab3D.labScene.initfieldOfView1 = 60.0f;
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1f);
+        Lab3D.labScene.initCamrea(GameObject.Find("CameraRig").GetComponent<Camera>(), 1);
         //-------------
         Lab3D.currentSceneName = CSConst.JinRuSceneName;
         //通知中心背景文字要标注的文字名称

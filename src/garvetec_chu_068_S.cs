@@ -50,10 +50,10 @@ public class garvetec_chu_068_S : MonoBehaviour
 
 
         Lab3D.labScene.backGroundColor1 = (Color)new Color32(80, 80, 80, 255);
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0f, 0.31f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0f, 0.25f, 0f);
         Lab3D.labScene.initfieldOfView1 = 60;
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
         
         // Objects are matched by reference to the inspector fields, so an unassigned field never
         // matches and its lab field stays null.

@@ -28,11 +28,11 @@ public class garvetec_chu_069_S : MonoBehaviour
         textMessage.transform.parent.gameObject.SetActive(false);
         Lab3D.titleNamePY = KX0HrYNeb(91798);
 
-        Lab3D.labScene.initCamrea(GameObject.Find(KX0HrYNeb(272)).GetComponent<Camera>(), 1);
         Lab3D.labScene.initCameraPosition1 = new Vector3(0, 0.31f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.25f, 0);
         Lab3D.labScene.initfieldOfView1 = 60.0f;
         Lab3D.labScene.backGroundColor1 = new Color(0.3137255f, 0.3137255f, 0.3137255f, 1);
+        Lab3D.labScene.initCamrea(GameObject.Find(KX0HrYNeb(272)).GetComponent<Camera>(), 1);
 
 
         Lab3D.mouseState = MouseState.UP;

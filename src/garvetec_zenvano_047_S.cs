@@ -38,8 +38,8 @@ public class garvetec_zenvano_047_S : MonoBehaviour {
 
         Lab3D.labScene.initCameraPosition1 = new Vector3(0.0f, 0.13f, -0.65f);
         Lab3D.labScene.initLookAtPosition1 = new Vector3(0, 0.1f, 0);
-        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
         Lab3D.labScene.initfieldOfView1 = 60;
+        Lab3D.labScene.initCamrea(GameObject.Find("Main Camera").GetComponent<Camera>(), 1);
 
         foreach (LabObject labObj in Lab3D.labObjs) {
             if (labObj.gmeObj == gmeShiGuan_1) {

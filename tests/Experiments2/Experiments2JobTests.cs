@@ -3,6 +3,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.StandIn;
 using UnityEngine.UI;
 using Xunit;
+using static vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il;
 
 public class Experiments2JobTests
 {
@@ -141,6 +142,50 @@ public class Experiments2JobTests
         Assert.Equal("garvetec_chu_040", SceneManager.GetActiveScene().name);
         Assert.True(scene.Controller == null);
         Assert.True(scene.P.gmeObj == null);
+    }
+
+    /// <summary>
+    /// The scene of experiment 049 (metals in acids): the eight metal tubes, the two acid bottles,
+    /// the cylinder, the splint with its flame, the burst particles and the eye camera, with the
+    /// controller wired as the scene's inspector has it; then its first frame (Start).
+    /// </summary>
+    static Camera StartScene049()
+    {
+        TestLab.StartChemLab();
+        var c = TestLab.Controller<garvetec_chu_049>("garvetec_chu_049");
+        GameObject Tube(string name, float x) => TestLab.VesselWithMenu(name, 20f, new Vector3(x, 0.1f, 0f)).gmeObj;
+        c.gmeShiGuanMg = Tube("ShiGuanMg", -0.4f); c.gmeShiGuanZn = Tube("ShiGuanZn", -0.3f);
+        c.gmeShiGuanFe = Tube("ShiGuanFe", -0.2f); c.gmeShiGuanCu = Tube("ShiGuanCu", -0.1f);
+        c.gmeShiGuanMg_2 = Tube("ShiGuanMg_2", 0.1f); c.gmeShiGuanZn_2 = Tube("ShiGuanZn_2", 0.2f);
+        c.gmeShiGuanFe_2 = Tube("ShiGuanFe_2", 0.3f); c.gmeShiGuanCu_2 = Tube("ShiGuanCu_2", 0.4f);
+        c.gmeShiJipingHcl = Tube("ShiJiPingHCl", -0.5f); c.gmeShiJiPingH2SO4 = Tube("ShiJiPingH2SO4", 0.5f);
+        c.gmeLiantong = Tube("LiangTong", 0.6f);
+        c.gmeMuTiao = new GameObject("MuTiao");
+        TestLab.Child(c.gmeMuTiao, "Fire", typeof(ParticleSystem));
+        new GameObject("ps_Rs").AddComponent<ParticleSystem>();
+        Camera eye = TestLab.Camera("Camera (eye)");
+        c.buttonText = TestLab.Text("ButtonText");
+        Lab3D.languagesDic["CXSY"] = "R";
+        c.gameObject.SetActive(true);
+        PlayerLoop.Tick(0.1f);
+        return eye;
+    }
+
+    [Fact]
+    public void Experiments049And069StartTheirCameraAtTheirOwnViewOnTheFirstLaunch()
+    {
+        Camera eye = StartScene049();
+        Assert.Equal(new Vector3(0f, 0.31f, -0.65f), eye.transform.position);
+        Assert.Equal(60f, eye.fieldOfView);
+        Assert.Equal(new Vector3(0f, 0.25f, 0f), Lab3D.labScene.lookAtPositionNow1);
+        Assert.Equal(new Color(80f / 255, 80f / 255, 80f / 255, 1), eye.backgroundColor);
+
+        new Experiments2Scene069();
+        Camera main = GameObject.Find(KX0HrYNeb(272)).GetComponent<Camera>();
+        Assert.Equal(new Vector3(0f, 0.31f, -0.65f), main.transform.position);
+        Assert.Equal(60f, main.fieldOfView);
+        Assert.Equal(new Vector3(0f, 0.25f, 0f), Lab3D.labScene.lookAtPositionNow1);
+        Assert.Equal(new Color(0.3137255f, 0.3137255f, 0.3137255f, 1f), main.backgroundColor);
     }
 
     [Fact]
