@@ -133,7 +133,7 @@ public partial class CameraMain_S : MonoBehaviour
                             {
                                 if (mode != "分屏关")
                                 {
-                                    if (mode == "还原")
+                                    if (mode == "UI裸眼3D")
                                     {
                                         if (GameObject.Find("CanvasMain_Head") == null)
                                         {

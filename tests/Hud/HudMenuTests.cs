@@ -177,6 +177,40 @@ public class HudMenuTests
     }
 
     [Fact]
+    public void WithGlassesFree3DInTheSettingsThe3DButtonGivesEachEyeItsOwnCamera()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "hud_" + System.Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(dir, "XXXXL", "YYYYLL"));
+        File.WriteAllLines(Path.Combine(dir, "XXXXL", "YYYYLL", "LAB_3D"), new[] { "UI裸眼3D", "0.03", "person" });
+        string dataPath = Application.dataPath;
+        Application.dataPath = dir;
+        try
+        {
+            _CanvasMain_S hud = LabHud(out RunChemLab_S lab);
+            CameraMain_S rig = GameObject.Find("_CameraMain").GetComponent<CameraMain_S>();
+            HudScene.StereoRig(rig);
+            new GameObject("Config").AddComponent<ConfigOf3D>();
+            TestLab.Run(0.6f, 0.02f);
+
+            hud.OnShowModelSettingClick();
+            hud.SetShowModel_3D();
+
+            Assert.True(CameraMain_S.Is3D);
+            Transform left = rig.transform.Find("New L_Camera"), right = rig.transform.Find("New R_Camera");
+            Assert.NotNull(left.GetComponent<Camera>());
+            Assert.NotNull(right.GetComponent<Camera>());
+            Assert.Equal(rig.cameraMain.fieldOfView, right.GetComponent<Camera>().fieldOfView);
+            Assert.False(rig.Cl_UICamera.transform.Find("Cl_LeftCamera").gameObject.activeSelf);
+            Assert.False(rig.Cl_UICamera.transform.Find("Cl_RightCamera").gameObject.activeSelf);
+        }
+        finally
+        {
+            Application.dataPath = dataPath;
+            Directory.Delete(dir, true);
+        }
+    }
+
+    [Fact]
     public void TheClassHudsShowModeButtonsSwitchTheCameraTo3DAndBack()
     {
         _CanvasMain_TongBu_S hud = ClassHud();

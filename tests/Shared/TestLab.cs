@@ -49,6 +49,7 @@ static class TestLab
         Lab3D.iShowModalLevel = 0;
         Lab3D.isCameraLocked = false;
         Lab3D.showModel = "";
+        Lab3D.typeOf3D = "";
         Lab3D.LabModel = "";
         Lab3D.languagesDic.Clear();
         Lab3D.labQJX.buttons.Clear();
