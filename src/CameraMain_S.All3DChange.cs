@@ -221,12 +221,12 @@ public partial class CameraMain_S : MonoBehaviour
                                         L_E.targetTexture = (RenderTexture)Resources.Load("RenderTexture");
                                         L_Cam.transform.localRotation = Quaternion.identity;
                                         // The parent is assigned after the position and rotation
-                                        // are set. Transform.parent keeps the world pose by
-                                        // default, so the values above count as world values.
-                                        L_Cam.transform.parent = gmeCameraMain.transform;
+                                        // are set, keeping them as local values, so each eye sits
+                                        // beside the main camera and looks where it looks.
+                                        L_Cam.transform.SetParent(gmeCameraMain.transform, false);
                                         L_Mouse.transform.localRotation = Quaternion.identity;
                                         L_Mouse.transform.localPosition = new Vector3(-Lab3D.EyeDis * Lab3D.ChangeLR, 0, 0);
-                                        L_Mouse.transform.parent = gmeCameraMain.transform;
+                                        L_Mouse.transform.SetParent(gmeCameraMain.transform, false);
                                         L_MouseCam.cullingMask = 1 << LayerMask.NameToLayer("RenderL_Card");
                                         // ClearFlags.Nothing lets this overlay draw on top of the
                                         // frame already rendered, without wiping it.
@@ -246,10 +246,10 @@ public partial class CameraMain_S : MonoBehaviour
                                         R_E.cullingMask = ~((1 << LayerMask.NameToLayer("L_Card")) | (1 << LayerMask.NameToLayer("UI")) | (1 << LayerMask.NameToLayer("R_Card")) | (1 << LayerMask.NameToLayer("Card")));
                                         R_E.targetTexture = (RenderTexture)Resources.Load("R_RenderTexture");
                                         R_Cam.transform.localRotation = Quaternion.identity;
-                                        R_Cam.transform.parent = gmeCameraMain.transform;
+                                        R_Cam.transform.SetParent(gmeCameraMain.transform, false);
                                         R_Mouse.transform.localRotation = Quaternion.identity;
                                         R_Mouse.transform.localPosition = new Vector3(Lab3D.EyeDis * Lab3D.ChangeLR, 0, 0);
-                                        R_Mouse.transform.parent = gmeCameraMain.transform;
+                                        R_Mouse.transform.SetParent(gmeCameraMain.transform, false);
                                         R_MouseCam.cullingMask = 1 << LayerMask.NameToLayer("RenderR_Card");
                                         R_MouseCam.clearFlags = CameraClearFlags.Nothing;
                                         R_MouseCam.depth = 3;

@@ -200,6 +200,10 @@ public class HudMenuTests
             Assert.NotNull(left.GetComponent<Camera>());
             Assert.NotNull(right.GetComponent<Camera>());
             Assert.Equal(rig.cameraMain.fieldOfView, right.GetComponent<Camera>().fieldOfView);
+            // each eye sits 0.03 to its side of the lab camera and looks where it looks
+            Assert.Equal(new Vector3(-0.03f, 0f, 0f), left.localPosition);
+            Assert.Equal(new Vector3(0.03f, 0f, 0f), right.localPosition);
+            Assert.Equal(rig.transform.forward, right.forward);
             Assert.False(rig.Cl_UICamera.transform.Find("Cl_LeftCamera").gameObject.activeSelf);
             Assert.False(rig.Cl_UICamera.transform.Find("Cl_RightCamera").gameObject.activeSelf);
         }
