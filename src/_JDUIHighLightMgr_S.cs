@@ -20,7 +20,7 @@ public class _JDUIHighLightMgr_S : MonoBehaviour
     public static object highLightObj;      //高亮的物体
     private static int totalCount;          //总次数
     private float tmpTime;                  //闪烁计时器
-    private float frequency;                //一秒闪烁次数
+    private float frequency = 2;            //一秒闪烁次数
 
     private static bool isHighLightColor;                           //判断是否正处于高亮状态
     private static ColorBlock tmpCb;                                //选项组的原始ColorBlock
@@ -182,8 +182,7 @@ public class _JDUIHighLightMgr_S : MonoBehaviour
         // Unscaled time keeps the blink running while Time.timeScale is 0.
         tmpTime += Time.unscaledDeltaTime;
 
-        // frequency is never assigned here, so it stays 0 and 1 / 0f is positive infinity. The
-        // comparison is then never true unless a value is set elsewhere.
+        // The colours toggle every 1 / frequency seconds, every half second at 2.
         if (tmpTime > 1 / frequency) {
             if (isHighLightColor) {
                 ChangeNormalColor(obj, ct);

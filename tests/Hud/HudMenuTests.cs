@@ -215,6 +215,28 @@ public class HudMenuTests
     }
 
     [Fact]
+    public void AHighlightedImageBlinksItsCountOfTimesThenKeepsItsOwnColour()
+    {
+        TestLab.Reset();
+        CameraMain_S rig = HudScene.CameraRig();
+        // the highlighter on the lab camera, its count of blinks as the scene's inspector gives it
+        rig.gameObject.AddComponent<_JDUIHighLightMgr_S>().highLightCount = 2;
+        Image image = TestLab.UI("Image").AddComponent<Image>();
+        image.color = Color.white;
+        TestLab.Run(3.1f);
+
+        _JDUIHighLightMgr_S.SetUIHighLight(image);
+        TestLab.Run(0.7f);
+        Assert.Equal(new Color(0.4f, 0.4f, 0.4f), image.color);
+        TestLab.Run(0.6f);
+        Assert.Equal(Color.white, image.color);
+
+        TestLab.Run(1.2f);
+        Assert.False(_JDUIHighLightMgr_S.isUIHighLighting);
+        Assert.Equal(Color.white, image.color);
+    }
+
+    [Fact]
     public void TheClassHudsShowModeButtonsSwitchTheCameraTo3DAndBack()
     {
         _CanvasMain_TongBu_S hud = ClassHud();
