@@ -4,7 +4,7 @@ public class PMBDianDi_S : MonoBehaviour
 {
     bool _InDianDi;
     float fDianDiTime;
-    float fDianDiStep;
+    float fDianDiStep = 0.5f;
     float startTime;
     GameObject GmeTmpYiqi;
     GameObject Tishi;

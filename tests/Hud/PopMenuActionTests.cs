@@ -129,6 +129,37 @@ public class HudPopMenuActionTests
     }
 
     [Fact]
+    public void HoldingTheDripEntryLetsADropFallEveryHalfSecondAndReleasingItOneMore()
+    {
+        TestLab.StartChemLab();
+        HudScene.CameraRig();
+        TestLab.UI("Tishi", GameObject.Find("Canvas").transform);
+        // the drop prefab: its mesh and the drop's script
+        GameObject prefab = TestLab.Prefab("Prefab/Chemistry/Generation/PMBShuidi");
+        prefab.AddComponent<MeshRenderer>().material = new Material((Shader)null);
+        prefab.AddComponent<_ShuiDi_S>();
+        LabObjectChem beaker = TestLab.Vessel("ShaoBei_1", 100f, Vector3.zero);
+        GameObject body = TestLab.Child(beaker.gmeObj, "Body", typeof(BoxCollider));
+        body.GetComponent<BoxCollider>().size = Vector3.one * 0.1f;
+        body.layer = LayerMask.NameToLayer("Drop");
+        // the chosen dropper, holding water, 0.3 above the beaker
+        LabObjectChem dropper = TestLab.Vessel("DiGuan_1", 5f, new Vector3(0f, 0.3f, 0f));
+        dropper.chemContainer.AddYP_By_ml("H2O", 3f);
+        LabRongQi.UpdateChemContainer(dropper.chemContainer, 0f);
+        Lab3D.lastSelectedGmeObjName = dropper.name;
+        var drip = TestLab.UI("PMBDianDi", GameObject.Find("Canvas").transform).AddComponent<PMBDianDi_S>();
+        PlayerLoop.Tick(0.02f);
+
+        drip.OnPointDown();
+        TestLab.Run(1.3f, 0.02f);
+        // none in the first half second, then one each half second
+        Assert.Equal(2, Object.FindObjectsOfType<_ShuiDi_S>().Length);
+        drip.OnPointUp();
+        Assert.Equal(3, Object.FindObjectsOfType<_ShuiDi_S>().Length);
+        TestLab.NoErrors();
+    }
+
+    [Fact]
     public void NoEntryActsWhileADialogIsShowing()
     {
         TestLab.Reset();
