@@ -158,39 +158,38 @@ public class LvZhiSP_047 : MonoBehaviour
 				if (chemObj.gmeObj.name.StartsWith( "TCBoxAll")) {
 					labObj.chemContainer.wendu = chemObj.chemContainer.wendu;
 				}
+			}
 
-				// Checked inside the loop, so the burn step runs once per chem object each tick,
-				// and the fuel drops faster the more objects the lab holds.
-				if (labObj.chemContainer.wendu > 220f) {
-					if (!gmeFire.activeInHierarchy) {
-						gmeFire.SetActive( true );
-					}
+			// Checked once per tick, after the temperature has been taken from the heater.
+			if (labObj.chemContainer.wendu > 220f) {
+				if (!gmeFire.activeInHierarchy) {
+					gmeFire.SetActive( true );
+				}
 
-					// The first tick above 220 only starts the particles; fuel is used from the
-					// next tick on, at 0.001 per second, so the 0.035 above the 0.015 cutoff lasts
-					// about 35 s.
-					if (!psFire.isPlaying) {
-						psFire.Play();
-					} else if (fCmol > 0f) {
-						fCmol -= 0.001f * Time.deltaTime;
-					}
+				// The first tick above 220 only starts the particles; fuel is used from the
+				// next tick on, at 0.001 per second, so the 0.035 above the 0.015 cutoff lasts
+				// about 35 s.
+				if (!psFire.isPlaying) {
+					psFire.Play();
+				} else if (fCmol > 0f) {
+					fCmol -= 0.001f * Time.deltaTime;
+				}
 
-					// Below 0.015 the flame shrinks by one unit per second, and only once it
-					// reaches zero is the body hidden.
-					if (fCmol < 0.015f) {
-						if (psFire.startSize > 0f) {
-							psFire.startSize -= Time.deltaTime;
-						} else {
-							psFire.Stop();
-							gmeBodyCube.SetActive( false );
-						}
-					} else if (psFire.startSize < 0.12f) {
-						// A zero start size would never grow into a visible flame, so it jumps to
-						// 0.03 before growing toward 0.12.
-						if (psFire.startSize == 0f)
-							psFire.startSize = 0.03f;
-						psFire.startSize += Time.deltaTime;
+				// Below 0.015 the flame shrinks by one unit per second, and only once it
+				// reaches zero is the body hidden.
+				if (fCmol < 0.015f) {
+					if (psFire.startSize > 0f) {
+						psFire.startSize -= Time.deltaTime;
+					} else {
+						psFire.Stop();
+						gmeBodyCube.SetActive( false );
 					}
+				} else if (psFire.startSize < 0.12f) {
+					// A zero start size would never grow into a visible flame, so it jumps to
+					// 0.03 before growing toward 0.12.
+					if (psFire.startSize == 0f)
+						psFire.startSize = 0.03f;
+					psFire.startSize += Time.deltaTime;
 				}
 			}
 			return;

@@ -183,50 +183,49 @@ public class LvZhiSP_047_1 : MonoBehaviour {
                 {
                     labObj.chemContainer.wendu = chem.chemContainer.wendu;
                 }
+            }
 
-                // This check runs once for every chemistry object in the scene, not once per
-                // frame, so fuel drain and flame growth are applied repeatedly within one
-                // FixedUpdate when several objects exist.
-                if (labObj.chemContainer.wendu > 220)
+            // Checked once per FixedUpdate, after the temperature has been taken from the
+            // "Activeness" object.
+            if (labObj.chemContainer.wendu > 220)
+            {
+                if (!gmeFire.activeInHierarchy)
                 {
-                    if (!gmeFire.activeInHierarchy)
-                    {
-                        gmeFire.SetActive(true);
-                    }
+                    gmeFire.SetActive(true);
+                }
 
-                    if (psFire.isPlaying)
-                    {
-                        // Heated through a link, fuel drains at 0.001 per second, so a full 0.05
-                        // charge lasts about 50 seconds before dropping under the 0.015 burn-out
-                        // threshold.
-                        if (fCmol > 0) fCmol -= 0.001f * Time.deltaTime;
-                    }
+                if (psFire.isPlaying)
+                {
+                    // Heated through a link, fuel drains at 0.001 per second, so a full 0.05
+                    // charge lasts about 50 seconds before dropping under the 0.015 burn-out
+                    // threshold.
+                    if (fCmol > 0) fCmol -= 0.001f * Time.deltaTime;
+                }
+                else
+                {
+                    psFire.Play();
+                }
+
+                // Below 0.015 fuel the flame shrinks by one unit per second; only once it
+                // reaches zero is the particle system stopped and the body hidden.
+                if (fCmol < 0.015f)
+                {
+                    if (psFire.startSize > 0) psFire.startSize -= Time.deltaTime;
                     else
                     {
-                        psFire.Play();
+                        psFire.Stop();
+                        gmeBodyCube.SetActive(false);
                     }
-
-                    // Below 0.015 fuel the flame shrinks by one unit per second; only once it
-                    // reaches zero is the particle system stopped and the body hidden.
-                    if (fCmol < 0.015f)
+                }
+                else if (psFire.startSize < 0.12f)
+                {
+                    // A zero start size is bumped to 0.03 first, so the flame grows from a
+                    // visible size instead of from nothing.
+                    if (psFire.startSize == 0)
                     {
-                        if (psFire.startSize > 0) psFire.startSize -= Time.deltaTime;
-                        else
-                        {
-                            psFire.Stop();
-                            gmeBodyCube.SetActive(false);
-                        }
+                        psFire.startSize = 0.03f;
                     }
-                    else if (psFire.startSize < 0.12f)
-                    {
-                        // A zero start size is bumped to 0.03 first, so the flame grows from a
-                        // visible size instead of from nothing.
-                        if (psFire.startSize == 0)
-                        {
-                            psFire.startSize = 0.03f;
-                        }
-                        psFire.startSize += Time.deltaTime;
-                    }
+                    psFire.startSize += Time.deltaTime;
                 }
             }
             return;

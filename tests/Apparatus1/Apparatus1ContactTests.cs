@@ -251,4 +251,51 @@ public class Apparatus1ContactTests
         Assert.Equal(0.99f, fire.startSize, 4);
         Assert.Equal(0.991f, cotton.gmeBodyCube.transform.localScale.x, 4);
     }
+
+    [Fact]
+    public void ASampleLinkedToAHeaterAbove220DegreesBurnsAThousandthOfItsFuelASecondHoweverManyObjectsAreOnTheDesk()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        GameObject box = TestLab.Root("_TCBoxA", new Vector3(0f, -0.0004f, 0f));
+        box.AddComponent<_TCBoxA_S>();
+        box.SetActive(true);
+        TestLab.Vessel("ShaoBei_1", 100f, new Vector3(-0.6f, 0.1f, 0f));
+        TestLab.Vessel("ShaoBei_2", 100f, new Vector3(-0.4f, 0.1f, 0f));
+        // each sample on its heater's point, the heater at 300 degrees
+        GameObject[] bodies = new GameObject[2];
+        GameObject go = Sample("LvZhiSP(Clone)", "TCBoxAll", 0.2f, "WoodChip", out bodies[0], out GameObject fire);
+        var sample = go.AddComponent<LvZhiSP_047>();
+        sample.gmeBodyCube = bodies[0];
+        sample.gmeFire = fire;
+        go.SetActive(true);
+        go = Sample("LvZhiSP_1(Clone)", "Activeness", 0.5f, "Geometry.GanGuoQian", out bodies[1], out fire);
+        var sample1 = go.AddComponent<LvZhiSP_047_1>();
+        sample1.gmeBodyCube = bodies[1];
+        sample1.gmeFire = fire;
+        go.SetActive(true);
+        TestLab.Run(0.1f, 0.02f);
+        Assert.Equal(2, sample.labObj.linkedTos.Count);
+        Assert.Equal(2, sample1.labObj.linkedTos.Count);
+
+        // 5 s on the heater burn 0.005 of the 0.05: the body is 0.9 of its full 0.02
+        TestLab.Run(5f, 0.02f);
+        foreach (GameObject body in bodies)
+            Assert.Equal(0.018f, body.transform.localScale.x, 4);
+        Assert.Equal(300f, sample.labObj.chemContainer.wendu);
+        TestLab.NoErrors();
+    }
+
+    /// <summary>A burnable sample's root with its chip, body and fire, and a heater at 300 degrees whose point of the given link type sits at the sample.</summary>
+    static GameObject Sample(string name, string heater, float x, string chip, out GameObject body, out GameObject fire)
+    {
+        var position = new Vector3(x, 0.1f, 0f);
+        LabObjectChem hot = TestLab.Vessel(heater + "_1", 100f, position);
+        hot.linkByPropertys.Add(TestLab.LinkBy(heater, heater, position, 0.05f));
+        hot.chemContainer.wendu = 300f;
+        GameObject go = TestLab.Root(name, position);
+        TestLab.Child(go, chip);
+        body = TestLab.Child(go, "Body");
+        fire = TestLab.Child(go, "Fire", typeof(ParticleSystem));
+        return go;
+    }
 }
