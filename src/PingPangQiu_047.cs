@@ -167,61 +167,61 @@ public class PingPangQiu_047 : MonoBehaviour
                         labObj.chemContainer.wendu = labOjbTemp.chemContainer.wendu;
                     }
                 }
+            }
 
-                // Between 100 and 180 the ball smokes and the fire system runs with zero start
-                // size, so no flame is seen yet; exactly 180 matches neither branch.
-                if (labObj.chemContainer.wendu > 100f && labObj.chemContainer.wendu < 180f)
+            // Between 100 and 180 the ball smokes and the fire system runs with zero start
+            // size, so no flame is seen yet; exactly 180 matches neither branch.
+            if (labObj.chemContainer.wendu > 100f && labObj.chemContainer.wendu < 180f)
+            {
+                gmeSmokePingPang.SetActive(true);
+                if (!psPingPangSmoke.isPlaying)
                 {
-                    gmeSmokePingPang.SetActive(true);
-                    if (!psPingPangSmoke.isPlaying)
-                    {
-                        psPingPangSmoke.Play();
-                    }
-                    if (gmeFire.activeInHierarchy == false)
-                    {
-                        gmeFire.SetActive(true);
-                    }
-                    if (psFire.isPlaying == false)
-                    {
-                        psFire.Play();
-                    }
-                    psFire.startSize = 0f;
+                    psPingPangSmoke.Play();
                 }
-                else if (labObj.chemContainer.wendu > 180f)
+                if (gmeFire.activeInHierarchy == false)
                 {
-                    psPingPangSmoke.startSize = 0f;
-                    if (psPingPangSmoke.isPlaying && fCmol > 0f)
+                    gmeFire.SetActive(true);
+                }
+                if (psFire.isPlaying == false)
+                {
+                    psFire.Play();
+                }
+                psFire.startSize = 0f;
+            }
+            else if (labObj.chemContainer.wendu > 180f)
+            {
+                psPingPangSmoke.startSize = 0f;
+                if (psPingPangSmoke.isPlaying && fCmol > 0f)
+                {
+                    // At 0.002 per second the amount falls from 0.05 to the 0.015 ash
+                    // threshold in about 17.5 seconds of smoking.
+                    fCmol -= 0.002f * Time.deltaTime;
+                }
+                // Below 0.015 the flame shrinks at one unit per second; only once its size
+                // reaches zero are the effects stopped and the ash shown in place of the body.
+                if (fCmol < 0.015f)
+                {
+                    if (psFire.startSize > 0f)
                     {
-                        // At 0.002 per second the amount falls from 0.05 to the 0.015 ash
-                        // threshold in about 17.5 seconds of smoking.
-                        fCmol -= 0.002f * Time.deltaTime;
+                        psFire.startSize -= Time.deltaTime;
                     }
-                    // Below 0.015 the flame shrinks at one unit per second; only once its size
-                    // reaches zero are the effects stopped and the ash shown in place of the body.
-                    if (fCmol < 0.015f)
+                    else
                     {
-                        if (psFire.startSize > 0f)
-                        {
-                            psFire.startSize -= Time.deltaTime;
-                        }
-                        else
-                        {
-                            psFire.Stop();
-                            psPingPangSmoke.Stop();
-                            gmeRanJin.SetActive(true);
-                            gmeBodyCube.SetActive(false);
-                        }
+                        psFire.Stop();
+                        psPingPangSmoke.Stop();
+                        gmeRanJin.SetActive(true);
+                        gmeBodyCube.SetActive(false);
                     }
-                    else if (psFire.startSize < 0.12f)
+                }
+                else if (psFire.startSize < 0.12f)
+                {
+                    // A zero size is lifted to 0.03 first so growth starts from a visible
+                    // flame, then grows until it passes 0.12.
+                    if (psFire.startSize == 0f)
                     {
-                        // A zero size is lifted to 0.03 first so growth starts from a visible
-                        // flame, then grows until it passes 0.12.
-                        if (psFire.startSize == 0f)
-                        {
-                            psFire.startSize = 0.03f;
-                        }
-                        psFire.startSize += Time.deltaTime;
+                        psFire.startSize = 0.03f;
                     }
+                    psFire.startSize += Time.deltaTime;
                 }
             }
             return;

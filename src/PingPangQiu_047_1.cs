@@ -159,62 +159,62 @@ public class PingPangQiu_047_1 : MonoBehaviour
 						this.labObj.chemContainer.wendu = labObjectChem.chemContainer.wendu;
 					}
 				}
-				// A temperature of exactly 180 matches neither branch and leaves the effects
-				// unchanged.
-				if (this.labObj.chemContainer.wendu > 100f && this.labObj.chemContainer.wendu < 180f)
+			}
+			// A temperature of exactly 180 matches neither branch and leaves the effects
+			// unchanged.
+			if (this.labObj.chemContainer.wendu > 100f && this.labObj.chemContainer.wendu < 180f)
+			{
+				this.gmeSmokePingPang.SetActive(true);
+				if (!this.psPingPangSmoke.isPlaying)
 				{
-					this.gmeSmokePingPang.SetActive(true);
-					if (!this.psPingPangSmoke.isPlaying)
-					{
-						this.psPingPangSmoke.Play();
-					}
-					if (!this.gmeFire.activeInHierarchy)
-					{
-						this.gmeFire.SetActive(true);
-					}
-					if (!this.psFire.isPlaying)
-					{
-						this.psFire.Play();
-					}
-					// The fire stays at zero size while only smoking; the burning branch grows it
-					// from 0.03.
-					this.psFire.startSize = 0f;
+					this.psPingPangSmoke.Play();
 				}
-				else if (this.labObj.chemContainer.wendu > 180f)
+				if (!this.gmeFire.activeInHierarchy)
 				{
-					this.psPingPangSmoke.startSize = 0f;
-					if (this.psPingPangSmoke.isPlaying && this.fCmol > 0f)
+					this.gmeFire.SetActive(true);
+				}
+				if (!this.psFire.isPlaying)
+				{
+					this.psFire.Play();
+				}
+				// The fire stays at zero size while only smoking; the burning branch grows it
+				// from 0.03.
+				this.psFire.startSize = 0f;
+			}
+			else if (this.labObj.chemContainer.wendu > 180f)
+			{
+				this.psPingPangSmoke.startSize = 0f;
+				if (this.psPingPangSmoke.isPlaying && this.fCmol > 0f)
+				{
+					// At 0.002 per second, burning from 0.05 down to 0.015 takes about 17.5
+					// seconds.
+					this.fCmol -= 0.002f * Time.deltaTime;
+				}
+				// Below 0.015 the flame shrinks by one unit of size per second; once it
+				// reaches zero the remains object replaces the body.
+				if (this.fCmol < 0.015f)
+				{
+					if (this.psFire.startSize > 0f)
 					{
-						// At 0.002 per second, burning from 0.05 down to 0.015 takes about 17.5
-						// seconds.
-						this.fCmol -= 0.002f * Time.deltaTime;
+						this.psFire.startSize -= Time.deltaTime;
 					}
-					// Below 0.015 the flame shrinks by one unit of size per second; once it
-					// reaches zero the remains object replaces the body.
-					if (this.fCmol < 0.015f)
+					else
 					{
-						if (this.psFire.startSize > 0f)
-						{
-							this.psFire.startSize -= Time.deltaTime;
-						}
-						else
-						{
-							this.psFire.Stop();
-							this.psPingPangSmoke.Stop();
-							this.gmeRanJin.SetActive(true);
-							this.gmeBodyCube.SetActive(false);
-						}
+						this.psFire.Stop();
+						this.psPingPangSmoke.Stop();
+						this.gmeRanJin.SetActive(true);
+						this.gmeBodyCube.SetActive(false);
 					}
-					else if (this.psFire.startSize < 0.12f)
+				}
+				else if (this.psFire.startSize < 0.12f)
+				{
+					// A start size of exactly zero is bumped to 0.03 so growth does not begin
+					// from nothing.
+					if (this.psFire.startSize == 0f)
 					{
-						// A start size of exactly zero is bumped to 0.03 so growth does not begin
-						// from nothing.
-						if (this.psFire.startSize == 0f)
-						{
-							this.psFire.startSize = 0.03f;
-						}
-						this.psFire.startSize += Time.deltaTime;
+						this.psFire.startSize = 0.03f;
 					}
+					this.psFire.startSize += Time.deltaTime;
 				}
 			}
 			return;

@@ -194,4 +194,62 @@ public class Apparatus2ContactTests
         Assert.Equal(3f - 0.0103f, TestLab.LabObj(dropper).chemContainer.all_yeti_tiji, 3);
         TestLab.NoErrors();
     }
+
+    [Fact]
+    public void ABallOnAHotPlateSmokesFrom100DegreesAndAbove180BurnsTwoThousandthsOfItsFuelASecondHoweverManyObjectsAreOnTheDesk()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        GameObject box = TestLab.Root("_TCBoxA", new Vector3(0f, -0.0004f, 0f));
+        box.AddComponent<_TCBoxA_S>();
+        box.SetActive(true);
+        TestLab.Vessel("ShaoBei_1", 100f, new Vector3(-0.6f, 0.1f, 0f));
+        TestLab.Vessel("ShaoBei_2", 100f, new Vector3(-0.4f, 0.1f, 0f));
+        LabObjectChem[] plates = new LabObjectChem[2];
+        GameObject[] bodies = new GameObject[2];
+        ParticleSystem[] smokes = new ParticleSystem[2];
+        GameObject go = Ball("PingPangQiu(Clone)", "Chem0", 0.2f, out plates[0], out bodies[0], out GameObject fire);
+        smokes[0] = TestLab.Child(go, "Smoke0", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        TestLab.Child(go, "RanJin0");
+        TestLab.Child(go, "GanGuoQian0");
+        var ball = go.AddComponent<PingPangQiu_047>();
+        ball.gmeBodyCube = bodies[0];
+        ball.gmeFire = fire;
+        go.SetActive(true);
+        go = Ball("PingPangQiu_1(Clone)", "PQ", 0.5f, out plates[1], out bodies[1], out fire);
+        smokes[1] = TestLab.Child(go, "PingPangQiuRanShaoParticle", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        TestLab.Child(go, "BodyGanGuoQian");
+        TestLab.Child(go, "PingPangQiu_046_1_FireZi");
+        var ball1 = go.AddComponent<PingPangQiu_047_1>();
+        ball1.gmeBodyCube = bodies[1];
+        ball1.gmeFire = fire;
+        go.SetActive(true);
+
+        // the plates at 150 degrees: the balls smoke
+        TestLab.Run(0.2f, 0.02f);
+        Assert.Equal(2, ball.labObj.linkedTos.Count);
+        Assert.Equal(2, ball1.labObj.linkedTos.Count);
+        foreach (ParticleSystem smoke in smokes)
+            Assert.True(smoke.isPlaying);
+
+        // at 300 degrees for 5 s they burn 0.01 of their 0.05: each body is 0.8 of its full 0.02
+        foreach (LabObjectChem plate in plates)
+            plate.chemContainer.wendu = 300f;
+        TestLab.Run(5f, 0.02f);
+        foreach (GameObject body in bodies)
+            Assert.Equal(0.016f, body.transform.localScale.x, 4);
+        TestLab.NoErrors();
+    }
+
+    /// <summary>A ball's root with its body and fire, and a hot plate at 150 degrees whose point of the given link type sits at the ball.</summary>
+    static GameObject Ball(string name, string plateType, float x, out LabObjectChem plate, out GameObject body, out GameObject fire)
+    {
+        var position = new Vector3(x, 0.1f, 0f);
+        plate = TestLab.Vessel(plateType + "_1", 100f, position);
+        plate.linkByPropertys.Add(TestLab.LinkBy(plateType, plateType, position, 0.05f));
+        plate.chemContainer.wendu = 150f;
+        GameObject go = TestLab.Root(name, position);
+        body = TestLab.Child(go, "Body");
+        fire = TestLab.Child(go, "Fire", typeof(ParticleSystem));
+        return go;
+    }
 }
