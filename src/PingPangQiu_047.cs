@@ -19,7 +19,7 @@ public class PingPangQiu_047 : MonoBehaviour
     private float fCmol = 0.05f;
     private float smokeTime = 0f;
     private float fRanShaoTime = 0f;
-    private bool isFirstOnCu = false;
+    private bool isFirstOnCu = true;
     private bool isCanShowGGQ = false;
 
     void Awake()

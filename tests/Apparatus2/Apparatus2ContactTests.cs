@@ -240,6 +240,31 @@ public class Apparatus2ContactTests
         TestLab.NoErrors();
     }
 
+    [Fact]
+    public void ABallSetOnAPlateAlreadyAbove180DegreesSmokesFirstThenBurns()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        GameObject box = TestLab.Root("_TCBoxA", new Vector3(0f, -0.0004f, 0f));
+        box.AddComponent<_TCBoxA_S>();
+        box.SetActive(true);
+        GameObject go = Ball("PingPangQiu(Clone)", "Chem0", 0.2f, out LabObjectChem plate, out GameObject body, out GameObject fire);
+        ParticleSystem smoke = TestLab.Child(go, "Smoke0", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+        TestLab.Child(go, "RanJin0");
+        TestLab.Child(go, "GanGuoQian0");
+        var ball = go.AddComponent<PingPangQiu_047>();
+        ball.gmeBodyCube = body;
+        ball.gmeFire = fire;
+        plate.chemContainer.wendu = 300f;
+        go.SetActive(true);
+
+        TestLab.Run(0.1f, 0.02f);
+        Assert.True(smoke.isPlaying);
+        Assert.True(fire.GetComponent<ParticleSystem>().isPlaying);
+        TestLab.Run(5f, 0.02f);
+        Assert.Equal(0.016f, body.transform.localScale.x, 3);
+        TestLab.NoErrors();
+    }
+
     /// <summary>A ball's root with its body and fire, and a hot plate at 150 degrees whose point of the given link type sits at the ball.</summary>
     static GameObject Ball(string name, string plateType, float x, out LabObjectChem plate, out GameObject body, out GameObject fire)
     {
