@@ -484,7 +484,20 @@ public class _ShaoBei_50ml : MonoBehaviour
 			labObj.labRongQi.HVStep[3, 0] = 0.1172f * gmeBody.transform.localScale.x / 0.513f;
 			labObj.labRongQi.HVStep[3, 1] = 310f;
 		}
-		else if (type == "200" || type == "50")
+		else if (type == "200")
+		{
+			labObj.labRongQi.HVCount = 4;
+			labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];
+			labObj.labRongQi.HVStep[0, 0] = 0.002f * initMeshScale;
+			labObj.labRongQi.HVStep[0, 1] = 0f;
+			labObj.labRongQi.HVStep[1, 0] = 0.01937f;
+			labObj.labRongQi.HVStep[1, 1] = 40f;
+			labObj.labRongQi.HVStep[2, 0] = 0.0724f;
+			labObj.labRongQi.HVStep[2, 1] = 200f;
+			labObj.labRongQi.HVStep[3, 0] = 0.1172f * gmeBody.transform.localScale.x / 0.513f;
+			labObj.labRongQi.HVStep[3, 1] = 250f;
+		}
+		else if (type == "50")
 		{
 			labObj.labRongQi.HVCount = 4;
 			labObj.labRongQi.HVStep = new float[labObj.labRongQi.HVCount, 2];

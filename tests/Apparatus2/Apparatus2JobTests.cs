@@ -56,6 +56,31 @@ public class Apparatus2JobTests
     }
 
     [Fact]
+    public void TheBeakersOfTheSizedSetTakeTheMarksAndBrimOfTheirOwnSize()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        // the 200 mL and 50 mL prefabs of the one beaker script, body scale 0.3
+        foreach (var (size, brim, ml, height) in new (string, float, float, float)[]
+        {
+            // 100 mL stands 60/160 of the way between the 40 and 200 mL marks
+            ("_ShaoBei_200ml", 250f, 100f, 0.01937f + 60f / 160f * (0.0724f - 0.01937f)),
+            // 30 mL stands halfway between the 10 and 50 mL marks
+            ("_ShaoBei_50ml", 70f, 30f, 0.0126f + 0.5f * (0.04881f - 0.0126f)),
+        })
+        {
+            var beaker = Apparatus2Vessel.Build<_ShaoBei_50ml>(size, Vector3.zero, "SBGroup", 0.3f, new[] { "screen2DCenter", "pointText" },
+                "YeTaiMesh", "QiTaiMesh", "GuTaiMesh", "FenMoMesh", "KeLiMesh", "QiPaoTypeA", "QiPaoTypeB", "ChenDianTypeA", "ChenDianTypeB");
+            LabObjectChem labObj = TestLab.LabObj(beaker);
+            PlayerLoop.Tick(0.02f);
+            Assert.Equal(brim * 1e-6f, labObj.chemContainer.fMaxV, 9);
+            labObj.chemContainer.AddYP_By_ml("H2O", ml);
+            TestLab.Run(0.2f, 0.02f);
+            Assert.Equal(height, labObj.labRongQi.liquidHeight, 4);
+        }
+        TestLab.NoErrors();
+    }
+
+    [Fact]
     public void ASprayBottleWithItsValveOpenSpraysWaterOntoTheReagentItPointsAt()
     {
         TestLab.StartChemLabOnTheDesk();
