@@ -47,9 +47,9 @@ public class LabObjectChem : LabObject
 	{
 		// Throws InvalidCastException unless the source object is also a LabObjectChem.
 		LabObjectChem source = (LabObjectChem)from;
-		// This takes over the source's container (the reference, not a copy) and joins it to this
-		// object, whose vessel it now fills.
-		chemContainer = source.chemContainer;
+		// The source's contents are copied into this object's own container, so either object can
+		// change its contents later without touching the other.
+		chemContainer.Copy(source.chemContainer);
 		chemContainer.labObj = this;
 		// Each vessel field is assigned separately; a field added to LabRongQi must also be listed
 		// here to be copied.
