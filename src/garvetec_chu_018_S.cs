@@ -187,9 +187,6 @@ public class garvetec_chu_018_S : MonoBehaviour
         // Testing needs something linked into the tube. Otherwise a hint about linking is shown.
         if (labShiGuan.linkedBys.Count > 0)
         {
-            canBeJC = true;
-            labShiGuan.chemContainer.AddYP("Cu", 0.000005f);
-
             bool noLink = true;
             for (int i = 0; i < labShiGuan.linkedTos.Count; i++)
             {
@@ -217,6 +214,8 @@ public class garvetec_chu_018_S : MonoBehaviour
             // stays hidden until the scene reloads through CSXY.
             if (P11.isPlaying || P12.isPlaying || P21.isPlaying || P22.isPlaying || P31.isPlaying)
             {
+                canBeJC = true;
+                labShiGuan.chemContainer.AddYP("Cu", 0.000005f);
                 hand.SetActive(true);
                 gmeButton.SetActive(false);
                 StartCoroutine(DelayTime());
