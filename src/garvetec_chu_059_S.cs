@@ -40,7 +40,7 @@ public class garvetec_chu_059_S : MonoBehaviour {
                     obj.labMenu.iMenuState[i] = 0;
                 }
                 LabShaoBei = obj as LabObjectChem;
-                LabShaoBei.chemContainer.AddYP_By_g("0.001M_HCl", 20f);
+                LabShaoBei.chemContainer.AddYP_By_g("H2O", 20f);
                 LabShaoBei.chemContainer.isDissolving = true;
                 //反应速度参数配置
                 LabShaoBei.chemContainer.rongJieSpeed = 0.002f;

@@ -3,7 +3,7 @@ using UnityEngine.StandIn;
 using Xunit;
 
 /// <summary>
-/// Experiments 058 and 060 started on their scenes with the lab HUD's Start running and the shipped
+/// Experiments 058, 059 and 060 started on their scenes with the lab HUD's Start running and the shipped
 /// catalogue, then two steps through their own handlers and Update (041 and 062: Experiments2RuleTests).
 /// </summary>
 public class Experiments2HudStartTests
@@ -69,6 +69,20 @@ public class Experiments2HudStartTests
         Assert.False(scene.Solution.activeSelf);
         Assert.Equal(scene.A.gmeObj.transform.position + new Vector3(0.1f, 0.1f, 0f), scene.Rod.transform.position);
         Assert.True(scene.Rod.GetComponentInChildren<MeshRenderer>().enabled);
+        TestLab.NoErrors();
+    }
+
+    [Fact]
+    public void Experiment059PotassiumNitrateSpoonedIntoTheBeakerDissolvesInItsWater()
+    {
+        var scene = new Experiments2Scene059();
+        Assert.Equal(20f, TestLab.Mol(scene.Beaker, "H2O") * ChemCommon.yp_shui.fenziliang, 3);
+
+        // 2 g of the salt, well under the 6.3 g that 20 g of water take up, dissolve unstirred
+        scene.Spoon(2f);
+        TestLab.Run(15f);
+        Assert.Equal(0f, TestLab.Mol(scene.Beaker, "KNO3"));
+        Assert.Equal(2f / 101.1f, TestLab.Mol(scene.Beaker, "KNO3(aq)"), 5);
         TestLab.NoErrors();
     }
 }

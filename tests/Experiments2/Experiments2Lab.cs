@@ -112,3 +112,43 @@ sealed class Experiments2Scene060
         PlayerLoop.Tick(0.1f);
     }
 }
+
+/// <summary>
+/// The scene of experiment 059 (potassium nitrate dissolving) with the lab HUD: the beaker with its
+/// thermometer text, the stand, the KNO3 bottle, the glass rod and its progress bar (hidden), the
+/// scene camera under "OtherStuff", the controller wired as the scene's inspector has it, then the
+/// first frames (Start).
+/// </summary>
+sealed class Experiments2Scene059
+{
+    public garvetec_chu_059_S Controller;
+    public LabObjectChem Beaker, Bottle;
+    public GameObject Rod, Bar;
+
+    public Experiments2Scene059()
+    {
+        Controller = Experiments1Lab.Scene<garvetec_chu_059_S>("CameraPointChem");
+        GameObject.Find("CameraPointChem").transform.SetParent(new GameObject("OtherStuff").transform);
+        Beaker = TestLab.VesselWithMenu("ShaoBei", 100f, new Vector3(-0.1f, 0f, 0f));
+        TestLab.Child(Beaker.gmeObj, "WenDuText");
+        LabObject stand = TestLab.Part("TieJiaTai");
+        stand.intDates.AddRange(new[] { 1, 1, 0 });
+        Bottle = TestLab.VesselWithMenu("KNO3", 125f, new Vector3(0.1f, 0f, 0f));
+        Rod = Experiments2Scene060.GlassRod();
+        Bar = new GameObject("BoLiBangJB");
+        Bar.SetActive(false);
+        Controller.gmeShaoBei = Beaker.gmeObj;
+        Controller.gmeTieJiaTai = stand.gmeObj;
+        Controller.gmeKNO3 = Bottle.gmeObj;
+        Controller.gmeBoLiBang = Rod;
+        Controller.BoLiBangJB = Bar;
+        Controller.buttonText = TestLab.Text("ButtonText");
+        Experiments1Lab.Begin(Controller, "xinxikeya");
+    }
+
+    /// <summary>Grams of KNO3 taken from the bottle into the beaker, as the spoon does.</summary>
+    public void Spoon(float g)
+    {
+        LabRongQi.SendYPBySymbol("KNO3", Bottle.chemContainer, Beaker.chemContainer, g / 101.1f);
+    }
+}
