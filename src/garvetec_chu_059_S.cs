@@ -86,7 +86,7 @@ public class garvetec_chu_059_S : MonoBehaviour {
                 // Saturation mass of KNO3 for the water present: water moles times water molar
                 // mass, times solubility per 100 g, so times 1e-2. For example, 1.11 mol × 18 g ×
                 // 31.6 × 0.01 gives about 6.3 g.
-                RJ_NaCl = LabShaoBei.chemContainer.yp_mol[ChemCommon.ypname_to_index_in_ChemContainer(LabShaoBei.chemContainer, "KNO3")] * ChemCommon.yp_shui.fenziliang * LabShaoBei.chemContainer.yp[index_NaCl].d_rongjiedu * 1e-2f;
+                RJ_NaCl = LabShaoBei.chemContainer.yp_mol[ChemCommon.ypname_to_index_in_ChemContainer(LabShaoBei.chemContainer, "H2O")] * ChemCommon.yp_shui.fenziliang * LabShaoBei.chemContainer.yp[index_NaCl].d_rongjiedu * 1e-2f;
             }
         }
         if (BoLiBangJB.activeSelf) {

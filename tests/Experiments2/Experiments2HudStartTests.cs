@@ -73,7 +73,7 @@ public class Experiments2HudStartTests
     }
 
     [Fact]
-    public void Experiment059PotassiumNitrateSpoonedIntoTheBeakerDissolvesInItsWater()
+    public void Experiment059PotassiumNitrateDissolvesInTheBeakersWaterAndStirringRunsUntilItIsGone()
     {
         var scene = new Experiments2Scene059();
         Assert.Equal(20f, TestLab.Mol(scene.Beaker, "H2O") * ChemCommon.yp_shui.fenziliang, 3);
@@ -83,6 +83,18 @@ public class Experiments2HudStartTests
         TestLab.Run(15f);
         Assert.Equal(0f, TestLab.Mol(scene.Beaker, "KNO3"));
         Assert.Equal(2f / 101.1f, TestLab.Mol(scene.Beaker, "KNO3(aq)"), 5);
+
+        // 2 g more, stirred: 4 g are still under what the water takes up, so the bar runs until the
+        // salt is gone, then the rod is back on the beaker
+        scene.Spoon(2f);
+        scene.Beaker.labRongQi.isJiaoBan = true;
+        PlayerLoop.Tick(0.1f);
+        TestLab.Run(0.5f);
+        Assert.True(scene.Bar.activeSelf);
+        TestLab.Run(2f);
+        Assert.False(scene.Bar.activeSelf);
+        Assert.Equal(0f, TestLab.Mol(scene.Beaker, "KNO3"));
+        Assert.Equal(scene.Beaker.gmeObj.transform.position + new Vector3(0.05f, 0.1f, 0f), scene.Rod.transform.position);
         TestLab.NoErrors();
     }
 }
