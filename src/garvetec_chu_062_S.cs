@@ -77,9 +77,9 @@ public class garvetec_chu_062_S : MonoBehaviour
             if (labObj.gmeObj == gmeGuangKouPing)
             {
                 LabGuangKouPing = labObj as LabObjectChem;
-                // The wide-mouth bottle starts with 100 g of Fe and the small-mouth bottle with 90
+                // The wide-mouth bottle starts with 100 g of NaCl and the small-mouth bottle with 90
                 // g of water to measure from.
-                LabGuangKouPing.chemContainer.AddYP_By_g("Fe", 100f);
+                LabGuangKouPing.chemContainer.AddYP_By_g("NaCl", 100f);
             }
             if (labObj.gmeObj == gmeXiKouPingA)
             {

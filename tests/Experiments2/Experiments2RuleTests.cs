@@ -205,7 +205,7 @@ public class Experiments2RuleTests
     }
 
     [Fact]
-    public void Experiment062AfterTheSaltButtonTheCylinderIsMeasuredTo47MlThenTo25Ml()
+    public void Experiment062AfterTheSaltButtonTheCylinderIsMeasuredTo47MlThenTo25MlAndTheJarsSaltDissolvesStirred()
     {
         var controller = Experiments1Lab.Scene<garvetec_chu_062_S>("MainCamera");
         LabObjectChem[] beakers =
@@ -232,11 +232,12 @@ public class Experiments2RuleTests
         controller.gmeBoLiBangs[1].SetActive(false);
         controller.gmeYaoChi = new GameObject("YaoChi");
         controller.gmeYaoChi.SetActive(false);
+        controller.gmeBoLiBang = Experiments2Scene060.GlassRod();
         controller.buttonText = TestLab.Text("ButtonText");
         Experiments1Lab.Begin(controller, "Growth");
 
         Assert.Equal("garvetec_chu_062", Lab3D.titleNamePY);
-        Assert.Equal(100f / 55.845f, TestLab.Mol(jar, "Fe"), 3);
+        Assert.Equal(100f / 58.443f, TestLab.Mol(jar, "NaCl"), 3);
         Assert.Equal(90f / ChemCommon.yp_shui.fenziliang, TestLab.Mol(water, "H2O"), 3);
         Assert.Equal(0.005f, beakers[1].chemContainer.rongJieSpeed);
         // the cylinder keeps three menu entries, the other enabled vessels two
@@ -261,6 +262,17 @@ public class Experiments2RuleTests
         PlayerLoop.Tick(0.02f);
         Assert.Equal(25f, Ml(cylinder), 3);
         Assert.Equal(47f, Ml(beakers[1]), 3);
+
+        // 3 g of the jar's salt spooned into beaker B and stirred: 47 g of water take up 16.9 g, so
+        // the stirring rod shows until the salt is dissolved
+        ChemYP salt = jar.chemContainer.yp[0];
+        LabRongQi.SendYPBySymbol(salt.symbol, jar.chemContainer, beakers[1].chemContainer, 3f / salt.fenziliang);
+        beakers[1].labRongQi.isJiaoBan = true;
+        PlayerLoop.Run(10, 0.02f);
+        Assert.True(controller.gmeBoLiBangs[0].activeSelf);
+        TestLab.Run(5f);
+        Assert.False(controller.gmeBoLiBangs[0].activeSelf);
+        Assert.Equal(3f / 58.443f, TestLab.Mol(beakers[1], "NaCl(aq)"), 4);
         TestLab.NoErrors();
     }
 
