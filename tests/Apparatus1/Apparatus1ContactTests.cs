@@ -256,9 +256,7 @@ public class Apparatus1ContactTests
     public void ASampleLinkedToAHeaterAbove220DegreesBurnsAThousandthOfItsFuelASecondHoweverManyObjectsAreOnTheDesk()
     {
         TestLab.StartChemLabOnTheDesk();
-        GameObject box = TestLab.Root("_TCBoxA", new Vector3(0f, -0.0004f, 0f));
-        box.AddComponent<_TCBoxA_S>();
-        box.SetActive(true);
+        TestLab.DeskBox();
         TestLab.Vessel("ShaoBei_1", 100f, new Vector3(-0.6f, 0.1f, 0f));
         TestLab.Vessel("ShaoBei_2", 100f, new Vector3(-0.4f, 0.1f, 0f));
         // each sample on its heater's point, the heater at 300 degrees

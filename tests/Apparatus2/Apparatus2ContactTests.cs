@@ -137,9 +137,7 @@ public class Apparatus2ContactTests
     public void AFlaskOnTheDeskLinksToTheDeskBoxAndFollowsItAlongTheDesk()
     {
         TestLab.StartChemLabOnTheDesk();
-        GameObject box = TestLab.Root("_TCBoxA", new Vector3(0f, -0.0004f, 0f));
-        box.AddComponent<_TCBoxA_S>();
-        box.SetActive(true);
+        GameObject box = TestLab.DeskBox();
         var flask = Apparatus2Vessel.Flask("PREFAB_CHEM_WEIBULUO", new Vector3(0.3f, 0.1f, 0.05f));
         TestLab.Run(0.1f, 0.02f);
         // the flask takes the box's z (the desk box link only aligns z)
@@ -199,9 +197,7 @@ public class Apparatus2ContactTests
     public void ABallOnAHotPlateSmokesFrom100DegreesAndAbove180BurnsTwoThousandthsOfItsFuelASecondHoweverManyObjectsAreOnTheDesk()
     {
         TestLab.StartChemLabOnTheDesk();
-        GameObject box = TestLab.Root("_TCBoxA", new Vector3(0f, -0.0004f, 0f));
-        box.AddComponent<_TCBoxA_S>();
-        box.SetActive(true);
+        TestLab.DeskBox();
         TestLab.Vessel("ShaoBei_1", 100f, new Vector3(-0.6f, 0.1f, 0f));
         TestLab.Vessel("ShaoBei_2", 100f, new Vector3(-0.4f, 0.1f, 0f));
         LabObjectChem[] plates = new LabObjectChem[2];
@@ -244,9 +240,7 @@ public class Apparatus2ContactTests
     public void ABallSetOnAPlateAlreadyAbove180DegreesSmokesFirstThenBurns()
     {
         TestLab.StartChemLabOnTheDesk();
-        GameObject box = TestLab.Root("_TCBoxA", new Vector3(0f, -0.0004f, 0f));
-        box.AddComponent<_TCBoxA_S>();
-        box.SetActive(true);
+        TestLab.DeskBox();
         GameObject go = Ball("PingPangQiu(Clone)", "Chem0", 0.2f, out LabObjectChem plate, out GameObject body, out GameObject fire);
         ParticleSystem smoke = TestLab.Child(go, "Smoke0", typeof(ParticleSystem)).GetComponent<ParticleSystem>();
         TestLab.Child(go, "RanJin0");

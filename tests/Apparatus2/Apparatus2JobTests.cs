@@ -228,9 +228,7 @@ public class Apparatus2JobTests
     {
         TestLab.StartChemLabOnTheDesk();
         TestLab.Language("ShiGuan");
-        GameObject box = TestLab.Root("_TCBoxA", new Vector3(0f, -0.0004f, 0f));
-        box.AddComponent<_TCBoxA_S>();
-        box.SetActive(true);
+        GameObject box = TestLab.DeskBox();
         var tube = Apparatus2Vessel.Build<_ShiGuan_S057>("_ShiGuan_S057", new Vector3(0.3f, 0.1f, 0.05f), "Body", 0.024f,
             new[] { "Link_ToCenter1", "LinkedShiGuan", "Link_ShiGuanLayered" }, "Water", "AirBubble", "LiuIn_Solid", "LiuIn_FenMo", "LiuIn_KeLi",
             "PS_QiPaoTypeA", "PS_QiPaoTypeB", "PS_ChenDianTypeA", "PS_ChenDianTypeB", "LiuIn_Surface");

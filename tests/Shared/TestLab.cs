@@ -261,6 +261,15 @@ static class TestLab
         return go;
     }
 
+    /// <summary>The desk box "_TCBoxA" just under the desk's top, which apparatus on the desk link to.</summary>
+    public static GameObject DeskBox()
+    {
+        GameObject box = Root("_TCBoxA", new Vector3(0f, -0.0004f, 0f));
+        box.AddComponent<_TCBoxA_S>();
+        box.SetActive(true);
+        return box;
+    }
+
     /// <summary>A named child with the given components; a renderer gets a material of its own.</summary>
     public static GameObject Child(GameObject parent, string name, params System.Type[] components)
     {
