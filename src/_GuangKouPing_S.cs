@@ -180,9 +180,10 @@ public class _GuangKouPing_S : MonoBehaviour
         a = new Lab3D.LinkByProperty();
         a.linkNameSW = "LinkByCenter";
         // The mouth accepts one attachment at a time. Its capture box is offset relative to
-        // LinkByCenter, and larger bottles get wider and deeper boxes.
+        // LinkByCenter, and larger bottles get wider and deeper boxes; the two widest sizes ("7"
+        // and "60") share the largest box and its link type.
         a.maxLinkCount = 1;
-        if (mlType == "7")
+        if (mlType == "7" || mlType == "60")
         {
             a.linkType = "LinkMouthL";
             a.rangeMin.x = -0.04f;

@@ -122,6 +122,27 @@ public class Apparatus1JobTests
     }
 
     [Fact]
+    public void TheLargestStickBeakerTakesACoverOnItsMouth()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        // the 60 mL size, the widest of the four
+        var beaker = Apparatus2Vessel.Build<_GuangKouPing_S>("Vs_StickA_X50_(Clone)", new Vector3(0f, 0.5f, 0f), "Body", 0.95f, new[] { "LinkByCenter", "【点】" },
+            "LiquidMesh", "GasMesh", "SolidMesh", "SolidMeshFenMo", "SolidMeshKeLi", "PSQiPaoTypeA", "PSQiPaoTypeB", "PSChenDianTypeA", "PSChenDianTypeB");
+        LabObjectChem labObj = TestLab.LabObj(beaker);
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(70e-6f, labObj.chemContainer.fMaxV, 9);
+
+        // a cover of the wide mouths set down 0.01 above its mouth
+        LabObject cover = TestLab.Part("Cover");
+        cover.linkToPropertys.Add(TestLab.LinkTo("LinkMouthL", "Cover", beaker.transform.Find("LinkByCenter").position + new Vector3(0f, 0.01f, 0f)));
+        Lab3D.UpdateLinkTos(cover);
+        Assert.Equal(labObj.guid, Assert.Single(cover.linkedTos).guid);
+        PlayerLoop.Tick(0.02f);
+        Assert.Equal(cover.guid, Assert.Single(labObj.linkedBys).linkByGuid);
+        TestLab.NoErrors();
+    }
+
+    [Fact]
     public void ALitSplintShakesForTwoSecondsWhenAskedThenClearsTheRequest()
     {
         TestLab.StartChemLabOnTheDesk();
