@@ -157,9 +157,9 @@ public class garvetec_zenvano_058_GKP : MonoBehaviour
 		Lab3D.LinkByProperty linkBy = new Lab3D.LinkByProperty();
 		linkBy.linkNameSW 	= "linkByCenter";
 		linkBy.maxLinkCount	= 1;
-		// The catch box around linkByCenter grows with vessel size. Its x and z half-width matches
-		// halfR, and it reaches further down than up.
-		if(mlType == StringPool.Get(36514)) {
+		// The catch box around linkByCenter grows with vessel size, and it reaches further down
+		// than up. The two widest sizes share the largest box and its link type.
+		if(mlType == StringPool.Get(36514) || mlType == StringPool.Get(37060)) {
 			linkBy.linkType 		= StringPool.Get(37682);
 			linkBy.rangeMin.x 	= -0.04f;
 			linkBy.rangeMax.x 	= 0.04f;
