@@ -16,7 +16,7 @@ public class _RS_LiuFen_S : MonoBehaviour
     GameObject gmeSolidMeshFenMo;
     GameObject[] gmeSolidMeshKeLi;
 
-    float initMeshScale;
+    float initMeshScale = 1f;
     public GameObject gmePointLight;
     public GameObject gmeFire;
     public GameObject gmeFlare;

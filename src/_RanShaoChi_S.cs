@@ -18,7 +18,7 @@ public class _RanShaoChi_S : MonoBehaviour
 
 	private GameObject[] gmeSolidMeshKeLi;
 
-	private float initMeshScale;
+	private float initMeshScale = 1f;
 
 	private ParticleSystem psParticleSteam;
 

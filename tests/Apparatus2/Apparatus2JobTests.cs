@@ -174,6 +174,24 @@ public class Apparatus2JobTests
     }
 
     [Fact]
+    public void ADeflagratingSpoonTakesItsBowlOnStartAndShowsTheLiquidInIt()
+    {
+        TestLab.StartChemLabOnTheDesk();
+        var spoon = Apparatus2Spoon.Build(new Vector3(0.3f, 0.1f, 0f));
+        LabObjectChem labObj = TestLab.LabObj(spoon);
+        PlayerLoop.Tick(0.02f);
+
+        // half of its millilitre of water stands at the table's half-full mark, 0.0043, and its
+        // mesh rises that far from the bowl's bottom at 0.000371
+        labObj.chemContainer.AddYP_By_ml("H2O", 0.5f);
+        TestLab.Run(0.2f, 0.02f);
+        Assert.Equal(0.0043f, labObj.labRongQi.liquidHeight, 4);
+        Mesh liquid = Lab3D.GetChildGameObjectStartsWith(spoon.gameObject, KX0HrYNeb(32998)).GetComponent<MeshFilter>().mesh;
+        Assert.Equal(0.0043f - 0.000371f, liquid.bounds.size.y, 4);
+        TestLab.NoErrors();
+    }
+
+    [Fact]
     public void AMortarRegistersItsLabObjectWithItsGrainMeshesOnAwake()
     {
         TestLab.StartChemLabOnTheDesk();

@@ -259,3 +259,16 @@ static class Apparatus2Gauze
         return gauze;
     }
 }
+
+static class Apparatus2Spoon
+{
+    /// <summary>A deflagrating spoon (_RanShaoChi_S) with the vessel parts its Awake looks up by name.</summary>
+    public static _RanShaoChi_S Build(Vector3 position)
+    {
+        GameObject go = TestLab.Root("RanShaoChi(Clone)", position);
+        TestLab.VesselParts(go, KX0HrYNeb(32998), KX0HrYNeb(33022), KX0HrYNeb(33040), KX0HrYNeb(33062), KX0HrYNeb(33094), new[] { KX0HrYNeb(43942) });
+        var spoon = go.AddComponent<_RanShaoChi_S>();
+        go.SetActive(true);
+        return spoon;
+    }
+}
