@@ -164,7 +164,8 @@ public static partial class ChemKernel
                         chemContainer.chendian_mol[index] += molChange;
                         chemContainer.chendian_mol_add[index] += molChange;
                     }
-                    // Gas from either direction adds to qi_pao_molB. It is never subtracted here.
+                    // Gas made here adds to qi_pao_molB; the reverse direction takes gas it uses up
+                    // away from it.
                     if (chemContainer.yp[index].i_wutai == ChemCommon.WUTAI_QITI)
                     {
                         chemContainer.qi_pao_molB = chemContainer.qi_pao_molB + molChange;
@@ -239,7 +240,7 @@ public static partial class ChemKernel
                     }
                     if (chemContainer.yp[index].i_wutai == ChemCommon.WUTAI_QITI)
                     {
-                        chemContainer.qi_pao_molB = chemContainer.qi_pao_molB + molChange;
+                        chemContainer.qi_pao_molB = chemContainer.qi_pao_molB - molChange;
                     }
                 }
             }
