@@ -456,8 +456,10 @@ public class garvetec_chu_024_S : MonoBehaviour
             // beaker.
             if ((labObjChem.chemContainer.GetYPIndex("RbS") != -1)
                 && (labObjChem.chemContainer.yp_mol[labObjChem.chemContainer.GetYPIndex("RbS")] < 1e-7f)
+                && (labObjChem.chemContainer.GetYPIndex("H+") != -1)
                 && (labObjChem.chemContainer.yp_mol[labObjChem.chemContainer.GetYPIndex("H+")] > 0)
-                && (labObjChem.chemContainer.yp_mol[labObjChem.chemContainer.GetYPIndex("氯化钙")] == 0))
+                && ((labObjChem.chemContainer.GetYPIndex("氯化钙") == -1)
+                    || (labObjChem.chemContainer.yp_mol[labObjChem.chemContainer.GetYPIndex("氯化钙")] == 0)))
             {
                 isStartCount = true;
             }
