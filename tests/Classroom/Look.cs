@@ -97,6 +97,19 @@ namespace Classroom
             return OBRORIO.OBRORIO_Server.ServerInfo.IsMonitor;
         }
 
+        private static int monitorUpdates;
+
+        /// <summary>The teacher's monitor listeners (OBRORIO_Server.OnUpdate_Monitor) count the updates they hear.</summary>
+        public static void HearMonitorUpdates()
+        {
+            OBRORIO.OBRORIO_Server.OnUpdate_Monitor += _data => monitorUpdates++;
+        }
+
+        public static int MonitorUpdates()
+        {
+            return monitorUpdates;
+        }
+
         public static byte[] File(string _path)
         {
             return System.IO.File.ReadAllBytes(_path);

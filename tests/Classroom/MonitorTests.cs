@@ -22,5 +22,20 @@ namespace Classroom
             room.Teacher.Call("Panel.StopMonitor");
             Assert.True(room.Until(() => !room.Student.Get<bool>("Watch.ClientMonitor")));
         }
+
+        /// <summary>
+        /// Job 3: while monitored, the student's monitor ticks (OBRORIO_C_Monitor) reach the
+        /// teacher's monitor listeners.
+        /// </summary>
+        [Fact]
+        public void MonitoredStudentsUpdatesReachTheTeacher()
+        {
+            using Class room = new Class();
+            room.Lesson("Lesson1");
+            room.Teacher.Call("Watch.HearMonitorUpdates");
+            room.Monitor();
+
+            Assert.True(room.Until(() => room.Teacher.Get<int>("Watch.MonitorUpdates") > 0));
+        }
     }
 }

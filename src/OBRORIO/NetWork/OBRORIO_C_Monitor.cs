@@ -188,8 +188,8 @@ namespace OBRORIO.NetWork
                 }
             }
 
-            // The wrapper is filled below but never sent or stored here, so everything built in
-            // this method ends when it returns.
+            // The wrapper is filled below and sent to the server's monitor service (OBRORIO_S_Monitor,
+            // registered under "Default").
             OBRORIO_Data data = new OBRORIO_Data();
             // Extra data is nested only when something was actually gathered, so an empty object
             // adds no entry.
@@ -203,6 +203,8 @@ namespace OBRORIO.NetWork
             {
                 data.SetData(vJiGl01UUJfXfNWas3.DyyVDbaRvM1YfIq9il.KX0HrYNeb(646), DefaultSendData());
             }
+
+            OBRORIO_Client.SendToServer("Default", data);
         }
 
         /// <summary> 发送默认数据 </summary>
