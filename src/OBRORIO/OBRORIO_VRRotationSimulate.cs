@@ -144,9 +144,9 @@ namespace OBRORIO
                 // Only the first touch turns the view.
                 Touch touch = Input.GetTouch(0);
 
-                // A frame whose vertical swipe delta is below bottomLimit is ignored for both
-                // axes.
-                if (touch.deltaPosition.y < bottomLimit) return;
+                // A touch lying below bottomLimit (screen pixels from the bottom edge) is ignored
+                // for both axes.
+                if (touch.position.y < bottomLimit) return;
 
                 //2.得到第一个触摸
                 RotationY += touch.deltaPosition.x * RotateSpeed * 0.003f;
