@@ -76,7 +76,7 @@ public class ClientUDP : MonoBehaviour
     private bool IsGetIP = false;
 
     private float StartTime;
-    private float TargetTime;
+    private float TargetTime = 2f;
     private float offsetTime;
     /// <summary>
     /// 回调是否连接到服务器含视频页
