@@ -132,6 +132,26 @@ public class StartChainTests
     }
 
     [Fact]
+    public void PairsWrittenByWriteFileAreReadBackEachUnderItsKey()
+    {
+        TestLab.Reset();
+        WDMain.Empty();
+        string dir = Path.Combine(Application.dataPath, "Language", "PairsProject", "Language");
+        try
+        {
+            Assert.True(DALMEVIA.Files.MyFileSystem.WriteFile(dir, "English.txt", new[] { "greeting", "farewell" }, new[] { "hello", "bye" }));
+            WDMain.Ins.Init("English", "PairsProject");
+            Assert.Equal("hello", LanguageMain.Ins.GetMessage("greeting"));
+            Assert.Equal("bye", LanguageMain.Ins.GetMessage("farewell"));
+        }
+        finally
+        {
+            Directory.Delete(Path.Combine(Application.dataPath, "Language", "PairsProject"), true);
+            WDMain.Empty();
+        }
+    }
+
+    [Fact]
     public void PermissionBitsGrantOnlyTheRecordedIds()
     {
         var jm = JurisdictionManage.instans;

@@ -338,8 +338,8 @@ namespace DALMEVIA.Files
             try
             {
                 CreateFile(path);
-                // The first character of PathData.Ins.DataInv goes between each key and its value.
-                // No separator is written between pairs, and the file is always overwritten.
+                // The first character of PathData.Ins.DataInv goes between each key and its value
+                // and between pairs, as LanData.Init splits it; the file is always overwritten.
                 return WriteFile(path, fName, AppendString(keys, values, PathData.Ins.DataInv[0].ToString()), false);
             }
             catch (Exception e)
@@ -357,7 +357,7 @@ namespace DALMEVIA.Files
             StringBuilder m = new StringBuilder();
             // The loop is driven by the length of keys, so a values array shorter than keys throws
             // IndexOutOfRangeException.
-            for (int i = 0; i < ((Array)keys).Length; i++) m.Append(string.Concat(((object[])keys)[i], Inv, ((object[])values)[i]));
+            for (int i = 0; i < ((Array)keys).Length; i++) m.Append(string.Concat(i == 0 ? sNull : Inv, ((object[])keys)[i], Inv, ((object[])values)[i]));
             return m.ToString();
         }
         #endregion
