@@ -111,6 +111,40 @@ public class StartChainTests
     }
 
     [Fact]
+    public void WithEnglishInUseLoadShowsTheEnglishFoldersImage()
+    {
+        // The same image name in the project's Chinese and English UI folders, 4 and 8 pixels wide.
+        string project = Path.Combine(Application.dataPath, "UI", "LanProject");
+        foreach (var (lan, width) in new[] { ("Chinese", 4), ("English", 8) })
+        {
+            Directory.CreateDirectory(Path.Combine(project, "UI", lan));
+            File.WriteAllBytes(Path.Combine(project, "UI", lan, "Panel.png"), new Texture2D(width, 2).EncodeToPNG());
+        }
+        try
+        {
+            Image image = null;
+            UnityMain main = StartMain(canvas =>
+            {
+                image = TestLab.UI("Image", canvas).AddComponent<Image>();
+                image.sprite = Sprite.Create(new Texture2D(4, 2), new Rect(0, 0, 4, 2), Vector2.one * 0.5f);
+                image.sprite.name = "Panel";
+                image.gameObject.AddComponent<UIObject>();
+            }, "LanProject");
+            main.Save();
+
+            LanguageMain.Ins.SetLanguage(LanguageState.English.ToString());
+            main.Load();
+            Assert.Equal(8, image.sprite.texture.width);
+        }
+        finally
+        {
+            Directory.Delete(project, true);
+            Directory.Delete(Path.Combine(Application.dataPath, "Resources", "UserUI"), true);
+            WDMain.Empty();
+        }
+    }
+
+    [Fact]
     public void LanguageFilesOnDiskAreReadFromTheProjectsLanguageFolder()
     {
         TestLab.Reset();

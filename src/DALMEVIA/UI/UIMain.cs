@@ -113,9 +113,8 @@ namespace DALMEVIA.UI
             imageList.Clear();
             LoadBaseImage();
             LanguageState lan;
-            // Only the Chinese language folder is loaded here, regardless of any other
-            // LanguageState value.
-            lan = LanguageState.Chinese;
+            // The folder of the language in use is loaded, the Chinese one while none is in use.
+            if (!System.Enum.TryParse(DALMEVIA.Language.LanguageMain.Ins.GetLanguageName(), out lan)) lan = LanguageState.Chinese;
             LoadImage(lan.ToString());
             // Table data runs after both image loads because each UIData resolves its sprites from
             // imageList.
