@@ -584,14 +584,19 @@ public class _RongQiSetting_S : MonoBehaviour
         string strChemYPSymbol = currentLineYP.name;
         int iDeleteIndex = 0;
         // Rows are matched by symbol, since each table row is named after its reagent's symbol.
-        // RemoveAt inside a forward loop skips the entry after a match. Only yp is removed here;
-        // the parallel amount lists are not shortened.
+        // RemoveAt inside a forward loop skips the entry after a match. The parallel per-reagent
+        // arrays move up one slot with yp, so each later reagent keeps its own amounts.
         for (int i = 0; i < chemContainer.yp.Count; i++)
         {
             if (strChemYPSymbol == chemContainer.yp[i].symbol)
             {
                 chemContainer.yp.RemoveAt(i);
                 iDeleteIndex = i;
+                foreach (System.Array a in new System.Array[] { chemContainer.yp_zhiliang, chemContainer.yp_tiji, chemContainer.yp_mol,
+                    chemContainer.yp_zhiliang_bl, chemContainer.yp_mol_bl, chemContainer.iType, chemContainer.bUpdated, chemContainer.strBL,
+                    chemContainer.chendian_mol, chemContainer.chendian_mol_add, chemContainer.chendian_mol_reduce,
+                    chemContainer.smoke_mol, chemContainer.smoke_mol_add, chemContainer.smoke_mol_reduce })
+                    System.Array.Copy(a, i + 1, a, i, a.Length - i - 1);
             }
         }
 

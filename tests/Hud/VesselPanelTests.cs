@@ -114,6 +114,31 @@ public class HudVesselPanelTests
     }
 
     [Fact]
+    public void DeletingTheFirstChemicalOfTheSettingsPanelKeepsEachLaterChemicalsOwnAmount()
+    {
+        TestLab.Reset();
+        ChemCommon.Init();
+        TestLab.MessageBox();
+        HudScene.VesselPanelPrefabs();
+        LabObjectChem beaker = Beaker();
+        beaker.showName = "Beaker";
+        beaker.chemContainer.AddYP("H2O", 5f);
+        beaker.chemContainer.AddYP("NaCl", 0.1f);
+        HudScene.RightClick(beaker);
+
+        _RongQiSetting_S panel = HudScene.Wire(TestLab.UI("PanelRongQiSetting").AddComponent<_RongQiSetting_S>());
+        PlayerLoop.Tick(0.02f);
+        Transform rows = panel.gmeTableContentYP.transform;
+        rows.GetChild(0).GetComponent<_PanelTableLineInRongQiSetting_S>().OnPointDown();
+        panel.DeleteYP();
+        panel.OnApplyClick();
+
+        Assert.Equal(-1, beaker.chemContainer.GetYPIndex("H2O"));
+        Assert.Equal(0.1f, beaker.chemContainer.yp_mol[beaker.chemContainer.GetYPIndex("NaCl")], 4);
+        TestLab.NoErrors();
+    }
+
+    [Fact]
     public void TheContentsPanelListsTheChosenVesselsChemicalsLargestAmountFirstWithItsTemperatureAndPressure()
     {
         TestLab.Reset();
