@@ -54,7 +54,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
     private float currentTimeOffset = 0f;
     private float hitTime = 0;
     //总时间
-    private float arcDuration = 0;
+    private float arcDuration = 3f;
     //初始速度向量
     private Vector3 arcSpeed;
 
@@ -63,7 +63,7 @@ public partial class JD_VR_Ctr : MonoBehaviour
     //是否使用重力
     private bool IsUseGravity = true;
     //段数
-    private int segmentCount;
+    private int segmentCount = 60;
     //存储所有的segment
     private List<LineRenderer> LineRendererList;
     private RaycastHit hitInfo;

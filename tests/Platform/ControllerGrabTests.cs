@@ -7,13 +7,12 @@ namespace Platform
 {
     public class ControllerGrabTests
     {
-        [Fact]
-        public void TriggerGrabsTheTouchedObjectWhichFollowsTheHandUntilReleased()
+        /// <summary>The rig: a right controller whose model is the hand, and the height tips bar.</summary>
+        static JD_VR_Ctr Rig()
         {
             TestLab.Reset();
             CameraMain_S.IsChange = true;
 
-            // The rig: a right controller whose model is the hand, and the height tips bar.
             var rigRoot = new GameObject("VRRig");
             var controller = new GameObject("Controller (right)");
             controller.SetActive(false);
@@ -34,6 +33,15 @@ namespace Platform
             ctr.touchPos = new SteamVR_Action_Vector2();
             ctr.handType = SteamVR_Input_Sources.RightHand;
             controller.SetActive(true);
+            return ctr;
+        }
+
+        [Fact]
+        public void TriggerGrabsTheTouchedObjectWhichFollowsTheHandUntilReleased()
+        {
+            JD_VR_Ctr ctr = Rig();
+            GameObject controller = ctr.gameObject, hand = ctr.HandModel;
+            var trigger = (SteamVR_Action_Boolean)ctr.uiInteractAction;
 
             var flask = new GameObject("Flask");
             flask.tag = "transformer";
@@ -68,6 +76,27 @@ namespace Platform
             hand.transform.position += new Vector3(-0.5f, 0f, 0f);
             PlayerLoop.Tick(0.02f);
             Assert.Equal(dropped, flask.transform.position);
+            TestLab.NoErrors();
+        }
+
+        [Fact]
+        public void PadPressDrawsTheTeleportArcFromTheHand()
+        {
+            JD_VR_Ctr ctr = Rig();
+            ctr.Line_Parent = new GameObject("Line");
+            ctr.BiaoDian = new GameObject("Point");
+            PlayerLoop.Tick(0.02f);
+
+            // Move state 0 (teleport): a pad press draws the arc from the hand and tries its landing
+            // point.
+            var pad = (SteamVR_Action_Boolean)ctr.hapticAction;
+            pad.SetStandInState(true);
+            PlayerLoop.Tick(0.02f);
+            PlayerLoop.Tick(0.02f);
+
+            LineRenderer[] segments = ctr.Line_Parent.GetComponentsInChildren<LineRenderer>(true);
+            Assert.NotEmpty(segments);
+            Assert.All(segments, s => Assert.True(s.enabled));
             TestLab.NoErrors();
         }
     }
