@@ -125,7 +125,7 @@ public class garvetec_chu_066_BoLiBang : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-        if (gameObject.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == MouseState.DOWN)
+        if (gameObject.layer == LayerMask.NameToLayer(TCShare.RAYUSED) && Lab3D.mouseState == MouseState.DOWN)
         {
             // While dragged with no liquid on it, the rod is forced upright, undoing the tilt that
             // OnTriggerStay sets.
@@ -161,7 +161,7 @@ public class garvetec_chu_066_BoLiBang : MonoBehaviour {
             }
         }
 
-        if (gameObject.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == MouseState.DOWN)
+        if (gameObject.layer == LayerMask.NameToLayer(TCShare.RAYUSED) && Lab3D.mouseState == MouseState.DOWN)
         {
             if (labObj.gmeObj.GetComponent<Rigidbody>() != null)
             {
@@ -243,7 +243,7 @@ public class garvetec_chu_066_BoLiBang : MonoBehaviour {
     public void UpdateTransFormForLink()
     {
         // While being dragged, the mouse controls position, so links do not move the rod.
-        if (gameObject.layer == LayerMask.NameToLayer("LabObject") && Lab3D.mouseState == MouseState.DOWN) return;
+        if (gameObject.layer == LayerMask.NameToLayer(TCShare.RAYUSED) && Lab3D.mouseState == MouseState.DOWN) return;
 
         foreach (Lab3D.LinkedTo lt in labObj.linkedTos)
         {
@@ -255,7 +255,7 @@ public class garvetec_chu_066_BoLiBang : MonoBehaviour {
                 continue;
             }
 
-            if (labObj.gmeObj.layer != LayerMask.NameToLayer("LabObject") && labObj.linkedTos.Count != 1) continue;
+            if (labObj.gmeObj.layer != LayerMask.NameToLayer(TCShare.RAYUSED) && labObj.linkedTos.Count != 1) continue;
 
             if (Lab3D.FindLabObjectByGuid(lt.guid) == null) continue;
 

@@ -403,4 +403,26 @@ public class Experiments2RuleTests
         Assert.Equal(0, TestLab.LabObj(paper).intDates[0]);
         TestLab.NoErrors();
     }
+
+    [Fact]
+    public void Experiment066ARodLeftInABeakerIsNotStirredOrStoodUpWhileAnotherObjectIsDragged()
+    {
+        // the rod stands tilted in a beaker of water, on the layer of objects not held
+        TestLab.StartChemLabOnTheDesk();
+        LabObjectChem beaker = TestLab.LabObj(Apparatus1Lab.Beaker(new Vector3(0.3f, 0f, 0f)));
+        beaker.chemContainer.AddYP_By_ml("H2O", 80f);
+        GameObject rod = TestLab.Root("BoLiBang(Clone)", new Vector3(0.3f, 0.01f, 0f));
+        TestLab.Child(rod, "garvetec_chu_066_BoLiBang");
+        rod.AddComponent<garvetec_chu_066_BoLiBang>();
+        rod.transform.eulerAngles = new Vector3(20f, 0f, 0f);
+        rod.layer = LayerMask.NameToLayer("LabObject");
+        rod.SetActive(true);
+
+        // the user holds the mouse down and drags something else across the desk
+        Lab3D.mouseState = 1;
+        for (int i = 0; i < 5; i++) { Lab3D.mouseX += 10f; PlayerLoop.Tick(0.02f); }
+        Assert.False(beaker.labRongQi.isJiaoBan);
+        Assert.Equal(20f, rod.transform.eulerAngles.x, 3);
+        TestLab.NoErrors();
+    }
 }
