@@ -28,6 +28,36 @@ public class Apparatus2RuleTests
     }
 
     [Fact]
+    public void InALabOpenedFromTheMainSceneAThermometerDippedInABeakerStaysInIt()
+    {
+        // the main lab's scene name comes from the lab file opened
+        RunChemLab_S lab = TestLab.StartChemLabOnTheDesk();
+        new GameObject("_GMESystemFrame");
+        TestLab.MessageBox();
+        lab.ClearAll(0);
+        Lab3D.currentSceneName = "Lab3DMain";
+        string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "wdj_" + System.Guid.NewGuid().ToString("N") + ".chemlab");
+        WinDll.NextPath = file;
+        lab.SaveToFile();
+        Lab3D.currentSceneName = "";
+        WinDll.NextPath = file;
+        lab.LoadFromFile();
+        System.IO.File.Delete(file);
+        Assert.Equal("Lab3DMain", Lab3D.currentSceneName);
+
+        // a beaker of water at 60 degrees at the back of the desk, the thermometer dipped in it
+        _ShaoBei_S beaker = Apparatus2Lab.Beaker("HongLin200mLTall", new Vector3(0f, 0f, 0.2f));
+        LabObjectChem water = TestLab.LabObj(beaker);
+        water.chemContainer.AddYP_By_ml("H2O", 100f);
+        water.chemContainer.wendu = 60f;
+        _WenDuJi_S thermometer = Apparatus2Thermometer.Build(new Vector3(0f, 0.01f, 0.2f));
+        TestLab.Run(60f, 0.1f);
+        Assert.Equal(0.2f, thermometer.transform.position.z, 4);
+        Assert.True(thermometer.gmeShow.activeSelf);
+        Assert.Equal(60f, Apparatus2Thermometer.Reading(thermometer), 0);
+    }
+
+    [Fact]
     public void AGasTubeLedUnderTheBellJarJoinsItAndTheFlasksGasSpreadsIntoTheJar()
     {
         RunChemLab_S lab = TestLab.StartChemLabOnTheDesk();
