@@ -153,7 +153,7 @@ public class _WenDuJi_S : MonoBehaviour {
                         base.transform.position = objectChem.gmeObj.transform.position + new Vector3(0, 0.012f, 0);
                     }
                     if (Lab3D.currentSceneName == "Lab3DMain") {
-                        base.transform.position = new Vector3(objectChem.gmeObj.transform.position.x, (objectChem.gmeObj.transform.position.y + objectChem.labRongQi.liquidHeight) / 2, objectChem.gmeObj.transform.position.z);
+                        base.transform.position = new Vector3(objectChem.gmeObj.transform.position.x, objectChem.gmeObj.transform.position.y + objectChem.labRongQi.liquidHeight / 2, objectChem.gmeObj.transform.position.z);
                     }
                 }
             }

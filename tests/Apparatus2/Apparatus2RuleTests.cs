@@ -45,12 +45,12 @@ public class Apparatus2RuleTests
         System.IO.File.Delete(file);
         Assert.Equal("Lab3DMain", Lab3D.currentSceneName);
 
-        // a beaker of water at 60 degrees at the back of the desk, the thermometer dipped in it
-        _ShaoBei_S beaker = Apparatus2Lab.Beaker("HongLin200mLTall", new Vector3(0f, 0f, 0.2f));
+        // a beaker of water at 60 degrees 10 cm up at the back of the desk, the thermometer dipped in it
+        _ShaoBei_S beaker = Apparatus2Lab.Beaker("HongLin200mLTall", new Vector3(0f, 0.1f, 0.2f));
         LabObjectChem water = TestLab.LabObj(beaker);
         water.chemContainer.AddYP_By_ml("H2O", 100f);
         water.chemContainer.wendu = 60f;
-        _WenDuJi_S thermometer = Apparatus2Thermometer.Build(new Vector3(0f, 0.01f, 0.2f));
+        _WenDuJi_S thermometer = Apparatus2Thermometer.Build(new Vector3(0f, 0.11f, 0.2f));
         TestLab.Run(60f, 0.1f);
         Assert.Equal(0.2f, thermometer.transform.position.z, 4);
         Assert.True(thermometer.gmeShow.activeSelf);
