@@ -113,7 +113,6 @@ public class _WenDuJi_S : MonoBehaviour {
 
         Lab3D.labObjs.Add(labObj);
     }
-#endif
     void Start() {
         gameObject.transform.position = labObj.position0;
         gameObject.transform.rotation = Quaternion.identity;
@@ -133,7 +132,6 @@ public class _WenDuJi_S : MonoBehaviour {
         Update();
     }
 
-#if UNITY_EDITOR || UNITY_STANDALONE
     void Update() {
 
         LabObjectChem objectChem;
